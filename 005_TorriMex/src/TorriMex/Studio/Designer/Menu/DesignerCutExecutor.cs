@@ -1,0 +1,42 @@
+using TorriMex.Studio.DataElement;
+using TorriMex.Studio.FormDesignerControls;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Linq;
+
+namespace TorriMex.Studio.Designer.Menu
+{
+    /// <summary>
+    /// Cut is a copy followed by a delete, wrapped in one designer transaction so both count as a
+    /// single step.
+    /// </summary>
+    class DesignerCutExecutor : DesignerCopyExecutor
+    {
+        public DesignerCutExecutor(HostSurface hostSurface) : base(hostSurface)
+        {
+        }
+
+        public override void Execute(object parameter)
+        {
+            using (DesignerTransaction transaction = hostSurface.DesignerHost.CreateTransaction("Deleting controls"))
+            {
+            
+                // The copy has to run first, while the selected controls still exist to be copied.
+                base.Execute(parameter);
+                System.Collections.IList selectedComponents = hostSurface.GetSelectedItems();
+                var controlsToRemove = selectedComponents.OfType<IDesignerComponent>()
+                    .Where(component => component.DesignerComponentPeer.ControlData != null)
+                    .Select(component => ((TableDataElementBase<Bridge.StudioDllWrapper.DIT>)component.DesignerComponentPeer.ControlData).Isn);
+                DesignerForm designerForm = ((IDesignerContainer)hostSurface.DesignerHost.RootComponent).CurrentEditableForm;
+                designerForm.DesignerComponentPeer.ParentForm.DeleteControls(controlsToRemove.ToList());
+
+                transaction.Commit();
+
+                // The deleted controls can no longer be selected, so the selection moves to the
+                // editable form.
+                hostSurface.SetSelectedComponents(new[] { designerForm });
+            }
+        
+        }
+    }
+}

@@ -1,0 +1,106 @@
+#region Using Directives
+
+using System;
+using System.ComponentModel;
+using log4net;
+using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
+using TorriMex.Studio.FormDesignerControls.ControlDesigners;
+
+#endregion // Using Directives
+
+namespace TorriMex.Studio.FormDesignerControls
+{
+  /// <summary>
+  /// Group box on the design surface. StudioGroupBoxDesigner supplies its design-time behaviour,
+  /// and property queries go to a DesignerGroupBoxPeer.
+  /// </summary>
+  [Designer(typeof(StudioGroupBoxDesigner))]
+  public class DesignerGroup : com.torrimex.controls.MgGroupBox, IDesignerComponent
+  {
+    private DesignerControlPeer controlPeer;
+    private static new readonly ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+
+    public DesignerComponentPeer DesignerComponentPeer
+    {
+      get { return controlPeer; }
+    }
+
+    public DesignerGroup()
+      : base()
+    {
+      this.controlPeer = new DesignerGroupBoxPeer(this);
+      // AutoSize is off, so the box keeps the size set on the form instead of fitting its
+      // contents.
+      this.AutoSize = false;
+    }
+
+    #region ICustomTypeDescriptor Members
+
+    public AttributeCollection GetAttributes()
+    {
+      return controlPeer.GetControlAttributes();
+    }
+
+    public string GetClassName()
+    {
+      return controlPeer.GetControlClassName();
+    }
+
+    public string GetComponentName()
+    {
+      return controlPeer.GetControlComponentName();
+    }
+
+    public TypeConverter GetConverter()
+    {
+      return controlPeer.GetControlConverter();
+    }
+
+    public EventDescriptor GetDefaultEvent()
+    {
+      return controlPeer.GetControlDefaultEvent();
+    }
+
+    public PropertyDescriptor GetDefaultProperty()
+    {
+      return controlPeer.GetControlDefaultProperty();
+    }
+
+    public object GetEditor(Type editorBaseType)
+    {
+      return controlPeer.GetControlEditor(editorBaseType);
+    }
+
+    public EventDescriptorCollection GetEvents(Attribute[] attributes)
+    {
+      return controlPeer.GetControlEvents(attributes);
+    }
+
+    public EventDescriptorCollection GetEvents()
+    {
+      return controlPeer.GetControlEvents();
+    }
+
+    public PropertyDescriptorCollection GetProperties(Attribute[] attributes)
+    {
+      return controlPeer.GetControlProperties(attributes);
+    }
+
+    public PropertyDescriptorCollection GetProperties()
+    {
+      // Passes a null filter, so both GetProperties overloads reach the same peer call.
+      return GetProperties(null);
+    }
+
+    public object GetPropertyOwner(PropertyDescriptor pd)
+    {
+      // This control is returned as the owner of every descriptor, whatever pd is, so edits are
+      // applied to this instance.
+      return this;
+    }
+
+
+    #endregion
+
+  }
+}

@@ -1,0 +1,11 @@
+namespace TorriMex.Studio.Forms
+{
+	public enum ZoomParameter
+	{
+		None,
+		/// <summary>
+		/// Selects a quick-expression zoom; None means a normal zoom.
+		/// </summary>
+		QuickExpression,
+	}
+}

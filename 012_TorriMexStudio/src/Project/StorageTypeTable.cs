@@ -1,0 +1,45 @@
+namespace TorriMex.Studio.Project {
+	using System;
+	using System.Reflection;
+	using log4net;
+    using TorriMex.Studio.DataElement;
+
+	public class StorageTypeTable {
+
+        // Fields
+        private static ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+        private DataElementCollection storageTypeCollection;
+
+        // Properties
+        private DataElementCollection StorageTypeCollection {
+			// The table is loaded once, on first index access, under a lock on this instance;
+			// later reads skip the lock.
+			get {
+				if(this.storageTypeCollection == null) {
+					lock(this) {
+						if(this.storageTypeCollection == null) {
+							this.Init();
+						}
+					}
+				}
+
+				return this.storageTypeCollection;
+			}
+		}
+
+		// Methods
+		private void Init() {
+			this.storageTypeCollection = new DataElementCollection(delegate(IntPtr a, object b) { return new StorageType(); }, log);
+			this.storageTypeCollection.Open(0, 1, DllObjectType.StorageType);
+			this.storageTypeCollection.InitData();
+		}
+
+		// Indexers
+		public StorageType this[int storage] {
+			get {
+				// storage is a position in Items; it is not matched against any item's Isn.
+				return (StorageType)this.StorageTypeCollection.Items[storage];
+			}
+		}
+	}
+}

@@ -1,0 +1,27 @@
+using com.torrimex.util;
+using TorriMex.Studio.DataElement;
+using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
+using TorriMex.Studio.Framework.CommandLine.Commands;
+
+namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
+{
+    class FieldInitStrategy : FieldStrategyBase, IPropertyVisible
+    {
+        public FieldInitStrategy(IPropertyListContainer propertyListContainer)
+            : base(propertyListContainer)
+        { }
+
+
+        /// <summary>
+        /// The initial value is hidden in the miscellaneous field view and otherwise keeps the
+        /// caller's visibility.
+        /// </summary>
+        public bool IsVisible(bool defaultVisibility)
+        {
+            var result = defaultVisibility;
+            if (FieldViewModelType == FieldViewModelType.MSC_FIELD_VIEW_MODEL)
+                result = false;
+            return result;
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using com.torrimex.util;
+using TorriMex.Studio.DataElement;
+using TorriMex.Studio.Framework.CommandLine.Commands;
+using TorriMex.Studio.Util;
+using TorriMex.Studio.Utils;
+using TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field.Interface;
+
+namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
+{
+    /// <summary>
+    /// Table-level rich client style, with the same rules as the field-level one.
+    /// </summary>
+    class FieldModelRichClientTblStrategy : FieldStrategyBase, IPropertyVisible, ISetPropertyData, IPropertyEnumSubset,IPropertyReadOnly
+    {
+        public FieldModelRichClientTblStrategy(IPropertyListContainer propertyListContainer)
+            : base(propertyListContainer)
+        { }
+        public bool IsReadOnly(bool defaultReadOnly)
+        {
+            if (ForceReadOnly)
+                return true;
+            return defaultReadOnly;
+        }
+
+        public bool IsVisible(bool defaultVisibility)
+        {
+            var result = defaultVisibility;
+            // Complex blobs have no rich client style.
+            if (list.IsComplexBlob())
+                result = false;
+            return result;
+        }
+
+        public void SetData(object oldValue, object newValue, bool originatedFromPropertyGrid)
+        {
+            // The base applies the chosen style to the field under this property type.
+            SetDataForFieldStyle(PropType.ModelRichClientTbl, oldValue, newValue);
+        }
+
+        public IList GetEnumSubset()
+        {
+            return FieldStylesList(PropType.ModelRichClientTbl).Select(n => n.Val).Cast<object>().ToList();
+        }
+    }
+}

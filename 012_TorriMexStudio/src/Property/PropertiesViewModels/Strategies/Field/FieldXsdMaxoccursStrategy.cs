@@ -1,0 +1,29 @@
+using TorriMex.Studio.Property.Model.WrappingModel;
+using TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field;
+
+namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
+{
+	/// <summary>
+	/// XSD max-occurs property. Both paths leave the value false, so it is never shown whatever the
+	/// schema state.
+	/// </summary>
+	class FieldXsdMaxoccursStrategy : FieldStrategyBase, IPropertyVisible
+    {
+        public FieldXsdMaxoccursStrategy(TorriMex.Studio.DataElement.IPropertyListContainer propertyListContainer) : base(propertyListContainer)
+        {
+		}
+
+        #region IStyleBase Members
+
+        public bool IsVisible(bool defaultVisibility)
+        {
+            bool isVisibility = false;
+            if (HasXSD)
+                isVisibility = false;
+
+            return isVisibility;
+        }
+
+        #endregion
+    }
+}

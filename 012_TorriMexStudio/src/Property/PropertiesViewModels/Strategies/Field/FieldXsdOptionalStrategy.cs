@@ -1,0 +1,30 @@
+using TorriMex.Studio.Property.Model.WrappingModel;
+using TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field;
+
+namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
+{
+	/// <summary>
+	/// XSD optional property. Both paths leave the value false, so it is never shown whatever the
+	/// schema state.
+	/// </summary>
+	class FieldXsdOptionalStrategy : FieldStrategyBase, IPropertyVisible
+    {
+        public FieldXsdOptionalStrategy(TorriMex.Studio.DataElement.IPropertyListContainer propertyListContainer) : base(propertyListContainer)
+        {
+			
+		}
+
+        #region IStyleBase Members
+
+        public bool IsVisible(bool defaultVisibility)
+        {
+            bool isVisibility = false;
+            if (HasXSD)
+                isVisibility = false;
+
+            return isVisibility;
+        }
+
+        #endregion 
+    }
+}

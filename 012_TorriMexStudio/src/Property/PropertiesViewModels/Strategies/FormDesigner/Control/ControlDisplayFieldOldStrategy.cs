@@ -1,0 +1,14 @@
+using TorriMex.Common.Presentation.PropertyGrid;
+using TorriMex.Common.Utils;
+
+namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control
+{
+    class ControlDisplayFieldOldStrategy :  IPropertyVisible
+    {
+       
+        public bool IsVisible(bool defaultVisibility)
+        {
+            return false;
+        }
+    }
+}

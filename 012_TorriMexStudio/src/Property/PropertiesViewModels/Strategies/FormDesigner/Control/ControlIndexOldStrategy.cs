@@ -1,0 +1,14 @@
+namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control {
+
+    /// <summary>
+    /// Always hides the property from the grid.
+    /// </summary>
+    class ControlIndexOldStrategy : IPropertyVisible
+
+    {
+        public bool IsVisible(bool defaultVisibility)
+        {
+            return false;
+        }
+    }
+}

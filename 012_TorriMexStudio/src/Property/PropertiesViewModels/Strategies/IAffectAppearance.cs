@@ -1,0 +1,7 @@
+namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies
+{
+    public interface IAffectAppearance
+    {
+        bool AffectsAppearance();
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.CodeDom;
+using System.Collections;
+using System.Collections.Generic;
+using System.Windows;
+using com.torrimex.graphics;
+using com.torrimex.jvm;
+using com.torrimex.unipaas.management;
+using com.torrimex.unipaas.management.datatypes;
+using com.torrimex.unipaas.management.forms;
+using com.torrimex.unipaas.management.gui;
+using com.torrimex.unipaas.management.projects;
+using com.torrimex.unipaas.service;
+using com.torrimex.unipaas.util;
+using com.torrimex.util;
+using com.torrimex.win32;
+using TorriMex.Common.Expressions;
+using TorriMex.Common.Language_Constructs;
+using TorriMex.Common.Language_Constructs.UndoableCommands;
+using TorriMex.Common.ViewModel;
+using TorriMex.Studio.Builders;
+using TorriMex.Studio.Extensions;
+using TorriMex.Studio.Forms;
+using TorriMex.Studio.Licensing;
+using TorriMex.Studio.Project;
+using TorriMex.Studio.Properties;
+using TorriMex.Studio.Repositories.CommonElements;
+using TorriMex.Studio.Repositories.Definitions.ProcessSummary;
+using TorriMex.Studio.Repositories.Tables.XmlViews;
+using TorriMex.Studio.Repositories.Theme_Editor;
+using TorriMex.Studio.Solution;
+using TorriMex.Studio.Utils;
+using TorriMex.Studio.Validation;
+using TorriMex.Studio.Utils.Expressions;
+using ExpressionType = TorriMex.Common.Expressions.ExpressionType;
+using Indexes = TorriMex.Studio.Property.Types.Indexes;
+using TorriMex.Studio.Presenters.Frames;
+
+namespace TorriMex.Studio.Repositories.Tables.DB.Columns
+{
+    /// <summary>
+    /// Builds the column hierarchy; only items with no data or folder data take part in the
+    /// indexing strategy, so plain columns are skipped.
+    /// </summary>
+    internal class DbColumnsItemHierarchyBuilder : IndexedItemsHierarchyBuilderBase
+    {
+        /// <summary>
+        /// The indexing strategy is created with a value of 1 and a predicate that picks only null
+        /// data or Folder items.
+        /// </summary>
+        public DbColumnsItemHierarchyBuilder(DbColumnsManager dbColumnsManager) : base(dbColumnsManager, null, new SelectiveIndexingStrategy(1, item => item.Data == null || item.Data is Folder))
+        {
+        }
+
+        protected override IEnumerable GetChildItems(Object parentItem)
+        {
+            return Enumerator.GetChildItems(parentItem);
+        }
+
+        /// <summary>
+        /// Every item is wrapped in a view that can show validation state.
+        /// </summary>
+        protected override HierarchyItemView CreateHierarchyItem(Object item)
+        {
+            return new ValidatableItemView( item );
+        }
+    }
+}

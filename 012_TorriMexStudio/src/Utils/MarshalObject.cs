@@ -1,0 +1,233 @@
+using System;
+using System.Runtime.InteropServices;
+using TorriMex.Studio.DataElement;
+
+namespace TorriMex.Studio.Utils
+{
+    public static class MarshalObject
+    {
+        public static System.IntPtr MarshalInt(int intValue)
+        {
+            // Value types travel inside the pointer itself, so nothing is allocated and the
+            // matching UnMarshal methods do nothing.
+            System.IntPtr intPtr = (System.IntPtr)intValue;
+            return intPtr;
+        }
+
+        // do nothing since int value type is not allocated 
+        public static void UnMarshalInt(System.IntPtr value)
+        {
+        }
+
+        /// <summary>
+        /// Despite the name, this takes an int, so only 32-bit values can be passed.
+        /// </summary>
+        public static System.IntPtr MarshalLong(int intValue)
+        {
+            System.IntPtr longPtr = (System.IntPtr)intValue;
+            return longPtr;
+        }
+
+        // do nothing since long value type is not allocated 
+        public static void UnMarshalLong(System.IntPtr value)
+        {
+        }
+
+        public static System.IntPtr MarshalChar(char c)
+        {
+            System.IntPtr resPtr = (System.IntPtr)c;
+            return resPtr;
+        }
+
+        // do nothing since char value type is not allocated 
+        public static void UnMarshalChar(System.IntPtr value)
+        {
+        }
+
+        public static System.IntPtr MarshalStringAnsi(String str)
+        {
+            System.IntPtr resPtr;
+            // CoTaskMem allocation pairs with UnMarshalStringAnsi, which frees it with
+            // FreeCoTaskMem.
+            resPtr = Marshal.StringToCoTaskMemAnsi(str);
+            return resPtr;
+        }
+
+        public static void UnMarshalStringAnsi(System.IntPtr strPtr)
+        {
+            UnmarshalAndFreeAnsi(strPtr);
+        }
+
+        public static System.IntPtr MarshalStringUni(String str)
+        {
+            System.IntPtr resPtr;
+            resPtr = Marshal.StringToCoTaskMemUni(str);
+            return resPtr;
+        }
+
+        public static void UnMarshalStringUni(System.IntPtr strPtr)
+        {
+            UnmarshalAndFreeUnicode(strPtr);
+        }
+
+
+        public static System.IntPtr MarshalBool(bool boolValue)
+        {
+            // true is sent as 1 and false as 0.
+            System.IntPtr intPtr = MarshalInt(boolValue ? 1 : 0);
+            return intPtr;
+        }
+
+        public static void UnMarshalBool(System.IntPtr strPtr)
+        {
+        }
+
+        /// <summary>
+        /// A null object yields IntPtr.Zero, which FreeMarshaledStructure ignores.
+        /// </summary>
+        public static System.IntPtr MarshalStructure(Object o)
+        {
+            System.IntPtr resPtr = System.IntPtr.Zero;
+            if (o != null)
+            {
+                resPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(o));
+                // false means the fresh block is not treated as holding an older structure, so
+                // nothing is freed before writing.
+                Marshal.StructureToPtr(o, resPtr, false);
+            }
+            return resPtr;
+        }
+
+        public static void FreeMarshaledStructure(System.IntPtr value)
+        {
+            if (value != System.IntPtr.Zero)
+            {
+                Marshal.FreeCoTaskMem(value);
+            }
+        }
+        
+        /// <summary>
+        /// Returns CoTaskMem memory that the caller frees with FreeMarshaledStructure, or
+        /// IntPtr.Zero for a null element.
+        /// </summary>
+        public static System.IntPtr MarshalConvertible<DLLElementType>(IConvertible<DLLElementType> element)
+            where DLLElementType : new()
+        {
+            System.IntPtr valuePtr = System.IntPtr.Zero;
+            if (element != null)
+            {
+                DLLElementType dllIntervalElement = new DLLElementType();
+                element.ConvertToDllElement(ref dllIntervalElement);
+                valuePtr = MarshalStructure(dllIntervalElement);
+            }
+            return valuePtr;
+        }
+
+        /// <summary>
+        /// Takes ownership of ptr: the structure is copied out and the block is freed. Zero gives
+        /// null.
+        /// </summary>
+        public static IConvertible<DLLElementType> UnMarshalAndFreeConvertible<DLLElementType>(CreateNewDelegate<IConvertible<DLLElementType>> createNew, IntPtr ptr)
+            where DLLElementType : new()
+        {
+            IConvertible<DLLElementType> result = null;
+            
+            if (ptr != System.IntPtr.Zero)
+            {
+                // The structure is read before the wrapper is built and the memory is freed, so
+                // ptr is not used after that point.
+                DLLElementType rangeElement = (DLLElementType)Marshal.PtrToStructure(ptr, typeof(DLLElementType));
+                result = createNew(ptr, null);
+                result.ConvertFromDllElement(rangeElement);
+                FreeMarshaledStructure(ptr);
+            }
+            return result;
+        }
+        
+        public static System.String UnmarshalAndFreeAnsi(System.IntPtr marshalledData)
+        {
+            // The block is freed even if reading fails; a zero pointer reads as null.
+            try
+            {
+                return Marshal.PtrToStringAnsi(marshalledData);
+            }
+            finally
+            {
+                // Free the unmanaged memory.
+                Marshal.FreeCoTaskMem(marshalledData);
+            }
+        }
+
+        public static System.String UnmarshalAndFreeUnicode(System.IntPtr marshalledData)
+        {
+            try
+            {
+                return Marshal.PtrToStringUni(marshalledData);
+            }
+            finally
+            {
+                // Free the unmanaged memory.
+                Marshal.FreeCoTaskMem(marshalledData);
+            }
+        }
+
+        /// <summary>
+        /// Converts a array (Row or Column) to IntPtr
+        /// </summary>
+        /// <param name="array"></param>
+        /// <returns></returns>
+        public static System.IntPtr ArrayToIntPtr(Array array)
+        {
+            int numOfElement = array.Length;
+            // Marshal.SizeOf gives the unmanaged size, which can differ from the managed size for
+            // structures.
+            int elementSize = Marshal.SizeOf(array.GetType().GetElementType());
+            Type t = array.GetType().GetElementType();
+            IntPtr pnt = (IntPtr)0;
+            pnt = Marshal.AllocHGlobal(elementSize * numOfElement);
+
+            TypeCode type = Type.GetTypeCode(t);
+            for (int i = 0; i < numOfElement; i++)
+            {               
+                switch (type)
+                {
+                    case TypeCode.Object:
+                        // true frees whatever an earlier structure left in that slot, so the new
+                        // memory is treated as already holding data.
+                        Marshal.StructureToPtr(array.GetValue(i), ((IntPtr)(pnt.ToInt32() + (i * elementSize))), true);
+                        break;
+                    case TypeCode.Int32:
+                        // Only Object and Int32 element types are written; slots of any other type
+                        // keep uninitialised memory.
+                        Marshal.WriteInt32(((IntPtr)(pnt.ToInt32() + (i * elementSize))), (int)array.GetValue(i));
+                        break;
+                }
+            }
+
+            return pnt;
+        }
+
+        /// <summary>
+        /// Converts the IntPtr to a Array
+        /// </summary>
+        /// <param name="intPtr"></param>
+        /// <param name="array"></param>
+        public static void IntPtrToArray(System.IntPtr intPtr, Array array)
+        {
+            // Fills the given array in place, and only for Int32 elements; other element types are
+            // left unchanged.
+            int numOfElement = array.Length;
+            Type t = array.GetType().GetElementType();
+            TypeCode typeOfElement = Type.GetTypeCode(t);
+            int elementSize = Marshal.SizeOf(t);
+
+            for (int i = 0; i < numOfElement; i++)
+            {
+                if (typeOfElement == TypeCode.Int32)
+                {
+                    array.SetValue(Marshal.ReadInt32(intPtr + (i * elementSize)), i);              
+                }
+            }
+        }
+    }
+}

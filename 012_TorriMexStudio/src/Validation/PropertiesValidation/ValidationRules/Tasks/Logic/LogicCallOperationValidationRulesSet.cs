@@ -1,0 +1,18 @@
+using TorriMex.Studio.Property;
+
+namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.Logic
+{
+  /// <summary>
+  /// All four rules skip the parent validity check, so each runs alone.
+  /// </summary>
+  internal class LogicCallOperationValidationRulesSet : LogicValidationRulesSet
+  {
+    public LogicCallOperationValidationRulesSet(IValidatable propListContainer) : base(propListContainer)
+    {
+      AddValidationRule(PropType.PrgtskNum, new LogicCallOperationProgramPropertyValidationRule(), checkFatherValidity: false);
+      AddValidationRule(PropType.Form, new LogicCallOperationDisplayFormValidationRule(), checkFatherValidity: false);
+      AddValidationRule(PropType.ReturnedRefName, new LogicCallOperationReturnedRefNameValidationRule(), checkFatherValidity: false);
+      AddValidationRule(PropType.ReturnValue, new LogicCallOperationReturnValueValidationRule(), checkFatherValidity: false);
+    }
+  }
+}

@@ -1,0 +1,24 @@
+using TorriMex.Studio.Bridge;
+namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.Logic
+{
+/// <summary>
+/// A system event trigger with no key combination set is reported as having no trigger.
+/// </summary>
+class LogicSystemEventTriggerValidationRule : LogicEventTriggerValidationRuleBase
+{
+    public override ValidationResult Validate(object value)
+    {
+        return new ValidationResult();
+    }
+
+    public override ValidationResult CheckerValidate()
+    {
+        var result = new ValidationResult();
+        if (Trigger.SystemKeyCombination == Studio.SystemKeyCombination.NULL)
+           {
+               result.AddError(StudioDllWrapper.MESSAGE_CODE.BrktabStrErrNoTrigger);
+           }
+        return result;
+    }
+}
+}

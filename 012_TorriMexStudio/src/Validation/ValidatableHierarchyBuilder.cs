@@ -1,0 +1,36 @@
+using System;
+using System.Collections;
+using TorriMex.Common.Common.Util;
+using System.Collections.Generic;
+using TorriMex.Common.ViewModel;
+
+namespace TorriMex.Studio.Validation
+{
+    partial class ValidatableHierarchyBuilder : IndexedItemsHierarchyBuilderBase
+    {
+        #region Constructors
+        /// <summary>
+        /// Indexes only rows that have data and are not headers.
+        /// </summary>
+        public ValidatableHierarchyBuilder
+        (
+              IEnumerableHierarchy sourceCollection, 
+              Predicate<object> filter
+        ) : this (sourceCollection, filter, new SelectiveIndexingStrategy(1, item => (item.Data == null || item.IsHeader)))
+        {
+        }
+
+        #endregion Constructors
+
+        protected override HierarchyItemView CreateHierarchyItem(object item)
+        {
+            // Each row is wrapped so that grid validation can reach its data.
+            return new ValidatableItemView(item);
+        }
+
+        protected override IEnumerable GetChildItems(object parentItem)
+        {
+            return this.Enumerator.GetChildItems(parentItem);
+        }
+    }
+}

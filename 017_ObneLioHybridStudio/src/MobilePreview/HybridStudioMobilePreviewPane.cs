@@ -1,0 +1,53 @@
+using System;
+using System.Runtime.InteropServices;
+
+using TorriMex.Studio.Program;
+using TorriMex.Studio.Program.Forms;
+using TorriMex.Studio.Project;
+using TorriMex.Studio.Repositories.Programs;
+
+using ObneLio.HybridStudio.Bridge;
+
+using Microsoft.VisualStudio.Shell;
+
+using Studio.VSIntegration.Designer.MobilePreview;
+
+namespace ObneLio.HybridStudio.MobilePreview
+{
+	/// <summary>
+	/// The tool window shows the form most recently opened in the form designer.
+	/// </summary>
+	[Guid("F3E890F2-DAD9-411A-A2B4-258E24893561")]
+    class HybridStudioMobilePreviewPane : MobilePreviewPane	
+	{
+		public HybridStudioMobilePreviewPane()
+		{
+		}
+
+		/// <summary>
+		/// Returns null unless both the last program ISN and the last sub-task ISN are positive.
+		/// </summary>
+		protected override TorriMex.Studio.Program.Task GetTask()
+		{
+            Task task = null;
+            if (HybridStudioConnector.LastProgramIsnInVS > 0 && HybridStudioConnector.LastSubTaskIsnInVS > 0)
+            {
+                task = ((TaskHeader)ProjectManager.Instance.MainComponent.ProgramsRepository
+                    .GetByIsn(HybridStudioConnector.LastProgramIsnInVS)).Task.GetTaskHeaderByTaskIsnInAllProgram(HybridStudioConnector.LastSubTaskIsnInVS).Task;
+            }
+            return task;
+
+		}
+
+		protected override FormData GetFormData()
+		{
+            FormData form = null;
+            Task task = GetTask();
+            // Returns null when no task is found or when no form ISN (0 or less) is recorded.
+            if (task != null && HybridStudioConnector.InitFormIsnInFormDesigner > 0)
+                form = (FormData)task.DisplayForms.GetByIsn(HybridStudioConnector.InitFormIsnInFormDesigner);
+
+			return form;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace TorriMex.Common.Controls.DataGrid.DataGridValidation
+{
+    /// <summary>
+    /// Ordered by growing severity.
+    /// </summary>
+    public enum ResultType
+    {
+        Valid,
+        Warning,
+        Error
+    }
+}
