@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Microsoft.CSharp;
 using System.GACManagedAccess;
+using System.Xml.Serialization;
 
 namespace SeldaNex
 {

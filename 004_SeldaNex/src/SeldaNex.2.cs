@@ -1,6 +1,0 @@
-using System.Xml.Serialization;
-
-
-namespace SeldaNex
-{
-}
