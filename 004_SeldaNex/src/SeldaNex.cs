@@ -540,7 +540,8 @@ namespace SeldaNex
             AssemblyName assemblyName = assemblyProperty.AssemblyName;
             assemblyProperties.identity = assemblyName.Name;
             assemblyProperties.version = assemblyName.Version.ToString();
-            assemblyProperties.strongName = assemblyName.GetPublicKey() != null;
+            // An assembly without a key gives an empty key, not null.
+            assemblyProperties.strongName = assemblyName.GetPublicKey() != null && assemblyName.GetPublicKey().Length > 0;
             return assemblyProperties;
         }
 
