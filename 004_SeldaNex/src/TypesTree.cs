@@ -93,6 +93,16 @@ namespace SeldaNex
                 node = new Node<ObjectPropertiesCollection>(op.FullName.GetHashCode(), new ObjectPropertiesCollection(op.FullName), parentNode, index);
             }
             node.Data.Add(op);
+            // Every ancestor holds an entry of the assembly too, so that no node outlives the
+            // assembly of its children when another assembly is unloaded.
+            for (Node<ObjectPropertiesCollection> ancestor = node.Parent; ancestor != null && ancestor != root; ancestor = ancestor.Parent)
+            {
+                if (!ancestor.Data.Holds(op.AssemblyProperty))
+                {
+                    ancestor.Data.Add(new NamespaceProperties(ancestor.Data.FullName, op.AssemblyProperty));
+                    op.AssemblyProperty.addNode(ancestor);
+                }
+            }
             return node;
         }
 
@@ -176,6 +186,11 @@ namespace SeldaNex
             {
                 list.Add(op);
             }
+        }
+
+        internal Boolean Holds(AssemblyProperty assemblyProperty)
+        {
+            return list.Exists(op => op.AssemblyProperty == assemblyProperty);
         }
 
         internal void Remove(AssemblyProperty assemblyProperty)

@@ -146,5 +146,15 @@ namespace Enterprise.Tests.SeldaNexServices
             Assert.Equal("ASSEMBLY_NOT_FOUND", Code(Parse(services.UnLoadAssembly(TestAssemblyName))));
             Assert.Equal("OK", Code(Parse(services.LoadAssembly(TestAssembly, true))));
         }
+
+        [Fact]
+        public void UnLoadAssemblyKeepsANamespaceThatAnotherAssemblyExtends()
+        {
+            Services services = new Services();
+            services.LoadAssembly(typeof(System.Xml.XmlDocument).Assembly.Location, true);
+            services.LoadAssembly(typeof(System.Xml.Linq.XElement).Assembly.Location, true);
+            Assert.Equal("OK", Code(Parse(services.UnLoadAssembly("System.Xml"))));
+            Assert.Equal("OK", Code(Parse(services.GetTypeDescription("System.Xml.Linq", "XElement", null))));
+        }
     }
 }
