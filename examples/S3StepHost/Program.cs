@@ -23,7 +23,7 @@ namespace S3StepHost
                 return 2;
             }
 
-            using (var container = new CompositionContainer(new DirectoryCatalog(args[0])))
+            using (var container = new CompositionContainer(new DirectoryCatalog(Path.GetFullPath(args[0]))))
             {
                 Step.IStep step = container.GetExportedValue<Step.IStep>();
 
