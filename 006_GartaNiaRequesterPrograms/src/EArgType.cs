@@ -14,6 +14,12 @@ namespace GartaNia.Requester.Programs
 		tBoolean,
 		tDate,
 		tTime,
-		tBLOB
+		tBLOB,
+
+		// names the callers use for the values above
+		ALPHA = tAlpha,
+		UNICODE = tUnicode,
+		DATE = tDate,
+		TIME = tTime
 	}
 }
