@@ -1,7 +1,7 @@
 // Stand-in for Microsoft.Web.Administration.ServerManager (IIS 7), which is not served here and
 // whose server can't be had. The server's configuration is an applicationHost.config XML file:
 // the environment variable IIS_APPHOST_CONFIG gives its path, else the sample applicationHost.config
-// beside this assembly is used. CommitChanges writes the file back.
+// in the program's folder is used. CommitChanges writes the file back.
 using System;
 using System.IO;
 using System.Xml.Linq;
@@ -20,7 +20,7 @@ namespace Microsoft.Web.Administration
             configPath = Environment.GetEnvironmentVariable(CONFIG_PATH_SETTING);
             if (string.IsNullOrEmpty(configPath))
             {
-                configPath = Path.Combine(Path.GetDirectoryName(typeof(ServerManager).Assembly.Location), "applicationHost.config");
+                configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "applicationHost.config");
             }
             document = XDocument.Load(configPath);
         }
