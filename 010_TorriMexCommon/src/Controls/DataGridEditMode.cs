@@ -27,6 +27,28 @@ namespace TorriMex.Common.Controls
         /// <summary>
         /// All cells are always in edit mode
         /// </summary>
-	    AlwaysEditing
+	    AlwaysEditing,
+
+        // The names the presenters set, by the edit mode they ask for.
+
+        /// <summary>
+        /// Single row editing (SingleRowEditing)
+        /// </summary>
+        Cell = SingleRowEditing, CellEditing = SingleRowEditing, CellEditingWithSingleClick = SingleRowEditing,
+        Single = SingleRowEditing, SingleClick = SingleRowEditing, SimpleEditMode = SingleRowEditing,
+        Manual = SingleRowEditing, EditOnKeyboardFocusOrMouseClick = SingleRowEditing,
+        EditOrSelectionDoubleClick = SingleRowEditing, CheckHasChanges = SingleRowEditing,
+        AddAndEdit = SingleRowEditing, Tabular = SingleRowEditing, Compact = SingleRowEditing,
+        Chained = SingleRowEditing, DisplayedLine = SingleRowEditing,
+
+        /// <summary>
+        /// The edited row stays in edit (PersistentEditing)
+        /// </summary>
+        AddedLine = PersistentEditing,
+
+        /// <summary>
+        /// All cells are always in edit mode (AlwaysEditing)
+        /// </summary>
+        AlwaysBeginEdit = AlwaysEditing
     }
 }

@@ -166,7 +166,7 @@
       /// Starts from the parent, so the element itself is never returned even when it is already a
       /// T. Returns null when the root is reached without a match.
       /// </summary>
-      public static T GetAncestor<T>(DependencyObject childElement) where T : Visual
+      public static T GetAncestor<T>(this DependencyObject childElement) where T : Visual
       {
           do
           {
@@ -179,7 +179,7 @@
       /// <summary>
       /// Walks up through each T ancestor in turn until the predicate accepts one, or returns null.
       /// </summary>
-      public static T GetAncestor<T>(DependencyObject childElement, Predicate<T> match) where T : Visual
+      public static T GetAncestor<T>(this DependencyObject childElement, Predicate<T> match) where T : Visual
       {
           T ret = GetAncestor<T>(childElement);
           while (ret != null)
@@ -210,7 +210,7 @@
       /// base, and Label before its ContentControl base. Returns null for null input and for types
       /// known to have no editable value, and throws for any other type.
       /// </summary>
-      public static DependencyProperty GetEditableProperty(DependencyObject element)
+      public static DependencyProperty GetEditableProperty(this DependencyObject element)
       {
           if (element == null)
               return null;
@@ -435,7 +435,7 @@
           return GetVisualChild<Control>(control, x => x.Focusable && x.IsVisible, SearchOrder.LastToFirst);
       }
   
-      public static T GetLogicalAncestor<T>(FrameworkElement childElement) where T : FrameworkElement
+      public static T GetLogicalAncestor<T>(this FrameworkElement childElement) where T : FrameworkElement
       {
           do
           {
@@ -552,7 +552,7 @@
       /// Depth-first search where each child's subtree is searched before the next sibling is
       /// tested. Returns the first T found, or null.
       /// </summary>
-      public static T GetVisualChild<T>(Visual parent) where T : class
+      public static T GetVisualChild<T>(this Visual parent) where T : class
       {
           T t = default(T);
           int count = VisualTreeHelper.GetChildrenCount(parent);
@@ -572,7 +572,7 @@
   
           return t;
       }
-      public static T GetVisualChild<T>(Visual parent, Predicate<T> predicate, SearchOrder searchOrder) where T : Visual
+      public static T GetVisualChild<T>(this Visual parent, Predicate<T> predicate, SearchOrder searchOrder) where T : Visual
       {
           return GetVisualChild<T>(parent, predicate, searchOrder == SearchOrder.FirstToLast);
       }
@@ -629,7 +629,7 @@
       {
           return GetZoomButtonVisibilityBinding(false);
       }
-      public static bool HasEditableProperty(DependencyObject element)
+      public static bool HasEditableProperty(this DependencyObject element)
       {
           if (element == null)
               return false;
@@ -650,7 +650,7 @@
       {
           return (frameworkElement is TextBox) && (frameworkElement.Name.Equals(ComboBox_EditableTextBoxName));
       }
-      public static bool IsParkableElement(Visual element)
+      public static bool IsParkableElement(this Visual element)
       {
           if (element == null)
           {

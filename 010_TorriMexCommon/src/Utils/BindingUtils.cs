@@ -10,7 +10,7 @@ namespace TorriMex.Common.Utils
         /// Null returns null; any type other than Binding or MultiBinding, such as PriorityBinding,
         /// throws InvalidCastException.
         /// </summary>
-        public static BindingBase CloneBinding(BindingBase bindingBase)
+        public static BindingBase CloneBinding(this BindingBase bindingBase)
         {
             if (bindingBase is Binding)
             {
@@ -22,7 +22,7 @@ namespace TorriMex.Common.Utils
             }
         }
 
-        public static Binding CloneBinding(Binding binding)
+        public static Binding CloneBinding(this Binding binding)
         {
             if (binding == null)
             {
@@ -94,7 +94,7 @@ namespace TorriMex.Common.Utils
         /// Only Binding and MultiBinding have adapters; a PriorityBinding or any other type throws
         /// ArgumentException.
         /// </summary>
-        public static IBindingAdapter GetBindingAdapter(BindingBase bindingBase)
+        public static IBindingAdapter GetBindingAdapter(this BindingBase bindingBase)
         {
             if (bindingBase is Binding)
             {

@@ -5,7 +5,7 @@ using System.Windows.Data;
 using TorriMex.Common.Utils.Trees;
 using log4net;
 using System.Collections.Specialized;
-using TorriMex.Common.Models;
+// using TorriMex.Common.Models; (no such namespace; nothing of it is used here)
 using TorriMex.Common.Utils;
 using System;
 

@@ -5,19 +5,7 @@ using TorriMex.Common.Utils;
 
 namespace TorriMex.Common.ViewModel
 {
-	/// <summary>
-	/// Event data for CollectionChanging, carrying the affected items and the pending action.
-	/// </summary>
-	public class CollectionChangingEventArgs : NotifyCollectionChangingEventArgs
-	{
-		public CollectionChangingEventArgs(IEnumerable changingItems, NotifyCollectionChangedAction changingAction) : base(changingItems, changingAction)
-		{
-		}
-
-		public CollectionChangingEventArgs(object changingItem, NotifyCollectionChangedAction changingAction) : base(changingItem, changingAction)
-		{
-		}
-	}
+	// CollectionChangingEventArgs: second copy of CollectionChangingEventArgs (CollectionChangingEventArgs.cs), left out.
 
 	public interface INotifyCollectionChanging
 	{

@@ -23,6 +23,11 @@ namespace TorriMex.Common.ViewModel
         public object Item { get; private set; }
 
         /// <summary>
+        /// Gets/sets the event is item expanded.
+        /// </summary>
+        public bool IsExpanding;
+
+        /// <summary>
         /// Item view representing the changed item
         /// </summary>
         public HierarchyItemView ItemView { get; private set; }

@@ -127,10 +127,11 @@ namespace TorriMex.Common.VisualStudio.Tree {
 			this.rootItem = AddWithChildren(root, true);
 
 			// Create a SelectionContainer for this instance
-			selectionContainer = new SelectionContainer(true /* true because we only handle single selection*/, false);
+			var container = new SelectionContainer(true /* true because we only handle single selection*/, false);
 			// The same list serves as both the selectable and the selected collection.
-			selectionContainer.SelectableObjects = (ICollection)this.selectedObjects;
-			selectionContainer.SelectedObjects = (ICollection)this.selectedObjects;
+			container.SelectableObjects = (ICollection)this.selectedObjects;
+			container.SelectedObjects = (ICollection)this.selectedObjects;
+			selectionContainer = container;
 		}
 
 		#endregion
@@ -470,7 +471,7 @@ namespace TorriMex.Common.VisualStudio.Tree {
 			pitemidNested = 0;
 
 			//Return E_NOTIMPL when no nested hierarchy is present for the requested node.
-			return (int)Microsoft.VisualStudio.OLE.Interop.Constants.E_NOTIMPL;
+			return Microsoft.VisualStudio.VSConstants.E_NOTIMPL;
 		}
 
 		private uint FirstChild(uint itemid) {
