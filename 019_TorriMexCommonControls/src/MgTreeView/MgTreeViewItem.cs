@@ -7,7 +7,6 @@ namespace TorriMex.Common.Controls.MgTreeView
     using System.Windows.Input;
 
     using TorriMex.Common.Controls.MgTreeMapper.Models;
-    using TorriMex.Common.Controls.Utils;
 
     /// <summary>
     /// Tree item that turns gestures on its "Bd" border and key presses into bubbling routed

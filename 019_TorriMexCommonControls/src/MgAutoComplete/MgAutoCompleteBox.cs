@@ -1,0 +1,9 @@
+namespace TorriMex.Common.Controls.MgAutoComplete
+{
+    /// <summary>
+    /// The auto-complete box of the studio's forms.
+    /// </summary>
+    public class MgAutoCompleteBox : AutoCompleteBox.AutoCompleteBox
+    {
+    }
+}
