@@ -1103,9 +1103,19 @@ namespace TorriMex.Common.Controls.DataGrid
         /// <param name="sourceDependencyProperty">Source column dependency property.</param>
         /// <param name="destinationDependencyProperty">Target column dependency property.</param>
         /// <param name="elementOrColumn">Target element or column that will receive the value/binding.</param>
+        /// <param name="elementRequired">When false, a missing (null) target is skipped; when true it throws.</param>
         protected void TransferValue(DependencyProperty sourceDependencyProperty, DependencyProperty destinationDependencyProperty,
-            DependencyObject elementOrColumn, bool addDebuging = false)
+            DependencyObject elementOrColumn, bool elementRequired = true)
         {
+            if (elementOrColumn == null)
+            {
+                if (elementRequired)
+                {
+                    throw new ArgumentNullException("elementOrColumn");
+                }
+                return;
+            }
+
             // A binding on the column property takes priority and is reapplied, cloned, to the
             // target with the editing trigger. Only when there is none is the current value
             // copied, and that copy does not track later changes.
@@ -1116,7 +1126,7 @@ namespace TorriMex.Common.Controls.DataGrid
                 // When the source property is bound, the trigger passed in is
                 // EditUpdateSourceTrigger. It takes effect only if the column binding leaves its
                 // trigger at Default.
-                ApplyBinding(binding, elementOrColumn, destinationDependencyProperty, EditUpdateSourceTrigger, addDebuging);
+                ApplyBinding(binding, elementOrColumn, destinationDependencyProperty, EditUpdateSourceTrigger);
             }
             else
             {

@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using TorriMex.Common.Controls.DataGrid.DataGridValidation;
-using TorriMex.Common.Utils.Utils;
 using TorriMex.Common.ViewModel;
 
 namespace TorriMex.Common.Controls.DataGrid

@@ -43,7 +43,7 @@ namespace TorriMex.Common.Controls.DataGrid
                 {
                     if (autoCompleteBox.IsDropDownOpen)
                     {
-                        popup = autoCompleteBox.DropDownPopup.Popup;
+                        popup = GetPopupFromComboBox(autoCompleteBox);
                     }
                 }
                 else if (comboBox != null && comboBox.IsDropDownOpen)

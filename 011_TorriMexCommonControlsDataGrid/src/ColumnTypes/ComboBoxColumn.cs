@@ -363,7 +363,7 @@ namespace TorriMex.Common.Controls.DataGrid.ColumnTypes
                     // raising the same key as KeyDown on the grid
                     KeyEventArgs replayedFocusArgs = new KeyEventArgs(e.KeyboardDevice, e.InputSource, e.Timestamp, e.Key);
                     // Replayed as KeyDown so the grid treats it like a key pressed on itself.
-                    replayedFocusArgs.RoutedEvent = KeyDownEvent;
+                    replayedFocusArgs.RoutedEvent = Keyboard.KeyDownEvent;
                     DataGridOwner.RaiseEvent(replayedFocusArgs);
                 }
             }

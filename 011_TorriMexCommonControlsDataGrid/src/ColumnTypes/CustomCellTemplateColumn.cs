@@ -156,7 +156,7 @@ namespace TorriMex.Common.Controls.DataGrid.ColumnTypes
                 }
                 // The Tag carries the validation object and the bound path for use inside the
                 // template.
-                container.Tag = new CellDataInfo(valObj, TorriMex.Common.Utils.ValueExtractor.GetBindingPath((Binding)this.Binding));
+                container.Tag = new CellDataInfo(valObj, TorriMex.Common.Controls.ValueExtractor.GetBindingPath((Binding)this.Binding));
                 // The template must be applied before GetTrueChild can find the named element
                 // inside it.
                 container.ApplyTemplate();

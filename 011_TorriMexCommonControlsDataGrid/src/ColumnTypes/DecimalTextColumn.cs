@@ -1,4 +1,3 @@
-using TorriMex.Common.Controls.Converters;
 using TorriMex.Common.Controls.Input;
 using TorriMex.Common.Utils;
 using System.Windows;

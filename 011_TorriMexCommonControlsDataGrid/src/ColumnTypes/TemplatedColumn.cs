@@ -8,7 +8,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
-using TorriMex.Common.Controls.DataGrid.CommandColumn;
 using TorriMex.Common.Controls.DataGrid.Converters;
 using TorriMex.Common.Controls.DataGrid.Extensibility;
 using TorriMex.Common.Utils;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using TorriMex.Common.Controls.DataGrid.CommandColumn;
 using TorriMex.Common.Controls.DataGrid.Extensibility;
 
 namespace TorriMex.Common.Controls.DataGrid.ColumnTypes

@@ -1,4 +1,3 @@
-using DataGridValidation;
 using TorriMex.Common.Controls.DataGrid.DataGridValidation;
 using TorriMex.Common.Utils;
 using System;

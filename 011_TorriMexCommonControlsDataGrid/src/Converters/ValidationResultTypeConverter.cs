@@ -1,4 +1,3 @@
-using DataGridValidation;
 using TorriMex.Common.Controls.DataGrid.DataGridValidation;
 using System;
 namespace TorriMex.Common.Controls.DataGrid.Converters

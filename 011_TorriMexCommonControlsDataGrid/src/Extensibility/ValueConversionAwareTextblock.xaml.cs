@@ -74,7 +74,7 @@ namespace TorriMex.Common.Controls.DataGrid.Extensibility
         }
 
         public static readonly DependencyProperty ZoomButtonContentProperty =
-           TorriMex.Common.Controls.DataGrid.Extensibility.Zoomable.ZoomButtonContentProperty.AddOwner(typeof(ValueConversionAwareTextblock));
+           TorriMex.Common.Controls.Zoomable.ZoomButtonContentProperty.AddOwner(typeof(ValueConversionAwareTextblock));
 
         public object ZoomButtonContent
         {
