@@ -1,0 +1,12 @@
+namespace com.torrimex.util
+{
+    /// <summary>
+    /// DbhKeyIndexType values as the Studio and the runtime name them; a member spelled two ways by the callers
+    /// holds one value under both names.
+    /// </summary>
+    public enum DbhKeyIndexType
+    {
+        Real = 0,
+        Virtual = 1,
+    }
+}

@@ -1,0 +1,56 @@
+namespace com.torrimex.util
+{
+    /// <summary>
+    /// LineManipulationType values as the Studio and the runtime name them; a member spelled two ways by the callers
+    /// holds one value under both names.
+    /// </summary>
+    public enum LineManipulationType
+    {
+        insert = 0,
+        cut = 1,
+        LinemanipRepeat = 2,
+        LinemanipMove = 3,
+        LinemanipOverwrite = 4,
+        DragSource = 5,
+        Copy = 6,
+        Cut = cut,
+        Overwrite = 7,
+        MoveTo = 8,
+        Move = 9,
+        MoveToTop = 10,
+        Detach = 11,
+        Attach = 12,
+        DragAndDrop = 13,
+        Moving = 14,
+        DeleteLIne = 15,
+        CreateLineAfter = 16,
+        CreateLineBefore = 17,
+        CreateLineFirst = 18,
+        ShiftDown = 19,
+        Rename = 20,
+        CopyRight = 21,
+        CopyBelow = 22,
+        DeleteLine = DeleteLIne,
+        MoveDown = 23,
+        OVERWRITE = Overwrite,
+        COPY = Copy,
+        CUT = cut,
+        INSERT = insert,
+        Reference = 24,
+        Transfer = 25,
+        LM_CREATE_AS_COPY = 26,
+        MoveUp = 27,
+        InsertLine = 28,
+        DROP_EFFECT_MOVE = 29,
+        PasteAfter = 30,
+        Insert = insert,
+        MOVE = Move,
+        Double = 31,
+        INSERT_AFTER = 32,
+        INSERT_BEFORE = 33,
+        INSERT_FIRST = 34,
+        INSERT_LAST = 35,
+        CutPaste = 36,
+        Paste = 37,
+    }
+}

@@ -1,0 +1,12 @@
+namespace com.torrimex.util
+{
+    /// <summary>
+    /// TableColorBy values as the Studio and the runtime name them; a member spelled two ways by the callers
+    /// holds one value under both names.
+    /// </summary>
+    public enum TableColorBy
+    {
+        Background = 0,
+        BY_ROW = 1,
+    }
+}

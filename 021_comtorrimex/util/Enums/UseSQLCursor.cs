@@ -1,0 +1,11 @@
+namespace com.torrimex.util
+{
+    /// <summary>
+    /// UseSQLCursor values as the Studio and the runtime name them; a member spelled two ways by the callers
+    /// holds one value under both names.
+    /// </summary>
+    public enum UseSQLCursor
+    {
+
+    }
+}
