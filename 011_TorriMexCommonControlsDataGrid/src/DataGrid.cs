@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -10,6 +11,7 @@ using System.Windows.Media;
 using log4net;
 using TorriMex.Common.Controls.DataGrid.ColumnTypes;
 using TorriMex.Common.Utils;
+using TorriMex.Common.ViewModel;
 
 namespace TorriMex.Common.Controls.DataGrid
 {
@@ -39,9 +41,15 @@ namespace TorriMex.Common.Controls.DataGrid
 
         #endregion
 
+        /// <summary>
+        /// The cell templates that the columns look up by name through the grid's resources.
+        /// </summary>
+        private const string ColumnTemplatesPath = "pack://application:,,,/TorriMex.Common.Controls.DataGrid;component/DataGridColumnTemplates.xaml";
+
         public DataGrid()
         {
             State = new DataGridState(this);
+            Resources.MergedDictionaries.Add(new ResourceDictionary() { Source = new Uri(ColumnTemplatesPath) });
         }
 
         #region Properties
@@ -81,6 +89,79 @@ namespace TorriMex.Common.Controls.DataGrid
                 return rowHeight > 0 ? (int)(scrollViewer.ViewportHeight / rowHeight) : 0;
             }
         }
+
+        public static readonly DependencyProperty VisualizeCellFocusProperty =
+            DependencyProperty.Register("VisualizeCellFocus", typeof(bool), typeof(DataGrid), new UIPropertyMetadata(true));
+
+        /// <summary>
+        /// Whether the focused cell is marked; row and cell styles bind to it.
+        /// </summary>
+        public bool VisualizeCellFocus
+        {
+            get { return (bool)GetValue(VisualizeCellFocusProperty); }
+            set { SetValue(VisualizeCellFocusProperty, value); }
+        }
+
+        /// <summary>
+        /// Gets the element that edits the current cell, or null when no cell is in edit.
+        /// </summary>
+        public FrameworkElement ActiveEditElement
+        {
+            get { return CurrentRow == null ? null : CurrentRow.ActiveEditor; }
+        }
+
+        /// <summary>
+        /// While true, the grid keeps its rows in edit (the AlwaysEditing mode); false returns to
+        /// the edit mode the grid had before.
+        /// </summary>
+        public bool IsAlwaysInEditMode
+        {
+            get { return EditMode == DataGridEditMode.AlwaysEditing; }
+            set
+            {
+                if (value == IsAlwaysInEditMode)
+                {
+                    return;
+                }
+
+                if (value)
+                {
+                    editModeBeforeAlwaysEditing = EditMode;
+                    EditMode = DataGridEditMode.AlwaysEditing;
+                }
+                else
+                {
+                    EditMode = editModeBeforeAlwaysEditing;
+                }
+            }
+        }
+
+        private DataGridEditMode editModeBeforeAlwaysEditing = DataGridEditMode.SingleRowEditing;
+
+        /// <summary>
+        /// When false, Tab on the last cell of the last row (Shift+Tab on the first cell of the
+        /// first row) leaves the grid instead of wrapping around.
+        /// </summary>
+        public bool IsTabCircular { get; set; } = true;
+
+        /// <summary>
+        /// Whether several rows can be selected at once.
+        /// </summary>
+        public bool IsMultiSelectionAllowed
+        {
+            get { return SelectionMode == DataGridSelectionMode.Extended; }
+            set { SelectionMode = value ? DataGridSelectionMode.Extended : DataGridSelectionMode.Single; }
+        }
+
+        /// <summary>
+        /// While set, selection changes are not passed on.
+        /// </summary>
+        public AutoResetFlag LockSelection { get; } = new AutoResetFlag();
+
+        /// <summary>
+        /// Gets where, relative to the grid, the mouse was last pressed.
+        /// </summary>
+        public Point LastMouseDown { get; private set; }
 
         /// <summary>
         /// Gets the cell at the given row and column index (see GetCell).
@@ -167,9 +248,243 @@ namespace TorriMex.Common.Controls.DataGrid
             }
         }
 
+        /// <summary>
+        /// Begins editing the current row.
+        /// </summary>
+        public void EnterEditMode()
+        {
+            BeginEdit();
+        }
+
+        /// <summary>
+        /// Makes item the only selected row and the current item.
+        /// </summary>
+        public void SetSelectedItem(IDataGridItemView item)
+        {
+            State.IsInSetSelectedItem = true;
+            try
+            {
+                SelectedItems.Clear();
+                if (item != null)
+                {
+                    Items.MoveCurrentTo(item);
+                    SelectedItem = item;
+                }
+            }
+            finally
+            {
+                State.IsInSetSelectedItem = false;
+            }
+        }
+
+        /// <summary>
+        /// Selects current when it is a row that can be selected (not a header), else the first
+        /// such row.
+        /// </summary>
+        public void SelectCurrentOrFirstRow(IDataGridItemView current)
+        {
+            if (current == null || current.IsHeader || !Items.Contains(current))
+            {
+                current = Items.OfType<IDataGridItemView>().FirstOrDefault(item => !item.IsHeader);
+            }
+            SetSelectedItem(current);
+        }
+
+        /// <summary>
+        /// Makes the row at index current and selected, and scrolls it into view.
+        /// </summary>
+        public void MoveToRow(int index)
+        {
+            if (index < 0 || index >= Items.Count)
+            {
+                return;
+            }
+
+            object item = Items[index];
+            Items.MoveCurrentToPosition(index);
+            SelectedItems.Clear();
+            SelectedItem = item;
+            ScrollIntoView(item);
+        }
+
+        /// <summary>
+        /// Drops a multiple selection and selects the row at index (none when index is negative).
+        /// </summary>
+        public void ClearMultiSelectionAndSelectIndex(int index)
+        {
+            SelectedItems.Clear();
+            MoveToRow(index);
+        }
+
+        /// <summary>
+        /// Works out the mode of the grid from the selected rows: a header among them puts the grid
+        /// in hierarchy mode, a single-column grid stays single-column, and anything else is a table.
+        /// </summary>
+        public void UpdateDataGridMode(IList<object> selectedItems)
+        {
+            if (Columns.Count == 1 && Columns[0] is ColumnTypes.SingleColumn)
+            {
+                State.DataGridMode = DataGridMode.SingleColumn;
+            }
+            else if (selectedItems != null && selectedItems.OfType<IDataGridItemView>().Any(item => item.IsHeader))
+            {
+                State.DataGridMode = DataGridMode.Hierarchy;
+            }
+            else
+            {
+                State.DataGridMode = DataGridMode.Table;
+            }
+        }
+
+        /// <summary>
+        /// Puts the focus into the current row, on its parkable cell, when it is not there yet.
+        /// </summary>
+        public void EnsureFocusOnParkableCell()
+        {
+            if (CurrentRow == null)
+            {
+                return;
+            }
+
+            if (!CurrentRow.IsKeyboardFocusWithin)
+            {
+                CurrentRow.FocusManager.UpdateFocus();
+            }
+        }
+
+        /// <summary>
+        /// Moves the current row as the Up, Down, PageUp and PageDown keys do.
+        /// </summary>
+        public void NavigateRowsByKey(KeyEventArgs e)
+        {
+            switch (e.Key)
+            {
+                case Key.Down:
+                    OnPreviewDOWNKeyDown(e);
+                    break;
+                case Key.Up:
+                    OnPreviewUPKeyDown(e);
+                    break;
+                case Key.PageDown:
+                    OnPreviewPAGEDOWNKeyDown(e);
+                    break;
+                case Key.PageUp:
+                    OnPreviewPAGEUPKeyDown(e);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Right expands and Left collapses the current row when it is a header; on other rows they
+        /// move between cells.
+        /// </summary>
+        public void HandleLeftRightKey(KeyEventArgs e, Key key)
+        {
+            var item = CurrentItem as IDataGridItemView;
+            if (item != null && item.IsHeader)
+            {
+                item.IsExpanded = key == Key.Right;
+                e.Handled = true;
+            }
+            else if (key == Key.Right)
+            {
+                OnPreviewRIGHTKeyDown(e);
+            }
+            else if (key == Key.Left)
+            {
+                OnPreviewLEFTKeyDown(e);
+            }
+        }
+
+        /// <summary>
+        /// Gets the text of the focused text box of the grid, or null.
+        /// </summary>
+        public string GetTextInTextBox()
+        {
+            var textBox = FocusedTextBox;
+            return textBox == null ? null : textBox.Text;
+        }
+
+        /// <summary>
+        /// Selects length characters from pos in the focused text box.
+        /// </summary>
+        public void MarkTextOnFocusTextBoxInCell(int pos, int length)
+        {
+            var textBox = FocusedTextBox;
+            if (textBox != null)
+            {
+                textBox.Select(pos, length);
+            }
+        }
+
+        /// <summary>
+        /// Replaces the selected text of the focused text box with newText, cut to maxNewLen
+        /// characters when maxNewLen is positive.
+        /// </summary>
+        public void InsertTextInTextBox(string newText, int maxNewLen)
+        {
+            var textBox = FocusedTextBox;
+            if (textBox == null || textBox.IsReadOnly)
+            {
+                return;
+            }
+
+            if (maxNewLen > 0 && newText.Length > maxNewLen)
+            {
+                newText = newText.Substring(0, maxNewLen);
+            }
+            textBox.SelectedText = newText;
+        }
+
+        private TextBox FocusedTextBox
+        {
+            get
+            {
+                var textBox = Keyboard.FocusedElement as TextBox;
+                return textBox != null && this.IsAncestorOf(textBox) ? textBox : null;
+            }
+        }
+
         #endregion
 
-        #region Keyboard
+        #region Keyboard and mouse
+
+        protected override void OnPreviewMouseDown(MouseButtonEventArgs e)
+        {
+            LastMouseDown = e.GetPosition(this);
+            base.OnPreviewMouseDown(e);
+        }
+
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            if (LockSelection.IsSet)
+            {
+                e.Handled = true;
+                return;
+            }
+            base.OnSelectionChanged(e);
+        }
+
+        /// <summary>
+        /// Without circular tabbing, Tab on the last cell of the last row, or Shift+Tab on the
+        /// first cell of the first row, is left unhandled so the focus leaves the grid.
+        /// </summary>
+        protected override void OnPreviewTABKeyDown(KeyEventArgs e)
+        {
+            if (!IsTabCircular && CurrentColumn != null)
+            {
+                bool forward = !Keyboard.Modifiers.HasFlag(ModifierKeys.Shift);
+                var visibleColumns = Columns.Where(c => c.Visibility == Visibility.Visible).OrderBy(c => c.DisplayIndex).ToList();
+                bool atEnd = forward
+                    ? Items.CurrentPosition == Items.Count - 1 && CurrentColumn == visibleColumns.LastOrDefault()
+                    : Items.CurrentPosition == 0 && CurrentColumn == visibleColumns.FirstOrDefault();
+                if (atEnd)
+                {
+                    return;
+                }
+            }
+            base.OnPreviewTABKeyDown(e);
+        }
 
         protected override void OnPreviewKeyDown(KeyEventArgs e)
         {

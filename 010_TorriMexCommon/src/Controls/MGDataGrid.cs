@@ -118,10 +118,14 @@ namespace TorriMex.Common.Controls
         private EditModeManager editModeManager;
         private bool dataWasRefreshed;
 
+        private DataGridEditMode editMode;
+
         public DataGridEditMode EditMode
         {
+            get { return editMode; }
             set
             {
+                editMode = value;
                 if (editModeManager != null)
                 {
                     editModeManager.ManagedDataGrid = null;
