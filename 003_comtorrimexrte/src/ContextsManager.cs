@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using com.torrimex.unipaas;
 using com.torrimex.unipaas.dotnet;
 using com.torrimex.rte.tasks;
-using com.torrimex.unipaas.Manager;
+using static com.torrimex.unipaas.Manager;
 using com.torrimex.unipaas.management.tasks;
 using com.torrimex.unipaas.ExecutionManager;
 using com.torrimex.unipaas.management.gui;

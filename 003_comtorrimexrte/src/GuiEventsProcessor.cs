@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using CommandType = com.torrimex.unipaas.gui.CommandType;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using com.torrimex.rte.events;

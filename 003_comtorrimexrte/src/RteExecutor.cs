@@ -12,7 +12,7 @@ using com.torrimex.unipaas.management.exp;
 using com.torrimex.unipaas.management.gui;
 using com.torrimex.unipaas.management.tasks;
 using com.torrimex.unipaas.util;
-using com.torrimex.rte.com.torrimex.rte.dotnet;
+using DNManager = com.torrimex.rte.dotnet.DNManager;
 using com.torrimex.rte.data;
 using com.torrimex.rte.dotnet;
 using com.torrimex.rte.exp;

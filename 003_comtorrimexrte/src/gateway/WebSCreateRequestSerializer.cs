@@ -45,8 +45,8 @@ namespace com.torrimex.rte.gateway
 
 			// If no Row element was parsed, record is null and this line throws
 			// NullReferenceException.
-			object rowObject =  record.CreateRecordObject(requestObject);
-			SetRequestObjectMember(requestObject, requestObject.GetType(), "Row", rowObject);
+			object rowObject =  record.CreateRecordObject(requestObject, false);
+			SetRequestObjectMember(requestObject, requestObject.GetType(), "Row", rowObject, false);
 
             return requestObject;
         }

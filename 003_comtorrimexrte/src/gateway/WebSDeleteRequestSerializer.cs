@@ -49,7 +49,7 @@ namespace com.torrimex.rte.gateway
 			// The second argument true is passed here and not in the create path; if no Where
 			// element was parsed, whereRecord is null and this throws.
 			object whereObject = whereRecord.CreateRecordObject(requestObject, true);
-			SetRequestObjectMember(requestObject, requestObject.GetType(), "Where", whereObject);
+			SetRequestObjectMember(requestObject, requestObject.GetType(), "Where", whereObject, false);
 			
             return requestObject;
         }

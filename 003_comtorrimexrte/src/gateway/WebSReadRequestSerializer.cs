@@ -106,7 +106,7 @@ namespace com.torrimex.rte.gateway
 			var requestObject = base.CreateRequestObject();
 
 			// If no Columns element was parsed, columns is null and ToArray throws.
-			SetRequestObjectMember(requestObject, requestObject.GetType(), "Columns", columns.ToArray());
+			SetRequestObjectMember(requestObject, requestObject.GetType(), "Columns", columns.ToArray(), false);
 
 			CreateRequestRangeObject(requestObject);
 
@@ -125,7 +125,7 @@ namespace com.torrimex.rte.gateway
 				{
 					range.Initialize(requestRangeObject);
 				}
-				SetRequestObjectMember(requestObject, requestObject.GetType(), "Ranges", requestRangeObject);
+				SetRequestObjectMember(requestObject, requestObject.GetType(), "Ranges", requestRangeObject, false);
 			}
 		}
 

@@ -28,7 +28,7 @@ using com.torrimex.rte.win;
         private const int FactorY = 8;
         private const int FontIndex = 1;
 
-        private const util.WindowType WinType = util.WindowType.M2_Rezisable;
+        private const com.torrimex.util.WindowType WinType = com.torrimex.util.WindowType.M2_Rezisable;
         private const WinUom UOM = WinUom.PIXEL;
         private const WindowPosition WinPosition = WindowPosition.CENTERED;
 
@@ -41,7 +41,7 @@ using com.torrimex.rte.win;
         private const int LabelY = 14;
         private const bool ShowTitleBar = true;
         private const bool ShowSystemMenu = false; 
-        private const util.BorderType BorderStyle = BorderType.FIXED_DOUBLE;
+        private const com.torrimex.util.BorderType BorderStyle = BorderType.FIXED_DOUBLE;
 		
 
 		internal CounterProgressScreen()
@@ -51,7 +51,7 @@ using com.torrimex.rte.win;
 
 			// caption label - label used to show progress caption
 
-			mgControl = ConstructMgControl(util.MgControlType.CTRL_TYPE_LABEL, this, -1);
+			mgControl = ConstructMgControl(com.torrimex.util.MgControlType.CTRL_TYPE_LABEL, this, -1);
             CtrlTab.addControl(mgControl);
             n.NUM_4_LONG(FactorX);
             setProp(35, n.toXMLrecord());
@@ -131,7 +131,7 @@ using com.torrimex.rte.win;
             return new MgControl(type, task, parentControl);
         }
 
-        protected override MgControlBase ConstructMgControl(util.MgControlType type, MgFormBase parentMgForm, int parentControlIdx)
+        protected override MgControlBase ConstructMgControl(com.torrimex.util.MgControlType type, MgFormBase parentMgForm, int parentControlIdx)
         {
             return new MgControl(type, parentMgForm, parentControlIdx);
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using CommandType = com.torrimex.unipaas.gui.CommandType;
 using System.Windows.Forms;
 using System.Linq;
 using com.torrimex.unipaas.gui.low;

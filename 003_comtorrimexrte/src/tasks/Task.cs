@@ -12,6 +12,7 @@ using com.torrimex.unipaas.management.data;
 using com.torrimex.unipaas.gui;
 using com.torrimex.unipaas.management.events;
 using com.torrimex.unipaas.gui.low;
+using com.torrimex.rte.exp;
 
 namespace com.torrimex.rte.tasks
 {

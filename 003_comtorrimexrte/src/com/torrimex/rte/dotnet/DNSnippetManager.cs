@@ -13,7 +13,7 @@ using com.torrimex.unipaas.application;
 using Manager = com.torrimex.unipaas.Manager;
 using com.torrimex.util;
 
-namespace com.torrimex.rte.com.torrimex.rte.dotnet
+namespace com.torrimex.rte.dotnet
 {
     /// <summary>
     /// Loads compiled snippet assemblies from native memory, runs their "Snippet" methods and
@@ -154,8 +154,8 @@ namespace com.torrimex.rte.com.torrimex.rte.dotnet
         {
             // A new entry is created empty and then filled, and its index is what gets reported
             // back.
-            int dnObjectEntry = DNManager.getInstance().DNObjectsCollection.CreateEntry(null);
-            DNManager.getInstance().DNObjectsCollection.Update(dnObjectEntry, dnObject);
+            int dnObjectEntry = unipaas.dotnet.DNManager.getInstance().DNObjectsCollection.CreateEntry(null);
+            unipaas.dotnet.DNManager.getInstance().DNObjectsCollection.Update(dnObjectEntry, dnObject);
             return dnObjectEntry;
         }
 
