@@ -1,0 +1,380 @@
+// Part of the runtime's managed GUI framework (com.torrimex.unipaas), written here because only
+// 003 uses it: the GUI command queue and the thread that runs it.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using com.torrimex.unipaas.gui;
+using com.torrimex.unipaas.management.gui;
+using com.torrimex.unipaas.management.tasks;
+using com.torrimex.util;
+
+namespace com.torrimex.unipaas
+{
+	/// <summary>
+	/// The GUI thread: a hidden window created by Manager.Init; without it (no GUI started) work
+	/// runs on the calling thread.
+	/// </summary>
+	internal static class GuiThread
+	{
+		private static Form _mainWindow;
+
+		internal static void Init()
+		{
+			_mainWindow = new Form { ShowInTaskbar = false, Text = "RTE" };
+			IntPtr handle = _mainWindow.Handle; // creates the window, so Invoke can reach this thread
+		}
+
+		internal static bool IsGuiThread
+		{
+			get { return _mainWindow == null || !_mainWindow.InvokeRequired; }
+		}
+
+		internal static void Invoke(Action action, bool wait)
+		{
+			if (IsGuiThread)
+				action();
+			else if (wait)
+				_mainWindow.Invoke(action);
+			else
+				_mainWindow.BeginInvoke(action);
+		}
+
+		internal static T Invoke<T>(Func<T> func)
+		{
+			if (IsGuiThread)
+				return func();
+			return (T)_mainWindow.Invoke(func);
+		}
+	}
+
+	/// <summary>
+	/// Queues GUI commands from any thread; beginInvoke hands the queued ones to the GUI thread in
+	/// the order they were added.
+	/// </summary>
+	public static class Commands
+	{
+		private static readonly List<GuiCommand> _queue = new List<GuiCommand>();
+		private static readonly object _queueLock = new object();
+
+		internal class GuiCommand
+		{
+			internal CommandType Type;
+			internal object[] Args;
+		}
+
+		public static void addAsync(CommandType commandType, params object[] args)
+		{
+			lock (_queueLock)
+				_queue.Add(new GuiCommand { Type = commandType, Args = args ?? new object[] { null } });
+		}
+
+		public static void beginInvoke()
+		{
+			List<GuiCommand> commands;
+			lock (_queueLock)
+			{
+				if (_queue.Count == 0)
+					return;
+				commands = new List<GuiCommand>(_queue);
+				_queue.Clear();
+			}
+			GuiThread.Invoke(() => GuiCommandExecutor.Execute(commands), false);
+		}
+
+		/// <summary>
+		/// Runs the queued commands and waits for them.
+		/// </summary>
+		internal static void invoke()
+		{
+			List<GuiCommand> commands;
+			lock (_queueLock)
+			{
+				commands = new List<GuiCommand>(_queue);
+				_queue.Clear();
+			}
+			GuiThread.Invoke(() => GuiCommandExecutor.Execute(commands), true);
+		}
+
+		internal static string GetText(GuiMgControl ctrl)
+		{
+			invoke();
+			return GuiThread.Invoke(() => { Control c = ctrl.MapObject as Control; return c != null ? c.Text : null; });
+		}
+
+		public static int messageBox(GuiMgForm parent, string title, string message, int style)
+		{
+			invoke();
+			return GuiThread.Invoke(() => (int)MessageBox.Show(parent != null ? parent.MapObject as IWin32Window : null, message, title, (MessageBoxButtons)(style & 0x0F)));
+		}
+
+		public static void MapWidget(object obj)
+		{
+		}
+
+		public static void ActivateForm(GuiMgForm form)
+		{
+			if (form != null)
+			{
+				addAsync(CommandType.SET_FULL_FOCUS, form, true);
+				beginInvoke();
+			}
+		}
+
+		public static void ShowContextMenu(GuiMgControl ctrl, GuiMgForm form, int left, int top, int line)
+		{
+		}
+
+		public static void processMnemonic(object mapObject, int keyCode)
+		{
+		}
+
+		public static void OpenFormDesigner(GuiMgForm form, bool adminMode)
+		{
+		}
+
+		public static bool IsTableInMultimark(GuiMgControl table)
+		{
+			return false;
+		}
+
+		public static int GetHiddenRowsCountInTable(GuiMgControl table)
+		{
+			return 0;
+		}
+
+		public static bool canFocus(GuiMgControl ctrl)
+		{
+			invoke();
+			return GuiThread.Invoke(() => { Control c = ctrl.MapObject as Control; return c != null && c.CanFocus; });
+		}
+	}
+
+	/// <summary>
+	/// Runs GUI commands on the GUI thread over WinForms windows and controls; the form or control
+	/// object keeps its window in MapObject. Commands for features this layer does not draw
+	/// (tables, menus, trees) are accepted and change nothing.
+	/// </summary>
+	internal static class GuiCommandExecutor
+	{
+		private static readonly log4net.ILog Log = log4net.LogManager.GetLogger(typeof(GuiCommandExecutor));
+
+		internal static void Execute(List<Commands.GuiCommand> commands)
+		{
+			foreach (Commands.GuiCommand command in commands)
+			{
+				try
+				{
+					Execute(command.Type, command.Args);
+				}
+				catch (Exception ex)
+				{
+					Log.Error("GUI command " + command.Type + " failed", ex);
+					Events.WriteExceptionToLog(ex);
+				}
+			}
+		}
+
+		private static Control ControlOf(object obj)
+		{
+			if (obj is GuiMgForm)
+				return ((GuiMgForm)obj).MapObject as Control;
+			if (obj is GuiMgControl)
+				return ((GuiMgControl)obj).MapObject as Control;
+			return null;
+		}
+
+		private static void Execute(CommandType type, object[] args)
+		{
+			object obj = args.Length > 0 ? args[0] : null;
+			Control control = ControlOf(obj);
+			switch (type)
+			{
+				case CommandType.OPEN:
+					OpenForm((GuiMgForm)args[1], (string)args[3]);
+					break;
+
+				case CommandType.CONSTRUCT_MG_CONTROL:
+					ConstructControl((GuiMgForm)args[0], (GuiMgControl)args[1]);
+					break;
+
+				case CommandType.SET_TEXT:
+				case CommandType.SET_FORM_TITLE:
+					if (control != null)
+						control.Text = (string)args[2];
+					break;
+
+				case CommandType.MOVE_FORM:
+					if (control != null)
+					{
+						int x = (int)args[2], y = (int)args[3], w = (int)args[4], h = (int)args[5];
+						if (control is Form)
+							((Form)control).ClientSize = new Size(w, h);
+						else
+							control.Bounds = new Rectangle(x, y, w, h);
+					}
+					break;
+
+				case CommandType.PROP_SET_VISIBLE:
+					if (control != null && !(control is Form))
+						control.Visible = (bool)args[args.Length - 1];
+					break;
+
+				case CommandType.PROP_SET_ENABLE:
+					if (control != null)
+						control.Enabled = (bool)args[args.Length - 1];
+					break;
+
+				case CommandType.PROP_SET_READ_ONLY:
+					if (control is TextBox)
+						((TextBox)control).ReadOnly = (bool)args[args.Length - 1];
+					break;
+
+				case CommandType.SHOW:
+				case CommandType.SHOW_WINDOW:
+					if (control is Form && !control.IsDisposed)
+						((Form)control).Show();
+					break;
+
+				case CommandType.TOFRONT:
+				case CommandType.BRING_TO_TOP:
+				case CommandType.SET_FULL_FOCUS:
+					if (control is Form && control.Visible)
+						((Form)control).Activate();
+					break;
+
+				case CommandType.PARK_CTRL:
+				case CommandType.XPARK:
+					if (control != null && control.CanFocus)
+						control.Focus();
+					break;
+
+				case CommandType.SET_SELECTION:
+					if (control is TextBox)
+					{
+						TextBox textBox = (TextBox)control;
+						int start = (int)args[1], end = (int)args[2];
+						if (end < 0)
+							textBox.SelectAll();
+						else
+							textBox.Select(start, Math.Max(0, end - start));
+					}
+					break;
+
+				case CommandType.SET_UNSELECT:
+					if (control is TextBox)
+						((TextBox)control).SelectionLength = 0;
+					break;
+
+				case CommandType.SET_STATUS_BAR_TEXT:
+					if (control is Form)
+						StatusLabelOf((Form)control).Text = (string)args[2];
+					break;
+
+				case CommandType.ACCESS_CLOSE:
+				case CommandType.REMOVE_FORM_COMPLETELY:
+				case CommandType.REMOVE_CONTROL:
+					if (control is Form)
+					{
+						((GuiMgForm)obj).MapObject = null;
+						control.Dispose();
+					}
+					break;
+
+				case CommandType.START_TIMER:
+					((MgTimer)obj).Start();
+					break;
+
+				case CommandType.STOP_TIMER:
+					((MgTimer)obj).Stop();
+					break;
+
+				default:
+					// not drawn by this layer
+					break;
+			}
+		}
+
+		private static void OpenForm(GuiMgForm form, string title)
+		{
+			if (form.MapObject != null)
+				return;
+			Form window = new Form { Text = title, KeyPreview = true, StartPosition = FormStartPosition.CenterScreen };
+			window.Tag = form;
+			form.MapObject = window;
+			window.FormClosing += (sender, e) =>
+			{
+				// the runtime decides: the form is closed by the core through ACCESS_CLOSE
+				if (form.MapObject != null && e.CloseReason == CloseReason.UserClosing)
+					e.Cancel = !Events.OnFormClose(form);
+			};
+			window.Activated += (sender, e) =>
+			{
+				if (Events.OnFormActivateEvent != null)
+					Events.OnFormActivateEvent(form);
+			};
+		}
+
+		private static Label StatusLabelOf(Form window)
+		{
+			foreach (Control c in window.Controls)
+				if (c is StatusStrip)
+					return null;
+			Label status = null;
+			foreach (Control c in window.Controls)
+				if (c is Label && "status".Equals(c.Name))
+					status = (Label)c;
+			if (status == null)
+			{
+				status = new Label { Name = "status", Dock = DockStyle.Bottom, BorderStyle = BorderStyle.Fixed3D };
+				window.Controls.Add(status);
+			}
+			return status;
+		}
+
+		private static void ConstructControl(GuiMgForm form, GuiMgControl ctrl)
+		{
+			Control window = form.MapObject as Control;
+			Control control;
+			switch (ctrl.Type)
+			{
+				case MgControlType.CTRL_TYPE_TEXT:
+					control = new TextBox();
+					break;
+				case MgControlType.CTRL_TYPE_BUTTON:
+					Button button = new Button();
+					button.Click += (s, e) => Events.OnSelection("1", ctrl, 0, true);
+					control = button;
+					break;
+				case MgControlType.CTRL_TYPE_CHECKBOX:
+					control = new CheckBox();
+					break;
+				default:
+					control = new Label { AutoSize = false };
+					break;
+			}
+			control.Name = ctrl.Name;
+			control.Tag = ctrl;
+			control.KeyDown += (s, e) =>
+			{
+				// navigation keys go to the runtime, which moves the focus itself
+				if (e.KeyCode == Keys.Tab || e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape)
+				{
+					Modifiers modifier = e.Shift ? Modifiers.SHIFT : (e.Control ? Modifiers.CTRL : (e.Alt ? Modifiers.ALT : Modifiers.NONE));
+					e.Handled = Events.OnKeyDown(ctrl.GetForm(), ctrl, modifier, (int)e.KeyCode, null, false);
+					e.SuppressKeyPress = e.Handled;
+				}
+			};
+			control.PreviewKeyDown += (s, e) =>
+			{
+				if (e.KeyCode == Keys.Tab)
+					e.IsInputKey = true;
+			};
+			control.GotFocus += (s, e) => Events.OnFocus(ctrl, 0, false);
+			ctrl.MapObject = control;
+			if (window != null)
+				window.Controls.Add(control);
+		}
+	}
+}

@@ -1,0 +1,238 @@
+// Part of the runtime's managed GUI framework (com.torrimex.unipaas), written here because only
+// 003 uses it: the events the GUI layer raises and the runtime handles.
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using com.torrimex.unipaas.gui;
+using com.torrimex.unipaas.gui.low;
+using com.torrimex.unipaas.management.data;
+using com.torrimex.unipaas.management.gui;
+using com.torrimex.unipaas.management.tasks;
+using com.torrimex.util;
+
+namespace com.torrimex.unipaas
+{
+	/// <summary>
+	/// Static events between the GUI layer and the runtime. Each XEvent has its XDelegate; the
+	/// Onxxx helpers raise them and return a neutral value when nothing is subscribed.
+	/// </summary>
+	public static class Events
+	{
+		public delegate void FocusDelegate(GuiMgControl guiMgCtrl, int line, bool isProduceClick, bool onMultiMark);
+		public static event FocusDelegate FocusEvent;
+		public delegate void BrowserStatusTxtChangeDelegate(GuiMgControl guiMgCtrl, String text);
+		public static event BrowserStatusTxtChangeDelegate BrowserStatusTxtChangeEvent;
+		public delegate void BrowserExternalDelegate(GuiMgControl guiMgCtrl, String text);
+		public static event BrowserExternalDelegate BrowserExternalEvent;
+		public delegate void DisposeDelegate(GuiMgForm form);
+		public static event DisposeDelegate DisposeEvent;
+		public delegate void EnableCutCopyDelegate(GuiMgControl ctrl, bool enable);
+		public static event EnableCutCopyDelegate EnableCutCopyEvent;
+		public delegate void SelectionDelegate(String val, GuiMgControl guiMgCtrl, int line, bool produceClick);
+		public static event SelectionDelegate SelectionEvent;
+		public delegate void TimerDelegate(MgTimer mgTimer);
+		public static event TimerDelegate TimerEvent;
+		public delegate bool ScrollTableDelegate(Object guiMgObject, int line, int rowsToScroll, bool isPageScroll, bool isTableScroll, bool isRaisedByMouseWheel, bool isRaisedByCtxMenu);
+		public static event ScrollTableDelegate ScrollTableEvent;
+		public delegate void TableResizeDelegate(GuiMgControl ctrl, int newRowsInPage);
+		public static event TableResizeDelegate TableResizeEvent;
+		public delegate void TableReorderDelegate(GuiMgControl guiMgCtrl, List<GuiMgControl> guiTabOrderList);
+		public static event TableReorderDelegate TableReorderEvent;
+		public delegate void NonParkableLastParkedCtrlDelegate(GuiMgControl ctrl);
+		public static event NonParkableLastParkedCtrlDelegate NonParkableLastParkedCtrlEvent;
+		public delegate object GetResourceObjectDelegate(string resourceName);
+		public static event GetResourceObjectDelegate GetResourceObjectEvent;
+		public delegate ITask GetMainProgramDelegate(long contextID, int ctlIdx);
+		public static event GetMainProgramDelegate GetMainProgramEvent;
+		public delegate void DotNetDelegate(Object sender, GuiMgControl mgControl, string eventName, Object[] parameters);
+		public static event DotNetDelegate DotNetEvent;
+		public delegate void DVControlRowChangedDelegate(object dataTable, int rowIdx, int posIsn);
+		public static event DVControlRowChangedDelegate DVControlRowChangedEvent;
+		public delegate void DVControlColumnValueChangedDelegate(object dataTable, int columnId, int dnKey);
+		public static event DVControlColumnValueChangedDelegate DVControlColumnValueChangedEvent;
+		public delegate void MenuProgramSelectionDelegate(long contextID, MenuEntryProgram menuEntryProgram, GuiMgForm activeForm, bool activatedFromMdiFrame);
+		public static event MenuProgramSelectionDelegate MenuProgramSelectionEvent;
+		public delegate void MenuEventSelectionDelegate(long contextID, MenuEntryEvent menuEntryEvent, GuiMgForm activeForm, int ctlIdx);
+		public static event MenuEventSelectionDelegate MenuEventSelectionEvent;
+		public delegate void MenuOSCommandSelectionDelegate(long contextID, MenuEntryOSCommand osCommandMenuEntry, GuiMgForm activeForm);
+		public static event MenuOSCommandSelectionDelegate MenuOSCommandSelectionEvent;
+		public delegate void MenuWindowSelectionDelegate(MenuEntryWindowMenu menuEntry);
+		public static event MenuWindowSelectionDelegate MenuWindowSelectionEvent;
+		public delegate bool IsBatchRunningInContextDelegate(long contextID);
+		public static event IsBatchRunningInContextDelegate IsBatchRunningInContextEvent;
+		public delegate bool BeforeContextMenuDelegate(GuiMgControl guiMgControl, int line, bool onMultiMark);
+		public static event BeforeContextMenuDelegate BeforeContextMenuEvent;
+		public delegate void OnOpenContextMenuDelegate(GuiMgControl guiMgControl, GuiMgForm guiMgForm, int left, int top, int line);
+		public static event OnOpenContextMenuDelegate OnOpenContextMenuEvent;
+		public delegate bool IsFormLockAllowedDelegate();
+		public static event IsFormLockAllowedDelegate IsFormLockAllowedEvent;
+		public delegate void WriteExceptionToLogDelegate(String message);
+		public static event WriteExceptionToLogDelegate WriteExceptionToLogEvent;
+		public delegate void WriteErrorToLogDelegate(String message);
+		public static event WriteErrorToLogDelegate WriteErrorToLogEvent;
+		public delegate void WriteWarningToLogDelegate(String message);
+		public static event WriteWarningToLogDelegate WriteWarningToLogEvent;
+		public delegate bool ShouldLogDelegate(Logger.LogLevels logLevel);
+		public static event ShouldLogDelegate ShouldLogEvent;
+		public delegate void WriteDevToLogDelegate(String message);
+		public static event WriteDevToLogDelegate WriteDevToLogEvent;
+		public delegate void WriteGuiToLogDelegate(String message);
+		public static event WriteGuiToLogDelegate WriteGuiToLogEvent;
+		public delegate String GetMessageStringDelegate(String messageID);
+		public static event GetMessageStringDelegate GetMessageStringEvent;
+		public delegate String TranslateLogicalNameDelegate(String logicalName);
+		public static event TranslateLogicalNameDelegate TranslateLogicalNameEvent;
+		public delegate String TranslateDelegate(String fromString);
+		public static event TranslateDelegate TranslateEvent;
+		public delegate void WideDelegate(GuiMgControl guiMgCtrl);
+		public static event WideDelegate WideEvent;
+		public delegate void CollapseDelegate(GuiMgControl guiMgCtrl, int line);
+		public static event CollapseDelegate CollapseEvent;
+		public delegate void ExpandDelegate(GuiMgControl guiMgCtrl, int line);
+		public static event ExpandDelegate ExpandEvent;
+		public delegate void EditNodeDelegate(GuiMgControl guiMgCtrl, int line);
+		public static event EditNodeDelegate EditNodeEvent;
+		public delegate void EditNodeExitDelegate(GuiMgControl guiMgCtrl, int line);
+		public static event EditNodeExitDelegate EditNodeExitEvent;
+		public delegate void TreeNodeSelectChangeDelegate(GuiMgControl guiMgCtrl, int currNode, int nextNode);
+		public static event TreeNodeSelectChangeDelegate TreeNodeSelectChangeEvent;
+		public delegate bool TreeHandleKeyDownDelegate(Keys keyCode);
+		public static event TreeHandleKeyDownDelegate TreeHandleKeyDownEvent;
+		public delegate void PrintPreviewSetCursorDelegate(IntPtr prnPrevData);
+		public static event PrintPreviewSetCursorDelegate PrintPreviewSetCursorEvent;
+		public delegate void PrintPreviewStartDelegate(long contextID, IntPtr ioPtr, int copies, bool enablePDlg, IntPtr hWnd);
+		public static event PrintPreviewStartDelegate PrintPreviewStartEvent;
+		public delegate void PrintPreviewUpdateDelegate(IntPtr prnPrevData);
+		public static event PrintPreviewUpdateDelegate PrintPreviewUpdateEvent;
+		public delegate void CreateRichWindowDelegate(long contextID, IntPtr ctrlPtr, IntPtr prmPtr, uint style, uint dwExStyle);
+		public static event CreateRichWindowDelegate CreateRichWindowEvent;
+		public delegate IntPtr CreateGuiWindowDelegate(uint exStyle, string className, string windowName, uint style, int x, int y, int width, int height, IntPtr hwndParent, IntPtr hMenu, IntPtr hInstance, IntPtr lParam);
+		public static event CreateGuiWindowDelegate CreateGuiWindowEvent;
+		public delegate void DestroyGuiWindowDelegate(IntPtr hWndPtr);
+		public static event DestroyGuiWindowDelegate DestroyGuiWindowEvent;
+		public delegate int ShowPrintDialogDelegate(IntPtr gpd);
+		public static event ShowPrintDialogDelegate ShowPrintDialogEvent;
+		public delegate void PrintPreviewCloseDelegate(IntPtr printPreviewData);
+		public static event PrintPreviewCloseDelegate PrintPreviewCloseEvent;
+		public delegate String GetDataViewContentDelegate(TaskBase task, int generation, String taskVarList, DataViewOutputType outputType, int destinationDataSourceNumber, String listIndexesOfDestinationSelectedFields);
+		public static event GetDataViewContentDelegate GetDataViewContentEvent;
+		public delegate int InvokeUDPDelegate(double contextId);
+		public static event InvokeUDPDelegate InvokeUDPEvent;
+		public delegate bool ShouldBlockMouseEventsDelegate(GuiMgControl guiMgCtrl);
+		public static event ShouldBlockMouseEventsDelegate ShouldBlockMouseEventsEvent;
+		public delegate RuntimeContextBase GetRuntimeContextDelegate(long contextID);
+		public static event GetRuntimeContextDelegate GetRuntimeContextEvent;
+		public delegate long GetContextIDDelegate(GuiMgForm guiMgForm);
+		public static event GetContextIDDelegate GetContextIDEvent;
+		public delegate void SaveLastClickedCtrlDelegate(GuiMgControl guiMgControl, String ctrlName);
+		public static event SaveLastClickedCtrlDelegate SaveLastClickedCtrlEvent;
+		public delegate void SaveLastClickInfoDelegate(GuiMgForm guiMgForm, String controlName, int X, int Y, int offsetX, int offsetY, bool LastClickCoordinatesAreInPixels);
+		public static event SaveLastClickInfoDelegate SaveLastClickInfoEvent;
+		public delegate void DNControlValueChangedDelegate(GuiMgControl guiMgCtrl, int line);
+		public static event DNControlValueChangedDelegate DNControlValueChangedEvent;
+		public delegate void ShowFormDelegate(GuiMgForm guiMgForm);
+		public static event ShowFormDelegate ShowFormEvent;
+		public delegate void OnFormActivateDelegate(GuiMgForm guiMgForm);
+		public static event OnFormActivateDelegate OnFormActivateEvent;
+		public delegate void OnZoomDelegate(GuiMgForm guiMgForm, int zoomPercent);
+		public static event OnZoomDelegate OnZoomEvent;
+		public delegate void OnNCActivateDelegate(GuiMgForm guiMgForm);
+		public static event OnNCActivateDelegate OnNCActivateEvent;
+		public delegate void SetModalDelegate(MgFormBase mgForm, bool on);
+		public static event SetModalDelegate SetModalEvent;
+		public delegate void InitWindowListMenuItemsDelegate(GuiMgForm guiMgForm, object obj, MenuStyle menuStyle);
+		public static event InitWindowListMenuItemsDelegate InitWindowListMenuItemsEvent;
+		public delegate void HandleKeyUpMessageDelegate(GuiMgForm guiMgForm, int keyCode);
+		public static event HandleKeyUpMessageDelegate HandleKeyUpMessageEvent;
+		public delegate bool OnIsLogonRTLDelegate();
+		public static event OnIsLogonRTLDelegate OnIsLogonRTLEvent;
+		public delegate bool OnIsSpecialEngLogonDelegate();
+		public static event OnIsSpecialEngLogonDelegate OnIsSpecialEngLogonEvent;
+		public delegate bool OnIsSpecialIgnoreButtonFormatDelegate();
+		public static event OnIsSpecialIgnoreButtonFormatDelegate OnIsSpecialIgnoreButtonFormatEvent;
+		public delegate void CopyDataDelegate(GuiMgForm guiMgForm, System.IntPtr copyData);
+		public static event CopyDataDelegate CopyDataEvent;
+		public delegate void HelpInVokedOnMenuDelegate(GuiMenuEntry menuEntry, GuiMgForm activeForm);
+		public static event HelpInVokedOnMenuDelegate HelpInVokedOnMenuEvent;
+		public delegate void HelpCloseDelegate(GuiMgForm activeForm);
+		public static event HelpCloseDelegate HelpCloseEvent;
+		public delegate void CutDelegate(GuiMgControl guiMgCtrl);
+		public static event CutDelegate CutEvent;
+		public delegate void CopyDelegate(GuiMgControl guiMgCtrl);
+		public static event CopyDelegate CopyEvent;
+		public delegate void PasteDelegate(GuiMgControl guiMgCtrl);
+		public static event PasteDelegate PasteEvent;
+		public delegate void ClearDelegate(GuiMgControl guiMgCtrl);
+		public static event ClearDelegate ClearEvent;
+		public delegate void UndoDelegate(GuiMgControl guiMgCtrl);
+		public static event UndoDelegate UndoEvent;
+		public delegate bool ShouldAddEnterAsKeyDelegate();
+		public static event ShouldAddEnterAsKeyDelegate ShouldAddEnterAsKeyEvent;
+		public delegate bool CanTreeClickBeSkippedOnMouseDownDelegate();
+		public static event CanTreeClickBeSkippedOnMouseDownDelegate CanTreeClickBeSkippedOnMouseDownEvent;
+		public delegate bool ShouldBlockUIDelegate();
+		public static event ShouldBlockUIDelegate ShouldBlockUIEvent;
+		public delegate long GetEventTimeDelegate();
+		public static event GetEventTimeDelegate GetEventTimeEvent;
+		public delegate bool ControlFontOrientationSupportCheckDelegate();
+		public static event ControlFontOrientationSupportCheckDelegate ControlFontOrientationSupportCheckEvent;
+		public delegate void AllowFormsLockSetDelegate(bool val);
+		public static event AllowFormsLockSetDelegate AllowFormsLockSetEvent;
+		public delegate bool AllowFormsLockGetDelegate();
+		public static event AllowFormsLockGetDelegate AllowFormsLockGetEvent;
+
+		public delegate bool KeyDownDelegate(GuiMgForm guiMgForm, GuiMgControl guiMgCtrl, Modifiers modifier, int keyCode, int start, int end, string text, ImeParam im, bool isActChar, string suggestedValue, bool comboIsDropDown, bool handled);
+		public static event KeyDownDelegate KeyDownEvent;
+		public delegate bool FormCloseDelegate(GuiMgForm guiMgForm);
+		public static event FormCloseDelegate FormCloseEvent;
+
+		internal static bool OnKeyDown(GuiMgForm form, GuiMgControl ctrl, Modifiers modifier, int keyCode, string text, bool isActChar)
+		{
+			return KeyDownEvent != null && KeyDownEvent(form, ctrl, modifier, keyCode, 0, 0, text, null, isActChar, null, false, false);
+		}
+
+		internal static bool OnFormClose(GuiMgForm form)
+		{
+			return FormCloseEvent == null || FormCloseEvent(form);
+		}
+
+		internal static void OnTimer(MgTimer timer)
+		{
+			if (TimerEvent != null)
+				TimerEvent(timer);
+		}
+
+		internal static void OnFocus(GuiMgControl ctrl, int line, bool isProduceClick)
+		{
+			if (FocusEvent != null)
+				FocusEvent(ctrl, line, isProduceClick, false);
+		}
+
+		internal static void OnSelection(string val, GuiMgControl ctrl, int line, bool produceClick)
+		{
+			if (SelectionEvent != null)
+				SelectionEvent(val, ctrl, line, produceClick);
+		}
+
+		internal static void WriteExceptionToLog(string msg)
+		{
+			if (WriteExceptionToLogEvent != null)
+				WriteExceptionToLogEvent(msg);
+		}
+
+		internal static void WriteExceptionToLog(Exception ex)
+		{
+			WriteExceptionToLog(ex.Message);
+		}
+
+		internal static string Translate(string s)
+		{
+			return TranslateEvent != null ? TranslateEvent(s) : s;
+		}
+
+		internal static long GetEventTime()
+		{
+			return GetEventTimeEvent != null ? GetEventTimeEvent() : 0;
+		}
+	}
+}

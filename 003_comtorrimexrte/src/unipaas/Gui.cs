@@ -1,0 +1,127 @@
+// Part of the runtime's managed GUI framework (com.torrimex.unipaas), written here because only
+// 003 uses it: the objects the GUI layer knows forms, controls and menus by.
+using System;
+using com.torrimex.util;
+
+namespace com.torrimex.unipaas.gui
+{
+	/// <summary>
+	/// A form as the GUI layer sees it; MapObject is its window.
+	/// </summary>
+	public class GuiMgForm
+	{
+		public object MapObject { get; set; }
+
+		public object getMapObject()
+		{
+			return MapObject;
+		}
+	}
+
+	/// <summary>
+	/// A control as the GUI layer sees it; MapObject is its window.
+	/// </summary>
+	public class GuiMgControl
+	{
+		public object MapObject { get; set; }
+		public MgControlType Type { get; set; }
+		public string Name { get; set; }
+		public GuiMgControl ConnectedControl { get; set; }
+
+		public virtual GuiMgForm GetForm()
+		{
+			return null;
+		}
+
+		public bool isComboBox()
+		{
+			return Type == MgControlType.CTRL_TYPE_COMBO_LIST;
+		}
+
+		public bool isListBox()
+		{
+			return Type == MgControlType.CTRL_TYPE_LIST;
+		}
+	}
+
+	public class GuiMgMenu
+	{
+	}
+
+	public class GuiMenuEntry
+	{
+		public string TextMLS { get; set; }
+		public int Help { get; set; }
+	}
+}
+
+namespace com.torrimex.unipaas.gui.low
+{
+	/// <summary>
+	/// Input method details of a keyboard message.
+	/// </summary>
+	public class ImeParam
+	{
+		public IntPtr HWnd { get; private set; }
+		public int Msg { get; private set; }
+		public IntPtr WParam { get; private set; }
+		public IntPtr LParam { get; private set; }
+		public char CompChar { get; private set; }
+		public bool isComposition { get; private set; }
+		public bool isCandidateWin { get; private set; }
+
+		public ImeParam(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam, char compChar, bool composition, bool candidateWin)
+		{
+			HWnd = hWnd;
+			Msg = msg;
+			WParam = wParam;
+			LParam = lParam;
+			CompChar = compChar;
+			isComposition = composition;
+			isCandidateWin = candidateWin;
+		}
+	}
+
+	/// <summary>
+	/// Process-wide GUI settings.
+	/// </summary>
+	public class GUIMain
+	{
+		private static readonly GUIMain _instance = new GUIMain();
+
+		public object Filter { get; set; }
+		internal char ExtendedKeyboardBuffering { get; private set; }
+		internal bool SpecialAcceleratorTiming { get; private set; }
+		internal bool SpecialEditOwnerDrawBorder { get; private set; }
+
+		public static GUIMain getInstance()
+		{
+			return _instance;
+		}
+
+		public void AllowExtendedKeyboardBuffering(char mode)
+		{
+			ExtendedKeyboardBuffering = mode;
+		}
+
+		public void SetSpecialAcceleratorTiming()
+		{
+			SpecialAcceleratorTiming = true;
+		}
+
+		public void SetSpecialEditOwnerDrawBorder()
+		{
+			SpecialEditOwnerDrawBorder = true;
+		}
+	}
+}
+
+namespace com.torrimex.unipaas.gui.low.filtering
+{
+	/// <summary>
+	/// Message filter of the online runtime: messages pass unchanged.
+	/// </summary>
+	public class OnlineFilter
+	{
+	}
+}

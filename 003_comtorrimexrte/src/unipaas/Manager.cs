@@ -1,0 +1,193 @@
+// Part of the runtime's managed GUI framework (com.torrimex.unipaas), written here because only
+// 003 uses it: the GUI manager the runtime drives.
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using com.torrimex.unipaas.gui;
+using com.torrimex.unipaas.gui.low;
+using com.torrimex.unipaas.management.env;
+using com.torrimex.unipaas.management.events;
+using com.torrimex.unipaas.management.gui;
+using com.torrimex.unipaas.management.tasks;
+using com.torrimex.util;
+
+namespace com.torrimex.unipaas
+{
+	/// <summary>
+	/// Entry point of the GUI layer: its thread, its settings and the operations the runtime asks
+	/// of the forms and controls.
+	/// </summary>
+	public static class Manager
+	{
+		private static readonly log4net.ILog Log = log4net.LogManager.GetLogger(typeof(Manager));
+
+		[ThreadStatic]
+		private static long _currentContextID;
+
+		public static IEnvironment Environment { get; set; }
+		public static IEventsManager EventsManager { get; set; }
+		public static IMGDataTable MGDataTable { get; set; }
+		public static UtilDateJpn UtilImeJpn { get; set; }
+		public static MenuManager MenuManager { get; private set; } = new MenuManager();
+		public static TextMaskEditor TextMaskEditor { get; private set; } = new TextMaskEditor();
+		private static readonly FontsTable _fontsTable = new FontsTable();
+		private static readonly ColorsTable _colorsTable = new ColorsTable();
+		private static object _clipboardData;
+
+		/// <summary>
+		/// Creates the hidden main window of the GUI thread; commands queued from the worker thread
+		/// are run through it.
+		/// </summary>
+		public static void Init(bool useWindowsXPThemes, object startupImage)
+		{
+			if (useWindowsXPThemes)
+				Application.EnableVisualStyles();
+			GuiThread.Init();
+		}
+
+		/// <summary>
+		/// Runs the GUI message loop until Exit is called.
+		/// </summary>
+		public static void MessageLoop()
+		{
+			Application.Run(new ApplicationContext());
+		}
+
+		public static void Exit()
+		{
+			GuiThread.Invoke(() => Application.ExitThread(), false);
+		}
+
+		public static void SetProcessDPIAwareness()
+		{
+		}
+
+		public static void SetCurrentContextID(long contextID)
+		{
+			_currentContextID = contextID;
+		}
+
+		/// <summary>
+		/// The context set on this thread, else the one of the form being handled.
+		/// </summary>
+		public static long GetCurrentContextID()
+		{
+			return _currentContextID;
+		}
+
+		public static RuntimeContextBase GetCurrentRuntimeContext()
+		{
+			return Events.GetRuntimeContextEvent != null ? Events.GetRuntimeContextEvent(GetCurrentContextID()) : null;
+		}
+
+		public static FontsTable GetFontsTable()
+		{
+			return _fontsTable;
+		}
+
+		public static ColorsTable GetColorsTable()
+		{
+			return _colorsTable;
+		}
+
+		/// <summary>
+		/// Opens the form and creates its controls, then shows it.
+		/// </summary>
+		public static void OpenForm(MgFormBase form)
+		{
+			form.Open();
+			Commands.beginInvoke();
+		}
+
+		public static void DoFirstRefreshTable(MgFormBase form)
+		{
+			if (form.HasTable())
+				Commands.addAsync(CommandType.TABLE_REFRESH, form.getTableCtrl());
+			Commands.beginInvoke();
+		}
+
+		/// <summary>
+		/// Closes the form on the GUI thread.
+		/// </summary>
+		public static void Abort(MgFormBase form, object reserved)
+		{
+			if (form == null)
+				return;
+			form.Opened = false;
+			Commands.addAsync(CommandType.ACCESS_CLOSE, form);
+			Commands.beginInvoke();
+		}
+
+		/// <summary>
+		/// Parks on the control (or on the task's form when there is none).
+		/// </summary>
+		public static void SetFocus(ITask task, MgControlBase ctrl, int line, bool activateForm)
+		{
+			if (ctrl != null)
+			{
+				Commands.addAsync(CommandType.PARK_CTRL, ctrl, line, activateForm);
+			}
+			else if (task != null && ((TaskBase)task).getForm() != null)
+			{
+				Commands.addAsync(CommandType.SET_FULL_FOCUS, ((TaskBase)task).getForm().getTopMostForm(), activateForm);
+			}
+		}
+
+		public static void SetSelect(MgControlBase ctrl)
+		{
+			Commands.addAsync(CommandType.SET_SELECTION, ctrl, 0, -1);
+		}
+
+		public static void SetSelection(MgControlBase ctrl, int start, int end, int caretPos)
+		{
+			Commands.addAsync(CommandType.SET_SELECTION, ctrl, start, end);
+		}
+
+		public static void SetUnselect(MgControlBase ctrl)
+		{
+			Commands.addAsync(CommandType.SET_UNSELECT, ctrl);
+		}
+
+		/// <summary>
+		/// The text the control shows now, read on the GUI thread.
+		/// </summary>
+		public static string GetCtrlVal(MgControlBase ctrl)
+		{
+			return Commands.GetText(ctrl);
+		}
+
+		public static void ClearStatusBar(ITask task)
+		{
+			MgFormBase form = ((TaskBase)task).getForm();
+			if (form != null)
+				form.UpdateStatusBar(0, "", false);
+		}
+
+		public static object ClipboardRead()
+		{
+			return _clipboardData;
+		}
+
+		public static void ClipboardWrite(MgControlBase ctrl, object data)
+		{
+			_clipboardData = data;
+		}
+
+		public static void StoreLastOrphanFormInFrame(MgFormBase form, bool store)
+		{
+		}
+
+		public static void ShowWindowHelp(string filePath, HelpCommand helpCmd, string helpKey)
+		{
+			Log.InfoFormat("help requested: {0} {1} {2}", filePath, helpCmd, helpKey);
+		}
+
+		public static void DragSetData(MgControlBase ctrl, int line)
+		{
+		}
+
+		public static void BeginDrag(MgControlBase ctrl, MgFormBase form, int line)
+		{
+		}
+	}
+}
