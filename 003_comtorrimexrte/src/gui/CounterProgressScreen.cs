@@ -5,6 +5,7 @@ using util;
 using dotnetwrapper;
 using guiDotNetWrapper;
 using com.torrimex;
+using com.torrimex.util;
 using com.torrimex.unipaas;
 using com.torrimex.unipaas.management.gui;
 using com.torrimex.unipaas.management.tasks;

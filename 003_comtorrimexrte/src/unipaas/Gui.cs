@@ -44,19 +44,6 @@ namespace com.torrimex.unipaas.gui
 		}
 	}
 
-	public class GuiMgMenu
-	{
-	}
-
-	public class GuiMenuEntry
-	{
-		public string TextMLS { get; set; }
-		public int Help { get; set; }
-	}
-}
-
-namespace com.torrimex.unipaas.gui.low
-{
 	/// <summary>
 	/// Input method details of a keyboard message.
 	/// </summary>
@@ -82,6 +69,19 @@ namespace com.torrimex.unipaas.gui.low
 		}
 	}
 
+	public class GuiMgMenu
+	{
+	}
+
+	public class GuiMenuEntry
+	{
+		public string TextMLS { get; set; }
+		public int Help { get; set; }
+	}
+}
+
+namespace com.torrimex.unipaas.gui.low
+{
 	/// <summary>
 	/// Process-wide GUI settings.
 	/// </summary>

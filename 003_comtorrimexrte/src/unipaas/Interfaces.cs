@@ -1,7 +1,7 @@
 // Part of the runtime's managed GUI framework (com.torrimex.unipaas), written here because only
 // 003 uses it: the interfaces through which the GUI layer calls back into the runtime.
 using System;
-using com.torrimex.unipaas.gui.low;
+using com.torrimex.unipaas.gui;
 using com.torrimex.unipaas.management.gui;
 using com.torrimex.unipaas.management.tasks;
 

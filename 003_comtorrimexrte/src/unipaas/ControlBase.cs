@@ -1,0 +1,384 @@
+// Part of the runtime's managed GUI framework (com.torrimex.unipaas), written here because only
+// 003 uses it: the control of a form.
+using System;
+using System.Collections.Generic;
+using com.torrimex.unipaas.gui;
+using com.torrimex.unipaas.management.data;
+using com.torrimex.unipaas.management.tasks;
+using com.torrimex.util;
+using com.torrimex.util.Xml;
+
+namespace com.torrimex.unipaas.management.gui
+{
+	/// <summary>
+	/// A control: read from a "control" tag (type letter, name, x, y, width, height, text,
+	/// field, picture), bound to a task field, and shown and read through GUI commands.
+	/// </summary>
+	public abstract class MgControlBase : GuiMgControl, PropParent
+	{
+		private readonly PropTable _props = new PropTable();
+		protected MgFormBase _parentMgForm;
+		protected int _ditIdx;
+		protected int veeIndx = -1;
+		protected Field _field;
+		protected string _picture;
+		private string _value;
+		private bool _isNull;
+		private string _prevValue;
+		private bool _prevIsNull;
+		private int _parentControlIdx = -1;
+
+		public int X { get; set; }
+		public int Y { get; set; }
+		public int Width { get; set; }
+		public int Height { get; set; }
+		public string Text { get; set; }
+		public StorageAttribute DataType { get; protected set; }
+		public bool IsRepeatable { get; protected set; }
+		public bool IsTableHeaderChild { get; protected set; }
+		public bool InControl { get; set; }
+		public bool ClipBoardDataExists { get; set; }
+		public bool ModifiedByUser { get; set; }
+		public bool KeyStrokeOn { get; set; }
+		public bool ErrorOccured { get; set; }
+		public bool TmpEditorIsShow { get; set; }
+		public bool InSetToDefaultValue { get; set; }
+		public int DcValId { get; set; }
+		public int ControlIsn { get; set; }
+		public FieldDef DNObjectReferenceField { get; set; }
+
+		protected MgControlBase()
+		{
+			DataType = StorageAttribute.ALPHA;
+		}
+
+		protected MgControlBase(MgControlType type, MgFormBase parentMgForm, int parentControlIdx)
+			: this()
+		{
+			Type = type;
+			_parentMgForm = parentMgForm;
+			_parentControlIdx = parentControlIdx;
+			if (parentMgForm != null)
+				_ditIdx = parentMgForm.CtrlTab.getSize();
+		}
+
+		#region XML
+		/// <summary>
+		/// Reads the control from the "control" tag the parser stands on.
+		/// </summary>
+		public void fillData(MgFormBase form, int ditIdx)
+		{
+			_parentMgForm = form;
+			_ditIdx = ditIdx;
+			XmlParser parser = Manager.GetCurrentRuntimeContext().Parser;
+			foreach (KeyValuePair<string, string> attr in XmlAttributes.Read(parser))
+			{
+				switch (attr.Key)
+				{
+					case "type": Type = (MgControlType)attr.Value[0]; break;
+					case "name": Name = attr.Value; break;
+					case "x": X = Int32.Parse(attr.Value); break;
+					case "y": Y = Int32.Parse(attr.Value); break;
+					case "width": Width = Int32.Parse(attr.Value); break;
+					case "height": Height = Int32.Parse(attr.Value); break;
+					case "text": Text = attr.Value; setProp((int)PropInterface.PROP_TYPE_TEXT, attr.Value); break;
+					case "field": setField(attr.Value); break;
+					case "picture": _picture = attr.Value; break;
+					case "modifiable": setProp((int)PropInterface.PROP_TYPE_MODIFIABLE, attr.Value == "N" ? "0" : "1"); break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Remembers the field (by its id in the task) the control shows.
+		/// </summary>
+		public virtual void setField(string fieldStrID)
+		{
+			veeIndx = String.IsNullOrEmpty(fieldStrID) ? -1 : Int32.Parse(fieldStrID);
+		}
+
+		/// <summary>
+		/// Binds the control to its field once the task's fields are known.
+		/// </summary>
+		internal void InitField()
+		{
+			if (veeIndx >= 0 && getForm().getTask() != null)
+			{
+				_field = getForm().getTask().getField(veeIndx) as Field;
+				if (_field != null)
+					DataType = _field.getType();
+			}
+		}
+		#endregion
+
+		#region properties
+		public Property getProp(int id) { return _props.get(id); }
+		public void setProp(int id, string value) { _props.set(id, value, this); }
+
+		public Property GetComputedProperty(int id)
+		{
+			Property prop = _props.get(id);
+			if (prop != null)
+				prop.ComputeValue();
+			return prop;
+		}
+
+		public bool GetComputedBooleanProperty(int id, bool defaultValue)
+		{
+			Property prop = GetComputedProperty(id);
+			return prop != null ? prop.getValueBoolean() : defaultValue;
+		}
+
+		public bool GetComputedBooleanProperty(PropInterface id, bool defaultValue)
+		{
+			return GetComputedBooleanProperty((int)id, defaultValue);
+		}
+
+		public void checkProp(int id, bool defaultValue)
+		{
+			if (getProp(id) == null)
+				setProp(id, defaultValue ? "1" : "0");
+		}
+
+		TaskBase PropParent.GetTask() { return getForm() != null ? getForm().getTask() : null; }
+
+		void PropParent.RefreshProperty(Property prop)
+		{
+			switch ((PropInterface)prop.Id)
+			{
+				case PropInterface.PROP_TYPE_TEXT:
+					Commands.addAsync(CommandType.SET_TEXT, this, 0, prop.getValue());
+					break;
+				case PropInterface.PROP_TYPE_VISIBLE:
+					Commands.addAsync(CommandType.PROP_SET_VISIBLE, this, 0, prop.getValueBoolean());
+					break;
+				case PropInterface.PROP_TYPE_ENABLED:
+					Commands.addAsync(CommandType.PROP_SET_ENABLE, this, 0, prop.getValueBoolean());
+					break;
+				case PropInterface.PROP_TYPE_MODIFIABLE:
+					Commands.addAsync(CommandType.PROP_SET_READ_ONLY, this, 0, !prop.getValueBoolean());
+					break;
+			}
+		}
+
+		/// <summary>
+		/// Sends the text, visibility, enabling and modifiability of the control to the GUI.
+		/// </summary>
+		public void refreshProperties(bool forceRefresh)
+		{
+			foreach (PropInterface id in new[] { PropInterface.PROP_TYPE_TEXT, PropInterface.PROP_TYPE_VISIBLE, PropInterface.PROP_TYPE_ENABLED, PropInterface.PROP_TYPE_MODIFIABLE })
+			{
+				Property prop = GetComputedProperty((int)id);
+				if (prop != null)
+					prop.RefreshDisplay(forceRefresh);
+			}
+		}
+
+		public bool expressionSetAsData()
+		{
+			return false;
+		}
+		#endregion
+
+		#region value
+		/// <summary>
+		/// Asks the task for the field's display value and shows it.
+		/// </summary>
+		public void ComputeAndRefreshDisplayValue(bool forceRefresh)
+		{
+			if (_field == null || getForm() == null || (!getForm().Opened && !ShouldComputeAndRefreshOnClosedForm()))
+				return;
+			string value = null;
+			bool isNull = false;
+			getForm().getTask().getFieldDisplayValue(_field, ref value, ref isNull);
+			SetAndRefreshDisplayValue(value, isNull, false);
+		}
+
+		/// <summary>
+		/// Keeps the value and shows it in the control.
+		/// </summary>
+		public void SetAndRefreshDisplayValue(string value, bool isNull, bool fromUser)
+		{
+			_prevValue = _value;
+			_prevIsNull = _isNull;
+			_value = value;
+			_isNull = isNull;
+			Commands.addAsync(CommandType.SET_TEXT, this, getDisplayLine(false), isNull ? string.Empty : (value ?? string.Empty));
+		}
+
+		public string Value { get { return _value; } }
+
+		protected string getPrevValueInArray(int line) { return _prevValue; }
+		protected bool getPrevIsNull() { return _prevIsNull; }
+		protected void resetPrevVal() { _prevValue = null; _prevIsNull = false; }
+
+		protected void UpdateModifiedByUser(string displayedValue)
+		{
+			ModifiedByUser = displayedValue != null && displayedValue != (_value ?? string.Empty);
+		}
+
+		/// <summary>
+		/// Checks a typed value against the field: a numeric field takes numbers (or blank) only.
+		/// </summary>
+		public bool ValidateValue(string value, out ValidationDetails validationDetails)
+		{
+			validationDetails = new ValidationDetails(value);
+			string text = value == null ? string.Empty : value.Trim();
+			if (_field != null && _field.getType() == StorageAttribute.NUMERIC && text.Length > 0)
+			{
+				decimal number;
+				if (!decimal.TryParse(text, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out number))
+				{
+					validationDetails.setErrorCode(ErrorCode.STR_ERR_NUM);
+					return false;
+				}
+			}
+			validationDetails.setIsNull(_field != null && _field.getType() != StorageAttribute.NUMERIC && text.Length == 0 && _field.getNullValue() != null);
+			return true;
+		}
+
+		/// <summary>
+		/// The stored value of a display text.
+		/// </summary>
+		public string getMgValue(string dispVal)
+		{
+			return DisplayConvertor.Instance.disp2mg(dispVal, null, getPIC(), getForm().getTask().getCompIdx(), BlobType.CONTENT_TYPE_UNKNOWN);
+		}
+
+		public PIC getPIC()
+		{
+			return new PIC(_picture ?? (_field != null ? _field.getPicture() : null), DataType, 0);
+		}
+		#endregion
+
+		#region focus
+		/// <summary>
+		/// Parks the GUI on this control.
+		/// </summary>
+		public void SetFocus(MgControlBase ctrl, int line, bool refreshControl, bool activateForm)
+		{
+			if (refreshControl)
+				ComputeAndRefreshDisplayValue(false);
+			Commands.addAsync(CommandType.PARK_CTRL, ctrl, line, activateForm);
+		}
+
+		public void refreshDefaultButton() { }
+		#endregion
+
+		#region tree
+		public override GuiMgForm GetForm() { return _parentMgForm; }
+		public MgFormBase getForm() { return _parentMgForm; }
+		public MgFormBase getTopMostForm() { return _parentMgForm != null ? _parentMgForm.getTopMostForm() : null; }
+		public int getDitIdx() { return _ditIdx; }
+		public Field getField() { return _field; }
+		public virtual int GetVarIndex() { return veeIndx; }
+		public int getDisplayLine(bool useLastParkedLine) { return _parentMgForm != null && IsRepeatable ? _parentMgForm.DisplayLine : 0; }
+
+		public object getParent()
+		{
+			return _parentControlIdx >= 0 ? (object)_parentMgForm.getCtrl(_parentControlIdx) : _parentMgForm;
+		}
+
+		public MgControlBase getColumnChildControl() { return null; }
+		public MgControlBase getColumnChildControl(bool includeHeader) { return null; }
+		public virtual MgFormBase GetSubformMgForm() { return null; }
+		#endregion
+
+		#region kinds
+		public bool isTextControl() { return Type == MgControlType.CTRL_TYPE_TEXT; }
+		public bool isTextOrTreeEdit() { return Type == MgControlType.CTRL_TYPE_TEXT || Type == MgControlType.CTRL_TYPE_TREE; }
+		public bool isButton() { return Type == MgControlType.CTRL_TYPE_BUTTON; }
+		public bool isCheckBox() { return Type == MgControlType.CTRL_TYPE_CHECKBOX; }
+		public bool isRadio() { return Type == MgControlType.CTRL_TYPE_RADIO; }
+		public bool isTabControl() { return Type == MgControlType.CTRL_TYPE_TAB; }
+		public bool isTableControl() { return Type == MgControlType.CTRL_TYPE_TABLE; }
+		public bool isTreeControl() { return Type == MgControlType.CTRL_TYPE_TREE; }
+		public bool isSubform() { return Type == MgControlType.CTRL_TYPE_SUBFORM; }
+		public bool isRichEditControl() { return Type == MgControlType.CTRL_TYPE_RICH_EDIT; }
+		public bool isBrowserControl() { return Type == MgControlType.CTRL_TYPE_BROWSER; }
+		public bool isColumnControl() { return Type == MgControlType.CTRL_TYPE_COLUMN; }
+		public bool IsDotNetControl() { return Type == MgControlType.CTRL_TYPE_DOTNET; }
+		public bool isChoiceControl() { return isComboBox() || isListBox() || isRadio() || isTabControl(); }
+		public bool isStatic() { return Type == MgControlType.CTRL_TYPE_LABEL; }
+		public bool isFrameSet() { return false; }
+		public bool isWideControl() { return false; }
+		public bool IsStatusBar() { return Type == MgControlType.CTRL_TYPE_STATUSBAR_SCREEN_LOCATER; }
+		public bool IsHyperTextButton() { return false; }
+		public bool IsMultipleSelectionListBox() { return false; }
+		public bool SupportsDataSource() { return isChoiceControl(); }
+
+		public bool isVisible() { return GetComputedBooleanProperty((int)PropInterface.PROP_TYPE_VISIBLE, true); }
+		public bool isEnabled() { return GetComputedBooleanProperty((int)PropInterface.PROP_TYPE_ENABLED, true); }
+		public bool isModifiable() { return GetComputedBooleanProperty((int)PropInterface.PROP_TYPE_MODIFIABLE, true); }
+
+		/// <summary>
+		/// A control can take the focus when it is visible, enabled and not a label.
+		/// </summary>
+		public bool IsParkable(bool moveByTab)
+		{
+			return !isStatic() && isVisible() && isEnabled();
+		}
+
+		public bool IsPasteAllowed() { return isModifiable() && isTextOrTreeEdit(); }
+		public bool IsWideAllowed() { return false; }
+		public bool onWide(bool forceClose) { return false; }
+		public void AutoWideModeCheck(int actionCode) { }
+		public bool ShouldRefreshOnControlEnter() { return false; }
+		public virtual bool ShouldComputeAndRefreshOnClosedForm() { return false; }
+		public int getMaxDisplayItems() { return 0; }
+		public int[] getCurrentIndexOfChoice() { return new int[0]; }
+		public void processComboDroppingdown(int line) { }
+		public void ProcessRichTextAction(int internalEventCode) { }
+		public void SetKeyboardLanguage(bool restoreLanguage) { }
+		public void ResetDcValueId() { DcValId = 0; }
+		#endregion
+
+		#region overridables
+		protected virtual TableBehaviour GetTableBehaviour() { return TableBehaviour.READ_ONLY_DB; }
+		public virtual void updatePropertyLogicNesting(int propId, CommandType commandType, bool val, bool updateThis) { }
+		protected virtual void updateSubformChildrenPropValue(int propId, CommandType commandType, bool val) { }
+		public virtual void RefreshSubform() { }
+		public virtual void OnSubformClick() { }
+		protected virtual bool ShouldDifferentiateControlHitOnTree() { return false; }
+		protected virtual bool RaiseControlHitOnTree(bool leftClickWasPressed) { return false; }
+		protected virtual bool RaiseControlHitOnLeftClickOfMouseDown() { return false; }
+		#endregion
+	}
+
+	/// <summary>
+	/// The result of checking a typed value.
+	/// </summary>
+	public class ValidationDetails
+	{
+		private readonly string _dispValue;
+		private ErrorCode _errorCode = ErrorCode.OK;
+		private bool _isNull;
+
+		public ValidationDetails(string dispValue)
+		{
+			_dispValue = dispValue;
+		}
+
+		public string getDispValue() { return _dispValue; }
+		public ErrorCode getErrorCode() { return _errorCode; }
+		public void setErrorCode(ErrorCode errorCode) { _errorCode = errorCode; }
+		public bool getIsNull() { return _isNull; }
+		public void setIsNull(bool isNull) { _isNull = isNull; }
+	}
+
+	public enum ErrorCode
+	{
+		OK = 0,
+		STR_ERR_NUM = 1,
+		STR_ERR_DATE = 2,
+		STR_ERR_TIME = 3,
+		STR_RNG_TXT = 4
+	}
+
+	public enum TableBehaviour
+	{
+		READ_ONLY_DB,
+		LIMITED_ITEMS,
+		UNLIMITED_ITEMS
+	}
+}

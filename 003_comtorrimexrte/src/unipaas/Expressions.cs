@@ -1,0 +1,317 @@
+// Part of the runtime's managed GUI framework (com.torrimex.unipaas), written here because only
+// 003 uses it: the GUI-side functions the core's expressions call.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using com.torrimex.unipaas.gui;
+using com.torrimex.unipaas.management.data;
+using com.torrimex.unipaas.management.gui;
+using com.torrimex.unipaas.management.tasks;
+using com.torrimex.util;
+
+namespace com.torrimex.unipaas.management.exp
+{
+	/// <summary>
+	/// Evaluates the expression functions that need the GUI: control names, sizes and texts,
+	/// focus moves, the status bar. Functions of GUI parts this layer does not draw (browser,
+	/// drag and drop, dialogs, fonts, .NET objects) give a null result of their type.
+	/// </summary>
+	public abstract class GuiExpressionEvaluator
+	{
+		/// <summary>
+		/// A value of an expression: its storage type and its value in the matching member.
+		/// </summary>
+		public class ExpVal
+		{
+			public StorageAttribute Attr { get; set; }
+			public bool IsNull { get; set; }
+			public string StrVal { get; set; }
+			public bool BoolVal { get; set; }
+			public NUM_TYPE MgNumVal { get; set; }
+			public object DnMemberInfo { get; set; }
+
+			public ExpVal()
+			{
+				Attr = StorageAttribute.NONE;
+			}
+
+			public ExpVal(StorageAttribute attr, bool isNull, string mgVal)
+			{
+				Init(attr, isNull, mgVal);
+			}
+
+			/// <summary>
+			/// Sets the value from its stored (magic) text.
+			/// </summary>
+			public void Init(StorageAttribute attr, bool isNull, string mgVal)
+			{
+				Attr = attr;
+				IsNull = isNull;
+				switch (attr)
+				{
+					case StorageAttribute.NUMERIC:
+					case StorageAttribute.DATE:
+					case StorageAttribute.TIME:
+						MgNumVal = isNull || string.IsNullOrEmpty(mgVal) ? null : new NUM_TYPE(mgVal);
+						break;
+					case StorageAttribute.BOOLEAN:
+						BoolVal = mgVal == "1";
+						break;
+					default:
+						StrVal = mgVal;
+						break;
+				}
+			}
+
+			/// <summary>
+			/// The stored (magic) text of the value.
+			/// </summary>
+			public string ToMgVal()
+			{
+				switch (Attr)
+				{
+					case StorageAttribute.NUMERIC:
+					case StorageAttribute.DATE:
+					case StorageAttribute.TIME:
+						return MgNumVal != null ? MgNumVal.ToString() : null;
+					case StorageAttribute.BOOLEAN:
+						return BoolVal ? "1" : "0";
+					default:
+						return StrVal;
+				}
+			}
+		}
+
+		public TaskBase ExpTask { get; set; }
+
+		#region runtime part
+		protected abstract ExpVal GetItemVal(int itmIdx);
+		protected abstract void SetItemVal(int itmIdx, object valueToSet);
+		protected abstract bool IsParallel(TaskBase task);
+		protected abstract ITask GetLastFocusedTask();
+		protected abstract List<MgFormBase> GetTopMostForms(long contextID);
+		protected abstract bool HandleControlGoto(ITask ctrlTask, MgControlBase ctrl, int rowNo);
+		protected abstract string Translate(string name);
+		protected abstract void EditGet(MgControlBase ctrl, ref ExpVal resVal);
+		#endregion
+
+		#region helpers
+		protected static void SetNull(ExpVal resVal, StorageAttribute attr)
+		{
+			resVal.Init(attr, true, null);
+		}
+
+		protected static void SetVal(ExpVal resVal, StorageAttribute attr, string mgVal, object expectedType)
+		{
+			resVal.Init(attr, mgVal == null, mgVal);
+		}
+
+		private static void SetNumber(ExpVal resVal, int value)
+		{
+			resVal.Init(StorageAttribute.NUMERIC, false, value.ToString(CultureInfo.InvariantCulture));
+		}
+
+		private static void SetBool(ExpVal resVal, bool value)
+		{
+			resVal.Attr = StorageAttribute.BOOLEAN;
+			resVal.IsNull = false;
+			resVal.BoolVal = value;
+		}
+
+		private static void SetString(ExpVal resVal, string value)
+		{
+			resVal.Init(StorageAttribute.ALPHA, false, value ?? string.Empty);
+		}
+
+		protected string exp_build_string(ExpVal val)
+		{
+			return val == null || val.IsNull ? string.Empty : (val.StrVal ?? val.ToMgVal() ?? string.Empty);
+		}
+
+		private static int IntOf(ExpVal val)
+		{
+			return val == null || val.MgNumVal == null ? 0 : val.MgNumVal.NUM_2_LONG();
+		}
+
+		/// <summary>
+		/// The control a name (or, when empty, the last parked control) refers to, in the task of
+		/// the evaluation.
+		/// </summary>
+		private MgControlBase FindControl(ExpVal ctrlName)
+		{
+			string name = exp_build_string(ctrlName).TrimEnd();
+			ITask lastFocused = GetLastFocusedTask();
+			TaskBase task = ExpTask ?? (TaskBase)lastFocused;
+			if (task == null || task.getForm() == null)
+				return null;
+			if (name.Length == 0)
+				return task.getLastParkedCtrl();
+			return task.getForm().getCtrl(name);
+		}
+
+		/// <summary>
+		/// Converts the value to the given storage type.
+		/// </summary>
+		protected void ConvertExpVal(ExpVal val, StorageAttribute attr)
+		{
+			if (val.Attr == attr || val.IsNull)
+			{
+				val.Attr = attr;
+				return;
+			}
+			string text = val.ToMgVal();
+			if (attr == StorageAttribute.NUMERIC)
+			{
+				decimal number;
+				val.Init(attr, false, decimal.TryParse(text, NumberStyles.Number, CultureInfo.InvariantCulture, out number) ? number.ToString(CultureInfo.InvariantCulture) : "0");
+			}
+			else if (attr == StorageAttribute.BOOLEAN)
+				SetBool(val, text == "1" || "true".Equals(text, StringComparison.OrdinalIgnoreCase));
+			else
+				val.Init(attr, false, text);
+		}
+
+		/// <summary>
+		/// The value the control shows, as stored for its type.
+		/// </summary>
+		protected void GetValidatedMgValue(MgControlBase ctrl, ref ExpVal resVal)
+		{
+			string text = Manager.GetCtrlVal(ctrl);
+			ValidationDetails details;
+			if (ctrl.ValidateValue(text, out details))
+				SetVal(resVal, ctrl.DataType, details.getIsNull() ? null : ctrl.getMgValue(text), null);
+			else
+				SetNull(resVal, ctrl.DataType);
+		}
+		#endregion
+
+		#region controls
+		protected void eval_op_ctrl_name(ExpVal resVal)
+		{
+			RuntimeContextBase context = Manager.GetCurrentRuntimeContext();
+			SetString(resVal, context != null ? context.LastClickedCtrlName : null);
+		}
+
+		protected void eval_op_last_parked(ExpVal resVal, ExpVal generation)
+		{
+			ITask task = GetLastFocusedTask();
+			MgControlBase ctrl = task != null ? ((TaskBase)task).getLastParkedCtrl() : null;
+			SetString(resVal, ctrl != null ? ctrl.Name : null);
+		}
+
+		/// <summary>
+		/// EditGet: the value being typed in the parked control.
+		/// </summary>
+		protected void eval_op_editget(ExpVal resVal)
+		{
+			ITask task = GetLastFocusedTask();
+			MgControlBase ctrl = task != null ? ((TaskBase)task).getLastParkedCtrl() : null;
+			if (ctrl == null)
+				SetNull(resVal, StorageAttribute.ALPHA);
+			else
+				EditGet(ctrl, ref resVal);
+		}
+
+		/// <summary>
+		/// EditSet: shows the value in the parked control; true when there was one.
+		/// </summary>
+		protected void eval_op_editset(ExpVal value, ExpVal resVal)
+		{
+			ITask task = GetLastFocusedTask();
+			MgControlBase ctrl = task != null ? ((TaskBase)task).getLastParkedCtrl() : null;
+			if (ctrl != null)
+			{
+				ctrl.SetAndRefreshDisplayValue(value.ToMgVal(), value.IsNull, true);
+				ctrl.ModifiedByUser = true;
+				Commands.beginInvoke();
+			}
+			SetBool(resVal, ctrl != null);
+		}
+
+		/// <summary>
+		/// X, Y, width or height of a named control, in pixels.
+		/// </summary>
+		protected void GetCtrlSize(ExpVal resVal, ExpVal ctrlName, ExpVal generation, int opcode)
+		{
+			MgControlBase ctrl = FindControl(ctrlName);
+			int value = 0;
+			if (ctrl != null)
+			{
+				if (opcode == OpCode.OP_CTRL_X) value = ctrl.X;
+				else if (opcode == OpCode.OP_CTRL_Y) value = ctrl.Y;
+				else if (opcode == OpCode.OP_CTRL_WIDTH || opcode == OpCode.OP_CTRL_CLIENT_WIDTH) value = ctrl.Width;
+				else value = ctrl.Height;
+			}
+			SetNumber(resVal, value);
+		}
+
+		protected void eval_op_gotoCtrl(ExpVal ctrlName, ExpVal rowNo, ExpVal generation, ExpVal resVal)
+		{
+			MgControlBase ctrl = FindControl(ctrlName);
+			SetBool(resVal, ctrl != null && HandleControlGoto(ctrl.getForm().getTask(), ctrl, IntOf(rowNo)));
+		}
+
+		protected void eval_op_statusbar_set_text(ExpVal resVal, ExpVal text)
+		{
+			ITask task = GetLastFocusedTask();
+			MgFormBase form = task != null ? ((TaskBase)task).getForm() : null;
+			if (form != null)
+				form.UpdateStatusBar(0, exp_build_string(text), false);
+			SetBool(resVal, form != null);
+		}
+
+		protected void eval_op_formStateClear(ExpVal formName, ExpVal resVal) { SetBool(resVal, true); }
+		protected void eval_op_ControlsPersistencyClear(ExpVal a, ExpVal b, ExpVal resVal) { SetBool(resVal, true); }
+		protected void eval_op_lastclick(ExpVal resVal, int opcode) { SetNumber(resVal, 0); }
+		protected void eval_op_caretPosGet(ExpVal resVal) { SetNumber(resVal, 0); }
+		protected void eval_op_markText(ExpVal start, ExpVal len, ExpVal resVal) { SetBool(resVal, false); }
+		protected void eval_op_markedTextGet(ExpVal resVal) { SetNull(resVal, StorageAttribute.ALPHA); }
+		protected void eval_op_markedTextSet(ExpVal text, ExpVal resVal) { SetBool(resVal, false); }
+		protected void eval_op_setcrsr(ExpVal resVal, ExpVal cursor) { SetBool(resVal, false); }
+		protected void eval_op_setwindow_focus(ExpVal formName, ExpVal resVal) { SetBool(resVal, false); }
+		protected void eval_op_formhandle(ExpVal resVal, ExpVal formName) { SetNumber(resVal, 0); }
+		protected void eval_op_ctrlhandle(ExpVal resVal, ExpVal ctrlName) { SetNumber(resVal, 0); }
+		protected void eval_op_win_box(ExpVal resVal, ExpVal a, ExpVal b) { SetNumber(resVal, 0); }
+		protected bool SetWindowState(int opcode) { return false; }
+		protected void ReloadImage(string fileName, ExpVal resVal) { SetBool(resVal, false); }
+		protected void eval_op_zimeread(ExpVal resVal) { SetNull(resVal, StorageAttribute.ALPHA); }
+		protected void eval_op_win_help(ExpVal file, ExpVal command, ExpVal key, ExpVal resVal) { SetBool(resVal, false); }
+		protected void eval_op_PixelsToFormUnits(ExpVal value, ExpVal isX, ExpVal resVal) { SetNumber(resVal, IntOf(value)); }
+		protected void eval_op_FormUnitsToPixels(ExpVal value, ExpVal isX, ExpVal resVal) { SetNumber(resVal, IntOf(value)); }
+		protected void eval_op_ColorSet(ExpVal a, ExpVal b, ExpVal c, ExpVal resVal) { SetBool(resVal, false); }
+		protected void eval_op_FontSet(ExpVal a, ExpVal b, ExpVal c, ExpVal d, ExpVal e, ExpVal f, ExpVal g, ExpVal h, ExpVal i, ExpVal resVal) { SetBool(resVal, false); }
+		protected void eval_op_GetDropMouseX(ExpVal resVal) { SetNumber(resVal, 0); }
+		protected void eval_op_GetDropMouseY(ExpVal resVal) { SetNumber(resVal, 0); }
+		protected void eval_op_browserGetContent(ExpVal resVal, ExpVal ctrlName) { SetNull(resVal, StorageAttribute.ALPHA); }
+		protected void eval_op_browserSetContent(ExpVal resVal, ExpVal ctrlName, ExpVal text) { SetBool(resVal, false); }
+		protected void eval_op_browserExecute_DO(ExpVal resVal, ExpVal ctrlName, ExpVal method, ExpVal args, string methodType) { SetBool(resVal, false); }
+		protected void eval_op_fileopen_dlg(ExpVal resVal, ExpVal a, ExpVal b, ExpVal c, ExpVal d, ExpVal e) { SetString(resVal, string.Empty); }
+		protected void eval_op_filesave_dlg(ExpVal resVal, ExpVal a, ExpVal b, ExpVal c, ExpVal d, ExpVal e) { SetString(resVal, string.Empty); }
+		protected void eval_op_client_dir_dlg(ExpVal a, ExpVal b, ExpVal c, ExpVal resVal) { SetString(resVal, string.Empty); }
+		public static void eval_op_DragSetData(ExpVal resVal, ExpVal data, ExpVal format, ExpVal userFormat) { SetBool(resVal, false); }
+		public static void eval_op_DragSetCursor(ExpVal resVal, ExpVal fileName, ExpVal cursorType) { SetBool(resVal, false); }
+		public static void eval_op_DropFormat(ExpVal resVal, ExpVal format, ExpVal userFormat) { SetBool(resVal, false); }
+		public static void eval_op_DropGetData(ExpVal resVal, ExpVal format, ExpVal userFormat) { SetNull(resVal, StorageAttribute.ALPHA); }
+		#endregion
+
+		#region .NET
+		protected void eval_op_dn_member(ExpVal resVal, ExpVal a, ExpVal b, ExpVal c) { SetNull(resVal, StorageAttribute.DOTNET); }
+		protected void eval_op_dn_static_member(ExpVal resVal, ExpVal a, ExpVal b, ExpVal c) { SetNull(resVal, StorageAttribute.DOTNET); }
+		protected void eval_op_dn_method(ExpVal resVal, ExpVal[] args) { SetNull(resVal, StorageAttribute.DOTNET); }
+		protected void eval_op_dn_static_method(ExpVal resVal, ExpVal[] args) { SetNull(resVal, StorageAttribute.DOTNET); }
+		protected void eval_op_dn_ctor(ExpVal resVal, ExpVal[] args) { SetNull(resVal, StorageAttribute.DOTNET); }
+		protected void eval_op_dn_array_ctor(ExpVal resVal, ExpVal[] args) { SetNull(resVal, StorageAttribute.DOTNET); }
+		protected void eval_op_dn_array_element(ExpVal resVal, ExpVal[] args) { SetNull(resVal, StorageAttribute.DOTNET); }
+		protected void eval_op_dn_indexer(ExpVal resVal, ExpVal[] args) { SetNull(resVal, StorageAttribute.DOTNET); }
+		protected void eval_op_dn_prop_get(ExpVal resVal, ExpVal a, ExpVal b, ExpVal c) { SetNull(resVal, StorageAttribute.DOTNET); }
+		protected void eval_op_dn_static_prop_get(ExpVal resVal, ExpVal a, ExpVal b, ExpVal c) { SetNull(resVal, StorageAttribute.DOTNET); }
+		protected void eval_op_dn_enum(ExpVal resVal, ExpVal a, ExpVal b) { SetNull(resVal, StorageAttribute.DOTNET); }
+		protected void eval_op_dn_cast(ExpVal resVal, ExpVal a, ExpVal b) { SetNull(resVal, StorageAttribute.DOTNET); }
+		protected void eval_op_dn_set(ExpVal resVal, ExpVal a, ExpVal b) { SetNull(resVal, StorageAttribute.DOTNET); }
+		protected void eval_op_dataview_to_dn_datatable(ExpVal resVal, ExpVal a, ExpVal b, ExpVal c) { SetNull(resVal, StorageAttribute.DOTNET); }
+		protected void eval_op_dntype(ExpVal resVal, ExpVal a, ExpVal b) { SetNull(resVal, StorageAttribute.DOTNET); }
+		protected void eval_op_dn_exception(ExpVal resVal) { SetNull(resVal, StorageAttribute.DOTNET); }
+		protected void eval_op_dn_exception_occured(ExpVal resVal) { SetBool(resVal, false); }
+		#endregion
+	}
+}

@@ -1,0 +1,361 @@
+// Part of the runtime's managed GUI framework (com.torrimex.unipaas), written here because only
+// 003 uses it: the form of a task.
+using System;
+using System.Collections.Generic;
+using com.torrimex.unipaas.gui;
+using com.torrimex.unipaas.management.data;
+using com.torrimex.unipaas.management.tasks;
+using com.torrimex.util;
+using com.torrimex.util.Xml;
+
+namespace com.torrimex.unipaas.management.gui
+{
+	/// <summary>
+	/// A form: read from the "form" tag of the task XML (name, title, width, height) with its
+	/// "control" tags, opened through GUI commands and refreshed from the task's fields.
+	/// </summary>
+	public abstract class MgFormBase : GuiMgForm, PropParent
+	{
+		private readonly PropTable _props = new PropTable();
+		protected TaskBase _task;
+		protected MgControlBase _tableMgControl;
+		protected MgTreeBase _mgTree;
+		protected int _rowsInPage = 1;
+		protected int _tableItemsCount;
+		protected readonly List<object> Rows = new List<object>();
+		private MgStatusBar _statusBar;
+
+		public ControlTable CtrlTab { get; private set; }
+		public string Name { get; set; }
+		public string Title { get; set; }
+		public int Width { get; set; }
+		public int Height { get; set; }
+		public MgFormBase ParentForm { get; set; }
+		public bool Opened { get; set; }
+		public bool ErrorOccured { get; set; }
+		public bool FormRefreshed { get; set; }
+		public int DisplayLine { get; set; }
+		public int LastDvRowCreated { get; set; }
+		public DVControlManager DVControlManager { get; set; }
+		public WindowType ConcreteWindowType { get; set; }
+		public bool IsHelpWindow { get; set; }
+		public bool DoNotActivateParentOnClose { get; set; }
+		public MgFormBase FormToBoActivatedOnClosingCurrentForm { get; set; }
+		public bool ShouldCreateToolbar { get; set; }
+		public List<MgControlBase> TableChildren { get; protected set; }
+		public Dictionary<MgControlBase, Dictionary<string, object>> DesignerInfoDictionary { get; private set; }
+		public virtual bool SupportActiveRowHightlightState { get { return _tableMgControl != null; } }
+
+		protected MgFormBase()
+		{
+			CtrlTab = new ControlTable();
+			DesignerInfoDictionary = new Dictionary<MgControlBase, Dictionary<string, object>>();
+			ConcreteWindowType = WindowType.MDIChild;
+			Width = 400;
+			Height = 300;
+		}
+
+		#region construction
+		public abstract MgControlBase ConstructMgControl();
+		public abstract MgControlBase ConstructMgControl(MgControlType type, TaskBase task, int parentControl);
+		protected abstract MgControlBase ConstructMgControl(MgControlType type, MgFormBase parentMgForm, int parentControlIdx);
+
+		/// <summary>
+		/// Reads the form from the "form" tag the parser stands on, up to "/form".
+		/// </summary>
+		public virtual void fillData(TaskBase taskRef)
+		{
+			_task = taskRef;
+			XmlParser parser = Manager.GetCurrentRuntimeContext().Parser;
+			foreach (KeyValuePair<string, string> attr in XmlAttributes.Read(parser))
+			{
+				switch (attr.Key)
+				{
+					case "name": Name = attr.Value; break;
+					case "title": Title = attr.Value; break;
+					case "width": Width = Int32.Parse(attr.Value); break;
+					case "height": Height = Int32.Parse(attr.Value); break;
+					case "window_type": ConcreteWindowType = (WindowType)Int32.Parse(attr.Value); break;
+				}
+			}
+			setProp((int)PropInterface.PROP_TYPE_LEFT, "0");
+			setProp((int)PropInterface.PROP_TYPE_TOP, "0");
+			setProp((int)PropInterface.PROP_TYPE_WIDTH, Width.ToString());
+			setProp((int)PropInterface.PROP_TYPE_HEIGHT, Height.ToString());
+
+			string tag;
+			while ((tag = parser.getNextTag()) != null && tag != "/form")
+			{
+				if (tag == "control")
+				{
+					MgControlBase ctrl = ConstructMgControl();
+					ctrl.fillData(this, CtrlTab.getSize());
+					CtrlTab.addControl(ctrl);
+					if (ctrl.isTableControl())
+						_tableMgControl = ctrl;
+				}
+				else
+					parser.setCurrIndex2EndOfTag();
+			}
+			if (tag != null)
+				parser.setCurrIndex2EndOfTag();
+		}
+
+		/// <summary>
+		/// Binds the controls to their fields.
+		/// </summary>
+		public void InitControls()
+		{
+			for (int i = 0; i < CtrlTab.getSize(); i++)
+				CtrlTab.getCtrl(i).InitField();
+		}
+
+		/// <summary>
+		/// Queues the commands that create the window and its controls and show it.
+		/// </summary>
+		public void Open()
+		{
+			Opened = true;
+			string title = Title ?? Name;
+			Commands.addAsync(CommandType.OPEN, ParentForm, this, ConcreteWindowType, title, false, false, _task != null && _task.IsBlockingBatch, false);
+			Commands.addAsync(CommandType.MOVE_FORM, this, 0, -999999, -999999, Width, Height, false, false);
+			for (int i = 0; i < CtrlTab.getSize(); i++)
+			{
+				MgControlBase ctrl = CtrlTab.getCtrl(i);
+				Commands.addAsync(CommandType.CONSTRUCT_MG_CONTROL, this, ctrl, 0, 0, null, null, 0, false, true, 0, null, 0, null);
+				Commands.addAsync(CommandType.MOVE_FORM, ctrl, 0, ctrl.X, ctrl.Y, ctrl.Width, ctrl.Height, false, false);
+				ctrl.refreshProperties(true);
+			}
+			refreshControls(false);
+			Commands.addAsync(CommandType.SHOW, this, false, title);
+		}
+		#endregion
+
+		#region properties
+		public Property getProp(int id) { return _props.get(id); }
+		public Property GetComputedProperty(int id) { Property prop = _props.get(id); if (prop != null) prop.ComputeValue(); return prop; }
+		public void setProp(int id, string value) { _props.set(id, value, this); }
+
+		public bool GetComputedBooleanProperty(int id, bool defaultValue)
+		{
+			Property prop = GetComputedProperty(id);
+			return prop != null ? prop.getValueBoolean() : defaultValue;
+		}
+
+		TaskBase PropParent.GetTask() { return _task; }
+
+		void PropParent.RefreshProperty(Property prop)
+		{
+			if (prop.Id == (int)PropInterface.PROP_TYPE_TEXT)
+				Commands.addAsync(CommandType.SET_FORM_TITLE, this, 0, prop.getValue(), 0);
+		}
+
+		public void refreshProps()
+		{
+			if (Title != null)
+				Commands.addAsync(CommandType.SET_FORM_TITLE, this, 0, Title, 0);
+		}
+
+		public void refreshPropsOnExpression()
+		{
+			refreshProps();
+		}
+
+		/// <summary>
+		/// Shows the current value of every data control.
+		/// </summary>
+		public void refreshControls(bool repeatableOnly)
+		{
+			for (int i = 0; i < CtrlTab.getSize(); i++)
+			{
+				MgControlBase ctrl = CtrlTab.getCtrl(i);
+				if (ctrl.getField() != null && (!repeatableOnly || ctrl.IsRepeatable))
+					ctrl.ComputeAndRefreshDisplayValue(false);
+			}
+		}
+
+		protected void refreshRow(int rowIdx, bool repeatableOnly)
+		{
+			refreshControls(repeatableOnly);
+		}
+		#endregion
+
+		#region tree and navigation
+		public TaskBase getTask() { return _task; }
+		public MgControlBase getCtrl(int idx) { return CtrlTab.getCtrl(idx); }
+		public MgControlBase getCtrl(string name) { return CtrlTab.getCtrl(name); }
+		public bool isSubForm() { return getSubFormCtrl() != null; }
+		public virtual MgControlBase getSubFormCtrl() { return null; }
+		public bool IsMDIFrame { get { return ConcreteWindowType == WindowType.MDI; } }
+		public bool IsSDIFrame { get { return ConcreteWindowType == WindowType.SDI; } }
+		public bool IsMDIChild { get { return ConcreteWindowType == WindowType.MDIChild || ConcreteWindowType == WindowType.FitToMdiChild; } }
+		public bool IsModal { get { return ConcreteWindowType == WindowType.MODAL; } }
+		public bool IsFloatingToolOrModal { get { return IsModal || ConcreteWindowType == WindowType.Floating || ConcreteWindowType == WindowType.Tool; } }
+		public bool IsValidWindowTypeForWidowList { get { return !IsHelpWindow && !isSubForm(); } }
+
+		public MgFormBase getTopMostForm()
+		{
+			MgFormBase form = this;
+			while (form.isSubForm() && form.ParentForm != null)
+				form = form.ParentForm;
+			return form;
+		}
+
+		public MgFormBase getTopMostFrameForm()
+		{
+			MgFormBase form = this;
+			while (form.ParentForm != null)
+				form = form.ParentForm;
+			return form;
+		}
+
+		public virtual MgFormBase getTopMostFrameFormForMenuRefresh()
+		{
+			return getTopMostFrameForm();
+		}
+
+		public bool HasTable() { return _tableMgControl != null; }
+		public MgControlBase getTableCtrl() { return _tableMgControl; }
+		public MgControlBase getTreeCtrl() { return null; }
+		public bool hasTree() { return _mgTree != null; }
+		public MgTreeBase getMgTree() { return _mgTree; }
+		public int getRowsInPage() { return _rowsInPage; }
+		public void setRowsInPage(int rows) { _rowsInPage = rows; }
+		public bool IsValidRow(int row) { return row >= 0 && row < Math.Max(_tableItemsCount, 1); }
+		public bool isLineMode() { return _tableMgControl != null; }
+		public bool isRefreshRepeatableAllowed() { return true; }
+		public bool wideIsOpen() { return false; }
+		public MgControlBase getWideControl() { return null; }
+		public MgControlBase getWideParentControl() { return null; }
+		public void closeWide() { }
+		public MgControlBase getControlColumn(MgControlBase ctrl) { return null; }
+		public MgFormBase GetInternalHelpWindowForm() { return null; }
+		public void CloseInternalHelp() { }
+		public MgMenu getPulldownMenu() { return null; }
+		public void SetMenuAndToolBar() { }
+		public void EnableActionMenu(int action, bool enable) { }
+		public void SaveUserState() { }
+		public void SuspendLayout() { }
+		public void ResumeLayout() { }
+		public void ReinitControls() { }
+
+		public void removeRefsToCtrls()
+		{
+			for (int i = 0; i < CtrlTab.getSize(); i++)
+				CtrlTab.getCtrl(i).MapObject = null;
+		}
+
+		public void Activate(bool setFocus)
+		{
+			Commands.addAsync(CommandType.SET_FULL_FOCUS, this, setFocus);
+			Commands.beginInvoke();
+		}
+
+		public void ControlsRefreshDimensionsAndFont(bool refreshTable, int zoomPercent)
+		{
+			for (int i = 0; i < CtrlTab.getSize(); i++)
+			{
+				MgControlBase ctrl = CtrlTab.getCtrl(i);
+				Commands.addAsync(CommandType.MOVE_FORM, ctrl, 0, ctrl.X * zoomPercent / 100, ctrl.Y * zoomPercent / 100,
+					ctrl.Width * zoomPercent / 100, ctrl.Height * zoomPercent / 100, false, false);
+			}
+		}
+		#endregion
+
+		#region table
+		public virtual void SelectRow(bool sendAlways) { }
+		public void SelectRow(int rowIdx, bool sendAlways) { DisplayLine = rowIdx; SelectRow(sendAlways); }
+		public void MarkRow(int rowIdx, bool isMarked) { }
+		public virtual void firstTableRefresh() { }
+		protected void checkAndCreateRow(int rowIdx) { while (Rows.Count <= rowIdx) Rows.Add(null); }
+
+		public virtual void SetTableItemsCount(int size, bool removeAll, int tableItemsCount = 0)
+		{
+			_tableItemsCount = size;
+		}
+
+		public void setDCValIdOnControl(int ditIdx, int dcValId, bool refreshControl)
+		{
+			MgControlBase ctrl = getCtrl(ditIdx);
+			if (ctrl != null)
+			{
+				ctrl.DcValId = dcValId;
+				if (refreshControl)
+					ctrl.ComputeAndRefreshDisplayValue(true);
+			}
+		}
+		#endregion
+
+		#region status bar
+		public MgStatusBar GetStatusBar(bool create)
+		{
+			if (_statusBar == null && create)
+				InitStatusBar(true);
+			return _statusBar;
+		}
+
+		public virtual MgStatusBar GetStatusBarFromContext()
+		{
+			return _statusBar;
+		}
+
+		protected virtual bool InitStatusBar(bool createAllPanes)
+		{
+			if (_statusBar != null)
+				return false;
+			_statusBar = new MgStatusBar(this);
+			return true;
+		}
+
+		/// <summary>
+		/// Shows the text in the status bar pane of the form.
+		/// </summary>
+		public void UpdateStatusBar(int paneIdx, string text, bool soundBeep)
+		{
+			GetStatusBar(true);
+			Commands.addAsync(CommandType.SET_STATUS_BAR_TEXT, this, paneIdx, text);
+			Commands.beginInvoke();
+		}
+		#endregion
+
+		#region designer
+		public virtual WindowType GetConcreteWindowTypeForMDIChild(bool isFitToMdi) { return isFitToMdi ? WindowType.FitToMdiChild : WindowType.MDIChild; }
+		public virtual bool ShouldPutActOnFormClose() { return true; }
+		protected virtual void UpdateTabbingOrderFromRuntimeDesigner() { }
+		protected virtual void UpdateHiddenControlsList() { }
+		protected bool IncludeControlInTabbingOrder(MgControlBase ctrl, bool includeNonParkable) { return !ctrl.isStatic(); }
+		#endregion
+
+		#region placement
+		protected WindowPosition GetStartupPosition() { return WindowPosition.CENTERED; }
+		protected void startupPosition() { }
+		protected bool isDialog() { return IsModal; }
+
+		/// <summary>
+		/// Form units are pixels here.
+		/// </summary>
+		protected int uom2pix(int value, bool isXaxis, bool isDialog)
+		{
+			return value;
+		}
+		#endregion
+	}
+
+	/// <summary>
+	/// The status bar of a form; pane 0 is the message pane.
+	/// </summary>
+	public class MgStatusBar
+	{
+		private readonly MgFormBase _form;
+
+		public int PanesCount { get { return 1; } }
+
+		internal MgStatusBar(MgFormBase form)
+		{
+			_form = form;
+		}
+
+		public MgControlBase getPane(int idx) { return null; }
+		public void RefreshPanes() { }
+	}
+}

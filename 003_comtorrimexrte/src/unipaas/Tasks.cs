@@ -1,0 +1,328 @@
+// Part of the runtime's managed GUI framework (com.torrimex.unipaas), written here because only
+// 003 uses it: tasks, runtime contexts, trees and timers.
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using com.torrimex.unipaas.gui;
+using com.torrimex.unipaas.management.data;
+using com.torrimex.unipaas.management.events;
+using com.torrimex.unipaas.management.gui;
+using com.torrimex.util;
+using com.torrimex.util.Xml;
+
+namespace com.torrimex.unipaas.management.tasks
+{
+	public interface ITask
+	{
+		string getTaskTag();
+	}
+
+	/// <summary>
+	/// A task of the runtime: its attributes, its fields (DataView) and its form, read from the
+	/// task XML the core sends; field values and expressions are asked of the core by the
+	/// subclass.
+	/// </summary>
+	public abstract class TaskBase : ITask
+	{
+		private string _taskTag;
+		private int _ctlIdx;
+		private int _compIdx;
+		private bool _isMainProg;
+		private char _mode = 'M';
+		private string _menusFileURL;
+		private byte[] _menusContent = new byte[0];
+		private MgControlBase _lastParkedCtrl;
+		protected char _refreshType = 'N';
+		private readonly Dictionary<int, bool> _keyboardMappingStates = new Dictionary<int, bool>();
+
+		public long ContextID { get; set; }
+		public IActionManager ActionManager { get; set; }
+		public DataViewBase DataView { get; set; }
+		protected MgFormBase Form { get; set; }
+		public bool IsSubForm { get; set; }
+		public bool IsInteractive { get; set; }
+		public bool IsBlockingBatch { get; set; }
+		public string IconFileName { get; set; }
+		public bool DataViewWasRetrieved { get; set; }
+		public bool TaskPrefixExecuted { get; set; }
+		public ITask StudioParentTask { get; set; }
+		public MgControlBase CurrentEditingControl { get; set; }
+		public bool ActiveHighlightRowState { get; private set; }
+
+		protected TaskBase()
+		{
+			IsInteractive = true;
+		}
+
+		#region attributes
+		public string getTaskTag() { return _taskTag; }
+		public void setTaskId(string taskTag) { _taskTag = taskTag; }
+		public int getCtlIdx() { return _ctlIdx; }
+		public int getCompIdx() { return _compIdx; }
+		public bool isMainProg() { return _isMainProg; }
+		public char getMode() { return _mode; }
+		public void setMode(char mode) { _mode = mode; }
+		public string getMenusFileURL() { return _menusFileURL; }
+		public byte[] getMenusContent() { return _menusContent; }
+		public void setMenusContent(byte[] content) { _menusContent = content; }
+		public MgFormBase getForm() { return Form; }
+		public MgControlBase getLastParkedCtrl() { return _lastParkedCtrl; }
+		public void setLastParkedCtrl(MgControlBase ctrl) { _lastParkedCtrl = ctrl; }
+		public void SetActiveHighlightRowState(bool state) { ActiveHighlightRowState = state; }
+
+		public void setKeyboardMappingState(int state, bool on)
+		{
+			_keyboardMappingStates[state] = on;
+		}
+
+		public MgControlBase getCtrl(int ditIdx)
+		{
+			return Form != null ? Form.getCtrl(ditIdx) : null;
+		}
+
+		public MgFormBase getTopMostForm()
+		{
+			return Form != null ? Form.getTopMostForm() : null;
+		}
+		#endregion
+
+		#region XML
+		/// <summary>
+		/// Reads the attributes of the current tag: id, ctl_idx, comp_idx, main_prg ("Y"),
+		/// interactive ("N" for batch), blocking_batch, icon and menus_file.
+		/// </summary>
+		protected void fillAttributes()
+		{
+			XmlParser parser = Manager.GetCurrentRuntimeContext().Parser;
+			foreach (KeyValuePair<string, string> attr in XmlAttributes.Read(parser))
+			{
+				switch (attr.Key)
+				{
+					case "id": setTaskId(attr.Value); break;
+					case "ctl_idx": _ctlIdx = Int32.Parse(attr.Value); break;
+					case "comp_idx": _compIdx = Int32.Parse(attr.Value); break;
+					case "main_prg": _isMainProg = attr.Value == "Y"; break;
+					case "interactive": IsInteractive = attr.Value != "N"; break;
+					case "blocking_batch": IsBlockingBatch = attr.Value == "Y"; break;
+					case "icon": IconFileName = attr.Value; break;
+					case "menus_file": _menusFileURL = attr.Value; break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Reads one inner object of the task: a field ("fldh") or the form; "/task" ends the task
+		/// and is left for the caller.
+		/// </summary>
+		protected bool initInnerObjects(string tagName, MgFormBase parentForm)
+		{
+			XmlParser parser = Manager.GetCurrentRuntimeContext().Parser;
+			switch (tagName)
+			{
+				case null:
+				case "/task":
+					return false;
+				case "fldh":
+					DataView.GetFieldsTab().fillData(DataView);
+					break;
+				case "form":
+					bool alreadySetParentForm = false;
+					Form = ConstructMgForm(ref alreadySetParentForm);
+					if (!alreadySetParentForm)
+						Form.ParentForm = parentForm;
+					Form.fillData(this);
+					break;
+				default:
+					parser.setCurrIndex2EndOfTag();
+					break;
+			}
+			return true;
+		}
+		#endregion
+
+		#region runtime
+		public virtual ITask GetTaskAncestor(int generation) { return generation == 0 ? this : null; }
+		public virtual bool isAborting() { return false; }
+		public abstract MgFormBase ConstructMgForm(ref bool alreadySetParentForm);
+		public virtual ITask GetContextTask() { return this; }
+		public virtual int GetTaskDepth() { return 0; }
+		public virtual void OnDNControlCreate(int ditIdx) { }
+		public virtual void GetDNControlEventsDetails(int ditIdx, out int dnObjectsCollectionKey, out List<string> allTasksDNEventsNames)
+		{
+			dnObjectsCollectionKey = 0;
+			allTasksDNEventsNames = new List<string>();
+		}
+
+		public virtual void RefreshDisplay()
+		{
+			Form.refreshControls(false);
+		}
+
+		public virtual int GetDVControlPosition() { return 0; }
+
+		public virtual void getFieldValue(FieldDef fieldDef, ref string value, ref bool isNull)
+		{
+			value = fieldDef.getDefaultValue();
+			isNull = false;
+		}
+
+		public virtual void getFieldDisplayValue(FieldDef fieldDef, ref string value, ref bool isNull)
+		{
+			getFieldValue(fieldDef, ref value, ref isNull);
+		}
+
+		public virtual FieldDef getField(int fldId)
+		{
+			return DataView.GetFieldsTab().getField(fldId);
+		}
+
+		public virtual void UpdateFieldValueAndStartRecompute(FieldDef fieldDef, string value, bool isNull) { }
+		public virtual bool IsFieldNull(FieldDef fieldDef) { return false; }
+		public abstract string CalculateExpression(int expId, StorageAttribute resType, int length, bool contentTypeUnicode, StorageAttribute resCellType);
+
+		/// <summary>
+		/// Readies the form for opening: its controls get their field definitions.
+		/// </summary>
+		public virtual void InitForm()
+		{
+			if (Form != null)
+				Form.InitControls();
+		}
+		#endregion
+	}
+
+	/// <summary>
+	/// Attributes of the tag the parser stands on; reading them moves the parser past the tag.
+	/// </summary>
+	internal static class XmlAttributes
+	{
+		private static readonly Regex AttributeRegex = new Regex("([\\w:.-]+)\\s*=\\s*\"([^\"]*)\"");
+
+		internal static Dictionary<string, string> Read(XmlParser parser)
+		{
+			string xml = parser.getXMLdata();
+			int start = parser.getCurrIndex();
+			int end = xml.IndexOf('>', start);
+			Dictionary<string, string> attributes = new Dictionary<string, string>();
+			foreach (Match m in AttributeRegex.Matches(xml.Substring(start, end - start)))
+				attributes[m.Groups[1].Value] = System.Net.WebUtility.HtmlDecode(m.Groups[2].Value);
+			parser.setCurrIndex(end + 1);
+			return attributes;
+		}
+	}
+
+	/// <summary>
+	/// State of one runtime context (one thread of execution in the core).
+	/// </summary>
+	public abstract class RuntimeContextBase
+	{
+		public long ContextID { get; private set; }
+		public XmlParser Parser { get; set; }
+		public MgFormBase FrameForm { get; set; }
+		public int LastClickedMenuUid { get; set; }
+		public string LastClickedCtrlName { get; set; }
+		public MgControlBase CurrentClickedCtrl { get; set; }
+		public string DefaultStatusMsg { get; set; }
+		public bool InsertMode { get; private set; }
+
+		protected RuntimeContextBase(long contextID)
+		{
+			ContextID = contextID;
+			DefaultStatusMsg = string.Empty;
+			InsertMode = true;
+		}
+
+		public void ToggleInsertMode()
+		{
+			InsertMode = !InsertMode;
+		}
+
+		public abstract TaskBase GetLastFocusedTask();
+	}
+
+	/// <summary>
+	/// A tree of nodes shown by a tree control; node ids start at 1.
+	/// </summary>
+	public abstract class MgTreeBase
+	{
+		protected readonly Dictionary<int, NodeBase> _nodes = new Dictionary<int, NodeBase>();
+		private int _lastNodeId;
+
+		public TaskBase Task { get; protected set; }
+
+		protected abstract NodeBase ConstructNode(NodeBase parent, NodeBase afterSibling);
+
+		public NodeBase addAndSendToGui(int parentNodeId, int afterNodeId, bool addedByUser)
+		{
+			NodeBase parent, after;
+			_nodes.TryGetValue(parentNodeId, out parent);
+			_nodes.TryGetValue(afterNodeId, out after);
+			NodeBase node = ConstructNode(parent, after);
+			node.NodeId = ++_lastNodeId;
+			_nodes[node.NodeId] = node;
+			return node;
+		}
+
+		internal void remove(NodeBase node)
+		{
+			_nodes.Remove(node.NodeId);
+		}
+	}
+
+	public abstract class NodeBase
+	{
+		private readonly MgTreeBase _tree;
+
+		public int NodeId { get; internal set; }
+		public NodeBase Parent { get; private set; }
+		public bool Expanded { get; private set; }
+		public bool ChildrenRetrieved { get; private set; }
+
+		protected NodeBase(MgTreeBase enclosingInstance, NodeBase parent, NodeBase afterSibling)
+		{
+			_tree = enclosingInstance;
+			Parent = parent;
+		}
+
+		public void setExpanded(bool expanded, bool updateGui)
+		{
+			Expanded = expanded;
+		}
+
+		public void setChildrenRetrieved(bool retrieved)
+		{
+			ChildrenRetrieved = retrieved;
+		}
+
+		public virtual void deleteFromMappings()
+		{
+			_tree.remove(this);
+		}
+	}
+
+	/// <summary>
+	/// A timer that raises Events.TimerEvent on the GUI thread every interval while started.
+	/// </summary>
+	public class MgTimer
+	{
+		private readonly System.Windows.Forms.Timer _timer;
+
+		public int Interval { get { return _timer.Interval; } }
+
+		public MgTimer(int milliseconds)
+		{
+			_timer = new System.Windows.Forms.Timer { Interval = Math.Max(1, milliseconds) };
+			_timer.Tick += (sender, e) => Events.OnTimer(this);
+		}
+
+		public void Start()
+		{
+			_timer.Start();
+		}
+
+		public void Stop()
+		{
+			_timer.Stop();
+		}
+	}
+}
