@@ -1,0 +1,423 @@
+// Stand-in for the runtime engine's native core (the host that runs the application's tasks),
+// which can't be had here. It starts with neutral settings, opens the one task described in
+// OrderTask.xml, takes the keys and actions the GUI sends, computes the fields it shows from what
+// was typed, refreshes the form through the engine's callbacks and ends when the form is closed.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Security;
+using System.Text;
+using System.Xml.Linq;
+
+namespace com.torrimex.rte.core
+{
+	internal partial class RuntimeCore
+	{
+		private static readonly log4net.ILog Log = log4net.LogManager.GetLogger(typeof(RuntimeCore));
+		private const long ContextID = 1;
+		private const int KeyTab = 9, KeyEnter = 13, KeyEscape = 27;
+		private const int ActionClose = 16, ModifierShift = 2;
+
+		internal static RuntimeCore Instance { get; set; } = new RuntimeCore();
+
+		private readonly BlockingCollection<Action> _events = new BlockingCollection<Action>();
+		private readonly List<CoreField> _fields = new List<CoreField>();
+		private readonly List<CoreControl> _controls = new List<CoreControl>();
+		private readonly Dictionary<int, int> _timerTicks = new Dictionary<int, int>();
+		private XElement _form;
+		private int _taskId;
+		private int _current = -1;
+		private bool _closed;
+
+		private class CoreField
+		{
+			internal string Name;
+			internal char Attr;
+			internal int Size;
+			internal string Default;
+			internal string Compute;
+			internal string Value;
+			internal bool IsNull;
+		}
+
+		private class CoreControl
+		{
+			internal XElement Element;
+			internal int FieldIdx = -1;
+			internal bool Modifiable;
+		}
+
+		/// <summary>
+		/// Loads the task description: "/task=file" on the command line, else OrderTask.xml beside
+		/// the program. False when there is none.
+		/// </summary>
+		internal bool InitializeCore(string commandLine)
+		{
+			string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OrderTask.xml");
+			foreach (string arg in (commandLine ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+				if (arg.StartsWith("/task=", StringComparison.OrdinalIgnoreCase))
+					path = arg.Substring(6).Trim('"');
+			if (!File.Exists(path))
+			{
+				Log.Error("task description not found: " + path);
+				return false;
+			}
+			Load(XDocument.Load(path).Root);
+			return true;
+		}
+
+		internal void Load(XElement task)
+		{
+			_taskId = (int?)task.Attribute("id") ?? 1;
+			_fields.Clear();
+			_controls.Clear();
+			foreach (XElement f in task.Elements("field"))
+			{
+				CoreField field = new CoreField
+				{
+					Name = (string)f.Attribute("name"),
+					Attr = ((string)f.Attribute("attr") ?? "A")[0],
+					Size = (int?)f.Attribute("size") ?? 30,
+					Default = (string)f.Attribute("default"),
+					Compute = (string)f.Attribute("compute")
+				};
+				field.Value = field.Default ?? (field.Attr == 'N' ? "0" : "");
+				_fields.Add(field);
+			}
+			_form = task.Element("form");
+			foreach (XElement c in _form.Elements("control"))
+			{
+				string fieldName = (string)c.Attribute("field");
+				_controls.Add(new CoreControl
+				{
+					Element = c,
+					FieldIdx = fieldName == null ? -1 : _fields.FindIndex(f => f.Name == fieldName),
+					Modifiable = (string)c.Attribute("type") == "E" && (string)c.Attribute("modifiable") != "N"
+				});
+			}
+			Recompute();
+		}
+
+		/// <summary>
+		/// The task in the engine's XML: attributes, one "fldh" a field, the form and its controls.
+		/// </summary>
+		internal string SerializeTask(long contextID, int taskID)
+		{
+			StringBuilder xml = new StringBuilder("<xml>");
+			xml.AppendFormat("<task id=\"{0}\" ctl_idx=\"0\" main_prg=\"N\" interactive=\"Y\">", _taskId);
+			foreach (CoreField f in _fields)
+				xml.AppendFormat("<fldh name=\"{0}\" attr=\"{1}\" size=\"{2}\"/>", Escape(f.Name), f.Attr, f.Size);
+			xml.AppendFormat("<form name=\"{0}\" title=\"{0}\" width=\"{1}\" height=\"{2}\">", Escape((string)_form.Attribute("title")),
+				(string)_form.Attribute("width"), (string)_form.Attribute("height"));
+			foreach (CoreControl c in _controls)
+			{
+				xml.Append("<control");
+				foreach (XAttribute a in c.Element.Attributes())
+					xml.AppendFormat(" {0}=\"{1}\"", a.Name.LocalName, a.Name == "field" ? c.FieldIdx.ToString() : Escape(a.Value));
+				xml.Append("/>");
+			}
+			xml.Append("</form></task></xml>");
+			return xml.ToString();
+		}
+
+		private static string Escape(string s)
+		{
+			return SecurityElement.Escape(s ?? "");
+		}
+
+		#region events loop
+		/// <summary>
+		/// Opens the task and its form, then handles the queued GUI events until the form closes.
+		/// </summary>
+		internal void EventsLoop()
+		{
+			_closed = false;
+			RteExecutorEndpoint.OnContextCreation(ContextID, false);
+			RteExecutorEndpoint.SetCurrentContextID(ContextID);
+			RteExecutorEndpoint.OpenTask(ContextID, SerializeTask(ContextID, _taskId), 0, 0);
+			RteExecutorEndpoint.TaskPrefixWasExecuted(_taskId);
+			RteExecutorEndpoint.OpenForm(_taskId, 0, 0);
+			RefreshControls();
+			Park(NextParkable(-1, 1));
+
+			while (!_closed)
+			{
+				Action ev = _events.Take();
+				ev();
+			}
+
+			RteExecutorEndpoint.CloseForm(_taskId);
+			RteExecutorEndpoint.CloseTask(_taskId, false, 0, false, false);
+			RteExecutorEndpoint.OnContextTermination(ContextID, false);
+		}
+
+		internal bool IsWaiting(long contextID)
+		{
+			return _events.Count == 0;
+		}
+
+		internal void AddKeyboardEvent(long contextID, int keyCode, int modifier, bool isActChar, ushort chr, string destContext,
+			int im0, int im1, int im2, int im3, int im4, int im5, int im6, int im7)
+		{
+			if (keyCode == KeyTab || keyCode == KeyEnter)
+				_events.Add(() => MoveToNext(modifier == ModifierShift ? -1 : 1));
+			else if (keyCode == KeyEscape)
+				_events.Add(Close);
+		}
+
+		internal void AddAction(long contextID, int taskTag, int ditIdx, int actionCode, int val, int row, int keyCode,
+			bool onWideWindow, bool allowParking, char raisedBy, bool isOnMultiMarking)
+		{
+			if (actionCode == ActionClose)
+				_events.Add(Close);
+		}
+
+		private void Close()
+		{
+			_closed = true;
+		}
+
+		/// <summary>
+		/// Takes the value typed in the parked control; when it is valid, stores it, recomputes the
+		/// fields and parks on the next control, else reports the error in the status bar.
+		/// </summary>
+		private void MoveToNext(int direction)
+		{
+			if (_current >= 0 && _controls[_current].FieldIdx >= 0)
+			{
+				string value = null;
+				bool isNull = false;
+				int result = RteExecutorEndpoint.ValidateAndGetControlValue(_taskId, _current + 1, ref value, ref isNull);
+				if (result != 0)
+				{
+					RteExecutorEndpoint.UpdateStatusBar(ContextID, _taskId, 0, "Invalid value", true, true);
+					return;
+				}
+				CoreField field = _fields[_controls[_current].FieldIdx];
+				field.Value = value;
+				field.IsNull = isNull;
+				Recompute();
+				RefreshControls();
+				RteExecutorEndpoint.UpdateStatusBar(ContextID, _taskId, 0, "", false, false);
+			}
+			Park(NextParkable(_current, direction));
+		}
+
+		private int NextParkable(int from, int direction)
+		{
+			for (int i = 1; i <= _controls.Count; i++)
+			{
+				int idx = ((from + i * direction) % _controls.Count + _controls.Count) % _controls.Count;
+				if (_controls[idx].Modifiable)
+					return idx;
+			}
+			return -1;
+		}
+
+		private void Park(int idx)
+		{
+			_current = idx;
+			if (idx >= 0)
+				RteExecutorEndpoint.SetFocus(_taskId, idx + 1, 0, 0, true);
+		}
+
+		private void RefreshControls()
+		{
+			for (int i = 0; i < _controls.Count; i++)
+				if (_controls[i].FieldIdx >= 0)
+					RteExecutorEndpoint.ComputeAndRefreshControlValue(_taskId, i + 1);
+		}
+		#endregion
+
+		#region fields
+		internal void GetFieldValue(long contextID, int taskTag, int fldIdx, out string value, out bool isNull)
+		{
+			CoreField field = _fields[fldIdx - 1];
+			value = field.Value;
+			isNull = field.IsNull;
+		}
+
+		internal bool IsFieldNull(long contextID, int fldIdx, int taskTag)
+		{
+			return _fields[fldIdx - 1].IsNull;
+		}
+
+		internal void UpdateFieldValueAndStartRecompute(long contextID, int taskTag, int fldIdx, string value, bool isNull)
+		{
+			_fields[fldIdx - 1].Value = value;
+			_fields[fldIdx - 1].IsNull = isNull;
+			Recompute();
+			RefreshControls();
+		}
+
+		/// <summary>
+		/// Computes every field that has a formula, in field order.
+		/// </summary>
+		private void Recompute()
+		{
+			foreach (CoreField field in _fields.Where(f => f.Compute != null))
+			{
+				try
+				{
+					field.Value = new Formula(field.Compute, name => FieldNumber(name)).Evaluate().ToString(CultureInfo.InvariantCulture);
+					field.IsNull = false;
+				}
+				catch (FormatException ex)
+				{
+					Log.Warn("cannot compute " + field.Name + ": " + ex.Message);
+				}
+			}
+		}
+
+		private decimal FieldNumber(string name)
+		{
+			CoreField field = _fields.Find(f => f.Name == name);
+			if (field == null)
+				throw new FormatException("unknown field " + name);
+			decimal number;
+			return decimal.TryParse(field.Value, NumberStyles.Number, CultureInfo.InvariantCulture, out number) ? number : 0;
+		}
+
+		/// <summary>
+		/// An expression the task asks for: here the value of the field whose number (from 1) is the
+		/// expression id, converted to the requested type.
+		/// </summary>
+		internal string EvaluateExpression(long contextID, int taskTag, int expId, char resType)
+		{
+			if (expId < 1 || expId > _fields.Count || _fields[expId - 1].IsNull)
+				return null;
+			return _fields[expId - 1].Value;
+		}
+
+		internal string GetItemVal(long contextID, int itmIdx, out char attr)
+		{
+			if (itmIdx < 1 || itmIdx > _fields.Count)
+			{
+				attr = 'A';
+				return null;
+			}
+			attr = _fields[itmIdx - 1].Attr;
+			return _fields[itmIdx - 1].Value;
+		}
+		#endregion
+
+		#region timers
+		internal void ProcessTimerEvent(long contextID, int timerHdl)
+		{
+			lock (_timerTicks)
+			{
+				int ticks;
+				_timerTicks.TryGetValue(timerHdl, out ticks);
+				_timerTicks[timerHdl] = ticks + 1;
+			}
+		}
+
+		/// <summary>
+		/// How many times the timer with the handle went off.
+		/// </summary>
+		internal int GetTimerTicks(int timerHdl)
+		{
+			lock (_timerTicks)
+			{
+				int ticks;
+				_timerTicks.TryGetValue(timerHdl, out ticks);
+				return ticks;
+			}
+		}
+		#endregion
+
+		#region log
+		internal void WriteErrorToLog(long contextID, string msg) { Log.Error(msg); }
+		internal void WriteWarningToLog(long contextID, string msg) { Log.Warn(msg); }
+		internal void WriteDebugToLog(long contextID, string msg) { Log.Debug(msg); }
+		#endregion
+	}
+
+	/// <summary>
+	/// A formula over field names and numbers with + - * / and parentheses.
+	/// </summary>
+	internal class Formula
+	{
+		private readonly string _text;
+		private readonly Func<string, decimal> _variable;
+		private int _pos;
+
+		internal Formula(string text, Func<string, decimal> variable)
+		{
+			_text = text;
+			_variable = variable;
+		}
+
+		internal decimal Evaluate()
+		{
+			decimal value = Sum();
+			Skip();
+			if (_pos < _text.Length)
+				throw new FormatException("unexpected '" + _text[_pos] + "'");
+			return value;
+		}
+
+		private void Skip()
+		{
+			while (_pos < _text.Length && char.IsWhiteSpace(_text[_pos]))
+				_pos++;
+		}
+
+		private bool Take(char c)
+		{
+			Skip();
+			if (_pos < _text.Length && _text[_pos] == c)
+			{
+				_pos++;
+				return true;
+			}
+			return false;
+		}
+
+		private decimal Sum()
+		{
+			decimal value = Product();
+			while (true)
+			{
+				if (Take('+')) value += Product();
+				else if (Take('-')) value -= Product();
+				else return value;
+			}
+		}
+
+		private decimal Product()
+		{
+			decimal value = Operand();
+			while (true)
+			{
+				if (Take('*')) value *= Operand();
+				else if (Take('/')) value /= Operand();
+				else return value;
+			}
+		}
+
+		private decimal Operand()
+		{
+			if (Take('('))
+			{
+				decimal inner = Sum();
+				if (!Take(')'))
+					throw new FormatException("missing ')'");
+				return inner;
+			}
+			if (Take('-'))
+				return -Operand();
+			Skip();
+			int start = _pos;
+			while (_pos < _text.Length && (char.IsLetterOrDigit(_text[_pos]) || _text[_pos] == '.' || _text[_pos] == '_'))
+				_pos++;
+			string token = _text.Substring(start, _pos - start);
+			if (token.Length == 0)
+				throw new FormatException("operand expected");
+			return char.IsDigit(token[0]) ? decimal.Parse(token, CultureInfo.InvariantCulture) : _variable(token);
+		}
+	}
+}
