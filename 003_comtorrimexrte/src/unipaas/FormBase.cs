@@ -22,7 +22,7 @@ namespace com.torrimex.unipaas.management.gui
 		protected MgTreeBase _mgTree;
 		protected int _rowsInPage = 1;
 		protected int _tableItemsCount;
-		protected readonly List<object> Rows = new List<object>();
+		public readonly List<object> Rows = new List<object>();
 		private MgStatusBar _statusBar;
 
 		public ControlTable CtrlTab { get; private set; }
@@ -232,6 +232,7 @@ namespace com.torrimex.unipaas.management.gui
 		public MgFormBase GetInternalHelpWindowForm() { return null; }
 		public void CloseInternalHelp() { }
 		public MgMenu getPulldownMenu() { return null; }
+		public MenuEntry getMenuEntrybyAccessKey(KeyboardItem key, MenuStyle menuStyle) { return null; }
 		public void SetMenuAndToolBar() { }
 		public void EnableActionMenu(int action, bool enable) { }
 		public void SaveUserState() { }

@@ -73,10 +73,21 @@ namespace com.torrimex.unipaas.gui
 	{
 	}
 
-	public class GuiMenuEntry
+	/// <summary>
+	/// An entry of a menu as the GUI layer sees it.
+	/// </summary>
+	public abstract class GuiMenuEntry
 	{
+		public enum MenuType
+		{
+			PROGRAM, OSCOMMAND, EVENTKEYBOARD, USEREVENT, INTERNALEVENT, WINDOW_MENU_ENTRY, SEPARATOR, MENU,
+			AS400 = EVENTKEYBOARD, USR = USEREVENT, INTERNAL_EVT = INTERNALEVENT
+		}
+
 		public string TextMLS { get; set; }
 		public int Help { get; set; }
+
+		public abstract MenuType menuType();
 	}
 }
 

@@ -7,6 +7,7 @@ using com.torrimex.unipaas.gui;
 using com.torrimex.unipaas.gui.low;
 using com.torrimex.unipaas.management.env;
 using com.torrimex.unipaas.management.events;
+using com.torrimex.unipaas.gui.low;
 using com.torrimex.unipaas.management.gui;
 using com.torrimex.unipaas.management.tasks;
 using com.torrimex.util;

@@ -1,0 +1,359 @@
+// Part of the runtime's managed GUI framework (com.torrimex.unipaas), written here because only
+// 003 uses it: menus, menu entries and the window list. This layer draws no menu bar; the
+// application menus the core sends are kept by URL and the entries answer the runtime's queries.
+using System;
+using System.Collections.Generic;
+using com.torrimex.unipaas.gui;
+using com.torrimex.unipaas.management.gui;
+using com.torrimex.unipaas.management.tasks;
+using com.torrimex.util;
+
+namespace com.torrimex.unipaas.management.gui
+{
+	/// <summary>
+	/// A key with its modifier, as a menu accelerator.
+	/// </summary>
+	public class KeyboardItem
+	{
+		private readonly int _keyCode;
+		private readonly Modifiers _modifier;
+
+		public KeyboardItem(int keyCode, Modifiers modifier)
+		{
+			_keyCode = keyCode;
+			_modifier = modifier;
+		}
+
+		public int getKeyCode() { return _keyCode; }
+		public Modifiers getModifier() { return _modifier; }
+
+		public override bool Equals(object obj)
+		{
+			KeyboardItem other = obj as KeyboardItem;
+			return other != null && other._keyCode == _keyCode && other._modifier == _modifier;
+		}
+
+		public override int GetHashCode()
+		{
+			return _keyCode * 16 + (int)_modifier;
+		}
+	}
+
+	/// <summary>
+	/// A menu of a main program (CtlIdx is the program's control index).
+	/// </summary>
+	public class MgMenu : GuiMgMenu
+	{
+		public int CtlIdx { get; set; }
+		public string Name { get; set; }
+		public List<MenuEntry> Entries { get; private set; }
+
+		public MgMenu()
+		{
+			Entries = new List<MenuEntry>();
+		}
+
+		public object getToolbar(MgFormBase form)
+		{
+			return null;
+		}
+	}
+
+	public abstract class MenuEntry : GuiMenuEntry
+	{
+		private static int _lastUid;
+		private readonly int _uid = ++_lastUid;
+
+		public MgMenu ParentMenu { get; set; }
+		public string Name { get; set; }
+		public KeyboardItem AccessKey { get; set; }
+		public bool Checked { get; set; }
+		public bool Visible { get; set; }
+		public bool Enabled { get; set; }
+
+		protected MenuEntry()
+		{
+			Visible = true;
+			Enabled = true;
+		}
+
+		public int menuUid() { return _uid; }
+		public MgMenu getParentMgMenu() { return ParentMenu; }
+	}
+
+	public class MenuEntryProgram : MenuEntry
+	{
+		public enum SrcContext { Main = 'M', Current = 'C' }
+
+		public int Idx { get; set; }
+		public int Comp { get; set; }
+		public SrcContext SourceContext { get; set; }
+		public int ReturnCtxIdVee { get; set; }
+		public List<string> MainProgVars { get; set; }
+
+		public override MenuType menuType() { return MenuType.PROGRAM; }
+	}
+
+	public class MenuEntryEvent : MenuEntry
+	{
+		private readonly MenuType _type;
+
+		public MenuEntryEvent(MenuType type)
+		{
+			_type = type;
+		}
+
+		public KeyboardItem KbdEvent { get; set; }
+		public int InternalEvent { get; set; }
+		public int UserEvtIdx { get; set; }
+		public int UserEvtCompIndex { get; set; }
+		public string DestinationContext { get; set; }
+		public List<string> MainProgVars { get; set; }
+
+		public override MenuType menuType() { return _type; }
+	}
+
+	public class MenuEntryOSCommand : MenuEntry
+	{
+		public string OsCommand { get; set; }
+		public bool Wait { get; set; }
+		public CallOsShow Show { get; set; }
+
+		public override MenuType menuType() { return MenuType.OSCOMMAND; }
+	}
+
+	public class MenuEntryWindowMenu : MenuEntry
+	{
+		public MgFormBase MgForm { get; set; }
+
+		public override MenuType menuType() { return MenuType.WINDOW_MENU_ENTRY; }
+	}
+}
+
+namespace com.torrimex.unipaas.gui.low
+{
+	/// <summary>
+	/// The application menus and the modal state of the menus of each context.
+	/// </summary>
+	public class MenuManager
+	{
+		private readonly Dictionary<string, MgMenu> _applicationMenus = new Dictionary<string, MgMenu>();
+		private readonly Dictionary<long, bool> _modal = new Dictionary<long, bool>();
+
+		public WindowList WindowList { get; private set; }
+
+		public MenuManager()
+		{
+			WindowList = new WindowList();
+		}
+
+		/// <summary>
+		/// Sets whether the context's menus are modal; returns the state it had.
+		/// </summary>
+		public bool SetModal(long contextID, bool on)
+		{
+			lock (_modal)
+			{
+				bool previous;
+				_modal.TryGetValue(contextID, out previous);
+				_modal[contextID] = on;
+				return previous;
+			}
+		}
+
+		public bool IsModal(long contextID)
+		{
+			lock (_modal)
+			{
+				bool modal;
+				return _modal.TryGetValue(contextID, out modal) && modal;
+			}
+		}
+
+		public void destroyAndRebuild(string menusFileURL)
+		{
+			if (menusFileURL != null)
+				_applicationMenus.Remove(menusFileURL);
+		}
+
+		public void removeApplicationMenu(string menusFileURL)
+		{
+			if (menusFileURL != null)
+				_applicationMenus.Remove(menusFileURL);
+		}
+
+		public void removeApplicationMenus()
+		{
+			_applicationMenus.Clear();
+		}
+
+		private IEnumerable<MenuEntry> Entries(TaskBase task)
+		{
+			MgMenu menu;
+			if (task != null && task.getMenusFileURL() != null && _applicationMenus.TryGetValue(task.getMenusFileURL(), out menu))
+				return menu.Entries;
+			return new MenuEntry[0];
+		}
+
+		private MenuEntry Find(TaskBase task, string entryName)
+		{
+			foreach (MenuEntry entry in Entries(task))
+				if (string.Equals(entry.Name, entryName, StringComparison.OrdinalIgnoreCase))
+					return entry;
+			return null;
+		}
+
+		public string GetMenuPath(TaskBase mainProg, int menuUid)
+		{
+			foreach (MenuEntry entry in Entries(mainProg))
+				if (entry.menuUid() == menuUid)
+					return entry.Name;
+			return string.Empty;
+		}
+
+		public bool MenuCheckByName(TaskBase task, string entryName, bool check)
+		{
+			MenuEntry entry = Find(task, entryName);
+			if (entry != null)
+				entry.Checked = check;
+			return entry != null;
+		}
+
+		public bool MenuShowByName(TaskBase task, string entryName, bool show)
+		{
+			MenuEntry entry = Find(task, entryName);
+			if (entry != null)
+				entry.Visible = show;
+			return entry != null;
+		}
+
+		public bool MenuEnableByName(TaskBase task, string entryName, bool enable)
+		{
+			MenuEntry entry = Find(task, entryName);
+			if (entry != null)
+				entry.Enabled = enable;
+			return entry != null;
+		}
+
+		public bool SetMenuName(TaskBase task, string entryName, string entryText)
+		{
+			MenuEntry entry = Find(task, entryName);
+			if (entry != null)
+				entry.TextMLS = entryText;
+			return entry != null;
+		}
+
+		/// <summary>
+		/// The position (from 1) of the entry in the main program's menu, 0 when absent.
+		/// </summary>
+		public int GetMenuIdx(TaskBase mainProg, string entryName, bool isPublic)
+		{
+			int idx = 0;
+			foreach (MenuEntry entry in Entries(mainProg))
+			{
+				idx++;
+				if (string.Equals(entry.Name, entryName, StringComparison.OrdinalIgnoreCase))
+					return idx;
+			}
+			return 0;
+		}
+
+		public bool MenuAdd(TaskBase mainProg, TaskBase task, int menuIndex, string menuPath) { return false; }
+		public bool MenuRemove(TaskBase mainProg, TaskBase task, int menuIndex, string menuPath) { return false; }
+		public bool MenuReset(TaskBase mainProg, TaskBase task) { return true; }
+		public void RefreshMenusText(long contextID) { }
+		public void refreshMenuActionForTask(TaskBase task) { }
+		public void RefreshPulldownMenuActions(MgFormBase form) { }
+	}
+
+	/// <summary>
+	/// The open forms in the order they were last activated, for the Window menu and for moving
+	/// between windows with the keyboard.
+	/// </summary>
+	public class WindowList
+	{
+		private readonly List<MgFormBase> _forms = new List<MgFormBase>();
+		private int _current;
+
+		public int LastProcessedAction { get; set; }
+		public bool SourceIsKbd { get; set; }
+
+		/// <summary>
+		/// Makes the form the most recent one.
+		/// </summary>
+		public void SetRecent(MgFormBase form)
+		{
+			lock (_forms)
+			{
+				_forms.Remove(form);
+				_forms.Insert(0, form);
+				_current = 0;
+			}
+		}
+
+		public void Remove(MgFormBase form)
+		{
+			lock (_forms)
+				_forms.Remove(form);
+		}
+
+		public MgFormBase GetNext()
+		{
+			lock (_forms)
+			{
+				if (_forms.Count == 0)
+					return null;
+				_current = (_current + 1) % _forms.Count;
+				return _forms[_current];
+			}
+		}
+
+		public MgFormBase GetPrevious()
+		{
+			lock (_forms)
+			{
+				if (_forms.Count == 0)
+					return null;
+				_current = (_current - 1 + _forms.Count) % _forms.Count;
+				return _forms[_current];
+			}
+		}
+
+		public int GetCount()
+		{
+			lock (_forms)
+				return _forms.Count;
+		}
+
+		/// <summary>
+		/// Asks the core to close each listed window's task.
+		/// </summary>
+		public void CloseAllWindow()
+		{
+			List<MgFormBase> forms;
+			lock (_forms)
+				forms = new List<MgFormBase>(_forms);
+			foreach (MgFormBase form in forms)
+				if (Manager.EventsManager != null && form.getTask() != null)
+					Manager.EventsManager.addGuiTriggeredEvent(form.getTask(), (int)EventType.EVENT_CLOSE);
+		}
+
+		public void RemoveAll()
+		{
+			lock (_forms)
+				_forms.Clear();
+		}
+
+		/// <summary>
+		/// One window menu entry a listed form.
+		/// </summary>
+		public List<MenuEntryWindowMenu> CreateWindowMenuEntries(GuiMgForm form, object menuObject, MenuStyle menuStyle)
+		{
+			List<MenuEntryWindowMenu> entries = new List<MenuEntryWindowMenu>();
+			lock (_forms)
+				foreach (MgFormBase listed in _forms)
+					entries.Add(new MenuEntryWindowMenu { MgForm = listed, TextMLS = listed.Title ?? listed.Name });
+			return entries;
+		}
+	}
+}
