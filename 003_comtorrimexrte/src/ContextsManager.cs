@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using com.torrimex.unipaas;
+using com.torrimex.unipaas.gui;
 using com.torrimex.unipaas.dotnet;
 using com.torrimex.rte.tasks;
 using static com.torrimex.unipaas.Manager;

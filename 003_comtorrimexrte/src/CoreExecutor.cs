@@ -121,7 +121,7 @@ namespace com.torrimex.rte {
 		/// <summary>
 		/// Adds an action to the core 
 		/// </summary>
-		internal void AddAction(long contextID, String taskTag, int ditIdx, int actionCode, int val, int row, bool onWideWindow, bool allowParking, RaisedBy raisedBy, bool isOnMultiMarking)		    
+		internal void AddAction(long contextID, String taskTag, int ditIdx, int actionCode, int val, int row, bool onWideWindow, bool allowParking, RaisedBy raisedBy, bool isOnMultiMarking = false)		    
 		{
 			// The key code is fixed at 0 for this overload.
 			AddAction(contextID, taskTag, ditIdx, actionCode, val, row, 0, onWideWindow, allowParking, raisedBy, isOnMultiMarking);
@@ -133,7 +133,7 @@ namespace com.torrimex.rte {
 	/// so actions for unknown tags still reach the core.
 	/// </summary>
 	internal void AddAction(long contextID, String taskTagstr, int ditIdx, int actionCode, int val, int row, int keyCode, 
-		                    bool onWideWindow, bool allowParking, RaisedBy raisedBy, bool isOnMultiMarking) {
+		                    bool onWideWindow, bool allowParking, RaisedBy raisedBy, bool isOnMultiMarking = false) {
 	        int taskTag;
             int.TryParse(taskTagstr, out taskTag);
 			Task task = RTEmanager.TasksManager.GetTaskByID(taskTag);

@@ -225,7 +225,7 @@ namespace com.torrimex.rte
 			                                  task.getTaskTag(),
 			                                  ditIdx,
 			                                  (int) EventType.EV_CONTEXT_MENU,
-			                                  left, line, top, raisedByProgram: false, isWideControl: false);
+			                                  left, line, top, false, false);
 		}
 
 		void Dispose(GuiMgForm form)

@@ -26,12 +26,19 @@ namespace SharedTypes_Managed
 	{
 		public enum DN_KEY_TYPE
 		{
-			DN_OBJECTS_COLLECTION_KEY = 0,
-			DN_MEMBER_INFO_COLLECTION_KEY = 1
+			DNOBJECT_KEY = 0,
+			DNMEMBERINFO_KEY = 1
 		}
 
 		public DN_KEY_TYPE KeyType;
 		public int key;
+	}
+
+	[StructLayout(LayoutKind.Sequential)]
+	public struct BridgeTestStruct_M
+	{
+		public int i;
+		public int j;
 	}
 
 	/// <summary>
@@ -44,8 +51,8 @@ namespace SharedTypes_Managed
 		public bool bnFlag;
 		[MarshalAs(UnmanagedType.LPStr)]
 		public string Str;
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
-		public int[] arr = new int[4];
-		public IntPtr obj;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
+		public sbyte[] arr = new sbyte[6];
+		public BridgeTestStruct_M obj;
 	}
 }

@@ -309,11 +309,7 @@ namespace com.torrimex.unipaas
 				if (form.MapObject != null && e.CloseReason == CloseReason.UserClosing)
 					e.Cancel = !Events.OnFormClose(form);
 			};
-			window.Activated += (sender, e) =>
-			{
-				if (Events.OnFormActivateEvent != null)
-					Events.OnFormActivateEvent(form);
-			};
+			window.Activated += (sender, e) => Events.OnFormActivate(form);
 		}
 
 		private static Label StatusLabelOf(Form window)
@@ -362,7 +358,7 @@ namespace com.torrimex.unipaas
 				if (e.KeyCode == Keys.Tab || e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape)
 				{
 					Modifiers modifier = e.Shift ? Modifiers.SHIFT : (e.Control ? Modifiers.CTRL : (e.Alt ? Modifiers.ALT : Modifiers.NONE));
-					e.Handled = Events.OnKeyDown(ctrl.GetForm(), ctrl, modifier, (int)e.KeyCode, null, false);
+					e.Handled = Events.OnKeyDown(ctrl.GuiMgForm, ctrl, modifier, (int)e.KeyCode, null, false);
 					e.SuppressKeyPress = e.Handled;
 				}
 			};

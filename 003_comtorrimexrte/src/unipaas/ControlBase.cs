@@ -16,7 +16,7 @@ namespace com.torrimex.unipaas.management.gui
 	/// </summary>
 	public abstract class MgControlBase : GuiMgControl, PropParent
 	{
-		private readonly PropTable _props = new PropTable();
+		protected readonly PropTable _propTab = new PropTable();
 		protected MgFormBase _parentMgForm;
 		protected int _ditIdx;
 		protected int veeIndx = -1;
@@ -112,12 +112,12 @@ namespace com.torrimex.unipaas.management.gui
 		#endregion
 
 		#region properties
-		public Property getProp(int id) { return _props.get(id); }
-		public void setProp(int id, string value) { _props.set(id, value, this); }
+		public Property getProp(int id) { return _propTab.get(id); }
+		public void setProp(int id, string value) { _propTab.set(id, value, this); }
 
 		public Property GetComputedProperty(int id)
 		{
-			Property prop = _props.get(id);
+			Property prop = _propTab.get(id);
 			if (prop != null)
 				prop.ComputeValue();
 			return prop;
@@ -266,7 +266,7 @@ namespace com.torrimex.unipaas.management.gui
 		#endregion
 
 		#region tree
-		public override GuiMgForm GetForm() { return _parentMgForm; }
+		public override GuiMgForm GuiMgForm { get { return _parentMgForm; } }
 		public MgFormBase getForm() { return _parentMgForm; }
 		public MgFormBase getTopMostForm() { return _parentMgForm != null ? _parentMgForm.getTopMostForm() : null; }
 		public int getDitIdx() { return _ditIdx; }
@@ -287,7 +287,6 @@ namespace com.torrimex.unipaas.management.gui
 		#region kinds
 		public bool isTextControl() { return Type == MgControlType.CTRL_TYPE_TEXT; }
 		public bool isTextOrTreeEdit() { return Type == MgControlType.CTRL_TYPE_TEXT || Type == MgControlType.CTRL_TYPE_TREE; }
-		public bool isButton() { return Type == MgControlType.CTRL_TYPE_BUTTON; }
 		public bool isCheckBox() { return Type == MgControlType.CTRL_TYPE_CHECKBOX; }
 		public bool isRadio() { return Type == MgControlType.CTRL_TYPE_RADIO; }
 		public bool isTabControl() { return Type == MgControlType.CTRL_TYPE_TAB; }
@@ -296,13 +295,11 @@ namespace com.torrimex.unipaas.management.gui
 		public bool isSubform() { return Type == MgControlType.CTRL_TYPE_SUBFORM; }
 		public bool isRichEditControl() { return Type == MgControlType.CTRL_TYPE_RICH_EDIT; }
 		public bool isBrowserControl() { return Type == MgControlType.CTRL_TYPE_BROWSER; }
-		public bool isColumnControl() { return Type == MgControlType.CTRL_TYPE_COLUMN; }
 		public bool IsDotNetControl() { return Type == MgControlType.CTRL_TYPE_DOTNET; }
 		public bool isChoiceControl() { return isComboBox() || isListBox() || isRadio() || isTabControl(); }
 		public bool isStatic() { return Type == MgControlType.CTRL_TYPE_LABEL; }
 		public bool isFrameSet() { return false; }
 		public bool isWideControl() { return false; }
-		public bool IsStatusBar() { return Type == MgControlType.CTRL_TYPE_STATUSBAR_SCREEN_LOCATER; }
 		public bool IsHyperTextButton() { return false; }
 		public bool IsMultipleSelectionListBox() { return false; }
 		public bool SupportsDataSource() { return isChoiceControl(); }
@@ -331,6 +328,147 @@ namespace com.torrimex.unipaas.management.gui
 		public void ProcessRichTextAction(int internalEventCode) { }
 		public void SetKeyboardLanguage(bool restoreLanguage) { }
 		public void ResetDcValueId() { DcValId = 0; }
+		#endregion
+
+		#region rows
+		// per-row state of a repeatable control, one entry a row of the table
+		protected readonly List<string> _prevValues = new List<string>();
+		protected readonly List<bool?> _prevIsNulls = new List<bool?>();
+		protected readonly List<bool?> _currReadOnly = new List<bool?>();
+		protected readonly List<string[]> _choiceDisps = new List<string[]>();
+		protected readonly List<string[]> _orgChoiceDisps = new List<string[]>();
+		protected readonly List<string[]> _choiceLinks = new List<string[]>();
+		protected readonly List<int[]> _choiceLayerList = new List<int[]>();
+		protected readonly List<int[]> _choiceNums = new List<int[]>();
+		protected readonly List<object> _dcTableRefs = new List<object>();
+		private bool _propsRefreshed;
+
+		/// <summary>
+		/// Clears the per-row lists (and, when asked, the properties' row values).
+		/// </summary>
+		protected void createArrays(bool forceCreation)
+		{
+			_prevValues.Clear();
+			_prevIsNulls.Clear();
+			_currReadOnly.Clear();
+			_choiceDisps.Clear();
+			_orgChoiceDisps.Clear();
+			_choiceLinks.Clear();
+			_choiceLayerList.Clear();
+			_choiceNums.Clear();
+			_dcTableRefs.Clear();
+		}
+
+		/// <summary>
+		/// Grows the per-row lists to the number of rows.
+		/// </summary>
+		public void updateArrays(int newSize)
+		{
+			while (_prevValues.Count < newSize)
+			{
+				_prevValues.Add(null);
+				_prevIsNulls.Add(null);
+				_currReadOnly.Add(null);
+				_choiceDisps.Add(null);
+				_orgChoiceDisps.Add(null);
+				_choiceLinks.Add(null);
+				_choiceLayerList.Add(null);
+				_choiceNums.Add(null);
+				if (SupportsDataSource())
+					_dcTableRefs.Add(null);
+			}
+		}
+
+		public void updatePrevValArrays(int newSize)
+		{
+			_propTab.updatePrevValueArrays(newSize);
+		}
+
+		protected void updatePrevValArraysForRepeatableProperties(int newSize)
+		{
+			_propTab.updatePrevValueArrays(newSize);
+		}
+
+		public void ResetTablePrevValArray()
+		{
+			_propTab.clearLabelPrevValueArray();
+		}
+
+		protected bool IsFirstRefreshOfProps()
+		{
+			bool first = !_propsRefreshed;
+			_propsRefreshed = true;
+			return first;
+		}
+		#endregion
+
+		#region choices
+		/// <summary>
+		/// The positions of the value among the control's link values (-1 when absent).
+		/// </summary>
+		protected int[] getIndexOfChoice(string value, int line, bool isNull)
+		{
+			string[] links = line < _choiceLinks.Count ? _choiceLinks[line] : null;
+			int idx = links == null || isNull ? -1 : Array.IndexOf(links, value);
+			return new[] { idx };
+		}
+
+		protected int[] getLayerFromLinkIdx(int[] indexes)
+		{
+			return indexes;
+		}
+
+		protected string getLinkValue(string idx, int line)
+		{
+			string[] links = line < _choiceLinks.Count ? _choiceLinks[line] : null;
+			int i;
+			return links != null && Int32.TryParse(idx, out i) && i >= 0 && i < links.Length ? links[i] : null;
+		}
+		#endregion
+
+		#region parent properties
+		protected bool haveToCheckParentValue()
+		{
+			return _parentControlIdx >= 0;
+		}
+
+		/// <summary>
+		/// True when every parent control has the (boolean) property on.
+		/// </summary>
+		public bool isParentPropValue(int propId)
+		{
+			MgControlBase parent = getParent() as MgControlBase;
+			while (parent != null)
+			{
+				if (!parent.GetComputedBooleanProperty(propId, true))
+					return false;
+				parent = parent.getParent() as MgControlBase;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Sends the property to the controls whose parent this control is.
+		/// </summary>
+		public void updateChildrenPropValue(int propId, CommandType commandType, bool val)
+		{
+			MgFormBase form = getForm();
+			for (int i = 0; form != null && i < form.CtrlTab.getSize(); i++)
+			{
+				MgControlBase child = form.CtrlTab.getCtrl(i);
+				if (child.getParent() == this)
+				{
+					bool childVal = val && child.GetComputedBooleanProperty(propId, true);
+					Commands.addAsync(commandType, child, child.getDisplayLine(false), childVal);
+					child.updateChildrenPropValue(propId, commandType, childVal);
+				}
+			}
+		}
+
+		public object GetDNControlValue()
+		{
+			return null;
+		}
 		#endregion
 
 		#region overridables

@@ -196,6 +196,17 @@ namespace com.torrimex.unipaas
 			return FormCloseEvent == null || FormCloseEvent(form);
 		}
 
+		internal static void OnFormActivate(GuiMgForm form)
+		{
+			if (OnFormActivateEvent != null)
+				OnFormActivateEvent(form);
+		}
+
+		internal static RuntimeContextBase GetRuntimeContext(long contextID)
+		{
+			return GetRuntimeContextEvent != null ? GetRuntimeContextEvent(contextID) : null;
+		}
+
 		internal static void OnTimer(MgTimer timer)
 		{
 			if (TimerEvent != null)

@@ -28,7 +28,7 @@ namespace com.torrimex.unipaas.management.exp
 			public string StrVal { get; set; }
 			public bool BoolVal { get; set; }
 			public NUM_TYPE MgNumVal { get; set; }
-			public object DnMemberInfo { get; set; }
+			public dotnet.DNMemberInfo DnMemberInfo { get; set; }
 
 			public ExpVal()
 			{

@@ -33,7 +33,32 @@ namespace com.torrimex.unipaas.management.gui
 		}
 
 		public string getValue() { return _value; }
-		internal void setValue(string value) { _value = value; }
+		public void setValue(string value) { _value = value; }
+
+		private readonly List<string> _prevValues = new List<string>();
+
+		internal void updatePrevValueArray(int newSize)
+		{
+			while (_prevValues.Count < newSize)
+				_prevValues.Add(null);
+		}
+
+		internal void clearPrevValueArray()
+		{
+			_prevValues.Clear();
+		}
+
+		public void InsertPrevValAt(int idx)
+		{
+			if (idx <= _prevValues.Count)
+				_prevValues.Insert(idx, null);
+		}
+
+		public void RemovePrevValIndexAt(int idx)
+		{
+			if (idx < _prevValues.Count)
+				_prevValues.RemoveAt(idx);
+		}
 
 		public int getValueInt()
 		{
@@ -91,9 +116,41 @@ namespace com.torrimex.unipaas.management.gui
 	/// <summary>
 	/// Properties by id.
 	/// </summary>
-	internal class PropTable
+	public class PropTable
 	{
 		private readonly Dictionary<int, Property> _props = new Dictionary<int, Property>();
+
+		public Property getPropById(int id)
+		{
+			return get(id);
+		}
+
+		/// <summary>
+		/// Row operations on the properties' per-row values.
+		/// </summary>
+		public void InsertAt(int idx)
+		{
+			foreach (Property prop in _props.Values)
+				prop.InsertPrevValAt(idx);
+		}
+
+		public void RemoveAt(int idx)
+		{
+			foreach (Property prop in _props.Values)
+				prop.RemovePrevValIndexAt(idx);
+		}
+
+		public void clearLabelPrevValueArray()
+		{
+			foreach (Property prop in _props.Values)
+				prop.clearPrevValueArray();
+		}
+
+		internal void updatePrevValueArrays(int newSize)
+		{
+			foreach (Property prop in _props.Values)
+				prop.updatePrevValueArray(newSize);
+		}
 
 		internal Property get(int id)
 		{

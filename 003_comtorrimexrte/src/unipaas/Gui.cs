@@ -27,10 +27,29 @@ namespace com.torrimex.unipaas.gui
 		public MgControlType Type { get; set; }
 		public string Name { get; set; }
 		public GuiMgControl ConnectedControl { get; set; }
+		public bool IsTableChild { get; set; }
 
-		public virtual GuiMgForm GetForm()
+		/// <summary>
+		/// The form the control is on.
+		/// </summary>
+		public virtual GuiMgForm GuiMgForm
 		{
-			return null;
+			get { return null; }
+		}
+
+		public bool isButton()
+		{
+			return Type == MgControlType.CTRL_TYPE_BUTTON;
+		}
+
+		public bool IsStatusBar()
+		{
+			return Type == MgControlType.CTRL_TYPE_STATUSBAR_SCREEN_LOCATER;
+		}
+
+		public bool isColumnControl()
+		{
+			return Type == MgControlType.CTRL_TYPE_COLUMN;
 		}
 
 		public bool isComboBox()

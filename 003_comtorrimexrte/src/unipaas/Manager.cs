@@ -22,7 +22,6 @@ namespace com.torrimex.unipaas
 	{
 		private static readonly log4net.ILog Log = log4net.LogManager.GetLogger(typeof(Manager));
 
-		[ThreadStatic]
 		private static long _currentContextID;
 
 		public static IEnvironment Environment { get; set; }
@@ -33,7 +32,7 @@ namespace com.torrimex.unipaas
 		public static TextMaskEditor TextMaskEditor { get; private set; } = new TextMaskEditor();
 		private static readonly FontsTable _fontsTable = new FontsTable();
 		private static readonly ColorsTable _colorsTable = new ColorsTable();
-		private static object _clipboardData;
+		private static string _clipboardData;
 
 		/// <summary>
 		/// Creates the hidden main window of the GUI thread; commands queued from the worker thread
@@ -78,7 +77,7 @@ namespace com.torrimex.unipaas
 
 		public static RuntimeContextBase GetCurrentRuntimeContext()
 		{
-			return Events.GetRuntimeContextEvent != null ? Events.GetRuntimeContextEvent(GetCurrentContextID()) : null;
+			return Events.GetRuntimeContext(GetCurrentContextID());
 		}
 
 		public static FontsTable GetFontsTable()
@@ -164,12 +163,12 @@ namespace com.torrimex.unipaas
 				form.UpdateStatusBar(0, "", false);
 		}
 
-		public static object ClipboardRead()
+		public static string ClipboardRead()
 		{
 			return _clipboardData;
 		}
 
-		public static void ClipboardWrite(MgControlBase ctrl, object data)
+		public static void ClipboardWrite(MgControlBase ctrl, string data)
 		{
 			_clipboardData = data;
 		}

@@ -14,6 +14,7 @@ namespace com.torrimex.unipaas.management.tasks
 {
 	public interface ITask
 	{
+		long ContextID { get; }
 		string getTaskTag();
 	}
 
