@@ -7,7 +7,6 @@ using com.torrimex.unipaas.dotnet;
 using com.torrimex.rte.tasks;
 using static com.torrimex.unipaas.Manager;
 using com.torrimex.unipaas.management.tasks;
-using com.torrimex.unipaas.ExecutionManager;
 using com.torrimex.unipaas.management.gui;
 using com.torrimex.util;
 

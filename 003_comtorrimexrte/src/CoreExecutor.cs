@@ -1,5 +1,4 @@
 using System;
-using com.torrimex.rte.console;
 using com.torrimex.rte.data;
 using com.torrimex.rte.misc;
 using com.torrimex.rte.tasks;

@@ -8,7 +8,6 @@ using com.torrimex.rte.tasks;
 using com.torrimex.unipaas.gui.low;
 using com.torrimex.unipaas.gui.low.filtering;
 using com.torrimex.unipaas.management.tasks;
-using com.torrimex.unipaas.util.settings.language;
 using com.torrimex.util;
 
 namespace com.torrimex.rte

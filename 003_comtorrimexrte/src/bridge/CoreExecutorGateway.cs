@@ -150,6 +150,11 @@ namespace com.torrimex.rte
 		#endregion
 
 		#region calls
+		internal void HandleHelpInvokedOnMenu(long p0, int p1, int p2)
+		{
+			RuntimeCore.Instance.HandleHelpInvokedOnMenu(p0, p1, p2);
+		}
+
 
 		internal void AddAction(long p0, int p1, int p2, int p3, int p4, int p5, int p6, bool p7, bool p8, char p9, bool p10)
 		{

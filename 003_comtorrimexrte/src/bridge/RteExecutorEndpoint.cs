@@ -707,27 +707,27 @@ namespace com.torrimex.rte
 		internal static FreeAllocatedMemoryDelegate FreeAllocatedMemory;
 		internal static void RegisterFreeAllocatedMemory(FreeAllocatedMemoryDelegate handler) { FreeAllocatedMemory = handler; }
 
-		internal delegate void InitiateLoadingDataTableDelegate(int taskID, int ditIdx);
+		internal delegate void InitiateLoadingDataTableDelegate(int taskID);
 		internal static InitiateLoadingDataTableDelegate InitiateLoadingDataTable;
 		internal static void RegisterInitiateLoadingDataTable(InitiateLoadingDataTableDelegate handler) { InitiateLoadingDataTable = handler; }
 
-		internal delegate void TerminateLoadingDataTableDelegate(int taskID, int ditIdx);
+		internal delegate void TerminateLoadingDataTableDelegate(int taskID);
 		internal static TerminateLoadingDataTableDelegate TerminateLoadingDataTable;
 		internal static void RegisterTerminateLoadingDataTable(TerminateLoadingDataTableDelegate handler) { TerminateLoadingDataTable = handler; }
 
-		internal delegate void InsertRowInDataViewControlDelegate(int taskID, int ditIdx, int rowIdx, int isn);
+		internal delegate int InsertRowInDataViewControlDelegate(int taskID);
 		internal static InsertRowInDataViewControlDelegate InsertRowInDataViewControl;
 		internal static void RegisterInsertRowInDataViewControl(InsertRowInDataViewControlDelegate handler) { InsertRowInDataViewControl = handler; }
 
-		internal delegate void DeleteRowFromDataViewControlDelegate(int taskID, int ditIdx, int rowIdx);
+		internal delegate void DeleteRowFromDataViewControlDelegate(int taskID, int rowIdx, ref int nextPosIsn, ref int nextRowIdx);
 		internal static DeleteRowFromDataViewControlDelegate DeleteRowFromDataViewControl;
 		internal static void RegisterDeleteRowFromDataViewControl(DeleteRowFromDataViewControlDelegate handler) { DeleteRowFromDataViewControl = handler; }
 
-		internal delegate void ComputeAndRefreshDataViewColumnValueDelegate(int taskID, int ditIdx, int columnIdx);
+		internal delegate void ComputeAndRefreshDataViewColumnValueDelegate(int taskID, int fldIdx);
 		internal static ComputeAndRefreshDataViewColumnValueDelegate ComputeAndRefreshDataViewColumnValue;
 		internal static void RegisterComputeAndRefreshDataViewColumnValue(ComputeAndRefreshDataViewColumnValueDelegate handler) { ComputeAndRefreshDataViewColumnValue = handler; }
 
-		internal delegate void RejectDataViewControlChangesDelegate(int taskID, int ditIdx);
+		internal delegate void RejectDataViewControlChangesDelegate(int taskID, int pos, int fldIdx);
 		internal static RejectDataViewControlChangesDelegate RejectDataViewControlChanges;
 		internal static void RegisterRejectDataViewControlChanges(RejectDataViewControlChangesDelegate handler) { RejectDataViewControlChanges = handler; }
 

@@ -11,10 +11,8 @@ using SharedTypes_Managed;
 using com.torrimex.unipaas.management.gui;
 using com.torrimex.unipaas.management.tasks;
 using com.torrimex.unipaas.gui;
-using com.torrimex.unipaas.management.dvm;
 using com.torrimex.util;
 using com.torrimex.unipaas.management;
-using com.torrimex.rte.json;
 
 namespace com.torrimex.rte.exp
 {

@@ -2,8 +2,6 @@ namespace com.torrimex.rte.gui
 {
 using System;
 using util;
-using dotnetwrapper;
-using guiDotNetWrapper;
 using com.torrimex;
 using com.torrimex.util;
 using com.torrimex.unipaas;
@@ -12,11 +10,7 @@ using com.torrimex.unipaas.management.tasks;
 using com.torrimex.unipaas.gui;
 using com.torrimex.unipaas.management.data;
 using com.torrimex.rte.tasks;
-using com.torrimex.rte.utils;
 #if PocketPC
-using com.torrimex.rte.win;
-#else
-using com.torrimex.unipaas.win;
 using com.torrimex.rte.win;
 #endif
 	

@@ -1,7 +1,6 @@
 using com.torrimex.rte.tasks;
 using com.torrimex.unipaas.management.tasks;
 using com.torrimex.unipaas.management.data;
-using dotnetwrapper;
 using System.Collections.Generic;
 using com.torrimex.unipaas.management.gui;
 

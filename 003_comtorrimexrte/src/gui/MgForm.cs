@@ -10,8 +10,6 @@ using com.torrimex.unipaas;
 using com.torrimex.util;
 using com.torrimex.unipaas.management.tasks;
 using com.torrimex.unipaas.gui;
-using com.torrimex.unipaas.service;
-using com.torrimex.drawing;
 using com.torrimex.unipaas.management.gui;
 using com.torrimex.unipaas.management.data;
 using com.torrimex.rte.data;

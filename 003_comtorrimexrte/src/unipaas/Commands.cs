@@ -144,6 +144,119 @@ namespace com.torrimex.unipaas
 			return 0;
 		}
 
+		public static bool IsComboBoxInDroppedDownState(GuiMgControl ctrl, int line)
+		{
+			invoke();
+			return GuiThread.Invoke(() => { ComboBox c = ctrl.MapObject as ComboBox; return c != null && c.DroppedDown; });
+		}
+
+		public static bool getHasIndent(GuiMgControl ctrl) { return false; }
+
+		/// <summary>
+		/// The selected item indexes of a list control, comma separated.
+		/// </summary>
+		public static string getSelectedIndice(GuiMgControl ctrl)
+		{
+			invoke();
+			return GuiThread.Invoke(() =>
+			{
+				ListBox list = ctrl.MapObject as ListBox;
+				if (list != null)
+				{
+					List<string> indexes = new List<string>();
+					foreach (int idx in list.SelectedIndices)
+						indexes.Add(idx.ToString());
+					return string.Join(",", indexes.ToArray());
+				}
+				ComboBox combo = ctrl.MapObject as ComboBox;
+				return combo != null ? combo.SelectedIndex.ToString() : string.Empty;
+			});
+		}
+
+		public static void setGetSuggestedValueOfChoiceControlOnTagData(GuiMgControl ctrl, int line, bool value) { }
+
+		public static void setSuggestedValue(GuiMgControl ctrl, string suggestedValue)
+		{
+			addAsync(CommandType.SET_TEXT, ctrl, 0, suggestedValue);
+			beginInvoke();
+		}
+
+		/// <summary>
+		/// Whether the caret of a text box is on its first (or last) line.
+		/// </summary>
+		public static bool getIsTopOfTextBox(GuiMgControl ctrl, int line)
+		{
+			invoke();
+			return GuiThread.Invoke(() => { TextBox t = ctrl.MapObject as TextBox; return t == null || t.GetLineFromCharIndex(t.SelectionStart) == 0; });
+		}
+
+		public static bool getIsEndOfTextBox(GuiMgControl ctrl, int line)
+		{
+			invoke();
+			return GuiThread.Invoke(() => { TextBox t = ctrl.MapObject as TextBox; return t == null || t.GetLineFromCharIndex(t.SelectionStart) == t.GetLineFromCharIndex(t.TextLength); });
+		}
+
+		/// <summary>
+		/// The file chosen in an open-file dialog ("|" between several), null when cancelled.
+		/// </summary>
+		public static string fileOpenDialogBox(string caption, string initialDir, string fileName, string filter, bool checkExist, bool multiSelect)
+		{
+			invoke();
+			return GuiThread.Invoke(() =>
+			{
+				using (OpenFileDialog dialog = new OpenFileDialog { Title = caption, InitialDirectory = initialDir, FileName = fileName, CheckFileExists = checkExist, Multiselect = multiSelect })
+				{
+					try
+					{
+						dialog.Filter = filter;
+					}
+					catch (ArgumentException)
+					{
+					}
+					return dialog.ShowDialog() == DialogResult.OK ? string.Join("|", dialog.FileNames) : null;
+				}
+			});
+		}
+
+		/// <summary>
+		/// Sends a character to the control as if typed.
+		/// </summary>
+		public static void postCharEvent(GuiMgControl ctrl, int line, char chr)
+		{
+			invoke();
+			GuiThread.Invoke(() =>
+			{
+				TextBox t = ctrl.MapObject as TextBox;
+				if (t != null)
+					t.SelectedText = chr.ToString();
+			}, true);
+		}
+
+		public static int GetMDIChildCount() { return 0; }
+		public static void ClearImagesCache() { }
+		public static void AttachDnKeyToObject(GuiMgControl ctrl, int dnKey) { }
+
+		/// <summary>
+		/// Runs a user procedure on the GUI thread.
+		/// </summary>
+		public static int invokeUDP(double contextID)
+		{
+			return GuiThread.Invoke(() => Events.OnInvokeUDP(contextID));
+		}
+
+		// Printing and native windows belong to the core's print preview, which this layer does
+		// not host.
+		public static void printPreviewStart(long contextID, IntPtr ioPtr, int copies, bool enablePDlg, GuiMgForm form) { }
+		public static void printPreviewSetCursor(IntPtr printPreviewData) { }
+		public static void printPreviewUpdate(IntPtr printPreviewData) { }
+		public static void printPreviewClose(IntPtr printPreviewData, IntPtr hWnd) { }
+		public static IntPtr printPreviewGetActiveForm() { return IntPtr.Zero; }
+		public static void printPreviewShow(IntPtr hWnd) { }
+		public static void CreateRichWindow(long contextID, IntPtr ctrlPtr, IntPtr prmPtr, uint style, uint dwExStyle) { }
+		public static int showPrintDialog(IntPtr gpd) { return 0; }
+		public static IntPtr CreateGuiWindow(uint exStyle, string className, string windowName, uint style, int x, int y, int width, int height, IntPtr hwndParent, IntPtr hMenu, IntPtr hInstance, IntPtr lParam) { return IntPtr.Zero; }
+		public static void DestroyGuiWindow(IntPtr hWnd) { }
+
 		public static bool canFocus(GuiMgControl ctrl)
 		{
 			invoke();

@@ -465,6 +465,16 @@ namespace com.torrimex.unipaas.management.gui
 			}
 		}
 
+		/// <summary>
+		/// The link (or display) values of the data control this choice control shows.
+		/// </summary>
+		internal string GetChoiceList(bool links)
+		{
+			DcValues dcValues = getForm().getTask().DataView.getDcValues(DcValId);
+			string[] values = dcValues == null ? null : (links ? dcValues.LinkValues : dcValues.DisplayValues);
+			return values == null ? string.Empty : string.Join(",", values);
+		}
+
 		public object GetDNControlValue()
 		{
 			return null;

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
+using com.torrimex.unipaas.util;
 using com.torrimex.util;
 
 namespace com.torrimex.unipaas.dotnet
@@ -400,6 +401,32 @@ namespace com.torrimex.unipaas.util
 			if (value is string && type != typeof(string) && type != typeof(object) && (type.IsPrimitive || type == typeof(decimal) || type == typeof(DateTime)))
 				return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 			return value;
+		}
+	}
+}
+
+namespace com.torrimex.unipaas.dotnet
+{
+	/// <summary>
+	/// Loads the assemblies listed by the core: each "assembly" element names one (name, and
+	/// path when it is not in the probing path); one already loaded is skipped.
+	/// </summary>
+	public class AssembliesSaxHandler : com.torrimex.util.MgSAXHandlerInterface
+	{
+		public void startElement(string elementName, System.Collections.Specialized.NameValueCollection attributes)
+		{
+			if (elementName != "assembly")
+				return;
+			string name = attributes["name"];
+			string path = attributes["path"];
+			if (string.IsNullOrEmpty(name) || ReflectionServices.ContainsAssembly(name))
+				return;
+			Assembly assembly = !string.IsNullOrEmpty(path) && File.Exists(path) ? Assembly.LoadFrom(path) : Assembly.Load(name);
+			ReflectionServices.AddAssembly(name, assembly);
+		}
+
+		public void endElement(string elementName, string elementValue)
+		{
 		}
 	}
 }

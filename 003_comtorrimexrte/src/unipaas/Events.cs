@@ -241,6 +241,11 @@ namespace com.torrimex.unipaas
 			return TranslateEvent != null ? TranslateEvent(s) : s;
 		}
 
+		internal static int OnInvokeUDP(double contextID)
+		{
+			return InvokeUDPEvent != null ? InvokeUDPEvent(contextID) : 0;
+		}
+
 		internal static long GetEventTime()
 		{
 			return GetEventTimeEvent != null ? GetEventTimeEvent() : 0;

@@ -23,7 +23,8 @@ namespace com.torrimex.unipaas.management.gui
 		protected int _rowsInPage = 1;
 		protected int _tableItemsCount;
 		public readonly List<object> Rows = new List<object>();
-		private MgStatusBar _statusBar;
+		protected MgStatusBar _statusBar;
+		protected MgControlBase _subFormCtrl;
 
 		public ControlTable CtrlTab { get; private set; }
 		public string Name { get; set; }
@@ -185,7 +186,22 @@ namespace com.torrimex.unipaas.management.gui
 		public MgControlBase getCtrl(int idx) { return CtrlTab.getCtrl(idx); }
 		public MgControlBase getCtrl(string name) { return CtrlTab.getCtrl(name); }
 		public bool isSubForm() { return getSubFormCtrl() != null; }
-		public virtual MgControlBase getSubFormCtrl() { return null; }
+		public virtual MgControlBase getSubFormCtrl() { return _subFormCtrl; }
+		public int getCtrlCount() { return CtrlTab.getSize(); }
+		public void InitMenuInfo() { }
+
+		/// <summary>
+		/// The link values (or display values) of a choice control, comma separated.
+		/// </summary>
+		public string GetChoiceControlItemList(MgControlBase ctrl)
+		{
+			return ctrl.GetChoiceList(true);
+		}
+
+		public string GetChoiceControlDisplayList(MgControlBase ctrl)
+		{
+			return ctrl.GetChoiceList(false);
+		}
 		public bool IsMDIFrame { get { return ConcreteWindowType == WindowType.MDI; } }
 		public bool IsSDIFrame { get { return ConcreteWindowType == WindowType.SDI; } }
 		public bool IsMDIChild { get { return ConcreteWindowType == WindowType.MDIChild || ConcreteWindowType == WindowType.FitToMdiChild; } }
@@ -268,6 +284,12 @@ namespace com.torrimex.unipaas.management.gui
 		public void SelectRow(int rowIdx, bool sendAlways) { DisplayLine = rowIdx; SelectRow(sendAlways); }
 		public void MarkRow(int rowIdx, bool isMarked) { }
 		public virtual void firstTableRefresh() { }
+
+		protected void InitTableControl(int rowsInPage, bool removeAll, int tableItemsCount)
+		{
+			if (_tableMgControl != null)
+				Commands.addAsync(CommandType.VIRTUAL_TABLE_ITEM_COUNT, _tableMgControl, 0, rowsInPage);
+		}
 		protected void checkAndCreateRow(int rowIdx) { while (Rows.Count <= rowIdx) Rows.Add(null); }
 
 		public virtual void SetTableItemsCount(int size, bool removeAll, int tableItemsCount = 0)
@@ -357,6 +379,7 @@ namespace com.torrimex.unipaas.management.gui
 		}
 
 		public MgControlBase getPane(int idx) { return null; }
+		public void AddPane(MgControlType type, int idx, int width, bool showSeparator) { }
 		public void RefreshPanes() { }
 	}
 }

@@ -225,12 +225,33 @@ namespace com.torrimex.unipaas.management.tasks
 		public MgControlBase CurrentClickedCtrl { get; set; }
 		public string DefaultStatusMsg { get; set; }
 		public bool InsertMode { get; private set; }
+		public dotnet.DNException DNException { get; private set; }
+		public int LastClickX { get; private set; }
+		public int LastClickY { get; private set; }
 
 		protected RuntimeContextBase(long contextID)
 		{
 			ContextID = contextID;
 			DefaultStatusMsg = string.Empty;
 			InsertMode = true;
+			DNException = new dotnet.DNException();
+		}
+
+		/// <summary>
+		/// Remembers where the user last clicked.
+		/// </summary>
+		public void SaveLastClickInfo(string controlName, int x, int y, int offsetX, int offsetY, bool coordinatesInPixels)
+		{
+			LastClickedCtrlName = controlName;
+			LastClickX = x + offsetX;
+			LastClickY = y + offsetY;
+		}
+
+		public void EraseLastControlInfo()
+		{
+			LastClickedCtrlName = string.Empty;
+			LastClickX = 0;
+			LastClickY = 0;
 		}
 
 		public void ToggleInsertMode()
@@ -248,8 +269,175 @@ namespace com.torrimex.unipaas.management.tasks
 	{
 		protected readonly Dictionary<int, NodeBase> _nodes = new Dictionary<int, NodeBase>();
 		private int _lastNodeId;
+		private bool _updateAllowed = true;
 
 		public TaskBase Task { get; protected set; }
+
+		protected MgTreeBase(TaskBase task)
+		{
+			Task = task;
+		}
+
+		private NodeBase Node(int nodeId)
+		{
+			NodeBase node;
+			_nodes.TryGetValue(nodeId, out node);
+			return node;
+		}
+
+		private List<NodeBase> ChildrenOf(NodeBase parent)
+		{
+			List<NodeBase> children = new List<NodeBase>();
+			foreach (NodeBase node in _nodes.Values)
+				if (node.Parent == parent)
+					children.Add(node);
+			children.Sort((a, b) => a.Order.CompareTo(b.Order));
+			return children;
+		}
+
+		public int GetTreeNodeFirstChild(int parentNodeId)
+		{
+			List<NodeBase> children = ChildrenOf(Node(parentNodeId));
+			return children.Count > 0 ? children[0].NodeId : 0;
+		}
+
+		public int GetTreeNodeNextSibling(int nodeId)
+		{
+			NodeBase node = Node(nodeId);
+			if (node == null)
+				return 0;
+			List<NodeBase> siblings = ChildrenOf(node.Parent);
+			int idx = siblings.IndexOf(node);
+			return idx + 1 < siblings.Count ? siblings[idx + 1].NodeId : 0;
+		}
+
+		public void setExpanded(int nodeId, bool expanded, bool updateGui)
+		{
+			NodeBase node = Node(nodeId);
+			if (node != null)
+				node.setExpanded(expanded, updateGui);
+		}
+
+		public void setChildrenRetrieved(int nodeId, bool retrieved)
+		{
+			NodeBase node = Node(nodeId);
+			if (node != null)
+				node.setChildrenRetrieved(retrieved);
+		}
+
+		public int getLevel(int nodeId)
+		{
+			int level = 0;
+			for (NodeBase node = Node(nodeId); node != null; node = node.Parent)
+				level++;
+			return level;
+		}
+
+		public int getParent(int nodeId)
+		{
+			NodeBase node = Node(nodeId);
+			return node != null && node.Parent != null ? node.Parent.NodeId : 0;
+		}
+
+		public int GetNumberOfChildNodes(int nodeId, bool directChildsOnly)
+		{
+			List<NodeBase> children = ChildrenOf(Node(nodeId));
+			int count = children.Count;
+			if (!directChildsOnly)
+				foreach (NodeBase child in children)
+					count += GetNumberOfChildNodes(child.NodeId, false);
+			return count;
+		}
+
+		/// <summary>
+		/// The nodes in display order: each node, then its expanded children.
+		/// </summary>
+		private List<NodeBase> VisibleNodes()
+		{
+			List<NodeBase> visible = new List<NodeBase>();
+			AddVisible(null, visible);
+			return visible;
+		}
+
+		private void AddVisible(NodeBase parent, List<NodeBase> visible)
+		{
+			foreach (NodeBase child in ChildrenOf(parent))
+			{
+				visible.Add(child);
+				if (child.Expanded)
+					AddVisible(child, visible);
+			}
+		}
+
+		/// <summary>
+		/// The node a move from nodeId reaches: direction 'N' (next) or 'P' (previous), unit 'L'
+		/// (a line) or 'B'/'E' (to the beginning or end).
+		/// </summary>
+		public int calculateLine(char direction, char unit, int nodeId)
+		{
+			List<NodeBase> visible = VisibleNodes();
+			if (visible.Count == 0)
+				return 0;
+			int idx = Math.Max(0, visible.IndexOf(Node(nodeId)));
+			if (unit == 'B')
+				idx = 0;
+			else if (unit == 'E')
+				idx = visible.Count - 1;
+			else
+				idx = Math.Min(visible.Count - 1, Math.Max(0, idx + (direction == 'P' ? -1 : 1)));
+			return visible[idx].NodeId;
+		}
+
+		/// <summary>
+		/// The node that is selected once nodeId is removed: the next visible one, else the
+		/// previous one.
+		/// </summary>
+		public int calcLineForRemove(bool gotoNextNode, int nodeId)
+		{
+			List<NodeBase> visible = VisibleNodes();
+			int idx = visible.IndexOf(Node(nodeId));
+			int descendants = GetNumberOfChildNodes(nodeId, false);
+			if (gotoNextNode && idx >= 0 && idx + 1 + descendants < visible.Count)
+				return visible[idx + 1 + descendants].NodeId;
+			return idx > 0 ? visible[idx - 1].NodeId : 0;
+		}
+
+		public void delete(int nodeId)
+		{
+			NodeBase node = Node(nodeId);
+			if (node == null)
+				return;
+			foreach (NodeBase child in ChildrenOf(node))
+				delete(child.NodeId);
+			node.deleteFromMappings();
+		}
+
+		public void moveNode(int nodeId, int afterNodeId)
+		{
+			NodeBase node = Node(nodeId), after = Node(afterNodeId);
+			if (node != null)
+				node.Order = after != null ? after.Order + 0.5 : -1;
+		}
+
+		public bool isAncestor(int ancestorNodeId, int childNodeId)
+		{
+			NodeBase ancestor = Node(ancestorNodeId);
+			for (NodeBase node = Node(childNodeId); node != null; node = node.Parent)
+				if (node.Parent == ancestor && ancestor != null)
+					return true;
+			return false;
+		}
+
+		public void allowUpdate(bool allow)
+		{
+			_updateAllowed = allow;
+		}
+
+		public void clean()
+		{
+			_nodes.Clear();
+			_lastNodeId = 0;
+		}
 
 		protected abstract NodeBase ConstructNode(NodeBase parent, NodeBase afterSibling);
 
@@ -260,6 +448,7 @@ namespace com.torrimex.unipaas.management.tasks
 			_nodes.TryGetValue(afterNodeId, out after);
 			NodeBase node = ConstructNode(parent, after);
 			node.NodeId = ++_lastNodeId;
+			node.Order = after != null ? after.Order + 0.5 : node.NodeId;
 			_nodes[node.NodeId] = node;
 			return node;
 		}
@@ -275,6 +464,7 @@ namespace com.torrimex.unipaas.management.tasks
 		private readonly MgTreeBase _tree;
 
 		public int NodeId { get; internal set; }
+		internal double Order { get; set; }
 		public NodeBase Parent { get; private set; }
 		public bool Expanded { get; private set; }
 		public bool ChildrenRetrieved { get; private set; }

@@ -9,7 +9,6 @@ using com.torrimex.unipaas.util;
 using com.torrimex.unipaas.management.exp;
 using com.torrimex.rte.util;
 using com.torrimex.rte.exp;
-using com.torrimex.unipaas.application;
 using Manager = com.torrimex.unipaas.Manager;
 using com.torrimex.util;
 

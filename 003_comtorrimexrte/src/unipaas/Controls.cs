@@ -1,0 +1,184 @@
+// Part of the runtime's managed GUI framework (com.torrimex.unipaas), written here because only
+// 003 uses it: data view controls (a .NET DataTable bound to the task's rows), the text mask
+// editor and the fonts and colors tables.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Text;
+using com.torrimex.unipaas.gui;
+using com.torrimex.unipaas.management.tasks;
+
+namespace com.torrimex.unipaas.management.gui
+{
+	/// <summary>
+	/// The data table of a data view control and the field each column shows.
+	/// </summary>
+	public class DVDataTable
+	{
+		private readonly Dictionary<int, int> _columnToField = new Dictionary<int, int>();
+
+		public DataTable DataTable { get; private set; }
+		public int CurrRow { get; set; }
+
+		public DVDataTable()
+		{
+			DataTable = new DataTable();
+			CurrRow = -1;
+		}
+
+		public void MapColumn(int columnId, int fldIdx)
+		{
+			_columnToField[columnId] = fldIdx;
+		}
+
+		public int GetFldIdx(int columnId)
+		{
+			int fldIdx;
+			return _columnToField.TryGetValue(columnId, out fldIdx) ? fldIdx : -1;
+		}
+	}
+
+	/// <summary>
+	/// Loads and edits the rows of a data view control's table.
+	/// </summary>
+	public class DVControlManager
+	{
+		private bool _loading;
+
+		public GuiMgControl DVControl { get; private set; }
+		public DVDataTable DVDataTableObj { get; private set; }
+
+		public DVControlManager(GuiMgControl dvControl)
+		{
+			DVControl = dvControl;
+			DVDataTableObj = new DVDataTable();
+			DVDataTableCollection.Add(DVDataTableObj.DataTable, this);
+		}
+
+		public void InitiateLoadingDataTable()
+		{
+			_loading = true;
+			DVDataTableObj.DataTable.BeginLoadData();
+		}
+
+		public void TerminateLoadingDataTable()
+		{
+			DVDataTableObj.DataTable.EndLoadData();
+			_loading = false;
+		}
+
+		/// <summary>
+		/// Adds a row; returns its index.
+		/// </summary>
+		public int InsertRow()
+		{
+			DataTable table = DVDataTableObj.DataTable;
+			table.Rows.Add(table.NewRow());
+			DVDataTableObj.CurrRow = table.Rows.Count - 1;
+			return DVDataTableObj.CurrRow;
+		}
+
+		/// <summary>
+		/// Removes the row; returns the index of the row that becomes current (-1 when none).
+		/// </summary>
+		public int DeleteRow(int rowIdx)
+		{
+			DataTable table = DVDataTableObj.DataTable;
+			if (rowIdx >= 0 && rowIdx < table.Rows.Count)
+				table.Rows.RemoveAt(rowIdx);
+			DVDataTableObj.CurrRow = Math.Min(rowIdx, table.Rows.Count - 1);
+			return DVDataTableObj.CurrRow;
+		}
+
+		public void ComputeColumnValue(int fldIdx) { }
+
+		public void RejectColumnChanges(int pos, int fldIdx)
+		{
+			DVDataTableObj.DataTable.RejectChanges();
+		}
+
+		public void ClearDataTable()
+		{
+			DVDataTableObj.DataTable.Rows.Clear();
+			DVDataTableObj.CurrRow = -1;
+		}
+	}
+
+	/// <summary>
+	/// The data view control manager of each data table.
+	/// </summary>
+	public static class DVDataTableCollection
+	{
+		private static readonly Dictionary<object, DVControlManager> _managers = new Dictionary<object, DVControlManager>();
+
+		internal static void Add(object dataTable, DVControlManager manager)
+		{
+			lock (_managers)
+				_managers[dataTable] = manager;
+		}
+
+		public static DVControlManager GetDVControlManager(object dataTable)
+		{
+			lock (_managers)
+			{
+				DVControlManager manager;
+				return _managers.TryGetValue(dataTable, out manager) ? manager : null;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Editing actions the core sends for masked text controls; this layer lets the text box do
+	/// its own editing, so a typed character is inserted and other actions need nothing.
+	/// </summary>
+	public class TextMaskEditor
+	{
+		public int ProcessAction(MgControlBase ctrl, int internalEventCode, string chr, ImeParam imeParam)
+		{
+			return 0;
+		}
+
+		public int PostChar(MgControlBase ctrl, string chr)
+		{
+			if (!string.IsNullOrEmpty(chr))
+				Commands.postCharEvent(ctrl, ctrl.getDisplayLine(false), chr[0]);
+			return 0;
+		}
+	}
+
+	/// <summary>
+	/// A table of numbered entries read from the core's text (one "number,definition" line each).
+	/// </summary>
+	public abstract class EntriesTable
+	{
+		private readonly Dictionary<int, string> _entries = new Dictionary<int, string>();
+
+		public void FillFrom(byte[] content)
+		{
+			_entries.Clear();
+			foreach (string line in Encoding.UTF8.GetString(content).Split('\n'))
+			{
+				int sep = line.IndexOf(',');
+				int number;
+				if (sep > 0 && Int32.TryParse(line.Substring(0, sep).Trim(), out number))
+					_entries[number] = line.Substring(sep + 1).Trim();
+			}
+		}
+
+		public string getEntry(int number)
+		{
+			string entry;
+			return _entries.TryGetValue(number, out entry) ? entry : null;
+		}
+
+		public int Count { get { return _entries.Count; } }
+	}
+
+	public class FontsTable : EntriesTable
+	{
+	}
+
+	public class ColorsTable : EntriesTable
+	{
+	}
+}
