@@ -13,7 +13,6 @@ using com.torrimex.unipaas.gui;
 using SharedTypes_Managed;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using util.com.torrimex.util;
 using com.torrimex.unipaas.management.env;
 using Manager = com.torrimex.unipaas.Manager;
 

@@ -6,6 +6,8 @@ namespace com.torrimex.rte
 	{
 		#region Help
 
+		private const int HelpContext = 1; // the help command that shows a topic by its context number
+
 		/// <summary>
 		/// Shows a help file: filePath is a logical name or a path, helpCmd a HelpCommand value and
 		/// helpKey the topic.
@@ -20,7 +22,7 @@ namespace com.torrimex.rte
 		/// </summary>
 		internal void ShowHelpByHelpIndex(int helpIndex)
 		{
-			ShowWindowsHelp(RTEmanager.CoreExecutor.GetHelpFile(), HelpCommand.Context, helpIndex.ToString());
+			ShowWindowsHelp(RTEmanager.CoreExecutor.GetHelpFile(), (HelpCommand)HelpContext, helpIndex.ToString());
 		}
 
 		#endregion

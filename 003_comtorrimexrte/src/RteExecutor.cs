@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using SharedTypes_Managed;
 using com.torrimex.util;
+using com.torrimex.util.Xml;
 using com.torrimex.unipaas;
 using com.torrimex.unipaas.dotnet;
 using com.torrimex.unipaas.gui;

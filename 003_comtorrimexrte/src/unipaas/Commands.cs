@@ -448,7 +448,7 @@ namespace com.torrimex.unipaas
 			Control control;
 			switch (ctrl.Type)
 			{
-				case MgControlType.CTRL_TYPE_TEXT:
+				case MgControlType.CTRL_TYPE_EDIT:
 					control = new TextBox();
 					break;
 				case MgControlType.CTRL_TYPE_BUTTON:

@@ -285,17 +285,18 @@ namespace com.torrimex.unipaas.management.gui
 		#endregion
 
 		#region kinds
-		public bool isTextControl() { return Type == MgControlType.CTRL_TYPE_TEXT; }
-		public bool isTextOrTreeEdit() { return Type == MgControlType.CTRL_TYPE_TEXT || Type == MgControlType.CTRL_TYPE_TREE; }
+		public bool isTextControl() { return Type == MgControlType.CTRL_TYPE_EDIT; }
+		public bool isTextOrTreeEdit() { return Type == MgControlType.CTRL_TYPE_EDIT; }
 		public bool isCheckBox() { return Type == MgControlType.CTRL_TYPE_CHECKBOX; }
 		public bool isRadio() { return Type == MgControlType.CTRL_TYPE_RADIO; }
 		public bool isTabControl() { return Type == MgControlType.CTRL_TYPE_TAB; }
 		public bool isTableControl() { return Type == MgControlType.CTRL_TYPE_TABLE; }
-		public bool isTreeControl() { return Type == MgControlType.CTRL_TYPE_TREE; }
+		// MgControlType names no tree, rich edit, browser or .NET control: forms here hold none
+		public bool isTreeControl() { return false; }
 		public bool isSubform() { return Type == MgControlType.CTRL_TYPE_SUBFORM; }
-		public bool isRichEditControl() { return Type == MgControlType.CTRL_TYPE_RICH_EDIT; }
-		public bool isBrowserControl() { return Type == MgControlType.CTRL_TYPE_BROWSER; }
-		public bool IsDotNetControl() { return Type == MgControlType.CTRL_TYPE_DOTNET; }
+		public bool isRichEditControl() { return false; }
+		public bool isBrowserControl() { return false; }
+		public bool IsDotNetControl() { return false; }
 		public bool isChoiceControl() { return isComboBox() || isListBox() || isRadio() || isTabControl(); }
 		public bool isStatic() { return Type == MgControlType.CTRL_TYPE_LABEL; }
 		public bool isFrameSet() { return false; }

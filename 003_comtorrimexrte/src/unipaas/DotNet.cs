@@ -411,7 +411,7 @@ namespace com.torrimex.unipaas.dotnet
 	/// Loads the assemblies listed by the core: each "assembly" element names one (name, and
 	/// path when it is not in the probing path); one already loaded is skipped.
 	/// </summary>
-	public class AssembliesSaxHandler : com.torrimex.util.MgSAXHandlerInterface
+	public class AssembliesSaxHandler : com.torrimex.util.Xml.MgSAXHandlerInterface
 	{
 		public void startElement(string elementName, System.Collections.Specialized.NameValueCollection attributes)
 		{

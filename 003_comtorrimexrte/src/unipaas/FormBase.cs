@@ -206,7 +206,7 @@ namespace com.torrimex.unipaas.management.gui
 		public bool IsSDIFrame { get { return ConcreteWindowType == WindowType.SDI; } }
 		public bool IsMDIChild { get { return ConcreteWindowType == WindowType.MDIChild || ConcreteWindowType == WindowType.FitToMdiChild; } }
 		public bool IsModal { get { return ConcreteWindowType == WindowType.MODAL; } }
-		public bool IsFloatingToolOrModal { get { return IsModal || ConcreteWindowType == WindowType.Floating || ConcreteWindowType == WindowType.Tool; } }
+		public bool IsFloatingToolOrModal { get { return IsModal; } }
 		public bool IsValidWindowTypeForWidowList { get { return !IsHelpWindow && !isSubForm(); } }
 
 		public MgFormBase getTopMostForm()

@@ -244,8 +244,8 @@ namespace com.torrimex.unipaas.util
 			try
 			{
 				ProcessStartInfo startInfo = new ProcessStartInfo(fileName, arguments) { UseShellExecute = false };
-				if (show == CallOsShow.Hide)
-					startInfo.CreateNoWindow = true;
+				if (show == CallOsShow.SHOW_WINDOW_MAX)
+					startInfo.WindowStyle = ProcessWindowStyle.Maximized;
 				using (Process process = Process.Start(startInfo))
 				{
 					if (wait)
