@@ -7,6 +7,7 @@ namespace com.torrimex.rte.core
 	internal partial class RuntimeCore
 	{
 		internal void HandleHelpInvokedOnMenu(long p0, int p1, int p2) { }
+		internal void ProcessTimerEvent(long p0, int p1) { }
 		internal void AddBrowserTextChangeEvent(int p0, long p1, int p2, int p3, string p4) {  }
 		internal void AddColumnClickEvent(long p0, int p1, int p2, int p3, int p4, string p5) {  }
 		internal void AddColumnFilterEvent(long p0, int p1, int p2, string p3, int p4, int p5, int p6, int p7, int p8) {  }

@@ -21,12 +21,11 @@ namespace com.torrimex.rte.core
 		private const int KeyTab = 9, KeyEnter = 13, KeyEscape = 27;
 		private const int ActionClose = 16, ModifierShift = 2;
 
-		internal static RuntimeCore Instance { get; set; } = new RuntimeCore();
+		internal static RuntimeCore Instance { get; } = new RuntimeCore();
 
 		private readonly BlockingCollection<Action> _events = new BlockingCollection<Action>();
 		private readonly List<CoreField> _fields = new List<CoreField>();
 		private readonly List<CoreControl> _controls = new List<CoreControl>();
-		private readonly Dictionary<int, int> _timerTicks = new Dictionary<int, int>();
 		private XElement _form;
 		private int _taskId;
 		private int _current = -1;
@@ -301,31 +300,6 @@ namespace com.torrimex.rte.core
 			}
 			attr = _fields[itmIdx - 1].Attr;
 			return _fields[itmIdx - 1].Value;
-		}
-		#endregion
-
-		#region timers
-		internal void ProcessTimerEvent(long contextID, int timerHdl)
-		{
-			lock (_timerTicks)
-			{
-				int ticks;
-				_timerTicks.TryGetValue(timerHdl, out ticks);
-				_timerTicks[timerHdl] = ticks + 1;
-			}
-		}
-
-		/// <summary>
-		/// How many times the timer with the handle went off.
-		/// </summary>
-		internal int GetTimerTicks(int timerHdl)
-		{
-			lock (_timerTicks)
-			{
-				int ticks;
-				_timerTicks.TryGetValue(timerHdl, out ticks);
-				return ticks;
-			}
 		}
 		#endregion
 

@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using com.torrimex.rte;
-using com.torrimex.rte.core;
 using com.torrimex.unipaas;
 using com.torrimex.unipaas.management.gui;
 using SharedTypes_Managed;
@@ -113,15 +112,19 @@ namespace Enterprise.Tests.Rte
         }
 
         [Fact]
-        public void TimerReachesTheCoreUntilStopped()
+        public void TimerGoesOffUntilStopped()
         {
+            int ticks = 0;
+            Events.TimerDelegate count = timer => { if (((com.torrimex.rte.tasks.RTETimer)timer).TimerHandle == 7) ticks++; };
+            Events.TimerEvent += count;
             RteExecutorEndpoint.StartTimer(1, 7, 20);
-            EngineFixture.WaitUntil(() => RuntimeCore.Instance.GetTimerTicks(7) > 0);
+            EngineFixture.WaitUntil(() => ticks > 1);
             RteExecutorEndpoint.StopTimer(1, 7);
             System.Threading.Thread.Sleep(100);
-            int ticks = RuntimeCore.Instance.GetTimerTicks(7);
+            int stoppedAt = ticks;
             System.Threading.Thread.Sleep(200);
-            Assert.Equal(ticks, RuntimeCore.Instance.GetTimerTicks(7));
+            Events.TimerEvent -= count;
+            Assert.Equal(stoppedAt, ticks);
         }
 
         [Fact]

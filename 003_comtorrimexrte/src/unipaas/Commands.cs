@@ -425,11 +425,11 @@ namespace com.torrimex.unipaas
 			window.Activated += (sender, e) => Events.OnFormActivate(form);
 		}
 
+		/// <summary>
+		/// The status bar of the window: a label docked at its bottom, made on first use.
+		/// </summary>
 		private static Label StatusLabelOf(Form window)
 		{
-			foreach (Control c in window.Controls)
-				if (c is StatusStrip)
-					return null;
 			Label status = null;
 			foreach (Control c in window.Controls)
 				if (c is Label && "status".Equals(c.Name))
