@@ -298,6 +298,14 @@ namespace com.torrimex.unipaas
 			return null;
 		}
 
+		/// <summary>
+		/// The value of a property command: (object, value) or (object, line, value, ...).
+		/// </summary>
+		private static bool ValueArg(object[] args)
+		{
+			return (bool)(args.Length == 2 ? args[1] : args[2]);
+		}
+
 		private static void Execute(CommandType type, object[] args)
 		{
 			object obj = args.Length > 0 ? args[0] : null;
@@ -331,17 +339,17 @@ namespace com.torrimex.unipaas
 
 				case CommandType.PROP_SET_VISIBLE:
 					if (control != null && !(control is Form))
-						control.Visible = (bool)args[args.Length - 1];
+						control.Visible = ValueArg(args);
 					break;
 
 				case CommandType.PROP_SET_ENABLE:
 					if (control != null)
-						control.Enabled = (bool)args[args.Length - 1];
+						control.Enabled = ValueArg(args);
 					break;
 
 				case CommandType.PROP_SET_READ_ONLY:
 					if (control is TextBox)
-						((TextBox)control).ReadOnly = (bool)args[args.Length - 1];
+						((TextBox)control).ReadOnly = ValueArg(args);
 					break;
 
 				case CommandType.SHOW:
