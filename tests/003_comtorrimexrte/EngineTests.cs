@@ -83,7 +83,9 @@ namespace Enterprise.Tests.Rte
         public void CoreEvaluatesEditGetOnTheGuiSide()
         {
             // the core asks for the text typed in the control it parked on
-            Type(Parked(), "12");
+            string parked = null;
+            EngineFixture.WaitUntil(() => (parked = Parked()) != null);
+            Type(parked, "12");
 
             IntPtr resVal = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ManagedExpVal)));
             Marshal.StructureToPtr(new ManagedExpVal { attr = (sbyte)(char)com.torrimex.util.StorageAttribute.NONE, len = 16, data = Marshal.AllocHGlobal(16) }, resVal, false);
