@@ -1304,7 +1304,7 @@ namespace TorriMex.Studio.Bridge
             CodeLineManipulationBlockError,
             [DisplayString(ResourceKey = "DataViewIllegalMoveIn_s")]
             CodeLineManipulationDataViewIllegalMoveIn,
-            [DisplayString(ResourceKey = "DataViewIllegalMoveOut_s")]
+            [DisplayString(ResourceKey = "DataViewIllegalMoveout_s")]
             CodeLineManipulationDataViewIllegalMoveOut,
             [DisplayString(ResourceKey = "FlowErrorLinkNested_s")]
             CodeLineManipulationFlowErrorLinkNested,
