@@ -1,0 +1,11 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace com.torrimex.controls
+{
+   public class MgTreeView : TreeView
+   {
+   }
+}
