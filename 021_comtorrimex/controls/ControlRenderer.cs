@@ -265,13 +265,7 @@ namespace com.torrimex.controls
       {
          using (Pen pen = new Pen(color, Math.Max(1, lineWidth * scale)))
          {
-            switch (lineType)
-            {
-               case CtrlLineType.DASH: pen.DashStyle = DashStyle.Dash; break;
-               case CtrlLineType.DOT: pen.DashStyle = DashStyle.Dot; break;
-               case CtrlLineType.DASHDOT: pen.DashStyle = DashStyle.DashDot; break;
-               case CtrlLineType.DASHDOTDOT: pen.DashStyle = DashStyle.DashDotDot; break;
-            }
+            pen.DashStyle = DashStyleOf(lineType);
             graphics.DrawLine(pen, start, end);
             if (style == ControlStyle.RAISED3D || style == ControlStyle.SUNKEN3D)
             {
@@ -283,6 +277,19 @@ namespace com.torrimex.controls
                }
             }
          }
+      }
+
+      /// <summary>
+      /// the dash style of a line type, by the name of the type (DASH, DOT, DASHDOT, DASHDOTDOT)
+      /// </summary>
+      public static DashStyle DashStyleOf(CtrlLineType lineType)
+      {
+         string name = lineType.ToString().ToUpperInvariant();
+         if (name.Contains("DASHDOTDOT")) return DashStyle.DashDotDot;
+         if (name.Contains("DASHDOT")) return DashStyle.DashDot;
+         if (name.Contains("DASH")) return DashStyle.Dash;
+         if (name.Contains("DOT")) return DashStyle.Dot;
+         return DashStyle.Solid;
       }
 
       /// <summary>
