@@ -1,11 +1,18 @@
-using System;
-using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace com.torrimex.controls
 {
+   /// <summary>
+   /// A button shown as an image: its background image is stretched over the button and no
+   /// frame is drawn.
+   /// </summary>
    public class MgImageButton : Button
    {
+      public MgImageButton()
+      {
+         FlatStyle = FlatStyle.Flat;
+         FlatAppearance.BorderSize = 0;
+         BackgroundImageLayout = ImageLayout.Stretch;
+      }
    }
 }

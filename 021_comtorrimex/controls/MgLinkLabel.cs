@@ -1,11 +1,15 @@
-using System;
-using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace com.torrimex.controls
 {
+   /// <summary>
+   /// Hypertext button: its whole text is a link.
+   /// </summary>
    public class MgLinkLabel : LinkLabel
    {
+      public MgLinkLabel()
+      {
+         LinkBehavior = LinkBehavior.AlwaysUnderline;
+      }
    }
 }

@@ -1,10 +1,8 @@
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-
 namespace com.torrimex.controls
 {
+   /// <summary>
+   /// Panel of the runtime (subform, ActiveX and OLE hosts).
+   /// </summary>
    public class MgPanel : MgScrollableControl
    {
    }

@@ -1,11 +1,15 @@
-using System;
-using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace com.torrimex.controls
 {
-   public class MgPushButton : Button
+   /// <summary>
+   /// Push button of the runtime.
+   /// </summary>
+   public class MgPushButton : Button, IImageProperty
    {
+      public MgPushButton()
+      {
+         UseMnemonic = true;
+      }
    }
 }

@@ -1,11 +1,15 @@
-using System;
-using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace com.torrimex.controls
 {
-   public class MgRadioButton : RadioButton
+   /// <summary>
+   /// One button of an MgRadioPanel.
+   /// </summary>
+   public class MgRadioButton : RadioButton, IImageProperty
    {
+      public MgRadioButton()
+      {
+         AutoCheck = true;
+      }
    }
 }
