@@ -12,8 +12,11 @@ namespace com.torrimex.controls.designers
    {
       public List<IComponent> Components { get; set; }
 
-      /// <summary>screen coordinates of the dropped components</summary>
+      /// <summary>screen coordinates of the drop, one per component</summary>
       public List<Point> Locations { get; set; }
+
+      /// <summary>screen coordinates of the dropped controls themselves (when they differ from the drop points)</summary>
+      public List<Point> ControlLocations { get; set; }
 
       public bool IsDroppedFromToolbox { get; set; }
 
@@ -23,6 +26,7 @@ namespace com.torrimex.controls.designers
       {
          Components = new List<IComponent>();
          Locations = new List<Point>();
+         ControlLocations = new List<Point>();
       }
    }
 
