@@ -10,11 +10,34 @@ namespace com.torrimex.controls
    public static class BorderRenderer
    {
       /// <summary>
-      /// paints the border inside rect. The border type's value is its width in pixels.
+      /// width in pixels of a border of the type: none, thin (1) or thick (2)
+      /// </summary>
+      public static int GetBorderWidth(BorderType borderType)
+      {
+         switch (borderType)
+         {
+            case BorderType.BT_NONE:
+            case BorderType.BT_NO_BORDER:
+            case BorderType.NoBorder:
+            case BorderType.None:
+               return 0;
+            case BorderType.BT_3D:
+            case BorderType.FIXED_IN3D:
+            case BorderType.Sunken:
+            case BorderType.RECTANGLE_BOLD:
+            case BorderType.FIXED_DOUBLE:
+               return 2;
+            default:
+               return 1;
+         }
+      }
+
+      /// <summary>
+      /// paints the border inside rect, as wide as its border type
       /// </summary>
       public static void PaintBorder(Graphics graphics, Rectangle rect, Color color, ControlStyle style, bool textBoxBorder, BorderType borderType)
       {
-         int width = (int)borderType;
+         int width = GetBorderWidth(borderType);
          if (width <= 0 || rect.Width <= 0 || rect.Height <= 0)
             return;
 

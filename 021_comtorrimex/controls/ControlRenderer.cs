@@ -76,7 +76,7 @@ namespace com.torrimex.controls
 
       static Brush CreateGradientBrush(Rectangle rect, Color bgColor, GradientColor gradientColor, GradientStyle gradientStyle)
       {
-         if (gradientColor == null || gradientStyle == GradientStyle.NONE || rect.Width <= 0 || rect.Height <= 0)
+         if (gradientColor == null || gradientStyle == GradientStyle.None || gradientStyle == GradientStyle.No || rect.Width <= 0 || rect.Height <= 0)
             return new SolidBrush(bgColor);
 
          LinearGradientMode mode;

@@ -190,7 +190,8 @@ namespace com.torrimex.controls
       }
 
       /// <summary>
-      /// the alignment with its horizontal part replaced, e.g. MiddleRight with LEFT gives MiddleLeft
+      /// the alignment with its horizontal part replaced, e.g. MiddleRight with LEFT gives
+      /// MiddleLeft; Default keeps the horizontal part
       /// </summary>
       public static ContentAlignment GetContentAligmentForSetHorAligment(ContentAlignment alignment, AlignmentTypeHori horizontal)
       {
@@ -198,9 +199,9 @@ namespace com.torrimex.controls
          int column;
          switch (horizontal)
          {
-            case AlignmentTypeHori.CENTER: column = 1; break;
+            case AlignmentTypeHori.LEFT: column = 0; break;
             case AlignmentTypeHori.RIGHT: column = 2; break;
-            default: column = 0; break;
+            default: column = ColumnOf(alignment); break;
          }
          return AlignmentOf(row, column);
       }
@@ -243,7 +244,7 @@ namespace com.torrimex.controls
 
       public static Appearance RadioButtonAppearance2Appearance(RbAppearance appearance)
       {
-         return appearance == RbAppearance.RB_APPEARANCE_BUTTON ? Appearance.Button : Appearance.Normal;
+         return appearance == RbAppearance.RB_APPEARANCE_BUTTON || appearance == RbAppearance.Button ? Appearance.Button : Appearance.Normal;
       }
 
       public static void SetCheckboxMainStyle(MgCheckBox checkBox, Appearance appearance)
@@ -257,13 +258,16 @@ namespace com.torrimex.controls
       /// </summary>
       public static void SetTabAlignment(TabControl tabControl, SideType side)
       {
-         switch (side)
-         {
-            case SideType.BOTTOM: tabControl.Alignment = TabAlignment.Bottom; break;
-            case SideType.LEFT: tabControl.Alignment = TabAlignment.Left; break;
-            case SideType.RIGHT: tabControl.Alignment = TabAlignment.Right; break;
-            default: tabControl.Alignment = TabAlignment.Top; break;
-         }
+         // the side is known by its name (TOP, BOTTOM, LEFT, RIGHT); any other is the top
+         string name = (Enum.GetName(typeof(SideType), side) ?? string.Empty).ToUpperInvariant();
+         if (name.Contains("BOTTOM"))
+            tabControl.Alignment = TabAlignment.Bottom;
+         else if (name.Contains("LEFT"))
+            tabControl.Alignment = TabAlignment.Left;
+         else if (name.Contains("RIGHT"))
+            tabControl.Alignment = TabAlignment.Right;
+         else
+            tabControl.Alignment = TabAlignment.Top;
       }
 
       /// <summary>

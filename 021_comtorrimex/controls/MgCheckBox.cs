@@ -11,7 +11,7 @@ namespace com.torrimex.controls
    public class MgCheckBox : CheckBox, IStyleProperties, IImageProperty
    {
       ControlStyle style;
-      BorderType borderType;
+      BorderType borderType = BorderType.BT_NONE;
 
       public ControlStyle Style { get { return style; } set { style = value; Invalidate(); } }
 
@@ -20,7 +20,7 @@ namespace com.torrimex.controls
       protected override void OnPaint(PaintEventArgs pevent)
       {
          base.OnPaint(pevent);
-         if (Appearance == Appearance.Button && (int)BorderType > 0)
+         if (Appearance == Appearance.Button && BorderRenderer.GetBorderWidth(BorderType) > 0)
             BorderRenderer.PaintBorder(pevent.Graphics, ClientRectangle, ForeColor, Style, false, BorderType);
       }
    }

@@ -15,7 +15,7 @@ namespace com.torrimex.controls
       bool wrapText;
       bool topBorderMargin = true;
       ControlStyle style;
-      BorderType borderType;
+      BorderType borderType = BorderType.BT_NONE;
       GradientStyle gradientStyle;
       GradientColor gradientColor;
       FontDescription fontDescription;

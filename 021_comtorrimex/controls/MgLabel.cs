@@ -14,7 +14,7 @@ namespace com.torrimex.controls
                           IFontDescriptionProperty, IFontOrientation
    {
       ControlStyle style;
-      BorderType borderType;
+      BorderType borderType = BorderType.BT_NONE;
       GradientStyle gradientStyle;
       GradientColor gradientColor;
       FontDescription fontDescription;

@@ -10,7 +10,7 @@ namespace com.torrimex.controls
    public class MgPictureBox : PictureBox, IStyleProperties, IImageProperty
    {
       ControlStyle style;
-      BorderType borderType;
+      BorderType borderType = BorderType.BT_NONE;
 
       public ControlStyle Style { get { return style; } set { style = value; Invalidate(); } }
 
@@ -21,7 +21,7 @@ namespace com.torrimex.controls
       /// </summary>
       public virtual bool HasBorder
       {
-         get { return Style != ControlStyle.NoBorder && BorderType != BorderType.NoBorder && BorderType != BorderType.BT_NONE; }
+         get { return Style != ControlStyle.NoBorder && BorderRenderer.GetBorderWidth(BorderType) > 0; }
       }
 
       protected override void OnPaint(PaintEventArgs pe)

@@ -16,7 +16,7 @@ namespace com.torrimex.controls
       int selectedIndex = -1;
       Appearance appearance = Appearance.Normal;
       ControlStyle style;
-      BorderType borderType;
+      BorderType borderType = BorderType.BT_NONE;
 
       public event EventHandler SelectedIndexChanged;
 
@@ -125,7 +125,7 @@ namespace com.torrimex.controls
       protected override void OnPaint(PaintEventArgs e)
       {
          base.OnPaint(e);
-         if ((int)BorderType > 0)
+         if (BorderRenderer.GetBorderWidth(BorderType) > 0)
             BorderRenderer.PaintBorder(e.Graphics, ClientRectangle, ForeColor, Style, false, BorderType);
       }
    }

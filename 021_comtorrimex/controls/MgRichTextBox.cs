@@ -9,7 +9,7 @@ namespace com.torrimex.controls
    public class MgRichTextBox : RichTextBox, IStyleProperties, IBorderProperty
    {
       ControlStyle style;
-      BorderType borderType;
+      BorderType borderType = BorderType.BT_NONE;
 
       public ControlStyle Style { get { return style; } set { style = value; Invalidate(); } }
 

@@ -9,7 +9,7 @@ namespace com.torrimex.controls
    public class MgScrollableControl : Panel, IStyleProperties, IBorderProperty
    {
       ControlStyle style;
-      BorderType borderType;
+      BorderType borderType = BorderType.BT_NONE;
 
       public MgScrollableControl()
       {

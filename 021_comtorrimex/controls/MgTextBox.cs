@@ -14,7 +14,7 @@ namespace com.torrimex.controls
    public class MgTextBox : TextBox, IStyleProperties, IContentAlignmentProperty, IFontDescriptionProperty, IFontOrientation
    {
       ControlStyle style;
-      BorderType borderType;
+      BorderType borderType = BorderType.BT_NONE;
       FontDescription fontDescription;
       int fontOrientation;
       bool isTransparent;

@@ -18,7 +18,7 @@ namespace Controls.com.torrimex.controls.MgShape
       CtrlLineType lineType;
       int lineWidth = 1;
       ControlStyle controlStyle;
-      BorderType borderType;
+      BorderType borderType = BorderType.BT_NONE;
       ContentAlignment textAlign = ContentAlignment.MiddleCenter;
       bool multiline = true;
       FontDescription fontDescription;

@@ -17,34 +17,35 @@ namespace Controls.com.torrimex.support
       /// <summary>orientation of the text in tenths of a degree</summary>
       public int Orientation
       {
-         get { return LogFont != null ? LogFont.lfOrientation : 0; }
+         get { return LogFont.lfOrientation; }
       }
 
       public FontDescription(Font font)
       {
-         Font = font;
-         LogFont = new NativeWindowCommon.LOGFONT();
-         if (font != null)
-            font.ToLogFont(LogFont);
+         Font = font ?? SystemFonts.DefaultFont;
+         NativeWindowCommon.LOGFONT logFont = new NativeWindowCommon.LOGFONT();
+         logFont.lfFaceName = Font.Name;
+         // a negative height is the character height in pixels (points at 96 dpi)
+         logFont.lfHeight = -(int)Math.Round(Font.SizeInPoints * 96f / 72f);
+         logFont.lfWeight = Font.Bold ? 700 : 400;
+         logFont.lfItalic = (byte)(Font.Italic ? 1 : 0);
+         logFont.lfUnderline = (byte)(Font.Underline ? 1 : 0);
+         logFont.lfStrikeOut = (byte)(Font.Strikeout ? 1 : 0);
+         logFont.lfCharSet = Font.GdiCharSet;
+         LogFont = logFont;
       }
 
       public FontDescription(NativeWindowCommon.LOGFONT logFont)
       {
          LogFont = logFont;
-         try
-         {
-            Font = Font.FromLogFont(logFont);
-         }
-         catch (ArgumentException)
-         {
-            // a face GDI+ can't use (no TrueType): the size and style are kept on the default face
-            float size = logFont.lfHeight != 0 ? Math.Abs(logFont.lfHeight) * 72f / 96f : SystemFonts.DefaultFont.Size;
-            FontStyle style = (logFont.lfWeight >= 700 ? FontStyle.Bold : FontStyle.Regular) |
-                              (logFont.lfItalic != 0 ? FontStyle.Italic : FontStyle.Regular) |
-                              (logFont.lfUnderline != 0 ? FontStyle.Underline : FontStyle.Regular) |
-                              (logFont.lfStrikeOut != 0 ? FontStyle.Strikeout : FontStyle.Regular);
-            Font = new Font(SystemFonts.DefaultFont.FontFamily, size, style);
-         }
+         FontStyle style = (logFont.lfWeight >= 700 ? FontStyle.Bold : FontStyle.Regular) |
+                           (logFont.lfItalic != 0 ? FontStyle.Italic : FontStyle.Regular) |
+                           (logFont.lfUnderline != 0 ? FontStyle.Underline : FontStyle.Regular) |
+                           (logFont.lfStrikeOut != 0 ? FontStyle.Strikeout : FontStyle.Regular);
+         float size = logFont.lfHeight != 0 ? Math.Abs(logFont.lfHeight) * 72f / 96f : SystemFonts.DefaultFont.SizeInPoints;
+         // a face that is not installed falls back to the default face in the same size and style
+         Font = new Font(string.IsNullOrEmpty(logFont.lfFaceName) ? SystemFonts.DefaultFont.Name : logFont.lfFaceName,
+                         size, style, GraphicsUnit.Point, logFont.lfCharSet);
       }
    }
 
