@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using com.torrimex.controls.designers;
 using com.torrimex.util;
 using com.torrimex.util.notifyCollection;
+using Controls.com.torrimex.controls.Renderer;
 
 namespace com.torrimex.controls
 {
@@ -69,6 +70,7 @@ namespace com.torrimex.controls
          AllowColumnReorder = true;
          AllowColumnResize = true;
          BackColor = SystemColors.Window;
+         TableStyleRenderer = new WindowsTableStyleRenderer(this);
 
          hScrollBar = new HScrollBar { Visible = false };
          hScrollBar.ValueChanged += (s, e) => SetXCorner(hScrollBar.Value);
@@ -95,6 +97,10 @@ namespace com.torrimex.controls
 
       [Browsable(false)]
       public Header Header { get; private set; }
+
+      /// <summary>paints the rows and dividers</summary>
+      [Browsable(false)]
+      public TableStyleRendererBase TableStyleRenderer { get; set; }
 
       public int RowHeight
       {
@@ -540,34 +546,9 @@ namespace com.torrimex.controls
             ControlRenderer.PaintBackGround(graphics, rows, MagicBgColor);
 
          int rowsEnd = rows.Bottom;
-         if (RowHeight > 0)
-         {
-            int row = 0;
-            for (int y = rows.Top; y < rows.Bottom; y += RowHeight, row++)
-            {
-               if (!AlternateColor.IsEmpty && row % 2 == 1)
-                  ControlRenderer.PaintBackGround(graphics, new Rectangle(rows.Left, y, rows.Width, RowHeight), AlternateColor);
-               if (ShowLineDividers)
-                  using (Pen pen = new Pen(DividerColor))
-                     graphics.DrawLine(pen, rows.Left, y + RowHeight - 1, rows.Right - 1, y + RowHeight - 1);
-            }
-            if (!PaintDidvidersInEnd)
-               rowsEnd = rows.Top + (rows.Height / RowHeight) * RowHeight;
-         }
-
-         if (ShowColumnDividers)
-         {
-            for (int i = 0; i < Columns.Count; i++)
-            {
-               if (i == Columns.Count - 1 && !ShowLastDivider)
-                  break;
-               Rectangle rect = GetColumnRectangle(i, false);
-               int x = RightToLeftLayout ? rect.Left : rect.Right - 1;
-               bool lastFrozen = FreezeColumnOnScroll() && i == NoOfFrozenColumns - 1;
-               using (Pen pen = new Pen(lastFrozen ? LastFrozenColumnDividerColor : DividerColor))
-                  graphics.DrawLine(pen, x, rows.Top, x, rowsEnd - 1);
-            }
-         }
+         if (RowHeight > 0 && !PaintDidvidersInEnd)
+            rowsEnd = rows.Top + (rows.Height / RowHeight) * RowHeight;
+         TableStyleRenderer.PaintRows(graphics, rows, rowsEnd);
 
          if (BorderStyle == BorderStyle.Fixed3D)
             ControlPaint.DrawBorder3D(graphics, ClientRectangle, Border3DStyle.Sunken);
