@@ -228,10 +228,10 @@ namespace com.torrimex.controls
 
       #region choice controls
 
-      public static string[] GetItemsList(ListControl listControl)
+      public static ArrayList GetItemsList(ListControl listControl)
       {
          IList items = listControl is ComboBox ? (IList)((ComboBox)listControl).Items : ((ListBox)listControl).Items;
-         return items.Cast<object>().Select(item => Convert.ToString(item)).ToArray();
+         return new ArrayList(items.Cast<object>().Select(item => Convert.ToString(item)).ToArray());
       }
 
       public static void SetItemsList(ListControl listControl, string[] items)

@@ -47,5 +47,7 @@ namespace com.torrimex.controls
    public interface IChoiceControl
    {
       int SelectedIndex { get; set; }
+
+      event System.EventHandler SelectedIndexChanged;
    }
 }

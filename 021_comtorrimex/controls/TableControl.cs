@@ -356,6 +356,14 @@ namespace com.torrimex.controls
       }
 
       /// <summary>
+      /// width of the column from the width of its header section (the section is the column)
+      /// </summary>
+      public int GetColumnWidthFromSectionWidth(TableColumn column)
+      {
+         return column.Width;
+      }
+
+      /// <summary>
       /// puts the designer's indicator on the header
       /// </summary>
       public void ShowIndicatorOnHeader(Control indicator)
