@@ -6,7 +6,7 @@ namespace com.torrimex.controls
    /// A button shown as an image: its background image is stretched over the button and no
    /// frame is drawn.
    /// </summary>
-   public class MgImageButton : Button
+   public class MgImageButton : MgButtonBase
    {
       public MgImageButton()
       {

@@ -5,7 +5,7 @@ namespace com.torrimex.controls
    /// <summary>
    /// Push button of the runtime.
    /// </summary>
-   public class MgPushButton : Button, IImageProperty
+   public class MgPushButton : MgButtonBase
    {
       public MgPushButton()
       {

@@ -102,12 +102,7 @@ namespace com.torrimex.controls
          if (!ShowExpander)
             return;
          Rectangle expander = ExpanderRectangle;
-         graphics.FillRectangle(SystemBrushes.Window, expander);
-         graphics.DrawRectangle(SystemPens.ControlDark, expander);
-         int middleY = expander.Y + expander.Height / 2, middleX = expander.X + expander.Width / 2;
-         graphics.DrawLine(SystemPens.ControlText, expander.X + 2, middleY, expander.Right - 2, middleY);
-         if (!IsExpanded)
-            graphics.DrawLine(SystemPens.ControlText, middleX, expander.Y + 2, middleX, expander.Bottom - 2);
+         ExpanderRenderer.RenderExpander(graphics, Rectangle.Inflate(expander, 1, 1), IsExpanded, SystemColors.Window, SystemColors.ControlText);
          Font font = (IsActive ? BoldFont : NormalFont) ?? Font;
          Rectangle textRect = new Rectangle(expander.Right + 6, 0, Math.Max(0, Width - expander.Right - 6), Height);
          TextRenderer.DrawText(graphics, Text, font, textRect, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis);
