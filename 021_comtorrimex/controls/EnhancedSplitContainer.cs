@@ -96,7 +96,7 @@ namespace com.torrimex.controls
       {
          index = Math.Max(0, Math.Min(index, Panels.Count));
          Panel panel = new Panel { Name = name, BackColor = BackColor };
-         panel.Size = Orientation == Orientation.Horizontal ? new Size(ClientSize.Width, 100) : new Size(100, ClientSize.Height);
+         panel.Size = Orientation == Orientation.Horizontal ? new Size(Math.Max(ClientSize.Width, 100), 100) : new Size(100, Math.Max(ClientSize.Height, 100));
          SplitterWithExpander splitter = CreateSplitter(name);
          splitter.MouseDown += Splitter_MouseDown;
          splitter.MouseMove += Splitter_MouseMove;
@@ -185,6 +185,12 @@ namespace com.torrimex.controls
             splitters[i].IsActive = panels != null && panels.Contains(Panels[i]);
       }
 
+      /// <summary>true unless the panel at index is collapsed by its splitter</summary>
+      protected bool IsExpanded(int index)
+      {
+         return splitters[index].IsExpanded;
+      }
+
       /// <summary>the panel that the splitter at index resizes (the one before it)</summary>
       Panel ResizedPanel(int splitterIndex)
       {
@@ -258,7 +264,10 @@ namespace com.torrimex.controls
          Rectangle area = DisplayRectangle;
          int position = horizontal ? area.Top : area.Left;
          int end = horizontal ? area.Bottom : area.Right;
-         int lastVisible = Panels.FindLastIndex(p => p.Visible);
+         int lastVisible = -1;
+         for (int i = 0; i < Panels.Count; i++)
+            if (IsExpanded(i))
+               lastVisible = i;
          for (int i = 0; i < Panels.Count; i++)
          {
             SplitterWithExpander splitter = splitters[i];
@@ -273,7 +282,7 @@ namespace com.torrimex.controls
                position += SplitterThinkness;
             }
             Panel panel = Panels[i];
-            if (!panel.Visible)
+            if (!IsExpanded(i))
                continue;
             int size = horizontal ? panel.Height : panel.Width;
             if (i == lastVisible && !AutoScroll)

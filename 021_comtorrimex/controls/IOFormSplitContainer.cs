@@ -67,7 +67,7 @@ namespace com.torrimex.controls
       /// </summary>
       public override Size GetPreferredSize(Size proposedSize)
       {
-         int height = Splitters.Count * SplitterThinkness + Panels.Where(p => p.Visible).Sum(p => p.Height);
+         int height = Splitters.Count * SplitterThinkness + Panels.Where((p, i) => IsExpanded(i)).Sum(p => p.Height);
          int width = Panels.Count > 0 ? Panels.Max(p => p.Width) : 0;
          return new Size(Math.Max(width, 1), Math.Max(height, 1));
       }
@@ -86,7 +86,7 @@ namespace com.torrimex.controls
                Splitters[i].Bounds = new Rectangle(0, position, width, SplitterThinkness);
                position += SplitterThinkness;
                Panel panel = Panels[i];
-               if (panel.Visible)
+               if (IsExpanded(i))
                {
                   panel.Bounds = new Rectangle(0, position, width, panel.Height);
                   position += panel.Height;

@@ -39,6 +39,9 @@ namespace com.torrimex.controls
       int noOfFrozenColumns;
       readonly HScrollBar hScrollBar;
       readonly VScrollBar vScrollBar;
+      // whether the scroll bars are shown (kept here: Visible reads false while the table is not shown)
+      bool hScrollShown;
+      bool vScrollShown;
 
       public event EventHandler RowHeightChanged;
 
@@ -150,7 +153,7 @@ namespace com.torrimex.controls
       [Browsable(false)]
       public bool IsHorizontalScrollBarVisible
       {
-         get { return hScrollBar.Visible; }
+         get { return hScrollShown; }
       }
 
       public bool RightToLeftLayout { get { return rightToLeftLayout; } set { rightToLeftLayout = value; PerformLayout(); Invalidate(); } }
@@ -232,7 +235,7 @@ namespace com.torrimex.controls
          {
             Rectangle rect = ClientRectangle;
             rect.Inflate(-BorderHeight, -BorderHeight);
-            if (vScrollBar.Visible)
+            if (vScrollShown)
             {
                rect.Width -= vScrollBar.Width;
                if (RightToLeftLayout)
@@ -343,7 +346,7 @@ namespace com.torrimex.controls
       public void showColumn(TableColumn column)
       {
          int index = Columns.IndexOf(column);
-         if (index < 0 || !hScrollBar.Visible)
+         if (index < 0 || !hScrollShown)
             return;
          int start = Columns.Take(index).Sum(c => c.Width);
          int visibleWidth = InnerRectangle.Width - (FreezeColumnOnScroll() ? WidthOfFrozenColumns : 0);
@@ -517,7 +520,8 @@ namespace com.torrimex.controls
          Rectangle client = ClientRectangle;
          client.Inflate(-BorderHeight, -BorderHeight);
 
-         vScrollBar.Visible = VerticalScrollBar;
+         vScrollShown = VerticalScrollBar;
+         vScrollBar.Visible = vScrollShown;
          vScrollBar.Bounds = new Rectangle(RightToLeftLayout ? client.Left : client.Right - SystemInformation.VerticalScrollBarWidth, client.Top,
                                            SystemInformation.VerticalScrollBarWidth, client.Height);
 
@@ -525,6 +529,7 @@ namespace com.torrimex.controls
          int visibleWidth = inner.Width - (FreezeColumnOnScroll() ? WidthOfFrozenColumns : 0);
          int scrollable = TotalColumnsWidth - (FreezeColumnOnScroll() ? WidthOfFrozenColumns : 0);
          bool needScroll = HorizontalScrollBar && scrollable > visibleWidth && visibleWidth > 0;
+         hScrollShown = needScroll;
          hScrollBar.Visible = needScroll;
          if (needScroll)
          {
