@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using com.torrimex.controls.designers;
 
 namespace com.torrimex.controls
 {
@@ -8,7 +9,8 @@ namespace com.torrimex.controls
    /// Form of the runtime and of the form designer; paints a dotted grid of GridSize steps over
    /// its background while ShowGrid is on.
    /// </summary>
-   public class GuiForm : Form
+   [Designer(typeof(MgContainerDesigner))]
+   public class GuiForm : Form, ICanParent, IMgContainer
    {
       bool showGrid;
       Size gridSize = new Size(8, 8);
@@ -41,5 +43,25 @@ namespace com.torrimex.controls
                                   GridSize, BackColor);
          }
       }
+
+      #region ICanParent, IMgContainer
+
+      public event CanParentDelegate CanParentEvent;
+
+      public event ComponentDroppedDelegate ComponentDropped;
+
+      /// <summary>a child is accepted when no CanParentEvent handler refuses it</summary>
+      public virtual bool CanParent(CanParentArgs allowDragDropArgs)
+      {
+         return ContainerEvents.CanParent(this, CanParentEvent, allowDragDropArgs);
+      }
+
+      public void OnComponentDropped(ComponentDroppedArgs e)
+      {
+         if (ComponentDropped != null)
+            ComponentDropped(this, e);
+      }
+
+      #endregion
    }
 }

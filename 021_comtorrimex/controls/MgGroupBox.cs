@@ -1,5 +1,7 @@
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using com.torrimex.controls.designers;
 using com.torrimex.util;
 using Controls.com.torrimex.support;
 
@@ -9,7 +11,8 @@ namespace com.torrimex.controls
    /// Group box drawn by itself: a frame in BorderColor with the caption in its top edge; the
    /// caption can wrap, and TopBorderMargin keeps a margin above the frame.
    /// </summary>
-   public class MgGroupBox : GroupBox, IStyleProperties, IGradientColorProperty, IFontDescriptionProperty
+   [Designer(typeof(GroupBoxDesigner))]
+   public class MgGroupBox : GroupBox, IStyleProperties, IGradientColorProperty, IFontDescriptionProperty, ICanParent, IMgContainer
    {
       Color borderColor = SystemColors.ControlDark;
       bool wrapText;
@@ -78,5 +81,25 @@ namespace com.torrimex.controls
                                       true, false, RightToLeft == RightToLeft.Yes, 0, false);
          }
       }
+
+      #region ICanParent, IMgContainer
+
+      public event CanParentDelegate CanParentEvent;
+
+      public event ComponentDroppedDelegate ComponentDropped;
+
+      /// <summary>a child is accepted when no CanParentEvent handler refuses it</summary>
+      public virtual bool CanParent(CanParentArgs allowDragDropArgs)
+      {
+         return ContainerEvents.CanParent(this, CanParentEvent, allowDragDropArgs);
+      }
+
+      public void OnComponentDropped(ComponentDroppedArgs e)
+      {
+         if (ComponentDropped != null)
+            ComponentDropped(this, e);
+      }
+
+      #endregion
    }
 }

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing;
 using System.Windows.Forms;
+using com.torrimex.controls.designers;
 using com.torrimex.util;
 
 namespace com.torrimex.controls
@@ -12,7 +13,7 @@ namespace com.torrimex.controls
    /// with the title colours, an optional icon space and padding, and a fixed or text wide tab.
    /// </summary>
    [Designer(typeof(designers.MgTabControlDesigner))]
-   public class MgTabControl : TabControl
+   public class MgTabControl : TabControl, ICanParent, IMgContainer
    {
       Color titleColor = SystemColors.Control;
       Color titleFgColor = SystemColors.ControlText;
@@ -157,5 +158,25 @@ namespace com.torrimex.controls
          TextRenderer.DrawText(e.Graphics, page.Text, Font, textRect, selected ? SelectedTabFgColor : TitleFgColor,
                                TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine);
       }
+
+      #region ICanParent, IMgContainer
+
+      public event CanParentDelegate CanParentEvent;
+
+      public event ComponentDroppedDelegate ComponentDropped;
+
+      /// <summary>a child is accepted when no CanParentEvent handler refuses it</summary>
+      public virtual bool CanParent(CanParentArgs allowDragDropArgs)
+      {
+         return ContainerEvents.CanParent(this, CanParentEvent, allowDragDropArgs);
+      }
+
+      public void OnComponentDropped(ComponentDroppedArgs e)
+      {
+         if (ComponentDropped != null)
+            ComponentDropped(this, e);
+      }
+
+      #endregion
    }
 }

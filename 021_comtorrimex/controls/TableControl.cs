@@ -424,11 +424,7 @@ namespace com.torrimex.controls
          Type type = allowDragDropArgs.ChildControlType;
          if (type != null && (typeof(Form).IsAssignableFrom(type) || typeof(TableControl).IsAssignableFrom(type)))
             return false;
-         if (CanParentEvent != null)
-            foreach (CanParentDelegate handler in CanParentEvent.GetInvocationList())
-               if (!handler(this, allowDragDropArgs))
-                  return false;
-         return true;
+         return ContainerEvents.CanParent(this, CanParentEvent, allowDragDropArgs);
       }
 
       public void OnComponentDropped(ComponentDroppedArgs e)

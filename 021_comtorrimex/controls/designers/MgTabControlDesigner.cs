@@ -8,7 +8,7 @@ namespace com.torrimex.controls.designers
    /// <summary>
    /// Designer of MgTabControl: its verbs add and remove pages through the control.
    /// </summary>
-   public class MgTabControlDesigner : ParentControlDesigner
+   public class MgTabControlDesigner : MgContainerDesigner
    {
       DesignerVerbCollection verbs;
 
