@@ -26,7 +26,9 @@ namespace com.torrimex.controls
          SuspendLayout();
          Controls.Add(TextBox);
          Controls.Add(zoomButton);
-         SetFontForZoomButton();
+         // SetFontForZoomButton is not called here: a subclass's version may need what its own
+         // constructor sets up
+         zoomButton.Font = Font;
          ResumeLayout();
       }
 
