@@ -8,8 +8,8 @@ using Controls.com.torrimex.support;
 namespace com.torrimex.controls
 {
    /// <summary>
-   /// Edit control. While it is not focused (or read only in the designer) it paints itself:
-   /// background, border and the text, which can be turned (FontOrientation).
+   /// Edit control that paints itself: background and the text, which can be aligned in both
+   /// directions and turned (FontOrientation).
    /// </summary>
    public class MgTextBox : TextBox, IStyleProperties, IContentAlignmentProperty, IFontDescriptionProperty, IFontOrientation
    {
