@@ -7,7 +7,6 @@ using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.TextManager.Interop;
 
 using TorriMex.Common.Utils;
-using Task = EnvDTE.Task;
 using log4net;
 using System.Windows.Forms;
 using log4net.Core;
