@@ -1114,7 +1114,7 @@ namespace TorriMex.Common.VisualStudio.Controls
 
             // The size combo box is found in the host's visual tree, which exists only after the
             // host has loaded. That is why hooking it waits for this event.
-            WpfTextViewHost.Loaded += WpfTextViewHost_Loaded;
+            WpfTextViewHost.HostControl.Loaded += WpfTextViewHost_Loaded;
         }
 
         private void WpfTextViewHost_Loaded(object sender, RoutedEventArgs e)

@@ -706,7 +706,7 @@
       /// show the message. The property must have a binding, because a null expression is not
       /// checked here, unlike in ClearValidationError.
       /// </summary>
-      public static void SetValidationError(FrameworkElement element, DependencyProperty property, string errorMessage)
+      public static void SetValidationError(this FrameworkElement element, DependencyProperty property, string errorMessage)
       {
           var binding = BindingOperations.GetBindingExpressionBase(element, property);
           ValidationError validationError = new ValidationError(new DummyValidationRule(), binding);
@@ -714,7 +714,7 @@
           Validation.MarkInvalid(binding, validationError);
       }
   
-      public static void ClearValidationError(FrameworkElement element, DependencyProperty property)
+      public static void ClearValidationError(this FrameworkElement element, DependencyProperty property)
       {
           var binding = BindingOperations.GetBindingExpressionBase(element, property);
           if (binding != null)
