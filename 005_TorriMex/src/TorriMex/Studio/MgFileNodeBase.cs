@@ -110,7 +110,7 @@ namespace TorriMex.Studio
             switch ((__VSHPROPID)propId)
             {
                 case __VSHPROPID.VSHPROPID_FirstChild:
-                    return this.FirstChild != null ? (int)this.FirstChild.ID : (int)VSConstants.VSITEMID.Nil;
+                    return this.FirstChild != null ? (int)this.FirstChild.ID : unchecked((int)VSConstants.VSITEMID.Nil);
 
                 case __VSHPROPID.VSHPROPID_FirstVisibleChild:
                     // Hidden children are skipped and the first visible one is returned. The
@@ -125,10 +125,10 @@ namespace TorriMex.Studio
 
                         child = child.NextSibling;
                     }
-                    return child != null ? (int)child.ID : (int)VSConstants.VSITEMID.Nil;
+                    return child != null ? (int)child.ID : unchecked((int)VSConstants.VSITEMID.Nil);
 
                 case __VSHPROPID.VSHPROPID_NextSibling:
-                    return this.NextSibling != null ? (int)this.NextSibling.ID : (int)VSConstants.VSITEMID.Nil;
+                    return this.NextSibling != null ? (int)this.NextSibling.ID : unchecked((int)VSConstants.VSITEMID.Nil);
 
                 case __VSHPROPID.VSHPROPID_NextVisibleSibling:
                     // Same scan as for the first visible child, starting at the next sibling.
@@ -142,7 +142,7 @@ namespace TorriMex.Studio
 
                         sibling = sibling.NextSibling;
                     }
-                    return sibling != null ? (int)sibling.ID : (int)VSConstants.VSITEMID.Nil;
+                    return sibling != null ? (int)sibling.ID : unchecked((int)VSConstants.VSITEMID.Nil);
             }
 
             return base.GetProperty(propId);

@@ -29,7 +29,7 @@ namespace TorriMex.Studio
                     {
                         // Walking stops at the first child whose hidden flag is false; if all are
                         // hidden, NilItemId is returned so the folder shows no children.
-                        if (Convert.ToBoolean(node.GetProperty((int)__VSHPROPID2.VSHPROPID_IsHiddenItem)) == false)
+                        if (Convert.ToBoolean(node.GetProperty((int)__VSHPROPID.VSHPROPID_IsHiddenItem)) == false)
                             break;
                         node = node.NextSibling;
                     }
@@ -45,7 +45,7 @@ namespace TorriMex.Studio
                     HierarchyNode firstSibling = NextSibling;
                     while (firstSibling != null)
                     {
-                        if (Convert.ToBoolean(firstSibling.GetProperty((int)__VSHPROPID2.VSHPROPID_IsHiddenItem)) == false)
+                        if (Convert.ToBoolean(firstSibling.GetProperty((int)__VSHPROPID.VSHPROPID_IsHiddenItem)) == false)
                             break;
                         firstSibling = firstSibling.NextSibling;
                     }
