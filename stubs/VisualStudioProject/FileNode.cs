@@ -26,7 +26,7 @@ namespace Microsoft.VisualStudio.Project
 
         public override string Caption
         {
-            get { return Path.GetFileName(ItemNode.Include); }
+            get { return ItemNode.Include.Substring(ItemNode.Include.LastIndexOf('\\') + 1); }
         }
 
         public override string Url

@@ -20,7 +20,7 @@ namespace Microsoft.VisualStudio.Project
 
         public override string Caption
         {
-            get { return Path.GetFileName(relativePath); }
+            get { return relativePath.Substring(relativePath.LastIndexOf('\\') + 1); }
         }
 
         public override string Url

@@ -123,7 +123,7 @@ namespace Microsoft.VisualStudio.Project
         /// </summary>
         public virtual void Remove(bool removeFromStorage)
         {
-            string documentPath = GetMkDocument();
+            string documentPath = removeFromStorage ? GetMkDocument() : null;
             ProjectMgr.OnItemDeleted(this);
             if (Parent != null)
             {
