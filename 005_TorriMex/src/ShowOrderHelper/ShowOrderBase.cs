@@ -11,6 +11,7 @@ using TorriMex.Common.Utils;
 using System.Reflection;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
+using TorriMex.Studio.Designer;
 
 namespace ShowOrderHelper
 {

@@ -49,7 +49,6 @@ using TorriMex.Studio.Properties.Options;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Utils.Extensions;
 using Microsoft.Build.Exceptions;
-using SaveFiles = Studio.VSIntegration.Helpers.SaveFiles;
 using Window = EnvDTE.Window;
 using Microsoft.VisualStudio.Text.UI;
 using TorriMex.Studio.Tree;

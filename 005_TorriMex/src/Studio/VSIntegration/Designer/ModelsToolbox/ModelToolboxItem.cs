@@ -1,4 +1,3 @@
-using TorriMex.Common.VisualStudio.Toolbox;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.FormDesignerControls;
