@@ -296,6 +296,24 @@ namespace Microsoft.VisualStudio.Project
             return new ProjectOptions { TargetFrameworkMoniker = new FrameworkName(moniker) };
         }
 
+        /// <summary>
+        /// The evaluated value of a property of the project file ("" when it has none).
+        /// resetCache re-evaluates the project first.
+        /// </summary>
+        public virtual string GetProjectProperty(string propertyName, bool resetCache)
+        {
+            if (resetCache)
+            {
+                BuildProject.ReevaluateIfNecessary();
+            }
+            return BuildProject.GetPropertyValue(propertyName);
+        }
+
+        public virtual void SetProjectProperty(string propertyName, string propertyValue)
+        {
+            BuildProject.SetProperty(propertyName, propertyValue);
+        }
+
         public virtual void AddFileFromTemplate(string source, string target)
         {
             File.Copy(source, target, true);
