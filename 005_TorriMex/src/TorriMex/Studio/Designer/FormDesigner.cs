@@ -24,7 +24,7 @@ using TorriMex.Common;
 using Microsoft.VisualStudio.Shell.Interop;
 using TorriMex.Studio.Project;
 using System.Linq.Expressions;
-using static TorriMex.Studio.Bridge.StudioDllWrapper;
+using TorriMex.Studio.Bridge.StudioDllWrapper;
 using com.torrimex.util;
 using com.torrimex.controls.designers;
 using TorriMex.Studio.Environment;
