@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell.Interop;
-using TorriMex.Studio.Project.ProjectManager;
+using static TorriMex.Studio.Project.ProjectManager;
 using TorriMex.Studio.Repositories.CRR;
 
 namespace TorriMex.Studio.NodeTypes.Repository {

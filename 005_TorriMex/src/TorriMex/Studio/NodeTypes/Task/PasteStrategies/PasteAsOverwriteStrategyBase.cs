@@ -1,6 +1,6 @@
 using TorriMex.Common.VisualStudio.Tree;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Project.ProjectManager;
+using static TorriMex.Studio.Project.ProjectManager;
 using TorriMex.Studio.Repositories.Programs;
 
 namespace TorriMex.Studio.NodeTypes.Task.PasteStrategies {

@@ -1,5 +1,5 @@
 using TorriMex.Common.VisualStudio.Tree;
-using TorriMex.Studio.Project.ProjectManager;
+using static TorriMex.Studio.Project.ProjectManager;
 
 namespace TorriMex.Studio.NodeTypes.Task.PasteStrategies {
 	

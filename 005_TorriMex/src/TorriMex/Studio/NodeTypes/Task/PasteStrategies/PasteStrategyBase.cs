@@ -2,7 +2,7 @@ using com.torrimex.util;
 using TorriMex.Common.VisualStudio.Tree;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.NodeTypes.Task;
-using TorriMex.Studio.Project.ProjectManager;
+using static TorriMex.Studio.Project.ProjectManager;
 using TorriMex.Studio.Repositories.Programs;
 using TorriMex.Studio.Forms;
 using Microsoft.VisualStudio.Shell.Interop;
