@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using CommandType = com.torrimex.unipaas.gui.CommandType;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using com.torrimex.rte.events;
@@ -224,7 +225,7 @@ namespace com.torrimex.rte
 			                                  task.getTaskTag(),
 			                                  ditIdx,
 			                                  (int) EventType.EV_CONTEXT_MENU,
-			                                  left, line, top, raisedByProgram: false, isWideControl: false);
+			                                  left, line, top, false, false);
 		}
 
 		void Dispose(GuiMgForm form)

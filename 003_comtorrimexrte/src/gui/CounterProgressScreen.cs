@@ -2,20 +2,15 @@ namespace com.torrimex.rte.gui
 {
 using System;
 using util;
-using dotnetwrapper;
-using guiDotNetWrapper;
 using com.torrimex;
+using com.torrimex.util;
 using com.torrimex.unipaas;
 using com.torrimex.unipaas.management.gui;
 using com.torrimex.unipaas.management.tasks;
 using com.torrimex.unipaas.gui;
 using com.torrimex.unipaas.management.data;
 using com.torrimex.rte.tasks;
-using com.torrimex.rte.utils;
 #if PocketPC
-using com.torrimex.rte.win;
-#else
-using com.torrimex.unipaas.win;
 using com.torrimex.rte.win;
 #endif
 	
@@ -28,7 +23,7 @@ using com.torrimex.rte.win;
         private const int FactorY = 8;
         private const int FontIndex = 1;
 
-        private const util.WindowType WinType = util.WindowType.M2_Rezisable;
+        private const com.torrimex.util.WindowType WinType = com.torrimex.util.WindowType.M2_Rezisable;
         private const WinUom UOM = WinUom.PIXEL;
         private const WindowPosition WinPosition = WindowPosition.CENTERED;
 
@@ -41,7 +36,7 @@ using com.torrimex.rte.win;
         private const int LabelY = 14;
         private const bool ShowTitleBar = true;
         private const bool ShowSystemMenu = false; 
-        private const util.BorderType BorderStyle = BorderType.FIXED_DOUBLE;
+        private const com.torrimex.util.BorderType BorderStyle = BorderType.FIXED_DOUBLE;
 		
 
 		internal CounterProgressScreen()
@@ -51,7 +46,7 @@ using com.torrimex.rte.win;
 
 			// caption label - label used to show progress caption
 
-			mgControl = ConstructMgControl(util.MgControlType.CTRL_TYPE_LABEL, this, -1);
+			mgControl = ConstructMgControl(com.torrimex.util.MgControlType.CTRL_TYPE_LABEL, this, -1);
             CtrlTab.addControl(mgControl);
             n.NUM_4_LONG(FactorX);
             setProp(35, n.toXMLrecord());
@@ -131,7 +126,7 @@ using com.torrimex.rte.win;
             return new MgControl(type, task, parentControl);
         }
 
-        protected override MgControlBase ConstructMgControl(util.MgControlType type, MgFormBase parentMgForm, int parentControlIdx)
+        protected override MgControlBase ConstructMgControl(com.torrimex.util.MgControlType type, MgFormBase parentMgForm, int parentControlIdx)
         {
             return new MgControl(type, parentMgForm, parentControlIdx);
         }
