@@ -11,7 +11,6 @@ using com.torrimex.controls.utils.enums;
 using com.torrimex.controls;
 using log4net;
 using TorriMex.Common.Controls;
-using TorriMex.Common.Controls.Toolbar;
 using TorriMex.Common.Forms;
 using TorriMex.Common.Utils;
 using TorriMex.Common.Utils.Converters;

@@ -1,5 +1,4 @@
 using log4net;
-using TorriMex.Common.VisualStudio.Controls.IoC;
 using TorriMex.Studio.Controls;
 using TorriMex.Studio.Controls.VisualStudio.Controls;
 using TorriMex.Studio.Controls.VisualStudio.Controls.WpfLibrary.ViewModels;
