@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TorriMex.Studio.DataElement.CollectionsProvider;
 using TorriMex.Studio.Project;
 using log4net;
 using System.Runtime.InteropServices;

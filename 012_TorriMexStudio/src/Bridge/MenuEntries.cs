@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using TorriMex.Studio.Languages;
 using TorriMex.Studio.Program;
 
 namespace TorriMex.Studio.Bridge {

@@ -1,6 +1,5 @@
 using log4net;
 using TorriMex.Common.Utils;
-using TorriMex.PropertiesInfra.Interfaces;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.LineManipulation;
 using TorriMex.Studio.Utils;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using TorriMex.Common.VisualStudio.Tree;
 using System.Windows;
-using TorriMex.Studio.DataProperty;
 using TorriMex.Common;
 
 namespace TorriMex.Studio.DataElement

@@ -12,7 +12,6 @@ using System.ComponentModel;
 
 using log4net.Core;
 using TorriMex.Common.Utils;
-using TorriMex.Studio.Utils.TreeView;
 
 namespace TorriMex.Studio.DataElement
 {

@@ -9,7 +9,6 @@ namespace TorriMex.Studio.DataElement
     using TorriMex.Studio.Validation;
     using TorriMex.Studio.Validation.CheckerResults;
     using com.torrimex.util;
-    using TorriMex.Utils;
     using Program = Studio.Program.Program;
     using TorriMex.Studio.LineManipulation;
     using TorriMex.Common.Controls.DataGrid.DataGridValidation;

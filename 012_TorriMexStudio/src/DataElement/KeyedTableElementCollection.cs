@@ -1,4 +1,3 @@
-using Axpa.Collections;
 using System;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Property.MagicPropertiesList;
 using System;
 using System.Collections.Generic;
 using TorriMex.Studio.Property.PropertiesPresenters;

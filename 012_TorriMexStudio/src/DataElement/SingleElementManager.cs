@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using log4net;
 using TorriMex.Studio.Bridge;
-using TorriMex.Studio.Checker;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.Validation.CheckerResults;

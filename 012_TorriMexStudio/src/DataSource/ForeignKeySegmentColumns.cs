@@ -10,7 +10,7 @@ using TorriMex.Studio.Utils;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.DataSources;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.DataSources.Segments;
 using TorriMex.Studio.Validation;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Builders;
 

@@ -1,13 +1,12 @@
 using System;
 using TorriMex.Common.Utils;
-using TorriMex.Studio.Repositories.Tables.DB.Indexes.Properties;
 using TorriMex.Studio.Validation.PropertiesValidation;
 using TorriMex.Studio.Property.PropertiesViewModels;
 using TorriMex.Studio.Utils.ColumnFactories;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Validation;
 using com.torrimex.util;
 using TorriMex.Studio.Builders;

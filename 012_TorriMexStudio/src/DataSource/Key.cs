@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Repositories.Tables.DB.Keys.Properties;
 using TorriMex.Studio.Property;

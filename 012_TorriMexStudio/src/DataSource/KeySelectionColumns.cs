@@ -1,6 +1,6 @@
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Builders;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 
 
 namespace TorriMex.Studio.DataSource

@@ -1,5 +1,5 @@
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Utils;
 
 namespace TorriMex.Studio.DataSource 

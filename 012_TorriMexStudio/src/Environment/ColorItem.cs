@@ -6,7 +6,6 @@ using TorriMex.Common.Controls.Extensibility;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Forms.Dialog.Common;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Utils;

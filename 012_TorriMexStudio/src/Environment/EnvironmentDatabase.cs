@@ -7,8 +7,6 @@ using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.DataElement;
 using System.Windows.Controls;
-using TorriMex.Studio.Forms.Dialog.DeployDatabaseDefinition;
-using TorriMex.Studio.Forms.Dialog.Common;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules;
 

@@ -1,6 +1,5 @@
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Serialization;
 using TorriMex.Studio.Utils;
 using TorriMex.Common.Utils;
 namespace TorriMex.Studio.Environment

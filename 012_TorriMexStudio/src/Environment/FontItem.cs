@@ -11,7 +11,6 @@ using System.Text;
 using TorriMex.Studio.Forms.Dialog.Font;
 using System.Drawing;
 using TorriMex.Studio.Builders;
-using TorriMex.Studio.Forms.Dialog.Common;
 using TorriMex.Studio.Utils.Converters;
 using System.Globalization;
 using System.Windows;

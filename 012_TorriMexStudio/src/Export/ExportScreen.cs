@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using TorriMex.Studio.Resources;
 using System.Windows.Data;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;

@@ -1,6 +1,5 @@
 using TorriMex.Studio.FormDesignerControls.ControlDesigners;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
-using TorriMex.Studio.FormDesignerControls.UITypeEditors;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;

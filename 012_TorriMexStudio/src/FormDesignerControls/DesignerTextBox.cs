@@ -1,4 +1,3 @@
-using TorriMex.Studio.Events;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
 using TorriMex.Studio.Utils;
 using System;

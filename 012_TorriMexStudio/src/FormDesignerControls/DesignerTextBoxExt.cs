@@ -6,10 +6,6 @@ using System.Drawing;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
 using TorriMex.Studio.Environment;
 using System.Drawing.Drawing2D;
-using TorriMex.Studio.FormDesignerControls.CustomControlProvider;
-using TorriMex.Studio.FormDesignerControls.UndoRedoActions;
-using TorriMex.Studio.Util;
-using TorriMex.Studio.CustomControlProvider.ToolboxItems;
 using Microsoft.Win32;
 
 namespace TorriMex.Studio.FormDesignerControls

@@ -4,7 +4,6 @@ using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.Program.Projects;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Utils;
 using System.Windows;

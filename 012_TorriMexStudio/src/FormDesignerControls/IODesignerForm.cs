@@ -2,8 +2,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using log4net;
 using com.torrimex.util;
-using TorriMex.Studio.Array;
-using TorriMex.Studio.Databases;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;

@@ -3,16 +3,12 @@ using System.Windows;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Controls;
-using TorriMex.Studio.Metadata;
 using TorriMex.Studio.Repositories.Programs;
 using TorriMex.Studio.Repositories;
 using TorriMex.Common.Forms;
 using System.Windows.Input;
 using TorriMex.Studio.Program;
-using TorriMex.Studio.Program.Controls;
 using TorriMex.Studio.Builders;
-using TorriMex.Studio.Builders.Programs;
-using TorriMex.Studio.Repositories.Programs.Structure;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Program.UserEvents;
 

@@ -7,7 +7,6 @@ using TorriMex.Common.Utils;
 using TorriMex.Studio.Forms.Dialog.PickListWithDescription;
 using TorriMex.Studio.Properties;
 using System.Windows.Input;
-using TorriMex.Studio.Forms.HtmlControls;
 
 namespace TorriMex.Studio.Forms
 {

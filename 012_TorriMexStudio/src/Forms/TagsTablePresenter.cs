@@ -9,7 +9,6 @@ using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Project;
 using com.torrimex.util;
 using TorriMex.Studio.Properties;
-using TorriMex.Studio.Program.Commands;
 
 namespace TorriMex.Studio.Forms
 {

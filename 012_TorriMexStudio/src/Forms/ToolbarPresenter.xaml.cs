@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using TorriMex.Common.Forms;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.Builders;
-using TorriMex.Studio.Metadata;
 using TorriMex.Studio.Repositories;
 
 namespace TorriMex.Studio.Forms

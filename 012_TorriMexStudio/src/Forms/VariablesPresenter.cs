@@ -8,7 +8,6 @@ using TorriMex.Common.Utils;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.Forms.Dialog.PickListWithDescription;
 using TorriMex.Studio.Program;
-using TorriMex.Studio.Program.Common;
 using Keyboard = System.Windows.Input.Keyboard;
 using ModifierKeys = System.Windows.Input.ModifierKeys;
 

@@ -20,19 +20,14 @@ using System.Windows.Data;
 using DataGrid = System.Windows.Controls.DataGrid;
 using CollectionChangeEventArgs = TorriMex.Studio.DataElement.CollectionChangeEventArgs;
 using TorriMex.Studio.Controls;
-using TorriMex.Studio.Help.ContextSensitive;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Model.Manager;
 using TorriMex.Common.ViewModel;
 using TorriMex.Common.Controls.DataGrid;
 using TorriMex.Common.Controls.DataGrid.DataGridValidation;
 using TorriMex.Common.Utils.Trees;
 using log4net.Core;
-using TorriMex.Studio.Forms.DragDrop.DataAccess;
 using TorriMex.Common.Controls.Extensibility;
-using TorriMex.Common.Utils.Collections;
 using TorriMex.Studio.Validation;
-using TorriMex.Studio.ViewModel;
 
 namespace TorriMex.Studio.Forms
 {

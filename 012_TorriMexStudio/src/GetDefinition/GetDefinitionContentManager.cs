@@ -8,7 +8,6 @@ using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Wizard;
 using TorriMex.Studio.Project;
 
 namespace TorriMex.Studio.GetDefinition

@@ -1,5 +1,4 @@
 using com.torrimex.util;
-using TorriMex.Studio.Data;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Utils;
 using System.Collections.Generic;

@@ -11,8 +11,6 @@ using TorriMex.Studio.Program.Expressions;
 using TorriMex.Common.Forms;
 using TorriMex.Studio.Project;
 using System.Windows.Controls.Primitives;
-using TorriMex.Studio.EditorViewModel;
-using TorriMex.Common.EditorViewModel;
 using TorriMex.Studio.Utils;
 
 namespace TorriMex.Studio.LineManipulation

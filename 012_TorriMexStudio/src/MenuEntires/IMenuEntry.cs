@@ -6,7 +6,6 @@ namespace TorriMex.Studio.MenuEntires
     using TorriMex.Studio.DataElement;
     using TorriMex.Studio.Property;
     using TorriMex.Studio.Builders;
-    using TorriMex.UniPaaS.TaskRelatedInfo;
     using TorriMex.Studio.Program;
     using TorriMex.Studio.Utils;
     using com.torrimex.clientrt;

@@ -1,4 +1,4 @@
-using TorriMex.Studio.Bridge.MenuEntries;
+using static TorriMex.Studio.Bridge.MenuEntries;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Property;
 using System;

@@ -1,5 +1,5 @@
 using com.torrimex.util;
-using TorriMex.Studio.Bridge.MenuEntries;
+using static TorriMex.Studio.Bridge.MenuEntries;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Utils;
 

@@ -1,5 +1,5 @@
 using System.Collections.ObjectModel;
-using TorriMex.Studio.Bridge.MenuEntries;
+using static TorriMex.Studio.Bridge.MenuEntries;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.MenuEntires;
 using TorriMex.Studio.Property;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Input;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Wizard;
 
 namespace TorriMex.Studio.MigrationWizard
 {

@@ -1,4 +1,3 @@
-using TorriMex.Studio.ViewModel.Models;
 using TorriMex.Studio.Utils;
 using System.Linq.Expressions;
 using TorriMex.Common.Utils;

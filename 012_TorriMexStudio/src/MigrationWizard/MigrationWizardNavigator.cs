@@ -4,7 +4,6 @@ using TorriMex.Studio.Properties;
 using TorriMex.Studio.ProgressBar;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Converter;
 using System.Windows;
 using System.IO;
 using System.Windows.Controls;

@@ -5,7 +5,6 @@ using TorriMex.Studio.Repositories.Programs;
 using TorriMex.Studio.Repositories;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Project;
-using TorriMex.Studio.ViewModel.Models;
 using TorriMex.Common.ViewModel;
 
 namespace TorriMex.Studio.Navigation

@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using TorriMex.Studio.Events;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Validation;

@@ -7,12 +7,9 @@ using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.Arguments;
 using TorriMex.Studio.Program.Logic.Operation.Call;
-using TorriMex.Studio.Program.Operation;
 using TorriMex.Studio.Utils;
 using com.torrimex.ExpressionEvaluation;
 using com.torrimex.util;
-using TorriMex.Studio.Program.Operation.Call;
-using TorriMex.Studio.Utils.Serialization;
 using log4net;
 using TorriMex.Studio.Validation;
 

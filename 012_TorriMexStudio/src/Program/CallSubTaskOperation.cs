@@ -1,5 +1,6 @@
 using System.Collections.Generic;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using TorriMex.Studio.Bridge;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Program.Arguments;
 using com.torrimex.util;

@@ -4,33 +4,20 @@ using System.Linq;
 using System.Windows;
 using TorriMex.Common;
 using TorriMex.Common.Controls.DataGrid;
-using TorriMex.Common.Controls.DataGrid.Utils;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
-using TorriMex.Studio.DataAccess;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Forms.Dialog;
-using TorriMex.Studio.FormsEditor;
-using TorriMex.Studio.Multilanguage;
-using TorriMex.Studio.Multilanguage.Library;
-using TorriMex.Studio.Multilanguage.Utils;
 using TorriMex.Studio.Navigation;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
-using TorriMex.Studio.Property.ModelDefinition;
-using TorriMex.Studio.TaskEditor;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Utils.Import;
-using TorriMex.Studio.Utils.TaskValidator;
-using TorriMex.StudioUtils;
-using MGUTILS;
 using com.torrimex.util;
 using ControlColumn = TorriMex.Common.Controls.DataGrid.ControlColumn;
 using log4net;
 using TorriMex.Studio.Property.PropertiesViewModels;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Common.Localization;
 
 namespace TorriMex.Studio.Program
 {

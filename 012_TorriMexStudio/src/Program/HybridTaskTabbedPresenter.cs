@@ -1,16 +1,10 @@
 using System.Windows;
-using TorriMex.Studio.FormsEditor;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Property.PropertiesViewModels;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.TaskEditor;
-using TorriMex.Studio.Property.ModelDefinition;
 using System.Windows.Controls;
-using TorriMex.StudioUtils;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
-using TorriMex.Studio.Multilanguage;
-using TorriMex.Common.Localization;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Environment;
 
 namespace TorriMex.Studio.Program

@@ -1,5 +1,4 @@
 using TorriMex.Common.Forms;
-using TorriMex.Studio.Forms.Resource;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using TorriMex.Studio.Utils;

@@ -1,5 +1,4 @@
 using log4net;
-using Sw.Compiler;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,23 +13,14 @@ using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Navigation;
 using TorriMex.Studio.Project;
-using TorriMex.Studio.Program.Checker;
-using TorriMex.Studio.Program.Export;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.Program.RunPrg;
-using TorriMex.Studio.Program.SyntaxCheck;
-using TorriMex.Studio.Program.SyntaxCheckerResults;
 using TorriMex.Studio.Program.WebClientGenerator;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Repositories.Programs;
-using TorriMex.Studio.Repositories.Properties;
-using TorriMex.Studio.UDB;
 using TorriMex.Studio.Utils;
 using IErrMgr = TorriMex.Studio.Project.IErrMgr;
-using TorriMex.Studio.UIBinding;
 using System.ComponentModel;
 using TorriMex.Studio.Validation.CheckerResults;
-using TorriMex.Studio.Repositories.Datasources;
 
 namespace TorriMex.Studio.Program
 {

@@ -5,7 +5,6 @@ using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.Arguments;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Utils.Serialization;
 using log4net;
 using TorriMex.Studio.Validation;
 

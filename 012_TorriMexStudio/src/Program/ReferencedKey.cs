@@ -3,7 +3,6 @@
 using System;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Utils.Serialization;
 using log4net;
 
 

@@ -28,16 +28,12 @@ using TorriMex.Studio.Program.Sort;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Validation;
-using Com.TorriMex.GUI;
 using com.torrimex.util;
 using log4net;
-using TorriMex.Studio.Program.API_Info;
 using TorriMex.Studio.Program.DisplayForms;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Managers;
 using System.Collections.Concurrent;
 using System.Reflection;
-using TorriMex.Studio.Logging;
 using System.Windows;
 
 #endregion

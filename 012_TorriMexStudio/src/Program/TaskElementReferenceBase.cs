@@ -7,8 +7,6 @@ using System.Windows;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Project;
-using TorriMex.Studio.Utils.Serialization;
-using TorriMex.UniPaaS;
 using log4net;
 using TorriMex.Studio.Utils;
 

@@ -1,6 +1,5 @@
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Multilanguage;
 
 namespace TorriMex.Studio.Program
 {

@@ -9,7 +9,8 @@ namespace TorriMex.Studio.Project {
 	using DataElement;
 	using log4net;
 	using com.torrimex.util;
-	using TorriMex.Studio.Bridge.StudioDllWrapper;
+	using TorriMex.Studio.Bridge;
+	using static TorriMex.Studio.Bridge.StudioDllWrapper;
 	using TorriMex.Studio.Property;
 	using TorriMex.Studio.Repositories;
 	using TorriMex.Studio.Repositories.CRR;

@@ -1,7 +1,6 @@
 using TorriMex.Common.Utils;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.ProjectExplorer;
 using TorriMex.Studio.Repositories.CRR;
 using log4net;
 

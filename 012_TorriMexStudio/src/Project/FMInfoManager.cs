@@ -4,7 +4,6 @@ using log4net;
 using System.Reflection;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.ProjectExplorer;
 using TorriMex.Studio.Repositories;
 using TorriMex.Studio.Repositories.CRR;
 

@@ -2,7 +2,7 @@ namespace TorriMex.Studio.Project {
 	using System;
 	using Utils;
 	using DataElement;
-	using Bridge.StudioDllWrapper;
+	using static TorriMex.Studio.Bridge.StudioDllWrapper;
 
 	public class StorageType : TableDataElementBase<STORAGE_TYPE_ITEM> {
 		override public int Isn { get; set; }

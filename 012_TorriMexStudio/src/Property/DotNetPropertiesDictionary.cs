@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using StudioDllMgWrapper = TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
 using log4net;
-using TorriMex.Studio.Field;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataSource;
 using TorriMex.Studio.Utils;

@@ -4,13 +4,11 @@ using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Utils;
 using System.ComponentModel;
 using TorriMex.Studio.Program;
-using TorriMex.Studio.CodeCompletion;
 using TorriMex.Studio.Program.Forms;
 using log4net;
 using System.Reflection;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.DataSource;
-using TorriMex.Studio.Impl;
 
 namespace TorriMex.Studio.Property
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.Bridge;
-using TorriMex.Studio.Designers;
 using TorriMex.Studio.Utils;
 
 namespace TorriMex.Studio.Property

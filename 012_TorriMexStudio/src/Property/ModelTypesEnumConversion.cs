@@ -1,6 +1,4 @@
 using TorriMex.Studio.Bridge;
-using TorriMex.Studio.Designers;
-using TorriMex.Studio.Designers.Controls;
 using TorriMex.Studio.Utils;
 
 namespace TorriMex.Studio.Property

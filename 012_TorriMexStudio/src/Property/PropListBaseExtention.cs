@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.Control;
-using TorriMex.Studio.Repositories.Components;
 using com.torrimex.util;
 
 namespace TorriMex.Studio.Property

@@ -1,5 +1,4 @@
 using TorriMex.Studio.Environment;
-using TorriMex.Studio.ModelData;
 using TorriMex.Studio.Bridge;
 
 namespace TorriMex.Studio.Property

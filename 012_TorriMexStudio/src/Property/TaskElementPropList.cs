@@ -2,14 +2,11 @@ using System;
 using System.Collections.Generic;
 using com.torrimex.util;
 using TorriMex.Studio.Bridge;
-using TorriMex.Studio.Controls.Validation;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.DataSource;
 using TorriMex.Studio.Environment;
-using TorriMex.Studio.Extensions;
 using TorriMex.Studio.Picture;
 using TorriMex.Studio.Program;
-using TorriMex.Studio.Property.Dummy;
 using TorriMex.Studio.Utils;
 
 namespace TorriMex.Studio.Property

@@ -1,5 +1,5 @@
 using TorriMex.Common.ViewModel;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Project;
 using System;

@@ -1,11 +1,10 @@
+using TorriMex.Studio.Bridge;
 using System;
 using System.ComponentModel;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 
-using TorriMex.Common.Lib;
-using TorriMex.Studio.Components;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.DataSource;
 using TorriMex.Studio.Program;

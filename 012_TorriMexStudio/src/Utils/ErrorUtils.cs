@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Forms;
 using TorriMex.Studio.Bridge;
-using TorriMex.Studio.Dialog;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Property;
 

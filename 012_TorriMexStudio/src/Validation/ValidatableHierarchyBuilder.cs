@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using TorriMex.Common.Common.Util;
 using System.Collections.Generic;
 using TorriMex.Common.ViewModel;
 

@@ -5,7 +5,6 @@ using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using System;
-using TorriMex.Studio.SemanticChecking;
 using com.torrimex.util;
 
 namespace TorriMex.Studio.Validation

@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Program.DisplayLine;
 using TorriMex.Studio.Program.Expressions;
 using TorriMex.Studio.Program.Variables;
-using TorriMex.Studio.Project.ControlProject;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Property.PropertiesViewModels;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Wrappers;
 
 namespace TorriMex.Studio.Validation
 {

@@ -16,7 +16,8 @@ using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.Properties;
 using System.Globalization;
 using Task = TorriMex.Studio.Program.Task;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using TorriMex.Studio.Bridge;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Extensions.PropertyGridUtils;
 
 namespace TorriMex.Studio

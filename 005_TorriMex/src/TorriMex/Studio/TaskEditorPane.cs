@@ -1,7 +1,7 @@
 using log4net;
 
 using TorriMex.Common.VisualStudio.Tree;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Designer;
 using TorriMex.Studio.Environment;

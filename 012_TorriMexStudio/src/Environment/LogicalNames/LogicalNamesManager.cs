@@ -2,7 +2,6 @@ using System;
 using TorriMex.Common.Controls.DataGrid;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Navigation;
-using TorriMex.Studio.PropertySheet;
 using TorriMex.Studio.Validation;
 
 namespace TorriMex.Studio.Environment.LogicalNames

@@ -1,7 +1,6 @@
 using com.torrimex.controls;
 using com.torrimex.controls.designers;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
-using TorriMex.Studio.Program.Forms.ControlsEvents;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;

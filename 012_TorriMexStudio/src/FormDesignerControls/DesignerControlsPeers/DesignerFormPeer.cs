@@ -12,11 +12,9 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
 	using com.torrimex.util;
 	using com.torrimex.win32;
 
-	using TorriMex.Studio.Common;
 	using TorriMex.Studio.DataElement;
 	using TorriMex.Studio.Environment;
 	using TorriMex.Studio.Forms;
-	using TorriMex.Studio.FormDesignerControls.ReferencedControls;
 	using TorriMex.Studio.Program.Forms;
 	using TorriMex.Studio.Property;
 	using TorriMex.Studio.Property.ComplexValues;

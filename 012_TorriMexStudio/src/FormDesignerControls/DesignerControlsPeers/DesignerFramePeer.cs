@@ -1,7 +1,6 @@
 using com.torrimex.controls.designers;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
-using TorriMex.Studio.Program.Forms.ControlsEvents;
 using System;
 using System.Windows.Forms;
 using com.torrimex.util;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design.Behavior;
 using com.torrimex.controls;
 using com.torrimex.util;
-using TorriMex.Studio.FormDesignerControls.StudioTypes;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Property;

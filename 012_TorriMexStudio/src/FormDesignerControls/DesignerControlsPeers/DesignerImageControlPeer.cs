@@ -11,7 +11,6 @@ using TorriMex.Studio.Property;
 using TorriMex.Studio.Utils;
 using MgScrollableControl = com.torrimex.controls.MgScrollableControl; 
 using System.Design;
-using TorriMex.Studio.FormDesignerControls.StudioTypes;
 using com.torrimex.unipaas;
 using Controls.com.torrimex;
 using com.torrimex.winforms.utils;

@@ -6,7 +6,6 @@ using com.torrimex.util;
 using Controls.com.torrimex.controls.MgLine;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.Environment;
-using TorriMex.Studio.Objects.BusinessObjects.BusinessObjectsPropertyInterface;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Property.PropertiesPresenters;
 using TorriMex.Studio.Utils;

@@ -1,4 +1,3 @@
-using TorriMex.Studio.Infra;
 using TorriMex.Studio.Property;
 using System;
 using System.Collections.Generic;
@@ -7,7 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Linq;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Control;
-using TorriMex.Studio.Property.PropertiesViewModels.ValueConverters.Control;
 using TorriMex.Studio.Utils;
 
 using Global = com.torrimex.support.Global;

@@ -1,10 +1,6 @@
 using com.torrimex.controls;
 using com.torrimex.support;
 using TorriMex.Studio.Environment;
-using TorriMex.Studio.Helpers.Serializer;
-using TorriMex.Studio.Infra;
-using TorriMex.Studio.Localization;
-using TorriMex.Studio.Localization.Factory;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Program;

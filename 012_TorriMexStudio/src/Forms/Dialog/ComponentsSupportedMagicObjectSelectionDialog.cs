@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using TorriMex.Common.Forms;
-using TorriMex.Common.ViewModel.DataView;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms.Dialog.Filters;

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using System.Windows.Controls;
 using TorriMex.Common.Forms;
 using TorriMex.Common.Utils;
-using TorriMex.Common.ViewModel.Attributes;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Properties;

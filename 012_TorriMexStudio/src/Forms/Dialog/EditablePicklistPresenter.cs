@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Input;
 using TorriMex.Common.Controls;
-using TorriMex.Common.Controls.AttachedProperties;
 using TorriMex.Common.Utils;
 using TorriMex.Common.ViewModel;
 using TorriMex.Studio.Builders;
@@ -12,7 +11,6 @@ using TorriMex.Studio.Project;
 using TorriMex.Studio.Utils;
 using TorriMex.Common.Controls.SearchTextBox;
 using System.Windows;
-using TorriMex.Studio.Expression;
 
 namespace TorriMex.Studio.Forms.Dialog
 {

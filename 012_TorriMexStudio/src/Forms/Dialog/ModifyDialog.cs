@@ -3,7 +3,6 @@ using TorriMex.Common.ViewModel;
 using System.Windows;
 using System.Reflection;
 using log4net;
-using TorriMex.Common.ViewModel.Attributes;
 using TorriMex.Studio.Project;
 
 namespace TorriMex.Studio.Forms.Dialog

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using TorriMex.Common.Forms;
 using TorriMex.Common.Utils;
 using TorriMex.Common.ViewModel;
-using TorriMex.Common.ViewModel.Attributes;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Utils;

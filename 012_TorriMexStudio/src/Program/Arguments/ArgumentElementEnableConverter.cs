@@ -6,7 +6,6 @@ using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Validation;
-using TorriMex.Studio.Validation.ValidationPane;
 
 namespace TorriMex.Studio.Program.Arguments
 {

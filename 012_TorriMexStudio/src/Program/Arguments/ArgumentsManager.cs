@@ -1,11 +1,10 @@
 using log4net;
-using TorriMex.Common.Controls.DataGrid.Editors;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using TorriMex.Studio.Bridge;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
 using System;
 using TorriMex.Studio.Navigation;
 using TorriMex.Common.Controls.DataGrid;
-using TorriMex.Studio.Program.Utils;
  
 using System.Linq;
 using System.ComponentModel;

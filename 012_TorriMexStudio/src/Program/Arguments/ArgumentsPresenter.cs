@@ -4,7 +4,6 @@ using TorriMex.Studio.Forms;
 using TorriMex.Studio.Program;
 using TorriMex.Common.Controls.DataGrid;
 using TorriMex.Common.Utils;
-using Magic.Common;
 using TorriMex.Common.Controls;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.TaskItem;

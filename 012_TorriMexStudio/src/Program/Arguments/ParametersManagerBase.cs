@@ -1,10 +1,8 @@
 using System;
 using System.Reflection;
 using log4net;
-using TorriMex.Common.Controls.DataGrid.Editors;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.BTree;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Navigation;
 using TorriMex.Studio.Project;

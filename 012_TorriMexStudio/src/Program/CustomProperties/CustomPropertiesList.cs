@@ -2,9 +2,8 @@ using System;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
 
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Program.Expressions;
-using TorriMex.Studio.Program.QNames;
 using com.torrimex.util;
 using System.Security.Cryptography;
 

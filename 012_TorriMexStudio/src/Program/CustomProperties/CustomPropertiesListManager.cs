@@ -1,15 +1,13 @@
 using System;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Navigation;
-using TorriMex.Studio.Program.QNames;
 using TorriMex.Studio.Utils.ColumnFactories;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.Utils;
 using System.ComponentModel;
 using TorriMex.Studio.Project;
-using TorriMex.Studio.Project.Properties;
 using TorriMex.Studio.Validation;
 
 namespace TorriMex.Studio.Program.CustomProperties

@@ -3,7 +3,6 @@ using TorriMex.Studio.Forms;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.Project;
-using TorriMex.Studio.Project.Properties;
 
 namespace TorriMex.Studio.Program.CustomProperties
 {

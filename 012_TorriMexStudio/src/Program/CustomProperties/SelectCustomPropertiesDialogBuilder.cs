@@ -4,14 +4,8 @@ using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Navigation;
-using TorriMex.Studio.Program.Attributes;
-using TorriMex.Studio.Program.QNames;
-using TorriMex.Studio.Project.Properties;
-using TorriMex.Studio.Forms.Pickups;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Validation;
-using TorriMex.Studio.Program.Pickups;
-using TorriMex.Studio.Forms.Validation;
 using TorriMex.Studio.Program.Forms;
 
 namespace TorriMex.Studio.Program.CustomProperties

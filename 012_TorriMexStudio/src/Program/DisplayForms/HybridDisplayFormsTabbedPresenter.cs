@@ -5,7 +5,7 @@ namespace TorriMex.Studio.Program.DisplayForms
 {
     using System;
     using System.Windows.Controls;
-    using Program.Forms;
+    using TorriMex.Studio.Program.Forms;
     using TorriMex.Studio.Forms;
     using Repositories.Programs;
 

@@ -3,12 +3,9 @@ using System.Runtime.CompilerServices;
 using System.Windows.Controls;
 using TorriMex.Studio.Forms.Dialog.PickListWithDescription;
 using TorriMex.Studio.Forms;
-using TorriMex.Common.Controls.Expressions;
-using TorriMex.Common.Data;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.Bridge;
-using TorriMex.Studio.Forms.Dialog.Functions;
 using com.torrimex.expression.FunctionNodes;
 using TorriMex.Common.Controls;
 

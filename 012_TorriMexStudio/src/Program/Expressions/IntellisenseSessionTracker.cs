@@ -1,4 +1,3 @@
-using TorriMex.Studio.CodeEditor;
 
 namespace TorriMex.Studio.Program.Expressions
 {

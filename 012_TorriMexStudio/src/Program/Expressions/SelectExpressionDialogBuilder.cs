@@ -1,7 +1,6 @@
 using TorriMex.Common.Forms;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.ViewModel;
 using System;
 
 namespace TorriMex.Studio.Program.Expressions

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Linq;
 using log4net;
 using com.torrimex.util;
-using Torrimex.MagicApplication;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Project;

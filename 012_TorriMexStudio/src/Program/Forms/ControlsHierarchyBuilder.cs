@@ -7,8 +7,6 @@ using System.Reflection;
 using TorriMex.Common.Utils;
 using TorriMex.Common.ViewModel;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Dialogs;
-using TorriMex.Studio.Dialogs.Columns;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.Program.DisplayForms;
 using TorriMex.Studio.Property;

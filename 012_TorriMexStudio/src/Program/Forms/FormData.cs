@@ -1,16 +1,12 @@
 using com.torrimex.util;
 using log4net;
-using TorriMex.Studio.AppData;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.DataExplorer;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Forms.FSEvents;
 using TorriMex.Studio.Program.DisplayForms;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Property.ModelPropList.Extentions;
 using TorriMex.Studio.Property.PropertiesPresenters;
 using TorriMex.Studio.Property.PropertiesViewModels;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Form;

@@ -21,7 +21,6 @@ using Message = TorriMex.Message;
 using MG = com.torrimex;
 using com.torrimex.controls.compositeControl;
 using System.Windows.Controls;
-using TorriMex.Diagnostic;
 using Utilities = TorriMex.Utilities;
 using FormsControl = System.Windows.Forms.Control;
 using MG_Form = com.torrimex.controls.formControl.Form;

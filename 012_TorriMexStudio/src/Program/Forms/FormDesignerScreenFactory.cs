@@ -2,7 +2,6 @@ using TorriMex.Studio.Program.IOForms;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.ValueCalculators;
 
 namespace TorriMex.Studio.Program.Forms
 {

@@ -8,7 +8,6 @@ using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.Program.DisplayForms;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
-using TorriMex.Studio.Resources;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.Validation.PropertiesValidation;

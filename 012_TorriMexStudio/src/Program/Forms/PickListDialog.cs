@@ -5,7 +5,6 @@ using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Forms.Dialog.Filters;
-using TorriMex.Studio.Program.Project;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Property.ComplexValues;
 using TorriMex.Studio.Repositories;

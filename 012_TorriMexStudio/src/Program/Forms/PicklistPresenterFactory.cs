@@ -12,10 +12,8 @@ namespace TorriMex.Studio.Program.Forms
     using Studio.DataElement;
     using Studio.Forms;
     using Studio.Forms.Dialog;
-    using Studio.Forms.Dialog.SelectControlsDialog;
     using Studio.Program;
     using Studio.Program.Expressions;
-    using Studio.Program.Transactions;
     using Studio.Repositories;
     using Studio.Repositories.CRR;
     using Studio.Repositories.Programs;
@@ -25,7 +23,6 @@ namespace TorriMex.Studio.Program.Forms
     using Studio.Program.Logic.Services;
     using Studio.Environment.LogicalNames;
     using Studio.Program.InternalEvents;
-    using Studio.Repositories.Web;
     using Studio.Validation;
     using System.Windows.Threading;
     using System.Windows;

@@ -6,7 +6,6 @@ using TorriMex.Common.Forms;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Picture;
-using TorriMex.Studio.Project.Properties;
 using TorriMex.Studio.Utils;
 
 

@@ -1,6 +1,5 @@
 using TorriMex.Common.Forms;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Forms.Presenters;
 using TorriMex.Studio.Program.Expressions;
 
 namespace TorriMex.Studio.Program.Forms

@@ -8,7 +8,6 @@ namespace TorriMex.Studio.Program.Forms
     using Common.ViewModel;
 
     using Studio.DataElement;
-    using Studio.Interop;
     using Studio.Program;
     using Studio.Program.Expressions;
     using Studio.Project;

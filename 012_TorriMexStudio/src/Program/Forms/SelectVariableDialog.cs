@@ -2,7 +2,6 @@ using log4net;
 using TorriMex.Common.Forms;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Forms.Dialog.Filters;
-using TorriMex.Studio.Forms.SelectionDialog;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Repositories;
 using TorriMex.Studio.Utils;

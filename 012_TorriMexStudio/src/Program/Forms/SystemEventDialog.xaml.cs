@@ -1,7 +1,6 @@
 using log4net;
 using TorriMex.Common.Forms;
 using TorriMex.Common.Utils;
-using TorriMex.OutputMessages.Errors;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;

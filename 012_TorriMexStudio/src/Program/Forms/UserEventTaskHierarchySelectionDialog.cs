@@ -11,7 +11,6 @@ using log4net;
 using System.Reflection;
 using TorriMex.Studio.Program.UserEvents;
 using TorriMex.Studio.Utils.ColumnFactories;
-using TorriMex.Studio.Utils.CopyPaste;
 
 namespace TorriMex.Studio.Program.Forms
 {

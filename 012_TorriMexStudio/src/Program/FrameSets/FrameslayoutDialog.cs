@@ -1,7 +1,6 @@
 using System;
 using TorriMex.Studio.Program.FrameSets;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Forms.FileDialog;
 using TorriMex.Common.Forms;
 using com.torrimex.util;
 using System.Windows;

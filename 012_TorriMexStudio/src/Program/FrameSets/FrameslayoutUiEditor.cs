@@ -7,7 +7,6 @@ using TorriMex.Studio.Program.FrameSets;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Property.PropertiesPresenters;
 using TorriMex.Common.Forms;
-using TorriMex.Common.Controls.PropertyGrid.PropertiesPresenters;
 
 namespace TorriMex.Studio.Program.FrameSets
 {

@@ -1,4 +1,3 @@
-using TorriMex.Studio.Expressions;
 
 namespace TorriMex.Studio.Program.IODevices
 {

@@ -7,7 +7,7 @@ namespace TorriMex.Studio.Program.IODevices
     using log4net;
 
     using DataElement;
-    using Program;
+    using TorriMex.Studio.Program;
     using Properties;
     using Repositories.Programs;
     using Navigation;

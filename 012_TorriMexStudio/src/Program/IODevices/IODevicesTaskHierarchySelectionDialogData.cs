@@ -1,9 +1,7 @@
 using TorriMex.Common.Forms;
 using TorriMex.Studio.Builders;
-using TorriMex.Studio.Controller;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Program.Dictionary;
 using TorriMex.Studio.Program.Forms;
 using System;
 using System.Windows;

@@ -1,7 +1,6 @@
 using System.Linq;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.Program.Project;
 using TorriMex.Studio.Project;
 
 namespace TorriMex.Studio.Program.IOForms

@@ -5,8 +5,6 @@ using System.Linq;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.Program.Forms.Controls;
-using TorriMex.Studio.Program.Tasks;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Repositories.Programs;
@@ -16,7 +14,6 @@ using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.IOFo
 using System.Collections.Generic;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Bridge;
-using TorriMex.Studio.Markup;
 using com.torrimex.util;
 using System.Windows;
 using System.Diagnostics.CodeAnalysis;

@@ -1,4 +1,3 @@
-using TorriMex.Studio.Program.Output;
 using TorriMex.Studio.Utils;
 
 namespace TorriMex.Studio.Program.IOForms

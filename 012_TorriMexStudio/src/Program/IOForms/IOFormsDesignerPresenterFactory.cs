@@ -3,7 +3,6 @@ using System.Reflection;
 using log4net;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.Program.Output;
 
 namespace TorriMex.Studio.Program.IOForms
 {

@@ -1,9 +1,6 @@
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Program.Forms.Tabbed.FormDesignerFactory;
-using TorriMex.Studio.Program.Forms.Tabbed.InterfaceBuilder;
-using TorriMex.Studio.Program.Tasks;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Repositories.Programs;
 using TorriMex.Studio.Utils;
@@ -12,7 +9,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using TorriMex.Studio.Program.Forms.Components.Extensions;
 using System.Windows.Markup;
 
 namespace TorriMex.Studio.Program.IOForms

@@ -1,5 +1,4 @@
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Program.Project;
 
 namespace TorriMex.Studio.Program.IOForms
 {

@@ -15,7 +15,6 @@ using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.FormDesignerControls;
-using TorriMex.Studio.FormDesignerControls.UndoRedo;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;

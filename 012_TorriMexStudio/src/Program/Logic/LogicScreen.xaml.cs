@@ -7,8 +7,6 @@ using TorriMex.Studio.Environment;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Program.Arguments;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.Program.Forms.Dialog.ArgumentSelectionDialog;
-using TorriMex.Studio.Program.Logic.Dialogs.WebServices;
 using TorriMex.Studio.Program.Logic.Operation;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Project;

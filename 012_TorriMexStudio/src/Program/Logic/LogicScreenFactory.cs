@@ -1,6 +1,5 @@
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Forms.Dialog;
-using TorriMex.Studio.Forms.Dialog.PickList;
 using TorriMex.Studio.Forms.Dialog.PickListWithDescription;
 using TorriMex.Studio.Project;
 

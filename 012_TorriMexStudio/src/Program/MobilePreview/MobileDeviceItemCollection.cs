@@ -1,5 +1,5 @@
 using log4net;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Environment;
 using System.Reflection;

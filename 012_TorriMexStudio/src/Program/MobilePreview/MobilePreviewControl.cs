@@ -1,7 +1,6 @@
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Program.MobilePreview.Controls.PreviewForm;
 using TorriMex.Studio.Program.MobilePreview.Frame;
-using TorriMex.Studio.Program.MobilePreview.Models;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;

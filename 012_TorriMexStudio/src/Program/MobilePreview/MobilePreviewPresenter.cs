@@ -7,33 +7,22 @@ using com.torrimex.util;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Program.EditorControl;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.Program.Forms.Constants;
 using TorriMex.Studio.Program.MobilePreview.Frame;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Utils;
 using System.ComponentModel;
 using TorriMex.Common;
 using Expression = System.Linq.Expressions.Expression;
-using TorriMex.Studio.Program.MobilePreview.Controls.PreviewAnimatibaleControlBase;
 using System.Windows.Controls;
-using TorriMex.Studio.Program.MobilePreview.Controls.PreviewWebRichText;
 using TorriMex.Studio.Program.MobilePreview.Controls.PreviewCheckBox;
 using TorriMex.Studio.Properties;
-using TorriMex.Studio.Program.MobilePreview.Controls.PreviewTabContentArea;
 using System.Linq;
 using TorriMex.Studio.Program.MobilePreview.Controls.PreviewTab;
 using TorriMex.Studio.Program.MobilePreview.Controls.PreviewForm;
-using TorriMex.Studio.Utils.MgViewElements;
 using Property = TorriMex.Studio.Property;
 using System.Windows.Media;
 using TorriMex.Studio.Program.MobilePreview.Controls.PreviewButton;
-using TorriMex.Studio.Program.MobilePreview.Controls.PreviewABToolbar;
-using TorriMex.Studio.Program.MobilePreview.Controls.PreviewRadioButton;
-using TorriMex.Studio.Program.MobilePreview.Controls.PreviewDisplay;
-using TorriMex.Studio.Program.MobilePreview.Controls.PreviewGridColumn;
-using TorriMex.Studio.Program.MobilePreview.Controls.PreviewPicture;
 
 namespace TorriMex.Studio.Program.MobilePreview
 {

@@ -2,7 +2,6 @@ using com.torrimex.controls;
 using Controls.com.torrimex.support;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Program.MobilePreview.Controls.PreviewForm;
-using TorriMex.Studio.Program.MobilePreview.Models;
 using System.ComponentModel;
 using System.Drawing;
 

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using TorriMex.Studio.Program.MobilePreview.Controls.PreviewForm;
-using TorriMex.Studio.Program.MobilePreview.Controls.PreviewDataView;
 
 namespace TorriMex.Studio.Program.MobilePreview
 {

@@ -3,14 +3,13 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 
 using TorriMex.Common.Utils;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Utils.ColumnFactories;
 using TorriMex.Studio.Validation;
-using TorriMex.Studio.Validation.ExpressionValidation;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.Range;
 
 namespace TorriMex.Studio.Program.Ranges

@@ -1,9 +1,7 @@
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Builders;
-using TorriMex.Studio.Controller;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Model;
 using TorriMex.Studio.Navigation;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Property;

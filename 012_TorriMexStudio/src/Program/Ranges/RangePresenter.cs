@@ -2,7 +2,6 @@ using TorriMex.Common.Controls;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Program;
-using TorriMex.Studio.Program.Interface;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Utils.ColumnFactories;

@@ -1,5 +1,4 @@
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Program.IODevices.Form;
 using TorriMex.Studio.Program.Variables;
 
 namespace TorriMex.Studio.Program.Sort

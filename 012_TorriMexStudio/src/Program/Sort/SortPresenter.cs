@@ -1,7 +1,6 @@
 using TorriMex.Common.Controls;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Program.Sort.Resources;
 using System.Windows.Controls;
 using System.Windows.Data;
 

@@ -1,7 +1,6 @@
 using System;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Builders;
-using TorriMex.Studio.Program.DataCollection;
 using TorriMex.Studio.Property;
 using System.ComponentModel;
 using TorriMex.Studio.Program.TaskItem;

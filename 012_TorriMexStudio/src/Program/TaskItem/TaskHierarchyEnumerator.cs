@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections.ObjectModel;
-using TorriMex.Studio.Program.BL.DataElement.ComDll;
 using com.torrimex.win32;
 using TorriMex.Common.ViewModel;
 using TorriMex.Studio.DataElement;

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Utils.Converters;
-using TorriMex.Studio.DataSource.ExternalClass;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.DataSource;
 using TorriMex.Studio.Utils;
@@ -12,12 +11,8 @@ using StudioDllWrapper = TorriMex.Studio.Bridge.StudioDllWrapper;
 using MethodCall = TorriMex.Studio.Program.Logic.VbMethod.MethodCall;
 using TorriMex.Studio.Property;
 using System.Linq;
-using TorriMex.Studio.Utils.ButtonsView;
-using TorriMex.Studio.Utils.ValidViews;
-using TorriMex.Studio.Utils.Descriptions;
 using Hlprt = com.torrimex.richclient.hlpr;
 using TorriMex.Studio.Program.Logic.Header;
-using TorriMex.Studio.Program.Logic.VbMethod;
 
 namespace TorriMex.Studio.Program.TaskItem
 {

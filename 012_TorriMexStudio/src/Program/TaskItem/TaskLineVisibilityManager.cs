@@ -2,7 +2,6 @@ using TorriMex.Studio.Utils;
 using System.Windows;
 using TorriMex.Studio.Property;
 using System.Windows.Controls;
-using TorriMex.Common.Converters;
 using TorriMex.Common.Controls;
 
 namespace TorriMex.Studio.Program.TaskItem

@@ -13,7 +13,6 @@ using TorriMex.Studio.Program.DataView.Header;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Repositories.Models;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Program.TaskItem.ViewModels;
 using TorriMex.Studio.Utils.Converters;
 using TorriMex.Studio.Properties;
 

@@ -1,7 +1,6 @@
 using TorriMex.Studio.Property.PropertiesViewModels;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Program.BL.DataElement.ComDll;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Common.Controls;
 

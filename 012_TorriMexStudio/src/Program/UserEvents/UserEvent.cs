@@ -12,7 +12,7 @@ using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.UserEvent;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.Repositories;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
 
 namespace TorriMex.Studio.Program.UserEvents

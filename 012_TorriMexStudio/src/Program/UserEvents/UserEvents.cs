@@ -1,7 +1,7 @@
 using System;
 using com.torrimex.util;
 using log4net;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Navigation;
 using TorriMex.Studio.Utils;

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms.Dialog;
-using TorriMex.Studio.Help;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Repositories.Programs;
 using TorriMex.Studio.Utils;

@@ -2,7 +2,6 @@ using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Navigation;
-using TorriMex.Studio.Program.IODevices.Form;
 using TorriMex.Studio.Project.InternalFunctions;
 using TorriMex.Studio.Utils;
 using log4net;

@@ -8,7 +8,6 @@ using TorriMex.Studio.Program.Expressions;
 using TorriMex.Studio.Program.Logic.Operation;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Utils;
-using TorriMex.UniPaaS;
 using com.torrimex.util;
 
 namespace TorriMex.Studio.Program.Variables

@@ -1,6 +1,4 @@
-using TorriMex.Studio.Program.ProgramGenerator;
 using TorriMex.Studio.Program.WebClientGenerator;
-using TorriMex.Studio.Program.Widgets.FormWidget;
 using System;
 using System.Diagnostics;
 using System.IO;

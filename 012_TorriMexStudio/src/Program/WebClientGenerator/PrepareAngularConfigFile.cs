@@ -9,8 +9,6 @@ using TorriMex.Studio.ApplicationProperties;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms.Dialog.Web.GenerateWebApplication;
-using TorriMex.Studio.Program.ProgramGenerator;
-using TorriMex.Studio.DataElement.Components;
 using TorriMex.Studio.Environment;
 using System.Linq;
 using com.torrimex.mgweb.Generator;

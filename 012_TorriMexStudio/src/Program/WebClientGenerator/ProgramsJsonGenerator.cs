@@ -2,7 +2,6 @@ using TorriMex.Studio.Forms;
 using TorriMex.Studio.Forms.Dialog.Web.WebCommonUtils;
 using TorriMex.Studio.Navigation;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.Program.WebClientGenerator.WebPathValidation;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Repositories.Programs;
 using System;

@@ -7,7 +7,6 @@ using System.Windows.Forms.Design;
 
 
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
-using TorriMex.Studio.Workspace;
 using TorriMex.Studio.Property.PropertiesViewModels;
 
 

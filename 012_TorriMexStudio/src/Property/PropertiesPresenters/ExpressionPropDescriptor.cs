@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using TorriMex.Studio.Property.PropertiesViewModels;
-using TorriMex.Studio.Property.PropertiesEditors.ExpressionEditors;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;

@@ -1,9 +1,7 @@
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.Program.Tasks;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Form;
-using TorriMex.Studio.Repositories.Fields;
 using TorriMex.Studio.Repositories.Models;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Project;
@@ -15,10 +13,8 @@ using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Form;
 using TorriMex.Studio.Properties;
-using TorriMex.Studio.Repositories.Versions;
 using TorriMex.Studio.Utils;
 using Designer = TorriMex.Studio.Forms.Designer;
-using TorriMex.Studio.Program.Common;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels
 {

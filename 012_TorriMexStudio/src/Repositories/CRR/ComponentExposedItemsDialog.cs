@@ -5,7 +5,6 @@ using TorriMex.Common.Forms;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Project;
-using TorriMex.Studio.Validation.Element;
 using System.Windows.Controls;
 
 namespace TorriMex.Studio.Repositories.CRR

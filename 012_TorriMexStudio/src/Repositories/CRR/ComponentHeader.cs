@@ -1,6 +1,7 @@
 using log4net;
 using TorriMex.Common.Utils;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using TorriMex.Studio.Bridge;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using System;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 
 namespace TorriMex.Studio.Repositories.CRR
 {

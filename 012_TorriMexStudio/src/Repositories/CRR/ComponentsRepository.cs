@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using com.torrimex.util;
-using TorriMex.Studio.Automation;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.XmlByDLLParser;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Builders;
 

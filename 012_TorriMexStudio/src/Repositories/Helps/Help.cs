@@ -1,5 +1,5 @@
 using com.torrimex.util;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Project;

@@ -1,5 +1,6 @@
 using com.torrimex.util;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using TorriMex.Studio.Bridge;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;

@@ -11,14 +11,11 @@ using TorriMex.Studio.Program;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Utils.TreeUtils;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.Validation.CheckerResults;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Repositories;
-using TorriMex.Studio.Controls.Wizards;
 using TorriMex.Studio.Environment;
-using TorriMex.Studio.Entities;
 
 namespace TorriMex.Studio.Repositories.Menus
 {

@@ -5,7 +5,6 @@ using com.torrimex.util;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Bridge;
-using TorriMex.Studio.Generator.Project;
 
 namespace TorriMex.Studio.Repositories.Menus
 {

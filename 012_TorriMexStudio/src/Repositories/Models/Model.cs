@@ -3,14 +3,13 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Property;
 using System.Collections.ObjectModel;
 using TorriMex.Studio.Builders;
 using com.torrimex.util;
-using TorriMex.Studio.Program.Forms.ButtonData;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Field;
@@ -20,7 +19,6 @@ using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.Form
 using TorriMex.Studio.Property.PropertiesViewModels;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Form;
-using TorriMex.Studio.Builders.Annotations;
 
 namespace TorriMex.Studio.Repositories.Models
 {

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using TorriMex.Studio.FormDesignerControls;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Program.Forms.PropertyData;
 using TorriMex.Studio.Program;
-using TorriMex.Studio.Program.Forms.ControlData;
-using TorriMex.Studio.Program.ControlCommands;
+using static TorriMex.Studio.Program.Forms.ControlData;
 using com.torrimex.controls;
 using com.torrimex.util;
 

@@ -1,7 +1,8 @@
 using System;
 using TorriMex.Studio.Project;
 using System.ComponentModel;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using TorriMex.Studio.Bridge;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Utils;

@@ -11,7 +11,6 @@ using TorriMex.Common.Utils;
 using TorriMex.Common.ViewModel;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.DataMlp.ViewModel;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.GenerateProgram;
 using TorriMex.Studio.Project;

@@ -1,6 +1,6 @@
 using System;
 using TorriMex.Common.VisualStudio.Tree;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program;

@@ -1,4 +1,4 @@
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Project;

@@ -1,6 +1,7 @@
 using com.torrimex.util;
 using TorriMex.Studio.Properties;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using TorriMex.Studio.Bridge;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Project;
 using System;

@@ -5,7 +5,6 @@ using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.Program.Forms.SelectFile.SelectDatabase;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Property;

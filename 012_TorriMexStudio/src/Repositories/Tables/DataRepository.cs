@@ -5,7 +5,6 @@ using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.DataSource;
 using TorriMex.Studio.Environment;
-using TorriMex.Studio.Errors;
 using TorriMex.Studio.GetDefinition;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Project;

@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using TorriMex.Common.Controls.DataGrid.ColumnTypes;
 using TorriMex.Common.Controls.Extensibility;
-using TorriMex.Common.Controls.DataGrid.ColumnTemplates;
 
 namespace TorriMex.Studio.Utils.ColumnFactories
 {

@@ -8,8 +8,6 @@ using log4net;
 using com.torrimex.util;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Event;
-using TorriMex.Studio.Utils.DefaultRuntime;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Bridge;

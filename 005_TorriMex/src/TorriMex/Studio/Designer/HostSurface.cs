@@ -1,7 +1,7 @@
 using EnvDTE;
 using log4net;
 using TorriMex.ControlPanelLibrary;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Common;
 using TorriMex.Studio.Designer.Loader;
 using TorriMex.Studio.Designer.Menu;

@@ -1,6 +1,6 @@
 using log4net;
 using TorriMex.Studio;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Navigation;
 using TorriMex.Studio.Project;

@@ -4,12 +4,7 @@ using TorriMex.Common.Forms;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Environment;
-using TorriMex.Studio.Forms.Dialog.ColorPalette;
-using TorriMex.Studio.Forms.Dialog.ExecDialogWindow;
-using TorriMex.Studio.Forms.Dialog.FileDialog;
-using TorriMex.Studio.Forms.Dialog.FontDialog;
 using TorriMex.Studio.Forms.Dialog.PickListWithDescription;
-using TorriMex.Studio.Forms.Dialog.WCFSchemaResolverDialogWindow;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Property;
 

@@ -1,6 +1,6 @@
 using System.Linq.Expressions;
 using com.torrimex.util;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataSource;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Utils;

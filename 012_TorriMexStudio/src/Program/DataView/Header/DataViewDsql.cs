@@ -5,7 +5,6 @@ using System.Windows;
 using com.torrimex.util;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Project;
-using TorriMex.Studio.Program.Enums;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.DataElement;
@@ -13,7 +12,7 @@ using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Repositories.Tables;
 using System.Linq.Expressions;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 
 namespace TorriMex.Studio.Program.DataView.Header {
     /// <summary>

@@ -4,16 +4,12 @@ using com.torrimex.util;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Utils.Interfaces;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Helpers;
-using TorriMex.Studio.Program.Enums;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Repositories.Tables;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
-using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Database;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks;
 using System.Linq.Expressions;
 

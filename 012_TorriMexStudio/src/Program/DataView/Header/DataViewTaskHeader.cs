@@ -6,14 +6,12 @@ using com.torrimex.util;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Utils.Interfaces;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Program.Enums;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Repositories.Tables;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using System.Linq.Expressions;
 using System.Linq;
 

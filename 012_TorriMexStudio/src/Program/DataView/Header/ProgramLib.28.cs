@@ -7,15 +7,11 @@ using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Validation;
-using TorriMex.Studio.Utils.Interfaces;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Helpers;
-using TorriMex.Studio.Program.Enums;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Repositories.Tables;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
-using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Database;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using System.Linq.Expressions;
 
 

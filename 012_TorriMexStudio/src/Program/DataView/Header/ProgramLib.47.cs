@@ -4,14 +4,13 @@ using System.ComponentModel;
 using System.Windows;
 using com.torrimex.util;
 using TorriMex.Studio.Project;
-using TorriMex.Studio.Program.Enums;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Repositories.Tables;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using System.Linq.Expressions;
 using System.Linq;
 

@@ -7,7 +7,6 @@ using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Program.TskItem;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Program.DataView.Header;
-using TorriMex.Studio.Program.ProgramGitElement;
 using TorriMex.Studio.Program.Variables;
 using TorriMex.Studio.Property.PropertiesViewModels;
 

@@ -13,7 +13,6 @@ using TorriMex.Studio.Program.DataView.Header;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.DataView;
-using TorriMex.Studio.Program.ProgramGitElement;
 using TorriMex.Studio.Program.Variables;
 
 

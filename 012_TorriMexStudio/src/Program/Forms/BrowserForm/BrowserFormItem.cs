@@ -1,7 +1,6 @@
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.Forms.BrowserForm;
 using TorriMex.Studio.Utils.ColumnFactories;
-using TorriMex.Studio.Property.Columns;
 using TorriMex.Studio.Property.PropertiesViewModels;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Validation.DataValidation;

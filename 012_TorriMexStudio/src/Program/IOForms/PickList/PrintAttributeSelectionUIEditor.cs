@@ -6,7 +6,6 @@ using TorriMex.Studio.Property;
 using System.ComponentModel;
 using TorriMex.Common.Forms;
 using TorriMex.Studio.Forms.Dialog.Filters;
-using TorriMex.Common.Controls.PropertyGrid.PropertiesPresenters;
 
 namespace TorriMex.Studio.Program.IOForms.PickList
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TorriMex.Studio.Extensions;
-using TorriMex.Studio.Program.Forms.FileDialog;
 using TorriMex.Studio.Program.IOForms.Shapes;
 using com.torrimex.util;
 

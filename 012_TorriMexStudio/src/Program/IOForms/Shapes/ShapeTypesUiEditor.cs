@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using TorriMex.Common.Forms;
 using TorriMex.Studio.DataElement;
-using TorriMex.Common.Elements.Options;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Forms.Dialog;
 using TorriMex.Studio.Properties;

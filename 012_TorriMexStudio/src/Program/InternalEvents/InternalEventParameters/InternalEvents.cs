@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using TorriMex.Common.Forms;
 using TorriMex.Common.Utils;
-using TorriMex.Common.Utils.Hyperlinks;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;

@@ -1,15 +1,10 @@
 using com.torrimex.util;
-using DataTasksLogic;
-using TorriMex.Common.Util.Extension;
 using TorriMex.Studio.Program.Logic;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Program.Flow;
 using TorriMex.Studio.Utils.Converters;
 using TorriMex.Studio.Program.Logic.Header;
-using TorriMex.Studio.RecomTasks;
-using TorriMex.Studio.Validation.ValidationRules.Tasks.Logic;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.Logic;
 using System.ComponentModel;

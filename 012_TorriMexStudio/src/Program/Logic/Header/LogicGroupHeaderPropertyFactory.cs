@@ -1,15 +1,11 @@
 using com.torrimex.util;
-using DataTasksLogic;
 using System;
-using TorriMex.Common.Util.Extension;
 using TorriMex.Studio.Program.Logic;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Program.Flow;
 using TorriMex.Studio.Utils.Converters;
 using  TorriMex.Studio.Program.Logic.Header;
-using TorriMex.Studio.RecomTasks;
 
 namespace TorriMex.Studio.Program.Logic.Header
 {

@@ -1,9 +1,7 @@
 using log4net;
-using TorriMex.DataTasksLogic;
 using com.torrimex.util;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Utils.DataTypeSystem;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

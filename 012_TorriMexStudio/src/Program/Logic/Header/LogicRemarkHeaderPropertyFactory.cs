@@ -1,17 +1,11 @@
 using com.torrimex.util;
-using DataTasksLogic;
-using TorriMex.Common.Util.Extension;
 using System.Windows.Controls;
 using TorriMex.Studio.Program.Logic;
 using TorriMex.Studio.Program.TaskItem;
-using TorriMex.Studio.Program.Utils;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Program.Utils.TextEditorUtils;
-using TorriMex.Studio.Program.Flow;
 using TorriMex.Studio.Program.Logic.Header;
 using TorriMex.Studio.Utils.Converters;
-using TorriMex.Studio.RecomTasks;
 
 namespace TorriMex.Studio.Program.Logic.Header
 {

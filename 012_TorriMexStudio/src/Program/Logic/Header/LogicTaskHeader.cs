@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
-using TorriMex.Studio.Program.Repositories;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Property.PropertiesViewModels;
 using TorriMex.Studio.Property.PropertiesViewModels.TaskRules;
-using TorriMex.Studio.Program.Flow.Operation.Call;
-using TorriMex.Studio.Program.Repositories.Channel;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Utils.Converters;
-using TorriMex.Studio.Preferences;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using System.ComponentModel;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.DataElement;

@@ -1,22 +1,15 @@
 using com.torrimex.util;
-using DataTasksLogic;
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
 
 using log4net;
-using TorriMex.Common.Util.Extension;
-using TorriMex.Studio.Commands.Bridge.LocalBridge;
-using TorriMex.Studio.CommandWrappers.Program.Variables;
 using TorriMex.Studio.Program.Logic;
 using TorriMex.Studio.Program.TaskItem;
-using TorriMex.Studio.Program.Utils;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Program.Flow;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Utils.Converters;
 using TorriMex.Studio.Program.Logic.Header;
-using TorriMex.Studio.RecomTasks;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.Logic;
 

@@ -1,26 +1,18 @@
 using com.torrimex.util;
-using DataTasksLogic;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DAL;
 
 
-using TorriMex.Common.Util.Extension;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.DisplayForms;
-using TorriMex.Studio.Program.Flow;
 using TorriMex.Studio.Program.Logic;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Program.Variables;
-using TorriMex.Studio.Program.Variables.Request;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.RecomTasks;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Utils.DataTypeSystem;
 using System.Linq.Expressions;
-using TorriMex.Studio.Validation.ValidationRules.Tasks.Logic;
 using TorriMex.Studio.Program.Logic.Header;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.Logic;

@@ -1,13 +1,9 @@
-using TorriMex.Studio.Program.Flow.Operation;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Program.Logic.Operation;
-using TorriMex.Studio.Property.PropertyCategories;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Utils.Converters;
-using TorriMex.Studio.Preferences;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Program.Flow.Operation.Call;
 using TorriMex.Studio.Properties;
 
 namespace TorriMex.Studio.Program.Logic.Operation

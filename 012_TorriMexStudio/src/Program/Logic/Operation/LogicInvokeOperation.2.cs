@@ -2,7 +2,6 @@ using com.torrimex.util;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Validation;
-using TorriMex.Studio.Validation.CheckerData;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.Logic;
 
 namespace TorriMex.Studio.Program.Logic.Operation

@@ -7,7 +7,6 @@ using TorriMex.Studio.Utils.Converters;
 using TorriMex.Studio.Validation;
 using System.Collections.Generic;
 using System.ComponentModel;
-using TorriMex.Studio.Program.Files;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.Logic;
 
 namespace TorriMex.Studio.Program.Logic.Operation

@@ -1,11 +1,8 @@
 using System.Windows;
 using TorriMex.Common.Forms;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Program.Flow.Operation;
-using TorriMex.Studio.Program.Flow.Operation.Calculations;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Program.TaskItem;
-using TorriMex.Studio.Preferences;
 using TorriMex.Studio.Utils.Converters;
 
 namespace TorriMex.Studio.Program.Logic.Operation

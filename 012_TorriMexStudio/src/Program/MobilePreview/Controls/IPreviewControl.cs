@@ -3,8 +3,6 @@ namespace TorriMex.Studio.Program.MobilePreview.Controls
   using System.Drawing;
   using System.Windows.Forms;
   using TorriMex.Studio.Builders;
-  using TorriMex.Studio.FormDesigner;
-  using TorriMex.Studio.FormDesigner.Forms;
   using TorriMex.Studio.Forms;
   using TorriMex.Studio.Program.Forms;
   using TorriMex.Studio.Program.MobilePreview.Controls.RealControls;

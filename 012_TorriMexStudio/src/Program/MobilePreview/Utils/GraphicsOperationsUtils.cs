@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using TorriMex.UniPaaS.ManagedApi;
 namespace TorriMex.Studio.Program.MobilePreview.Utils
 {
     /// <summary>

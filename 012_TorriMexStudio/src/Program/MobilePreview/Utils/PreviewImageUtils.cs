@@ -5,7 +5,6 @@ using com.torrimex.controls;
 using com.torrimex.support;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.FormDesignerControls;
-using TorriMex.Studio.Program.MobilePreview.Controls.RealControls.SmartImages;
 using TorriMex.Studio.Utils;
 
 namespace TorriMex.Studio.Program.MobilePreview.Utils

@@ -1,6 +1,5 @@
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.DataSource;
-using TorriMex.Studio.Repositories.EntryPoints;
 using TorriMex.Studio.Repositories.Helps;
 using TorriMex.Studio.Repositories.Menus;
 using TorriMex.Studio.Repositories.Models;

@@ -1,6 +1,5 @@
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.FormDesignerControls;
-using TorriMex.Studio.Repositories.EntryPoints;
 
 using System;
 using System.ComponentModel;

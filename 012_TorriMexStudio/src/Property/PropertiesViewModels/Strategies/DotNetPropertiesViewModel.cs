@@ -6,15 +6,10 @@ using System.Resources;
 using System.Windows.Controls;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.Property.Database;
-using TorriMex.Studio.Property.DesignHandling;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
-using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Tasks;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using TorriMex.Studio.Repositories.Models;
-using TorriMex.Studio.Repositories.Resources.StringResource;
 using TorriMex.Studio.Utils;
-using WPFToolbox.AvalonDock.DataGrid.TypeConverters;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies
 {

@@ -4,7 +4,6 @@ using System.Drawing.Design;
 using System.ComponentModel;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Repositories.Models;
-using TorriMex.Studio.Property.PropertiesViewModels.Dialog;
 using TorriMex.Studio.Program.Forms;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies

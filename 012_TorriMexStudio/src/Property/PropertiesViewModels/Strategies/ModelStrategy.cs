@@ -2,16 +2,11 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Program.Tasks;
-using TorriMex.Studio.Property.Database;
-using TorriMex.Studio.Property.DesignHandling;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using TorriMex.Studio.Repositories;
 using TorriMex.Studio.Repositories.Models;
-using TorriMex.Studio.Repositories.Resources.StringResource;
-using WPFToolbox.AvalonDock.DataGrid;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies
 {

@@ -1,9 +1,6 @@
-using TorriMex.Studio.Environment.ProperiesListSynchronisation;
 using TorriMex.Studio.Forms.Dialog.ZoomOldDialogWindow;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.CustomProperties;
-using TorriMex.Studio.Program.FormsPage;
-using TorriMex.Studio.Program.Resource;
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -11,12 +8,8 @@ using System.Windows.Controls;
 using TorriMex.Studio.Property.PropertiesPresenters;
 using TorriMex.Studio.DataElement;
 using TorriMex.Common.Forms;
-using TorriMex.Common.Dialogs.Helpers.SelectionDialog;
-using TorriMex.Studio.Property.UIEditors.Field;
-using TorriMex.Studio.Property.PropertiesPresenters.Canvas;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.Form;
-using TorriMex.Studio.Property.PropertiesViewModels.Strategies.Task;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.UIEditors
 {

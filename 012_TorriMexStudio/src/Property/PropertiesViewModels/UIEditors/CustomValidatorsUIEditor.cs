@@ -7,9 +7,6 @@ using System.Windows.Controls;
 using TorriMex.Studio.Property.PropertiesPresenters;
 using TorriMex.Studio.DataElement;
 using TorriMex.Common.Forms;
-using TorriMex.Common.Dialogs.Helpers.SelectionDialog;
-using TorriMex.Studio.Property.UIEditors.Field;
-using TorriMex.Studio.Property.PropertiesPresenters.Canvas;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.UIEditors
 {

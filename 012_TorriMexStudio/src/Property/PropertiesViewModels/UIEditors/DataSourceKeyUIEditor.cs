@@ -1,6 +1,5 @@
 using TorriMex.Common.Forms;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Datalayer.DataContracts;
 using TorriMex.Studio.Forms.Dialog;
 using TorriMex.Studio.Forms.Dialog.Filters;
 using TorriMex.Studio.Property.PropertiesPresenters;

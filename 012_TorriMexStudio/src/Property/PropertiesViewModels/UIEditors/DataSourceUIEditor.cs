@@ -1,4 +1,3 @@
-using TorriMex.Studio.Collection;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Program;

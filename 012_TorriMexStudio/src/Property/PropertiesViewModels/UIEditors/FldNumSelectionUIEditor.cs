@@ -1,7 +1,6 @@
 using TorriMex.Common.Forms;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Datalayer.DataContracts;
 using TorriMex.Studio.Forms.Dialog;
 using TorriMex.Studio.Property.PropertiesPresenters;
 using TorriMex.Studio.Repositories.Tables.DB.PickLists;

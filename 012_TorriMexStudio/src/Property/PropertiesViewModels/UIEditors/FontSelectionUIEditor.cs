@@ -1,5 +1,4 @@
 using TorriMex.Common.Forms;
-using TorriMex.Studio.Datalayer.DataContracts;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms.Dialog.Filters;
 using TorriMex.Studio.Property.PropertiesPresenters;

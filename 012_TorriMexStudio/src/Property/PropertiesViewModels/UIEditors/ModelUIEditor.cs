@@ -4,7 +4,6 @@ using TorriMex.Common.Forms;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms.Dialog;
 using TorriMex.Studio.Forms.Dialog.Filters;
-using TorriMex.Studio.Forms.Dialog.Sorters;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;

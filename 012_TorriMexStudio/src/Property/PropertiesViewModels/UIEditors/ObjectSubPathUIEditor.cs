@@ -6,13 +6,9 @@ using System.Windows.Controls;
 using TorriMex.Studio.Property.PropertiesPresenters;
 using TorriMex.Studio.DataElement;
 using TorriMex.Common.Forms;
-using TorriMex.Common.Dialogs.Helpers.SelectionDialog;
-using TorriMex.Studio.Property.UIEditors.Field;
-using TorriMex.Studio.Property.PropertiesPresenters.Canvas;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.Form;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field;
-using TorriMex.Studio.Program.Resource;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.UIEditors
 {

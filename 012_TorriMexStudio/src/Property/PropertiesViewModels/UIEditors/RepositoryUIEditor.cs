@@ -6,7 +6,6 @@ using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Forms.Dialog;
 using TorriMex.Studio.Forms.Dialog.Filters;
-using TorriMex.Studio.Forms.Dialog.Sorters;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Project;

@@ -1,6 +1,5 @@
 using TorriMex.Common.Forms;
 using TorriMex.Common.Utils;
-using TorriMex.Studio.Datalayer.DataContracts;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms;
 using System;

@@ -9,7 +9,6 @@ using TorriMex.Studio.Project;
 using TorriMex.Studio.Property.PropertiesPresenters;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Repositories.Programs;
-using TorriMex.Studio.Datalayer.DataContracts;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.UIEditors
 {

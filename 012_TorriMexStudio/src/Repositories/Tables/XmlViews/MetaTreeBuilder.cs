@@ -11,17 +11,11 @@ using System.Windows.Controls.Primitives;
 using com.torrimex.util;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.DataSource;
-using TorriMex.Studio.Dialogs;
-using TorriMex.Studio.Services;
 using TorriMex.Common.Controls;
-using TorriMex.Common.Controls.ADGV;
-using TorriMex.Studio.Errors;
-using TorriMex.Studio.Utilities;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.GetDefinition;
 using TorriMex.Studio.Project;
-using TorriMex.Studio.Threads;
 
 namespace TorriMex.Studio.Repositories.Tables.XmlViews
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.DataSource;
 using TorriMex.Studio.Bridge;
-using TorriMex.Studio.Core.Project.Tables.Export;
 using TorriMex.Studio.Utils;
 using TorriMex.Common.ViewModel;
 using com.torrimex.util;

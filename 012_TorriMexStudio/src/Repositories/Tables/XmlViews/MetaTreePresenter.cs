@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Windows.Controls;
 using System.Windows.Input;
 using TorriMex.Common.Controls;
-using TorriMex.Common.Controls.Layout.DockPanels;
-using TorriMex.Common.Controls.Utils;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.DataSource;
@@ -22,7 +20,6 @@ using TorriMex.Common.ViewModel;
 using TorriMex.Studio.Utils;
 using System.Windows.Media;
 using System.Drawing;
-using TorriMex.Studio.Forms.ToolWindows;
 
 namespace TorriMex.Studio.Repositories.Tables.XmlViews
 {

@@ -2,11 +2,9 @@ using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataSource;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.FormDesignerControls;
-using TorriMex.Studio.Program.Down;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Repositories.Models;
-using TorriMex.Studio.Resources;
 using TorriMex.Studio.Utils;
 
 namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules

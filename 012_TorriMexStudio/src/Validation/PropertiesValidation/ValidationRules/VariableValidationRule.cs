@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using com.torrimex.util;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Property.PropertiesViewModels.Validations;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Program.Logic.Operation;

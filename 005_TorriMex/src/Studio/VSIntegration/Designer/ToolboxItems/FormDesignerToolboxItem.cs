@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 using log4net;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
 using TorriMex.Studio.Program.Forms;

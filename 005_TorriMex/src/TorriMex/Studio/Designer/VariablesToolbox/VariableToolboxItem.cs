@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using com.torrimex.controls.designers;
 using com.torrimex.util;
 using TorriMex.Studio;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.Program;

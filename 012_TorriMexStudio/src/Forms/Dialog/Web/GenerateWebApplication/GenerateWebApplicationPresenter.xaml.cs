@@ -7,7 +7,6 @@ using System.Windows.Input;
 using TorriMex.Common.Forms;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.ApplicationProperties;
-using TorriMex.Studio.Common;
 using TorriMex.Studio.Forms.Dialog.Filters;
 using TorriMex.Studio.Program.WebClientGenerator;
 using TorriMex.Studio.Project;

@@ -18,7 +18,6 @@ using TorriMex.Studio.Forms.ZoomStrategy;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Program.WebClientGenerator;
 using TorriMex.Studio.Project;
-using TorriMex.Studio.Studio;
 using TorriMex.Studio.Utils;
 
 namespace TorriMex.Studio.Forms.Dialog.Web.WebGenerationSettings

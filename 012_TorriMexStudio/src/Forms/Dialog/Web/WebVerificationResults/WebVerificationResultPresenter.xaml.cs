@@ -1,5 +1,4 @@
 using TorriMex.Studio.Forms.Dialog.Web.WebVerificationResults;
-using TorriMex.Studio.Forms.PropertyWindow;
 using TorriMex.Studio.Program.WebClientGenerator;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using TorriMex.Studio.Bridge;
-using TorriMex.Studio.Program.Project;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Utils;

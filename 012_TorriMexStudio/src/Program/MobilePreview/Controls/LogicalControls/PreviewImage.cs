@@ -6,7 +6,6 @@ using System.Linq;
 using com.torrimex.controls;
 using com.torrimex.support;
 using com.torrimex.util;
-using TorriMex.Studio.Controller;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Program.MobilePreview.Controls.PropertyStrategies;

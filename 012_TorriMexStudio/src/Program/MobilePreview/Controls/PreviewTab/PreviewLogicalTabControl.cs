@@ -8,7 +8,6 @@ using TorriMex.Studio.Program.Forms;
 using System;
 using com.torrimex.controls.utils;
 using System.Linq;
-using Robust;
 using TorriMex.Studio.Program.MobilePreview.Controls.LogicalControls;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Program.MobilePreview.Controls.PropertyStrategies;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using com.torrimex.util;
 using TorriMex.Studio.Program.MobilePreview.Controls.LogicalControls;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Program.MobilePreview.Extensions;
 using global::Controls.com.torrimex;
 
 namespace TorriMex.Studio.Program.MobilePreview.Controls.RealControls

@@ -1,5 +1,4 @@
 using TorriMex.Studio.Environment;
-using TorriMex.Studio.Repositories.EntryPoints;
 using TorriMex.Studio.Utils;
 using System;
 using System.ComponentModel;

@@ -1,6 +1,5 @@
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.Property.PropertiesViewModels.Dialog;
 using TorriMex.Studio.Repositories.Models;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Component

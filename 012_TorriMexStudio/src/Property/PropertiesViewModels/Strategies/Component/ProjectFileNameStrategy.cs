@@ -1,8 +1,6 @@
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.Property.PropertiesViewModels.Dialog;
 using TorriMex.Studio.Repositories.Models;
-using TorriMex.Studio.Repositories.Resources.StringResource;
 using TorriMex.Studio.Utils;
 using FormsDialog = TorriMex.Studio.Utils.FormsDialog;
 using TorriMex.Studio.Properties;

@@ -1,6 +1,5 @@
 using TorriMex.Studio.DataElement;
 using com.torrimex.util;
-using TorriMex.Studio.Exceptions;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Field;

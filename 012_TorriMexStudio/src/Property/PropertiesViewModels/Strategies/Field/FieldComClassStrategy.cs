@@ -1,7 +1,6 @@
 using TorriMex.Studio.DataElement;
 using com.torrimex.util;
 using TorriMex.Studio.Environment;
-using TorriMex.Studio.Exceptions;
 using TorriMex.Studio.Program.DataView.Operation;
 using TorriMex.Studio.Program.Logic.Operation;
 using TorriMex.Studio.Utils;

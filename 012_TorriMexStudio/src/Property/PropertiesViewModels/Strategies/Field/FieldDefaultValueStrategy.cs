@@ -1,9 +1,6 @@
 using System.ComponentModel;
 using com.torrimex.util;
-using TorriMex.Studio.Common.Controls.DataGrid.Controls;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Framework.CommandLine.Commands;
-using TorriMex.Studio.Util;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Field;
 using TorriMex.Studio.Repositories.Models;
 

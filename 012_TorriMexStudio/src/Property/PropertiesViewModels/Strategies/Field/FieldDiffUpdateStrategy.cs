@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using com.torrimex.util;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Framework.CommandLine.Commands;
-using TorriMex.Studio.Util;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
 {

@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using com.torrimex.util;
-using TorriMex.Studio.Framework.CommandLine.Commands;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.DataSource.GlobalData;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field

@@ -1,7 +1,6 @@
 using com.torrimex.util;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
-using TorriMex.Studio.Framework.CommandLine.Commands;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
 {

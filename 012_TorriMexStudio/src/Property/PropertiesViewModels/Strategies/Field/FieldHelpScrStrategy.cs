@@ -1,6 +1,5 @@
 using com.torrimex.util;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Framework.CommandLine.Commands;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Program.DataView.Operation;
 using TorriMex.Studio.Program.Logic.Operation;

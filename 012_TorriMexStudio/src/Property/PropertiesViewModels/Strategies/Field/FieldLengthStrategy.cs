@@ -2,7 +2,6 @@ using System.ComponentModel;
 using com.torrimex.util;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Field;
-using TorriMex.Studio.Framework.CommandLine.Commands;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
 {

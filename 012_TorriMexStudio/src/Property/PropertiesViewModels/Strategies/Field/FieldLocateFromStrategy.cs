@@ -2,7 +2,6 @@ using com.torrimex.util;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Program.TaskItem;
-using TorriMex.Studio.Framework.CommandLine.Commands;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
 {

@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using System.Drawing.Design;
-using TorriMex.Studio.Common.Controls.DataGrid.Controls;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Framework.CommandLine.Commands;
 using TorriMex.Studio.Utils;
 using com.torrimex.util;
 using TorriMex.Studio.DataSource;
@@ -12,7 +10,6 @@ using TorriMex.Studio.Program.DataView.Operation;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Field;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
-using TorriMex.Studio.Util;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
 {

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using com.torrimex.util;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Framework.CommandLine.Commands;
-using TorriMex.Studio.Util;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field.Interface;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
 {

@@ -1,6 +1,5 @@
 using com.torrimex.util;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Framework.CommandLine.Commands;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
 {

@@ -1,6 +1,5 @@
 using com.torrimex.util;
 using TorriMex.Studio.DataSource;
-using TorriMex.Studio.Property.PropertiesViewModels.Implementations;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using System.Drawing.Design;
 

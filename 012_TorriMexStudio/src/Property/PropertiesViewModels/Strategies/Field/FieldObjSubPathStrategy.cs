@@ -3,7 +3,6 @@ using TorriMex.Studio.DataSource;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
-using TorriMex.Studio.Property.PropertiesViewModels.Implementations;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using TorriMex.Studio.Utils;
 using System.ComponentModel;

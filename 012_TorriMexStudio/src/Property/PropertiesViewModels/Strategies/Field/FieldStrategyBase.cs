@@ -4,15 +4,8 @@ using com.torrimex.util;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.DataSource;
 using TorriMex.Studio.Environment;
-using TorriMex.Studio.Enum;
-using TorriMex.Studio.Expr.BuiltIn;
-using TorriMex.Studio.Expr.Operand;
 using TorriMex.Studio.Project;
-using TorriMex.Studio.Property.Model.TreeProperty;
-using TorriMex.Studio.Property.Model.WrappingModel;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field;
-using TorriMex.Studio.Property.PropertiesViewModels.WrappingPropertiesViewModel;
-using TorriMex.Studio.Range;
 using TorriMex.Studio.Utils;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field

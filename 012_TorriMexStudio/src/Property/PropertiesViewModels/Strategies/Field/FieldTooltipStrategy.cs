@@ -1,8 +1,6 @@
 using com.torrimex.util;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.DataSource;
-using TorriMex.Studio.Property.Model.TreeProperty;
-using TorriMex.Studio.Property.Model.WrappingModel;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 

@@ -1,4 +1,3 @@
-using TorriMex.Studio.Property.Model.WrappingModel;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
 {

@@ -2,11 +2,9 @@ using System.Drawing.Design;
 using com.torrimex.util;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Environment;
-using TorriMex.Studio.Property.Model.WrappingModel;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using TorriMex.Studio.Properties;
-using TorriMex.Studio.Property.Model.TreeProperty;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
 {

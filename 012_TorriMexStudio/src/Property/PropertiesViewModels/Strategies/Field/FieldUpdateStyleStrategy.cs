@@ -1,5 +1,4 @@
 using TorriMex.Studio.DataSource;
-using TorriMex.Studio.Property.Model.WrappingModel;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
 {

@@ -1,5 +1,4 @@
 using com.torrimex.util;
-using TorriMex.Studio.Property.Model.WrappingModel;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
 {

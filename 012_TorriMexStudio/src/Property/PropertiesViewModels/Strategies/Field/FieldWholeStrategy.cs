@@ -1,5 +1,4 @@
 using com.torrimex.util;
-using TorriMex.Studio.Property.Model.WrappingModel;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field

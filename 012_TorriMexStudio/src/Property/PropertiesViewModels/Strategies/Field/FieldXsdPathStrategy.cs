@@ -1,4 +1,3 @@
-using TorriMex.Studio.Property.Model.WrappingModel;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field

@@ -1,5 +1,4 @@
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Property.PropertiesViewModels.WrappingPropertiesViewModel;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,5 +1,4 @@
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Property.Database;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using System.Drawing.Design;

@@ -1,9 +1,6 @@
 using System.Drawing.Design;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Property.Database;
-using TorriMex.Studio.Property.PropertiesViewModels.Dialog;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
-using TorriMex.Studio.Repositories.Resources.StringResource;
 using TorriMex.Studio.Utils;
 using FormsDialog = TorriMex.Studio.Utils.FormsDialog;
 using TorriMex.Studio.Properties;

@@ -1,5 +1,4 @@
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Property.Database;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Help
 {

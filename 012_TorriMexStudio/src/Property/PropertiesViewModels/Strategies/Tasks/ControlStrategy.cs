@@ -2,12 +2,8 @@ using System.Drawing.Design;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.TaskItem;
-using TorriMex.Studio.Property.Database;
-using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.FormDesigner.Control;
-using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Tasks;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using TorriMex.Studio.Repositories.Models;
-using TorriMex.Studio.Repositories.Tree.Tasks;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Tasks
 {

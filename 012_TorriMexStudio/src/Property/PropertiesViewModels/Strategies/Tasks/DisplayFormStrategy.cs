@@ -1,6 +1,5 @@
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.TaskItem;
-using TorriMex.Studio.Property.Database;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using System.Drawing.Design;

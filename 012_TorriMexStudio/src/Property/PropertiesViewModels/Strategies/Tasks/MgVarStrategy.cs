@@ -2,14 +2,10 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Environment;
-using TorriMex.Studio.Program.Tasks;
 using TorriMex.Studio.Program.TaskItem;
-using TorriMex.Studio.Property.Database;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
-using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Vars;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using TorriMex.Studio.Utils;
-using WPFToolbox.AvalonDock.DataGrid;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Tasks
 {

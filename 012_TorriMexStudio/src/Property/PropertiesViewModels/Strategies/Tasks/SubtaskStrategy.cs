@@ -1,8 +1,6 @@
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Property.Database;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
-using TorriMex.Studio.Repositories.Tree.Tasks;
 using System.Drawing.Design;
 using System.ComponentModel;
 

@@ -1,6 +1,5 @@
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program;
-using TorriMex.Studio.Property.Database;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using TorriMex.Studio.Utils.Converters;
 using System.ComponentModel;

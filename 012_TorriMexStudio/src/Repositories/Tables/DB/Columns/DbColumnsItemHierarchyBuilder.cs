@@ -14,27 +14,16 @@ using com.torrimex.unipaas.service;
 using com.torrimex.unipaas.util;
 using com.torrimex.util;
 using com.torrimex.win32;
-using TorriMex.Common.Expressions;
-using TorriMex.Common.Language_Constructs;
-using TorriMex.Common.Language_Constructs.UndoableCommands;
 using TorriMex.Common.ViewModel;
 using TorriMex.Studio.Builders;
-using TorriMex.Studio.Extensions;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Licensing;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
-using TorriMex.Studio.Repositories.CommonElements;
-using TorriMex.Studio.Repositories.Definitions.ProcessSummary;
 using TorriMex.Studio.Repositories.Tables.XmlViews;
-using TorriMex.Studio.Repositories.Theme_Editor;
-using TorriMex.Studio.Solution;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Validation;
-using TorriMex.Studio.Utils.Expressions;
 using ExpressionType = TorriMex.Common.Expressions.ExpressionType;
 using Indexes = TorriMex.Studio.Property.Types.Indexes;
-using TorriMex.Studio.Presenters.Frames;
 
 namespace TorriMex.Studio.Repositories.Tables.DB.Columns
 {

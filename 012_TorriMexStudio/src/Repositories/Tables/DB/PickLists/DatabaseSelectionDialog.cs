@@ -6,7 +6,6 @@ using TorriMex.Studio.Forms;
 using TorriMex.Studio.Forms.Dialog.Filters;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
-using TorriMex.Studio.Repositories.Tables.DbUtils;
 using com.torrimex.util;
 
 namespace TorriMex.Studio.Repositories.Tables.DB.PickLists

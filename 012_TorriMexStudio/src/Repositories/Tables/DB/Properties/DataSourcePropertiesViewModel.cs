@@ -1,4 +1,4 @@
-using TorriMex.Studio.Property.MagicObjects;
+using static TorriMex.Studio.Property.MagicObjects;
 using TorriMex.Studio.Property.PropertiesViewModels;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies;
 using TorriMex.Studio.DataElement;

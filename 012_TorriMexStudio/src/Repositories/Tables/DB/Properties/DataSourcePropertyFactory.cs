@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Data;
 using com.torrimex.util;
-using TorriMex.Common.Common.Util;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Property;
 

@@ -1,7 +1,6 @@
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Repositories.Tables;
-using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.Common.PublicName;
 
 namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.DataSources
 {

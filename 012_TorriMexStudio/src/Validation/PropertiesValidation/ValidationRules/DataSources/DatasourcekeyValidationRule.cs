@@ -3,7 +3,6 @@ using TorriMex.Studio.DataElement;
 using TorriMex.Studio.DataSource;
 using TorriMex.Studio.Repositories.Tables;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.Common.PublicName;
 
 namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.DataSources
 {

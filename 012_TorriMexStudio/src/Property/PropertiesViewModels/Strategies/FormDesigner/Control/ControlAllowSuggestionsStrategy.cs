@@ -1,5 +1,4 @@
 using System;
-using TorriMex.Studio.Forms.DialogManager;
 using TorriMex.Studio.Program.Forms;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control

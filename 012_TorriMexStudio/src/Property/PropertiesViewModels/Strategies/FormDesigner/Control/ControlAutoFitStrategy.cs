@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using TorriMex.Common.Presentation.PropertyGrid;
 using com.torrimex.util;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;

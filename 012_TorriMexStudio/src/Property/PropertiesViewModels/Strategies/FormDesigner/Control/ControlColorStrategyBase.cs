@@ -1,10 +1,6 @@
 using com.torrimex.util;
-using TorriMex.Common.Presentation.PropertyGrid;
 using TorriMex.Common.Utils;
-using TorriMex.Studio.Collections;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Designer.UserControls;
-using TorriMex.Studio.Designer.UserControls.ColorGridItem;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Program.IOForms.PickList;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;

@@ -1,7 +1,5 @@
-using TorriMex.Common.Presentation.PropertyGrid;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Extensibility.Versions.Contracts.Entities;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Property.PropertiesViewModels;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control;

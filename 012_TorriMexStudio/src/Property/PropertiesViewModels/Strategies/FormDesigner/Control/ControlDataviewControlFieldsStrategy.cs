@@ -1,11 +1,9 @@
 using System.ComponentModel;
 using com.torrimex.util;
-using TorriMex.Common.Presentation.PropertyGrid;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Program.Forms.DataviewControlFieldsEditor;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
-using TorriMex.Studio.Property.PropertiesViewModels.Strategies.MagicControl;
 using System.Drawing.Design;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control

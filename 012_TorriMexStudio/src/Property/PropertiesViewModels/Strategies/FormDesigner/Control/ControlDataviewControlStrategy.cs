@@ -1,7 +1,5 @@
 using com.torrimex.util;
-using TorriMex.Common.Presentation.PropertyGrid;
 using TorriMex.Common.Utils;
-using TorriMex.Studio.Property.PropertiesViewModels.Strategies.MagicControl;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control
 {

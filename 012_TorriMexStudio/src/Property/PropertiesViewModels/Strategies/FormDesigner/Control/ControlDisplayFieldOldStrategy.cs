@@ -1,4 +1,3 @@
-using TorriMex.Common.Presentation.PropertyGrid;
 using TorriMex.Common.Utils;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control

@@ -1,4 +1,3 @@
-using TorriMex.Common.Presentation.PropertyGrid;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.Property.PropertiesViewModels;
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control

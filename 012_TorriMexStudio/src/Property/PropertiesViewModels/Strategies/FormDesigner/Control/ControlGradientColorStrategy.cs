@@ -1,5 +1,4 @@
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Forms;
 using TorriMex.Studio.Utils;
 
 using CImagesProperties = com.torrimex.controls.ImagesProperties;

@@ -1,5 +1,4 @@
 using com.torrimex.util;
-using TorriMex.Common.Presentation.PropertyGrid;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Environment;

@@ -1,10 +1,8 @@
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Form;
-using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Common;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.Forms;
 using com.torrimex.util;
-using TorriMex.Studio.Repositories.Forms;
 using TorriMex.Studio.Forms;
 
 

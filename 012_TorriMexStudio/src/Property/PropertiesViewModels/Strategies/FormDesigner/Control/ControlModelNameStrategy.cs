@@ -1,15 +1,12 @@
 using System;
 
-using TorriMex.Common.Presentation.PropertyGrid;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Forms;
 using com.torrimex.util;
-using TorriMex.Studio.Utils.RenameComputedVariables.Infrastructure;
 using TorriMex.Studio.Environment;
-using TorriMex.Studio.AppModel.Common;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control
 {

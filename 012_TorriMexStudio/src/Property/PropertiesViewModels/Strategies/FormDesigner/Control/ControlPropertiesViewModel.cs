@@ -1,12 +1,10 @@
 using System;
 using System.Windows;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
-using TorriMex.Studio.Property.PropertiesViewModels.PropertyEditor;
 using TorriMex.Studio.Repositories;
-using TorriMex.Studio.Repositories.Agents;
 using TorriMex.Studio.Repositories.Models;
 using TorriMex.Studio.Utils;
 using EnumHelper = TorriMex.Studio.Property.PropertiesViewModels.PropertyEditor.EnumHelper;

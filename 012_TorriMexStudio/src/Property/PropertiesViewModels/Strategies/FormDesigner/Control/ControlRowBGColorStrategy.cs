@@ -1,6 +1,5 @@
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Form;
-using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Common;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.Forms;
 using com.torrimex.util;

@@ -1,5 +1,4 @@
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Forms;
 
 using CImagesProperties = com.torrimex.controls.ImagesProperties;
 using CColorName = com.torrimex.controls.emColorName;

@@ -1,7 +1,6 @@
 using com.torrimex.util;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Environment;
-using TorriMex.Studio.Property.PropertiesViewModels.Strategies.Forms;
 using TorriMex.Studio.Utils;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control

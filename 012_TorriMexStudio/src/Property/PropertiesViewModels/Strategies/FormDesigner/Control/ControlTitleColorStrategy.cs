@@ -1,10 +1,8 @@
 using com.torrimex.util;
-using TorriMex.Common.Presentation.PropertyGrid;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormEditor;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control
 {

@@ -1,6 +1,5 @@
 using com.torrimex.util;
 using com.torrimex.win32;
-using TorriMex.Common.Presentation.PropertyGrid;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.Forms;
 using System.ComponentModel;

@@ -9,7 +9,6 @@ using TorriMex.Studio.Properties;
 using TorriMex.Studio.Program;
 using System.Linq;
 using com.torrimex.util;
-using TorriMex.Studio.Forms.Controls;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control {
     class ControlTriggerValueStrategy : ControlTriggerBasedPropertiesStrategy, IPropertyUIEditor, IPropertyReadOnly, IPropertyDisplay, IGetPropertyValue

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using com.torrimex.util;
-using Magic.Utils;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.Arguments;

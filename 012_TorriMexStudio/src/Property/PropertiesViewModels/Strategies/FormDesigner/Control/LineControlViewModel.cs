@@ -1,7 +1,5 @@
 using com.torrimex.util;
-using TorriMex.Common.Presentation.PropertyGrid;
 using TorriMex.Common.Utils;
-using TorriMex.Studio.Collections;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Properties;
 

@@ -1,6 +1,5 @@
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Control;
-using TorriMex.Studio.Enums;
 using TorriMex.Studio.Program.CustomProperties;
 using TorriMex.Studio.DataElement;
 using System.Drawing.Design;

@@ -6,7 +6,6 @@ using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Control;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.IOForms.PickList;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Program.Repositries;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Form;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Form

@@ -1,5 +1,4 @@
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Program.FormDESIGNER;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.Tasks;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.DataElement;

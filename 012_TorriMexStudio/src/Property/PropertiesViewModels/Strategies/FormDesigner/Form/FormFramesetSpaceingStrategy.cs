@@ -5,7 +5,6 @@ using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Form;
-using TorriMex.Studio.ProjectSystem.Settings;
 using TorriMex.Studio.Utils;
 using System.Drawing.Design;
 

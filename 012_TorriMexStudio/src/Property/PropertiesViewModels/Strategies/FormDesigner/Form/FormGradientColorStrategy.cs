@@ -4,7 +4,6 @@ using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Control;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.DataElement;
-using Magic.Studio.UI.Framework.Repository;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Form;
 using System.Windows;
 

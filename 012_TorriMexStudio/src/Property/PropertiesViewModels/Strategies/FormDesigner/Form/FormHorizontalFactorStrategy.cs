@@ -5,7 +5,6 @@ using System.Drawing.Design;
 using com.torrimex.util;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Property.PropertiesViewModels.Strategies.ControlDesigner;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Form
 {

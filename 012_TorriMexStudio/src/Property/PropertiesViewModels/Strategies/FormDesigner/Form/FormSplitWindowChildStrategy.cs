@@ -2,7 +2,6 @@ using com.torrimex.util;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.ProjectSystem.Settings;
 using TorriMex.Studio.Utils;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Form

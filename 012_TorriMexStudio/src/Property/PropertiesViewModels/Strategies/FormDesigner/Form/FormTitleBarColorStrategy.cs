@@ -1,7 +1,6 @@
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Control;
-using TorriMex.Studio.Enums;
 using TorriMex.Studio.Program.CustomProperties;
 using System.Drawing.Design;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;

@@ -5,7 +5,6 @@ using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Program.IOForms;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Program.FormDESIGNER;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Form
 {

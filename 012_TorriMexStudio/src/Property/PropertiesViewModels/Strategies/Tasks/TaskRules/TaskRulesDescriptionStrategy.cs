@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows.Forms.Design;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Dialog;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.Logic.Header;
 using TorriMex.Studio.Program.Logic.Operation;

@@ -3,11 +3,8 @@ using System.Linq;
 
 using TorriMex.Studio.Program.Logic.Header;
 using TorriMex.Studio.Program.TaskItem;
-using TorriMex.Studio.Property.Attributes;
-using TorriMex.Studio.Tasks;
 using TorriMex.Studio.Utils;
 using com.torrimex.util;
-using TorriMex.Util;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Tasks.TaskRules
 {

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Drawing.Design;
-using TorriMex.Studio.Property.MagicObjects;
+using static TorriMex.Studio.Property.MagicObjects;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;

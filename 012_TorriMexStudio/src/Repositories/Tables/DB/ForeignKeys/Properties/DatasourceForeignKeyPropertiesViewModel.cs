@@ -1,7 +1,6 @@
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Property.PropertiesViewModels;
-using TorriMex.Studio.Repositories.DataSource.Properties;
 
 namespace TorriMex.Studio.Repositories.Tables.DB.ForeignKeys.Properties
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Property.MagicObjects;
+using static TorriMex.Studio.Property.MagicObjects;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies;
 
 namespace TorriMex.Studio.Repositories.Tables.DB.ForeignKeys.Properties

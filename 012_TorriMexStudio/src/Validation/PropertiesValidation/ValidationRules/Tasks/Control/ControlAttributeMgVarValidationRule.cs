@@ -2,12 +2,10 @@ using System.Collections.Generic;
 using com.torrimex.util;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataSource;
-using TorriMex.Studio.DataSource.AttributeData;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Repositories.Models;
 using TorriMex.Studio.Utils;
-using URM;
 
 namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.Control
 {

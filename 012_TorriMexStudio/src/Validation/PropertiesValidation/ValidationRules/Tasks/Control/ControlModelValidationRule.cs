@@ -2,7 +2,6 @@ using System;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Repositories.Groups;
 using TorriMex.Studio.Repositories.Models;
 using TorriMex.Studio.Utils;
 

@@ -1,5 +1,4 @@
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.General;
 
 namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.DataView
 {

@@ -1,6 +1,5 @@
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.General;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.Form;
 
 namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.IOForms

@@ -2,7 +2,6 @@ using com.torrimex.util;
 using TorriMex.Studio.Program.Logic.Operation;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Program.Vector;
 using System.Windows;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.TaskItem;

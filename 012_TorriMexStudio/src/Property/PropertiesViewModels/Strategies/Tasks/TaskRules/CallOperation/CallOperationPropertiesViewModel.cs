@@ -5,7 +5,6 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Tasks.TaskRul
     using System.Linq;
     using System.Windows.Controls;
     using com.torrimex.util;
-    using Magic.Common.Library.Model.Common;
     using TorriMex.Studio.DataElement;
     using TorriMex.Studio.Program;
     using TorriMex.Studio.Program.Arguments;
@@ -19,7 +18,6 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Tasks.TaskRul
     using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Control;
     using TorriMex.Studio.Property.PropertiesViewModels.TaskRules;
     using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
-    using Studio.Property.PropertiesViewModels.TaskRules.CallOperation.Strategy;
     using UITypeEditor = System.Drawing.Design.UITypeEditor;
 
     /// <summary>

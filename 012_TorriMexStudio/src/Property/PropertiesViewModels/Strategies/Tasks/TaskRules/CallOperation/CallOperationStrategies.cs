@@ -3,9 +3,7 @@ using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.Logic.Operation;
 using TorriMex.Studio.Program.Logic.Operation.Call;
 using TorriMex.Studio.Program.TaskItem;
-using TorriMex.Studio.Property.Attributes;
 using com.torrimex.util;
-using TorriMex.Util;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Tasks.TaskRules.CallOperation
 {

@@ -1,6 +1,5 @@
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Program.Logic.Operation;
-using TorriMex.Studio.Program.Logic.ResourceAssignment;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Property;
 
