@@ -1325,6 +1325,35 @@ namespace TorriMex.Studio.Bridge
             ErrorOutOfRangeIncludingZero,
             PrivateJSONDataSourceError,
 
+            /// <summary>
+            /// Codes that callers use and the native table had no entry for. They take the next
+            /// values, after PrivateJSONDataSourceError.
+            /// </summary>
+            I_PARTIALLY_CONVERTED,
+            E_LOCKED_TABLE,
+            ParkedLine_CannotRule1,
+            DeclareAndParkedLine_CannotRule1,
+
+            /// <summary>
+            /// Other spellings that callers use for members above. They stand last, so that
+            /// Localization.GetLocalizedDescription finds the first spelling of each value; where
+            /// the first spelling has a text, its other spellings name the same text.
+            /// </summary>
+            CodeOK = CODE_SUCCESS,
+            M_OK = CODE_SUCCESS,
+            MSG_SUCCESS = CODE_SUCCESS,
+            MSG_NOERR = CODE_SUCCESS,
+            SUCCESS = CODE_SUCCESS,
+            Sucsess = CODE_SUCCESS,
+            NONE = CODE_SUCCESS,
+            I_UPGARDE_REPOSITORY = MIGRATION_REQUIRED,
+            E_CONVERT_FAIL = MIGRATION_ERR,
+            [DisplayString(ResourceKey = "GeneralException_s")]
+            E_GENERAL_ERROR = GeneralException,
+            CODE_UNIPAAS_NOT_VALID = CODE_UNIPAASCOMP_NOT_LOADED,
+            [DisplayString(ResourceKey = "STR_DN_LOAD_FAILED_s")]
+            CODE_DOTNET_NOT_VALID = CODE_DN_LOAD_FAILED,
+
             #endregion
 
         }
@@ -1401,6 +1430,14 @@ namespace TorriMex.Studio.Bridge
         public delegate bool OverwriteMainProgramConfirmationCallback();
         public delegate void RefreshTaskDataAndPaneCallback(Int32 programIsn, Int32 taskIsn);
         public delegate void RefreshTaskNameCallback(Int32 programIsn, Int32 taskIsn);
+
+        /// <summary>
+        /// The kind of object CreateSpecialObject builds from the record it is handed.
+        /// </summary>
+        public enum SpecialCode
+        {
+            ChangeCode,
+        }
 
         /// <summary>
         /// This is returned by UpdateLine. Its numeric order (0, 1, 2) must match the native codes.

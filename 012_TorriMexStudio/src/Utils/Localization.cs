@@ -49,7 +49,7 @@ namespace TorriMex.Studio.Utils
 
             if (attrs == null || attrs.Length == 0)
             {
-                key = GetDefaultResourceKey(value.ToString());
+                key = GetDefaultResourceKey(field.Name);
             }
             else
             {
