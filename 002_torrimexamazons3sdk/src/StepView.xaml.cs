@@ -1,4 +1,5 @@
-using TorriMex.iBolt.Common;
+using TorriMex.Studio.Forms;
+using Torrimex.iBolt.Common;
 using Torrimex.iBolt.Common;
 using Torrimex.iBolt.Common.StudioError;
 using TorriMex.Integration.UserComponents.Interfaces;

@@ -4,7 +4,7 @@ using Amazon.S3;
 using log4net;
 using Torrimex.iBolt.Common;
 using Torrimex.iBolt.Common.Controls.Windows;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 using TorriMex.Integration.UserComponents;
 using TorriMex.Integration.UserComponents.Interfaces;
 using System;

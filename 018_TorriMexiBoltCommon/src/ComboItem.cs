@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-namespace TorriMex.iBolt.Common
+namespace Torrimex.iBolt.Common
 {
     /// <summary>
     /// Serializable, but the PropertyChanged event field is excluded, so deserialized copies come

@@ -13,7 +13,7 @@ namespace Torrimex.iBolt.Common
             this.component = component;
         }
 
-        public TorriMex.iBolt.Common.iBoltConfigRC FindDependencies(Torrimex.iBolt.Common.ExpressionDependenciesSeekers.IFindDependenciesContainer depedndciesContainer, TorriMex.iBolt.Common.ComponentConfigUtils componentUtils, object dataObject)
+        public Torrimex.iBolt.Common.iBoltConfigRC FindDependencies(Torrimex.iBolt.Common.ExpressionDependenciesSeekers.IFindDependenciesContainer depedndciesContainer, Torrimex.iBolt.Common.ComponentConfigUtils componentUtils, object dataObject)
         {
             try
             {
@@ -24,18 +24,18 @@ namespace Torrimex.iBolt.Common
                 {
                     depedndciesContainer.FindDependencies(expression.ExpressionVal);
                 }
-                return TorriMex.iBolt.Common.iBoltConfigRC.OK;
+                return Torrimex.iBolt.Common.iBoltConfigRC.OK;
             }
             catch (System.Exception ex)
             {
                 // Any failure is logged as a warning and turned into DependenciesFailed, so one
                 // bad component does not stop the import.
                 Torrimex.iBolt.Common.Logger.iBLog.AddToLogger(Torrimex.iBolt.Common.Logger.LogLevels.Warning, "ComponentDependenciesContainerAdaptor, FindDependencies (Execpetion while seeking in the component settings) - Import process with warning.", ex);
-                return TorriMex.iBolt.Common.iBoltConfigRC.DependenciesFailed;
+                return Torrimex.iBolt.Common.iBoltConfigRC.DependenciesFailed;
             }
         }
 
-        public TorriMex.iBolt.Common.iBoltConfigRC ReplaceDepedneciesGUID(Torrimex.iBolt.Common.ExpressionDependenciesSeekers.IReplaceDependenciesContainer depedndciesContainer, TorriMex.iBolt.Common.ComponentConfigUtils componentUtils, ref object dataObject)
+        public Torrimex.iBolt.Common.iBoltConfigRC ReplaceDepedneciesGUID(Torrimex.iBolt.Common.ExpressionDependenciesSeekers.IReplaceDependenciesContainer depedndciesContainer, Torrimex.iBolt.Common.ComponentConfigUtils componentUtils, ref object dataObject)
         {
             try
             {
@@ -58,13 +58,13 @@ namespace Torrimex.iBolt.Common
                 else
                     dataObject = settings.ToBlob();
 
-                return TorriMex.iBolt.Common.iBoltConfigRC.OK;
+                return Torrimex.iBolt.Common.iBoltConfigRC.OK;
             }
             catch (System.Exception ex)
             {
                 // On failure dataObject is left as it was passed in.
                 Torrimex.iBolt.Common.Logger.iBLog.AddToLogger(Torrimex.iBolt.Common.Logger.LogLevels.Warning, "ComponentDependenciesContainerAdaptor, ReplaceDepedneciesGUID (Execpetion while replacing references in the component settings) - Import process with warning.", ex);
-                return TorriMex.iBolt.Common.iBoltConfigRC.DependenciesFailed;
+                return Torrimex.iBolt.Common.iBoltConfigRC.DependenciesFailed;
             }
         }
     }

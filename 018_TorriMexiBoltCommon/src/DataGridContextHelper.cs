@@ -1,7 +1,7 @@
 using TorriMex.Common.Controls.DataGrid;
 using System.Windows;
 
-namespace TorriMex.iBolt.Common
+namespace Torrimex.iBolt.Common
 {
     public class DataGridContextHelper
     {

@@ -1,4 +1,4 @@
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 using Torrimex.iBolt.Common.Interfaces;
 
 namespace Torrimex.iBolt.Common

@@ -1,4 +1,4 @@
-namespace TorriMex.iBolt.Common
+namespace Torrimex.iBolt.Common
 {
     /// <summary>
     /// Interface to provide a model for a combo item

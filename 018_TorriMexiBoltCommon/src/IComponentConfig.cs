@@ -1,4 +1,4 @@
-namespace TorriMex.iBolt.Common
+namespace Torrimex.iBolt.Common
 {
     public interface IComponentConfig
     {

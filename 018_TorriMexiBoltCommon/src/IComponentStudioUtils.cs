@@ -3,7 +3,7 @@ using EnvironmentEditorLib.EnvironmentData;
 using Torrimex.iBolt.Common.Interfaces;
 using Torrimex.iBolt.Common.StudioError;
 
-namespace TorriMex.iBolt.Common
+namespace Torrimex.iBolt.Common
 {
     /// <summary>
     /// A ShowExpressionEditor call with only the expression binds to the first overload, because

@@ -2,7 +2,7 @@ using System;
 using Torrimex.iBolt.Common;
 using EnvironmentEditorLib.EnvironmentData;
 
-namespace TorriMex.iBolt.Common
+namespace Torrimex.iBolt.Common
 {
     #region classes
 

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Xml.Serialization;
 
-namespace TorriMex.iBolt.Common
+namespace Torrimex.iBolt.Common
 {       
     /// <summary>
     /// Interval settings with two modes. When IntervalCalculateSchedRT is true, the interval is

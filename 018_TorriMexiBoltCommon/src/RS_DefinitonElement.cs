@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 
-namespace TorriMex.iBolt.Common
+namespace Torrimex.iBolt.Common
     {
     /// <summary>
     /// Class RS_DefinitonElement.

@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 
-namespace TorriMex.iBolt.Common
+namespace Torrimex.iBolt.Common
 {
     /// <summary>
     /// Class RS_Delete.

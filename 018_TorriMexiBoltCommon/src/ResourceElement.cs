@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
 
-namespace TorriMex.iBolt.Common
+namespace Torrimex.iBolt.Common
     {
     /// <summary>
     /// Class ResourceElement.

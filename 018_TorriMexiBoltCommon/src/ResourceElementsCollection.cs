@@ -5,7 +5,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using System.Collections.ObjectModel;
 
-namespace TorriMex.iBolt.Common
+namespace Torrimex.iBolt.Common
     {
     /// <summary>
     /// Class ResourceElementsCollection.

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Xml.Serialization;
 
 
-namespace TorriMex.iBolt.Common
+namespace Torrimex.iBolt.Common
     {
     /// <summary>
     /// Class ResourcesTypesDefinition.

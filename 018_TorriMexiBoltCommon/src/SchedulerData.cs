@@ -9,7 +9,7 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 using Torrimex.iBolt.Common.Resources;
 
-namespace TorriMex.iBolt.Common
+namespace Torrimex.iBolt.Common
 {
     /// <summary>
     /// Holds a schedule in two forms. The plain text fields (trigger_type, Interval, TimeInDay and

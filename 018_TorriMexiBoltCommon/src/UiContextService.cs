@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Torrimex.iBolt.Common.Controls.Windows;
 
-namespace TorriMex.iBolt.Common
+namespace Torrimex.iBolt.Common
 {
     /// <summary>
     /// Applies debug mode to a screen by running a callback registered for its type, then disabling

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 
-namespace TorriMex.iBolt.Common
+namespace Torrimex.iBolt.Common
 {
     /// <summary>
     /// Seven day flags where index 0 is day "1" (Sunday in the display text). Every defaults to 1,

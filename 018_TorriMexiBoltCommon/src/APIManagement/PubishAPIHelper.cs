@@ -1,3 +1,4 @@
+using TorriMex.Studio.Forms;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +14,7 @@ using Torrimex.iBolt.Common.Controls.Windows;
 using Torrimex.iBolt.Common.APIManagement.Model;
 using Torrimex.iBolt.Common.APIManagement.ViewModel;
 using TorriMex.iBolt;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 using Torrimex.iBolt.Common.Help;
 using TorriMex.Common.Controls.DataGrid;
 using Torrimex.iBolt.Common.APIManagement.Enum;

@@ -23,7 +23,7 @@ namespace Torrimex.iBolt.Common.AssemblyHandler
         /// Constructor arguments are (isTrigger, dirrectMapping). The adaptor class needs a public
         /// constructor with exactly this signature.
         /// </summary>
-        public static TorriMex.iBolt.Common.IComponentConfig GetComponentAdaptor_Config(string dllPath, string instanceClassName, bool isTrigger, bool dirrectMapping)
+        public static Torrimex.iBolt.Common.IComponentConfig GetComponentAdaptor_Config(string dllPath, string instanceClassName, bool isTrigger, bool dirrectMapping)
         {
             Object[] args = { isTrigger, dirrectMapping };
             Assembly assemblyInstance = GetAssemblyInstance(dllPath);
@@ -34,7 +34,7 @@ namespace Torrimex.iBolt.Common.AssemblyHandler
                 {
                     // A direct cast, so an instance that does not implement IComponentConfig
                     // throws InvalidCastException.
-                    return (TorriMex.iBolt.Common.IComponentConfig)instance;
+                    return (Torrimex.iBolt.Common.IComponentConfig)instance;
                 }
             }
             return null;
@@ -51,7 +51,7 @@ namespace Torrimex.iBolt.Common.AssemblyHandler
                 }
                 catch (Exception ex)
                 {
-                    string innerException = TorriMex.iBolt.Common.Utils.GetMostInnerException(ex);
+                    string innerException = Torrimex.iBolt.Common.Utils.GetMostInnerException(ex);
                     iBLog.AddToLogger(ex, "CreateInstance Failed. Inner Exception:" + innerException);
                     iBMessageBox.ErrorMessage(Resource.ErrMSG_CouldNotInitAdaptor);
                 }

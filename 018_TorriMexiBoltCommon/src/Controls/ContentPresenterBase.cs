@@ -8,7 +8,7 @@ using Torrimex.iBolt.Common.ZoomManager;
 using System;
 using System.Windows.Controls;
 using System.Reflection;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 
 namespace Torrimex.iBolt.Common.Controls
 {
@@ -111,7 +111,7 @@ namespace Torrimex.iBolt.Common.Controls
 				dataGrid.BeginEdit();
 				// The search starts at the focused cell, so only a Zoomable inside that cell is
 				// returned.
-				return TorriMex.iBolt.Common.Utils.FindControlByType<Zoomable>(elem as DependencyObject);
+				return Torrimex.iBolt.Common.Utils.FindControlByType<Zoomable>(elem as DependencyObject);
 			}
 			return null;
 		}

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 
 namespace Torrimex.iBolt.Common.Controls
 {
@@ -38,7 +38,7 @@ namespace Torrimex.iBolt.Common.Controls
     {
       // The default mask is fixed once per type from the configured date mode, so that mode must
       // be present in DateFormats.
-      OverrideMask<SpecialDateTextBox>(DateFormats[TorriMex.iBolt.Common.Utils.GetDateModeForamt()].InputMask);
+      OverrideMask<SpecialDateTextBox>(DateFormats[Torrimex.iBolt.Common.Utils.GetDateModeForamt()].InputMask);
     }
 
     /// <summary/>

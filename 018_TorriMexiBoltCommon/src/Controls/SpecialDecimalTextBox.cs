@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Windows;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 namespace Torrimex.iBolt.Common.Controls
 {
   /// <summary/>

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 using TorriMex.Common.Controls.Input;
 
 namespace Torrimex.iBolt.Common.Controls

@@ -9,7 +9,7 @@ namespace Torrimex.iBolt.Common.DataTypes
     using System.Reflection;
     using System.Resources;
     using Torrimex.iBolt.Common.Utilities;
-    using TorriMex.iBolt.Common;
+    using Torrimex.iBolt.Common;
 
     /// <summary>
     /// Exposes one ResourceManager built lazily from this assembly, languages.dll beside it and the

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 namespace Torrimex.iBolt.Common.ExpressionDependenciesSeekers
 {
     using System;
-    using TorriMex.iBolt.Common;
+    using Torrimex.iBolt.Common;
 
     using Torrimex.iBolt.Common.Interfaces;
     using Torrimex.iBolt.Common.Logger;

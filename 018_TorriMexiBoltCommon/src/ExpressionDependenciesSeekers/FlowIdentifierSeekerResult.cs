@@ -1,4 +1,4 @@
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 
 namespace Torrimex.iBolt.Common.ExpressionDependenciesSeekers
 {

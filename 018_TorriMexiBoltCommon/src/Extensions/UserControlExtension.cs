@@ -2,7 +2,7 @@ namespace Torrimex.iBolt.Common.Extensions
 {
     using System.Windows.Controls;
 
-    using TorriMex.iBolt.Common;
+    using Torrimex.iBolt.Common;
 
     /// <summary>
     /// The user control extension.

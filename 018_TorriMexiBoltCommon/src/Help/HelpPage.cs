@@ -11,7 +11,7 @@ namespace Torrimex.iBolt.Common.Help
     using Torrimex.iBolt.Common.Logger;
 
     using Microsoft.Win32;
-    using TorriMex.iBolt.Common;
+    using Torrimex.iBolt.Common;
 
     #endregion
 

@@ -47,7 +47,7 @@ namespace Torrimex.iBolt.Common.InteropWrappers
             var retVal = false;
             try
             {
-                TorriMex.iBolt.Common.Utils.SetPathForDllImport();
+                Torrimex.iBolt.Common.Utils.SetPathForDllImport();
                 // A return code of 0 means success. Any exception, including a DLL that cannot be
                 // loaded, is reported as false.
                 retVal = ISERIES("STARTSESSION", server, user, password, null, null, null, out sP6) != 0 ? false : true;
@@ -67,7 +67,7 @@ namespace Torrimex.iBolt.Common.InteropWrappers
             var retVal = false;
             try
             {
-                TorriMex.iBolt.Common.Utils.SetPathForDllImport();
+                Torrimex.iBolt.Common.Utils.SetPathForDllImport();
                 retVal = ISERIES("ENDSESSION", server, null, null, null, null, null, out sP6) != 0 ? false : true;
             }
             catch (Exception)
@@ -86,7 +86,7 @@ namespace Torrimex.iBolt.Common.InteropWrappers
             var retVal = false;
             try
             {
-                TorriMex.iBolt.Common.Utils.SetPathForDllImport();
+                Torrimex.iBolt.Common.Utils.SetPathForDllImport();
                 // Unlike the session calls, this call counts as successful only when it returns -1
                 // with non-empty output.
                 var returnCode = ISERIES("DSPOBJ", server, "*ALL", "*ALL", "*LIB", "QTEMP", "iSASLIB", out result);

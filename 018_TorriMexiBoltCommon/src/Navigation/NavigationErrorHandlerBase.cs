@@ -1,9 +1,4 @@
 using System.Windows;
-using Torrimex.iBolt.Infra.Logger;
-using Torrimex.iBolt.Common.Events;
-using Torrimex.iBolt.Infra;
-using Torrimex.iBolt.Infra.HelpInfra;
-using Torrimex.iBolt.Infra.Events;
 
 namespace Torrimex.iBolt.Common.Navigation
 {

@@ -35,7 +35,7 @@ namespace Torrimex.iBolt.Common.Presentation
 
                 // The wrapped value is Base64 text of the configuration XML; it is decoded before
                 // deserializing.
-                configurationXmlString = TorriMex.iBolt.Common.Utils.Base64ToText(configurationXmlString);
+                configurationXmlString = Torrimex.iBolt.Common.Utils.Base64ToText(configurationXmlString);
 
                 if (string.IsNullOrWhiteSpace(configurationXmlString))
                 {
@@ -44,7 +44,7 @@ namespace Torrimex.iBolt.Common.Presentation
 
                 // Deserializes the XML into TConfiguration, which PropertyType reports so the grid
                 // can present its members.
-                blobObject = TorriMex.iBolt.Common.Utils.FromXmlString<TConfiguration>(configurationXmlString);
+                blobObject = Torrimex.iBolt.Common.Utils.FromXmlString<TConfiguration>(configurationXmlString);
             }
 
             return blobObject;

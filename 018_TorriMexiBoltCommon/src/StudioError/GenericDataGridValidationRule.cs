@@ -33,7 +33,7 @@ namespace Torrimex.iBolt.Common.StudioError
       // Only the first error's description is shown, even when several are returned.
       if (studioErrors.Count > 0)
       {
-        return new ValidationResult(false, TorriMex.iBolt.Common.Utils.GetErrorDescription(studioErrors[0].ErrorID));
+        return new ValidationResult(false, Torrimex.iBolt.Common.Utils.GetErrorDescription(studioErrors[0].ErrorID));
       }
       return ValidationResult.ValidResult;
     }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.VisualStudio.Shell;
-using StudioErrorCategory = TorriMex.iBolt.Common.StudioErrorCategory;
+using StudioErrorCategory = Torrimex.iBolt.Common.StudioErrorCategory;
 
 namespace Torrimex.iBolt.Common.StudioError
 {
@@ -55,7 +55,7 @@ namespace Torrimex.iBolt.Common.StudioError
         public void UpdateErrorDescriptionAndCategory()
         {
             TaskErrorCategory vsErrorCategory;
-            var desc = TorriMex.iBolt.Common.Utils.GetErrorDescription(ErrorID, out vsErrorCategory);
+            var desc = Torrimex.iBolt.Common.Utils.GetErrorDescription(ErrorID, out vsErrorCategory);
 
             // Error 700 that is already a warning keeps its current description. Its category is
             // still refreshed below.

@@ -1,6 +1,6 @@
 using System.Globalization;
 using System.Linq;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 
 namespace Torrimex.iBolt.Common.TypeValidators
 {

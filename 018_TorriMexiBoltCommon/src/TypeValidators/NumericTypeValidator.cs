@@ -2,7 +2,7 @@ using System;
 using Torrimex.iBolt.Common.Utilities;
 using Torrimex.iBolt.Common.Controls;
 using System.Linq;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 
 namespace Torrimex.iBolt.Common.TypeValidators
 {

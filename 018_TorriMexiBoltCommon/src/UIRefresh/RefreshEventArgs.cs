@@ -1,5 +1,5 @@
 using System;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 
 namespace Torrimex.iBolt.Common.UIRefresh
 {

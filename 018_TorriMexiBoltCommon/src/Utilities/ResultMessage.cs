@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 
 namespace Torrimex.iBolt.Common.Utilities
 {

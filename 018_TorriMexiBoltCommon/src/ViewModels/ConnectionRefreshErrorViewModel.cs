@@ -90,7 +90,7 @@ namespace Torrimex.iBolt.Common.ViewModels
             set { name = value; RaisePropertyChanged("Name"); }
         }
 
-        public TorriMex.iBolt.Common.RelayCommand Command { get; set; }
+        public Torrimex.iBolt.Common.RelayCommand Command { get; set; }
 
         #region INotifyPropertyChanged members
 

@@ -1,5 +1,5 @@
 using System.Windows;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 
 namespace Torrimex.iBolt.Common.ZoomManager
 {

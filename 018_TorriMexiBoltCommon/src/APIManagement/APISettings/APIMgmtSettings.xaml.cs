@@ -1,3 +1,4 @@
+using TorriMex.Studio.Forms;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -12,7 +13,7 @@ using System.Windows.Input;
 using System.Windows.Controls.Primitives;
 using TorriMex.Common.Controls;
 using TorriMex.Common;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 using Torrimex.iBolt.Common.Controls;
 using Torrimex.iBolt.Common.Help;
 using System.Text.RegularExpressions;

@@ -4,7 +4,7 @@ using Torrimex.iBolt.Common.APIManagement.ViewModel;
 using Torrimex.iBolt.Common.Logger;
 using Torrimex.iBolt.Common.Resources;
 using Torrimex.iBolt.Common.Services;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -1,5 +1,4 @@
 using System;
-using TorriMex.Common.Controls.Utils;
 using System.Xml.Serialization;
 
 namespace Torrimex.iBolt.Common.APIManagement.Model

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Torrimex.iBolt.Common.APIManagement.Model;
-using TorriMex.Common.Controls.Utils;
 using System.Xml.Serialization;
 
 

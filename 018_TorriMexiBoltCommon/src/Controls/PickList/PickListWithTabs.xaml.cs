@@ -1,3 +1,4 @@
+using TorriMex.Studio.Forms;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -8,11 +9,11 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using Torrimex.iBolt.Common.Controls.Windows;
 using Torrimex.iBolt.Common.StudioError;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 using TorriMex.Common.Controls.DataGrid.Columns;
 using TorriMex.Common.Controls.DataGrid.ColumnTypes;
 using TorriMex.Common.Controls.DataGrid;
-using TorriMex.iBolt.Common.Controls;
+using Torrimex.iBolt.Common.Controls;
 using System.Windows.Controls.Primitives;
 using Torrimex.iBolt.Common.Help;
 using DataGrid = TorriMex.Common.Controls.DataGrid.DataGrid;

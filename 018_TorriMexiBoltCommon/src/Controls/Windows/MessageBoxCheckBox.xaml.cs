@@ -1,9 +1,10 @@
+using TorriMex.Studio.Forms;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 using Torrimex.iBolt.Common.Help;
 using Torrimex.iBolt.Common.StudioError;
 

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using TorriMex.Common.Forms;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 using Torrimex.iBolt.Common.Logger;
 using Torrimex.iBolt.Common.Resources;
 using Torrimex.iBolt.Common.Utilities;
