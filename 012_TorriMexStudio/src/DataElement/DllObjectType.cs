@@ -88,6 +88,12 @@ namespace TorriMex.Studio.DataElement {
 		PrintAttributeObject,
 		TaskHeader,
 		ServicesListObject,
-		TaskVirtualDBH
+		TaskVirtualDBH,
+		/// <summary>
+		/// Types that callers name and the list lacked; they take the next numbers.
+		/// </summary>
+		DocProperties,
+		OPERATION,
+		TABLE
 	}
 }

@@ -3,7 +3,7 @@ namespace TorriMex.Studio.Property
     /// <summary>
     /// Each member's number is its identity, so existing values must never be renumbered or reused;
     /// new members take the next free number at the end. The numbers run without gaps from 0 to
-    /// 743.
+    /// 792.
     /// </summary>
     public enum PropType
     {
@@ -815,5 +815,58 @@ namespace TorriMex.Studio.Property
         JsonSrcVariable = 741,
         Instance = 742,
         ParkFirstOn = 743,
+
+        /// <summary>
+        /// Properties that callers name and the list lacked; they take the next numbers.
+        /// </summary>
+        IsFormObject = 744,
+        VeeFieldInfoModel = 745,
+        ApplicationExit = 746,
+        Finish = 747,
+        Abort = 748,
+        Close = 749,
+        Escape = 750,
+        F4 = 751,
+        F9 = 752,
+        ZeroSuppress = 753,
+        TrimLeading = 754,
+        TrimTrailing = 755,
+        Help = 756,
+        ProgramToRunWhen = 757,
+        ProgramToRunWhenNotAttached = 758,
+        PropNotInUseSubHandle = 759,
+        CURRENT_BACK_COLOR = 760,
+        SCHEMA = 761,
+        PROP_TYPE_DATAVIEW_REF = 762,
+        PROGRAM_OR_FORM = 763,
+        TabStop = 764,
+        REFERENCED_KEY = 765,
+        TimeOut = 766,
+        RecPrefix = 767,
+        ReadOnly = 768,
+        PageNumber = 769,
+        OnExit = 770,
+        OnPrint = 771,
+        Desc = 772,
+        OnRefresh = 773,
+        OnOkButton = 774,
+        Expression = 775,
+        Refresh = 776,
+        IfToRun = 777,
+        Code = 778,
+        PrintFields = 779,
+        ReturnFields = 780,
+        CALL_TASK_ID = 781,
+        EVAL_EXPRESSION = 782,
+        FORM_DISPLAY_CAPTION = 783,
+        FORM_DISPLAY_MSG_TEXT = 784,
+        INVOKE_CONTROL_ID = 785,
+        INVOKE_DB_EXPRESSION = 786,
+        UPDATE_DB_EXPRESSION = 787,
+        LOGIC_NAME = 788,
+        OBJECT_WEB_SERVICE_DEFINITION = 789,
+        PROP_TYPE_USER_EXPRESSION = 790,
+        VER_DISPLAY_ERR_MSG = 791,
+        VER_MSG_TEXT = 792,
     }
 }

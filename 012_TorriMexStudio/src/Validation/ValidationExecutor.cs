@@ -102,7 +102,7 @@ namespace TorriMex.Studio.Validation
         public long helpNum;
         public bool isvalidationError;
 
-        public ErrDetails(string errorIdentifier, CheckerErrorLevel level,long helpNum)
+        public ErrDetails(string errorIdentifier, CheckerErrorLevel level, long helpNum = 0)
         {
             this.ErrorIdentifier = errorIdentifier;
             this.level = level;

@@ -1491,14 +1491,14 @@ namespace ObneLio.HybridStudio.Bridge
 			log.Debug("InvalidateItem");
 			// Program-level invalidations only mark flags, and only when the program is loaded;
 			// every other type is forwarded to its repository on the UI thread.
-			if (collectionType == (int)DllObjectType.VIEW_PROGRAM ||
-					collectionType == (int)DllObjectType.TASK_HEADERS_TREE)
+			if (collectionType == (int)DllObjectType.Program ||
+					collectionType == (int)DllObjectType.TaskTree)
 			{
 				dataIsValid = true;
 				Program prg = ProjectManager.Instance.MainComponent.ProgramsFactory.GetProgramIfExist(isn);
 				if (prg != null)
 				{
-					if (collectionType == (int)DllObjectType.VIEW_PROGRAM)
+					if (collectionType == (int)DllObjectType.Program)
 					{
 						prg.IsDataValid = false;
 					}
@@ -1540,15 +1540,15 @@ namespace ObneLio.HybridStudio.Bridge
 			{
 				switch((DllObjectType)subCollectionType)
 				{
-					case DllObjectType.IO:
+					case DllObjectType.IOForm:
 						task.IOForms.DataElementCollection.
 								Invalidate();
 						break;
-					case DllObjectType.TASK:
+					case DllObjectType.DisplayForm:
 						task.DisplayForms.DataElementCollection.
 								Invalidate();
 						break;
-					case DllObjectType.TSK:
+					case DllObjectType.TSKR:
 						task.TskrDataManager.
 								Invalidate(false);
 						break;
@@ -1560,15 +1560,15 @@ namespace ObneLio.HybridStudio.Bridge
 						task.dbtabCollection.
 								Invalidate();
 						break;
-					case DllObjectType.TASK_HEADERS_TREE:
+					case DllObjectType.TaskTree:
 						task.Program.IsTaskHeadersTreeDataValid = false;
 						break;
-					case DllObjectType.LINE:
+					case DllObjectType.Logic:
 						task.Logic.
 								DataElementCollection.
 								Invalidate();
 						break;
-					case DllObjectType.VIRTUAL_TABLE:
+					case DllObjectType.TaskVirtualDBH:
 						task.VirtualDBH.
 								Invalidate(false);
 						break;
@@ -1576,7 +1576,7 @@ namespace ObneLio.HybridStudio.Bridge
 					// purpose.
 					case DllObjectType.OPERATION:
 						break;
-					case DllObjectType.EXPRESSION:
+					case DllObjectType.Expression:
 						task.ExpressionsCollection.
 								Invalidate();
 						break;
@@ -1599,12 +1599,12 @@ namespace ObneLio.HybridStudio.Bridge
 				// font cache is also cleared for the theme fonts type.
 				if (StudioEnvironment.InvalidateCollection((DllObjectType)collectionType) == false)
 				{
-					if (collectionType == (int)DllObjectType.APPL)
+					if (collectionType == (int)DllObjectType.ApplicationProperties)
 					{
 						ProjectManager.Instance.MainComponent.ApplicationPropertiesInfo.Invalidate(false);
 					}
 					else if (collectionType ==
-							(int)DllObjectType.SYSTEM_COMPONENT)
+							(int)DllObjectType.ComponentMap)
 					{
 						ProjectManager.Instance.ComponentMap.
 								Invalidate();
@@ -1621,7 +1621,7 @@ namespace ObneLio.HybridStudio.Bridge
 										Invalidate();
 							}
 							else if (subCollectionType ==
-									(int)DllObjectType.FOLDER)
+									(int)DllObjectType.Folders)
 							{
 								repository.FolderCollection.
 										Invalidate();
@@ -1631,7 +1631,7 @@ namespace ObneLio.HybridStudio.Bridge
 				}
 				else
 				{
-					if(collectionType == (int)DllObjectType.CONF_THEME_FONTS)
+					if(collectionType == (int)DllObjectType.ApplicationFontTableObject)
 					{
 						StudioFontsCache.GetInstance().Clear();
 					}

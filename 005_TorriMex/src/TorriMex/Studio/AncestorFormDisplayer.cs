@@ -294,7 +294,7 @@ namespace TorriMex.Studio
             var container = designerHost.RootComponent as DesignerContainerControl;
             // Refreshes only when the form's model defines a window type, because the layout
             // depends on it.
-            if (container != null && container.ZoomedForm.DesignerComponentPeer.PropertyListContainer.PropList.IsPropertyExistsInModel(PropType.WINDOW_TYPE))
+            if (container != null && container.ZoomedForm.DesignerComponentPeer.PropertyListContainer.PropList.IsPropertyExistsInModel(PropType.WindowType))
             {
                 RefreshFormDesigner(designerHost, container.ZoomedForm.DesignerComponentPeer.PropertyListContainer.PropList.WindowType);
 

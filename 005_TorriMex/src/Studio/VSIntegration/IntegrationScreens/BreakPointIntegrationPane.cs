@@ -22,7 +22,7 @@ namespace Studio.VSIntegration.IntegrationScreens
         /// </summary>
         public override DllObjectType WindowID
         {
-            get { return DllObjectType.BREAK_POINTS_DEBUG; }
+            get { return DllObjectType.BreakPointIntegrationPane; }
         }
     }
 }

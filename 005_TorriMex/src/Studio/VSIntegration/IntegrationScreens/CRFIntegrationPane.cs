@@ -20,7 +20,7 @@ namespace Studio.VSIntegration.IntegrationScreens
 
         public override DllObjectType WindowID
         {
-            get { return DllObjectType.CRF_FIND_RESULTS; }
+            get { return DllObjectType.CRFIntegrationPane; }
         }
 
         /// <summary>

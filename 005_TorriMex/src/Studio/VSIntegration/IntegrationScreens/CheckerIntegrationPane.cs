@@ -21,7 +21,7 @@ namespace Studio.VSIntegration.IntegrationScreens
         /// </summary>
         public override DllObjectType WindowID
         {
-            get { return DllObjectType.CHECKER_REPORT; }
+            get { return DllObjectType.CheckerIntegrationPane; }
         }      
     }
 }

@@ -1277,7 +1277,7 @@ namespace TorriMex.Studio.Designer
 					if ((controlData.PropList.PrgtskNum != null) && (controlData.PropList.PrgtskNum.Isn > 0))
 					{
 						// Check Subform Type, and if the subform is global
-						if (controlData.PropList.PrgtskNum.ComponentGlobalIsn == 0 && controlData.PropList.IsPropertyExistsInModel(PropType.SUBFORM_TYPE))
+						if (controlData.PropList.PrgtskNum.ComponentGlobalIsn == 0 && controlData.PropList.IsPropertyExistsInModel(PropType.SubformType))
 						{
 							if ((controlData.PropList.SubformType == SubformType.COMMUNICATION) || (controlData.PropList.SubformType == SubformType.CALL_WITH_TRANSACTION))
 							{

@@ -672,17 +672,17 @@ namespace TorriMex.Studio.Designer
                 case Keys.Left:
                     // With Shift held the arrow keys resize (Width or Height) instead of moving (X
                     // or Y).
-                    propType = e.Shift ? PropType.Width : PropType.X;
+                    propType = e.Shift ? PropType.Width : PropType.Left;
                     break;
                 case Keys.Right:
-                    propType = e.Shift ? PropType.Width : PropType.X;
+                    propType = e.Shift ? PropType.Width : PropType.Left;
                     isPositive = true;
                     break;
                 case Keys.Up:
-                    propType = e.Shift ? PropType.Height : PropType.Y;
+                    propType = e.Shift ? PropType.Height : PropType.Top;
                     break;
                 case Keys.Down:
-                    propType = e.Shift ? PropType.Height : PropType.Y;
+                    propType = e.Shift ? PropType.Height : PropType.Top;
                     isPositive = true;
                     break;
                 case Keys.Tab:

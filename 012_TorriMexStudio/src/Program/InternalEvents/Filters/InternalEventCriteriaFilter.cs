@@ -90,7 +90,7 @@ namespace TorriMex.Studio.Program.InternalEvents.Filters
 			ItemInfo itemInfo = ((HierarchyItemView)obj).Data as ItemInfo;
 			// When no category is selected, or ALL is selected, nothing is rejected here.
 			if (SelectedCriteria is ItemCategoryInfo
-				&&((ItemCategoryInfo)SelectedCriteria).Value != (int)EventsCategories.ALL)
+				&&((ItemCategoryInfo)SelectedCriteria).Value != (int)EventsCategories.AllEvents)
 			{
 				if (itemInfo.HasCategory(((ItemCategoryInfo)SelectedCriteria).Value))
 				{
