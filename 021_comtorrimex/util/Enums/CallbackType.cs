@@ -9,5 +9,9 @@ namespace com.torrimex.util
         DataElementChanged = 0,
         OVERWRITE_MAIN_PROGRAM_CONFIRMATION_CALLBACK = 1,
         CALLBACK_TYPE_STUDIO = 2,
+        /// <summary>
+        /// The progress of a long engine operation: its maximum, then each step.
+        /// </summary>
+        PROGRESS_BAR_CALLBACK = 3,
     }
 }

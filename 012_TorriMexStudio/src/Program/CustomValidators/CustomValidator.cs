@@ -5,6 +5,7 @@ using TorriMex.Studio.DataElement;
 using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.Utils.Converters;
+using com.torrimex.util;
 
 namespace TorriMex.Studio.Program.CustomValidators
 {
