@@ -4,6 +4,7 @@ using TorriMex.Studio.Utils;
 using TorriMex.Studio.DataElement;
 using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Builders;
+using TorriMex.Studio.Project;
 using TorriMex.Studio.Utils.Converters;
 using com.torrimex.util;
 
