@@ -8,7 +8,6 @@ using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.Arguments;
 using TorriMex.Studio.Program.Logic.Operation.Call;
 using TorriMex.Studio.Utils;
-using com.torrimex.ExpressionEvaluation;
 using com.torrimex.util;
 using log4net;
 using TorriMex.Studio.Validation;

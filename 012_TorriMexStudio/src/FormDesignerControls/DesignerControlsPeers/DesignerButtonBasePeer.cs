@@ -1,7 +1,6 @@
 #region Using Directives
 
 using System.Windows.Forms;
-using App = TorriMex.Studio.Application;
 
 using com.torrimex.controls;
 using com.torrimex.controls.grid;

@@ -4,7 +4,6 @@ using System;
 using System.Windows.Forms;
 using com.torrimex.controls;
 using com.torrimex.util;
-using App = TorriMex.Studio.Application;
 
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Utils;

@@ -6,7 +6,6 @@ using System.ComponentModel.Design;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows.Forms;
-using App = TorriMex.Studio.Application;
 
 using com.torrimex.controls;
 

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Windows.Forms.Design;
 using System.Windows.Forms;
-using App = TorriMex.Studio.Application;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Property;
 #endregion

@@ -30,8 +30,6 @@ using TorriMex.Studio.Property;
 using TorriMex.Studio.Repositories;
 using TorriMex.Studio.Utils;
 using com.torrimex.util;
-using com.torrimex.win.display.events;
-using com.torrimex.win.display.task;
 
 namespace TorriMex.Studio.Program.DisplayForms
 {

@@ -6,7 +6,6 @@ using TorriMex.Studio.Forms;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.Bridge;
-using com.torrimex.expression.FunctionNodes;
 using TorriMex.Common.Controls;
 
 namespace TorriMex.Studio.Program.Expressions

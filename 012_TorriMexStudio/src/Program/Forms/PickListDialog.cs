@@ -9,7 +9,6 @@ using TorriMex.Studio.Project;
 using TorriMex.Studio.Property.ComplexValues;
 using TorriMex.Studio.Repositories;
 using TorriMex.Studio.Utils;
-using report = TorriMex.OutputMessages.Errors.Reporting;
 using System;
 using System.Dynamic;
 using System.Reflection;

@@ -9,7 +9,6 @@ using TorriMex.Studio.Program.Subtasks;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Validation;
-using report = TorriMex.OutputMessages.Errors.Reporting;
 using System;
 using System.Reflection;
 

@@ -5,7 +5,6 @@ using TorriMex.Studio.Forms.Dialog.Filters;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Repositories;
 using TorriMex.Studio.Utils;
-using report = TorriMex.OutputMessages.Errors.Reporting;
 using System;
 using System.Reflection;
 using System.Windows;

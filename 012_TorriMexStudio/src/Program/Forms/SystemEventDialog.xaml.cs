@@ -5,7 +5,6 @@ using TorriMex.Studio.Forms;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Utils;
-using report = TorriMex.OutputMessages.Errors.Reporting;
 using System;
 using System.Collections.Generic;
 using System.Windows;

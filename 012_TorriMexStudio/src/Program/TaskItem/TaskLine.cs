@@ -14,7 +14,6 @@ using TorriMex.Studio.Utils;
 using TorriMex.Studio.Utils.ColumnFactories;
 using TorriMex.Studio.Program.DataView.Header;
 using StudioDllWrapper = TorriMex.Studio.Bridge.StudioDllWrapper;
-using MethodCall = TorriMex.Studio.Program.Logic.VbMethod.MethodCall;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.Program.DataView.Operation;
 using Hlprt = com.torrimex.richclient.hlpr;

@@ -8,7 +8,6 @@ using TorriMex.Studio.Utils;
 using TorriMex.Studio.Utils.ColumnFactories;
 using TorriMex.Studio.Program.DataView.Operation;
 using StudioDllWrapper = TorriMex.Studio.Bridge.StudioDllWrapper;
-using MethodCall = TorriMex.Studio.Program.Logic.VbMethod.MethodCall;
 using TorriMex.Studio.Property;
 using System.Linq;
 using Hlprt = com.torrimex.richclient.hlpr;

@@ -20,10 +20,6 @@ using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Program.UserEvents;
 using System.Windows;
 using static TorriMex.Studio.Bridge.StudioDllWrapper;
-using com.torrimex.mgd;
-using com.torrimex.win.display.recalc;
-using com.torrimex.win.display.transform;
-using com.torrimex.win.display.transform.array;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Validation;
 using com.torrimex.unipaas.management.dataview;
@@ -31,9 +27,7 @@ using TorriMex.Studio.Builders;
 using TorriMex.Studio.Utils.ColumnFactories;
 using TorriMex.Common.Forms;
 using TorriMex.Studio.Utils.Converters;
-using com.torrimex.baas;
 using TorriMex.Studio.Program.Forms;
-using com.torrimex.win.DBModel;
 using System.Threading.Tasks;
 
 namespace TorriMex.Studio.Program.Variables

@@ -11,7 +11,6 @@ using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms.Dialog.Web.GenerateWebApplication;
 using TorriMex.Studio.Environment;
 using System.Linq;
-using com.torrimex.mgweb.Generator;
 using TorriMex.Studio.Program.WebClientGenerator;
 using TorriMex.Studio.Forms.Dialog.Web.WebGenerationSettings;
 

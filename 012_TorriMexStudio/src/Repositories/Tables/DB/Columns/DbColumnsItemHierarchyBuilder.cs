@@ -3,8 +3,6 @@ using System.CodeDom;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows;
-using com.torrimex.graphics;
-using com.torrimex.jvm;
 using com.torrimex.unipaas.management;
 using com.torrimex.unipaas.management.datatypes;
 using com.torrimex.unipaas.management.forms;
