@@ -203,7 +203,15 @@ namespace TorriMex.Studio.Property
     CtrlWebClientSubform,
     CtrlWebClientTable,
     CtrlWebClientTab,
-    CtrlWebClientColumn
+    CtrlWebClientColumn,
+
+    /// <summary>
+    /// Types that callers name and the engine does not send: they take the next values. An IO
+    /// form filter of FormNotInUse accepts every form type.
+    /// </summary>
+    FormNotInUse,
+    CtrlFuncFloatTime_PW,
+    CtrlTaskChoiceLine
   };
 // ReSharper restore InconsistentNaming
 

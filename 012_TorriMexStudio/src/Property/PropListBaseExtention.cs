@@ -313,7 +313,7 @@ namespace TorriMex.Studio.Property
         /// </summary>
         public static bool IsWebClientCtrl(this MagicPropListBase list)
         {
-            return ((int)list.ModelType >= (int)ModelType.CtrlWebClientFirst && (int)list.ModelType <= (int)ModelType.CtrlWebClientLast);
+            return ((int)list.ModelType >= (int)ModelType.CtrlWebClientLine && (int)list.ModelType <= (int)ModelType.CtrlWebClientColumn);
         }
 
         public static bool IsWebClientImage(this MagicPropListBase list)
@@ -333,7 +333,7 @@ namespace TorriMex.Studio.Property
 
         public static bool IsModelHelp(this MagicPropListBase list)
         {
-            return list.ModelType >= ModelType.HelpFirst && list.ModelType <= ModelType.HelpLast; 
+            return list.ModelType >= ModelType.HelpInternal && list.ModelType <= ModelType.HelpTooltip; 
         }
 
         /// <summary>
@@ -341,7 +341,7 @@ namespace TorriMex.Studio.Property
         /// </summary>
         public static bool IsModelForm(this MagicPropListBase list)
         {
-            return (list.ModelType >= ModelType.FormFirst && list.ModelType <= ModelType.FormLast) || 
+            return (list.ModelType >= ModelType.FormGui0 && list.ModelType <= ModelType.FormMerge) || 
                     (list.ModelType == ModelType.FormRichClient)              || 
                     (list.ModelType == ModelType.FormRcFrameset)              ||
                     (list.ModelType == ModelType.FormRichClientMdiFrame)      ||
@@ -354,7 +354,7 @@ namespace TorriMex.Studio.Property
         public static bool IsModelCtrl (this MagicPropListBase list) 
         {
             return
-                list.ModelType >= ModelType.CtrlFirst && list.ModelType <= ModelType.CtrlLast
+                list.ModelType >= ModelType.CtrlGui0Radio && list.ModelType <= ModelType.CtrlTextLine
                 ||
                 list.ModelType == ModelType.CtrlBrowserHyperText
                 ||
@@ -362,9 +362,9 @@ namespace TorriMex.Studio.Property
                 ||
                 list.ModelType == ModelType.CtrlGui0Activex
                 ||
-                list.ModelType >= ModelType.CtrlMarkupFirst && list.ModelType <= ModelType.CtrlMarkupLast
+                list.ModelType >= ModelType.CtrlHtmlRadio && list.ModelType <= ModelType.CtrlBrowserText
                 ||
-                list.ModelType >= ModelType.CtrlRichFirst && list.ModelType <= ModelType.CtrlRichLast;
+                list.ModelType >= ModelType.CtrlRichClientEdit && list.ModelType <= ModelType.CtrlRichClientDotnet;
         }
 
         public static bool IsModelField(this MagicPropListBase list)

@@ -113,7 +113,7 @@ namespace TorriMex.Studio.Program.Forms
                     ModelType oldInterfaceType = interfaceType;
                     // With no previous type the value is taken without confirmation or
                     // notification. Conversions from an existing type must be confirmed.
-                    if (oldInterfaceType != ModelType.None)
+                    if (oldInterfaceType != ModelType.TypeNone)
                     {
                         if (ConfirmConvertInterfaceType(value, oldInterfaceType))
                         {

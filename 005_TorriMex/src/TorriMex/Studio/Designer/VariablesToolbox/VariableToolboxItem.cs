@@ -344,7 +344,7 @@ namespace TorriMex.Studio.Designer.VariablesToolbox
                     case ModelType.Web:
                         return DisplayedVariableItem.Fld.PropList.ModelWebClientTbl.ModelType;
                     default:
-                        return ModelType.None;
+                        return ModelType.TypeNone;
                 }
             }
 
@@ -362,7 +362,7 @@ namespace TorriMex.Studio.Designer.VariablesToolbox
                     return DisplayedVariableItem.Fld.PropList.ModelTextbase.ModelType;
             }
             // Any interface type not listed gives None.
-            return ModelType.None;
+            return ModelType.TypeNone;
         }
 
         /// <summary>
