@@ -41,12 +41,12 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
             trigger = Trigger;
 
             var eventValue = trigger.InternalEventCode;
-            // The details are fetched before the NULL test, so MatchMaskType can read itemAtt. The
+            // The details are fetched before the test for no event, so MatchMaskType can read itemAtt. The
             // call takes eventValue by ref, so it may change the local copy, while the trigger
             // keeps its own code.
             itemAtt = ItemCategoryAttribute.GetItemCategoryDetails(ref eventValue);
 
-            if (trigger.InternalEventCode == Events.NULL)
+            if (trigger.InternalEventCode == Events.None)
             {
                 validationResult.AddError(StudioDllWrapper.MESSAGE_CODE.BrktabStrErrNoTrigger);
             }
