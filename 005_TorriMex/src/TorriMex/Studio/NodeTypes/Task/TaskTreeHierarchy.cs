@@ -123,13 +123,13 @@ namespace TorriMex.Studio.NodeTypes.Task
             case StudioCommand.Edit_Paste:
                 if (CommitChanges())
                 {
-					Paste(itemid, TreePasteType.Child);
+					Paste(itemid, TreePasteType.PasteAsChild);
                 }
                 break;
 			case StudioCommand.ContextMenu_Paste_As_Sibling:
 				if (CommitChanges())
 				{
-					Paste(itemid, TreePasteType.Sibling);
+					Paste(itemid, TreePasteType.PasteAsSibling);
 				}
 				break;
 			case StudioCommand.ContextMenu_Paste_OverWrite:
@@ -137,7 +137,7 @@ namespace TorriMex.Studio.NodeTypes.Task
 				// Any answer but Yes pastes nothing.
 				if (CommitChanges() && MgMessageBox.ConfirmationBox(Properties.Resources.ConfirmOverwrite_s) == MessageBoxResult.Yes)
 				{
-					Paste(itemid, TreePasteType.OverWrite);
+					Paste(itemid, TreePasteType.Overwrite);
 				}
                 break;
             }
@@ -290,7 +290,7 @@ namespace TorriMex.Studio.NodeTypes.Task
                     return VSConstants.S_OK;
 
                 case StudioCommand.Edit_Paste:
-                    if (IsPasteAllowed(itemid, TreePasteType.Child))
+                    if (IsPasteAllowed(itemid, TreePasteType.PasteAsChild))
                     {
                         SetCommandEnabled(ref prgCmds[0]);
                     }
@@ -313,7 +313,7 @@ namespace TorriMex.Studio.NodeTypes.Task
                         SetCommandInvisible(ref prgCmds[0]);
                         return VSConstants.S_OK;
                     }
-                    if (IsPasteAllowed(itemid, TreePasteType.OverWrite))
+                    if (IsPasteAllowed(itemid, TreePasteType.Overwrite))
                     {
                         SetCommandEnabled(ref prgCmds[0]);
                         return VSConstants.S_OK;
@@ -327,7 +327,7 @@ namespace TorriMex.Studio.NodeTypes.Task
                     }
                     break;
             	case StudioCommand.ContextMenu_Paste_As_Sibling:
-                    if (IsPasteAllowed(itemid, TreePasteType.Sibling))
+                    if (IsPasteAllowed(itemid, TreePasteType.PasteAsSibling))
                     {
                         SetCommandEnabled(ref prgCmds[0]);
                     }
@@ -502,7 +502,7 @@ namespace TorriMex.Studio.NodeTypes.Task
 
             switch (treePasteType)
             {
-                case TreePasteType.Child:
+                case TreePasteType.PasteAsChild:
                     // IsInCutState also clears CutNode when the program reports no cut.
                     if (IsInCutState())
                     {
@@ -513,7 +513,7 @@ namespace TorriMex.Studio.NodeTypes.Task
                         pasteStrategy = new PasteAsChildStrategy(this);
                     }
                     break;
-                case TreePasteType.Sibling:
+                case TreePasteType.PasteAsSibling:
                     if (IsInCutState())
                     {
                         pasteStrategy = new PasteAsSiblingAfterCutStrategy(this);
@@ -523,7 +523,7 @@ namespace TorriMex.Studio.NodeTypes.Task
                         pasteStrategy = new PasteAsSiblingStrategy(this);
                     }
                     break;
-                case TreePasteType.OverWrite:
+                case TreePasteType.Overwrite:
 					if (isRoot)
 					{
 						pasteStrategy = new OverwriteRootStrategy(this);
