@@ -24,7 +24,8 @@ using TorriMex.Common;
 using Microsoft.VisualStudio.Shell.Interop;
 using TorriMex.Studio.Project;
 using System.Linq.Expressions;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using TorriMex.Studio.Bridge;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using com.torrimex.util;
 using com.torrimex.controls.designers;
 using TorriMex.Studio.Environment;
@@ -1276,7 +1277,7 @@ namespace TorriMex.Studio.Designer
 					if ((controlData.PropList.PrgtskNum != null) && (controlData.PropList.PrgtskNum.Isn > 0))
 					{
 						// Check Subform Type, and if the subform is global
-						if (controlData.PropList.PrgtskNum.ComponentGlobalIsn == 0 && controlData.PropList.IsPropertyExistsInModel(PropType.SUBFORM_TYPE))
+						if (controlData.PropList.PrgtskNum.ComponentGlobalIsn == 0 && controlData.PropList.IsPropertyExistsInModel(PropType.SubformType))
 						{
 							if ((controlData.PropList.SubformType == SubformType.COMMUNICATION) || (controlData.PropList.SubformType == SubformType.CALL_WITH_TRANSACTION))
 							{
