@@ -24,19 +24,20 @@ namespace TorriMex.Studio.DataElement
     public abstract class MultipleElementManager : ElementManager, IEnumerableHierarchy, IEnumerable
     {
         /// <summary>
-        /// Hooks each concrete manager supplies: how rows group under headers, how lines and header
-        /// lines are created, and per-item rules for creating, deleting, editing, checking and
-        /// validating.
+        /// Hooks a concrete manager may override: how rows group under headers, how lines and header
+        /// lines are created, and per-item rules for creating and deleting. By default the list is
+        /// flat and refuses line operations. Editing, checking and validating rules are supplied by
+        /// each concrete manager.
         /// </summary>
-        internal abstract int GetGroupIsn(ITableElement o);
-        internal abstract bool IsGroupItem(Object o);
-        internal abstract ITableElement CreateGroupHeaderLine(InsertLocation insertLocation, ITableElement o);
-        internal abstract ITableElement CreateLine(InsertLocation insertLocation, ITableElement o);
-        internal abstract bool CanCreateLine(ITableElement CurrentItem);
-        internal abstract bool CanDeleteLine(ITableElement CurrentItem);
-        internal abstract bool CanCreateLineBefore(ITableElement CurrentItem);
-        internal abstract bool CanCreateHeaderLine(ITableElement CurrentItem);
-        internal abstract bool CanCreateHeaderLineBefore(ITableElement CurrentItem);
+        internal virtual int GetGroupIsn(ITableElement o) { return 0; }
+        internal virtual bool IsGroupItem(Object o) { return false; }
+        internal virtual ITableElement CreateGroupHeaderLine(InsertLocation insertLocation, ITableElement o) { return null; }
+        internal virtual ITableElement CreateLine(InsertLocation insertLocation, ITableElement o) { return CreateLine((Object)o, 0); }
+        internal virtual bool CanCreateLine(ITableElement CurrentItem) { return false; }
+        internal virtual bool CanDeleteLine(ITableElement CurrentItem) { return false; }
+        internal virtual bool CanCreateLineBefore(ITableElement CurrentItem) { return false; }
+        internal virtual bool CanCreateHeaderLine(ITableElement CurrentItem) { return false; }
+        internal virtual bool CanCreateHeaderLineBefore(ITableElement CurrentItem) { return false; }
         internal abstract bool CanEditItem(ITableElement CurrentItem);
         internal abstract bool CanExecuteChecker(ITableElement CurrentItem);
         internal abstract bool ValidateFieldData(ITableElement item, string fieldIndex, object newValue, out string errorMessage);
