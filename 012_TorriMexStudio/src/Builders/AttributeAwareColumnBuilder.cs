@@ -18,6 +18,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
+using DataGrid = System.Windows.Controls.DataGrid;
 using System.Windows.Data;
 
 namespace TorriMex.Studio.Builders

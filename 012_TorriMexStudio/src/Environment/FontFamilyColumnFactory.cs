@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
+using DataGrid = System.Windows.Controls.DataGrid;
 using System.Windows.Data;
 using TorriMex.Common.Controls.DataGrid;
 using TorriMex.Common.Controls.DataGrid.ColumnTypes;

@@ -43,6 +43,9 @@ namespace TorriMex.Studio.Forms
 		public abstract bool CommitEdit();
 		protected abstract bool CancelEdit();
 		protected abstract void CleanMultiSelectionAndSelectCurrentItem();
+		protected abstract void HandleDataContextChange();
+		protected abstract void HandleItemExpansionChange(object item);
+		protected abstract void MoveFocusToCurrentItem();
 
 		public abstract ItemsControl ItemsControl
 		{
@@ -769,7 +772,7 @@ namespace TorriMex.Studio.Forms
             }
         }
 
-        public override void ExecuteChecker(Validation.CheckerResults.ICheckerResultNode currentResultsNode, List<NavigationHintBase> navigationHints, bool checkToEnd)
+        public override void ExecuteChecker(TorriMex.Studio.Validation.CheckerResults.ICheckerResultNode currentResultsNode, List<NavigationHintBase> navigationHints, bool checkToEnd)
         {
             IList selectedItems;
             // A normal run checks the multi-selection; a run to the end checks every item from the

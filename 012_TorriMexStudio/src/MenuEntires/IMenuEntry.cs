@@ -8,8 +8,6 @@ namespace TorriMex.Studio.MenuEntires
     using TorriMex.Studio.Builders;
     using TorriMex.Studio.Program;
     using TorriMex.Studio.Utils;
-    using com.torrimex.clientrt;
-    using com.torrimex.MgMenu;
 
     /// <summary>
     /// A menu row shown in a table; its attributes map properties to grid columns.

@@ -44,6 +44,20 @@ namespace TorriMex.Studio.Project {
         public Program.ProgramFactory ProgramsFactory { get; private set; }
 
         // Methods
+		public ComponentBase() {
+			elementManagers = new Dictionary<ObjectKey, ElementManager>();
+			OpenTasks = new Dictionary<TaskId, Task>();
+			// Item details are loaded by the item's repository the first time they are asked for.
+			OnDemandCacheItems = new OnDemandCache<ItemObjectKey, object>(
+				(ItemObjectKey key, out object item) => GetElementManager(key.DllObjectType).GetItemDetails(key.Isn, out item));
+			// The classes whose models hold forms and controls.
+			modelClasses = new[] { ModelClass.GUI_0, ModelClass.GUI_1, ModelClass.TEXT, ModelClass.RICH_CLIENT, ModelClass.WEB_CLIENT,
+				ModelClass.GUI_FRAMESET, ModelClass.BROWSER, ModelClass.MERGE_FORM, ModelClass.ROOT_GUI_0 };
+			TaskHeaderFactory = new TaskHeaderFactory();
+			ProgramsFactory = new Program.ProgramFactory(this);
+			TaskPath = new Program.TaskPath();
+		}
+
 		protected override void ConvertFromDllElement(COMPONENT_BASE dllElement) {
 			ComponentGlobalIsn = dllElement.ComponentGlobalIsn;
 		}

@@ -321,5 +321,45 @@ namespace TorriMex.Studio.Project
             // pointer.
             Marshal.FreeCoTaskMem(dllElement.Storage);
         }
+
+        /// <summary>
+        /// Writes the fields back to the native item. The strings are CoTaskMem allocations owned by
+        /// the holder of dllElement; the Storage block is not written back.
+        /// </summary>
+        protected override void ConvertToDllElement(StudioDllWrapper.FM_ITEM dllElement)
+        {
+            dllElement.isn              = Isn;
+            dllElement.useCount         = UseCount;
+            dllElement.Init             = Init;
+            dllElement.Name             = Marshal.StringToCoTaskMemAnsi(Name);
+            dllElement.Welcome          = Marshal.StringToCoTaskMemAnsi(Welcome);
+            dllElement.fromVersion      = FromVersion;
+            dllElement.toVersion        = ToVersion;
+            dllElement.fmFlags          = FileInfoFlags;
+            dllElement.sqlFlags         = SQLFlags;
+            dllElement.isamFlags        = ISAMFlags;
+            dllElement.defFlags         = DefFlags;
+            dllElement.maxFields        = MaxFields;
+            dllElement.maxKeys          = MaxKeys;
+            dllElement.maxSegments      = MaxSegments;
+            dllElement.maxKeySegments   = MaxKeySegments;
+            dllElement.maxAlphaLen      = MaxAlphaLen;
+            dllElement.maxKeyLen        = MaxKeyLen;
+            dllElement.maxRecordLen     = MaxRecordLen;
+            dllElement.maxFixedLen      = MaxFixedLen;
+            dllElement.maxCTLRecordLen  = MaxCTLRecordLen;
+            dllElement.maxNestedTrans   = MaxNestedTrans;
+            dllElement.maxBlobs         = MaxBlobs;
+            dllElement.maxBlobSize      = MaxBlobSize;
+            dllElement.maxObjectNameLen = MaxObjectNameLen;
+            dllElement.UserFlags        = UserFlags;
+            dllElement.MaxConnections   = MaxConnections;
+            dllElement.IsolationLevel   = IsolationLevel;
+            dllElement.LogLevel         = LogLevel;
+            dllElement.DecimalSeparator = DecimalSeparator;
+            dllElement.Language         = Language;
+            dllElement.DateMode         = DateMode;
+            dllElement.orderTbl         = Marshal.StringToCoTaskMemAnsi(OrderTbl);
+        }
 	}
 }

@@ -7,7 +7,7 @@ namespace TorriMex.Studio.Project
     public class MainComponent : ComponentBase
     {
         //methods of manager - for the saving possibility
-        public override void SaveElementManagers()
+        public void SaveElementManagers()
         {
             // Managers are saved in turn; an exception from one stops the rest.
             foreach (ElementManager mgr in elementManagers.Values)
@@ -17,7 +17,7 @@ namespace TorriMex.Studio.Project
         }
         
         //methods of manager - for the reload possibility
-        public override void ReloadElementManagers()
+        public void ReloadElementManagers()
         {
             foreach (ElementManager mgr in elementManagers.Values)
             {
@@ -27,7 +27,7 @@ namespace TorriMex.Studio.Project
         
 
         //methods of manager - for the refresh possibility only
-        public override void RefreshElementManagers()
+        public void RefreshElementManagers()
         {
             foreach (ElementManager mgr in elementManagers.Values)
             {
@@ -61,7 +61,7 @@ namespace TorriMex.Studio.Project
         }
 
      
-        public override void ReloadMainProgram()
+        public void ReloadMainProgram()
         {
             // With no main program, nothing is reloaded.
             if (MainProgram != null)

@@ -47,9 +47,6 @@ using TorriMex.Studio.Repositories.Tables.DB.PickLists;
 using TorriMex.Studio.Utils;
 using SeldaNex;
 using com.torrimex.util;
-using drDataType = TorriMex.Common.ModelsEnums.MagicDataType;
-using drDataValueFormat = TorriMex.Common.ModelsEnums.ValueFormat;
-using drPictureControlType = TorriMex.Common.ModelsEnums.PictureControlType;
 #endregion
 /// <summary>
 /// This component exposes the following features:

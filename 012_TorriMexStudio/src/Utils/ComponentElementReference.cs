@@ -361,6 +361,16 @@ namespace TorriMex.Studio.Utils
             ReferencedElementKey.ConvertToDllElement(ref dllData);
         }
 
+        ///<summary> Return a pointer to COMPLEX_ISN; the caller frees it with Marshal.FreeCoTaskMem </summary>
+        public override IntPtr MarshalKey()
+        {
+            var complexIsn = new StudioDllWrapper.COMPLEX_ISN();
+            ConvertToDllElement(ref complexIsn);
+            var ptr = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(System.Runtime.InteropServices.Marshal.SizeOf(complexIsn));
+            System.Runtime.InteropServices.Marshal.StructureToPtr(complexIsn, ptr, false);
+            return ptr;
+        }
+
         public override int GetHashCode()
         {
             return ReferencedElementKey.GetHashCode();

@@ -14,7 +14,6 @@ using TorriMex.Studio.Property;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Bridge;
-using File = TorriMex.Studio.Utils.File;
 using TorriMex.Studio.Program;
 
 namespace TorriMex.Studio.Utils.Converters

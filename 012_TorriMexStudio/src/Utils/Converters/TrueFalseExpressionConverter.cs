@@ -11,7 +11,6 @@ using TorriMex.Studio.Property;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Bridge;
-using File = TorriMex.Studio.Utils.File;
 using TorriMex.Studio.Controls;
 using Task = TorriMex.Studio.Program.Task;
 
