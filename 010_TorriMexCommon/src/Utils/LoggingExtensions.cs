@@ -87,6 +87,16 @@ namespace TorriMex.Common.Utils
         }
 
         /// <summary>
+        /// Logs the outcome of an operation: at debug level when it succeeded, at error level when it
+        /// failed.
+        /// </summary>
+        public static void LogBooleanResult(this ILog log, bool result, string format, params object[] args)
+        {
+            string message = (args == null || args.Length == 0) ? format : string.Format(format, args);
+            log.LogMessage(result ? Level.Debug : Level.Error, "{0}: {1}", message, result ? "succeeded" : "failed");
+        }
+
+        /// <summary>
         /// Logs a separator line.
         /// </summary>
         public static void LogSeparator(this ILog log, Level level = null)

@@ -9,6 +9,7 @@ using TorriMex.Studio.Environment;
 using TorriMex.Studio.Program.Expressions.QuickExpression;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Utils;
+using Localization = TorriMex.Studio.Utils.Localization;
 using TorriMex.Studio.Utils.Converters;
 using TorriMex.Studio.Validation;
 using System;
@@ -169,7 +170,7 @@ namespace TorriMex.Studio.Builders
                             case ControlTypes.TextBox:
                                 // A plain TextBox column has no zoom. Any other zoom type switches
                                 // to a zoomable column.
-                                if (columnInfo.ControlZoomInfo == ZoomType.None)
+                                if (columnInfo.ControlZoomInfo == ZoomType.Undefined)
                                 {
                                     column = new TextColumn { Binding = binding };
 
@@ -241,7 +242,7 @@ namespace TorriMex.Studio.Builders
                                 break;
                             // A TextBlock column is always read-only, whatever the project mode.
                             case ControlTypes.TextBlock:
-                                if (columnInfo.ControlZoomInfo == ZoomType.None)
+                                if (columnInfo.ControlZoomInfo == ZoomType.Undefined)
                                 {
                                     column = new TextColumn { Binding = binding };
                                     ((TextColumn)column).IsReadOnly = true;
@@ -417,7 +418,7 @@ namespace TorriMex.Studio.Builders
             }
 
             // Add extra width when there is zoom label (+ 22 width for ocon width in the designer
-            if (columnInfo.ControlZoomInfo != ZoomType.None)
+            if (columnInfo.ControlZoomInfo != ZoomType.Undefined)
             {
                 // Infinity plus 22 stays infinity, so unbounded columns stay unbounded.
                 maxWidth += 22;

@@ -84,7 +84,7 @@ namespace TorriMex.Studio.Builders
         }
 
         /// <summary>
-        /// ZoomType.None gives a plain text column. Any other value adds a zoom button and 22
+        /// ZoomType.Undefined gives a plain text column. Any other value adds a zoom button and 22
         /// pixels to the text column's maximum width.
         /// </summary>
         public ZoomType ControlZoomInfo { get; set; }

@@ -2,6 +2,7 @@ using System.Windows;
 using TorriMex.Common;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.Expressions;
+using Expression = TorriMex.Studio.Program.Expressions.Expression;
 
 namespace TorriMex.Studio.Controls
 {

@@ -20,7 +20,7 @@ namespace TorriMex.Studio.DataElement
         public FreeItemDelegate FreeItemDelegate { private get; set; }
         public InitItemDelegate InitItemDelegate { private get; set; }
 
-        public DataElementCollection(CreateNewDelegate<IDataElement> createNew, ILog log, SetDirtyDelegate setDirtyDelegate)
+        public DataElementCollection(CreateNewDelegate<IDataElement> createNew, ILog log, SetDirtyDelegate setDirtyDelegate = null)
             : base(createNew, log)
         {
             this.setDirtyDelegate = setDirtyDelegate;

@@ -16,7 +16,7 @@ namespace TorriMex.Studio.DataElement
         private Dictionary<Int32, TValue> dictionary = new Dictionary<Int32, TValue>();
 
         public DataElementDictionary(CreateNewDelegate<IDataElement> createNew,
-          log4net.ILog log, object marshalingData)
+          log4net.ILog log, object marshalingData = null)
             : base(createNew, log, marshalingData)
         {
         }

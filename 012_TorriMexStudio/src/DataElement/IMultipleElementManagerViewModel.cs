@@ -18,7 +18,7 @@ namespace TorriMex.Studio.DataElement
     /// Contract for a view model that edits a table-style element list, adding line insert, delete
     /// and move, validation and persistence on top of the indexed view.
     /// </summary>
-    public interface IMultipleElementManagerViewModel : IIndexedCollectionView,IPersistDocData
+    public interface IMultipleElementManagerViewModel : IIndexedCollectionView, IHierarchyView, IEditableCollectionView, IGroupsNavigator, IPersistDocData
     {
         /// <summary>
         /// Raised before a collection change; paired with AfterChange so listeners can bracket one

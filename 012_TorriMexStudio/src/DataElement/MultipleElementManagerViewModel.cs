@@ -75,7 +75,7 @@ namespace TorriMex.Studio.DataElement
         public IList ItemsFromCurrent()
         {
             var itemsFromCurrent = new ArrayList();
-            var enumerator = GetHierarchyEnumerator(x => true, CurrentItem);
+            var enumerator = GetHierarchyEnumerator(x => true, CurrentItem, false);
 
             // The enumerator is positioned on the current item when created, so that item is added
             // before MoveNext; every later item follows in hierarchy order.
@@ -467,7 +467,7 @@ namespace TorriMex.Studio.DataElement
                 {
                     //we're inserting before first hierarchy item (e.g. a group). 
                     //after that group, the first line of the previous block should be inserted (not at its end)
-                    parentItem = FindNextGroup(parentItem, previousGroup: true) ?? RootItem;
+                    parentItem = FindNextGroup(parentItem, bSearchBackwards: true) ?? RootItem;
                     insertionPos = parentItem.Children.IndexOf(currentHierItem);
                     // Still -1 means the root was reached with no previous group, so the line is
                     // inserted at the very start; switching to AfterCurrentItem turns position -1

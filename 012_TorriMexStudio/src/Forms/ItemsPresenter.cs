@@ -92,7 +92,7 @@ namespace TorriMex.Studio.Forms
 			DataContextChanged += new DependencyPropertyChangedEventHandler(This_DataContextChanged);
 
 			// This binding to a dummy command allows us to control this command by setting this Binding.CanDoExecute we defined.
-			CommandBinding beginEditCommandBinding = new CommandBinding(DataGrid.BeginEditCommand, BeginEditCommand_Executed, BeginEditCommand_CanExecute);
+			CommandBinding beginEditCommandBinding = new CommandBinding(System.Windows.Controls.DataGrid.BeginEditCommand, BeginEditCommand_Executed, BeginEditCommand_CanExecute);
 			CommandBindings.Add(beginEditCommandBinding);
 		}
 		#endregion

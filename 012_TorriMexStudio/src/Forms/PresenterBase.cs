@@ -251,7 +251,7 @@ namespace TorriMex.Studio.Forms
             if (Zoomable.GetZoomType(element) != null)
             {
                 var result = (ZoomType)Zoomable.GetZoomType(element);
-                if (result != ZoomType.None)
+                if (result != ZoomType.Undefined)
                 {
                     return result;
                 }

@@ -45,6 +45,7 @@ using TorriMex.Studio.Repositories.Programs;
 using TorriMex.Studio.Repositories.Tables;
 using TorriMex.Studio.Repositories.Tables.DB.PickLists;
 using TorriMex.Studio.Utils;
+using Localization = TorriMex.Studio.Utils.Localization;
 using SeldaNex;
 using com.torrimex.util;
 #endregion

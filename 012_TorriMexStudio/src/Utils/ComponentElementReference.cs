@@ -17,6 +17,7 @@ using TorriMex.Studio.Repositories.Programs;
 using TorriMex.Studio.Repositories.Tables;
 using TorriMex.Studio.Validation;
 using StudioDllWrapper = TorriMex.Studio.Bridge.StudioDllWrapper;
+using Component = TorriMex.Studio.Project.Component;
 
 
 namespace TorriMex.Studio.Utils
