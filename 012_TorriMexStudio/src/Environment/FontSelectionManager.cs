@@ -44,7 +44,7 @@ namespace TorriMex.Studio.Environment
         /// </summary>
         internal override int GetGroupIsn(ITableElement o)
         {
-            throw new System.NotImplementedException();
+            return 0;
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace TorriMex.Studio.Environment
         /// <returns>the new created header, null in case of failure</returns>
         internal override ITableElement CreateGroupHeaderLine(InsertLocation insertLocation, ITableElement o)
         {
-            throw new System.NotImplementedException();
+            return null;
         }
 
         /// <summary>

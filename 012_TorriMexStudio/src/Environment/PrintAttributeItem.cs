@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Utils;
@@ -45,7 +46,10 @@ namespace TorriMex.Studio.Environment
 
         protected override void ConvertToDllElement(Bridge.StudioDllWrapper.PrintAttributeItem dllElement)
         {
-            throw new System.NotImplementedException();
+            dllElement.isn = Isn;
+            dllElement.name = Marshal.StringToCoTaskMemAnsi(Name);
+            dllElement.commandList = Marshal.StringToCoTaskMemAnsi(CommandList);
+            dllElement.color = Color;
         }
     }
 }

@@ -29,7 +29,7 @@ namespace TorriMex.Studio.Environment
         /// </summary>
         internal override int GetGroupIsn(ITableElement o)
         {
-            throw new System.NotImplementedException();
+            return 0;
         }
 
         internal override bool IsGroupItem(Object o)
@@ -46,7 +46,7 @@ namespace TorriMex.Studio.Environment
         /// <returns>the new created header, null in case of failure</returns>
         internal override ITableElement CreateGroupHeaderLine(InsertLocation insertLocation, ITableElement o)
         {
-            throw new System.NotImplementedException();
+            return null;
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace TorriMex.Studio.Environment
         /// <returns>the new created line, null in case of failure</returns>
         internal override ITableElement CreateLine(InsertLocation insertLocation, ITableElement o)
         {
-            throw new System.NotImplementedException();
+            return null;
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace TorriMex.Studio.Environment
 
         public override void CommitChanges(object currentEdit)
         {
-            throw new NotImplementedException();
+            UpdateElement(DataElementCollection.Handle, currentEdit as IDataElement);
         }
 
         internal override Type ElementType

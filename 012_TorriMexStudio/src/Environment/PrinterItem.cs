@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Utils;
@@ -54,7 +55,12 @@ namespace TorriMex.Studio.Environment
         /// <param name="dllElement">structure for holding marshalled data.</param>
         protected override void ConvertToDllElement(Bridge.StudioDllWrapper.PrinterItem dllElement)
         {
-            throw new System.NotImplementedException();
+            dllElement.isn = Isn;
+            dllElement.name = Marshal.StringToCoTaskMemAnsi(Name);
+            dllElement.queue = Marshal.StringToCoTaskMemAnsi(Queue);
+            dllElement.attributeName = Marshal.StringToCoTaskMemAnsi(AttributeName);
+            dllElement.translationName = Marshal.StringToCoTaskMemAnsi(TranslationName);
+            dllElement.lines = Lines;
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
@@ -50,7 +51,9 @@ namespace TorriMex.Studio.Environment
 
         protected override void ConvertToDllElement(StudioDllWrapper.ServiceItem dllElement)
         {
-            throw new System.NotImplementedException();
+            dllElement.isn = Isn;
+            dllElement.name = Marshal.StringToCoTaskMemAnsi(Name);
+            dllElement.serverName = Marshal.StringToCoTaskMemAnsi(Server);
         }
     }
 }

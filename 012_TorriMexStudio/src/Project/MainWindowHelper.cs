@@ -261,7 +261,7 @@ namespace TorriMex.Studio.Project {
             return string.Empty;
         }
 
-        public static IEnumerable<IntPtr> FindWindowsWithText(IntPtr parentHwnd, string titleText) {
+        public static List<IntPtr> FindWindowsWithText(IntPtr parentHwnd, string titleText) {
             List<IntPtr> windows = new List<IntPtr>();
 
             NativeWindowCommon.EnumWindows(delegate(IntPtr hWnd, IntPtr param) {

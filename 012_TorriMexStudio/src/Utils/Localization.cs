@@ -62,7 +62,7 @@ namespace TorriMex.Studio.Utils
             return value.ToString();
         }
 
-        public static String GetLocalizedDescription(Object enumValue)
+        public static String GetLocalizedDescription(this Object enumValue)
         {
             return GetLocalizedDescription(enumValue, false);
         }   
@@ -70,7 +70,7 @@ namespace TorriMex.Studio.Utils
         // When removeKeyboardShortCutChar is true, removes the '_' char from the description,
         // so that the string  can be used to store in the KeyboardEditor as a key.
         // the keyboard editor replaces the '_' char with '&' char.
-        public static String GetLocalizedDescription(Object enumValue, bool removeKeyboardShortCutChar)
+        public static String GetLocalizedDescription(this Object enumValue, bool removeKeyboardShortCutChar)
         {
             // First throws if no public static field equals the value, e.g. for an undefined
             // numeric enum value or combined flags.

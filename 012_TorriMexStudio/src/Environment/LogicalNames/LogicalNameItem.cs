@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
@@ -51,12 +52,14 @@ namespace TorriMex.Studio.Environment.LogicalNames
         {
             // Always 0, whatever row this is, because the logical names table has a single header.
             get { return 0; }
-            set { throw new System.NotImplementedException(); }
+            set { } // the single header never changes
         }
 
         protected override void ConvertToDllElement(StudioDllWrapper.LogicalNameItem dllElement)
         {
-            throw new System.NotImplementedException();
+            dllElement.isn = Isn;
+            dllElement.name = Marshal.StringToCoTaskMemAnsi(Name);
+            dllElement.translation = Marshal.StringToCoTaskMemAnsi(Translation);
         }
     }
 }

@@ -8,8 +8,8 @@ namespace TorriMex.Studio.Environment.LogicalNames
 {
     /// <summary>
     /// Read-only manager over the environment's logical names. Every Can query and
-    /// ValidateFieldData accept nothing to change. The create, group and commit members throw, so
-    /// they must stay unreachable while those queries return false.
+    /// ValidateFieldData accept nothing to change. The list is flat and creates no lines; a commit
+    /// writes the item back to the engine.
     /// </summary>
     internal class LogicalNamesManager : MultipleElementManager
     {
@@ -23,7 +23,7 @@ namespace TorriMex.Studio.Environment.LogicalNames
 
         internal override int GetGroupIsn(ITableElement o)
         {
-            throw new NotImplementedException();
+            return 0;
         }
 
         internal override bool IsGroupItem(object o)
@@ -33,12 +33,12 @@ namespace TorriMex.Studio.Environment.LogicalNames
 
         internal override ITableElement CreateGroupHeaderLine(InsertLocation insertLocation, ITableElement o)
         {
-            throw new NotImplementedException();
+            return null;
         }
 
         internal override ITableElement CreateLine(InsertLocation insertLocation, ITableElement o)
         {
-            throw new NotImplementedException();
+            return null;
         }
 
         internal override bool CanCreateLine(ITableElement CurrentItem)
@@ -91,7 +91,7 @@ namespace TorriMex.Studio.Environment.LogicalNames
 
         public override void CommitChanges(object currentEdit)
         {
-            throw new NotImplementedException();
+            UpdateElement(DataElementCollection.Handle, currentEdit as IDataElement);
         }
     }
 

@@ -1,4 +1,5 @@
 using TorriMex.Studio.Environment;
+using com.torrimex.unipaas.management;
 using System;
 using System.Windows.Data;
 using System.Windows.Media;
