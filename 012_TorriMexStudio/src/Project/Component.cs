@@ -92,7 +92,7 @@ namespace TorriMex.Studio.Project
 				// An item with ObjectIsn 1 is never added to the exposed programs.
 				if (compObject.ObjectIsn != 1)
 				{
-					DataElementBase taskHeader = ProgramsRepository.GetByIsn(compObject.ObjectIsn);
+					TaskHeader taskHeader = ProgramsRepository.GetByIsn(compObject.ObjectIsn);
 					dataElementCollection.Items.Add(taskHeader);
 				}
 			}
