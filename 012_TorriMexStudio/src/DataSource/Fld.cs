@@ -43,7 +43,7 @@ namespace TorriMex.Studio.DataSource
         /// Fields with a model (Isn &gt; 0) are limited to the four attributes above.
         /// </summary>
         private static readonly StorageAttributeType[] basicStorageAttributes =
-            ((StorageAttributeType[])Enum.GetValues(typeof(StorageAttributeType))).Remove(StorageAttributeType.MODEL);
+            Array.FindAll((StorageAttributeType[])Enum.GetValues(typeof(StorageAttributeType)), attribute => attribute != StorageAttributeType.MODEL);
 
         #endregion fields
 
@@ -538,7 +538,7 @@ namespace TorriMex.Studio.DataSource
 
         public bool DbFldKeyable(int db, int fldstorage, long fldLength)
         {
-            FMInfo fmInfo = ProjectManager.Instance.FMInfoManager.FMInfoCollection[db];
+            FMInfo fmInfo = (FMInfo)ProjectManager.Instance.FMInfoManager.FMInfoCollection[db];
             // The long length is narrowed to int before the comparisons, so a value above
             // int.MaxValue wraps around before it is tested.
             var fldLengthInt = (int)fldLength;
@@ -582,7 +582,7 @@ namespace TorriMex.Studio.DataSource
 
         public bool DbFldStorage(int db)
         {
-            FMInfo fmInfo = ProjectManager.Instance.FMInfoManager.FMInfoCollection[db];
+            FMInfo fmInfo = (FMInfo)ProjectManager.Instance.FMInfoManager.FMInfoCollection[db];
             long toStore, keyLen;
             int orderTblLen = fmInfo.OrderTbl.Length;
             Storage newStorageType = this.PropList.Storage;
@@ -698,7 +698,7 @@ namespace TorriMex.Studio.DataSource
 
         public ObservableCollection<ChoiceOption> FieldStorageOptions()
         {
-            FMInfo fmi = ProjectManager.Instance.FMInfoManager.FMInfoCollection[(int)Dbh.Db];
+            FMInfo fmi = (FMInfo)ProjectManager.Instance.FMInfoManager.FMInfoCollection[(int)Dbh.Db];
 
             var storageList = new System.Collections.Generic.List<Storage>();
             int storageID = 0;

@@ -203,7 +203,11 @@ namespace TorriMex.Studio.Property
     CtrlWebClientSubform,
     CtrlWebClientTable,
     CtrlWebClientTab,
-    CtrlWebClientColumn
+    CtrlWebClientColumn,
+    /// <summary>
+    /// A list made of data properties only, with no virtual properties; no engine model has it.
+    /// </summary>
+    DataProperties
   };
 // ReSharper restore InconsistentNaming
 

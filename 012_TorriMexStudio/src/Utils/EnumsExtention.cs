@@ -9,27 +9,26 @@ namespace TorriMex.Studio.Utils
             // Every range test here depends on the declaration order of ModelType. Inserting or
             // reordering members silently changes which types count as controls. Types outside
             // these ranges must be listed one by one.
-            return (modelType >= Property.ModelType.CtrlGui0_PW && modelType <= Property.ModelType.CtrlBrowserActivex)
+            return (modelType >= Property.ModelType.CtrlGui0Radio && modelType <= Property.ModelType.CtrlBrowserText)
                 || (modelType == Property.ModelType.CtrlBrowserHyperText || modelType == Property.ModelType.CtrlGui0Tree || modelType == Property.ModelType.CtrlGui0Activex)
-                || (modelType >= Property.ModelType.CtrlRichClient_PW && modelType <= Property.ModelType.CtrlRichClientDotnet)
-                || (modelType >= Property.ModelType.CtrlFuncFloatTime_PW && modelType <= Property.ModelType.CtrlTaskChoiceLine)
+                || (modelType >= Property.ModelType.CtrlRichClientEdit && modelType <= Property.ModelType.CtrlRichClientDotnet)
                 || (modelType == Property.ModelType.CtrlGui0Dotnet || modelType == Property.ModelType.CtrlGui0Browser)
-                || (modelType >= Property.ModelType.CtrlWebClient_PW && modelType <= Property.ModelType.CtrlWebClientActivex);
+                || (modelType >= Property.ModelType.CtrlWebClientLine && modelType <= Property.ModelType.CtrlWebClientColumn);
         }
 
         public static bool IsRichClientCtrl(this TorriMex.Studio.Property.ModelType modelType)
         {
-            // The range covers rich client controls declared between _PW and Dotnet. RichEdit and
+            // The range covers rich client controls declared between Edit and Dotnet. RichEdit and
             // RichText are checked separately because the range need not include them.
-            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlRichClient_PW && modelType <= TorriMex.Studio.Property.ModelType.CtrlRichClientDotnet)
+            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlRichClientEdit && modelType <= TorriMex.Studio.Property.ModelType.CtrlRichClientDotnet)
                   || (modelType == Property.ModelType.CtrlRichClientRichEdit || modelType == Property.ModelType.CtrlRichClientRichText)
                   || (modelType == TorriMex.Studio.Property.ModelType.CtrlRichClientDotnet);
         }
         public static bool IsWebClientCtrl(this TorriMex.Studio.Property.ModelType modelType)
         {
             // Membership is purely positional, so a new web client control must be declared
-            // between _PW and Activex to be recognised.
-            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlWebClient_PW && modelType <= TorriMex.Studio.Property.ModelType.CtrlWebClientActivex);
+            // between Line and Column to be recognised.
+            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlWebClientLine && modelType <= TorriMex.Studio.Property.ModelType.CtrlWebClientColumn);
         }
         public static bool IsTaskRuleLogicUnit(this TorriMex.Studio.Property.ModelType modelType)
         {
@@ -95,9 +94,9 @@ namespace TorriMex.Studio.Utils
         }
         public static bool IsBrowserCtrl(this TorriMex.Studio.Property.ModelType modelType)
         {
-            // The range covers browser controls declared between _PW and Activex, and HyperText is
+            // The range covers browser controls declared between Radio and Text, and HyperText is
             // added by name. Keep the enum order in mind when adding browser types.
-            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlBrowser_PW && modelType <= TorriMex.Studio.Property.ModelType.CtrlBrowserActivex)
+            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlBrowserRadio && modelType <= TorriMex.Studio.Property.ModelType.CtrlBrowserText)
             || (modelType == Property.ModelType.CtrlBrowserHyperText);
         }
         public static bool IsBrowser(this TorriMex.Studio.Property.ModelType modelType)
@@ -106,9 +105,9 @@ namespace TorriMex.Studio.Utils
         }
         public static bool IsGui0Ctrl(this TorriMex.Studio.Property.ModelType modelType)
         {
-            // The range covers Gui0 controls up to Activex, and the types named after it are
+            // The range covers Gui0 controls up to RichEdit, and the types named after it are
             // accepted wherever they sit in the enum.
-            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlGui0_PW && modelType <= TorriMex.Studio.Property.ModelType.CtrlGui0Activex)
+            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlGui0Radio && modelType <= TorriMex.Studio.Property.ModelType.CtrlGui0RichEdit)
                   || (modelType == Property.ModelType.CtrlGui0Tree)
                   || (modelType == Property.ModelType.CtrlGui0Activex)
                   || (modelType == Property.ModelType.CtrlGui0Subform)
@@ -117,8 +116,8 @@ namespace TorriMex.Studio.Utils
         }
         public static bool IsGui1Ctrl(this TorriMex.Studio.Property.ModelType modelType)
         {
-            // Gui1 controls are recognised only when declared between _PW and Table.
-            return modelType >= TorriMex.Studio.Property.ModelType.CtrlGui1_PW && modelType <= TorriMex.Studio.Property.ModelType.CtrlGui1Table;
+            // Gui1 controls are recognised only when declared between Static and RichEdit.
+            return modelType >= TorriMex.Studio.Property.ModelType.CtrlGui1Static && modelType <= TorriMex.Studio.Property.ModelType.CtrlGui1RichEdit;
         }
         public static bool IsGui(this TorriMex.Studio.Property.ModelType modelType)
         {
@@ -135,8 +134,8 @@ namespace TorriMex.Studio.Utils
         }
         public static bool IsTextCtrl(this TorriMex.Studio.Property.ModelType modelType)
         {
-            // Text controls are recognised only when declared between _PW and Static.
-            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlText_PW && modelType <= TorriMex.Studio.Property.ModelType.CtrlTextStatic);
+            // Text controls are recognised only when declared between Static and Line.
+            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlTextStatic && modelType <= TorriMex.Studio.Property.ModelType.CtrlTextLine);
         }
         public static bool IsStatic(this TorriMex.Studio.Property.ModelType modelType)
         {
