@@ -211,7 +211,11 @@ namespace TorriMex.Studio.Property
     /// </summary>
     FormNotInUse,
     CtrlFuncFloatTime_PW,
-    CtrlTaskChoiceLine
+    CtrlTaskChoiceLine,
+    /// <summary>
+    /// A list made of data properties only, with no virtual properties; no engine model has it.
+    /// </summary>
+    DataProperties
   };
 // ReSharper restore InconsistentNaming
 
