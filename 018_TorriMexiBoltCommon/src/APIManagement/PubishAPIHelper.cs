@@ -1,4 +1,5 @@
 using TorriMex.Studio.Forms;
+using CommandType = TorriMex.Studio.Forms.CommandType;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,7 +18,6 @@ using TorriMex.iBolt;
 using Torrimex.iBolt.Common;
 using Torrimex.iBolt.Common.Help;
 using TorriMex.Common.Controls.DataGrid;
-using Torrimex.iBolt.Common.APIManagement.Enum;
 using System.Data;
 using System.Threading;
 using Torrimex.iBolt.Common.Help;

@@ -142,7 +142,7 @@ namespace Torrimex.iBolt.Common.AddOnConnector
         [XmlElement("RS_HELP")]
         public List<RS_Help> HelpersCollection { get; set; }
         [XmlElement("Property")]
-        public List<RS_Property_Definition> PropertiesDefinitionCollection { get; set; }
+        public List<EnvironmentEditorLib.DataFileHelpers.RS_Property_Definition> PropertiesDefinitionCollection { get; set; }
         /// <summary>
         /// Initialize replaces any value read from XML with the adaptor's key bytes.
         /// </summary>

@@ -40,7 +40,7 @@ namespace Torrimex.iBolt.Common.AssemblyHandler
             return null;
         }
 
-        public static object CreateInstance(Assembly assemblyInstance, string instanceClassName, object[] args)
+        public static object CreateInstance(Assembly assemblyInstance, string instanceClassName, object[] args = null)
         {
             {
                 try

@@ -15,8 +15,6 @@ namespace Torrimex.iBolt.Common.Interfaces
 
     public interface IComponentExpressionContainer { }
 
-    public interface IComponentValidationStudio { }
-
     public interface IComponentFindReference { }
 
     public interface IComponentTextSearch { }

@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Data;
 using TorriMex.Common;
 using TorriMex.Common.Utils;
-using Torrimex.iBolt.Common.Properties;
 
 namespace Torrimex.iBolt.Common.Presentation
 {

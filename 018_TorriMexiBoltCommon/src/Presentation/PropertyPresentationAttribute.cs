@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Resources;
 using System.Windows.Data;
 using TorriMex.Common;
-using Torrimex.iBolt.Common.Properties;
 
 
 namespace Torrimex.iBolt.Common.Presentation

@@ -1,4 +1,5 @@
 using TorriMex.Studio.Forms;
+using CommandType = TorriMex.Studio.Forms.CommandType;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -10,7 +10,6 @@ using System.Windows.Shapes;
 using Torrimex.iBolt.Common.Controls.Windows;
 using Torrimex.iBolt.Common.StudioError;
 using Torrimex.iBolt.Common;
-using TorriMex.Common.Controls.DataGrid.Columns;
 using TorriMex.Common.Controls.DataGrid.ColumnTypes;
 using TorriMex.Common.Controls.DataGrid;
 using Torrimex.iBolt.Common.Controls;

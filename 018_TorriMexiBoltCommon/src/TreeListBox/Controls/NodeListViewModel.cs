@@ -18,12 +18,28 @@ namespace Torrimex.iBolt.Common.TreeListBox.Controls
         public event Action Collapsed;
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public NodeListViewModel(int hierarchyLevel)
+        public NodeListViewModel()
         {
-            HierarchyLevel = hierarchyLevel;
+            children.CollectionChanged += (s, e) =>
+            {
+                if (e.NewItems != null)
+                    foreach (NodeListViewModel child in e.NewItems)
+                        child.Parent = this;
+            };
         }
 
-        public int HierarchyLevel { get; private set; }
+        /// <summary>
+        /// The node whose Children hold this one; null for a root.
+        /// </summary>
+        public NodeListViewModel Parent { get; private set; }
+
+        /// <summary>
+        /// 0 for a root, one more for each level below.
+        /// </summary>
+        public int HierarchyLevel
+        {
+            get { return Parent == null ? 0 : Parent.HierarchyLevel + 1; }
+        }
 
         public ObservableCollection<NodeListViewModel> Children
         {
