@@ -203,7 +203,22 @@ namespace TorriMex.Studio.Property
     CtrlWebClientSubform,
     CtrlWebClientTable,
     CtrlWebClientTab,
-    CtrlWebClientColumn
+    CtrlWebClientColumn,
+
+    // The ends of the ranges that the range tests of PropListBaseExtention use: each names the
+    // first or last member of its run above and adds no value of its own.
+    HelpFirst = HelpInternal,
+    HelpLast = HelpTooltip,
+    FormFirst = FormGui0,
+    FormLast = FormMerge,
+    CtrlFirst = CtrlGui0Radio,
+    CtrlLast = CtrlBrowserText,
+    CtrlMarkupFirst = CtrlBrowserIframe,
+    CtrlMarkupLast = CtrlBrowserOpaque,
+    CtrlRichFirst = CtrlRichClientEdit,
+    CtrlRichLast = CtrlRichClientDotnet,
+    CtrlWebClientFirst = CtrlWebClientLine,
+    CtrlWebClientLast = CtrlWebClientColumn
   };
 // ReSharper restore InconsistentNaming
 

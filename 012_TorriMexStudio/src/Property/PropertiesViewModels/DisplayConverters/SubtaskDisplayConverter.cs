@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using Task = TorriMex.Studio.Program.Task;
 using com.torrimex.util;
 using TorriMex.Studio.Property.PropertiesPresenters;
 using TorriMex.Studio.Utils;

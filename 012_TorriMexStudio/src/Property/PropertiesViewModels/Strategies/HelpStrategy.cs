@@ -1,3 +1,4 @@
+using TorriMex.Studio.Utils;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using TorriMex.Studio.DataElement;

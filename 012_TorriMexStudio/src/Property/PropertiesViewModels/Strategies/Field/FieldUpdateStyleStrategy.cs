@@ -1,3 +1,4 @@
+using com.torrimex.util;
 using TorriMex.Studio.DataSource;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field

@@ -7,7 +7,6 @@ using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Repositories;
 using TorriMex.Studio.Repositories.Models;
 using TorriMex.Studio.Utils;
-using EnumHelper = TorriMex.Studio.Property.PropertiesViewModels.PropertyEditor.EnumHelper;
 using com.torrimex.util;
 using TorriMex.Studio.Program.Forms;
 
@@ -284,7 +283,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
                 }
             }
             else
-                classNameStr = Localization.GetStringByDefaultKey(list.ModelType.ToString());
+                classNameStr = Utils.Localization.GetStringByDefaultKey(list.ModelType.ToString());
 
             // special case for frame control
             // since when it is shown in a containing control, containing control converter takes care of specifying

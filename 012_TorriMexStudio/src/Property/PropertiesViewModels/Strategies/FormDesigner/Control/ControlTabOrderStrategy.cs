@@ -1,3 +1,4 @@
+using TorriMex.Studio.Utils;
 using TorriMex.Studio.Environment;
 using com.torrimex.util;
 

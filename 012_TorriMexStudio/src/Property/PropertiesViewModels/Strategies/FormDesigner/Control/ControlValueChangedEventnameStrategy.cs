@@ -1,3 +1,4 @@
+using TorriMex.Studio.Utils;
 using com.torrimex.util;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control

@@ -498,7 +498,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Tasks.TaskRul
     {
       System.Drawing.Design.UITypeEditor editor = null;
       TriggerClass trigger = taskLine.Break.Trigger;
-      if (trigger.TriggerType.GetZoomType() != ZoomType.NONE)
+      if (trigger.TriggerType.GetZoomType() != Project.ZoomType.Undefined)
         editor = new UIEditors.TriggerClassUIEditor(taskLine, PropType.Trigger);
 
       return editor;

@@ -1,0 +1,15 @@
+namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters
+{
+    /// <summary>
+    /// A field's length, shown and typed as a number of the field's own property list.
+    /// </summary>
+    public class FieldLengthDisplayConverter : Int64Converter
+    {
+        private MagicPropListBase list;
+
+        public FieldLengthDisplayConverter(MagicPropListBase list)
+        {
+            this.list = list;
+        }
+    }
+}
