@@ -8,7 +8,6 @@ using TorriMex.Studio.Project;
 using TorriMex.Studio.Property.ComplexValues;
 using TorriMex.Studio.Property.PropertiesPresenters;
 using TorriMex.Studio.Utils;
-using ComponentAccess = TorriMex.Studio.Project.ComponentAccess;
 using com.torrimex.util;
 using TorriMex.Studio.Forms.Dialog;
 using TorriMex.Studio.Program;

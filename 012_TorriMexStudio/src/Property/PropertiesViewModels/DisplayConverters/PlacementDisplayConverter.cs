@@ -45,20 +45,6 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters
     }
 
     /// <summary>
-    /// An ActiveX field's default value, kept as the engine gives it: shown as text, empty when
-    /// there is none, and stored as the typed text.
-    /// </summary>
-    public class FieldActivexDefaultConverter : StringConverter
-    {
-        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
-        {
-            if (destinationType == typeof(string) && value == null)
-                return String.Empty;
-            return base.ConvertTo(context, culture, value, destinationType);
-        }
-    }
-
-    /// <summary>
     /// A nested property list is opened in its own grid: the row shows the word "Properties"
     /// instead of the list's type name.
     /// </summary>

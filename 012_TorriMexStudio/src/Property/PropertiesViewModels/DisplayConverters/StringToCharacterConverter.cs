@@ -54,15 +54,4 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters
         {
         }
     }
-
-    /// <summary>
-    /// A control's layer, kept in a char: shown and typed as a number.
-    /// </summary>
-    public class LayerDisplayConverter : StringToCharacterConverter
-    {
-        public LayerDisplayConverter()
-            : base(null)
-        {
-        }
-    }
 }

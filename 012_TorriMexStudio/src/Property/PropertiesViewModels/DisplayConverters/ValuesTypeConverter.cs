@@ -6,7 +6,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters
     /// A long property whose drop-down offers a fixed list of usual values; any other number may
     /// still be typed.
     /// </summary>
-    public class ValuesTypeConverter : Int64Converter
+    class ValuesTypeConverter : Int64Converter
     {
         private readonly long[] values;
 

@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using com.torrimex.util;
 
-using ComponentAccess = TorriMex.Studio.Project.ComponentAccess;
 
 
 

@@ -4,7 +4,7 @@ using System.Globalization;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Utils;
 
-namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters
+namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Field
 {
     /// <summary>
     /// A field kept by its isn is shown and typed as its 1-based position among the data source's

@@ -1,9 +1,9 @@
-namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters
+namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Field
 {
     /// <summary>
     /// A field's length, shown and typed as a number of the field's own property list.
     /// </summary>
-    public class FieldLengthDisplayConverter : Int64Converter
+    class FieldLengthDisplayConverter : Int64Converter
     {
         private MagicPropListBase list;
 

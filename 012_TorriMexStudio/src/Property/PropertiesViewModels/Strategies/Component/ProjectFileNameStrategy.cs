@@ -2,7 +2,6 @@ using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Repositories.Models;
 using TorriMex.Studio.Utils;
-using FormsDialog = TorriMex.Studio.Utils.FormsDialog;
 using TorriMex.Studio.Properties;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Component

@@ -11,7 +11,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
     /// Instantiation setting for ActiveX and OLE blobs; ActiveX fields are grouped under their own
     /// category.
     /// </summary>
-    class FieldObjInstansiationStrategy : FieldStrategyBase, IPropertyReadOnly, IPropertyVisible, Implementations.IPropertyGroup
+    class FieldObjInstansiationStrategy : FieldStrategyBase, IPropertyReadOnly, IPropertyVisible, IPropertyGroup
     {
         public FieldObjInstansiationStrategy(DataElement.IPropertyListContainer propertyListContainer)
             : base(propertyListContainer)

@@ -10,7 +10,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
     /// Stored-as setting for ActiveX and OLE blobs; it shares most locks with the instantiation
     /// rule.
     /// </summary>
-    class FieldObjStoredAsStrategy : FieldStrategyBase, IPropertyReadOnly, IPropertyVisible, Implementations.IPropertyGroup
+    class FieldObjStoredAsStrategy : FieldStrategyBase, IPropertyReadOnly, IPropertyVisible, IPropertyGroup
     {
 
         public FieldObjStoredAsStrategy(DataElement.IPropertyListContainer propertyListContainer)

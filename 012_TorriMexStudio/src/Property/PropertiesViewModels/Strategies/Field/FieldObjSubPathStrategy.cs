@@ -15,7 +15,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
     /// Object sub-path setting: it edits through a dialog, displays read-only text and cascades
     /// other changes when set.
     /// </summary>
-    class FieldObjSubPathStrategy : FieldStrategyBase, IPropertyReadOnly, IPropertyVisible, ISetPropertyData, Implementations.IPropertyGroup, IPropertyUIEditor, IPropertyDisplay, IAllowInherit
+    class FieldObjSubPathStrategy : FieldStrategyBase, IPropertyReadOnly, IPropertyVisible, ISetPropertyData, IPropertyGroup, IPropertyUIEditor, IPropertyDisplay, IAllowInherit
     {
         public FieldObjSubPathStrategy(DataElement.IPropertyListContainer propertyListContainer)
             : base(propertyListContainer)

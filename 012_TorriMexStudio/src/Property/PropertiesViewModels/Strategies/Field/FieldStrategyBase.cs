@@ -183,6 +183,13 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
 		}
 
 		/// <summary>
+		/// The contents a BLOB field may be given, offered by the content strategy.
+		/// </summary>
+		protected ObservableCollection<ChoiceOption> contentOptions {
+			get { return ChoiceFactory.GetChoiceOptions(typeof(BlobContent)); }
+		}
+
+		/// <summary>
 		/// Closes the new style's property list, then rebuilds its data properties against this
 		/// list's handle. The ancestor's dirty delegate is passed so edits mark the owner dirty.
 		/// </summary>
