@@ -43,6 +43,9 @@ namespace TorriMex.Studio.Forms
 		public abstract bool CommitEdit();
 		protected abstract bool CancelEdit();
 		protected abstract void CleanMultiSelectionAndSelectCurrentItem();
+		protected abstract void HandleDataContextChange();
+		protected abstract void HandleItemExpansionChange(object item);
+		protected abstract void MoveFocusToCurrentItem();
 
 		public abstract ItemsControl ItemsControl
 		{
@@ -89,7 +92,7 @@ namespace TorriMex.Studio.Forms
 			DataContextChanged += new DependencyPropertyChangedEventHandler(This_DataContextChanged);
 
 			// This binding to a dummy command allows us to control this command by setting this Binding.CanDoExecute we defined.
-			CommandBinding beginEditCommandBinding = new CommandBinding(DataGrid.BeginEditCommand, BeginEditCommand_Executed, BeginEditCommand_CanExecute);
+			CommandBinding beginEditCommandBinding = new CommandBinding(System.Windows.Controls.DataGrid.BeginEditCommand, BeginEditCommand_Executed, BeginEditCommand_CanExecute);
 			CommandBindings.Add(beginEditCommandBinding);
 		}
 		#endregion
@@ -769,7 +772,7 @@ namespace TorriMex.Studio.Forms
             }
         }
 
-        public override void ExecuteChecker(Validation.CheckerResults.ICheckerResultNode currentResultsNode, List<NavigationHintBase> navigationHints, bool checkToEnd)
+        public override void ExecuteChecker(TorriMex.Studio.Validation.CheckerResults.ICheckerResultNode currentResultsNode, List<NavigationHintBase> navigationHints, bool checkToEnd)
         {
             IList selectedItems;
             // A normal run checks the multi-selection; a run to the end checks every item from the

@@ -17,6 +17,7 @@ using TorriMex.Studio.Repositories.Programs;
 using TorriMex.Studio.Repositories.Tables;
 using TorriMex.Studio.Validation;
 using StudioDllWrapper = TorriMex.Studio.Bridge.StudioDllWrapper;
+using Component = TorriMex.Studio.Project.Component;
 
 
 namespace TorriMex.Studio.Utils
@@ -359,6 +360,16 @@ namespace TorriMex.Studio.Utils
         public void ConvertToDllElement(ref StudioDllWrapper.COMPLEX_ISN dllData)
         {
             ReferencedElementKey.ConvertToDllElement(ref dllData);
+        }
+
+        ///<summary> Return a pointer to COMPLEX_ISN; the caller frees it with Marshal.FreeCoTaskMem </summary>
+        public override IntPtr MarshalKey()
+        {
+            var complexIsn = new StudioDllWrapper.COMPLEX_ISN();
+            ConvertToDllElement(ref complexIsn);
+            var ptr = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(System.Runtime.InteropServices.Marshal.SizeOf(complexIsn));
+            System.Runtime.InteropServices.Marshal.StructureToPtr(complexIsn, ptr, false);
+            return ptr;
         }
 
         public override int GetHashCode()
