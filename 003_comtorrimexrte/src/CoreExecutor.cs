@@ -1,5 +1,4 @@
 using System;
-using com.torrimex.rte.console;
 using com.torrimex.rte.data;
 using com.torrimex.rte.misc;
 using com.torrimex.rte.tasks;
@@ -14,7 +13,6 @@ using com.torrimex.unipaas.gui;
 using SharedTypes_Managed;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using util.com.torrimex.util;
 using com.torrimex.unipaas.management.env;
 using Manager = com.torrimex.unipaas.Manager;
 
@@ -121,7 +119,7 @@ namespace com.torrimex.rte {
 		/// <summary>
 		/// Adds an action to the core 
 		/// </summary>
-		internal void AddAction(long contextID, String taskTag, int ditIdx, int actionCode, int val, int row, bool onWideWindow, bool allowParking, RaisedBy raisedBy, bool isOnMultiMarking)		    
+		internal void AddAction(long contextID, String taskTag, int ditIdx, int actionCode, int val, int row, bool onWideWindow, bool allowParking, RaisedBy raisedBy, bool isOnMultiMarking = false)		    
 		{
 			// The key code is fixed at 0 for this overload.
 			AddAction(contextID, taskTag, ditIdx, actionCode, val, row, 0, onWideWindow, allowParking, raisedBy, isOnMultiMarking);
@@ -133,7 +131,7 @@ namespace com.torrimex.rte {
 	/// so actions for unknown tags still reach the core.
 	/// </summary>
 	internal void AddAction(long contextID, String taskTagstr, int ditIdx, int actionCode, int val, int row, int keyCode, 
-		                    bool onWideWindow, bool allowParking, RaisedBy raisedBy, bool isOnMultiMarking) {
+		                    bool onWideWindow, bool allowParking, RaisedBy raisedBy, bool isOnMultiMarking = false) {
 	        int taskTag;
             int.TryParse(taskTagstr, out taskTag);
 			Task task = RTEmanager.TasksManager.GetTaskByID(taskTag);
