@@ -39,7 +39,7 @@ namespace Torrimex.iBolt.Common.ExpressionDependenciesSeekers
                                       // the following if for a Flow/B.P/Ctx/Glb variable: all this parameters are needed
                                       // and the guid for the above grouping must be a group guid which is not in quotes 
                                       @"(,(?<bp>\d+),(?<flow>\d+))?" +
-                                      @")" +
+                                      @"))" +
                                       @"\)" +
                                       RefTagPattern;
 

@@ -597,7 +597,7 @@ namespace Torrimex.iBolt.Common.APIManagement.APISettings
         /// be called on the thread that created the instance.
         /// </summary>
         public static readonly DependencyProperty AdminAuthIDProperty =
-            DependencyProperty.Register("AdminAuthID", typeof(string), typeof(APIMgmtSettings));
+            DependencyProperty.Register("AdminAuthID", typeof(string), typeof(APIMgmtSettingsViewModel));
         /// <summary>
         /// To Store admin auth ID - encrypted format
         /// </summary>

@@ -5,6 +5,7 @@ namespace Torrimex.iBolt.Common.APIManagement.AdapterInterfaces
     /// </summary>
     public enum AddOnUIType
     {
+        WPF
     }
 
     /// <summary>
@@ -12,5 +13,7 @@ namespace Torrimex.iBolt.Common.APIManagement.AdapterInterfaces
     /// </summary>
     public enum AddOnTechnologyType
     {
+        DotNet,
+        Java
     }
 }

@@ -1,0 +1,4 @@
+{
+  "apply_policies": [],
+  "access_rights": {}
+}

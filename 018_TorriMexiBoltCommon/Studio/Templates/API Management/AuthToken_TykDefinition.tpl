@@ -1,0 +1,13 @@
+{
+  "api_definition": {
+    "name": "",
+    "api_id": "",
+    "slug": "",
+    "org_id": "",
+    "use_keyless": false,
+    "auth": { "auth_header_name": "Authorization" },
+    "active": true,
+    "version_data": { "not_versioned": true, "versions": { "Default": { "name": "Default" } } },
+    "proxy": { "target_url": "", "listen_path": "", "strip_listen_path": true }
+  }
+}

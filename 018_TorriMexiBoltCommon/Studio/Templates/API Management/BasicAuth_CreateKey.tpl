@@ -1,0 +1,5 @@
+{
+  "apply_policies": [],
+  "access_rights": {},
+  "basic_auth_data": { "password": "" }
+}

@@ -1,0 +1,11 @@
+{
+  "api_definition": {
+    "name": "",
+    "slug": "",
+    "org_id": "",
+    "use_keyless": true,
+    "active": true,
+    "version_data": { "not_versioned": true, "versions": { "Default": { "name": "Default", "extended_paths": {} } } },
+    "proxy": { "target_url": "", "listen_path": "", "strip_listen_path": true }
+  }
+}
