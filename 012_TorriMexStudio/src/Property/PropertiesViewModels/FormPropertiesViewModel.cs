@@ -14,7 +14,6 @@ using TorriMex.Studio.Property.PropertiesViewModels.Strategies;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Form;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Utils;
-using Designer = TorriMex.Studio.Forms.Designer;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels
 {
@@ -159,8 +158,8 @@ namespace TorriMex.Studio.Property.PropertiesViewModels
 		/// </summary>
 		protected override bool CanSetReadOnlyProperty(PropType propType)
 		{
-			if (list.ModelType == com.torrimex.util.ModelType.FormText ||
-				list.ModelType == com.torrimex.util.ModelType.FormGui1)
+			if (list.ModelType == ModelType.FormText ||
+				list.ModelType == ModelType.FormGui1)
 			{
 				if (propType == PropType.Width)
 					return !ProjectManager.Instance.IsReadOnly;

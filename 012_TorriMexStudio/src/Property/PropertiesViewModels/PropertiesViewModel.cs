@@ -12,7 +12,6 @@ using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using TorriMex.Studio.Program;
-using com.torrimex.richclient.data;
 using Task = TorriMex.Studio.Program.Task;
 using TorriMex.Studio.Validation.PropertiesValidation;
 using com.torrimex.util;

@@ -47,9 +47,9 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 				}
 				else if (list.IsRichText() && !list.ModelType.IsRichClientCtrl())
 					readOnly = false;
-				else if (list.ModelType == com.torrimex.util.ModelType.CtrlGui1Table)
+				else if (list.ModelType == ModelType.CtrlGui1Table)
 					readOnly = list.Style3d.Is3D();
-				else if (list.ModelType == com.torrimex.util.ModelType.CtrlGui1Column)
+				else if (list.ModelType == ModelType.CtrlGui1Column)
 				{
 					// A Gui1 column takes its rule from the parent table, so this cast assumes the
 					// container is ControlData.

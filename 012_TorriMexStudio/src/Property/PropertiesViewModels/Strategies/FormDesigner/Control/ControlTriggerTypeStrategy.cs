@@ -17,5 +17,13 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
             TriggerClass trigger = list.Trigger as TriggerClass;
             return trigger != null ? trigger.TriggerType : TriggerType.NO_TRIGGER;
         }
+
+        /// <summary>
+        /// Every trigger type that has a localized description is offered.
+        /// </summary>
+        public System.Collections.IList GetEnumSubset()
+        {
+            return System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(ChoiceFactory.GetChoiceOptions(typeof(TriggerType)), n => n.Val));
+        }
     }
 }

@@ -2,7 +2,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 {
     class ControlZoomButtonTooltipStrategy : ControlHelpStrategy
     {
-        public ControlZoomButtonTooltipStrategy(DataElement.IPropertyListContainer container) : base(container, Property.PropType.ZoomButtonTooltip) { }
+        public ControlZoomButtonTooltipStrategy(DataElement.IPropertyListContainer container) : base(container, PropType.ZoomButtonTooltip) { }
 
         /// <summary>
         /// A hidden zoom button makes the tooltip read-only. Otherwise the help strategy decides.

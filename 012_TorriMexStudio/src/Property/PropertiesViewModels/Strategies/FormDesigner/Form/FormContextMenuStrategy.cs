@@ -11,7 +11,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 
         public string GetPropertyName()
         {
-            return Utils.PropertyUtils.GetSpecificPropertyName(container.PropertiesViewModel, PropType.ContextMenu);
+            return PropertyUtils.GetSpecificPropertyName(container.PropertiesViewModel, PropType.ContextMenu);
         }
     }
 }

@@ -101,7 +101,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 		public override bool IsReadOnly(bool defaultReadOnly)
 		{
 			// A Gui1 model cannot be changed outside the full task editor.
-			if (list.ModelType == Utils.ModelType.FormGui1 && (!StudioEnvironment.EnvironmentItem.IsFullTaskEditor))
+			if (list.ModelType == ModelType.FormGui1 && (!StudioEnvironment.EnvironmentItem.IsFullTaskEditor))
 				return true;
 			// With no selection delegate the model stays editable; with more than one selected
 			// component it is read-only.

@@ -45,5 +45,13 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 		{
 			return CheckReadOnly(defaultReadOnly);
 		}
+
+		/// <summary>
+		/// Every unit of measure that has a localized description is offered.
+		/// </summary>
+		public System.Collections.IList GetEnumSubset()
+		{
+			return System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(ChoiceFactory.GetChoiceOptions(typeof(WinUom)), n => n.Val));
+		}
 	}
 }

@@ -4,6 +4,7 @@ using System.Windows.Forms.Design;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.Logic.Header;
+using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Program.Logic.Operation;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
