@@ -76,7 +76,7 @@ namespace TorriMex.Studio.Program.Arguments
         public Task CurrentTask { get; set; }
         public int InternalEventCode { get; set; }
         public bool IsProgram { get; set; }
-        public Program.TaskItem.TaskLine CurrentTaskLine { get; set; }
+        public TaskItem.TaskLine CurrentTaskLine { get; set; }
 
         /// <summary>
         /// Short form: no parameters pane and not a program. When the called task object is known,

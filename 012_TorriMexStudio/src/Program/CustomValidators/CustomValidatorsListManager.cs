@@ -1,6 +1,7 @@
 using System;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
+using TorriMex.Studio.Navigation;
 
 namespace TorriMex.Studio.Program.CustomValidators
 {
@@ -27,6 +28,11 @@ namespace TorriMex.Studio.Program.CustomValidators
             }
 
             this.CustomValidatorsList = sendCustomValidatorsList;
+        }
+
+        protected override NavigationHintBase NavigationHint
+        {
+            get { return new NavigateToZoomDialogHint(); }
         }
 
         internal override Type ElementType

@@ -8,6 +8,7 @@ using TorriMex.Studio.Utils;
 using System.Linq;
 using TorriMex.Studio.DataSource;
 using TorriMex.Common.Forms;
+using TorriMex.Studio.Navigation;
 
 namespace TorriMex.Studio.Program.FieldRange
 {
@@ -53,6 +54,11 @@ namespace TorriMex.Studio.Program.FieldRange
         #endregion // Constructors
 
         #region Methods
+
+        protected override NavigationHintBase NavigationHint
+        {
+            get { return new NavigateToPropertyEditorHint(PropType.FieldRangeCnt); }
+        }
 
         /// <summary>
         /// Called by the collection for each loaded row. marshalledData is not read here; the row

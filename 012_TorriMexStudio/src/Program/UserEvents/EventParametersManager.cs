@@ -41,6 +41,11 @@ namespace TorriMex.Studio.Program.UserEvents
 
 		public override bool IsDirty { get; set; }
 
+		protected override NavigationHintBase NavigationHint
+		{
+			get { return new NavigateToZoomDialogHint(); }
+		}
+
 		#region Line logic
 
 		internal override ITableElement CreateLine(InsertLocation insertLocation, ITableElement o)

@@ -54,6 +54,20 @@ namespace TorriMex.Studio.Program.UserFunctions
         {
             return false;
         }
+
+        /// <summary>
+        /// The list is read-only, like the built-in functions list beside it: the checker and the
+        /// grid's edits never reach it.
+        /// </summary>
+        protected override NavigationHintBase NavigationHint
+        {
+            get { throw new NotSupportedException(); }
+        }
+
+        public override void CommitChanges(object currentEdit)
+        {
+            throw new NotSupportedException();
+        }
         #endregion
     }
 }

@@ -6,6 +6,7 @@ using com.torrimex.unipaas;
 using TorriMex.Studio.DataSource;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Property;
+using TorriMex.Studio.Property.PropertiesViewModels;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Program.TskItem;
 using TorriMex.Studio.Utils;
