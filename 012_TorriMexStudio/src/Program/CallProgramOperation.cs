@@ -122,8 +122,8 @@ namespace TorriMex.Studio.Program
                 calledTask = Task;
             }
 
-            // The current task is passed for removal from the command line parameter list.
-            return new ArgumentsDialogData(ArgumentList, calledTask, showCommandLineParams: true, updatedTaskId: null, taskToRemoveFromCommandLineParamsList: Task);
+            // The called program is already open, so no task id is handed on to be loaded.
+            return new ArgumentsDialogData(ArgumentList, calledTask, true, null, Task, true);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace TorriMex.Studio.Program
 
             dialogWindow = new DialogWindow(
                     new PlacementEditorContentProvider(contentProvider),
-                    ProjectManager.VsMainWindow,
+                    (System.IntPtr)ProjectManager.VsMainWindow,
                     false,
                     System.Windows.WindowStyle.None);
         }

@@ -28,7 +28,7 @@ namespace TorriMex.Studio.Program.Arguments
             AddPresenter("ArgumentsContent", argumentsPresenter, -1, 4d);
 
             descriptionPresenter = new DescriptionPresenter();
-            descriptionPresenter.RtfPresenter.Title = Resources.Description_s;
+            descriptionPresenter.RtfPresenter.Title = Properties.Resources.Description_s;
             AddPresenter(string.Empty, descriptionPresenter);
 
             commentViewModel = new CommentViewModel();

@@ -19,6 +19,15 @@ namespace TorriMex.Studio.Program.Arguments
     {
         public override HelpWindowId HelpWindowId { get { return HelpWindowId.Arguments; } }
 
+        /// <summary>
+        /// Lines of a web client route event's argument list, by display index: the first line
+        /// names the route and is never skipped.
+        /// </summary>
+        internal enum Columns
+        {
+            Skip = 1
+        }
+
         public int MaxArgumentsCount { get; set; }
 
         private int eventCode;
@@ -26,7 +35,7 @@ namespace TorriMex.Studio.Program.Arguments
         public Task CurrentTask { get; set; }
 
         public ArgumentsPresenter(ArgumentsDialogData dialogData) : 
-            base(new Forms.ArgumentsColumnBuilder(dialogData.InternalEventCode))
+            base(new ArgumentsColumnBuilder(dialogData.InternalEventCode))
         {
             CurrentTask = dialogData.CurrentTask;
             eventCode = dialogData.InternalEventCode;
@@ -78,7 +87,7 @@ namespace TorriMex.Studio.Program.Arguments
             base.UpdateStateAfterChange(sender, eventArgs);
             // After a removal in a SELECT_TASK argument list of a web client task, the line at
             // display index 1 is un-skipped. CurrentTask must be set for this check.
-            if (eventArgs.Action == NotifyCollectionChangedAction.Remove  && eventCode == (int)USER_EVENTS.SELECT_TASK && CurrentTask.IsTaskWebClient && MultipleElementManagerViewModel.DataElementCollection.Items.Count >= 1)
+            if (eventArgs.Action == NotifyCollectionChangedAction.Remove  && eventCode == (int)Events.WebclientRoute && CurrentTask.IsTaskWebClient && MultipleElementManagerViewModel.DataElementCollection.Items.Count >= 1)
             {
                 Argument arg = MultipleElementManagerViewModel.DataElementCollection.ByDisplayIndex(1) as Argument;
                 arg.Skip = false;

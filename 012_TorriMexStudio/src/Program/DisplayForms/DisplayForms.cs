@@ -235,7 +235,7 @@ namespace TorriMex.Studio.Program.DisplayForms
                         {
                             DisplayForm form = (DisplayForm)Items[i - 1];
 
-                            if (form.PropList.ModelType.IsMDIForm(form.PropList.WindowType))
+                            if (EnumsExtention.IsMDIForm(form.PropList.ModelType, form.PropList.WindowType))
                             {
                                 isValid = false;
                             }

@@ -88,7 +88,7 @@ namespace TorriMex.Studio.Program.DisplayForms
             {
                 // A validation error in the cell being edited disables the designer, so no invalid
                 // edit is carried into it.
-                if (FormTablePresenter.BaseDataGrid.ActiveEditElement != null && Validation.GetHasError(FormTablePresenter.BaseDataGrid.ActiveEditElement))
+                if (FormTablePresenter.BaseDataGrid.ActiveEditElement != null && System.Windows.Controls.Validation.GetHasError(FormTablePresenter.BaseDataGrid.ActiveEditElement))
                 {
                     return false;
                 }
@@ -211,7 +211,7 @@ namespace TorriMex.Studio.Program.DisplayForms
             if (element.PropList.ModelType == ModelType.FormBrowser)
             {
                 BrowserFormPresenter browserFormEditor = new BrowserFormPresenter(task, element);
-                var dialogWindow = new DialogWindow(browserFormEditor, ProjectManager.VsMainWindow, true, WindowStyle.None);
+                var dialogWindow = new DialogWindow(browserFormEditor, (IntPtr)ProjectManager.VsMainWindow, true, WindowStyle.None);
                 dialogWindow.ShowDialog();
             }
             else
@@ -267,10 +267,10 @@ namespace TorriMex.Studio.Program.DisplayForms
                     DataElementCollectionBase.ChangedItems ccs = ancestorFormData.Task.DisplayForms.DataElementCollection.SavedInvalidateItems
                                                                                 .Where(x => x.Isn == ancestorFormData.Isn)
                                                                                 .FirstOrDefault();
-                    // Only a matching saved entry with a positive ISN and an Update change type
+                    // Only a matching saved entry with a positive ISN and an Invalidate change type
                     // triggers a refresh. The ancestor's entry is left in the list, so the
                     // ancestor refreshes on every move while that entry remains.
-                    if (ccs.Isn > 0 && ccs.changeType == DataElementCollectionBase.ChangeTypes.Update)
+                    if (ccs.Isn > 0 && ccs.changeType == DataElementCollectionBase.ChangedItems.ChangeType.Invalidate)
                     {
                         ancestorFormData.OnRefresh();
                     }
@@ -281,7 +281,7 @@ namespace TorriMex.Studio.Program.DisplayForms
                 var ccl = FormTablePresenter.MultipleElementManagerViewModel.MultipleElementManager.DataElementCollection.SavedInvalidateItems
                                                                                 .Where(x => x.Isn == formData.Isn)
                                                                                 .FirstOrDefault();
-                if (ccl.Isn > 0 && ccl.changeType == DataElementCollectionBase.ChangeTypes.Update)
+                if (ccl.Isn > 0 && ccl.changeType == DataElementCollectionBase.ChangedItems.ChangeType.Invalidate)
                 {
                     // Here the saved entry is removed before refreshing, so this form refreshes
                     // once per recorded update.

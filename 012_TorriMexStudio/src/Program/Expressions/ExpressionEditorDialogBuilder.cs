@@ -80,9 +80,9 @@ namespace TorriMex.Studio.Program.Expressions
 
         private void AddValidateButtonData(IDialogContentProvider contentProvider)
         {
-            // Validate is an Ok-type button bound to ValidateCommand, and it is docked at the
-            // bottom.
-            contentProvider.ButtonsData.Add(new DialogButtonData(ButtonType.Ok, DockSide.Bottom, Resources.Validate_s, CommonCommands.ValidateCommand, false, false, false) { IsCommandBound = true });
+            // Validate is bound to ValidateCommand and stands first on the left, apart from OK and
+            // Cancel.
+            contentProvider.ButtonsData.Add(new DialogButtonData(0, DockSide.Left, Resources.Validate_s, CommonCommands.ValidateCommand, false, false, false) { IsCommandBound = true });
         }
     }
 }

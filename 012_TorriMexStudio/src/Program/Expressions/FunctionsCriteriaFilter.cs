@@ -16,7 +16,7 @@ namespace TorriMex.Studio.Program.Expressions
         private List<ItemCategoryInfo> categories = new List<ItemCategoryInfo>();
 
         public FunctionsCriteriaFilter(Task task, FunctionsManager functionsManager)
-            : base(new Forms.Dialog.Filters.NameFilter(null))
+            : base(new Studio.Forms.Dialog.Filters.NameFilter(null))
         {
             // Calculate used categories by level/task.
             int groupFlags = 0;

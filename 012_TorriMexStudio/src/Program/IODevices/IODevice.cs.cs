@@ -519,10 +519,10 @@ namespace TorriMex.Studio.Program.IODevices
 
             // Ties each property to a validation id so that errors are reported against the right
             // grid cell.
-            AddValidationID<IODevice>(x => x.PrintDialogYNExp, new PropertyValidationId() { PropType = PropType.PrintDialog });
-            AddValidationID<IODevice>(x => x.PreviewYNExp, new PropertyValidationId() { PropType = PropType.Preview });
+            AddValidationID(x => ((IODevice)x).PrintDialogYNExp, new PropertyValidationId() { PropType = PropType.PrintDialog });
+            AddValidationID(x => ((IODevice)x).PreviewYNExp, new PropertyValidationId() { PropType = PropType.Preview });
             // The variable is validated through its Literal, not through the reference object.
-            AddValidationID<IODevice>(x => x.Variable.Literal, new PropertyValidationId() { PropType = PropType.Var });
+            AddValidationID(x => ((IODevice)x).Variable.Literal, new PropertyValidationId() { PropType = PropType.Var });
             comment = string.Empty;
         }
 

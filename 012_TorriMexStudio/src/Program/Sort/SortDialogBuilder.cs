@@ -23,7 +23,7 @@ namespace TorriMex.Studio.Program.Sort
 
             var dialogContentProvider = new TaskElementDialogContentProvider(contentProvider, task, null);
 
-            return new SortSelectionDialog(task, contentProvider, ProjectManager.VsMainWindow, true);
+            return new SortSelectionDialog(task, contentProvider, (IntPtr)ProjectManager.VsMainWindow, true);
         }
     }
 }

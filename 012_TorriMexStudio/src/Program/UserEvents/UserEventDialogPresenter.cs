@@ -10,7 +10,7 @@ using TorriMex.Studio.Program.Forms;
 
 namespace TorriMex.Studio.Program.UserEvents
 {
-	class UserEventDialogPresenter : Forms.Dialog.PickListWithDescription.PickListWithDescription
+	class UserEventDialogPresenter : Studio.Forms.Dialog.PickListWithDescription.PickListWithDescription
 	{
 		public UserEventDialogPresenter(Task task)
 			: base(task)

@@ -43,13 +43,13 @@ namespace TorriMex.Studio.Program.DataView.Header
 
             }
         }
-        public override string ObjectType { get { return Properties.Resources.Declare_s; } }
+        public override string ObjectType { get { return Studio.Properties.Resources.Declare_s; } }
         public override DataViewHeaderType DataView_GetDataViewHeaderType { get { return DataViewHeaderType.DECLARE; } }
 
         protected override void ConvertFromDllElement(TASK_LINE_INFO dllElement)
         {
             base.ConvertFromDllElement(dllElement);
-            RegisterValueSetterCallback<object>(x => ((DataViewDeclare)x).DbhSource);
+            RegisterValueSetterCallback(x => ((DataViewDeclare)x).DbhSource);
         }
 
     }

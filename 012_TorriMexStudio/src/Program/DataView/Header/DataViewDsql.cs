@@ -101,7 +101,7 @@ namespace TorriMex.Studio.Program.DataView.Header {
 
         public override string ObjectType
         {
-            get { return Properties.Resources.DirectSQL_s; }
+            get { return Studio.Properties.Resources.DirectSQL_s; }
         }
 
         protected override HashSet<PropType> VirtualPropertiesPartialCollection

@@ -198,7 +198,7 @@ namespace TorriMex.Studio.Program.DataView.Header
 
         public override string ObjectType
         {
-            get { return Properties.Resources.Link_s; }
+            get { return Studio.Properties.Resources.Link_s; }
         }
         #region PropertyUsedInHashCode?
 

@@ -27,7 +27,7 @@ namespace TorriMex.Studio.Program.Logic.Operation
 
         public override string ObjectType
         {
-            get { return Properties.Resources.Call_s; }
+            get { return Studio.Properties.Resources.Call_s; }
         }
 
         public CallOperation CallOperation

@@ -153,7 +153,7 @@ namespace TorriMex.Studio.Program.Logic.Operation
     {
       get
       {
-        return Properties.Resources.Evaluate_s;
+        return Studio.Properties.Resources.Evaluate_s;
       }
     }
   }

@@ -147,7 +147,7 @@ namespace TorriMex.Studio.Program.Logic.Operation
 
         public override string ObjectType
         {
-            get { return Properties.Resources.RaiseEvent_s; }
+            get { return Studio.Properties.Resources.RaiseEvent_s; }
         }
 
         public override ValidationRulesSet CreateValidationRulesSet()
