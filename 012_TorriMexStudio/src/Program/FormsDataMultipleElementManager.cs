@@ -91,7 +91,7 @@ namespace TorriMex.Studio.Program
 
 		protected void ChangeFormProperty(object form, string propertyName, object newValue)
 		{
-			ChangeItemProperty(form as ITableElement, propertyName, newValue);
+			ChangeItemProperty(form as ITableElement, propertyName, newValue, null);
 		}
 
 		public override void InitData()

@@ -18,7 +18,6 @@ using TorriMex.Studio.Program.WebClientGenerator;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Repositories.Programs;
 using TorriMex.Studio.Utils;
-using IErrMgr = TorriMex.Studio.Project.IErrMgr;
 using System.ComponentModel;
 using TorriMex.Studio.Validation.CheckerResults;
 
@@ -425,6 +424,11 @@ namespace TorriMex.Studio.Program
         public bool IsDocDataDirty()
         {
             return IsDirty;
+        }
+
+        public void MarkAsDirty()
+        {
+            IsDirty = true;
         }
 
         public DataElementNode<TaskHeader> CreateSubTask(DataElementNode<TaskHeader> parentNode)

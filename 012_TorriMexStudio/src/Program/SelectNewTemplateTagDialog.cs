@@ -39,9 +39,9 @@ namespace TorriMex.Studio.Program
                 {
                     Title = Properties.Resources.VariableTagNames_s
                 };
-                // The dialog is modal and owned by the studio main window, with no system window
+                // The dialog is owned by the studio main window, with no system window
                 // chrome.
-                selectNewTagsWindow = new DialogWindow(contentProvider, Project.ProjectManager.VsMainWindow, modal: true, windowStyle: WindowStyle.None);
+                selectNewTagsWindow = new DialogWindow(contentProvider, (System.IntPtr)Project.ProjectManager.VsMainWindow, windowStyle: WindowStyle.None);
             }
         }
 

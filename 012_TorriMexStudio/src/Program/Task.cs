@@ -28,6 +28,7 @@ using TorriMex.Studio.Program.Sort;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Validation;
+using CheckerResults = TorriMex.Studio.Validation.CheckerResults;
 using com.torrimex.util;
 using log4net;
 using TorriMex.Studio.Program.DisplayForms;
@@ -591,7 +592,7 @@ namespace TorriMex.Studio.Program
                     changeIconInGui = false;
             }
             if (changeIconInGui)
-                ChangeItemProperty(header, propertyName, newValue);
+                ChangeItemProperty(header, propertyName, newValue, null, true);
             Program.RootTask.OnPropertyChanged(propertyName);
         }
         #endregion

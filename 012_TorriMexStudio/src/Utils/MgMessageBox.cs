@@ -50,6 +50,14 @@ namespace TorriMex.Studio.Utils
         }
 
         /// <summary>
+        /// The first button is the default.
+        /// </summary>
+        public static MessageBoxResult Show(string message, string title, MessageBoxButton messageBoxButton, MessageBoxImage image)
+        {
+            return Show(message, title, messageBoxButton, image, MessageBoxResult.None);
+        }
+
+        /// <summary>
         /// Clears the open-box state so that closing the studio is no longer held back by this box.
         /// </summary>
         private static void AfterMessageBox()

@@ -145,7 +145,9 @@ namespace TorriMex.Studio.Program.Expressions
                         return ((FormData)o).IsWebClient;
 
                     return !((FormData)o).IsRCFormOrFrameSet && !((FormData)o).IsWebClient;
-                });
+                },
+                // every listed form can be picked
+                null);
 
             picklistPresenter.ItemPicked += presenter_ItemPicked;
             objectExpressionStringMethods.Add(

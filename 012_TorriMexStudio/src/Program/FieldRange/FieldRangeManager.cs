@@ -106,7 +106,7 @@ namespace TorriMex.Studio.Program.FieldRange
             for (int i = 0; i < dataElementCollection.Items.Count; i++)
             {
                 itemsArray[i] = new FLD_RANGE_ITEM();
-                ((FldRange)dataElementCollection.Items[i]).ConvertToDllElement(itemsArray[i]);
+                ((FldRange)dataElementCollection.Items[i]).ConvertToDllElement(itemsArray[i], this);
             }
             return MarshalObject.ArrayToIntPtr(itemsArray);
         }

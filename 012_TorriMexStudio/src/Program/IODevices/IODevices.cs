@@ -128,7 +128,7 @@ namespace TorriMex.Studio.Program.IODevices
         {
             if (currentItem is IPropertyListContainer)
             {
-                ((IPropertyListContainer)currentItem).ClearProperties(force: true);
+                ((IPropertyListContainer)currentItem).ClearProperties(true);
             }
 
             RefreshProperties();

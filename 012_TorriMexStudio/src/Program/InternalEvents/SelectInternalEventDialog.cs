@@ -45,7 +45,7 @@ namespace TorriMex.Studio.Program.InternalEvents
             // The title is fixed and does not depend on the task.
             contentProvider.Title = contentProvider.Title = Properties.Resources.InternalEvents_s;
 
-            interalEventsWindow = new DialogWindow(contentProvider, ProjectManager.VsMainWindow, autoSize: true);
+            interalEventsWindow = new DialogWindow(contentProvider, (System.IntPtr)ProjectManager.VsMainWindow);
         }
 
         public bool? ShowDialog()
@@ -56,7 +56,7 @@ namespace TorriMex.Studio.Program.InternalEvents
         public object SelectedItem
         {
             // Null when the dialog holds no data, otherwise the picked ItemInfo's Value.
-            get { return contentProvider.Data == null ? null : ((ItemInfo)contentProvider.Data).Value; }
+            get { return contentProvider.Data == null ? null : (object)((ItemInfo)contentProvider.Data).Value; }
         }
         
     }

@@ -80,7 +80,7 @@ namespace TorriMex.Studio.Program.Logic
 					return argumentsDialogData;
 				case ZoomType.ModifyPicture:
 					// ModifyPicture expects the current row to be a variable operation.
-					return ((Logic.Operation.LogicVariableOperation)MultipleElementManagerViewModel.CurrentTableElement).Variable.AttributeSelectedValue;
+					return ((LogicVariableOperation)MultipleElementManagerViewModel.CurrentTableElement).Variable.AttributeSelectedValue;
 				default:
 					return ((TaskLine)MultipleElementManagerViewModel.CurrentTableElement).Task;
 			}

@@ -44,7 +44,7 @@ namespace TorriMex.Studio.Program.Ranges
         internal override ITableElement CreateLine(InsertLocation insertLocation, ITableElement itemBefore)
         {
             // The insert location is not used.
-            return (Range)CreateLine(itemBefore);
+            return (Range)CreateLine((object)itemBefore, 0);
         }
 
         internal override MESSAGE_CODE DeleteLine(ITableElement element, Object operationArgs)

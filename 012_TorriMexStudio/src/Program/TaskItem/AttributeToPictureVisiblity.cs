@@ -156,7 +156,7 @@ namespace TorriMex.Studio.Program.TaskItem
             // The refresh runs after the manipulation so the grid shows the new order. The index
             // comes from DoLineManipulation before that refresh.
             var newLineIndex = DoLineManipulation(lineManipulationDataDescription);
-            RefreshData(null, GetRefreshExtraData(null, "LineManipulation"), true);
+            RefreshData(null, GetRefreshExtraData(null, "LineManipulation", null), true);
 
             return newLineIndex;
         }
@@ -210,7 +210,7 @@ namespace TorriMex.Studio.Program.TaskItem
             // when creation fails, and a null is returned.
             if (newItem != null)
                 IsDirty = true;
-            RefreshData(o, GetRefreshExtraData(newItem), false);
+            RefreshData(o, GetRefreshExtraData(newItem, null, null), false);
 
             return newItem;
         }
@@ -291,7 +291,7 @@ namespace TorriMex.Studio.Program.TaskItem
                 // property lists.
                 if (vec is DataView.Operation.DataViewVariableOperation && ((DataView.Operation.DataViewVariableOperation)vec).Variable.Vee.IsColumn == true)
                 {
-                    vec.ClearProperties();
+                    vec.ClearProperties(false);
                 }
             }
         }

@@ -177,14 +177,14 @@ namespace TorriMex.Studio.Program.TaskItem
             dllElement.Type = (int)this.RowType;
 
             // Break
-            this.Break.ConvertToDllElement(dllElement.brk);
+            this.Break.ConvertToDllElement(dllElement.brk, null);
             dllElement.BreakIsn = this.BreakIsn;
             dllElement.BreakLevel = (int)this.Break.Level;
 
             // Flw
             if (this.Flw != null && Flw.Isn > 0)
             {
-                this.Flw.ConvertToDllElement(dllElement.flw);
+                this.Flw.ConvertToDllElement(dllElement.flw, null);
             }
 
             // Logic line data
@@ -216,13 +216,13 @@ namespace TorriMex.Studio.Program.TaskItem
 
             // Flw
             this.Flw = new Flw(this.Task);
-            this.Flw.ConvertFromDllElement(dllElement.flw);
+            this.Flw.ConvertFromDllElement(dllElement.flw, null);
 
             // Create the data element according to flow opeartion
             this.dataObject = this.CreateDataObject();
             if (this.dataObject != null)
             {
-                ((IDataElement)dataObject).UnmarshalData(dllElement.data);
+                ((IDataElement)dataObject).UnmarshalData(dllElement.data, dataObject);
             }
 
             if (dllElement.comment != IntPtr.Zero)

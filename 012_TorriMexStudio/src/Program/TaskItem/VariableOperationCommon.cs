@@ -94,7 +94,7 @@ namespace TorriMex.Studio.Program.TaskItem
                 // The literal is computed from the display position, not the ISN, so reordering
                 // lines changes it.
                 int displayIdx = taskLine.Task.veeCollection.Isn2DisplayIdx(Vee.Isn);
-                return taskLine.Task.CalculateLiteralFromVee(displayIdx);
+                return taskLine.Task.CalculateLiteralFromVee(displayIdx, 0);
             }
            set{}
         }
@@ -154,7 +154,7 @@ namespace TorriMex.Studio.Program.TaskItem
                         Vee.Fld = 0;
 
                     if (Vee.Fld == 0)
-                        taskLine.ClearProperties();
+                        taskLine.ClearProperties(true);
 
                     // The old display name belonged to the previous field, so it is dropped.
                     Vee.RealVeeName = ""; // == realFldName; When the Fld changes no need to keep the RealVeeName 

@@ -193,7 +193,7 @@ namespace TorriMex.Studio.Program.WebClientGenerator
                     {
                         Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
                     }
-                    componentData.ClearProperties();
+                    componentData.ClearProperties(false);
                 }
 
                 BuildProps();
@@ -242,7 +242,7 @@ namespace TorriMex.Studio.Program.WebClientGenerator
                     {
                         Thread.CurrentThread.CurrentUICulture = new CultureInfo(langTag);
                     }
-                    componentData.ClearProperties();
+                    componentData.ClearProperties(false);
                 }
             }
         }

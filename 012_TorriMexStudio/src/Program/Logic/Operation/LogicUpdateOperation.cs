@@ -45,7 +45,8 @@ namespace TorriMex.Studio.Program.Logic.Operation
     /// </summary>
     public string VeeMode
     {
-      get { return Update.Var.VeeModeDescription; }
+      // An empty variable reference has no mode to describe.
+      get { return Update.Var.Vee == null ? string.Empty : new LocalizationEnumConverter(typeof(VeeMode)).ConvertToString(Update.Var.Vee.Mode); }
     }
 
     /// <summary>
