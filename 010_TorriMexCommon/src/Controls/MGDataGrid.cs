@@ -713,6 +713,14 @@ namespace TorriMex.Common.Controls
         /// failure at either step stops the commit with false. Next comes the row-ending event,
         /// which may cancel. The collection view commit is the last step.
         /// </summary>
+        /// <summary>
+        /// Commits the edit of the current row.
+        /// </summary>
+        public bool CommitRowEdit()
+        {
+            return CommitRowEdit(CurrentRow);
+        }
+
         protected virtual bool CommitRowEdit(MgDataGridRow row)
         {
             log.DebugLogMethod();

@@ -136,6 +136,15 @@ namespace TorriMex.Common.Forms
         #region Constructor
 
 		/// <summary>
+		/// Initializes a new instance of the DialogWindow class with a given ContentProvider and an
+		/// owner given as the int window handle that the host reports.
+		/// </summary>
+		public DialogWindow(IDialogContentProvider contentProvider, int owner, bool allowResize = false, WindowStyle windowStyle = WindowStyle.None)
+			: this(contentProvider, new IntPtr(owner), allowResize, windowStyle)
+		{
+		}
+
+		/// <summary>
 		/// Initializes a new instance of the DialogWindow class with a given ContentProvider and owner.
 		/// </summary>
 		/// <param name="contentProvider">The dialog content provider</param>

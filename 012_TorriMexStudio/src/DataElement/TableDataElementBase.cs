@@ -257,7 +257,7 @@ namespace TorriMex.Studio.DataElement
                 propList.CreateDataProperties(PropertiesParentHandle.Value, Isn, SetDirtyDelegate);
             }
 
-            if (PropertyListModel != PropertyListModel.DataProperties)
+            if (PropertyListModel != ModelType.DataProperties)
             {
                 // This is reached only when no data properties were built, so the factory is given
                 // the model explicitly.

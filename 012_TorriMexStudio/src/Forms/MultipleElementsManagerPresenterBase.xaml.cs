@@ -1115,7 +1115,7 @@ namespace TorriMex.Studio.Forms
                 TextUIEditor BaseElementCommentUIEditor = new TextUIEditor(BaseElementCommentEditor, BaseElementComment);
 
                 IDialogContentProvider dialogContent = new OKCancelContentProvider()
-                                                       {ContentPresenter = BaseElementCommentUIEditor, Title = Resources.CommentForWithColonSpace_s + ((IItemName) MultipleElementManagerViewModel.CurrentDataItem).Name};
+                                                       {ContentPresenter = BaseElementCommentUIEditor, Title = Properties.Resources.CommentForWithColonSpace_s + ((IItemName) MultipleElementManagerViewModel.CurrentDataItem).Name};
                 dialogContent.PreferredSize = new Size(430, 300);
                 DialogWindow dlgCommentEditorDialog = new DialogWindow(new TextUIEditorContentProvider(BaseElementCommentUIEditor, dialogContent), ProjectManager.VsMainWindow, false);
                 dlgCommentEditorDialog.ShowDialog();

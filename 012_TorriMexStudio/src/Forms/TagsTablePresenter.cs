@@ -23,21 +23,21 @@ namespace TorriMex.Studio.Forms
 			base.AddButtons();
 			ButtonsData.Add(new DialogButtonData(DialogResult.EscToCancel,
 											  DockSide.Right,
-											  Resources.Cancel_s,
+											  Properties.Resources.Cancel_s,
 											  CommonCommands.CancelCommand,
 											  true,
 											  true));
 
 			ButtonsData.Add(new DialogButtonData(DialogResult.EnterToOk,
 											  DockSide.Right,
-											  Resources.Ok_s,
+											  Properties.Resources.Ok_s,
 											  CommonCommands.AcceptCommand,
 											  false,
 											  true));
 
 			ButtonsData.Add(new DialogButtonData(DialogResult.CtrlL,
 											  DockSide.Left,
-											  Resources.SelectNewTags_s,
+											  Properties.Resources.SelectNewTags_s,
 											  SelectNewTagsCommand,
 											  false,
 											  false) { IsCommandBound = true });
