@@ -1246,7 +1246,7 @@ namespace TorriMex.Studio.Forms
                     break;
 
                 case StudioCommand.Help:
-                    if (HelpWindowId != HelpWindowID.None)
+                    if (HelpWindowId != HelpWindowId.None)
                     {
                         base.HandleCommand(command);
                     }

@@ -39,7 +39,7 @@ namespace TorriMex.Studio.Forms.ZoomStrategy
             // with a validation error, so the binding pushes it again.
             return SelectionDialogFactory.IsEditablePicklist(zoomType) ||
                 this.IsSelectedItemChanged(currentValue, selectedItem) ||
-                Validation.GetHasError(zoomedControl);
+                System.Windows.Controls.Validation.GetHasError(zoomedControl);
         }
 
         private bool IsSelectedItemChanged(object oldValue, object newValue)
