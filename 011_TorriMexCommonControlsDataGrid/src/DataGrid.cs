@@ -249,6 +249,17 @@ namespace TorriMex.Common.Controls.DataGrid
         }
 
         /// <summary>
+        /// Same as SetFocusOn(rowIndex, ...) for the row of item. Returns false when the item is not
+        /// in the grid or its cell is not realized, so it could not take the focus.
+        /// </summary>
+        public bool SetFocusOn(object item, int columnIndex, bool beginEdit = true)
+        {
+            int rowIndex = Items.IndexOf(item);
+            SetFocusOn(rowIndex, columnIndex, beginEdit);
+            return rowIndex >= 0 && columnIndex >= 0 && columnIndex < Columns.Count && GetCell(rowIndex, columnIndex) != null;
+        }
+
+        /// <summary>
         /// Begins editing the current row.
         /// </summary>
         public void EnterEditMode()

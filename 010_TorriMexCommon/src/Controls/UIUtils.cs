@@ -726,7 +726,7 @@
       /// Pushes source values back into every editable-property binding in the tree except for one
       /// element. This keeps the control being edited from losing in-progress input.
       /// </summary>
-      public static void UpdateBindingTargets(Visual obj, DependencyObject objectToIgnore)
+      public static void UpdateBindingTargets(Visual obj, DependencyObject objectToIgnore = null)
       {
           var treeEnumerator = VisualTreeHelpers.GetVisualTreeEnumerator(obj, item => true, FocusNavigationDirection.Next);
           while (treeEnumerator.MoveNext())

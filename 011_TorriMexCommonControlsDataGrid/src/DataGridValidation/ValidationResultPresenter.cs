@@ -32,6 +32,22 @@ namespace TorriMex.Common.Controls.DataGrid.DataGridValidation
             get { return Result == ResultType.Valid; }
         }
 
+        /// <summary>
+        /// Whether the grid keeps the value from being committed.
+        /// </summary>
+        public bool ShouldBlock
+        {
+            get { return (Actions & ValidationActions.Block) != 0; }
+        }
+
+        /// <summary>
+        /// Lets the value be committed: the result no longer blocks, its indication stays.
+        /// </summary>
+        public void SetNoBlock()
+        {
+            Actions &= ~ValidationActions.Block;
+        }
+
         public static ValidationResultPresenter Error(string message, ValidationActions actions)
         {
             return new ValidationResultPresenter(ResultType.Error, message, actions);

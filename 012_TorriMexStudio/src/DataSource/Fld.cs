@@ -655,7 +655,7 @@ namespace TorriMex.Studio.DataSource
                             try
                             {
                                 MESSAGE_INFO LastErrorMessage = (MESSAGE_INFO)Marshal.PtrToStructure(errorData, typeof(MESSAGE_INFO));
-                                if (LastErrorMessage.Code == STUDIO_ERROR_CODE.STUDIO_NO_ERROR)
+                                if (LastErrorMessage.Code == MESSAGE_CODE.CODE_SUCCESS)
                                 {
                                     if (DbFldKeyable(db, (int)actualStorageType, (found) ? PropList.Length : fldLength) || toStore == 2)
                                     {

@@ -99,7 +99,7 @@ namespace TorriMex.Studio.Forms
 
 			private void OwnerViewModel_AfterChange(object sender, CollectionChangeEventArgs e)
 			{
-				if (e.Action == System.ComponentModel.CollectionChangeAction.Add)
+				if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
 				{
 					StartBeginEditTimer();
 				}

@@ -1411,7 +1411,7 @@ namespace TorriMex.Studio.Forms
         private DataGridDragAndDropExtender GetDataGridDragAndDropExtender()
         {
             DataGridDragAndDropExtender dataGridDragAndDropExtender = null;
-            IList extenders = ItemsControl.GetExtenders();
+            IList extenders = ElementExtensions.GetExtenders(ItemsControl);
             if (extenders != null)
             {
                 dataGridDragAndDropExtender = extenders.OfType<DataGridDragAndDropExtender>().FirstOrDefault();

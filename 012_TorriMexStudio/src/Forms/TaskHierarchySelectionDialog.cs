@@ -79,8 +79,8 @@ namespace TorriMex.Studio.Forms
 			presenter.DataContext = new Forms.Dialog.PickListWithDescription.PickListViewModel(viewModel, new Forms.Dialog.PickListWithDescription.CommentViewModel());
 			// dataFilter decides which rows may be picked; it is separate from the text filter
 			// applied to the view model.
-			presenter.PickListPresenter.CanPickItemCallback = dataFilter;
-			presenter.PickListPresenter.RowStyleSelector = new TaskItemRowStyleSelector();
+			((PickListPresenter)presenter.PickListPresenter).CanPickItemCallback = dataFilter;
+			((PickListPresenter)presenter.PickListPresenter).RowStyleSelector = new TaskItemRowStyleSelector();
 			return presenter;
 		}
 
@@ -102,7 +102,7 @@ namespace TorriMex.Studio.Forms
 
 			ITableElement selectedTableElement = (ITableElement)contentProvider.Data;
 
-			Task selectedTableElementTask = selectedTableElement.Task;
+			Task selectedTableElementTask = ((ITaskElement)selectedTableElement).Task;
 			// Starts at 0 and is filled in by GetRelativeParentIndex with the level of the chosen
 			// element's task, counted from this task through its parents.
 			int relativeParentIndex = 0;
@@ -113,7 +113,7 @@ namespace TorriMex.Studio.Forms
 			// When the dialog data yields no item, the fallback is the element's display index,
 			// found from its Isn in its own task's collection.
 			if (selectedItem == null)
-				selectedItem = taskHierarchySelectionDialogData.SourceCollectionDelegate(selectedTableElement.Task).DataElementCollection.Isn2DisplayIdx(selectedTableElement.Isn);
+				selectedItem = taskHierarchySelectionDialogData.SourceCollectionDelegate(((ITaskElement)selectedTableElement).Task).DataElementCollection.Isn2DisplayIdx(selectedTableElement.Isn);
 
 			return selectedItem;
 		}
