@@ -60,21 +60,18 @@ namespace TorriMex.Studio.Environment
 
         public int HeaderIsn
         {
-            get { throw new NotImplementedException(); }
+            // The error list is flat: no item has a header.
+            get { return 0; }
         }
 
-        public SetDirtyDelegate SetDirtyDelegate
-        {
-            get { throw new NotImplementedException(); }
-            set { throw new NotImplementedException(); }
-        }
+        public SetDirtyDelegate SetDirtyDelegate { get; set; }
 
         public event PropertyChangedEventHandler PropertyChanged;
         
         private void OnPropertyChanged()
         {
             if (PropertyChanged != null)
-                throw new System.NotImplementedException();
+                PropertyChanged(this, new PropertyChangedEventArgs(String.Empty));
         }
 
         #endregion
