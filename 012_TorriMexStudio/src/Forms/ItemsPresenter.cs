@@ -1246,7 +1246,7 @@ namespace TorriMex.Studio.Forms
                     break;
 
                 case StudioCommand.Help:
-                    if (HelpWindowId != HelpWindowID.None)
+                    if (HelpWindowId != HelpWindowId.None)
                     {
                         base.HandleCommand(command);
                     }
@@ -1411,7 +1411,7 @@ namespace TorriMex.Studio.Forms
         private DataGridDragAndDropExtender GetDataGridDragAndDropExtender()
         {
             DataGridDragAndDropExtender dataGridDragAndDropExtender = null;
-            IList extenders = ItemsControl.GetExtenders();
+            IList extenders = ElementExtensions.GetExtenders(ItemsControl);
             if (extenders != null)
             {
                 dataGridDragAndDropExtender = extenders.OfType<DataGridDragAndDropExtender>().FirstOrDefault();
