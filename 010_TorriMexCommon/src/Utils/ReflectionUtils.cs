@@ -10,7 +10,7 @@ namespace TorriMex.Common.Utils
     {
         private static readonly ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
-        public static object GetValueFromPropertyPath(object boundObject, PropertyInfo[] boundPropertyInfoPath)
+        public static object GetValueFromPropertyPath(this object boundObject, PropertyInfo[] boundPropertyInfoPath)
         {
             foreach (PropertyInfo boundPropertyInfo in boundPropertyInfoPath)
             {
@@ -85,6 +85,17 @@ namespace TorriMex.Common.Utils
             resolvedObjects = refObjects.ToArray();
             resolvedProperties = propertyObjects.ToArray();
             return resolved;
+        }
+
+        /// <summary>
+        /// The properties walked along a dotted path from obj, for GetValueFromPropertyPath; null
+        /// when the path does not resolve.
+        /// </summary>
+        public static PropertyInfo[] GetPropInfoPath(this object obj, string combinedPropName)
+        {
+            object[] resolvedObjects;
+            PropertyInfo[] resolvedProperties;
+            return ResolvePropertyPath(obj, combinedPropName, out resolvedObjects, out resolvedProperties) ? resolvedProperties : null;
         }
 
         /// <summary>

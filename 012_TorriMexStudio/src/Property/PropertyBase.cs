@@ -33,7 +33,16 @@ namespace TorriMex.Studio.Property
             this.propType = propType;
         }
 
+        /// <summary>
+        /// Every property reads and writes these fields of the native item; the property list
+        /// (DataElementManager) is needed only for the value, which the subclasses move.
+        /// </summary>
         public override void ConvertFromDllElement(StudioDllWrapper.PROPERTY_ITEM dllElement, Object DataElementManager)
+        {
+            ConvertFromDllElement(dllElement);
+        }
+
+        protected override void ConvertFromDllElement(StudioDllWrapper.PROPERTY_ITEM dllElement)
         {
             Expression = dllElement.expression;
             // The native int is cast without a range check, so unknown values are kept as they
@@ -44,6 +53,11 @@ namespace TorriMex.Studio.Property
         }
 
         public override void ConvertToDllElement(StudioDllWrapper.PROPERTY_ITEM dllElement, Object DataElementManager)
+        {
+            ConvertToDllElement(dllElement);
+        }
+
+        protected override void ConvertToDllElement(StudioDllWrapper.PROPERTY_ITEM dllElement)
         {
             dllElement.expression = Expression;
             dllElement.propType = (int)propType;

@@ -356,12 +356,12 @@ namespace TorriMex.Studio.Property
             // The WH_GETMESSAGE hook is installed for the current thread only. It is set on edit
             // focus and removed on focus loss, so it sees messages, including shortcut keys, only
             // while the edit box has focus.
-            hHook = NativeWindowCommon.SetWindowsHookEx(NativeWindowCommon.WH_GETMESSAGE, hookProcDelegate, IntPtr.Zero, NativeWindowCommon.GetCurrentThreadId());
+            hHook = (int)NativeWindowCommon.SetWindowsHookEx(NativeWindowCommon.WH_GETMESSAGE, hookProcDelegate, IntPtr.Zero, NativeWindowCommon.GetCurrentThreadId());
         }
 
         private void UnhookKeyboardMessage()
         {
-            NativeWindowCommon.UnhookWindowsHookEx(hHook);
+            NativeWindowCommon.UnhookWindowsHookEx((IntPtr)hHook);
 
             hHook = 0;
             hookProcDelegate = null;
@@ -372,7 +372,7 @@ namespace TorriMex.Studio.Property
             // If Esc Key was pressed - for some reason, the WndProc doesn't get it. So we'll blow him using our callback.
             if (nCode == 0 && (lParam.ToInt64() & 0x80000000) == 0 && wParam == (IntPtr)(int)Keys.Escape)
             {
-                Utils.SendKey(propertyGrid.Handle, (int)Keys.Escape, true);
+                com.torrimex.controls.utils.Utils.SendKey(propertyGrid.Handle, (int)Keys.Escape, true);
                 
                 return 1;
             }
@@ -385,7 +385,7 @@ namespace TorriMex.Studio.Property
             else
             {
                 // Every other message is passed down the hook chain unchanged.
-                return NativeWindowCommon.CallNextHookEx(hHook, nCode, wParam, lParam);
+                return NativeWindowCommon.CallNextHookEx((IntPtr)hHook, nCode, wParam, lParam);
             }
         }
 

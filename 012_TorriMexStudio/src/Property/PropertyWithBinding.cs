@@ -9,6 +9,7 @@ using System.Windows;
 using System.Windows.Data;
 using log4net;
 using TorriMex.Studio.Bridge;
+using TorriMex.Common.Utils;
 using TorriMex.Studio.Utils;
 
 namespace TorriMex.Studio.Property

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing.Design;
 using System;
-using com.torrimex.unipaas.management.languages;
 using com.torrimex.win32;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using System.Security.Permissions;
@@ -61,7 +60,7 @@ namespace TorriMex.Studio.Property.ComplexValues
             if (hookProcDelegate == null && hHook == 0)
             {
                 hookProcDelegate = KeyboardMessageCallback;
-                hHook = NativeWindowCommon.SetWindowsHookEx(2, hookProcDelegate, IntPtr.Zero,
+                hHook = (int)NativeWindowCommon.SetWindowsHookEx(2, hookProcDelegate, IntPtr.Zero,
                     NativeWindowCommon.GetCurrentThreadId());
             }
         }
@@ -69,7 +68,7 @@ namespace TorriMex.Studio.Property.ComplexValues
         static void UnhookKeyboardMessage()
         {
             hookProcDelegate = null;
-            NativeWindowCommon.UnhookWindowsHookEx(hHook);
+            NativeWindowCommon.UnhookWindowsHookEx((IntPtr)hHook);
             hHook = 0;
         }
         static int KeyboardMessageCallback(int nCode, IntPtr wParam, IntPtr lParam)
@@ -84,7 +83,7 @@ namespace TorriMex.Studio.Property.ComplexValues
                 // Returning 1 swallows the key, so only the sent Ctrl+Enter reaches the editor.
                 return 1;
             }
-            return NativeWindowCommon.CallNextHookEx(hHook, nCode, wParam, lParam);
+            return NativeWindowCommon.CallNextHookEx((IntPtr)hHook, nCode, wParam, lParam);
         }
     }
 }
