@@ -14,13 +14,13 @@ namespace TorriMex.Studio.DataSource
     /// Extends the DBA of the class Fld with capabilities that are different for different types of fields.
     /// The purpose is to leave class Fld clean of type specific code
     /// </summary>
-    class FieldExtensions
+    static class FieldExtensions
     {
 
         /// <summary>
         /// fills the attributes that are based on calculations from the picture field
         /// </summary>
-        public static void FieldPictureFill(MagicPropListBase propList, DBHBase Dbh)
+        public static void FieldPictureFill(this MagicPropListBase propList, DBHBase Dbh)
         {
             // pic stays null for attributes that have no case below.
             PictureData pic = null;
@@ -95,7 +95,7 @@ namespace TorriMex.Studio.DataSource
             }
         }
 
-        public static Storage GetBlobStorageFromContent(BlobContent ContentType)
+        public static Storage GetBlobStorageFromContent(this BlobContent ContentType)
         {
             switch (ContentType)
             {

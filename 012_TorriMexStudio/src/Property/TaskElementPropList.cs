@@ -349,7 +349,7 @@ namespace TorriMex.Studio.Property
 
                 // Properties with a binding raise no change event here.
                 if (propertyInList != null && !(propertyInList is PropertyWithBinding))
-                    OnPropertyChanged(this, new PropertyValueChangedEventArgs("PropertyValue", propType, propertyInList));
+                    OnPropertyChanged(this, new PropertyValueChangedEventArgs("PropertyValue", propType, propertyInList, null));
             }
             else
                 base.SetPropertyValue(propType, value);

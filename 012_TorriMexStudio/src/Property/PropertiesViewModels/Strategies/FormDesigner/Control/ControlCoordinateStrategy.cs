@@ -1,6 +1,7 @@
 using com.torrimex.util;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.Forms;
+using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Control;
 using System.ComponentModel;
 

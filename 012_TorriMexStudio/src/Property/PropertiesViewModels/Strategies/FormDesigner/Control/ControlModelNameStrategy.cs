@@ -29,7 +29,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
                 if (mod != null && mod.Type == MgModelType.DATAVIEW)
                 {
                     MgVar mgVar = container.PropertiesViewModel.Task.CreateVariableReference(container.PropList.Data);
-                    return "[" + mgVar.Literal + "] " + GetModelName(container.PropList.ParentPropList);
+                    return "[" + mgVar.Literal + "] " + GetModelName((MagicPropListBase)container.PropList.ParentPropList);
                    
                 }
             }
