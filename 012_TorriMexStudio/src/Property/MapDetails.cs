@@ -93,7 +93,7 @@ namespace TorriMex.Studio.Property
         public void ConvertFromDllElement(Bridge.StudioDllWrapper.MAP_DETAIL dllElement)
         {
             LocationInGroup = dllElement.InGroupLoc ;
-            GroupKey = dllElement.Group.UnmarshalAndFreeAnsi();
+            GroupKey = Utils.MarshalObject.UnmarshalAndFreeAnsi(dllElement.Group);
             // Any nonzero native flag counts as true. For example, 2 gives true.
             WithData = dllElement.WithData != 0;
             ShowInModel = dllElement.ShowInModel != 0;

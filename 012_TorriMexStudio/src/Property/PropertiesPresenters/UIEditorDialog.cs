@@ -146,7 +146,7 @@ namespace TorriMex.Studio.Property.PropertiesPresenters
         {
             var result = new ValidationResult();
             var converter = GetConverter();
-            var validationConverter = new Property.PropertiesViewModels.DisplayConverters.ValidationDisplayConverter(container, new Validation.PropertiesValidation.PropertyValidationId() { PropType = (PropType)propType }, converter, false) { IsforPicklist = true };
+            var validationConverter = new PropertiesViewModels.DisplayConverters.ValidationDisplayConverter(container, new Validation.PropertiesValidation.PropertyValidationId() { PropType = (PropType)propType }, converter, false) { IsforPicklist = true };
             if (validationConverter.CanConvertFrom(element.GetType()))
             {
                 try
