@@ -5,7 +5,6 @@ using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using System;
-using TorriMex.Studio.SemanticChecking;
 using com.torrimex.util;
 
 namespace TorriMex.Studio.Validation
@@ -103,7 +102,7 @@ namespace TorriMex.Studio.Validation
         public long helpNum;
         public bool isvalidationError;
 
-        public ErrDetails(string errorIdentifier, CheckerErrorLevel level,long helpNum)
+        public ErrDetails(string errorIdentifier, CheckerErrorLevel level, long helpNum = 0)
         {
             this.ErrorIdentifier = errorIdentifier;
             this.level = level;

@@ -19,22 +19,17 @@ using TorriMex.Common.Forms;
 using TorriMex.Common.Utils;
 using TorriMex.Common.ViewModel;
 using TorriMex.Studio.Builders;
-using TorriMex.Studio.Common;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Editors;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.Program.ImportExport;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Repositories;
 using TorriMex.Studio.Utils;
 using com.torrimex.util;
-using com.torrimex.win.display.events;
-using com.torrimex.win.display.task;
 
 namespace TorriMex.Studio.Program.DisplayForms
 {

@@ -1,12 +1,10 @@
 using log4net;
 using TorriMex.Common.Forms;
 using TorriMex.Common.Utils;
-using TorriMex.OutputMessages.Errors;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Utils;
-using report = TorriMex.OutputMessages.Errors.Reporting;
 using System;
 using System.Collections.Generic;
 using System.Windows;
