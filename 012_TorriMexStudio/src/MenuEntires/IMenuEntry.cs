@@ -6,11 +6,8 @@ namespace TorriMex.Studio.MenuEntires
     using TorriMex.Studio.DataElement;
     using TorriMex.Studio.Property;
     using TorriMex.Studio.Builders;
-    using TorriMex.UniPaaS.TaskRelatedInfo;
     using TorriMex.Studio.Program;
     using TorriMex.Studio.Utils;
-    using com.torrimex.clientrt;
-    using com.torrimex.MgMenu;
 
     /// <summary>
     /// A menu row shown in a table; its attributes map properties to grid columns.

@@ -1,4 +1,3 @@
-using TorriMex.Studio.Collection;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Program;
@@ -9,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using com.torrimex.util;
 
-using ComponentAccess = TorriMex.Studio.Project.ComponentAccess;
 
 
 
