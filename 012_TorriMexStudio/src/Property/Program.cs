@@ -212,7 +212,10 @@ namespace TorriMex.Studio.Property
     FormNotInUse,
     CtrlFuncFloatTime_PW,
     CtrlTaskChoiceLine,
-
+    /// <summary>
+    /// A list made of data properties only, with no virtual properties; no engine model has it.
+    /// </summary>
+    DataProperties,
     // The ends of the ranges that the range tests of PropListBaseExtention use: each names the
     // first or last member of its run above and adds no value of its own.
     HelpFirst = HelpInternal,
