@@ -3,7 +3,6 @@
 using System.Windows.Forms;
 
 using com.torrimex.controls;
-using com.torrimex.controls.grid;
 using com.torrimex.util;
 
 using TorriMex.Studio.Property;

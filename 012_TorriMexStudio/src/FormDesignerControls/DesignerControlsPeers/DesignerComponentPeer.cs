@@ -26,6 +26,7 @@ using TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors.TextUIEditors;
 using TorriMex.Studio.Repositories.Models;
 using TorriMex.Studio.Utils;
+using Component = System.ComponentModel.Component;
 
 namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
 {

@@ -16,7 +16,6 @@ using TorriMex.Studio.Utils;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
 using TorriMex.Studio.Program.Forms;
 using Control=System.Windows.Forms.Control;
-using ContentAlignment=com.torrimex.util.ContentAlignment;
 
 
 namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers

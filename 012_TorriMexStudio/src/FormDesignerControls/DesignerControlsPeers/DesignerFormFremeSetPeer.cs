@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Windows.Forms.Design.Behavior;
-using com.torrimex.unipaas.includes.tag;
 using com.torrimex.util;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;

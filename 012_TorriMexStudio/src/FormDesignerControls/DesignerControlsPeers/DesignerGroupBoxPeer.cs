@@ -7,7 +7,6 @@ using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.Forms;
 using com.torrimex.controls.designers;
 using System.Drawing;
-using com.torrimex.winforms.utils;
 using System.Runtime;
 using Controls.com.torrimex;
 

@@ -4,7 +4,6 @@ using System.Drawing;
 using com.torrimex.support;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Utils;
-using com.torrimex.winforms.utils;
 using Controls.com.torrimex;
 
 namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers

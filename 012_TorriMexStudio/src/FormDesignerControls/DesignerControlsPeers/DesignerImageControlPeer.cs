@@ -13,10 +13,7 @@ using MgScrollableControl = com.torrimex.controls.MgScrollableControl;
 using System.Design;
 using com.torrimex.unipaas;
 using Controls.com.torrimex;
-using com.torrimex.winforms.utils;
 using MouseButtons = System.Windows.Forms.MouseButtons;
-using com.torrimex.controls.res;
-using com.torrimex.unipaas.management.gui;
 
 namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
 {

@@ -4,7 +4,6 @@ using TorriMex.Studio.Environment;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Utils;
-using com.torrimex.winforms.utils;
 using com.torrimex.controls.designers;
 using com.torrimex.util;
 using Controls.com.torrimex;

@@ -18,6 +18,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using RefreshEventHandler = TorriMex.Studio.DataElement.RefreshEventHandler;
 using System.Drawing;
 using System.IO;
 using System.Linq;

@@ -16,6 +16,7 @@ using TorriMex.Studio.Validation.PropertiesValidation;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.Form;
 using System;
 using System.ComponentModel;
+using RefreshEventHandler = TorriMex.Studio.DataElement.RefreshEventHandler;
 using System.Drawing;
 using System.Collections.Generic;
 using System.Linq;

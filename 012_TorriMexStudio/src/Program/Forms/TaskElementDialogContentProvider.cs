@@ -16,7 +16,6 @@ using Message=TorriMex.Studio.Utils.MgMessageBox;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Forms.Dialog.Filters;
 using TorriMex.Studio.Property;
-using com.torrimex.richclient.local;
 using TorriMex.Studio.Forms.Dialog.PickListWithDescription;
 using TorriMex.Studio.Navigation;
 using System.Windows.Controls;

@@ -10,10 +10,8 @@ using System.Diagnostics.CodeAnalysis;
 using com.torrimex.controls;
 using com.torrimex.util;
 using com.torrimex.support;
-using com.torrimex.unipaas.gui.low;
 
 using global::Controls.com.torrimex;
-using global::Controls.com.torrimex.util;
 
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.Program.Forms;

@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 
 using com.torrimex.controls;
-using com.torrimex.unipaas.gui.low;
 using global::Controls.com.torrimex;
 
 using TorriMex.Studio.FormDesignerControls;

@@ -1,9 +1,7 @@
 namespace TorriMex.Studio.Program.MobilePreview.Controls.PropertyStrategies
 {
   using System.Drawing;
-  using
-    global::Controls.com.torrimex
-    .Controls.com.torrimex;
+  using global::Controls.com.torrimex;
 
   public interface IMobilePreviewBorderStrategy
   {
