@@ -7,6 +7,7 @@ using TorriMex.Common.Utils;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
+using TorriMex.Studio.Program.Forms.BrowserForm;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Project;

@@ -192,6 +192,22 @@ namespace TorriMex.Studio.Program.Forms
             return base.DeleteLine(element, operationArgs);
         }
 
+        /// <summary>
+        /// An edited control is written back to the native collection of its form.
+        /// </summary>
+        public override void CommitChanges(object currentEdit)
+        {
+            UpdateElement(Handle, currentEdit as IDataElement);
+        }
+
+        /// <summary>
+        /// A control's checker results lead to the form designer.
+        /// </summary>
+        protected override NavigationHintBase NavigationHint
+        {
+            get { return new NavigateToFormDesignerHint(); }
+        }
+
         #region interface ITable
 
         internal override Type ElementType

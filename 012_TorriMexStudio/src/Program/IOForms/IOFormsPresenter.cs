@@ -21,7 +21,7 @@ namespace TorriMex.Studio.Program.IOForms
         /// <summary>
         /// initialReportNumber is handed to the tabbed presenter, which opens on that report.
         /// </summary>
-        public IOFormsPresenter(TorriMex.Studio.Program.Tasks.Task task, TorriMex.Studio.Program.Tasks.Task zoomedTask,
+        public IOFormsPresenter(TorriMex.Studio.Program.Task task, TorriMex.Studio.Program.Task zoomedTask,
             IPresenterFactory IOFormDesignerPresenterFactory, ushort initialReportNumber)
         {
             this.initialReportNumber = initialReportNumber;
@@ -49,8 +49,8 @@ namespace TorriMex.Studio.Program.IOForms
             tabbedPresenter.Dispose();
         }
 
-        protected virtual IOFormsTabbedPresenter GetTabbedPresenter(Tasks.Task task,
-            Tasks.Task zoomedTask, IPresenterFactory IOFormDesignerPresenterFactory, ushort initialReportNumber)
+        protected virtual IOFormsTabbedPresenter GetTabbedPresenter(Task task,
+            Task zoomedTask, IPresenterFactory IOFormDesignerPresenterFactory, ushort initialReportNumber)
         {
             return new IOFormsTabbedPresenter(task, zoomedTask, IOFormDesignerPresenterFactory, initialReportNumber);
         }

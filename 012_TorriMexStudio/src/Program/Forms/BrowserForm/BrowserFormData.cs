@@ -259,11 +259,13 @@ namespace TorriMex.Studio.Program.Forms.BrowserForm
 
         #region Validation Methods
 
-        public ValidationResult ExecuteChecker(List<NavigationHintBase> navigationHints)
+        public void ExecuteChecker(ICheckerResultNode currentResultsNode, List<NavigationHintBase> navigationHints)
         {
-            // The checker uses the same rule set as per-property validation.
+            // The checker uses the same rule set as per-property validation; each error gets its
+            // node in the results tree.
             var v = new Validator(ValidationRulesSet);
-            return v.CheckerValidate(this, navigationHints);
+            foreach (ValidationError error in v.CheckerValidate(this, navigationHints).Errors)
+                currentResultsNode.Children.Add(new CheckerErrorNode(error));
         }
 
 

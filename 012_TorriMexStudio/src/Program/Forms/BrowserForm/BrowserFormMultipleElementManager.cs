@@ -36,7 +36,9 @@ namespace TorriMex.Studio.Program.Forms.BrowserForm
 
         protected override NavigationHintBase NavigationHint
         {
-            get { throw new System.NotImplementedException(); }
+            // The rows are edited in a dialog over the form, which has no tab of its own to
+            // navigate to (as the form's template tags).
+            get { return null; }
         }
 
         internal override DataElement.ITableElement CreateLine(InsertLocation insertLocation, DataElement.ITableElement o)
