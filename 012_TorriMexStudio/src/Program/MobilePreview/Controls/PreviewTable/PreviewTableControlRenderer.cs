@@ -12,7 +12,7 @@ namespace TorriMex.Studio.Program.MobilePreview.Controls.PreviewTable
         protected override Pen GetLineDividerPen()
         {
             // Table dividers use the table's border colour. A new Pen is created on every call.
-            return new Pen(((PreviewTableControl)tableControl).PropList.GetBorderColor());
+            return new Pen(ColorUtils.GetBorderColor(((PreviewTableControl)tableControl).PropList));
         }
     }
 
