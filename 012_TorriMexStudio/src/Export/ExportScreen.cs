@@ -14,7 +14,6 @@ using TorriMex.Studio.Utils;
 using com.torrimex.util;
 using TorriMex.Studio.ProgressBar;
 using com.torrimex.richclient;
-using com.torrimex.richclient.data;
 using TorriMex.Studio.Program.Forms;
 using System.Windows.Forms;
 

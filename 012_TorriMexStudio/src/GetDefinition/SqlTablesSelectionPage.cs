@@ -21,7 +21,7 @@ namespace TorriMex.Studio.GetDefinition
       ContentPresenter = new SqlTablesSelectionPresenter();
       ButtonsData = new List<DialogButtonData>();
       // Button id 1, docked on the right, not treated as a cancel button.
-      ButtonsData.Add(new DialogButtonData(1, DockSide.RIGHT, Resources.SelectAll_s, SelectAllCommand, isCancelButton: false));
+      ButtonsData.Add(new DialogButtonData(1, DockSide.Left, Resources.SelectAll_s, SelectAllCommand, isCancel: false));
     }
 
     public Control ContentPresenter

@@ -19,7 +19,6 @@ using TorriMex.Studio.Repositories;
 using System.Windows.Forms;
 using TorriMex.Studio.Program.Forms;
 using com.torrimex.richclient;
-using com.torrimex.richclient.data;
 
 namespace TorriMex.Studio.Import
 {

@@ -5,6 +5,7 @@ using TorriMex.Studio.Project;
 using TorriMex.Studio.Program;
 using System.Windows.Controls;
 using TorriMex.Studio.Program.Expressions;
+using com.torrimex.util;
 
 namespace TorriMex.Studio.LineManipulation
 {

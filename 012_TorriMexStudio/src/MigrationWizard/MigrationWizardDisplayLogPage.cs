@@ -32,7 +32,7 @@ namespace TorriMex.Studio.MigrationWizard
 
             ButtonsData = new List<DialogButtonData>();
             // Close is the only button, and CanExecuteCommand accepts only that command.
-            ButtonsData.Add(new DialogButtonData(0, DockSide.noDock, Resources.Close_s, CommonCommands.CloseCommand, isDefault: true));
+            ButtonsData.Add(new DialogButtonData(0, DockSide.Left, Resources.Close_s, CommonCommands.CloseCommand, isDefault: true));
         }
         #endregion
 

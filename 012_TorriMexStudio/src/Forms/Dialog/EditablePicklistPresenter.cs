@@ -117,7 +117,7 @@ namespace TorriMex.Studio.Forms.Dialog
             base.HandleCommand(command);
         }
 
-        public override bool CanExec(CommandType command, TorriMex.Common.Utils.IUIContext context)
+        public override bool CanExec(CommandType command, IUIContext context)
         {
             // In a read-only selection table of a writable project, create and delete ask the view
             // model directly rather than the base class, which would refuse them because the grid
