@@ -19,7 +19,7 @@ namespace TorriMex.Studio.Utils
 
         public static bool IsRichClientCtrl(this TorriMex.Studio.Property.ModelType modelType)
         {
-            // The range covers rich client controls declared between _PW and Dotnet. RichEdit and
+            // The range covers rich client controls declared between Edit and Dotnet. RichEdit and
             // RichText are checked separately because the range need not include them.
             return (modelType >= TorriMex.Studio.Property.ModelType.CtrlRichClientEdit && modelType <= TorriMex.Studio.Property.ModelType.CtrlRichClientDotnet)
                   || (modelType == Property.ModelType.CtrlRichClientRichEdit || modelType == Property.ModelType.CtrlRichClientRichText)
@@ -95,7 +95,7 @@ namespace TorriMex.Studio.Utils
         }
         public static bool IsBrowserCtrl(this TorriMex.Studio.Property.ModelType modelType)
         {
-            // The range covers browser controls declared between _PW and Activex, and HyperText is
+            // The range covers browser controls declared between Radio and Text, and HyperText is
             // added by name. Keep the enum order in mind when adding browser types.
             return (modelType >= TorriMex.Studio.Property.ModelType.CtrlBrowserRadio && modelType <= TorriMex.Studio.Property.ModelType.CtrlBrowserText)
             || (modelType == Property.ModelType.CtrlBrowserHyperText);
@@ -106,7 +106,7 @@ namespace TorriMex.Studio.Utils
         }
         public static bool IsGui0Ctrl(this TorriMex.Studio.Property.ModelType modelType)
         {
-            // The range covers Gui0 controls up to Activex, and the types named after it are
+            // The range covers Gui0 controls up to RichEdit, and the types named after it are
             // accepted wherever they sit in the enum.
             return (modelType >= TorriMex.Studio.Property.ModelType.CtrlGui0Radio && modelType <= TorriMex.Studio.Property.ModelType.CtrlGui0Activex)
                   || (modelType == Property.ModelType.CtrlGui0Tree)
