@@ -5,6 +5,7 @@ using TorriMex.Studio.Utils;
 using TorriMex.Studio.Validation;
 using System.Windows;
 using System.Windows.Controls;
+using ValidationResult = TorriMex.Studio.Validation.ValidationResult;
 using System.Windows.Input;
 using com.torrimex.util;
 

@@ -193,6 +193,15 @@ namespace TorriMex.Studio.Repositories.Tables.XmlViews
         }
 
         /// <summary>
+        /// An edited node is written back to the engine as its PropSync.
+        /// </summary>
+        public override void CommitChanges(object currentEdit)
+        {
+            var node = currentEdit as DataElementNode<PropSync>;
+            UpdateElement(Handle, node != null ? node.Data : (IDataElement)currentEdit);
+        }
+
+        /// <summary>
         /// Compound and repeatable nodes always show. A simple node shows only if it is allocated
         /// past the two internal fields and is not repeatable, or if it has a recursion field.
         /// </summary>

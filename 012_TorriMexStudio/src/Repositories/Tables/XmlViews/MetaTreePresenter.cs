@@ -15,7 +15,6 @@ using System.Windows;
 using TorriMex.Studio.Repositories.Tables.DB;
 using TorriMex.Studio.Repositories.Tables.DB.Columns;
 using TorriMex.Common.Controls.DataGrid;
-using com.torrimex.unipaas.management.datatypes;
 using TorriMex.Common.ViewModel;
 using TorriMex.Studio.Utils;
 using System.Windows.Media;

@@ -4,12 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows;
 using com.torrimex.unipaas.management;
-using com.torrimex.unipaas.management.datatypes;
-using com.torrimex.unipaas.management.forms;
-using com.torrimex.unipaas.management.gui;
-using com.torrimex.unipaas.management.projects;
-using com.torrimex.unipaas.service;
-using com.torrimex.unipaas.util;
 using com.torrimex.util;
 using com.torrimex.win32;
 using TorriMex.Common.ViewModel;
@@ -20,8 +14,6 @@ using TorriMex.Studio.Properties;
 using TorriMex.Studio.Repositories.Tables.XmlViews;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Validation;
-using ExpressionType = TorriMex.Common.Expressions.ExpressionType;
-using Indexes = TorriMex.Studio.Property.Types.Indexes;
 
 namespace TorriMex.Studio.Repositories.Tables.DB.Columns
 {

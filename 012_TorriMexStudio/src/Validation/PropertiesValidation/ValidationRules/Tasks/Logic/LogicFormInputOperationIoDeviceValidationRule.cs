@@ -29,7 +29,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
                 // can see the form currently set on the step.
                 int formIsn = logicFormInput.PropList.Form.Isn;
                 int formParent = logicFormInput.PropList.Form.Parent;
-                IODevice ioDevice = (IODevice)iODeviceRef.ReferencedElement;
+                Program.IODevices.IODevice ioDevice = (Program.IODevices.IODevice)iODeviceRef.ReferencedElement;
                 // HTML and write or append access are reported as exclusive errors; the form check
                 // below runs in both cases.
                 if (ioDevice.MediaType == MediaType.Html)

@@ -19,7 +19,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
         /// before calling any helper.
         /// </summary>
         Program.Task task;
-        private IODevice ioDevice;
+        private Program.IODevices.IODevice ioDevice;
         private IOForm ioForm;
         public override ValidationResult Validate(object value)
         {
@@ -40,7 +40,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
             // otherwise no errors.
             if (!taskElementRefernce.IsKeyEmpty && IODeviceIsn > 0)
             {
-                ioDevice = (IODevice)iODeviceRef.ReferencedElement;
+                ioDevice = (Program.IODevices.IODevice)iODeviceRef.ReferencedElement;
                 // The four checks are independent, so one form and device pair can collect several
                 // errors.
                 if (IsIODeviceVariableAndFormNotMergeOrText())

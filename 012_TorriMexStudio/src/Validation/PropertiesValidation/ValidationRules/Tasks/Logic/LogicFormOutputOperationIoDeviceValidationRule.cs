@@ -22,7 +22,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
                 LogicFormOutputOperation logicFormOutput = (LogicFormOutputOperation)DataElement;
 
                 TaskElementReference iODeviceRef = logicFormOutput.Task.CreateIODeviceReference(((ReferencedKey)value));
-                IODevice ioDevice = (IODevice)iODeviceRef.ReferencedElement;
+                Program.IODevices.IODevice ioDevice = (Program.IODevices.IODevice)iODeviceRef.ReferencedElement;
 
                 // Both checks run, so a read-only HTML device gives two errors.
                 if (ioDevice.Access == MediaAccess.Read)
