@@ -1692,7 +1692,7 @@ namespace TorriMex.Studio.Program
 
         public VariableOperationCommon GetTaskLineByVeeIsn(int veeIsn)
         {
-            VariableOperationCommon varOperation;
+            DataViewVariableOperation varOperation;
             IEnumerable<DataViewVariableOperation> varsInDvView = DataView.Items.OfType<DataViewVariableOperation>(); 
             varOperation = varsInDvView.FirstOrDefault(v => v.Variable.Vee != null && v.Variable.Vee.Isn == veeIsn);
             if (varOperation != null)
@@ -1954,8 +1954,8 @@ namespace TorriMex.Studio.Program
 
         public void InitOneIOFormInfo(FormData formData)
         {
-            PropertyListFormData propList = formData.PropList;
-            formData.InitControlsInfo(isIOFormInit: true);
+            var propList = formData.PropList;
+            formData.InitControlsInfo(true);
             if (!ProjectManager.Instance.IsForExpressionEditorOnly)
             {
                 formData.RefreshCollection();
@@ -1970,8 +1970,8 @@ namespace TorriMex.Studio.Program
 
         public void InitOneDisplayFormInfo(FormData formData)
         {
-            PropertyListFormData propList = formData.PropList;
-            formData.InitControlsInfo(isIOFormInit: true);
+            var propList = formData.PropList;
+            formData.InitControlsInfo(true);
             if (propList.ModelType.IsSupportedForHybridStudio() && !ProjectManager.Instance.IsForExpressionEditorOnly)
             {
                 formData.RefreshCollection(false, false);
@@ -2056,7 +2056,7 @@ namespace TorriMex.Studio.Program
         public List<FormData> GetAncestorFormsList(FormData form)
         {
             List<FormData> formsList = new List<FormData>();
-            PropertyListFormData propertyList = form.PropList;
+            var propertyList = form.PropList;
             bool isGUIOrForm = propertyList.ModelType.IsGUI0OrGui0Frameset();
 			bool isFormOrFrameSet = propertyList.ModelType.IsRCFormOrFrameSet();
 			// Searches only the ancestors on the path, excluding this task, for forms of a
@@ -2168,7 +2168,7 @@ namespace TorriMex.Studio.Program
             // return-from-call mode.
             logicCallsWithOnlyWebclientRoute.AddRange(logicCallsWithoutRegularIndex.Where(operation => operation.GetParentBreak.Trigger != null
                                                                         && operation.GetParentBreak.Trigger.TriggerType == com.torrimex.util.TriggerType.Internal
-                                                                        && operation.GetParentBreak.Trigger.InternalEventCode == Com.TorriMex.GUI.Events.WebclientRoute
+                                                                        && operation.GetParentBreak.Trigger.InternalEventCode == Events.WebclientRoute
                                                                         && !operation.Flw.Disabled
                                                                         && (operation.CallOperationMode == CallOperationMode.Normal || operation.CallOperationMode == CallOperationMode.ReturnFromCall)));
 

@@ -87,7 +87,7 @@ namespace TorriMex.Studio.Program
                 // components with no items are skipped so they add no empty group.
                 if (component != null && component.Type == CompTypes.CT_EXTERNAL && component.IsLoaded && component.GlobalIsn > 0)
                 {
-                    var componentTask = (ProjectManager.Instance.GetComponent(component.GlobalIsn) as Component).MainProgram.RootTask;
+                    var componentTask = (ProjectManager.Instance.GetComponent(component.GlobalIsn) as Project.Component).MainProgram.RootTask;
                     TaskMultipleElementManager n = sourceCollectionDelegate(componentTask);
                     if(n.DataElementCollection.Items.Count != 0)
                     {

@@ -1,7 +1,9 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Property;
+using TorriMex.Studio.Repositories.CRR;
 using TorriMex.Studio.Utils.Converters;
 using TorriMex.Studio.Validation;
 
@@ -83,7 +85,7 @@ namespace TorriMex.Studio.Program
                 // Components are filtered here by type, load state and a positive GlobalIsn.
                 // GetItemsInComponents does not check GlobalIsn, so the two counts can differ when
                 // a loaded component has GlobalIsn of zero or less.
-                foreach (var componentHeader in Project.ProjectManager.Instance.MainComponent.ComponentsRepository.Items)
+                foreach (var componentHeader in Project.ProjectManager.Instance.MainComponent.ComponentsRepository.Items.OfType<ComponentHeader>())
                 {
                     if (componentHeader.Type != com.torrimex.util.CompTypes.CT_COMPONENT ||
                         componentHeader.IsLoaded == false || componentHeader.GlobalIsn <= 0)
@@ -263,7 +265,7 @@ namespace TorriMex.Studio.Program
                 {
                     // References from other components
                     DataElementCollection parentCollection = null;
-                    foreach (var componentHeader in Project.ProjectManager.Instance.MainComponent.ComponentsRepository.Items)
+                    foreach (var componentHeader in Project.ProjectManager.Instance.MainComponent.ComponentsRepository.Items.OfType<ComponentHeader>())
                     {
                         if (componentHeader.Type != com.torrimex.util.CompTypes.CT_COMPONENT ||
                             componentHeader.IsLoaded == false || componentHeader.GlobalIsn <= 0)
@@ -341,7 +343,7 @@ namespace TorriMex.Studio.Program
                 else
                 {
                     int displayIdx = 0;
-                    foreach (var componentHeader in Project.ProjectManager.Instance.MainComponent.ComponentsRepository.Items)
+                    foreach (var componentHeader in Project.ProjectManager.Instance.MainComponent.ComponentsRepository.Items.OfType<ComponentHeader>())
                     {
                         // Unlike the forward mapping, a non-positive GlobalIsn is not skipped
                         // here.
@@ -374,7 +376,7 @@ namespace TorriMex.Studio.Program
             {
                 int count = 0;
                 DataElementCollection collection;
-                foreach (var componentHeader in Project.ProjectManager.Instance.MainComponent.ComponentsRepository.Items)
+                foreach (var componentHeader in Project.ProjectManager.Instance.MainComponent.ComponentsRepository.Items.OfType<ComponentHeader>())
                 {
                     if (componentHeader.Type != com.torrimex.util.CompTypes.CT_COMPONENT ||
                         componentHeader.IsLoaded == false)

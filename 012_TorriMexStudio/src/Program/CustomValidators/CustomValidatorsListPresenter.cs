@@ -1,5 +1,6 @@
 using System.Windows;
 using TorriMex.Common.Controls;
+using TorriMex.Studio.Builders;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Project;
 
@@ -19,7 +20,7 @@ namespace TorriMex.Studio.Program.CustomValidators
         public Task CurrentTask { get; set; }
 
         public CustomValidatorsListPresenter(CustomValidatorsListManager customValidatorsListManager, Task currentTask)
-            : base(new CustomValidatorColumnBuilder())
+            : base(new AttributeAwareColumnBuilder())
         {
             this.CurrentTask = currentTask;
 

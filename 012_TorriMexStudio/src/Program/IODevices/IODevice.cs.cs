@@ -5,8 +5,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.InteropServices;
 using System.Windows;
-using com.torrimex.richclient.DllWrapper;
-using com.torrimex.richclient.local;
 using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
@@ -141,7 +139,7 @@ namespace TorriMex.Studio.Program.IODevices
             {
                 // Which media are offered depends on the owning task's type, read from its header.
                 MediaType[] mediaTypes = GetMediaTypeSubsetOptions(Task.TaskHeader.TaskType);
-                return ChoiceFactory.GetChoiceOptions(typeof(MediaType), mediaTypes, noneItemDesired: false);
+                return ChoiceFactory.GetChoiceOptions(typeof(MediaType), mediaTypes, false);
             }
         }
 
@@ -327,7 +325,7 @@ namespace TorriMex.Studio.Program.IODevices
             get
             {
                 MediaAccess[] mediaAccessOptions = GetAccessSubsetOptions(MediaType);
-                return ChoiceFactory.GetChoiceOptions(typeof(MediaAccess), mediaAccessOptions, noneItemDesired: false);
+                return ChoiceFactory.GetChoiceOptions(typeof(MediaAccess), mediaAccessOptions, false);
             }
         }
 
@@ -368,7 +366,7 @@ namespace TorriMex.Studio.Program.IODevices
             get
             {
                 MediaFormat[] mediaFormatOptions = GetFormatSubsetOptions(MediaType);
-                return ChoiceFactory.GetChoiceOptions(typeof(MediaFormat), mediaFormatOptions, noneItemDesired: false);
+                return ChoiceFactory.GetChoiceOptions(typeof(MediaFormat), mediaFormatOptions, false);
             }
         }
 

@@ -41,7 +41,7 @@ namespace TorriMex.Studio.Program.Sort
 
             // Picked variables update the current sort row. CanSelectVariable gates which items
             // can be picked.
-            variablesPresenter = new PickListPresenter(new AttributeAwareColumnBuilder()); /* the sort action only have attrribute */
+            variablesPresenter = new PickListPresenter(new AttributeAwareColumnBuilder(), false, HelpWindowId.Variable); /* the sort action only have attrribute */
             variablesPresenter.DataContext = ((SortEditorViewModel)SortTablesSplitPresenter.DataContext).VariablesSplitViewModel;
             this.SortTablesSplitPresenter.AddPresenter("Variables", variablesPresenter);
 
@@ -77,7 +77,7 @@ namespace TorriMex.Studio.Program.Sort
             DisplayedVariableItem variable = item as DisplayedVariableItem;
             return (variable != null &&
                     sortPresenter.MultipleElementManagerViewModel.CurrentTableElement != null &&
-                    sortPresenter.MultipleElementManagerViewModel.IsSelectableItem(variable.Literal, "SortVariable.Literal"));
+                    ((MultipleElementManagerViewModel)sortPresenter.DataContext).IsSelectableItem(variable.Literal, "SortVariable.Literal"));
 
         }
         public bool CommitSortRowEdit()

@@ -14,6 +14,7 @@ using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Utils.ColumnFactories;
 using TorriMex.Studio.Utils.Converters;
+using DataGrid = System.Windows.Controls.DataGrid;
 
 namespace TorriMex.Studio.Program.UserEvents
 {

@@ -22,7 +22,6 @@ using System.Windows;
 using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Validation;
-using com.torrimex.unipaas.management.dataview;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.Utils.ColumnFactories;
 using TorriMex.Common.Forms;

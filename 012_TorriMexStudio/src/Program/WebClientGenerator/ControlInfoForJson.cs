@@ -539,7 +539,7 @@ namespace TorriMex.Studio.Program.WebClientGenerator
                 if (componentData.PropList.ModelType == ModelType.CtrlWebClientButton)
                 {
                     //This is a button with data, should send format even if its expression if it is local button.
-                    bool controlHasData = componentData.PropList.GetPropertyExpression(PropType.Data) != ExpressionType.Empty ||
+                    bool controlHasData = componentData.PropList.GetPropertyExpression(PropType.Data) != 0 ||
                                                         componentData.PropList.GetPropertyValue(PropType.Data) != null;
 
                     string propertyName = componentData.PropertiesViewModel.PropLines[PropType.Format].DisplayName.ToLower();
@@ -556,7 +556,7 @@ namespace TorriMex.Studio.Program.WebClientGenerator
                 {
                     // Controls with no data send format normally. Controls with data send it only
                     // when they are edit controls, and then add client formatting hints.
-                    if (componentData.PropList.GetPropertyExpression(PropType.Data) == ExpressionType.Empty &&
+                    if (componentData.PropList.GetPropertyExpression(PropType.Data) == 0 &&
                         componentData.PropList.GetPropertyValue(PropType.Data) == null)
                     {
                         string propertyName = componentData.PropertiesViewModel.PropLines[PropType.Format].DisplayName.ToLower();
@@ -650,7 +650,7 @@ namespace TorriMex.Studio.Program.WebClientGenerator
                             case StorageAttributeType.TIME:
                                 {
                                     if ((componentData is ControlData) && componentData.PropList.IsPropertyExistsInModel(PropType.Modifiable) &&
-                                        componentData.PropList.GetPropertyExpression(PropType.Modifiable) == ExpressionType.Empty)
+                                        componentData.PropList.GetPropertyExpression(PropType.Modifiable) == 0)
                                     {
                                         object modifiable = GetPropertySerializationValue(PropType.Modifiable);
                                         // Date and time controls get a display formatter when they
@@ -731,7 +731,7 @@ namespace TorriMex.Studio.Program.WebClientGenerator
             {
                 // Autocomplete mode is never sent for password fields, for fields whose password
                 // setting is an expression, for non-simple formats, or for data expressions.
-                if (componentData.PropList.GetPropertyExpression(PropType.Password) != ExpressionType.Empty ||
+                if (componentData.PropList.GetPropertyExpression(PropType.Password) != 0 ||
                        (bool)componentData.PropList.GetPropertyValue(PropType.Password))
                 {
                     return;
@@ -740,7 +740,7 @@ namespace TorriMex.Studio.Program.WebClientGenerator
                 {
                     return;
                 }
-                if (componentData.PropList.GetPropertyExpression(PropType.Data) != ExpressionType.Empty)
+                if (componentData.PropList.GetPropertyExpression(PropType.Data) != 0)
                 {
                     return;
                 }
@@ -872,7 +872,7 @@ namespace TorriMex.Studio.Program.WebClientGenerator
             if (componentData.PropList.IsPropertyExistsInModel(PropType.Hint))
             {
                 string hintContent = (string)componentData.PropertiesViewModel.GetPropertyValue(PropType.Hint);
-                bool hasExpression = PropertyHasMultilingualValue(PropType.Hint) || componentData.PropList.GetPropertyExpression(PropType.Hint) != ExpressionType.Empty;
+                bool hasExpression = PropertyHasMultilingualValue(PropType.Hint) || componentData.PropList.GetPropertyExpression(PropType.Hint) != 0;
                 if (!String.IsNullOrEmpty(hintContent) || hasExpression)
                 {
                     hint = new HintInfo();
@@ -917,7 +917,7 @@ namespace TorriMex.Studio.Program.WebClientGenerator
                 // In some controls, the value of the constant is set to be empty string
                 // In Format and Picture, the pattern expression is constant which is set
                 // to an empty string.  For these props we need to check the value instead of the expression flag
-                hasExpression = componentData.PropList.GetPropertyExpression(propType) != ExpressionType.Empty; 
+                hasExpression = componentData.PropList.GetPropertyExpression(propType) != 0; 
             }
 
             if (hasData)

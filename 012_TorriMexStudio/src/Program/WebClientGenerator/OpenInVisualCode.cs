@@ -11,7 +11,7 @@ namespace TorriMex.Studio.Program.WebClientGenerator
         {
             bool success = true;
 
-            RunAngularProcess.Init();
+            RunAngularProcess.Init(null);
             // Project folder is the workspace subfolder under the output folder when a workspace
             // is used, otherwise the plain project folder.
             string projectDir = RunAngularProcess.UsingWorkspace ? RunAngularProcess.OutputFolder + @"\" + RunAngularProcess.WorkspaceName : RunAngularProcess.OutputProjectDir;

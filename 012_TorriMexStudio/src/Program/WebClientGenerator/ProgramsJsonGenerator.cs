@@ -315,7 +315,7 @@ namespace TorriMex.Studio.Program.WebClientGenerator
         /// yet. Every task is therefore loaded with its parents already in the path. item is the
         /// program number used for TaskId.
         /// </summary>
-        private void LoadTaskChain(int taskIsn, int item, Repositories.Programs.Program program)
+        private void LoadTaskChain(int taskIsn, int item, Program program)
         {
             CreateTaskPathByIsn createTaskPath = new CreateTaskPathByIsn(taskIsn);
             TaskPath taskPath = createTaskPath.CreateTaskPath(program);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Web.Script.Serialization;
 using TorriMex.Studio.Project;
+using TorriMex.Studio.Repositories;
 
 namespace TorriMex.Studio.Program.WebClientGenerator
 {

@@ -46,7 +46,7 @@ namespace TorriMex.Studio.Program.WebClientGenerator
             // Unloads and restores the task path the load changed, so the project state matches
             // what it was before.
             rootProgram.UnLoadProgramFromTASKINFOPTRAndCatch();
-            ProjectManager.Instance.MainComponent.CheckAndRemoveProgram(refIsn);
+            ProjectManager.Instance.MainComponent.CheckAndRemoveProgram(refIsn, false, false);
             ProjectManager.Instance.TaskPath = originalTaskPath;
 
             return true;
@@ -112,7 +112,7 @@ namespace TorriMex.Studio.Program.WebClientGenerator
                             grandChildren = GetRouteCollectionForJson(thisProgram.RootTask,routesJsonData);
                             routeMapTaskTree.Remove(thisProgram.RootTask.TaskId);
                             thisProgram.UnLoadProgramFromTASKINFOPTRAndCatch();
-                            ProjectManager.Instance.MainComponent.CheckAndRemoveProgram(thisIsn);
+                            ProjectManager.Instance.MainComponent.CheckAndRemoveProgram(thisIsn, false, false);
                             ProjectManager.Instance.TaskPath = originalProgramTaskPath;
                         }
 
