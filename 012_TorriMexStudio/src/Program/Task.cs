@@ -1780,6 +1780,23 @@ namespace TorriMex.Studio.Program
 			get { return this.TaskHeader.TaskType == TaskFlow.TSK_BROWSER; }
 		}
 
+		/// <summary>
+		/// The task types the task properties offer: online, batch, browser and web client, and
+		/// rich client where the licence allows it. The task's own type is always offered, so the
+		/// property can show it.
+		/// </summary>
+		public Array GetTaskPropertiesTaskTypeOptions()
+		{
+			var options = new List<TaskFlow> { TaskFlow.Online, TaskFlow.Batch };
+			if (ProjectManager.LM_AllowRichClient)
+				options.Add(TaskFlow.RichClient);
+			options.Add(TaskFlow.Browser);
+			options.Add(TaskFlow.WebOnline);
+			if (!options.Contains(this.TaskHeader.TaskType))
+				options.Add(this.TaskHeader.TaskType);
+			return options.ToArray();
+		}
+
 		public bool HasIoDevicesView
 		{
 			get

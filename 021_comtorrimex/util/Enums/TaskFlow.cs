@@ -2,7 +2,9 @@ namespace com.torrimex.util
 {
     /// <summary>
     /// TaskFlow values as the Studio and the runtime name them; a member spelled two ways by the callers
-    /// holds one value under both names.
+    /// holds one value under both names. A task's type has the most spellings: online (Online,
+    /// TSK_ONLINE, Main), batch, rich client (RichClient, RC, TSK_RICH_CLIENT), browser and web
+    /// client (WebOnline, WC, TSK_WEB_CLIENT).
     /// </summary>
     public enum TaskFlow
     {
@@ -19,14 +21,14 @@ namespace com.torrimex.util
         Batch = 10,
         Online = 11,
         WebOnline = 12,
-        RC = 13,
+        RC = RichClient,
         Browser = 14,
-        WC = 15,
-        TSK_RICH_CLIENT = 16,
-        TSK_WEB_CLIENT = 17,
-        TSK_ONLINE = 18,
-        TSK_BATCH = 19,
-        TSK_BROWSER = 20,
+        WC = WebOnline,
+        TSK_RICH_CLIENT = RichClient,
+        TSK_WEB_CLIENT = WebOnline,
+        TSK_ONLINE = Online,
+        TSK_BATCH = Batch,
+        TSK_BROWSER = Browser,
         taskMain = 21,
         REQUESTER = 22,
         LOCAL = 23,
@@ -38,7 +40,7 @@ namespace com.torrimex.util
         MAIN_PROGRAM = 28,
         SUB_ONLINE = 29,
         SUB_BATCH = 30,
-        Main = 31,
+        Main = Online,
         TASKFLOW_TASK = 32,
         TASKFLOW_REFERENCE = 33,
         TASKFLOW_WEB_SERVICE = 34,
