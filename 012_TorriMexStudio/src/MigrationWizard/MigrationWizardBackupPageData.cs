@@ -28,10 +28,10 @@ namespace TorriMex.Studio.MigrationWizard
         {
             // Each expression is reduced to the PropertyInfo it names. Values are then read and
             // written by reflection on migrationData.
-            this.backupLocation = LambdaExpressionsUtils.GetPropertyInfo<object>(backupLocation);
-            this.createBackup = LambdaExpressionsUtils.GetPropertyInfo<object>(createBackup);
-            this.shouldAddUserFunctinality = LambdaExpressionsUtils.GetPropertyInfo<object>(shouldAddUserFunctinality);
-            this.isDefaultComponentLoaded = LambdaExpressionsUtils.GetPropertyInfo<object>(isDefaultComponentLoaded);
+            this.backupLocation = LambdaExpressionsUtils.GetPropertyInfo(backupLocation);
+            this.createBackup = LambdaExpressionsUtils.GetPropertyInfo(createBackup);
+            this.shouldAddUserFunctinality = LambdaExpressionsUtils.GetPropertyInfo(shouldAddUserFunctinality);
+            this.isDefaultComponentLoaded = LambdaExpressionsUtils.GetPropertyInfo(isDefaultComponentLoaded);
             migrationData = data;
 
         }

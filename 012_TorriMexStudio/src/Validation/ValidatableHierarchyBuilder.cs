@@ -15,7 +15,7 @@ namespace TorriMex.Studio.Validation
         (
               IEnumerableHierarchy sourceCollection, 
               Predicate<object> filter
-        ) : this (sourceCollection, filter, new SelectiveIndexingStrategy(1, item => (item.Data == null || item.IsHeader)))
+        ) : base (sourceCollection, filter, new SelectiveIndexingStrategy(1, item => (item.Data == null || item.IsHeader)))
         {
         }
 

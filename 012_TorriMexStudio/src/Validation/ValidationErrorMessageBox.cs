@@ -19,12 +19,12 @@ namespace TorriMex.Studio.Validation
         {
             // Makes sure there is exactly one line break before the blank line and the
             // instruction, so "Bad value" becomes "Bad value", a blank line, then the instruction.
-            if (!details.EndsWith(Environment.NewLine))
+            if (!details.EndsWith(System.Environment.NewLine))
             {
-                details += Environment.NewLine;
+                details += System.Environment.NewLine;
             }
             // A null details string throws here, before the message box is shown.
-            return MgMessageBox.Show(details + Environment.NewLine + Instruction, Title, MessageBoxButton.OKCancel, MessageBoxImage.Error,MessageBoxResult.OK);
+            return MgMessageBox.Show(details + System.Environment.NewLine + Instruction, Title, MessageBoxButton.OKCancel, MessageBoxImage.Error,MessageBoxResult.OK);
         }
     }
 }

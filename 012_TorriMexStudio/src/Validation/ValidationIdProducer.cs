@@ -1,3 +1,4 @@
+using TorriMex.Common.Utils;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Utils;

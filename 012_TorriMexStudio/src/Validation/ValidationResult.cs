@@ -51,7 +51,7 @@ namespace TorriMex.Studio.Validation
 		public string ErrorStrings()
 		{
 			String result = "";
-			errors.ForEach(i => result += i + Environment.NewLine);
+			errors.ForEach(i => result += i + System.Environment.NewLine);
 			return result;
 		}
 	}

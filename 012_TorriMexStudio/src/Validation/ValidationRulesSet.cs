@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.DataElement;
+using TorriMex.Studio.Project;
 using TorriMex.Studio.Program.Logic.Operation;
 using TorriMex.Studio.Program.DataView.Operation;
 using TorriMex.Studio.Program.Expressions;
@@ -100,6 +101,15 @@ namespace TorriMex.Studio.Validation
 		protected void AddValidationRule(Expression<Func<object, object>> expression, ValidationRuleBase validation)
 		{
 			AddValidationRule(new DataValidationId(expression), validation);
+		}
+
+		/// <summary>
+		/// The typed form of the expression overload: x =&gt; x.Name names the data field of a T.
+		/// </summary>
+		protected void AddValidationRule<T>(Expression<Func<T, object>> expression, ValidationRuleBase validation)
+		{
+			var propertyInfo = LambdaExpressionsUtils.GetPropertyReflectionHelper<T>().GetPropertyInfo(expression);
+			AddValidationRule(new DataValidationId(ProjectManager.ElementReferenceTranslator.ComputeKeyProperty(propertyInfo.PropertyType, propertyInfo.Name)), validation);
 		}
 
 		/// <summary>

@@ -35,7 +35,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules
                     return validationResult;
                 }
 
-                if (mgModel.GetModelReference().ReferencedElement is Model modeElement)
+                if (mgModel.GetModelReference().ReferencedElement is TorriMex.Studio.Repositories.Models.Model modeElement)
                 {
                     var CheckIfTypeControlDotNet = true;
                     var modelPropList = modeElement.PropList;

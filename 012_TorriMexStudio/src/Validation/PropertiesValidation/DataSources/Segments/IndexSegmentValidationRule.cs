@@ -1,3 +1,4 @@
+using com.torrimex.util;
 using System.Linq;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataSource;

@@ -21,7 +21,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.Tasks.Sort
             Program.Sort.Sort sort = (Program.Sort.Sort)this.DataElement;
             // With a default sort variable there is no length to compare against, so any size
             // passes.
-            if (!sort.SortVariable.IsDefault)
+            if (!sort.SortVariable.IsKeyEmpty)
             {
                 int varSize = (int)sort.SortVariable.DefiningFld().PropList.Length;
                 // The value is unboxed as short, so the caller must pass a boxed short; an int

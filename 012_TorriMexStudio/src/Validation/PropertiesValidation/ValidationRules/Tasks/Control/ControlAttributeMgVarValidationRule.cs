@@ -157,7 +157,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
         /// </summary>
         private bool CheckAllowVec(Fld fld)
         {
-            Model m = null;
+            TorriMex.Studio.Repositories.Models.Model m = null;
             bool res = false;
 
             if (this.PropList != null && fld != null && fld.Attr == StorageAttributeType.BLOB_VECTOR && fld.PropList.FieldStyle == FldStyle.VECTOR &&

@@ -41,7 +41,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
                     if (DataElement.PropList.Model != null && DataElement.PropList.Model.Model.Isn != 0)
                     {
                         //preserve same validation as in t_object and validate only .Net clients
-                        if (!string.Equals((DataElement.PropList.Model.GetModelReference().ReferencedElement as Model).PropList.RealObjectType, controlDotnetClassName))
+                        if (!string.Equals((DataElement.PropList.Model.GetModelReference().ReferencedElement as TorriMex.Studio.Repositories.Models.Model).PropList.RealObjectType, controlDotnetClassName))
                             errors.AddError(new ValidationError(Bridge.StudioDllWrapper.MESSAGE_CODE.DotnetStrNotIdenticalObjectType));
                     }
                     else // (dotNetModel == null)

@@ -44,7 +44,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
                         validationResult.AddError(CreateError(StudioDllWrapper.MESSAGE_CODE.RbStrBadRng, null));
                         return validationResult;
                     }
-                    if(ctrl.PropList.Attribute.IsTypeofNumeric()&& !string.IsNullOrEmpty(key))
+                    if(ctrl.PropList.Attribute.IsTypeOfNumeric()&& !string.IsNullOrEmpty(key))
                     {
                         try
                         {

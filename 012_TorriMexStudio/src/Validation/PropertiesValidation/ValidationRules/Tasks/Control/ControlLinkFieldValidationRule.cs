@@ -27,7 +27,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
         public override ValidationResult CheckerValidate()
         {
             // Only models and controls have a link field checked; other elements always pass.
-            if (DataElement is Model || DataElement is ControlData)
+            if (DataElement is TorriMex.Studio.Repositories.Models.Model || DataElement is ControlData)
                 return this.Validate(DataElement.PropList.LinkField);
             else
                 return new ValidationResult();

@@ -26,7 +26,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
         private ValidationResult ValidateModelForStaticControls(object value)
         {
             ValidationResult validationResult = new ValidationResult();
-            var modelControl = (((MgModel)value).GetModelReference().ReferencedElement as Model);
+            var modelControl = (((MgModel)value).GetModelReference().ReferencedElement as TorriMex.Studio.Repositories.Models.Model);
             if (modelControl != null)
             {
                 // The localized full name of the control type is used as the error-message
@@ -45,14 +45,14 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
         private ValidationResult ValidateModelType(object value)
         {
             ValidationResult validationResult = new ValidationResult();
-            var modelControl = (((MgModel)value).GetModelReference().ReferencedElement as Model);
+            var modelControl = (((MgModel)value).GetModelReference().ReferencedElement as TorriMex.Studio.Repositories.Models.Model);
             if (modelControl != null)
             {
                 // A .NET model with no object type gets its own error before any comparison with
                 // the bound variable.
                 if (string.IsNullOrEmpty(modelControl.PropList.RealObjectType))
                     validationResult.AddError(new ValidationError(StudioDllWrapper.MESSAGE_CODE.DotnetStrObjectMustbeDefine));
-                else if (DataElement is ITaskElement && DataElement.PropList.DotnetObject != null)
+                else if (DataElement is TorriMex.Studio.Program.ITaskElement && DataElement.PropList.DotnetObject != null)
                 {
                     var dnFld = ((ITaskElement)DataElement).Task.CreateVariableReference(DataElement.PropList.DotnetObject).DefiningFld();
                     if (!modelControl.PropList.RealObjectType.Equals(dnFld.PropList.RealObjectType))

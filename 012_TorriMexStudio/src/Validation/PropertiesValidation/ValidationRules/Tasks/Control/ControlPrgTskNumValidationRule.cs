@@ -137,7 +137,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
                     else if (PropList.SubformType == com.torrimex.util.SubformType.INTERNAL)
                     {
                         taskHeader = currentTask.Program.GetSubTask(currentTask.Path, reference.ReferencedElementKey.Isn);
-                        TaskHeaderTreeNode node = currentTask.Program.TaskHeadersTree.Find(currentTask.Path);
+                        DataElementNode<TaskHeader> node = currentTask.Program.TaskHeadersTree.Find(currentTask.Path);
 
                     }
                     else

@@ -106,7 +106,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
         /// </summary>
         public override ValidationResult CheckerValidate()
         {
-            if (this.DataElement is ControlData ||  this.DataElement is Model)
+            if (this.DataElement is ControlData ||  this.DataElement is TorriMex.Studio.Repositories.Models.Model)
             {
                 return Validate( this.DataElement.PropList.SelectProgram);
             }

@@ -11,10 +11,10 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
   {
     public DataViewFieldValidationRuleSet(IValidatable propListContainer) : base(propListContainer)
     {
-      AddValidationRule(PropType.FldNum, new DataViewVariableOperationValidationRule(), checkFatherValidity: false);
-      AddValidationRule(PropType.FldNum, new DataViewVariableDateTimePairValidationRule(), checkFatherValidity: false);
-      AddValidationRule(PropType.ObjInstansiation, new DataViewVariableInstantiationValidationRule(), checkFatherValidity: false);
-      AddValidationRule(PropType.Attribute, new VariableAttributeValidationRule(), checkFatherValidity: false);
+      AddValidationRule(PropType.FldNum, new DataViewVariableOperationValidationRule());
+      AddValidationRule(PropType.FldNum, new DataViewVariableDateTimePairValidationRule());
+      AddValidationRule(PropType.ObjInstansiation, new DataViewVariableInstantiationValidationRule());
+      AddValidationRule(PropType.Attribute, new VariableAttributeValidationRule());
     }
   }
 }

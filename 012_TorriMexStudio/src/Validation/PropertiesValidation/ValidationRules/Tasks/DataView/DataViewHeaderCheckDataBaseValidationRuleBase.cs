@@ -16,9 +16,9 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
   /// </summary>
   internal class DataViewHeaderCheckDataBaseValidationRuleBase : ValidationRuleBase
   {
-    public override ValidationResult Validate(object value) => new();
+    public override ValidationResult Validate(object value) => new ValidationResult();
 
-    public override ValidationResult CheckerValidate() => new();
+    public override ValidationResult CheckerValidate() => new ValidationResult();
 
     /// <summary>
     /// A main source or declare line needs the main source to resolve; a link line needs its own

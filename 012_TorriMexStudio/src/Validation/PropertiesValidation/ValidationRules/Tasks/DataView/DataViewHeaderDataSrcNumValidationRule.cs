@@ -72,18 +72,18 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
             //Validate against empty data source (one of these scenario's is relevant - the data view source
             //was defined, but the table definition was removed (the table that is its source)). Although we can't see this at the moment,
             // we have an error for this. The next lines fix it.
-            if (DBDefinition == null && ((DataViewHeader)DataElement).IsDeclare)
+            if (DBDefinition == null && IsDeclare)
             {
                 validationResult.AddError(StudioDllWrapper.MESSAGE_CODE.BrktabStrErrTable);
             }
 
             //validate main source (It is also the declare)
             //Validate against duplicate main source
-            if (((DataViewHeader)DataElement).IsMainSource || ((DataViewHeader)DataElement).IsDeclare)
+            if (IsMainSource || IsDeclare)
             {
                 CheckDataViewSource();
             }
-            else if (((DataViewHeader)DataElement).IsLink)
+            else if (IsLink)
             {
                 CheckOperationLink();
             }
@@ -103,7 +103,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
             if (DoesMainSourceExist)
             {
                 //Validate against XML main source in a Browser task (Iris #106402)
-                if (Task.IsTaskBrowser && ((DataViewHeader)DataElement).MainSourceDefinition.IsXmlSource)//if it is null then there is already an error
+                if (Task.IsTaskBrowser && MainSourceDefinition.IsXmlSource)//if it is null then there is already an error
                 {
                     validationResult.AddError(StudioDllWrapper.MESSAGE_CODE.FlwtabStrErrNoXmlInBrowser);
                 }
@@ -115,11 +115,11 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
                 }
                 else
                 {
-                    if (((DataViewHeader)DataElement).IsDeclare)
+                    if (IsDeclare)
                     {
                         // A declare may not name the main source's table or a table already opened
                         // by a link.
-                        if (((DataViewHeader)DataElement).MainSourceDefinition.Isn == DBDefinition.Isn || DoesTableExistsInLink(DBDefinition.Isn))
+                        if (MainSourceDefinition.Isn == DBDefinition.Isn || DoesTableExistsInLink(DBDefinition.Isn))
                         {
                             validationResult.AddError(StudioDllWrapper.MESSAGE_CODE.ChkErrDecltblAlreadyUsed);
                         }
@@ -149,11 +149,11 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
             {
                 // The non-short-circuit & evaluates both sides; it is true only when the main
                 // table is not ISAM and a LinkSql link exists.
-                if (!((DataViewHeader)DataElement).MainFMInfo.IsIsamTable & foundRelationalLinkWithSql)
+                if (!MainFMInfo.IsIsamTable & foundRelationalLinkWithSql)
                 {
                     validationResult.AddError(StudioDllWrapper.MESSAGE_CODE.TskhdrStrErrJoinSql);
                 }
-                else if (((DataViewHeader)DataElement).MainSourceDefinition.PropList.DatasourceResident != com.torrimex.util.Resident.OnServer)
+                else if (MainSourceDefinition.PropList.DatasourceResident != com.torrimex.util.Resident.OnServer)
                 {
                     validationResult.AddError(StudioDllWrapper.MESSAGE_CODE.TskhdrStrErrJoinResident);
                 }
@@ -173,10 +173,10 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
             }
             if (DoesMainSourceExist)
             {
-                if (((DataViewHeader)DataElement).IsInnerJoin || ((DataViewHeader)DataElement).IsOuterJoin)
+                if (IsInnerJoin || IsOuterJoin)
                 {
                     // Joins are not allowed when either side is an XML source.
-                    if (DBDefinition.IsXmlSource || ((DataViewHeader)DataElement).MainSourceDefinition.IsXmlSource)
+                    if (DBDefinition.IsXmlSource || MainSourceDefinition.IsXmlSource)
                     {
                         validationResult.AddError(StudioDllWrapper.MESSAGE_CODE.FlwtabStrNoJoinForXml);
                     }
@@ -190,7 +190,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
             }
 
             //join with in a task with links defined
-            if (((DataViewHeader)DataElement).IsInnerJoin || ((DataViewHeader)DataElement).IsOuterJoin)
+            if (IsInnerJoin || IsOuterJoin)
                 CheckTaskLinkJoin();
         }
 
@@ -201,7 +201,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
             if (DBDefinition != null && DoesMainSourceExist)//#Klocwork Fix 11
             {
                 //Iris: 258368 - validate Join only from same Database
-                if (DBDefinition.Database != ((DataViewHeader)DataElement).MainSourceDefinition.Database)
+                if (DBDefinition.Database != MainSourceDefinition.Database)
                 {
                     validationResult.AddError(StudioDllWrapper.MESSAGE_CODE.FlwtabStrJoinSameDb);
                 }
@@ -221,7 +221,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
         /// <returns></returns>
         private bool DoesTableExistsInLink(int Isn)
         {
-            foreach (Link link in (Link[])Task.linkCollection.ToArray(typeof(Link)))
+            foreach (Link link in Task.linkCollection)
                 if (((Link)link).dbh.ReferencedElementKey.Isn == Isn)
                     return true;
             return false;

@@ -1,5 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
+using TorriMex.Studio.Program.Forms.BrowserForm;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Program.Forms;
 

@@ -13,7 +13,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
   {
     public override ValidationResult Validate(object value)
     {
-      ValidationResult validationResult = new();
+      ValidationResult validationResult = new ValidationResult();
 
       Task task = DataElement.PropertiesViewModel.Task;
 

@@ -14,9 +14,9 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
 
     public override ValidationResult Validate(object value)
     {
-      ValidationResult validationResult = new();
+      ValidationResult validationResult = new ValidationResult();
 
-      ComponentElementReference prgPath = new((ComplexIsn)value);
+      ComponentElementReference prgPath = new ComponentElementReference((ComplexIsn)value);
 
       // An unresolved path gives no error here; the checker reports that case itself.
       if (prgPath.ReferencedElement != null)
@@ -34,8 +34,8 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
 
     public override ValidationResult CheckerValidate()
     {
-      ValidationResult validationResult = new();
-      ComponentElementReference prgPath = new(DataElement.PropList.PrgtskNum);
+      ValidationResult validationResult = new ValidationResult();
+      ComponentElementReference prgPath = new ComponentElementReference(DataElement.PropList.PrgtskNum);
 
       // A target that cannot be resolved gets the program error, and the main-program check is
       // skipped.

@@ -11,7 +11,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
   {
     protected override VariableScope VariablesScope => VariableScope.DataViewAndLogic;
 
-    protected override List<StorageAttributeType> AllowedStorageAttributeTypes() => new()
+    protected override List<StorageAttributeType> AllowedStorageAttributeTypes() => new List<StorageAttributeType>()
     {
       StorageAttributeType.ALPHA,
       StorageAttributeType.UNICODE

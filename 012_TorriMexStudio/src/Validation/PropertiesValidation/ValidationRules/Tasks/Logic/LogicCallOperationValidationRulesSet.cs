@@ -9,10 +9,10 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
   {
     public LogicCallOperationValidationRulesSet(IValidatable propListContainer) : base(propListContainer)
     {
-      AddValidationRule(PropType.PrgtskNum, new LogicCallOperationProgramPropertyValidationRule(), checkFatherValidity: false);
-      AddValidationRule(PropType.Form, new LogicCallOperationDisplayFormValidationRule(), checkFatherValidity: false);
-      AddValidationRule(PropType.ReturnedRefName, new LogicCallOperationReturnedRefNameValidationRule(), checkFatherValidity: false);
-      AddValidationRule(PropType.ReturnValue, new LogicCallOperationReturnValueValidationRule(), checkFatherValidity: false);
+      AddValidationRule(PropType.PrgtskNum, new LogicCallOperationProgramPropertyValidationRule());
+      AddValidationRule(PropType.Form, new LogicCallOperationDisplayFormValidationRule());
+      AddValidationRule(PropType.ReturnedRefName, new LogicCallOperationReturnedRefNameValidationRule());
+      AddValidationRule(PropType.ReturnValue, new LogicCallOperationReturnValueValidationRule());
     }
   }
 }

@@ -41,8 +41,8 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
       }
 
       // The control name gets both a length limit of 30 and the control-name rule; both run.
-      AddValidationRule(PropType.ControlName, new TextLengthValidationRule(30), checkFatherValidity: false);
-      AddValidationRule(PropType.ControlName, new LogicControlNameValidationRule(), checkFatherValidity: false);
+      AddValidationRule(PropType.ControlName, new TextLengthValidationRule(30));
+      AddValidationRule(PropType.ControlName, new LogicControlNameValidationRule());
     }
   }
 }

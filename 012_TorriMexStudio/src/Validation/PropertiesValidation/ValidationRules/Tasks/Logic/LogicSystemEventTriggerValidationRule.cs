@@ -14,7 +14,7 @@ class LogicSystemEventTriggerValidationRule : LogicEventTriggerValidationRuleBas
     public override ValidationResult CheckerValidate()
     {
         var result = new ValidationResult();
-        if (Trigger.SystemKeyCombination == Studio.SystemKeyCombination.NULL)
+        if (Trigger.SystemKeyCombination == System.Windows.Forms.Keys.None)
            {
                result.AddError(StudioDllWrapper.MESSAGE_CODE.BrktabStrErrNoTrigger);
            }

@@ -30,7 +30,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
             {
                 if (DataElement is Program.Logic.Header.LogicEventHeader)
                 {
-                    UserEvent userEvent= (UserEvent)trigger.EventReference.ReferencedElement;
+                    TorriMex.Studio.Program.UserEvents.UserEvent userEvent= (TorriMex.Studio.Program.UserEvents.UserEvent)trigger.EventReference.ReferencedElement;
                     if (((Program.Logic.Header.LogicEventHeader)(DataElement)).Break.ParametersCount != userEvent.ParameterCount)
                     {
                         result.AddError(StudioDllWrapper.MESSAGE_CODE.EvtParamWarnParamMiscount);

@@ -40,7 +40,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
 
     private bool IsEventParameterAlphaUnicodeBlob => eventParameter.Attribute == StorageAttributeType.ALPHA || eventParameter.Attribute == StorageAttributeType.UNICODE || eventParameter.Attribute == StorageAttributeType.BLOB;
 
-    public override ValidationResult Validate(object value) => new();
+    public override ValidationResult Validate(object value) => new ValidationResult();
 
     public override ValidationResult CheckerValidate()
     {
@@ -86,7 +86,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
     private void UserEventValidation(int paramIdx)
     {
       bool isValid = false;
-      var userEvent = (UserEvent)((LogicEventHeader)((LogicVariableOperation)DataElement).ParentTaskLine).EventReference.ReferencedElement;
+      var userEvent = (TorriMex.Studio.Program.UserEvents.UserEvent)((LogicEventHeader)((LogicVariableOperation)DataElement).ParentTaskLine).EventReference.ReferencedElement;
 
       // Parameters beyond the event's declared count are not checked, which also keeps the Items
       // index in range.

@@ -15,11 +15,11 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
 
     private bool IsLogicVariableOperation => DataElement is LogicVariableOperation;
 
-    public override ValidationResult Validate(object value) => new();
+    public override ValidationResult Validate(object value) => new ValidationResult();
 
     public override ValidationResult CheckerValidate()
     {
-      ValidationResult validationResult = new();
+      ValidationResult validationResult = new ValidationResult();
 
       if (IsLogicVariableOperation && !IsValidBreak)
         validationResult.AddError(Bridge.StudioDllWrapper.MESSAGE_CODE.BrktabErrSelopInControlhand);

@@ -10,9 +10,9 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
   {
     public LogicVerifyOperationValidationRulesSet(IValidatable propertyListContainer) : base(propertyListContainer)
     {
-      AddValidationRule(PropType.VerifyReturnValue, new LogicVerifyReturnValueValidationRule(), checkFatherValidity: false);
-      AddValidationRule(PropType.Text, new TextLengthValidationRule(260), checkFatherValidity: false);
-      AddValidationRule(PropType.VerifyTitle, new TextLengthValidationRule(260), checkFatherValidity: false);
+      AddValidationRule(PropType.VerifyReturnValue, new LogicVerifyReturnValueValidationRule());
+      AddValidationRule(PropType.Text, new TextLengthValidationRule(260));
+      AddValidationRule(PropType.VerifyTitle, new TextLengthValidationRule(260));
       // The message description is reached by a selector, not a property type.
       AddValidationRule(x => ((LogicVerifyOperation)x).MessageDesc, new TextLengthValidationRule(260) { DataElement = PropertyListContainer });
     }

@@ -12,14 +12,14 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
   {
     protected override VariableScope VariablesScope => VariableScope.DataViewAndLogic;
 
-    protected override List<StorageAttributeType> AllowedStorageAttributeTypes() => new()
+    protected override List<StorageAttributeType> AllowedStorageAttributeTypes() => new List<StorageAttributeType>()
     {
       StorageAttributeType.LOGICAL
     };
 
     public override ValidationResult CheckerValidate()
     {
-      ValidationResult validationResult = new();
+      ValidationResult validationResult = new ValidationResult();
 
       var verifyOp = (this.DataElement as LogicVerifyOperation);
       // A key of zero means no variable is chosen; that is only allowed when the dialog has no

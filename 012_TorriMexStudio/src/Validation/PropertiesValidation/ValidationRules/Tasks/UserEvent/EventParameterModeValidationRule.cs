@@ -22,7 +22,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
 			{
 				Repositories.Models.Model refModel = null;
 				
-				refModel= model.GetModelReference().ReferencedElement as Repositories.Models.Model;
+				refModel= model.GetModelReference().ReferencedElement as TorriMex.Studio.Repositories.Models.Model;
 
 				if (refModel != null)
 				{
