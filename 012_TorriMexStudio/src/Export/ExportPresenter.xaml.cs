@@ -76,8 +76,8 @@ namespace TorriMex.Studio.Export
     public ExportScreenPresenter()
     {
       ButtonsData = new List<DialogButtonData>();
-      ButtonsData.Add(new DialogButtonData((int)ButtonsType.Ok, DockSide.Right, Resources.Export_s, ExportCommand, isDefault: false, isEnable: true, isCancel: false));
-      ButtonsData.Add(new DialogButtonData((int)ButtonsType.Cancel, DockSide.Right, Resources.Cancel_s, CancelCommand, isDefault: true, isEnable: false, isCancel: false));
+      ButtonsData.Add(new DialogButtonData(1, DockSide.Right, Properties.Resources.Export_s, ExportCommand, isDefault: false, isCancel: false));
+      ButtonsData.Add(new DialogButtonData(2, DockSide.Right, Properties.Resources.Cancel_s, CancelCommand, isDefault: true, isCancel: false));
 
       // Routes property changes of the ExportData context to the handler below, which reacts only
       // to FileName.
@@ -157,7 +157,7 @@ namespace TorriMex.Studio.Export
 
     public object Data
     {
-      get { throw new System.NotImplementedException(); }
+      get { return DataContext; }
     }
 
     public void PrepareToShowDialog()

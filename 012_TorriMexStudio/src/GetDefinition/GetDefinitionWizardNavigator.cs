@@ -64,8 +64,9 @@ namespace TorriMex.Studio.GetDefinition
       try
       {
         StudioDllWrapper.MESSAGE_INFO messageInfo = (StudioDllWrapper.MESSAGE_INFO)Marshal.PtrToStructure(messageInfoPtr, typeof(StudioDllWrapper.MESSAGE_INFO));
-        // Only MessageCodeAny carries text. Its first formatted parameter replaces the result.
-        if (messageInfo.Code == MessageFormatter.MessageCode.MessageCodeAny)
+        // A message from the engine carries its text as the first parameter, which replaces the
+        // result.
+        if (messageInfo.Code != StudioDllWrapper.MESSAGE_CODE.CODE_SUCCESS && messageInfo.ParamsCnt > 0)
         {
           object[] messageParameters;
 

@@ -26,7 +26,7 @@ namespace TorriMex.Studio.MgCustomMessageBox
             {
                 // Buttons are numbered from 1 in the given order and all dock right, so four
                 // commands get 1 to 4. The one equal to defaultCommand becomes the default.
-                ButtonsData.Add(new DialogButtonData(++i, DockSide.right, command.Text, command, isDefault: defaultCommand == command));
+                ButtonsData.Add(new DialogButtonData(++i, DockSide.Right, command.Text, command, isDefault: defaultCommand == command));
             }
             PreferredSize = prefferedSize;
         }

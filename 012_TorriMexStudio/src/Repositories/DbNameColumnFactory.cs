@@ -5,6 +5,7 @@ using TorriMex.Studio.Project;
 using System;
 using System.Reflection;
 using System.Windows.Controls;
+using System.Windows;
 using System.Windows.Data;
 
 namespace TorriMex.Studio.Repositories
@@ -34,7 +35,7 @@ namespace TorriMex.Studio.Repositories
       BindingOperations.SetBinding(dbNameColumn, ZoomableTextBoxColumn.IsZoomEnabledProperty, binding1);
 
       var binding2 = UIUtils.GetZoomButtonVisibilityBinding();
-      binding2.Bindings.Add(binding1);
+      ((MultiBinding)binding2).Bindings.Add(binding1);
       BindingOperations.SetBinding(dbNameColumn, ZoomableTextBoxColumn.ZoomButtonVisibilityProperty, binding2);
       // Width of maxTextLength + 3 'W' characters in the grid's font. For example, MaxLength 20
       // measures 23 'W's.

@@ -167,7 +167,7 @@ namespace TorriMex.Studio.Repositories
             // Elements are copied into a new collection, so later changes to the repository are
             // not seen until Reset is called again.
             elements = new ObservableCollection<ITableElement>();
-            foreach (var element in repository.EnumerableCollection)
+            foreach (ITableElement element in repository.EnumerableCollection)
                 elements.Add(element);
 
             // Both indexes start at -1, so the first MoveNext advances elementIndex to 0.

@@ -64,7 +64,7 @@ namespace TorriMex.Studio.Forms.Dialog
             }
             MultipleElementManager repository = (MultipleElementManager)ProjectManager.Instance.MainComponent.GetElementManager(dllObjectType, true);
 
-			viewModels.Add(new MultipleElementManagerViewModel(repository, new ComponentItemHierarchyBuilder(repository, filter, startIndex, new ComponentItemHierarchyEnumerator(repository), null, isProgramSelectioPickList) { CanSelectItem = canSelectItem }));
+			viewModels.Add(new MultipleElementManagerViewModel(repository, new ComponentItemHierarchyBuilder(repository, filter, startIndex, new ComponentItemHierarchyEnumerator((RepositoryBase)repository, null), null, isProgramSelectioPickList) { CanSelectItem = canSelectItem }));
 			
 			// Numbering runs on across components: if the main component has 5 items and starts at
 			// 1, the first exposed component starts at 6.
@@ -74,7 +74,7 @@ namespace TorriMex.Studio.Forms.Dialog
 			{
 				// Only loaded task components are scanned; other component types and unloaded
 				// components add nothing and take up no indexes.
-				if (comp.Type == Common.Defs.CompTypes.CompTypeTask && comp.IsLoaded)
+				if (comp.Type == com.torrimex.util.CompTypes.MAGIC && comp.IsLoaded)
 				{
                     ComponentBase component = ProjectManager.Instance.GetComponent(comp.GlobalIsn);
                     repository = (MultipleElementManager)component.CreateExposedRepository(dllObjectType);
@@ -83,7 +83,7 @@ namespace TorriMex.Studio.Forms.Dialog
 					// A component with no exposed items gets no view model of its own.
 					if (exposedItemsCount > 0)
 					{
-                        viewModels.Add(new MultipleElementManagerViewModel(repository, new ComponentItemHierarchyBuilder(repository, filter, startIndex, new ComponentItemHierarchyEnumerator(repository, comp), exposedCollection, isProgramSelectioPickList) { CanSelectItem = canSelectItem }));
+                        viewModels.Add(new MultipleElementManagerViewModel(repository, new ComponentItemHierarchyBuilder(repository, filter, startIndex, new ComponentItemHierarchyEnumerator((RepositoryBase)repository, comp), exposedCollection, isProgramSelectioPickList) { CanSelectItem = canSelectItem }));
 					}
                     // The index advances by the exposed count, not by the size of the full
                     // repository, so each number matches a visible item.

@@ -45,8 +45,8 @@ namespace TorriMex.Studio.Forms.Dialog
             ButtonsData =
                 new List<DialogButtonData>
                     {
-                        new DialogButtonData(int.MaxValue-1, DockSide.Right, Resources.Cancel_s, CommonCommands.CancelCommand, isCancel: true),
-                        new DialogButtonData(int.MaxValue-2, DockSide.Right, Resources.Ok_s, CommonCommands.AcceptCommand, isDefault: assignDefaultAcceptButton),
+                        new DialogButtonData(int.MaxValue-1, DockSide.Right, Properties.Resources.Cancel_s, CommonCommands.CancelCommand, isCancel: true),
+                        new DialogButtonData(int.MaxValue-2, DockSide.Right, Properties.Resources.Ok_s, CommonCommands.AcceptCommand, isDefault: assignDefaultAcceptButton),
                     };
         }
 
@@ -75,7 +75,7 @@ namespace TorriMex.Studio.Forms.Dialog
             CommandResult result = CommandResult.Close;
             if (DataIsDirty)
             {
-                MessageBoxResult resultBox = MgMessageBox.ConfirmationBoxYesNoCancel(Resources.ConfirmSaveChanges_s);
+                MessageBoxResult resultBox = MgMessageBox.ConfirmationBoxYesNoCancel(Properties.Resources.ConfirmSaveChanges_s);
                 switch (resultBox)
                 {
                     case MessageBoxResult.Yes:

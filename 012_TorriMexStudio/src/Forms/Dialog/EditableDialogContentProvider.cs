@@ -31,9 +31,9 @@ namespace TorriMex.Studio.Forms.Dialog
 				// The large fixed ids keep these three buttons apart from the ids of the wrapped
 				// provider's buttons; they are added only when the wrapped presenter is a
 				// PresenterBase.
-				ButtonsData.Add(new DialogButtonData(2147483642, DockSide.None, Resources.Create_s, CommonCommands.CreateItemCommand));
-				ButtonsData.Add(new DialogButtonData(2147483643, DockSide.None, Resources.Modify_s, CommonCommands.ModifyCommand));
-				ButtonsData.Add(new DialogButtonData(2147483644, DockSide.None, Resources.Delete_s, CommonCommands.DeleteCommand));
+				ButtonsData.Add(new DialogButtonData(2147483642, DockSide.Left, Resources.Create_s, CommonCommands.CreateItemCommand));
+				ButtonsData.Add(new DialogButtonData(2147483643, DockSide.Left, Resources.Modify_s, CommonCommands.ModifyCommand));
+				ButtonsData.Add(new DialogButtonData(2147483644, DockSide.Left, Resources.Delete_s, CommonCommands.DeleteCommand));
 			}
 			// Starts clean so that ContentWasModified reports only edits made while this dialog is
 			// open.
@@ -88,7 +88,7 @@ namespace TorriMex.Studio.Forms.Dialog
 			bool shouldProceed = StudioDllWrapper.Instance.TryToSaveFile(GetHandle(), out ptr);
 			// The native path buffer is read and freed here even when the save succeeds, so it is
 			// never leaked; the text is kept only for the error message.
-			settingFilePath = ptr.UnmarshalAndFreeAnsi();
+			settingFilePath = MarshalObject.UnmarshalAndFreeAnsi(ptr);
 			return shouldProceed;
 		}
 

@@ -70,7 +70,7 @@ namespace TorriMex.Studio.Repositories.CRR
 
                 // The engine may assign a new global ISN and description during the load, so both
                 // are copied from the fresh data line.
-                var updatedVersion = (ComponentHeader)DataElementCollection.GetDataLine(current.Isn);
+                var updatedVersion = (ComponentHeader)DataElementCollection.GetObjectByIsn(current.Isn);
                 current.GlobalIsn = updatedVersion.GlobalIsn;
                 current.Description = updatedVersion.Description;
 
@@ -78,7 +78,7 @@ namespace TorriMex.Studio.Repositories.CRR
                 {
                     // Called only for its effect of putting the entry for the new global ISN back
                     // into the map.
-                    ProjectManager.Instance.ComponentMap.GetLine(current.GlobalIsn);
+                    ProjectManager.Instance.ComponentMap.GetLine(current.GlobalIsn, 0);
                 }
                 RefreshProperties();
             }

@@ -179,7 +179,7 @@ namespace TorriMex.Studio.Repositories.CRR
 
         private void DeleteLine()
         {
-            if (MgMessageBox.ConfirmationBox(Resources.ConfirmDeleteOperation_s) == MessageBoxResult.Yes) {
+            if (MgMessageBox.ConfirmationBox(Properties.Resources.ConfirmDeleteOperation_s) == MessageBoxResult.Yes) {
                 MultipleElementManagerViewModel.DeleteLine(null);
                 MultipleElementManager.DataElementCollection.RefreshDataCollection();
                 MultipleElementManagerViewModel.Refresh();

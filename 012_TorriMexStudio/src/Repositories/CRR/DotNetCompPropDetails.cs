@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
+using TorriMex.Studio.Project;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Utils;
 using SeldaNex;

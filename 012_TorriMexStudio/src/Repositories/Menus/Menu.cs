@@ -82,7 +82,7 @@ namespace TorriMex.Studio.Repositories.Menus
             EntryName = Menu.EntryName_;
             // The native struct stores the comment as a char array, which is turned into a string
             // here.
-            Comment = new string(Menu.Comment_).GetUnicodeString();
+            Comment = StringUtils.GetUnicodeString(new string(Menu.Comment_));
         }
 
         protected override void ConvertToDllElement(StudioDllWrapper.MENU Menu)

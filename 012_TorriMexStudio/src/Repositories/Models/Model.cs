@@ -61,8 +61,8 @@ namespace TorriMex.Studio.Repositories.Models
                 {
                     name = newName;
                     // The property list is announced as changed together with the name.
-                    this.OnPropertyChanged(PropertyUtil.GetPropertyName<ModelProperties>(o => o.PropList));
-                    this.OnPropertyChanged(PropertyUtil.GetPropertyName<Model>(f => f.Name), value);
+                    this.OnPropertyChanged("PropList");
+                    this.OnPropertyChanged("Name", value);
                 }                
             }
         }
@@ -89,11 +89,12 @@ namespace TorriMex.Studio.Repositories.Models
             {
                 if (modelClass != value)
                 {
+                    modelClass = value;
                     // The event announces the new value, and Options is raised because its choices
                     // depend on the class. The cached rules are cleared so they are rebuilt for
                     // the new class.
-                    this.OnPropertyChanged(PropertyUtil.GetPropertyName<Model>(m => m.Class), value);
-                    this.OnPropertyChanged(PropertyUtil.GetPropertyName<Model>(m => m.Options));
+                    this.OnPropertyChanged("Class", value);
+                    this.OnPropertyChanged("Options");
                     validationRulesSet = null;
                     this.RefreshPropertiesPresenter();
                 }
@@ -123,7 +124,7 @@ namespace TorriMex.Studio.Repositories.Models
                 if (attribute != value)
                 {
                     attribute = value;
-                    this.OnPropertyChanged(PropertyUtil.GetPropertyName<Model>(f => f.Attribute), value);
+                    this.OnPropertyChanged("Attribute", value);
                     // Clearing the cache makes ValidationRulesSet rebuild its rules on the next
                     // read.
                     validationRulesSet = null;
@@ -209,9 +210,23 @@ namespace TorriMex.Studio.Repositories.Models
                 Array validValuesArray = null;
                 // The attribute choices are rebuilt on every read from the current class, so they
                 // change when the class changes.
-                ChoiceOptionType optionType = AttributeType(Class, out validValuesArray);
+                Type optionType = AttributeType(Class, out validValuesArray);
                 return ChoiceFactory.GetChoiceOptions(optionType, validValuesArray, true);
             }
+        }
+
+        /// <summary>
+        /// A model's attribute is a storage attribute. A field model picks one of the field
+        /// attributes; the other classes list them all, as their attribute is shown read only.
+        /// </summary>
+        private static Type AttributeType(ModelClass modelClass, out Array validValues)
+        {
+            validValues = modelClass == ModelClass.Field
+                ? new[] { StorageAttributeType.ALPHA, StorageAttributeType.NUMERIC, StorageAttributeType.DATE, StorageAttributeType.TIME,
+                          StorageAttributeType.BOOLEAN, StorageAttributeType.MEMO, StorageAttributeType.BLOB, StorageAttributeType.BLOB_VECTOR,
+                          StorageAttributeType.UNICODE, StorageAttributeType.DOTNET }
+                : null;
+            return typeof(StorageAttributeType);
         }
         #endregion
 

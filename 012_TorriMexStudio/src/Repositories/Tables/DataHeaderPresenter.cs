@@ -167,12 +167,12 @@ namespace TorriMex.Studio.Repositories.Tables
             {
                 string title = null;
                 if (dataSourceDefinition.IsXmlSource == true)
-                    title = Resources.XmlFiles_s;
+                    title = Properties.Resources.XmlFiles_s;
                 else if (dataSourceDefinition.db == DriverDB.BTRIEVE)
-                    title = Resources.BtrieveFiles_s;
+                    title = Properties.Resources.BtrieveFiles_s;
                 else if (dataSourceDefinition.db == DriverDB.MEMORY)
-                    title = Resources.MemoryFiles_s;
-                return new FileDialogData(title, Resources.IconFileOpen_s, true, true);
+                    title = Properties.Resources.MemoryFiles_s;
+                return new FileDialogData(title, Properties.Resources.IconFileOpen_s, true, true);
             }
             else if (zoomType == ZoomType.SelectDatabase)
             {
@@ -229,7 +229,7 @@ namespace TorriMex.Studio.Repositories.Tables
                         if (dataSourceDBH.FldCollection.Items.Count > 0)
                         {
                             shouldShowWizard = false;
-                            var result = MgMessageBox.Show(Resources.SearchAndReloadRelatedViews_s, Resources.XMLViewReloading_s, MessageBoxButton.YesNoCancel, MessageBoxImage.Question, MessageBoxResult.Yes);
+                            var result = MgMessageBox.Show(Properties.Resources.SearchAndReloadRelatedViews_s, Properties.Resources.XMLViewReloading_s, MessageBoxButton.YesNoCancel, MessageBoxImage.Question, MessageBoxResult.Yes);
                             // Yes passes true and also reloads and refreshes all data sources of
                             // the main component. No passes false and refreshes only this row's
                             // details. Cancel changes nothing, but the wizard stays suppressed.

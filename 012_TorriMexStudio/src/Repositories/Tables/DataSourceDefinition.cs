@@ -781,7 +781,7 @@ namespace TorriMex.Studio.Repositories.Tables
 		{
 			get
 			{
-				return Properties.Resources.DataSourcePropertyListTitle_s + Name;
+				return TorriMex.Studio.Properties.Resources.DataSourcePropertyListTitle_s + Name;
 			}
 		}
 

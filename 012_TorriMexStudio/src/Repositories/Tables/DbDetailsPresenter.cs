@@ -31,10 +31,10 @@ namespace TorriMex.Studio.Repositories.Tables
             dbForKeyPresenter = new DbForKeyPresenter();
             metaTreeView = new MetaTreeView();
 
-            AddPresenter(Resources.Columns_s, dbColumnsPresenter);
-            AddPresenter(Resources.View_s, metaTreeView);
-            AddPresenter(Resources.Indexes_s, dbIndexPresenter);
-            AddPresenter(Resources.ForeignKeys_s, dbForKeyPresenter);
+            AddPresenter(Properties.Resources.Columns_s, dbColumnsPresenter);
+            AddPresenter(Properties.Resources.View_s, metaTreeView);
+            AddPresenter(Properties.Resources.Indexes_s, dbIndexPresenter);
+            AddPresenter(Properties.Resources.ForeignKeys_s, dbForKeyPresenter);
             // The view tab starts hidden and is shown by Update only for XML databases.
             HidePresenter(metaTreeView);
 

@@ -96,7 +96,7 @@ namespace TorriMex.Studio.Forms.Dialog.Color
         {
             // Read only after a row is current. A null current item throws NullReferenceException,
             // and a row that is not a ColorItem throws InvalidCastException.
-            get { return (long)((ColorItem)colorsDialogPresenter.PickListPresenter.DataContext.CurrentDataItem).Isn; }
+            get { return (long)((ColorItem)colorsDialogPresenter.PickListPresenter.MultipleElementManagerViewModel.CurrentDataItem).Isn; }
         }
 
         private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

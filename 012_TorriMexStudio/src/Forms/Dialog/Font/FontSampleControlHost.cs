@@ -30,7 +30,7 @@ namespace TorriMex.Studio.Forms.Dialog.Font
                 System.IntPtr hdc = gr.GetHdc();
                 // Mode 1 (TRANSPARENT) leaves the control's background visible behind the glyphs.
                 NativeWindowCommon.SetBkMode(hdc, 1);
-                NativeWindowCommon.SetTextColor(hdc, System.Drawing.ColorTranslator.ToWin32(Color.Black));
+                NativeWindowCommon.SetTextColor(hdc, System.Drawing.ColorTranslator.ToWin32(System.Drawing.Color.Black));
                 NativeWindowCommon.RECT rect = new NativeWindowCommon.RECT();
                 rect.left = e.ClipRectangle.Left;
                 rect.right = e.ClipRectangle.Right;

@@ -65,7 +65,7 @@ namespace TorriMex.Studio.Forms.Dialog.Font
             // Runs on load, when the view model is bound; the property change hook is added only
             // then.
             fontSamplePresenter.SetSelectedFont((FontItem)fontPickListPresenter.MultipleElementManagerViewModel.CurrentDataItem);
-            fontPickListPresenter.MultipleElementManagerViewModel.PropertyChanged += MultipleElementManagerViewModel_PropertyChanged;
+            ((System.ComponentModel.INotifyPropertyChanged)fontPickListPresenter.MultipleElementManagerViewModel).PropertyChanged += MultipleElementManagerViewModel_PropertyChanged;
         }
 
         private void FontPickListPresenter_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -153,7 +153,7 @@ namespace TorriMex.Studio.Forms.Dialog.Font
         /// </summary>
         public override void UnregisterEventHandlers()
         {
-            fontPickListPresenter.MultipleElementManagerViewModel.PropertyChanged -= MultipleElementManagerViewModel_PropertyChanged;
+            ((System.ComponentModel.INotifyPropertyChanged)fontPickListPresenter.MultipleElementManagerViewModel).PropertyChanged -= MultipleElementManagerViewModel_PropertyChanged;
             fontPickListPresenter.MultipleElementManagerViewModel.CollectionChanged -= MultipleElementManagerViewModel_CollectionChanged;
             foreach (FontItem item in fontPickListPresenter.MultipleElementManagerViewModel.DataElementCollection.Items)
             {

@@ -73,7 +73,7 @@ namespace TorriMex.Studio.Forms.Dialog.Font
         {
             // Read only after a row is current. A null current item throws NullReferenceException,
             // and a row that is not a FontItem throws InvalidCastException.
-            get { return (long)((FontItem)fontsDialogPresenter.PickListPresenter.DataContext.CurrentDataItem).Isn; }
+            get { return (long)((FontItem)fontsDialogPresenter.PickListPresenter.MultipleElementManagerViewModel.CurrentDataItem).Isn; }
         }       
 
         private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType); 

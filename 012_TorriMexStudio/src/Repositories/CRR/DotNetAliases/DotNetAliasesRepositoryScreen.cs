@@ -7,7 +7,7 @@ namespace TorriMex.Studio.Repositories.CRR.DotNetAliases
     /// </summary>
     public class DotNetAliasesRepositoryScreen : RepositoryPresenter
     {
-        public DotNetAliasesRepositoryScreen(DotNetAliasesRepository DotNetAliasesRepository) : base(DotNetAliasesRepository)
+        public DotNetAliasesRepositoryScreen(DotNetAliasesRepository DotNetAliasesRepository) : base(DotNetAliasesRepository, null)
         {
         }
     }

@@ -120,6 +120,26 @@ namespace TorriMex.Studio.Repositories.Tables.XmlViews
         {
             metaTreeManager.ExecuteViewSelect(propSyncNode, viewSelectType);
         }
+
+        /// <summary>
+        /// Shows the schema properties of the current node.
+        /// </summary>
+        public void ExecuteProperties()
+        {
+            PropSync propSync = ((DataElementNode<PropSync>)CurrentNode.Data).Data;
+            string properties = string.Format("{0}\n\nAlias: {1}\nCompound: {2}\nRepeatable: {3}\nOptional: {4}\nAttribute: {5}\nIn view: {6}",
+                propSync.XsdName, propSync.Alias, propSync.IsCompound, propSync.IsRepeatable, propSync.IsOptional, propSync.IsAttribute, propSync.InView);
+            MgMessageBox.Show(properties, propSync.XsdName, MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.OK);
+        }
+
+        /// <summary>
+        /// The engine finds the references to the field that the current node is allocated to.
+        /// </summary>
+        public void ExecuteFindReference()
+        {
+            PropSync propSync = ((DataElementNode<PropSync>)CurrentNode.Data).Data;
+            StudioDllWrapper.Instance.FindMagicObject(metaTreeManager.Handle, propSync.Isn);
+        }
         
         /// <summary>
         /// First-level nodes have a parent with null Data; deeper nodes are shown only under a

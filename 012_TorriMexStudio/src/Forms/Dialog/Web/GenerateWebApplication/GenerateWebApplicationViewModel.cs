@@ -50,7 +50,7 @@ namespace TorriMex.Studio.Forms.Dialog.Web.GenerateWebApplication
                 {
                     // Only programs whose Isn is in SelectedProgramsIsnCollection, in repository
                     // order rather than list order. The foreach casts each match to TaskHeader.
-                    foreach (TaskHeader item in ((RepositoryBase)ProjectManager.Instance.MainComponent.GetElementManager(DllObjectType.Programs, throwIfNotExists: true)).DataElementCollection.Items.Where((ITableElement x) => SelectedProgramsIsnCollection.Contains(x.Isn)))
+                    foreach (TaskHeader item in ((RepositoryBase)ProjectManager.Instance.MainComponent.GetElementManager(DllObjectType.Programs, createIfNeeded: true)).DataElementCollection.Items.Where((ITableElement x) => SelectedProgramsIsnCollection.Contains(x.Isn)))
                     {
                         Folder folder = item.GetFolder();
                         // A program with no folder gets an empty folder name, not null.
@@ -99,7 +99,7 @@ namespace TorriMex.Studio.Forms.Dialog.Web.GenerateWebApplication
                 if (menuItems == null)
                 {
                     menuItems = new List<string>();
-                    foreach (Menu item in ((MultipleElementManager)ProjectManager.Instance.MainComponent.GetElementManager(DllObjectType.Menus, throwIfNotExists: true)).DataElementCollection)
+                    foreach (Menu item in ((MultipleElementManager)ProjectManager.Instance.MainComponent.GetElementManager(DllObjectType.Menus, createIfNeeded: true)).DataElementCollection)
                     {
                         menuItems.Add(item.Name);
                     }
@@ -176,7 +176,7 @@ namespace TorriMex.Studio.Forms.Dialog.Web.GenerateWebApplication
                 if (folderItems == null)
                 {
                     folderItems = new List<Folder>();
-                    foreach (Folder item in ((RepositoryBase)ProjectManager.Instance.MainComponent.GetElementManager(DllObjectType.Programs, throwIfNotExists: true)).FolderCollection)
+                    foreach (Folder item in ((RepositoryBase)ProjectManager.Instance.MainComponent.GetElementManager(DllObjectType.Programs, createIfNeeded: true)).FolderCollection)
                     {
                         folderItems.Add(item);
                     }
@@ -208,7 +208,7 @@ namespace TorriMex.Studio.Forms.Dialog.Web.GenerateWebApplication
                         Id = -2,
                         Desc = Resources.Main_s
                     });
-                    foreach (Folder item in ((RepositoryBase)ProjectManager.Instance.MainComponent.GetElementManager(DllObjectType.Programs, throwIfNotExists: true)).FolderCollection)
+                    foreach (Folder item in ((RepositoryBase)ProjectManager.Instance.MainComponent.GetElementManager(DllObjectType.Programs, createIfNeeded: true)).FolderCollection)
                     {
                         // Only folders that are both web modules and load on demand become route
                         // targets.

@@ -37,7 +37,7 @@ namespace TorriMex.Studio.Forms.Dialog.Web.GenerateWebApplication
             get
             {
                 List<int> list = new List<int>();
-                foreach (TaskHeader item in ((RepositoryBase)ProjectManager.Instance.MainComponent.GetElementManager(dllObjectType, throwIfNotExists: true)).DataElementCollection.Items)
+                foreach (TaskHeader item in ((RepositoryBase)ProjectManager.Instance.MainComponent.GetElementManager(dllObjectType, createIfNeeded: true)).DataElementCollection.Items)
                 {
                     if (item.IsSelected)
                     {
@@ -59,7 +59,7 @@ namespace TorriMex.Studio.Forms.Dialog.Web.GenerateWebApplication
         /// </summary>
         public void ClearProgramSelection()
         {
-            foreach (TaskHeader item in ((RepositoryBase)ProjectManager.Instance.MainComponent.GetElementManager(dllObjectType, throwIfNotExists: true)).DataElementCollection.Items)
+            foreach (TaskHeader item in ((RepositoryBase)ProjectManager.Instance.MainComponent.GetElementManager(dllObjectType, createIfNeeded: true)).DataElementCollection.Items)
             {
                 if (item.IsSelected)
                 {
@@ -76,7 +76,7 @@ namespace TorriMex.Studio.Forms.Dialog.Web.GenerateWebApplication
         private void SetSelectedProgramsCheckBoxTrue(List<int> selectedProgramsIsn)
         {
             // Only sets flags to true; programs already flagged stay flagged.
-            foreach (ITableElement item in ((RepositoryBase)ProjectManager.Instance.MainComponent.GetElementManager(dllObjectType, throwIfNotExists: true)).DataElementCollection.Items.Where((ITableElement x) => selectedProgramsIsn.Contains(x.Isn)))
+            foreach (ITableElement item in ((RepositoryBase)ProjectManager.Instance.MainComponent.GetElementManager(dllObjectType, createIfNeeded: true)).DataElementCollection.Items.Where((ITableElement x) => selectedProgramsIsn.Contains(x.Isn)))
             {
                 ((TaskHeader)item).IsSelected = true;
             }

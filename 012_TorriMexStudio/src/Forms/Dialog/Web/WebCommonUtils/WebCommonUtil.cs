@@ -153,7 +153,7 @@ namespace TorriMex.Studio.Forms.Dialog.Web.WebCommonUtils
                 Title = Resources.WebGenerationSettings_s,
             };
             ((IDialogContentProvider)cp).PreferredSize = new Size(750, 415);
-            var retVal = new DialogWindow(new Web.WebGenerationSettings.WebGenerationSettingsContentProvider(cp), owner, showHelp: false, showIcon: WindowStyle.None).ShowDialog();
+            var retVal = new DialogWindow(new Web.WebGenerationSettings.WebGenerationSettingsContentProvider(cp), owner, allowResize: false, windowStyle: WindowStyle.None).ShowDialog();
             ProjectManager.Instance.IsReadOnly = readOnly;
             return retVal;
         }
@@ -163,7 +163,7 @@ namespace TorriMex.Studio.Forms.Dialog.Web.WebCommonUtils
             var retVal = new DialogWindow(new WebModuleProperties.WebModulePropertiesContentProvider(
                 new WebModuleProperties.WebModulePropertiesSaveCancelContentProvider(
                 new WebModuleProperties.WebModulePropertiesPresenter(folderIsn), folderIsn), folderIsn),
-                owner, showHelp: false, showIcon: WindowStyle.None).ShowDialog();
+                owner, allowResize: false, windowStyle: WindowStyle.None).ShowDialog();
             return retVal;
         }
 
@@ -186,7 +186,7 @@ namespace TorriMex.Studio.Forms.Dialog.Web.WebCommonUtils
         public static void VerifyWebEnvironment()
         {
             new DialogWindow(new WebVerificationResults.WebVerificationResultContentProvider(
-                new WebVerificationResults.WebVerificationResultPresenter()), (IntPtr)ProjectManager.VsMainWindow, showHelp: false, showIcon: WindowStyle.None).ShowDialog();
+                new WebVerificationResults.WebVerificationResultPresenter()), (IntPtr)ProjectManager.VsMainWindow, allowResize: false, windowStyle: WindowStyle.None).ShowDialog();
         }
 
         /// <summary>

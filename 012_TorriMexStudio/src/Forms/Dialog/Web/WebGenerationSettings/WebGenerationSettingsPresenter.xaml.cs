@@ -42,10 +42,10 @@ namespace TorriMex.Studio.Forms.Dialog.Web.WebGenerationSettings
             switch (zoomType)
             {
                 case ZoomType.SelectOpenRootFolder:
-                    result = new FolderBrowserDialogData(Resources.RootFolderDialogDescription_s);
+                    result = new FolderBrowserDialogData(Properties.Resources.RootFolderDialogDescription_s);
                     break;
                 case ZoomType.SelectOpenImageFolder:
-                    result = new FolderBrowserDialogData(Resources.SourceImagesFolderDialogDescription_s);
+                    result = new FolderBrowserDialogData(Properties.Resources.SourceImagesFolderDialogDescription_s);
                     break;
                 case ZoomType.SelectProgram:
                     result = true; // defaults to web applications only
@@ -87,7 +87,7 @@ namespace TorriMex.Studio.Forms.Dialog.Web.WebGenerationSettings
             }
             else
             {
-                MgMessageBox.ErrorBox(Resources.CantOpenProjectPath_s);
+                MgMessageBox.ErrorBox(Properties.Resources.CantOpenProjectPath_s);
             }
         }
 

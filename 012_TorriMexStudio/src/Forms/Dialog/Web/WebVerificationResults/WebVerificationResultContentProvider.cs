@@ -29,13 +29,12 @@ namespace TorriMex.Studio.Forms.Dialog.Web.WebVerificationResults
                 // as cancel.
                 return new List<DialogButtonData>{
                     new DialogButtonData(
-                        (int)DefaultButtons.Close, //buttonKey
+                        0, //order
                         DockSide.Right, //side
                         Properties.Resources.Close_s, //title
                         CommonCommands.CloseCommand, //command
-                        true, //isDefault
-                        true, //canExecute
-                        false) //isCancel 
+                        isDefault: true,
+                        isCancel: false)
                 };
             }
             set

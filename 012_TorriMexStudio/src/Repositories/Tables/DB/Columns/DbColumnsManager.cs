@@ -156,7 +156,7 @@ namespace TorriMex.Studio.Repositories.Tables.DB.Columns
                 Fld fld = currentItem as Fld;
 
                 // The table type is looked up by the Db value of the current line's own table.
-                if (ProjectManager.Instance.FMInfoManager.FMInfoCollection[(int)fld.Dbh.Db].IsSQLTable||
+                if (((FMInfo)ProjectManager.Instance.FMInfoManager.FMInfoCollection[(int)fld.Dbh.Db]).IsSQLTable||
                     Dbh.FldCollection.Items.Count < MAX_FLDS)
                 {
                     retVal = true;

@@ -1,3 +1,4 @@
+using TorriMex.Common.Controls;
 using TorriMex.Common.Utils;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataSource;

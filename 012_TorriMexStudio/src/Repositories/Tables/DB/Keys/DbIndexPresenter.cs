@@ -162,11 +162,11 @@ namespace TorriMex.Studio.Repositories.Tables.DB.Keys
 
                             if (hasRelatedSegment)
                             {
-                                dialogResult = MgMessageBox.ConfirmationBox(Resources.ConfirmDeleteRelatedSegment_S);
+                                dialogResult = MgMessageBox.ConfirmationBox(TorriMex.Studio.Properties.Resources.ConfirmDeleteRelatedSegment_S);
                             }
                             else
                             {
-                                dialogResult = MgMessageBox.ConfirmationBox(Resources.ConfirmDeleteOperation_s);
+                                dialogResult = MgMessageBox.ConfirmationBox(TorriMex.Studio.Properties.Resources.ConfirmDeleteOperation_s);
                             }
 
                             // Any answer but Yes changes nothing, yet the command still counts as

@@ -68,13 +68,13 @@ namespace TorriMex.Studio.Repositories.Tables.DB.PickLists
             pickListManagerViewModel.SetFilter(new NameFilter(null));
 
             pickList.DataContext = new PickListViewModel(pickListManagerViewModel, new CommentViewModel());
-            pickList.PickListPresenter.CanPickItemCallback = canSelectItem;
+            ((PickListPresenter)pickList.PickListPresenter).CanPickItemCallback = canSelectItem;
 
             contentProvider = new SelectionDialogContentProvider(pickList);
             // dbh must not be null here, because its element name goes into the title.
             contentProvider.Title = string.Format(Resources.SelectDatasourceColumnsDialogTitle_s, dbh.Element.Name);
 
-            pickList.PickListPresenter.RowStyleSelector = new RepositoryRowStyleSelector();
+            ((PickListPresenter)pickList.PickListPresenter).RowStyleSelector = new RepositoryRowStyleSelector();
 
             columnSelectionWindow = new DialogWindow(contentProvider, ProjectManager.VsMainWindow, true, System.Windows.WindowStyle.None);
         }

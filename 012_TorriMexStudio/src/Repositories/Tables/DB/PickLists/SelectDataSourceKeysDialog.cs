@@ -63,7 +63,7 @@ namespace TorriMex.Studio.Repositories.Tables.DB.PickLists
             sourceKeysViewModel.SetFilter(filterFactory.CreateFilter());
 
             pickList.DataContext = new PickListViewModel(sourceKeysViewModel, new CommentViewModel());
-            pickList.PickListPresenter.CanPickItemCallback = CanSelectItem;
+            ((PickListPresenter)pickList.PickListPresenter).CanPickItemCallback = CanSelectItem;
 
             contentProvider = new SelectionDialogContentProvider(pickList);
             contentProvider.Title = GetDialogTitle();

@@ -58,7 +58,7 @@ namespace TorriMex.Studio.Validation.DataValidation.Tasks.Range
 		{
 			if (DisplayedVariableItem != null)
 			{
-				if (!PickListsTabbedPresenter.IsApplicableVariableItem(DisplayedVariableItem, task))
+				if (!PickListsTabbedPresenter.IsApplicableVariableItem(DisplayedVariableItem, task, 0))
 				{
 					this.validationResult.AddError(StudioDllWrapper.MESSAGE_CODE.StrErrMix);
 				}

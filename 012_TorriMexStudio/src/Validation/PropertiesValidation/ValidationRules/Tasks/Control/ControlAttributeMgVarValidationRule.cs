@@ -166,7 +166,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
                 m = fld.GetCellModel();
                 if (m != null)
                 {
-                    if (!m.Attribute.IsTypeOfBlob())
+                    if (!((StorageAttributeType)m.Attribute).IsTypeOfBlob())
                         res = true;
                 }
                 else

@@ -54,7 +54,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
                     validationResult.AddError(new ValidationError(StudioDllWrapper.MESSAGE_CODE.DotnetStrObjectMustbeDefine));
                 else if (DataElement is TorriMex.Studio.Program.ITaskElement && DataElement.PropList.DotnetObject != null)
                 {
-                    var dnFld = ((ITaskElement)DataElement).Task.CreateVariableReference(DataElement.PropList.DotnetObject).DefiningFld();
+                    var dnFld = ((TorriMex.Studio.Program.ITaskElement)DataElement).Task.CreateVariableReference(DataElement.PropList.DotnetObject).DefiningFld();
                     if (!modelControl.PropList.RealObjectType.Equals(dnFld.PropList.RealObjectType))
                         validationResult.AddError(new ValidationError(StudioDllWrapper.MESSAGE_CODE.DotnetStrNotIdenticalObjectType));
                 }

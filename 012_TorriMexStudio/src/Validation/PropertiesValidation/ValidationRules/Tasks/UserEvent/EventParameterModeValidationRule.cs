@@ -20,7 +20,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
 			// Type-specific checks run only when the base model-type check has passed.
 			if (model != null && validationResult.IsValid)
 			{
-				Repositories.Models.Model refModel = null;
+				TorriMex.Studio.Repositories.Models.Model refModel = null;
 				
 				refModel= model.GetModelReference().ReferencedElement as TorriMex.Studio.Repositories.Models.Model;
 
