@@ -1,71 +1,45 @@
 using System;
 using System.ComponentModel;
-using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Utils;
 
 namespace TorriMex.Studio.GenerateProgram
 {
     /// <summary>
-    /// One field offered by the wizard. SelectedIndex is its 1-based place among the selected
-    /// fields of its table (0: not selected), FieldOrder its place in the generated program, and
-    /// GroupIDX the table it comes from (1: the main table, then each selected link). The row is
-    /// sent to the engine by ProgramGenerationParameters, so it is never marshalled on its own.
+    /// A column of the program to generate: a field of the main table or of a selected link. Only
+    /// selectable fields get a SelectedIndex and a FieldOrder; the engine receives every field.
     /// </summary>
     class APGField : ITableElement
     {
-        private int selectedIndex;
-        private int fieldOrder;
+        /// <summary>
+        /// The columns of several tables share one keyed collection, so each gets its own Isn.
+        /// </summary>
+        private static int lastIsn;
 
-        public APGField(string name, ComplexIsn dataSourceIsn, int groupIDX)
+        public APGField(string name, ComplexIsn dataSourceISN, int groupIDX)
         {
+            Isn = ++lastIsn;
             Name = name;
-            DataSourceISN = dataSourceIsn;
+            DataSourceISN = dataSourceISN;
             GroupIDX = groupIDX;
         }
 
-        #region Columns
-
-        [ColumnProperties(DisplayIndex = 1, MaxLength = 100)]
         public string Name { get; private set; }
-
-        [ColumnProperties(DisplayIndex = 2, MinValue = 0)]
-        public int SelectedIndex
-        {
-            get { return selectedIndex; }
-            set
-            {
-                if (selectedIndex != value)
-                {
-                    selectedIndex = value;
-                    OnPropertyChanged(new PropertyChangedEventArgs("SelectedIndex"));
-                }
-            }
-        }
-
-        [ColumnProperties(DisplayIndex = 3, MinValue = 0)]
-        public int FieldOrder
-        {
-            get { return fieldOrder; }
-            set
-            {
-                if (fieldOrder != value)
-                {
-                    fieldOrder = value;
-                    OnPropertyChanged(new PropertyChangedEventArgs("FieldOrder"));
-                }
-            }
-        }
-
-        #endregion
 
         public ComplexIsn DataSourceISN { get; private set; }
 
+        /// <summary>
+        /// 1 for the main table, and the next number for each selected link.
+        /// </summary>
         public int GroupIDX { get; private set; }
 
-        #region ITableElement Members
+        public int SelectedIndex { get; set; }
 
-        public int Isn { get; set; }
+        public int FieldOrder { get; set; }
+
+        #region ITableElement
+
+        public int Isn { get; private set; }
 
         public int HeaderIsn
         {
@@ -76,6 +50,9 @@ namespace TorriMex.Studio.GenerateProgram
 
         public PropertyChangeCallback PropertyChangeDelegate { get; set; }
 
+        /// <summary>
+        /// The columns travel to the engine inside the APG_ITEM, never as rows of their own.
+        /// </summary>
         public IntPtr MarshalData(object dataManager)
         {
             throw new NotSupportedException();
@@ -86,19 +63,7 @@ namespace TorriMex.Studio.GenerateProgram
             throw new NotSupportedException();
         }
 
-        #endregion
-
-        #region INotifyPropertyChanged Members
-
         public event PropertyChangedEventHandler PropertyChanged;
-
-        private void OnPropertyChanged(PropertyChangedEventArgs eventArgs)
-        {
-            if (PropertyChanged != null)
-            {
-                PropertyChanged(this, eventArgs);
-            }
-        }
 
         #endregion
     }

@@ -1,65 +1,62 @@
 using System;
 using System.ComponentModel;
-using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Repositories.Tables;
 using TorriMex.Studio.Utils;
 
 namespace TorriMex.Studio.GenerateProgram
 {
     /// <summary>
-    /// One foreign key of the wizard's table. A selected link adds the referenced table's fields
-    /// to the generated program. The row is sent to the engine by ProgramGenerationParameters, so
-    /// it is never marshalled on its own.
+    /// A foreign key of the main table, offered as a link of the program to generate; the fields of
+    /// the selected links' tables join the columns.
     /// </summary>
     class APGLink : ITableElement
     {
         private bool isSelected;
 
-        /// <summary>
-        /// Index is the link's 1-based position in the table's foreign keys, and also its Isn.
-        /// </summary>
-        public APGLink(int index, string name, ComplexIsn referencedDataSourceKey)
+        public APGLink(int index, string name, ComplexIsn referencedKey)
         {
             Index = index;
-            Isn = index;
             Name = name;
-            ReferencedDataSource = new ComponentElementReference(referencedDataSourceKey);
-            // A link whose table is gone cannot bring fields.
-            IsValid = ReferencedDataSource.HasReferencedElement && ReferencedDataSource.ReferencedElement is DataSourceDefinition;
+            ReferencedDataSource = new ComponentElementReference(referencedKey);
         }
 
-        #region Columns
+        /// <summary>
+        /// The 1-based position of the foreign key, which is what reaches the engine.
+        /// </summary>
+        public int Index { get; private set; }
 
-        [ColumnProperties(DisplayIndex = 1)]
+        public string Name { get; private set; }
+
+        public ComponentElementReference ReferencedDataSource { get; private set; }
+
         public bool IsSelected
         {
             get { return isSelected; }
             set
             {
-                // Only a valid link can be selected.
-                if (isSelected != value && (IsValid || !value))
+                if (isSelected != value)
                 {
                     isSelected = value;
-                    OnPropertyChanged(new PropertyChangedEventArgs("IsSelected"));
+                    if (PropertyChanged != null)
+                        PropertyChanged(this, new PropertyChangedEventArgs("IsSelected"));
                 }
             }
         }
 
-        [ColumnProperties(DisplayIndex = 2, MaxLength = 100)]
-        public string Name { get; private set; }
+        /// <summary>
+        /// A link can be generated only while the table that its foreign key references exists.
+        /// </summary>
+        public bool IsValid
+        {
+            get { return ReferencedDataSource.HasReferencedElement; }
+        }
 
-        #endregion
+        #region ITableElement
 
-        public int Index { get; private set; }
-
-        public bool IsValid { get; private set; }
-
-        public ComponentElementReference ReferencedDataSource { get; private set; }
-
-        #region ITableElement Members
-
-        public int Isn { get; private set; }
+        public int Isn
+        {
+            get { return Index; }
+        }
 
         public int HeaderIsn
         {
@@ -70,6 +67,9 @@ namespace TorriMex.Studio.GenerateProgram
 
         public PropertyChangeCallback PropertyChangeDelegate { get; set; }
 
+        /// <summary>
+        /// The links travel to the engine inside the APG_ITEM, never as rows of their own.
+        /// </summary>
         public IntPtr MarshalData(object dataManager)
         {
             throw new NotSupportedException();
@@ -80,19 +80,7 @@ namespace TorriMex.Studio.GenerateProgram
             throw new NotSupportedException();
         }
 
-        #endregion
-
-        #region INotifyPropertyChanged Members
-
         public event PropertyChangedEventHandler PropertyChanged;
-
-        private void OnPropertyChanged(PropertyChangedEventArgs eventArgs)
-        {
-            if (PropertyChanged != null)
-            {
-                PropertyChanged(this, eventArgs);
-            }
-        }
 
         #endregion
     }
