@@ -8,7 +8,6 @@ using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
 using log4net;
 
 using com.torrimex.unipaas.gui;
-using guiCtrl = com.torrimex.unipaas.gui.low;
 using TorriMex.Studio.FormDesignerControls.ControlDesigners;
 
 #endregion // Using Directives

@@ -16,7 +16,6 @@ using TorriMex.Studio.FormDesignerControls.ControlDesigners;
 using Controls.com.torrimex.support;
 using com.torrimex.controls;
 using com.torrimex.unipaas.gui;
-using guiCtrl = com.torrimex.unipaas.gui.low;
 #endregion // Using Directives
 
 namespace TorriMex.Studio.FormDesignerControls

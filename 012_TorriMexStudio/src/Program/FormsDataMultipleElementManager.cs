@@ -13,7 +13,6 @@ using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Utils;
 using com.torrimex.util;
-using ControlColumn = TorriMex.Common.Controls.DataGrid.ControlColumn;
 using log4net;
 using TorriMex.Studio.Property.PropertiesViewModels;
 using TorriMex.Studio.Property;

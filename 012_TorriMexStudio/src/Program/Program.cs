@@ -18,7 +18,6 @@ using TorriMex.Studio.Program.WebClientGenerator;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Repositories.Programs;
 using TorriMex.Studio.Utils;
-using IErrMgr = TorriMex.Studio.Project.IErrMgr;
 using System.ComponentModel;
 using TorriMex.Studio.Validation.CheckerResults;
 

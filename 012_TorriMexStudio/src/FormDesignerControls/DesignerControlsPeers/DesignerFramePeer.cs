@@ -5,7 +5,6 @@ using System;
 using System.Windows.Forms;
 using com.torrimex.util;
 using TorriMex.Studio.Property;
-using IControl = TorriMex.Studio.Program.Forms.ControlsEvents.IControl;
 
 namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
 {

@@ -8,7 +8,6 @@ using System.Linq;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Control;
 using TorriMex.Studio.Utils;
 
-using Global = com.torrimex.support.Global;
 using TorriMex.Studio.Program.Forms;
 using System.Collections;
 using TorriMex.Studio.DataElement;

@@ -14,16 +14,12 @@ using TorriMex.Studio.Project;
 using MS = TorriMex;
 using DialogResult = System.Windows.Forms.DialogResult;
 using Clipboard = System.Windows.Clipboard;
-using Path = TorriMex.IO.Path;
 using Point = System.Windows.Point;
 using IDataObject = System.Windows.IDataObject;
-using Message = TorriMex.Message;
 using MG = com.torrimex;
 using com.torrimex.controls.compositeControl;
 using System.Windows.Controls;
-using Utilities = TorriMex.Utilities;
 using FormsControl = System.Windows.Forms.Control;
-using MG_Form = com.torrimex.controls.formControl.Form;
 
 namespace TorriMex.Studio.Program.Forms
 {

@@ -16,7 +16,6 @@ using TorriMex.Studio.Program.DataView.Header;
 using StudioDllWrapper = TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.Program.DataView.Operation;
-using Hlprt = com.torrimex.richclient.hlpr;
 using TorriMex.Studio.Navigation;
 using log4net;
 using System.Reflection;

@@ -10,7 +10,6 @@ using TorriMex.Studio.Utils.ColumnFactories;
 using TorriMex.Studio.Program.DataView.Header;
 using StudioDllWrapper = TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Program.DataView.Operation;
-using Hlprt = com.torrimex.richclient.hlpr;
 using TorriMex.Studio.Program.Logic.Header;
 using TorriMex.Studio.Property;
 

@@ -10,7 +10,6 @@ using TorriMex.Studio.Program.DataView.Operation;
 using StudioDllWrapper = TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Property;
 using System.Linq;
-using Hlprt = com.torrimex.richclient.hlpr;
 using TorriMex.Studio.Program.Logic.Header;
 
 namespace TorriMex.Studio.Program.TaskItem

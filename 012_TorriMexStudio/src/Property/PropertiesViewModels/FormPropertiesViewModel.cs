@@ -14,7 +14,6 @@ using TorriMex.Studio.Property.PropertiesViewModels.Strategies;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Form;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Utils;
-using Designer = TorriMex.Studio.Forms.Designer;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels
 {

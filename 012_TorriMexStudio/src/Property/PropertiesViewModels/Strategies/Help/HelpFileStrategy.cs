@@ -2,7 +2,6 @@ using System.Drawing.Design;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using TorriMex.Studio.Utils;
-using FormsDialog = TorriMex.Studio.Utils.FormsDialog;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Program.Forms;
 

@@ -20,8 +20,6 @@ using TorriMex.Studio.Properties;
 using TorriMex.Studio.Repositories.Tables.XmlViews;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Validation;
-using ExpressionType = TorriMex.Common.Expressions.ExpressionType;
-using Indexes = TorriMex.Studio.Property.Types.Indexes;
 
 namespace TorriMex.Studio.Repositories.Tables.DB.Columns
 {

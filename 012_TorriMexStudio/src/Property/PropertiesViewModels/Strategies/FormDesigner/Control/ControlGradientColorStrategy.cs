@@ -1,9 +1,6 @@
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Utils;
 
-using CImagesProperties = com.torrimex.controls.ImagesProperties;
-using CColorName = com.torrimex.controls.emColorName;
-using CColorIndex = com.torrimex.controls.emColorIndex;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control
 {

@@ -7,7 +7,6 @@ using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Repositories;
 using TorriMex.Studio.Repositories.Models;
 using TorriMex.Studio.Utils;
-using EnumHelper = TorriMex.Studio.Property.PropertiesViewModels.PropertyEditor.EnumHelper;
 using com.torrimex.util;
 using TorriMex.Studio.Program.Forms;
 

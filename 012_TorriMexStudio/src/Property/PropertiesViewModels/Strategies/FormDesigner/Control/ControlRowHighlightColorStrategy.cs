@@ -1,8 +1,5 @@
 using TorriMex.Studio.DataElement;
 
-using CImagesProperties = com.torrimex.controls.ImagesProperties;
-using CColorName = com.torrimex.controls.emColorName;
-using CColorIndex = com.torrimex.controls.emColorIndex;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control
 {

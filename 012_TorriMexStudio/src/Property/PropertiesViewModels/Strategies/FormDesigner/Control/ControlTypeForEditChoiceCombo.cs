@@ -13,7 +13,7 @@ using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Control;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using TorriMex.Studio.Utils;
-using PropType = TorriMex.Studio.Utils.PropType;
+using PropType = TorriMex.Studio.Property.PropType;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control
 {
