@@ -16,7 +16,7 @@ namespace TorriMex.Studio.Property
   /// Numbering starts at 1, so WindowList is 7 and 0 is no named entry.
   /// </summary>
   public enum MenuEntryType {Menu=1, Program, Event, OS, Line, Appl, WindowList};
-  public enum MagicObjects {None, Model, File, Program, Help, Right, Event, Func, Menu, Field, Key, Component}
+  public enum MagicObjects {None, Model, File, Program, Help, Right, Event, Func, Menu, Field, Key, Component, Form}
 
   /// <summary>
   /// Implicit numbering runs from TypeNone = 0 to CtrlGui0Subform = 84, then TaskruleRemark = 85 to

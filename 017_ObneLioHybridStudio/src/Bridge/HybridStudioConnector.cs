@@ -1528,7 +1528,7 @@ namespace ObneLio.HybridStudio.Bridge
 			RepositoryBase repository = null;
 			var component = ProjectManager.Instance.MainComponent;
 			MagicObjects mo = ProjectManager.DllObjectTypetoMagicObjects(collectionType);
-			if (mo != MagicObjects.MO_INVALID)
+			if (mo != MagicObjects.None)
 				repository = component.GetRepositoryByMagicObject(mo, false);
 			return repository;
 		}

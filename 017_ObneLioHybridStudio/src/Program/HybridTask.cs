@@ -164,7 +164,7 @@ namespace ObneLio.HybridStudio.Program
                 }
             }
             else if (!IsMainProgram &&
-                     ((MultipleElementManager)ProjectManager.Instance.MainComponent.GetRepositoryByMagicObject(MagicObjects.DataSources, true)).DataElementCollection.Items.Count > 0)
+                     ((MultipleElementManager)ProjectManager.Instance.MainComponent.GetRepositoryByMagicObject(MagicObjects.File, true)).DataElementCollection.Items.Count > 0)
             {
                 executeApgType = ExecuteApgType.Program;
             }

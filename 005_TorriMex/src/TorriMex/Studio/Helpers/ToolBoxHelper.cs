@@ -142,7 +142,7 @@ namespace TorriMex.Studio.Helpers
                 var items = ProjectManager.Instance.GetModelsForControlType(mitem.ModelType);
                 foreach (Model i in items)
                 {
-                    ComplexIsn modelIsn = new ComplexIsn(Studio.Property.MagicObjects.MODEL, i.Isn, i.ComponentGlobalIsn);
+                    ComplexIsn modelIsn = new ComplexIsn(Studio.Property.MagicObjects.Model, i.Isn, i.ComponentGlobalIsn);
                     ToolboxToolStripMenuItem temp = new ToolboxToolStripMenuItem(modelIsn, i.Name, null, new EventHandler(this.OnClick));
 
                     // The current model, if any, is shown checked.
@@ -160,7 +160,7 @@ namespace TorriMex.Studio.Helpers
                 {
                     toolBoxContextMenuStrip.Items.Add(new ToolStripSeparator());
 
-                    ToolboxToolStripMenuItem item2 = new ToolboxToolStripMenuItem(new ComplexIsn(Studio.Property.MagicObjects.MODEL, -1, -1), Resources.None_s, null, new EventHandler(this.OnClick));
+                    ToolboxToolStripMenuItem item2 = new ToolboxToolStripMenuItem(new ComplexIsn(Studio.Property.MagicObjects.Model, -1, -1), Resources.None_s, null, new EventHandler(this.OnClick));
 
                     if (mitem.ModelIsn == null)
                     {

@@ -73,7 +73,7 @@ namespace Studio.VSIntegration.Designer.ModelsToolbox
 		{
 			if (!IsInitialized)
 			{
-				ModelIsn = new ComplexIsn(MagicObjects.MODEL, model.Isn, model.ComponentGlobalIsn);
+				ModelIsn = new ComplexIsn(MagicObjects.Model, model.Isn, model.ComponentGlobalIsn);
 				// Initialize must run before DesignerControlType is assigned, or the base setup
 				// could overwrite the created control type.
 				Initialize(this.designerControlTypeData.BaseControlType);

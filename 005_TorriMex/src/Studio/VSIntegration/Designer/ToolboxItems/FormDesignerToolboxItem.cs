@@ -250,7 +250,7 @@ namespace Studio.VSIntegration.Designer.ToolboxItems
 
         protected virtual TorriMex.Studio.Utils.ComplexIsn GetModel()
         {
-            return new TorriMex.Studio.Utils.ComplexIsn(MagicObjects.FORM);
+            return new TorriMex.Studio.Utils.ComplexIsn(MagicObjects.Form);
         }
 
         private ControlData CreateControlData(IDesignerHost host, int parentIsn, Point location, Size size)
