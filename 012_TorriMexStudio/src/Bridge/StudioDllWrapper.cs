@@ -349,6 +349,13 @@ namespace TorriMex.Studio.Bridge
             Ellipse = 7,
             Rectangle = 8,
             Shape = 9,
+
+            /// <summary>
+            /// Other spellings that callers use for the subtypes above.
+            /// </summary>
+            Text = Label,
+            Web = RichText,
+            LINK_BUTTON = HyperTextButton,
         }
 
         /// <summary>
