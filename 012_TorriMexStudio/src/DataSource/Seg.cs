@@ -5,21 +5,18 @@ using static TorriMex.Studio.Bridge.StudioDllWrapper;
 namespace TorriMex.Studio.DataSource
 {
     /// <summary>
-    /// One segment of an index, a foreign key or a sort, mapped to and from the engine's SEG_ITEM
-    /// record: a field, its length and its direction. The grid rows that derive from it name the
-    /// field and show the length and direction through their own properties.
+    /// One segment line (of an index, a foreign key or a task's sort): its size and its direction,
+    /// under the header (index, key or task) it belongs to. The subclasses say what the segment is
+    /// made of and add it to the same native SEG_ITEM.
     /// </summary>
     public abstract class Seg : TableDataElementBase<SEG_ITEM>
     {
         /// <summary>
-        /// Length of the segment; rules and key lengths read it directly.
+        /// The size; a key sums the sizes of its segments.
         /// </summary>
-        public short len;
+        internal short len;
 
-        /// <summary>
-        /// Direction of the segment.
-        /// </summary>
-        public DbhSegmentDirection Order;
+        internal DbhSegmentDirection Order;
 
         public override int Isn { get; set; }
 
@@ -28,13 +25,12 @@ namespace TorriMex.Studio.DataSource
         public short Size
         {
             get { return len; }
-
             set
             {
                 if (len != value)
                 {
                     len = value;
-                    OnPropertyChanged("Size", value);
+                    OnPropertyChanged("Size");
                 }
             }
         }
@@ -42,26 +38,22 @@ namespace TorriMex.Studio.DataSource
         public DbhSegmentDirection SegOrder
         {
             get { return Order; }
-
             set
             {
                 if (Order != value)
                 {
                     Order = value;
-                    OnPropertyChanged("SegOrder", value);
+                    OnPropertyChanged("SegOrder");
                 }
             }
         }
 
-        /// <summary>
-        /// Fields are set directly, so loading raises no change events. The direction is cast from
-        /// the record's char code.
-        /// </summary>
         protected override void ConvertFromDllElement(SEG_ITEM dllElement)
         {
             Isn = dllElement.isn;
             HeaderIsn = dllElement.HeaderIsn;
             len = dllElement.len;
+            // The direction crosses as a single char holding the enum's value.
             Order = (DbhSegmentDirection)dllElement.Order;
         }
 

@@ -12,6 +12,7 @@ namespace TorriMex.Studio.Utils
             return (modelType >= Property.ModelType.CtrlGui0Radio && modelType <= Property.ModelType.CtrlBrowserText)
                 || (modelType == Property.ModelType.CtrlBrowserHyperText || modelType == Property.ModelType.CtrlGui0Tree || modelType == Property.ModelType.CtrlGui0Activex)
                 || (modelType >= Property.ModelType.CtrlRichClientEdit && modelType <= Property.ModelType.CtrlRichClientDotnet)
+                || (modelType >= Property.ModelType.CtrlFuncFloatTime_PW && modelType <= Property.ModelType.CtrlTaskChoiceLine)
                 || (modelType == Property.ModelType.CtrlGui0Dotnet || modelType == Property.ModelType.CtrlGui0Browser)
                 || (modelType >= Property.ModelType.CtrlWebClientLine && modelType <= Property.ModelType.CtrlWebClientColumn);
         }
