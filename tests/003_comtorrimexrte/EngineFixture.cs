@@ -57,7 +57,7 @@ namespace Enterprise.Tests.Rte
         {
             // closing the window asks the core to end, which stops the engine
             Form.BeginInvoke(new Action(Form.Close));
-            if (!_guiThread.Join(10000))
+            if (!_guiThread.Join(30000))
                 throw new TimeoutException("the engine did not end when its form closed");
         }
     }

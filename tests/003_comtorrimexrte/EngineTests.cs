@@ -133,7 +133,9 @@ namespace Enterprise.Tests.Rte
         public void ProgressWindowShowsTheCounterUntilClosed()
         {
             int screen = RteExecutorEndpoint.OpenCounterProgressScreen(1, TaskID, "Copying");
-            Form progress = EngineFixture.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Copying"));
+            // the open forms are read on the GUI thread, which adds the new one
+            Form progress = EngineFixture.WaitFor(() => (Form)_engine.Form.Invoke(new Func<Form>(
+                () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Copying"))));
             RteExecutorEndpoint.UpdateCounterProgressScreen(screen, 5);
             EngineFixture.WaitUntil(() => (bool)progress.Invoke(new Func<bool>(() => progress.Controls.Cast<Control>().Any(c => c.Text == "5"))));
             RteExecutorEndpoint.CloseCounterProgressScreen(screen);
