@@ -84,18 +84,17 @@ namespace torrimex.amazons3.sdk
         {
         }
 
+        /// <summary>
+        /// Marks the close as OK; Configure then commits the edits and reports the change.
+        /// </summary>
         public void SaveData()
         {
-            // OriginalData is written only when the view model reports a change.
-            if (ViewModel.DataWasChanged())
-            {
-                ViewModel.CommitChanges();
-            }
-            CloseResult = DialogCloseResult.CancelButtonClicked;
+            CloseResult = DialogCloseResult.OK;
         }
 
         private void Cancel_Click(object sender, RoutedEventArgs e)
         {
+            CloseResult = DialogCloseResult.CancelButtonClicked;
             onCancel?.Invoke();
         }
 

@@ -14,6 +14,7 @@ namespace Torrimex.iBolt.Common
         Selected,
         Refresh,
         Reset,
-        No
+        No,
+        CancelButtonClicked
     }
 }

@@ -5,9 +5,10 @@ using TorriMex.Integration.UserComponents.Interfaces;
 namespace TorriMex.Integration.UserComponents
 {   
     /// <summary>
-    /// Hold the user component primitive types.
+    /// Hold the user component primitive types. String and Boolean are the other names of Alpha
+    /// and Logical.
     /// </summary>
-    public enum DataType { Alpha = (int)'A', Numeric = (int)'N', Logical = (int)'L', Blob = (int)'B', Date = (int)'D', Time = (int)'T' };
+    public enum DataType { Alpha = (int)'A', Numeric = (int)'N', Logical = (int)'L', Blob = (int)'B', Date = (int)'D', Time = (int)'T', String = Alpha, Boolean = Logical };
 
     /// <summary>
     /// IDentified the description as a LOB.

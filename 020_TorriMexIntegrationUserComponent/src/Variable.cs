@@ -45,7 +45,8 @@ namespace TorriMex.Integration.UserComponents
     }
 
     /// <summary>
-    /// Holds the variable types
+    /// Holds the variable types. Normal is the flow, context, global and business process
+    /// variables together.
     /// </summary>
-    public enum VariableFilter { ALLVariables = 0x01, FlowVariables = 0x02, ContextVariables = 0x04, GlobalVariables = 0x08, BPVariables = 0x10}
+    public enum VariableFilter { ALLVariables = 0x01, FlowVariables = 0x02, ContextVariables = 0x04, GlobalVariables = 0x08, BPVariables = 0x10, Normal = FlowVariables | ContextVariables | GlobalVariables | BPVariables }
 }
