@@ -9,7 +9,7 @@ using System.Windows.Media;
 using System.Xml;
 using System.Xml.Serialization;
 using Microsoft.VisualStudio.Shell;
-using Torrimex.iBolt.Common.Controls;
+using Torrimex.iBolt.Common.Utilities;
 using Torrimex.iBolt.Common.Logger;
 using Torrimex.iBolt.Common.Resources;
 
@@ -89,12 +89,12 @@ namespace Torrimex.iBolt.Common
             return ex.Message;
         }
 
+        /// <summary>
+        /// Shows the message with its icon and without details (ParseResponse).
+        /// </summary>
         public static void ShowSuccessOrErrorMessage(string message, MessageBoxImages image)
         {
-            if (image == MessageBoxImages.Information)
-                iBMessageBox.MessageOK(message);
-            else
-                iBMessageBox.ErrorMessage(message);
+            new ParseResponse(message, image).ShowDialog();
         }
 
         #endregion
