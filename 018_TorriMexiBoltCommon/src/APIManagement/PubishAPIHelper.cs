@@ -1,3 +1,5 @@
+using TorriMex.Studio.Forms;
+using CommandType = TorriMex.Studio.Forms.CommandType;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,10 +15,9 @@ using Torrimex.iBolt.Common.Controls.Windows;
 using Torrimex.iBolt.Common.APIManagement.Model;
 using Torrimex.iBolt.Common.APIManagement.ViewModel;
 using TorriMex.iBolt;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 using Torrimex.iBolt.Common.Help;
 using TorriMex.Common.Controls.DataGrid;
-using Torrimex.iBolt.Common.APIManagement.Enum;
 using System.Data;
 using System.Threading;
 using Torrimex.iBolt.Common.Help;

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 namespace Torrimex.iBolt.Common.ExpressionDependenciesSeekers
 {
     using System;
-    using TorriMex.iBolt.Common;
+    using Torrimex.iBolt.Common;
 
     using Torrimex.iBolt.Common.Interfaces;
     using Torrimex.iBolt.Common.Logger;
@@ -39,7 +39,7 @@ namespace Torrimex.iBolt.Common.ExpressionDependenciesSeekers
                                       // the following if for a Flow/B.P/Ctx/Glb variable: all this parameters are needed
                                       // and the guid for the above grouping must be a group guid which is not in quotes 
                                       @"(,(?<bp>\d+),(?<flow>\d+))?" +
-                                      @")" +
+                                      @"))" +
                                       @"\)" +
                                       RefTagPattern;
 

@@ -1,3 +1,5 @@
+using TorriMex.Studio.Forms;
+using CommandType = TorriMex.Studio.Forms.CommandType;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -12,7 +14,7 @@ using System.Windows.Input;
 using System.Windows.Controls.Primitives;
 using TorriMex.Common.Controls;
 using TorriMex.Common;
-using TorriMex.iBolt.Common;
+using Torrimex.iBolt.Common;
 using Torrimex.iBolt.Common.Controls;
 using Torrimex.iBolt.Common.Help;
 using System.Text.RegularExpressions;
@@ -595,7 +597,7 @@ namespace Torrimex.iBolt.Common.APIManagement.APISettings
         /// be called on the thread that created the instance.
         /// </summary>
         public static readonly DependencyProperty AdminAuthIDProperty =
-            DependencyProperty.Register("AdminAuthID", typeof(string), typeof(APIMgmtSettings));
+            DependencyProperty.Register("AdminAuthID", typeof(string), typeof(APIMgmtSettingsViewModel));
         /// <summary>
         /// To Store admin auth ID - encrypted format
         /// </summary>
