@@ -15,6 +15,7 @@ using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
 using TorriMex.Studio.FormDesignerControls.ControlDesigners;
 using Controls.com.torrimex.support;
 using com.torrimex.controls;
+using com.torrimex.unipaas.gui;
 #endregion // Using Directives
 
 namespace TorriMex.Studio.FormDesignerControls

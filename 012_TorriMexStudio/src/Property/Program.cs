@@ -16,7 +16,7 @@ namespace TorriMex.Studio.Property
   /// Numbering starts at 1, so WindowList is 7 and 0 is no named entry.
   /// </summary>
   public enum MenuEntryType {Menu=1, Program, Event, OS, Line, Appl, WindowList};
-  public enum MagicObjects {None, Model, File, Program, Help, Right, Event, Func, Menu, Field, Key, Component}
+  public enum MagicObjects {None, Model, File, Program, Help, Right, Event, Func, Menu, Field, Key, Component, Form}
 
   /// <summary>
   /// Implicit numbering runs from TypeNone = 0 to CtrlGui0Subform = 84, then TaskruleRemark = 85 to
@@ -215,21 +215,7 @@ namespace TorriMex.Studio.Property
     /// <summary>
     /// A list made of data properties only, with no virtual properties; no engine model has it.
     /// </summary>
-    DataProperties,
-    // The ends of the ranges that the range tests of PropListBaseExtention use: each names the
-    // first or last member of its run above and adds no value of its own.
-    HelpFirst = HelpInternal,
-    HelpLast = HelpTooltip,
-    FormFirst = FormGui0,
-    FormLast = FormMerge,
-    CtrlFirst = CtrlGui0Radio,
-    CtrlLast = CtrlBrowserText,
-    CtrlMarkupFirst = CtrlBrowserIframe,
-    CtrlMarkupLast = CtrlBrowserOpaque,
-    CtrlRichFirst = CtrlRichClientEdit,
-    CtrlRichLast = CtrlRichClientDotnet,
-    CtrlWebClientFirst = CtrlWebClientLine,
-    CtrlWebClientLast = CtrlWebClientColumn
+    DataProperties
   };
 // ReSharper restore InconsistentNaming
 

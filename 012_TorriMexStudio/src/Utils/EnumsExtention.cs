@@ -28,7 +28,7 @@ namespace TorriMex.Studio.Utils
         public static bool IsWebClientCtrl(this TorriMex.Studio.Property.ModelType modelType)
         {
             // Membership is purely positional, so a new web client control must be declared
-            // between _PW and Activex to be recognised.
+            // between Line and Column to be recognised.
             return (modelType >= TorriMex.Studio.Property.ModelType.CtrlWebClientLine && modelType <= TorriMex.Studio.Property.ModelType.CtrlWebClientColumn);
         }
         public static bool IsTaskRuleLogicUnit(this TorriMex.Studio.Property.ModelType modelType)
@@ -108,7 +108,7 @@ namespace TorriMex.Studio.Utils
         {
             // The range covers Gui0 controls up to RichEdit, and the types named after it are
             // accepted wherever they sit in the enum.
-            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlGui0Radio && modelType <= TorriMex.Studio.Property.ModelType.CtrlGui0Activex)
+            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlGui0Radio && modelType <= TorriMex.Studio.Property.ModelType.CtrlGui0RichEdit)
                   || (modelType == Property.ModelType.CtrlGui0Tree)
                   || (modelType == Property.ModelType.CtrlGui0Activex)
                   || (modelType == Property.ModelType.CtrlGui0Subform)
@@ -117,8 +117,8 @@ namespace TorriMex.Studio.Utils
         }
         public static bool IsGui1Ctrl(this TorriMex.Studio.Property.ModelType modelType)
         {
-            // Gui1 controls are recognised only when declared between _PW and Table.
-            return modelType >= TorriMex.Studio.Property.ModelType.CtrlGui1Static && modelType <= TorriMex.Studio.Property.ModelType.CtrlGui1Table;
+            // Gui1 controls are recognised only when declared between Static and RichEdit.
+            return modelType >= TorriMex.Studio.Property.ModelType.CtrlGui1Static && modelType <= TorriMex.Studio.Property.ModelType.CtrlGui1RichEdit;
         }
         public static bool IsGui(this TorriMex.Studio.Property.ModelType modelType)
         {
@@ -135,8 +135,8 @@ namespace TorriMex.Studio.Utils
         }
         public static bool IsTextCtrl(this TorriMex.Studio.Property.ModelType modelType)
         {
-            // Text controls are recognised only when declared between _PW and Static.
-            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlTextStatic && modelType <= TorriMex.Studio.Property.ModelType.CtrlTextStatic);
+            // Text controls are recognised only when declared between Static and Line.
+            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlTextStatic && modelType <= TorriMex.Studio.Property.ModelType.CtrlTextLine);
         }
         public static bool IsStatic(this TorriMex.Studio.Property.ModelType modelType)
         {
@@ -276,16 +276,6 @@ namespace TorriMex.Studio.Utils
             // Only ALPHA and UNICODE storage are treated as strings.
             return (attribute == com.torrimex.util.StorageAttributeType.ALPHA ||
                     attribute == com.torrimex.util.StorageAttributeType.UNICODE);
-        }
-
-        public static bool IsTypeOfBlob(this com.torrimex.util.StorageAttributeType attribute)
-        {
-            return attribute == com.torrimex.util.StorageAttributeType.BLOB;
-        }
-
-        public static bool IsTypeOfNumeric(this com.torrimex.util.StorageAttributeType attribute)
-        {
-            return attribute == com.torrimex.util.StorageAttributeType.NUMERIC;
         }
         
         public static bool IsGui0Button(this TorriMex.Studio.Property.ModelType modelType)
