@@ -22,7 +22,7 @@ namespace TorriMex.Studio.Program
 
             dialogWindow = new DialogWindow(
                     new PlacementEditorContentProvider(contentProvider),
-                    (System.IntPtr)ProjectManager.VsMainWindow,
+                    ProjectManager.VsMainWindow,
                     false,
                     System.Windows.WindowStyle.None);
         }

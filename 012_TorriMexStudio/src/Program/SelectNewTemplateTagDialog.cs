@@ -41,7 +41,7 @@ namespace TorriMex.Studio.Program
                 };
                 // The dialog is owned by the studio main window, with no system window
                 // chrome.
-                selectNewTagsWindow = new DialogWindow(contentProvider, (System.IntPtr)Project.ProjectManager.VsMainWindow, windowStyle: WindowStyle.None);
+                selectNewTagsWindow = new DialogWindow(contentProvider, Project.ProjectManager.VsMainWindow, windowStyle: WindowStyle.None);
             }
         }
 

@@ -40,7 +40,7 @@ namespace TorriMex.Studio.Program.CustomProperties
 				{
 					dialogData.CustomPropertiesList.Task.TskrData.IsnCustomProperties = dialogData.CustomPropertiesList.lastCustomPropertiesIsn;
 				})};
-			CustomPropertiesListWindow = new DialogWindow(contentProvider, (System.IntPtr)ProjectManager.VsMainWindow, true, WindowStyle.None);
+			CustomPropertiesListWindow = new DialogWindow(contentProvider, ProjectManager.VsMainWindow, true, WindowStyle.None);
 		    CustomPropertiesListWindow.MinHeight = 150;
 		    CustomPropertiesListWindow.MinWidth = 450;
 		}

@@ -71,7 +71,7 @@ namespace TorriMex.Studio.Program.CustomValidators
                 CommitChangesCallback = (t, em) => { dialogData.CustomValidatorsListManager.Task.TskrData.IsnCustomValidators = dialogData.CustomValidatorsListManager.lastCustomValidatorIsn; }
             };
 
-            this.CustomValidatorsListWindow = new DialogWindow(dialogContentProvider, (System.IntPtr)ProjectManager.VsMainWindow, true, WindowStyle.None)
+            this.CustomValidatorsListWindow = new DialogWindow(dialogContentProvider, ProjectManager.VsMainWindow, true, WindowStyle.None)
             {
                 MinHeight = 150,
                 MinWidth = 450

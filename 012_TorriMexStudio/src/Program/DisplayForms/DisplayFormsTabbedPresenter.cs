@@ -211,7 +211,7 @@ namespace TorriMex.Studio.Program.DisplayForms
             if (element.PropList.ModelType == ModelType.FormBrowser)
             {
                 BrowserFormPresenter browserFormEditor = new BrowserFormPresenter(task, element);
-                var dialogWindow = new DialogWindow(browserFormEditor, (IntPtr)ProjectManager.VsMainWindow, true, WindowStyle.None);
+                var dialogWindow = new DialogWindow(browserFormEditor, ProjectManager.VsMainWindow, true, WindowStyle.None);
                 dialogWindow.ShowDialog();
             }
             else

@@ -40,7 +40,7 @@ namespace TorriMex.Studio.Program.FieldRange
             // added, deleted or edited.
             dialogContent.CommitChangesCallback = (t,em) => this.fieldRangeManager.UpdateCollection(CommandResult.OK);
 
-            fieldRangeDialogWindow = new DialogWindow(dialogContent, (IntPtr)ProjectManager.VsMainWindow, true);
+            fieldRangeDialogWindow = new DialogWindow(dialogContent, ProjectManager.VsMainWindow, true);
         }
 
         #region ISelectionDialog Members

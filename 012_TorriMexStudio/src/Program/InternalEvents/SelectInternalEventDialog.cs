@@ -45,7 +45,7 @@ namespace TorriMex.Studio.Program.InternalEvents
             // The title is fixed and does not depend on the task.
             contentProvider.Title = contentProvider.Title = Properties.Resources.InternalEvents_s;
 
-            interalEventsWindow = new DialogWindow(contentProvider, (System.IntPtr)ProjectManager.VsMainWindow);
+            interalEventsWindow = new DialogWindow(contentProvider, ProjectManager.VsMainWindow);
         }
 
         public bool? ShowDialog()

@@ -57,7 +57,7 @@ namespace TorriMex.Studio.Program.Logic
 			contentProvider.Title = Resources.SelectService_s;
 			contentProvider.PreferredSize = new Size(200, 100);
 
-			serviceDialogWindow = new DialogWindow(contentProvider, (System.IntPtr)ProjectManager.VsMainWindow, true);
+			serviceDialogWindow = new DialogWindow(contentProvider, ProjectManager.VsMainWindow, true);
 		}
 
 

@@ -49,7 +49,7 @@ namespace TorriMex.Studio.Program.IODevices.PickList
             contentProvider.Title = Resources.PrinterList_s;
 
             selectionWindow =
-                new DialogWindow(contentProvider, (IntPtr)ProjectManager.VsMainWindow, true, WindowStyle.None);
+                new DialogWindow(contentProvider, ProjectManager.VsMainWindow, true, WindowStyle.None);
         }
 
         private Predicate<object> GetMatchingPrinterByNamePredicate(string printerName)

@@ -44,7 +44,7 @@ namespace TorriMex.Studio.Program.UserEvents.Event_Parameters
             contentProvider = new EventParameterDialogContentProvider(contentProvider, userEvent.EventsParametersManager.Task, (t) => userEvent.EventsParametersManager.DataElementCollection.Invalidate());
 
             // Created once in the constructor, so every ShowDialog call reuses this window.
-            dialogWindow = new DialogWindow(contentProvider, (System.IntPtr)ProjectManager.VsMainWindow, true);
+            dialogWindow = new DialogWindow(contentProvider, ProjectManager.VsMainWindow, true);
         }
 
         bool? ISelectionDialog.ShowDialog()
