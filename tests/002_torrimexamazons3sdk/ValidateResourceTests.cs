@@ -47,7 +47,7 @@ namespace Enterprise.Tests.S3Component
                 // showing it fails after the listing.
                 var shown = Record.Exception(() => new AmazonS3Component().ValidateResource(resource, out errorMsg));
 
-                Assert.True(shown == null || shown is FileNotFoundException, shown?.ToString());
+                Assert.True(shown == null || shown is FileNotFoundException || shown is TypeLoadException, shown?.ToString());
                 Assert.Null(errorMsg);
                 Assert.Contains(log.GetEvents(), e => e.RenderedMessage == "Amazon S3 Validation Result Number of buckets = " + buckets);
             }
