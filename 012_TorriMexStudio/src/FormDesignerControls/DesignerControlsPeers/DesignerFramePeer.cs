@@ -1,12 +1,10 @@
 using com.torrimex.controls.designers;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
-using TorriMex.Studio.Program.Forms.ControlsEvents;
 using System;
 using System.Windows.Forms;
 using com.torrimex.util;
 using TorriMex.Studio.Property;
-using IControl = TorriMex.Studio.Program.Forms.ControlsEvents.IControl;
 
 namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
 {

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 using log4net;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Bridge.StudioDllWrapper;
+using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
 using TorriMex.Studio.Program.Forms;
@@ -250,7 +250,7 @@ namespace Studio.VSIntegration.Designer.ToolboxItems
 
         protected virtual TorriMex.Studio.Utils.ComplexIsn GetModel()
         {
-            return new TorriMex.Studio.Utils.ComplexIsn(MagicObjects.FORM);
+            return new TorriMex.Studio.Utils.ComplexIsn(MagicObjects.Form);
         }
 
         private ControlData CreateControlData(IDesignerHost host, int parentIsn, Point location, Size size)

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using com.torrimex.util;
-using Magic.Utils;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.Arguments;
@@ -14,7 +13,7 @@ using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Control;
 using TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control;
 using TorriMex.Studio.Property.PropertiesViewModels.UIEditors;
 using TorriMex.Studio.Utils;
-using PropType = TorriMex.Studio.Utils.PropType;
+using PropType = TorriMex.Studio.Property.PropType;
 
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control
 {
