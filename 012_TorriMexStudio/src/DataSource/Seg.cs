@@ -16,7 +16,7 @@ namespace TorriMex.Studio.DataSource
         /// </summary>
         internal short len;
 
-        protected DbhSegmentDirection Order;
+        internal DbhSegmentDirection Order;
 
         public override int Isn { get; set; }
 

@@ -19,7 +19,7 @@ namespace TorriMex.Studio.Utils
 
         public static bool IsRichClientCtrl(this TorriMex.Studio.Property.ModelType modelType)
         {
-            // The range covers rich client controls declared between _PW and Dotnet. RichEdit and
+            // The range covers rich client controls declared between Edit and Dotnet. RichEdit and
             // RichText are checked separately because the range need not include them.
             return (modelType >= TorriMex.Studio.Property.ModelType.CtrlRichClientEdit && modelType <= TorriMex.Studio.Property.ModelType.CtrlRichClientDotnet)
                   || (modelType == Property.ModelType.CtrlRichClientRichEdit || modelType == Property.ModelType.CtrlRichClientRichText)
@@ -28,7 +28,7 @@ namespace TorriMex.Studio.Utils
         public static bool IsWebClientCtrl(this TorriMex.Studio.Property.ModelType modelType)
         {
             // Membership is purely positional, so a new web client control must be declared
-            // between _PW and Activex to be recognised.
+            // between Line and Column to be recognised.
             return (modelType >= TorriMex.Studio.Property.ModelType.CtrlWebClientLine && modelType <= TorriMex.Studio.Property.ModelType.CtrlWebClientColumn);
         }
         public static bool IsTaskRuleLogicUnit(this TorriMex.Studio.Property.ModelType modelType)
@@ -95,7 +95,7 @@ namespace TorriMex.Studio.Utils
         }
         public static bool IsBrowserCtrl(this TorriMex.Studio.Property.ModelType modelType)
         {
-            // The range covers browser controls declared between _PW and Activex, and HyperText is
+            // The range covers browser controls declared between Radio and Text, and HyperText is
             // added by name. Keep the enum order in mind when adding browser types.
             return (modelType >= TorriMex.Studio.Property.ModelType.CtrlBrowserRadio && modelType <= TorriMex.Studio.Property.ModelType.CtrlBrowserText)
             || (modelType == Property.ModelType.CtrlBrowserHyperText);
@@ -106,9 +106,9 @@ namespace TorriMex.Studio.Utils
         }
         public static bool IsGui0Ctrl(this TorriMex.Studio.Property.ModelType modelType)
         {
-            // The range covers Gui0 controls up to Activex, and the types named after it are
+            // The range covers Gui0 controls up to RichEdit, and the types named after it are
             // accepted wherever they sit in the enum.
-            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlGui0Radio && modelType <= TorriMex.Studio.Property.ModelType.CtrlGui0Activex)
+            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlGui0Radio && modelType <= TorriMex.Studio.Property.ModelType.CtrlGui0RichEdit)
                   || (modelType == Property.ModelType.CtrlGui0Tree)
                   || (modelType == Property.ModelType.CtrlGui0Activex)
                   || (modelType == Property.ModelType.CtrlGui0Subform)
@@ -117,8 +117,8 @@ namespace TorriMex.Studio.Utils
         }
         public static bool IsGui1Ctrl(this TorriMex.Studio.Property.ModelType modelType)
         {
-            // Gui1 controls are recognised only when declared between _PW and Table.
-            return modelType >= TorriMex.Studio.Property.ModelType.CtrlGui1Static && modelType <= TorriMex.Studio.Property.ModelType.CtrlGui1Table;
+            // Gui1 controls are recognised only when declared between Static and RichEdit.
+            return modelType >= TorriMex.Studio.Property.ModelType.CtrlGui1Static && modelType <= TorriMex.Studio.Property.ModelType.CtrlGui1RichEdit;
         }
         public static bool IsGui(this TorriMex.Studio.Property.ModelType modelType)
         {
@@ -135,8 +135,8 @@ namespace TorriMex.Studio.Utils
         }
         public static bool IsTextCtrl(this TorriMex.Studio.Property.ModelType modelType)
         {
-            // Text controls are recognised only when declared between _PW and Static.
-            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlTextStatic && modelType <= TorriMex.Studio.Property.ModelType.CtrlTextStatic);
+            // Text controls are recognised only when declared between Static and Line.
+            return (modelType >= TorriMex.Studio.Property.ModelType.CtrlTextStatic && modelType <= TorriMex.Studio.Property.ModelType.CtrlTextLine);
         }
         public static bool IsStatic(this TorriMex.Studio.Property.ModelType modelType)
         {
