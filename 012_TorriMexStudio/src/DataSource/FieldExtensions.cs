@@ -95,7 +95,7 @@ namespace TorriMex.Studio.DataSource
             }
         }
 
-        public static Storage GetBlobStorageFromContent(BlobContent ContentType)
+        public static Storage GetBlobStorageFromContent(this BlobContent ContentType)
         {
             switch (ContentType)
             {

@@ -283,7 +283,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
                 }
             }
             else
-                classNameStr = Localization.GetStringByDefaultKey(list.ModelType.ToString());
+                classNameStr = Utils.Localization.GetStringByDefaultKey(list.ModelType.ToString());
 
             // special case for frame control
             // since when it is shown in a containing control, containing control converter takes care of specifying
