@@ -8,6 +8,7 @@ using log4net;
 using TorriMex.Common.Forms;
 using TorriMex.Common.Utils;
 using TorriMex.Common.Wizard;
+using NavigationCommands = TorriMex.Common.Wizard.NavigationCommands;
 using TorriMex.Studio.Properties;
 
 namespace TorriMex.Studio.Utils

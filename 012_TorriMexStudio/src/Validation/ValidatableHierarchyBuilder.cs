@@ -15,7 +15,24 @@ namespace TorriMex.Studio.Validation
         (
               IEnumerableHierarchy sourceCollection, 
               Predicate<object> filter
-        ) : base (sourceCollection, filter, new SelectiveIndexingStrategy(1, item => (item.Data == null || item.IsHeader)))
+        ) : this (sourceCollection, filter, new SelectiveIndexingStrategy(1, item => (item.Data == null || item.IsHeader)))
+        {
+        }
+
+        /// <summary>
+        /// Every row is shown and indexed as the default indexing does.
+        /// </summary>
+        public ValidatableHierarchyBuilder(IEnumerableHierarchy sourceCollection)
+            : this(sourceCollection, null)
+        {
+        }
+
+        public ValidatableHierarchyBuilder
+        (
+              IEnumerableHierarchy sourceCollection,
+              Predicate<object> filter,
+              IIndexingStrategy indexingStrategy
+        ) : base(sourceCollection, filter, indexingStrategy)
         {
         }
 
