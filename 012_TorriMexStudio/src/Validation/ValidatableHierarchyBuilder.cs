@@ -19,6 +19,23 @@ namespace TorriMex.Studio.Validation
         {
         }
 
+        /// <summary>
+        /// Every row is shown and indexed as the default indexing does.
+        /// </summary>
+        public ValidatableHierarchyBuilder(IEnumerableHierarchy sourceCollection)
+            : this(sourceCollection, null)
+        {
+        }
+
+        public ValidatableHierarchyBuilder
+        (
+              IEnumerableHierarchy sourceCollection,
+              Predicate<object> filter,
+              IIndexingStrategy indexingStrategy
+        ) : base(sourceCollection, filter, indexingStrategy)
+        {
+        }
+
         #endregion Constructors
 
         protected override HierarchyItemView CreateHierarchyItem(object item)

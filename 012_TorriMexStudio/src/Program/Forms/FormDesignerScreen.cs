@@ -17,7 +17,6 @@ using Clipboard = System.Windows.Clipboard;
 using Point = System.Windows.Point;
 using IDataObject = System.Windows.IDataObject;
 using MG = com.torrimex;
-using com.torrimex.controls.compositeControl;
 using System.Windows.Controls;
 using FormsControl = System.Windows.Forms.Control;
 
