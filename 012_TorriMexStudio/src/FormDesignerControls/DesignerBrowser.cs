@@ -7,7 +7,6 @@ using System.Drawing;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
 using log4net;
 
-using com.torrimex.unipaas.gui;
 using TorriMex.Studio.FormDesignerControls.ControlDesigners;
 
 #endregion // Using Directives
