@@ -277,6 +277,16 @@ namespace TorriMex.Studio.Utils
             return (attribute == com.torrimex.util.StorageAttributeType.ALPHA ||
                     attribute == com.torrimex.util.StorageAttributeType.UNICODE);
         }
+
+        public static bool IsTypeOfBlob(this com.torrimex.util.StorageAttributeType attribute)
+        {
+            return attribute == com.torrimex.util.StorageAttributeType.BLOB;
+        }
+
+        public static bool IsTypeOfNumeric(this com.torrimex.util.StorageAttributeType attribute)
+        {
+            return attribute == com.torrimex.util.StorageAttributeType.NUMERIC;
+        }
         
         public static bool IsGui0Button(this TorriMex.Studio.Property.ModelType modelType)
         {
