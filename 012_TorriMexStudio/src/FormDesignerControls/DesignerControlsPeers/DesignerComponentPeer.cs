@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Windows;
 using System.Windows.Forms;
 using com.torrimex.controls;
+using Controls.com.torrimex.support;
 using com.torrimex.util;
 using log4net;
 using log4net.Core;
@@ -27,6 +28,8 @@ using TorriMex.Studio.Property.PropertiesViewModels.UIEditors.TextUIEditors;
 using TorriMex.Studio.Repositories.Models;
 using TorriMex.Studio.Utils;
 using Component = System.ComponentModel.Component;
+using PropertyValueChangedEventArgs = TorriMex.Studio.Property.PropertyValueChangedEventArgs;
+using RefreshEventHandler = TorriMex.Studio.DataElement.RefreshEventHandler;
 
 namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
 {

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using com.torrimex.controls;
+using Controls.com.torrimex.support;
 using com.torrimex.controls.designers;
 using com.torrimex.util;
 using TorriMex.Studio.DataElement;

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using com.torrimex.controls;
+using Controls.com.torrimex.support;
 using com.torrimex.controls.designers;
 using com.torrimex.util;
 using TorriMex.Studio.Environment;

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing;
 using com.torrimex.controls;
+using Controls.com.torrimex.support;
 using com.torrimex.util;
 using com.torrimex.win32;
 using TorriMex.Studio.DataElement;

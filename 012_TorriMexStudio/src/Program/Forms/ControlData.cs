@@ -24,6 +24,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
+using PropertyValueChangedEventArgs = TorriMex.Studio.Property.PropertyValueChangedEventArgs;
 
 namespace TorriMex.Studio.Program.Forms
 {

@@ -20,6 +20,7 @@ using TorriMex.Studio.Program.Expressions;
 using TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.Form;
 using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using System.ComponentModel.Design;
+using ValidationResult = TorriMex.Studio.Validation.ValidationResult;
 
 namespace TorriMex.Studio.Program.Forms
 {

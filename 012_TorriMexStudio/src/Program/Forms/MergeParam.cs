@@ -9,6 +9,7 @@ using TorriMex.Studio.Program.DisplayForms;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Utils;
+using TorriMex.Studio.Environment;
 using TorriMex.Studio.Utils.ColumnFactories;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.Validation.PropertiesValidation;

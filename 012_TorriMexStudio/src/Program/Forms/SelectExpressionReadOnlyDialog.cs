@@ -3,6 +3,7 @@ namespace TorriMex.Studio.Program.Forms
     using System;
     using System.Windows;
     using log4net;
+    using Expression = TorriMex.Studio.Program.Expressions.Expression;
 
     using Common.Forms;
     using Common.ViewModel;

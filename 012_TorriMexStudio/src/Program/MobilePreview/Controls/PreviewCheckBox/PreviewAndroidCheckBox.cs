@@ -6,6 +6,7 @@ using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Program.MobilePreview.Controls.RealControls;
 using TorriMex.Studio.Property;
 using com.torrimex.util;
+using BorderType = com.torrimex.util.BorderType;
 
 namespace TorriMex.Studio.Program.MobilePreview.Controls.PreviewCheckBox
 {

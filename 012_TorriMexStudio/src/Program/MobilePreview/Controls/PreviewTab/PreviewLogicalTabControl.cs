@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Controls.com.torrimex.support;
 using System.Windows.Forms;
 using com.torrimex.controls;
+using Robust;
 using com.torrimex.util;
 using TorriMex.Studio.Program.Forms;
 using System;
