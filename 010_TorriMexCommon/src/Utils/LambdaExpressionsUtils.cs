@@ -8,7 +8,7 @@ namespace TorriMex.Common.Utils
     {
         static private PropertyReflectionHelper<object> propertyHelper = GetPropertyReflectionHelper<object>();
 
-        public static string GetPropertyName(Expression<Func<object, object>> expression)
+        public static string GetPropertyName(this Expression<Func<object, object>> expression)
         {
             return propertyHelper.GetPropertyName(expression);
         }

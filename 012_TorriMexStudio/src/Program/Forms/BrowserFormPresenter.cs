@@ -44,15 +44,15 @@ namespace TorriMex.Studio.Program.Forms
 			browserFormManager = new BrowserFormMultipleElementManager( this.task, parentForm );
 			browserFormViewModel = new DataElement.MultipleElementManagerViewModel( browserFormManager );
 			this.DataContext = browserFormViewModel;
-			Title = Resources.HtmlControl_s;
+			Title = Studio.Properties.Resources.HtmlControl_s;
 		}
 
 		public override void AddButtons()
 		{
 			base.AddButtons();
-			ButtonsData.Add( new DialogButtonData( 1, DockSide.DS_LEFT, Resources.HtmlEditor_s, HtmlEditorCommand ) { IsCommandBound = true } );
-			ButtonsData.Add( new DialogButtonData( 2, DockSide.DS_LEFT, Resources.NewHTMLTags_s, SelectNewTagsCommand ) { IsCommandBound = true } );
-			ButtonsData.Add( new DialogButtonData( 3, DockSide.DS_LEFT, Resources.Exit_s, CommonCommands.CloseCommand ) { IsCommandBound = true } );
+			ButtonsData.Add( new DialogButtonData( 1, DockSide.Left, Studio.Properties.Resources.HtmlEditor_s, HtmlEditorCommand ) { IsCommandBound = true } );
+			ButtonsData.Add( new DialogButtonData( 2, DockSide.Left, Studio.Properties.Resources.NewHTMLTags_s, SelectNewTagsCommand ) { IsCommandBound = true } );
+			ButtonsData.Add( new DialogButtonData( 3, DockSide.Left, Studio.Properties.Resources.Exit_s, CommonCommands.CloseCommand ) { IsCommandBound = true } );
 		}
 
 		public override void AddCommandBindings()

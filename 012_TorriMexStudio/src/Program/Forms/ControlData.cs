@@ -636,7 +636,7 @@ namespace TorriMex.Studio.Program.Forms
 
         public bool ControlDataIsRecMainVariable()
         {
-            TorriMex.Studio.DataSource.Break recMain = this.Task.RecordMain;
+            TorriMex.Studio.Program.Break recMain = this.Task.RecordMain;
             if (this.PropList.Data != null)
             {
                 Vee vee = (Vee)this.Task.CreateVariableReference(this.PropList.Data).ReferencedElement;
@@ -867,8 +867,8 @@ namespace TorriMex.Studio.Program.Forms
             long imgWidth = img.Size.Width;
             long imgHeight = img.Size.Height;
 
-            imgWidth = FormDesignerUtils.PixToUom(imgWidth, 1, ParentForm.PropList.HorizontalFactor, ParentForm.PropList.Uom, Axis.X);
-            imgHeight = FormDesignerUtils.PixToUom(imgHeight, 1, ParentForm.PropList.VerticalFactor, ParentForm.PropList.Uom, Axis.Y);
+            imgWidth = (long)FormDesignerUtils.PixToUom(imgWidth, 1, ParentForm.PropList.HorizontalFactor, ParentForm.PropList.Uom, Axis.X);
+            imgHeight = (long)FormDesignerUtils.PixToUom(imgHeight, 1, ParentForm.PropList.VerticalFactor, ParentForm.PropList.Uom, Axis.Y);
 
             // A zero size after unit conversion would divide by zero in the factor calculation
             // below.
@@ -923,7 +923,7 @@ namespace TorriMex.Studio.Program.Forms
                     Image img = Image.FromFile(filename);
                     if (img != null)
                     {
-                        imgWidth = FormDesignerUtils.PixToUom(img.Size.Width, 1, ParentForm.PropList.HorizontalFactor, ParentForm.PropList.Uom, Axis.X);
+                        imgWidth = (long)FormDesignerUtils.PixToUom(img.Size.Width, 1, ParentForm.PropList.HorizontalFactor, ParentForm.PropList.Uom, Axis.X);
                         imgWidth = (long)((float)imgWidth / (float)StudioEnvironment.EnvironmentItem.PushButtonImagesNumber + 0.5);
                     }
                 }
@@ -935,7 +935,7 @@ namespace TorriMex.Studio.Program.Forms
             {
                 FontItem fontItem = StudioEnvironment.ApplicationFontItemCollection[((int)PropList.Font - 1)];
                 imgWidth = ControlUtils.CalculateZoomPushButtonWidth(GuiDC.DummyForm, "...", fontItem.ToFont());
-                imgWidth = FormDesignerUtils.PixToUom(imgWidth, 1, ParentForm.PropList.HorizontalFactor, ParentForm.PropList.Uom, Axis.X);
+                imgWidth = (long)FormDesignerUtils.PixToUom(imgWidth, 1, ParentForm.PropList.HorizontalFactor, ParentForm.PropList.Uom, Axis.X);
             }
 
             // The zoom button width is added to the current width, so each call widens the control

@@ -43,8 +43,8 @@ namespace TorriMex.Studio.Program.Forms
         public virtual void AddButtons()
         {
             ButtonsData = new List<DialogButtonData>();
-            ButtonsData.Add(new DialogButtonData(CreateButtonId, DockSide.Left, Resources.Create_s, CreateLineCommand) { IsCommandBound = true });
-            ButtonsData.Add(new DialogButtonData(DeleteButtonId, DockSide.Left, Resources.Delete_s, DeleteLineCommand) { IsCommandBound = true });
+            ButtonsData.Add(new DialogButtonData(CreateButtonId, DockSide.Left, Studio.Properties.Resources.Create_s, CreateLineCommand) { IsCommandBound = true });
+            ButtonsData.Add(new DialogButtonData(DeleteButtonId, DockSide.Left, Studio.Properties.Resources.Delete_s, DeleteLineCommand) { IsCommandBound = true });
         }
 
         public virtual void AddCommandBindings()
@@ -169,7 +169,7 @@ namespace TorriMex.Studio.Program.Forms
             // and Cancel leaves the dialog open. Any other answer falls through to discarding.
             if (MultipleElementManager.IsDirty)
             {
-                switch (Message.ConfirmationBoxYesNoCancel(Resources.ConfirmSaveChanges_s))
+                switch (Message.ConfirmationBoxYesNoCancel(Studio.Properties.Resources.ConfirmSaveChanges_s))
                 {
                     case MessageBoxResult.Yes:
                         return CommandResult.CloseOk;

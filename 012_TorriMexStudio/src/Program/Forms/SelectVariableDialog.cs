@@ -1,5 +1,6 @@
 using log4net;
 using TorriMex.Common.Forms;
+using TorriMex.Common.Utils;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Forms.Dialog.Filters;
 using TorriMex.Studio.Project;
@@ -40,7 +41,7 @@ namespace TorriMex.Studio.Program.Forms
                 && (task.veeCollection.Items.Count > 0))
             {
                 var isn = task.veeCollection[0].Isn;
-                currentSelectedVariable = task.CreateVariableReference(isn).Literal;
+                currentSelectedVariable = task.CreateVariableReference(isn, 0).Literal;
             }
             InitDialogWindow(currentSelectedVariable, filter, filterFactory);
         }

@@ -152,7 +152,7 @@ namespace TorriMex.Studio.Program.Forms
             // from a button.
             ButtonsData.Add(new DialogButtonData(Int32.MaxValue,
                                                  DockSide.Bottom,
-                                                 Resources.Cancel_s,
+                                                 Studio.Properties.Resources.Cancel_s,
                                                  CommonCommands.CancelCommand,
                                                  true,
                                                  true));

@@ -424,7 +424,7 @@ namespace TorriMex.Studio.Program.IOForms
                     for (int i = 0; i < filterdForms.Count(); i++)
                     {
                         directLevelTask.IOForms.RefreshData(filterdForms[i], null, false, true);
-                        HashSet<PropertyBase> hashSet = ((FormData)filterdForms[i]).Properties;
+                        object properties = ((FormData)filterdForms[i]).Properties;
                     }
                 }
             }

@@ -74,7 +74,7 @@ namespace TorriMex.Studio.Program.IOForms
             formReports.Clear();
             foreach (ITableElement ioFormData in MultipleElementManagerViewModel.NonGroupItems)
             {
-                ushort report = ((IOForm)ioFormData).ReportNumber;
+                ushort report = (ushort)((IOForm)ioFormData).ReportNumber;
                 if (!formReports.Contains(report.ToString()))
                 {
                     formReports.Add(report.ToString());

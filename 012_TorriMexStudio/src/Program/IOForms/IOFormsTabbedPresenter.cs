@@ -211,7 +211,7 @@ namespace TorriMex.Studio.Program.IOForms
             if (ioForm != null)
             {
                 // disable Designer button if data error is found in the table
-                if (IOFormTable.BaseDataGrid.ActiveEditElement != null && Validation.GetHasError(IOFormTable.BaseDataGrid.ActiveEditElement))
+                if (IOFormTable.BaseDataGrid.ActiveEditElement != null && System.Windows.Controls.Validation.GetHasError(IOFormTable.BaseDataGrid.ActiveEditElement))
                     return false;
 
                 var forms = ioForm.FormsCollection.Items.Where(x => (((IOForm)x).ReportNumber == ioForm.ReportNumber)).ToList();
