@@ -112,7 +112,7 @@ namespace TorriMex.Studio.DataSource
         }
 
 
-        public static StorageAttributeType GetDisplayAttribute(MagicPropList propList)
+        public static StorageAttributeType GetDisplayAttribute(this MagicPropList propList)
         {
             StorageAttributeType attrib = propList.Attribute;
             // Only BLOB fields are remapped, by their style. Other attributes and unlisted styles

@@ -426,6 +426,11 @@ namespace TorriMex.Studio.Program
             return IsDirty;
         }
 
+        public void MarkAsDirty()
+        {
+            IsDirty = true;
+        }
+
         public DataElementNode<TaskHeader> CreateSubTask(DataElementNode<TaskHeader> parentNode)
         {
             DataElementNode<TaskHeader> createdNode = new DataElementNode<TaskHeader>();

@@ -28,6 +28,7 @@ using TorriMex.Studio.Program.Sort;
 using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Validation;
+using CheckerResults = TorriMex.Studio.Validation.CheckerResults;
 using com.torrimex.util;
 using log4net;
 using TorriMex.Studio.Program.DisplayForms;
@@ -591,7 +592,7 @@ namespace TorriMex.Studio.Program
                     changeIconInGui = false;
             }
             if (changeIconInGui)
-                ChangeItemProperty(header, propertyName, newValue);
+                ChangeItemProperty(header, propertyName, newValue, null, true);
             Program.RootTask.OnPropertyChanged(propertyName);
         }
         #endregion
@@ -1691,7 +1692,7 @@ namespace TorriMex.Studio.Program
 
         public VariableOperationCommon GetTaskLineByVeeIsn(int veeIsn)
         {
-            VariableOperationCommon varOperation;
+            DataViewVariableOperation varOperation;
             IEnumerable<DataViewVariableOperation> varsInDvView = DataView.Items.OfType<DataViewVariableOperation>(); 
             varOperation = varsInDvView.FirstOrDefault(v => v.Variable.Vee != null && v.Variable.Vee.Isn == veeIsn);
             if (varOperation != null)
@@ -1953,8 +1954,8 @@ namespace TorriMex.Studio.Program
 
         public void InitOneIOFormInfo(FormData formData)
         {
-            PropertyListFormData propList = formData.PropList;
-            formData.InitControlsInfo(isIOFormInit: true);
+            var propList = formData.PropList;
+            formData.InitControlsInfo(true);
             if (!ProjectManager.Instance.IsForExpressionEditorOnly)
             {
                 formData.RefreshCollection();
@@ -1969,8 +1970,8 @@ namespace TorriMex.Studio.Program
 
         public void InitOneDisplayFormInfo(FormData formData)
         {
-            PropertyListFormData propList = formData.PropList;
-            formData.InitControlsInfo(isIOFormInit: true);
+            var propList = formData.PropList;
+            formData.InitControlsInfo(true);
             if (propList.ModelType.IsSupportedForHybridStudio() && !ProjectManager.Instance.IsForExpressionEditorOnly)
             {
                 formData.RefreshCollection(false, false);
@@ -2055,7 +2056,7 @@ namespace TorriMex.Studio.Program
         public List<FormData> GetAncestorFormsList(FormData form)
         {
             List<FormData> formsList = new List<FormData>();
-            PropertyListFormData propertyList = form.PropList;
+            var propertyList = form.PropList;
             bool isGUIOrForm = propertyList.ModelType.IsGUI0OrGui0Frameset();
 			bool isFormOrFrameSet = propertyList.ModelType.IsRCFormOrFrameSet();
 			// Searches only the ancestors on the path, excluding this task, for forms of a
@@ -2167,7 +2168,7 @@ namespace TorriMex.Studio.Program
             // return-from-call mode.
             logicCallsWithOnlyWebclientRoute.AddRange(logicCallsWithoutRegularIndex.Where(operation => operation.GetParentBreak.Trigger != null
                                                                         && operation.GetParentBreak.Trigger.TriggerType == com.torrimex.util.TriggerType.Internal
-                                                                        && operation.GetParentBreak.Trigger.InternalEventCode == Com.TorriMex.GUI.Events.WebclientRoute
+                                                                        && operation.GetParentBreak.Trigger.InternalEventCode == Events.WebclientRoute
                                                                         && !operation.Flw.Disabled
                                                                         && (operation.CallOperationMode == CallOperationMode.Normal || operation.CallOperationMode == CallOperationMode.ReturnFromCall)));
 
