@@ -253,7 +253,7 @@ namespace TorriMex.Studio.Program.MobilePreview.Controls.PreviewTab
             imageList = null;
             if (!string.IsNullOrEmpty(propList.ImageFilename) && !string.IsNullOrEmpty(propList.ImageListIndexes))
             {
-                imageList = TorriMex.Studio.Utils.ImageLoader.LoadImageList(propList.ImageFilename, isTransparency: true, isScaleBestFit: true);
+                imageList = TorriMex.Studio.Utils.ImageLoader.LoadImageList(propList.ImageFilename, true, true);
             }
         }
     }
