@@ -19,6 +19,18 @@ namespace TorriMex.Studio.Validation
         {
         }
 
+        /// <summary>
+        /// Numbers the rows by the given strategy; without one, as the constructor above.
+        /// </summary>
+        public ValidatableHierarchyBuilder
+        (
+              IEnumerableHierarchy sourceCollection,
+              Predicate<object> filter,
+              IIndexingStrategy indexingStrategy
+        ) : base (sourceCollection, filter, indexingStrategy ?? new SelectiveIndexingStrategy(1, item => (item.Data == null || item.IsHeader)))
+        {
+        }
+
         #endregion Constructors
 
         protected override HierarchyItemView CreateHierarchyItem(object item)

@@ -588,7 +588,7 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
                     ControlData childControlData = iDesignerComponent.DesignerComponentPeer.ControlData;
                     if (matchChild(childControlData))
                     {
-                        return iDesignerComponent;
+                        return child;
                     }
                     IComponent retVal = null;
                     if (iDesignerComponent.DesignerComponentPeer is DesignerContainerPeer)

@@ -1,5 +1,6 @@
 using log4net;
 using TorriMex.Common.Forms;
+using TorriMex.Common.ViewModel;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Environment;
@@ -70,7 +71,7 @@ namespace TorriMex.Studio.Program.Forms
                 var selectedItem = (ITableElement)contentProvider.Data;
                 // Converts the chosen element's Isn to its display index in the main component's
                 // collection for the same object type.
-                int Isn2DisplayIdx = ProjectManager.Instance.MainComponent.GetElementManager(dllObjectType).DataElementCollection.Isn2DisplayIdx(selectedItem.Isn);
+                int Isn2DisplayIdx = ((MultipleElementManager)ProjectManager.Instance.MainComponent.GetElementManager(dllObjectType)).DataElementCollection.Isn2DisplayIdx(selectedItem.Isn);
                 return Isn2DisplayIdx;
             }
         }

@@ -231,7 +231,7 @@ namespace TorriMex.Studio.Program.Forms
             // Forms are shown as group rows, and only ControlData rows can be picked.
             controlsViewModel.IsGroupPredicate = (x) => { return x is DisplayForm; };
             picklistControl.DataContext = new PickListViewModel(controlsViewModel, new CommentViewModel());
-            picklistControl.PickListPresenter.RowStyleSelector = new FormsRowStyleSelector();
+            picklistControl.PickListPresenter.RowStyleSelector = new TorriMex.Studio.Forms.Dialog.SelectControlsDialog.FormsRowStyleSelector();
             picklistControl.PickListPresenter.CanPickItemCallback = (x) => { return x is ControlData; };
             picklistControl.PresenterName = "Controls";
             return picklistControl;

@@ -34,7 +34,7 @@ namespace TorriMex.Studio.Program.Forms
 	        // anything.
 	        if (factory.ShouldShowDialog)
 	        {
-                var pickList = new PickListPresenter(new ReadOnlyColumnBuilder("Name", "Type"));
+                var pickList = new PickListPresenter(new ReadOnlyColumnBuilder("Name", "Type"), false, HelpWindowId.None);
                 var viewModel = new MultipleElementManagerViewModel(factory);
                 viewModel.SetFilter(new TextSearchFilterFactory().CreateFilter());
                 pickList.DataContext = viewModel;

@@ -68,9 +68,9 @@ namespace TorriMex.Studio.Program.Forms
             // value. Every candidate must be a HierarchyItemView.
             SubTaskDialogPresenter presenter = new SubTaskDialogPresenter(new ReadOnlyColumnBuilder(), false, delegate (object x) { return ((HierarchyItemView)x).DisplayIndex == selectedSubtask; },
                                                                           HelpWindowId.PickListSubTask);
-            var viewModel = new MultipleElementManagerViewModel(subtaskBuilder, new ValidatableHierarchyBuilder(subtaskBuilder) { CanSelectItem = canSelectItem });
+            var viewModel = new MultipleElementManagerViewModel(subtaskBuilder, new ValidatableHierarchyBuilder(subtaskBuilder, null) { CanSelectItem = canSelectItem });
             viewModel.SetFilter(filterfactory.CreateFilter());
-            presenter.DataContext = new Dialog.PickListWithDescription.PickListViewModel(viewModel, new Dialog.PickListWithDescription.CommentViewModel());
+            presenter.DataContext = new Studio.Forms.Dialog.PickListWithDescription.PickListViewModel(viewModel, new Studio.Forms.Dialog.PickListWithDescription.CommentViewModel());
             // canSelectItem is applied in both places: the validation builder and the pick-list's
             // pick check.
             presenter.PickListPresenter.CanPickItemCallback = canSelectItem;

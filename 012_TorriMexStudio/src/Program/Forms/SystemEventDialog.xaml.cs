@@ -218,7 +218,7 @@ namespace TorriMex.Studio.Program.Forms
         private void HandleComleteCombination()
         {
             // ExecuteCommand maps AcceptCommand to CloseDialogYes.
-            CommonCommands.AcceptCommand.Execute(null);
+            CommonCommands.AcceptCommand.Execute(null, this);
         }
         private System.Collections.IList GetSelectedItems()
         {

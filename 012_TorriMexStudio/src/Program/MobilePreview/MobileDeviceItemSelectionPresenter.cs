@@ -14,7 +14,7 @@ namespace TorriMex.Studio.Program.MobilePreview
     class MobileDeviceItemSelectionPresenter : PickListPresenter
     {
         public MobileDeviceItemSelectionPresenter(string mobileDeviceItem)
-            : base(new ReadOnlyColumnBuilder(new []{"Name", "Size", "Resolution"}))
+            : base(new ReadOnlyColumnBuilder(new []{"Name", "Size", "Resolution"}), false, HelpWindowId.MobilePreViewPane)
         {          
             DataContext = new MultipleElementManagerViewModel(new MobileDeviceSelectionManager());
 
