@@ -51,7 +51,7 @@ namespace TorriMex.Studio.Program.Forms
 
             contentProvider = new SelectionDialogContentProvider(presenter);
             contentProvider.Title = zoomType.GetTitle();
-            presenter.PickListPresenter.RowStyleSelector = new RepositoryRowStyleSelector();
+            ((PickListPresenter)presenter.PickListPresenter).RowStyleSelector = new RepositoryRowStyleSelector();
             this.pickListWindow = new DialogWindow(contentProvider, ProjectManager.VsMainWindow, true);
         }
 

@@ -51,7 +51,7 @@ namespace TorriMex.Studio.Program.Forms
             PickListWithDescription picklistControl = new VariablePickListPresenter(
                 new AttributeAwareColumnBuilder(), 
                 false,
-                   matchItemPredicate: (x) =>
+                   initialSelectionMatch: (x) =>
                    {
                        DisplayedVariableItem varItem = ((HierarchyItemView)x).Data as DisplayedVariableItem;
                        if ((varItem == null)|| (selectedVariableLiteral == null))
@@ -75,7 +75,7 @@ namespace TorriMex.Studio.Program.Forms
             picklistControl.DataContext = new PickListViewModel(variablesViewModel, new CommentViewModel());
             // The same predicate goes to the hierarchy builder and to the presenter, so the row
             // state and what can actually be picked follow one rule.
-            picklistControl.PickListPresenter.CanPickItemCallback = canSelectItem;
+            ((PickListPresenter)picklistControl.PickListPresenter).CanPickItemCallback = canSelectItem;
             picklistControl.PresenterName = "Variables";
             return picklistControl;
         }
@@ -91,7 +91,7 @@ namespace TorriMex.Studio.Program.Forms
             PickListWithDescription picklistControl = new PickListWithDescription(
                    READ_ONLY_COLUMN_BUILDER,
                    false,
-                   matchItemPredicate: (x) => { return ((HierarchyItemView)x).DisplayIndex == selectedDisplayForm; },
+                   initialSelectionMatch: (x) => { return ((HierarchyItemView)x).DisplayIndex == selectedDisplayForm; },
                    helpWindowId:HelpWindowId.ExpressionPickList);
 
             MultipleElementManagerViewModel formsViewModel =
@@ -102,9 +102,9 @@ namespace TorriMex.Studio.Program.Forms
             formsViewModel.SetFilter( new TextSearchFilterFactory().CreateFilter() );
 
             picklistControl.DataContext = new PickListViewModel(formsViewModel, new CommentViewModel());
-            picklistControl.PickListPresenter.CanPickItemCallback = canSelectItem;
+            ((PickListPresenter)picklistControl.PickListPresenter).CanPickItemCallback = canSelectItem;
             picklistControl.PresenterName = "Forms";
-            picklistControl.PickListPresenter.RowStyleSelector = new TaskItemRowStyleSelector();
+            ((PickListPresenter)picklistControl.PickListPresenter).RowStyleSelector = new TaskItemRowStyleSelector();
             return picklistControl;
         }
         internal static PickListPresenter CreateExpressionReadOnlyPicklistPresenter(Task task, int selectedDisplayForm, System.Predicate<object> defaultFilter, System.Predicate<object> filter, IFilterFactory filterFactory )
@@ -203,8 +203,8 @@ namespace TorriMex.Studio.Program.Forms
             // callback. The presenter name is the enum member's name.
             MultipleElementManagerViewModelComposite viewModel = (new ComponentsSupportedMagicObjectsViewModelFactory()).CreateViewModel(dllObjectType, filter, filterFactory, canSelectItem, editingStrategy, extraData);
             pickListControl.DataContext = new PickListViewModel(viewModel, new CommentViewModel());
-            pickListControl.PickListPresenter.RowStyleSelector = new RepositoryRowStyleSelector(true);
-            pickListControl.PickListPresenter.CanPickItemCallback = canSelectItem;
+            ((PickListPresenter)pickListControl.PickListPresenter).RowStyleSelector = new RepositoryRowStyleSelector(true);
+            ((PickListPresenter)pickListControl.PickListPresenter).CanPickItemCallback = canSelectItem;
             pickListControl.PresenterName = dllObjectType.ToString();
             return pickListControl;
         }
@@ -217,11 +217,11 @@ namespace TorriMex.Studio.Program.Forms
             PickListWithDescription picklistControl = new PickListWithDescription(
                    new ReadOnlyColumnBuilder("Name"),
                    false,
-                   matchItemPredicate: matchControlPredicate,
+                   initialSelectionMatch: matchControlPredicate,
                    helpWindowId: HelpWindowId.ExpressionPickList);
             // The initial match is scheduled at Loaded dispatcher priority, so it runs after the
             // presenter has loaded rather than during construction.
-            picklistControl.PickListPresenter.InitialSelectionPriority = DispatcherPriority.Loaded;
+            ((PickListPresenter)picklistControl.PickListPresenter).InitialSelectionPriority = DispatcherPriority.Loaded;
 
             MultipleElementManagerViewModel controlsViewModel = new MultipleElementManagerViewModel(task.DisplayForms, controlsHierarchyBuilder);
             // Unlike the other factory methods, this one requires filterFactory; passing null
@@ -231,8 +231,8 @@ namespace TorriMex.Studio.Program.Forms
             // Forms are shown as group rows, and only ControlData rows can be picked.
             controlsViewModel.IsGroupPredicate = (x) => { return x is DisplayForm; };
             picklistControl.DataContext = new PickListViewModel(controlsViewModel, new CommentViewModel());
-            picklistControl.PickListPresenter.RowStyleSelector = new TorriMex.Studio.Forms.Dialog.SelectControlsDialog.FormsRowStyleSelector();
-            picklistControl.PickListPresenter.CanPickItemCallback = (x) => { return x is ControlData; };
+            ((PickListPresenter)picklistControl.PickListPresenter).RowStyleSelector = new TorriMex.Studio.Forms.Dialog.SelectControlsDialog.FormsRowStyleSelector();
+            ((PickListPresenter)picklistControl.PickListPresenter).CanPickItemCallback = (x) => { return x is ControlData; };
             picklistControl.PresenterName = "Controls";
             return picklistControl;
         }
@@ -240,7 +240,7 @@ namespace TorriMex.Studio.Program.Forms
         internal static PickListWithDescription CreateInternalEventsPresenter(Task task, int currentSelectedItem, IFilterFactory filterFactory)
         {
             InternalEventsDialogPresenter internalEventsPresenter = new InternalEventsDialogPresenter(new ReadOnlyColumnBuilder(), false,
-             matchItemPredicate: (x) => { return ((ItemInfo)((HierarchyItemView)x).Data).Value == currentSelectedItem; },
+             initialSelectionMatch: (x) => { return ((ItemInfo)((HierarchyItemView)x).Data).Value == currentSelectedItem; },
              helpWindowId: HelpWindowId.InternalEvents);
 
             MultipleElementManagerViewModel internalEvents = new MultipleElementManagerViewModel(new InternalEventsManager(task), x => true);
@@ -256,11 +256,11 @@ namespace TorriMex.Studio.Program.Forms
             PickListWithDescription logicalNamesPresenter = new PickListWithDescription(
                 new ReadOnlyColumnBuilder("Name", "Translation"),
                 false,
-                matchItemPredicate: (x) => { return ((HierarchyItemView)x).DisplayIndex == 0; },
+                initialSelectionMatch: (x) => { return ((HierarchyItemView)x).DisplayIndex == 0; },
                    helpWindowId:HelpWindowId.LogicalName);
 
-            logicalNamesPresenter.PickListPresenter.RowStyleSelector = new LogicalNameStyleSelector();
-            logicalNamesPresenter.PickListPresenter.CanPickItemCallback = (x) => { return x is LogicalNameItem; };
+            ((PickListPresenter)logicalNamesPresenter.PickListPresenter).RowStyleSelector = new LogicalNameStyleSelector();
+            ((PickListPresenter)logicalNamesPresenter.PickListPresenter).CanPickItemCallback = (x) => { return x is LogicalNameItem; };
 
             LogicalNamesManager logicalNamesManager = new LogicalNamesManager();
             MultipleElementManagerViewModel logicalNamesViewModel = new MultipleElementManagerViewModel(logicalNamesManager, new LogicalNamesHierarchyBuilder(logicalNamesManager));
@@ -284,7 +284,7 @@ namespace TorriMex.Studio.Program.Forms
             PickListWithDescription ErrorsPresenter = new PickListWithDescription(
                 new ReadOnlyColumnBuilder("Name"),
                 false,
-                matchItemPredicate: (x) => { return ((HierarchyItemView)x).DisplayIndex == 0; },
+                initialSelectionMatch: (x) => { return ((HierarchyItemView)x).DisplayIndex == 0; },
                    helpWindowId:HelpWindowId.ExpressionPickList);
 
             // The row index column is hidden for errors, as it is for functions below.
@@ -302,7 +302,7 @@ namespace TorriMex.Studio.Program.Forms
             FunctionsPickListPresenter functionsPicklistPresenter = new FunctionsPickListPresenter(
                     new ReadOnlyColumnBuilder(),
                     false,
-                    matchItemPredicate: (x) => { return true; },
+                    initialSelectionMatch: (x) => { return true; },
                        helpWindowId:HelpWindowId.FunctionPickList)
             {
                 PickListPresenter = { RowIndexVisibility = System.Windows.Visibility.Collapsed }
@@ -329,15 +329,15 @@ namespace TorriMex.Studio.Program.Forms
             PickListWithDescription picklistControl = new PickListWithDescription(
                    new ReadOnlyColumnBuilder("Name", "Server"),
                    false,
-                   matchItemPredicate: (x) => { return ((HierarchyItemView)x).DisplayIndex == selectedColorItemDisplayIndex; },
+                   initialSelectionMatch: (x) => { return ((HierarchyItemView)x).DisplayIndex == selectedColorItemDisplayIndex; },
                                    helpWindowId: HelpWindowId.SelectService);
-            picklistControl.PickListPresenter.CanPickItemCallback = canSelectItem;
+            ((PickListPresenter)picklistControl.PickListPresenter).CanPickItemCallback = canSelectItem;
 
             // The view model and the hierarchy builder each get their own ServicesSelectionManager
             // instance, and the builder gets no default filter.
             MultipleElementManagerViewModel servicesModel = new MultipleElementManagerViewModel(new ServicesSelectionManager(), new ValidatableHierarchyBuilder(new ServicesSelectionManager(), null) { CanSelectItem = canSelectItem });
             servicesModel.SetFilter(new TextSearchFilterFactory().CreateFilter());
-            picklistControl.PickListPresenter.RowStyleSelector = new RepositoryRowStyleSelector(true);
+            ((PickListPresenter)picklistControl.PickListPresenter).RowStyleSelector = new RepositoryRowStyleSelector(true);
 
 
             picklistControl.DataContext = new PickListViewModel(servicesModel, new DescriptionViewModel());

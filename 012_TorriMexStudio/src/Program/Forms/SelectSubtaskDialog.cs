@@ -73,7 +73,7 @@ namespace TorriMex.Studio.Program.Forms
             presenter.DataContext = new Studio.Forms.Dialog.PickListWithDescription.PickListViewModel(viewModel, new Studio.Forms.Dialog.PickListWithDescription.CommentViewModel());
             // canSelectItem is applied in both places: the validation builder and the pick-list's
             // pick check.
-            presenter.PickListPresenter.CanPickItemCallback = canSelectItem;
+            ((PickListPresenter)presenter.PickListPresenter).CanPickItemCallback = canSelectItem;
 
             contentProvider = new SubTaskSelectionDialogContentProvider(task, presenter);
             contentProvider.Title = Resources.TaskList_s;
