@@ -28,6 +28,12 @@ namespace TorriMex.Studio.Property
         public const string PropertyExpression = "PropertyExpression";
 
         /// <summary>
+        /// The name the list raises a property value change under: the form designer's controls
+        /// listen to their model's list by it.
+        /// </summary>
+        public const string WEAK_EVENT_CONTROL_NAME = "PropertyValue";
+
+        /// <summary>
         /// Holds the property list info and the locally overridden properties stored in the native
         /// data layer under one parent handle and primary isn.
         /// </summary>

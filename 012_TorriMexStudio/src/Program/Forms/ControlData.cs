@@ -1269,10 +1269,10 @@ namespace TorriMex.Studio.Program.Forms
                 }
                 else
                 {
-                    thisBounds = this.PropList.GetBox();
+                    thisBounds = FormDesignerUtils.GetBox(this.PropList);
                 }
 
-                containerBounds = container.PropList.GetBox();
+                containerBounds = FormDesignerUtils.GetBox(container.PropList);
 
                 // Containment only needs the two boxes to intersect, not full enclosure, so a
                 // control that sticks out past the container still counts as inside it.
@@ -1307,11 +1307,11 @@ namespace TorriMex.Studio.Program.Forms
                     }
                     else
                     {
-                        thisBounds = this.PropList.GetBox();
+                        thisBounds = FormDesignerUtils.GetBox(this.PropList);
                     }
 
                     // check that the bounding rect of the control is contained in the bounding rect of the container control
-                    if (!Rect.Intersect(thisBounds, container.PropList.GetBox()).IsEmpty)
+                    if (!Rect.Intersect(thisBounds, FormDesignerUtils.GetBox(container.PropList)).IsEmpty)
                     {
                         isContained = true;
                     }
@@ -1328,7 +1328,7 @@ namespace TorriMex.Studio.Program.Forms
         public Rect GetBoxForLine()
         {
             Rect rect = Rect.Empty;
-            MG_BOX mgBox = this.PropList.GetMGBox();
+            MG_BOX mgBox = FormDesignerUtils.GetMGBox(this.PropList);
 
             this.CalculateLineRect(mgBox);
 

@@ -67,7 +67,7 @@ namespace TorriMex.Studio.Program.Forms
             Nullable<bool> result = varSelectionWindow.ShowDialog();
             if (result == true)
             {
-                Program.Variables.DisplayedVariableItem data = contentProvider.Data as Program.Variables.DisplayedVariableItem;
+                Variables.DisplayedVariableItem data = contentProvider.Data as Variables.DisplayedVariableItem;
                 log.DebugFormat("Selected variable is {0}", data);
             }
             return result;
@@ -79,9 +79,9 @@ namespace TorriMex.Studio.Program.Forms
             {
                 // Returns null for no selection and for any data that is not a
                 // DisplayedVariableItem.
-                if ((contentProvider.Data != null) && (contentProvider.Data is Program.Variables.DisplayedVariableItem))
+                if ((contentProvider.Data != null) && (contentProvider.Data is Variables.DisplayedVariableItem))
                 {
-                    return (contentProvider.Data as Program.Variables.DisplayedVariableItem).Literal;
+                    return (contentProvider.Data as Variables.DisplayedVariableItem).Literal;
                 }
                 return null;
             }
