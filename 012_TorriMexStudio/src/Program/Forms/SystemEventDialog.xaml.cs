@@ -151,7 +151,7 @@ namespace TorriMex.Studio.Program.Forms
             // Cancel is the only button. Acceptance comes from pressing a valid combination, not
             // from a button.
             ButtonsData.Add(new DialogButtonData(Int32.MaxValue,
-                                                 DockSide.Bottom,
+                                                 DockSide.Right,
                                                  Studio.Properties.Resources.Cancel_s,
                                                  CommonCommands.CancelCommand,
                                                  true,
