@@ -27,15 +27,6 @@ namespace TorriMex.Studio.Validation
         {
         }
 
-        public ValidatableHierarchyBuilder
-        (
-              IEnumerableHierarchy sourceCollection,
-              Predicate<object> filter,
-              IIndexingStrategy indexingStrategy
-        ) : base(sourceCollection, filter, indexingStrategy)
-        {
-        }
-
         /// <summary>
         /// Numbers the rows by the given strategy; without one, as the constructor above.
         /// </summary>
