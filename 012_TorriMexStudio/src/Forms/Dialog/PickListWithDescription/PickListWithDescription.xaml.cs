@@ -29,10 +29,10 @@ namespace TorriMex.Studio.Forms.Dialog.PickListWithDescription
         /// description below with weight 1 and minimum height 60. The factory methods are virtual
         /// and run inside this constructor, before a derived constructor body.
         /// </summary>
-        public PickListWithDescription(IColumnBuilder columnBuilder, bool allowEditing, Predicate<object> matchItemPredicate, HelpWindowId helpWindowId = HelpWindowId.None, Task task = null)
+        public PickListWithDescription(IColumnBuilder columnBuilder, bool allowEditing, Predicate<object> initialSelectionMatch, HelpWindowId helpWindowId = HelpWindowId.None, Task task = null)
         {
             InitializeComponent();
-            PickListPresenter = CreatePicklistPresenter(columnBuilder, allowEditing, matchItemPredicate, helpWindowId, task);
+            PickListPresenter = CreatePicklistPresenter(columnBuilder, allowEditing, initialSelectionMatch, helpWindowId, task);
             PickListPresenter.SetEditMode(Common.Controls.DataGridEditMode.CellEditing);
             descriptionPresenter = CreateDescriptionPresenter();
 
