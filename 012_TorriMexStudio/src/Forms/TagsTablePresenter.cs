@@ -16,6 +16,18 @@ namespace TorriMex.Studio.Forms
 	{
 		public static RoutedCommand SelectNewTagsCommand = new RoutedCommand("SelectNewTag", typeof(TagsTablePresenter));
 
+		/// <summary>
+		/// Orders (ids) of the dialog's own buttons, named by the key that presses each. Select New
+		/// Tags follows Create (1) and Delete (2) on the left; on the right a higher order stands
+		/// further right, so Cancel is the rightmost, as in the other dialogs.
+		/// </summary>
+		private static class DialogResult
+		{
+			public const int CtrlL = 3;
+			public const int EnterToOk = int.MaxValue - 2;
+			public const int EscToCancel = int.MaxValue - 1;
+		}
+
 		public TagsTablePresenter(IColumnBuilder columnBuilder) : base(columnBuilder) {}
 
 		public override void AddButtons()

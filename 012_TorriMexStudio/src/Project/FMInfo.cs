@@ -106,6 +106,30 @@ namespace TorriMex.Studio.Project
         };
 
         /// <summary>
+        /// Header bits tested against FileInfoFlags, on a bit that FMFlags leaves free.
+        /// </summary>
+        [Flags]
+        public enum HeaderAttribute
+        {
+            /// <summary>
+            /// the file is quasi-static: its rows are not changed at run time.
+            /// </summary>
+            QUASI_STATIC        = 0x020000,
+        };
+
+        /// <summary>
+        /// Further bits tested against ISAMFlags, on the bit that IsamFlags leaves free.
+        /// </summary>
+        [Flags]
+        public enum ISAMAttribute
+        {
+            /// <summary>
+            /// the file's DB name can be changed (a column DbName is allowed) even when quasi-static.
+            /// </summary>
+            DBNC                = 0x020000,
+        };
+
+        /// <summary>
         /// Bits tested against SQLFlags. OpenFileInTran is 0x0040 here but 0x2000000 in IsamFlags;
         /// the two enums share names, not values.
         /// </summary>

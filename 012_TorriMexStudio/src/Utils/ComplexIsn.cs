@@ -68,6 +68,17 @@ namespace TorriMex.Studio.Utils
         }
 
         /// <summary>
+        /// Empties the key and makes it a key of the given kind of object.
+        /// </summary>
+        public void Reset(MagicObjects magicType)
+        {
+            MagicType = magicType;
+            Isn = 0;
+            ComponentGlobalIsn = 0;
+            Parent = null;
+        }
+
+        /// <summary>
         /// The kind of object is given by the holder of the key, so only the Isns are read.
         /// </summary>
         public void ConvertFromDllElement(StudioDllWrapper.COMPLEX_ISN dllElement)

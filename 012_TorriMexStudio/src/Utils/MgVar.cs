@@ -61,6 +61,19 @@ namespace TorriMex.Studio.Utils
             }
         }
 
+        /// <summary>
+        /// The blob type (content) of the column that defines the variable, the GUI blob while
+        /// there is none.
+        /// </summary>
+        public BlobContent BlobType
+        {
+            get
+            {
+                Fld fld = DefiningFld();
+                return fld != null ? fld.PropList.Content : BlobContent.BLOB_TYPE_GUI;
+            }
+        }
+
         public string Description
         {
             get { return VariableDescription(Vee); }

@@ -10,5 +10,8 @@ namespace com.torrimex.util
         BLOB_TYPE_OPEN_XML = 1,
         BLOB_TYPE_OPEN_JSON = 2,
         BINARY = 3,
+        TEXT = 4,
+        BITMAP = 5,
+        MULTIMEDIA = 6,
     }
 }

@@ -119,7 +119,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels
         {
             if (propertyListContainer.PropertiesViewModel.IsModel)
             {
-                ModelAttrField modelAttrField = (ModelAttrField)((Model) propertyListContainer).Attribute;
+                StorageAttributeType modelAttrField = (StorageAttributeType)((Model) propertyListContainer).Attribute;
                 return $"{modelAttrField.GetLocalizedDescription()} {Resources.ColumnProperties}";
             }
             else

@@ -38,9 +38,9 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.UIEditors
             keyRef.ReferencedElementKey.Parent = parent;
 
             return new SelectDataSourceKeysDialog(
-                selectedKeyIndex: keyRef.DisplayIndex,
-                parent: parent,
-                isValidSelectionDelegate: IsElementSelectable,
+                selectedValue: keyRef.DisplayIndex,
+                extradata: parent,
+                filter: IsElementSelectable,
                 filterFactory: new TextSearchFilterFactory());
         }
 

@@ -47,8 +47,8 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.UIEditors
             InitializeComponent();
 
             ButtonsData = new System.Collections.Generic.List<DialogButtonData>();
-            ButtonsData.Add(new DialogButtonData((int)DialogButtons.Cancel, DockSide.Right, Properties.Resources.Cancel_s, CommonCommands.CancelCommand, isCancelButton: true));
-            ButtonsData.Add(new DialogButtonData((int)DialogButtons.Select, DockSide.Right, Properties.Resources.Select_s, CommonCommands.PickItemCommand, isDefaultButton: true));
+            ButtonsData.Add(new DialogButtonData((int)DialogButtons.Cancel, DockSide.Right, Properties.Resources.Cancel_s, CommonCommands.CancelCommand, isCancel: true));
+            ButtonsData.Add(new DialogButtonData((int)DialogButtons.Select, DockSide.Right, Properties.Resources.Select_s, CommonCommands.PickItemCommand, isDefault: true));
             // Picking an item (for example by double-click) runs the default button, which is
             // Select, so it closes the dialog like pressing Select.
             pickListControl.ItemPicked += PickListControl_ItemPicked;

@@ -26,17 +26,17 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Form
 
             switch (layoutType)
             {
-                case FrameLayoutTypes.FLT_HORIZONTAL:
+                case FrameLayoutTypes.HorizSplitCenter:
                     return Properties.Resources.Horizontal_s;
-                case FrameLayoutTypes.FLT_VERTICAL:
+                case FrameLayoutTypes.VerticalSplitCenter:
                     return Properties.Resources.Vertical_s;
-                case FrameLayoutTypes.FLT_HORIZONTAL_PRIMARY_BOTTOM:
+                case FrameLayoutTypes.HorizSplitRight:
                     return string.Format(FORMAT, Properties.Resources.Horizontal_s, Properties.Resources.Bottom_s);
-                case FrameLayoutTypes.FLT_HORIZONTAL_PRIMARY_TOP:
+                case FrameLayoutTypes.HorizSplitLeft:
                     return string.Format(FORMAT, Properties.Resources.Horizontal_s, Properties.Resources.Top_s);
-                case FrameLayoutTypes.FLT_VERTICAL_PRIMARY_LEFT:
+                case FrameLayoutTypes.VerticalSplitLeft:
                     return string.Format(FORMAT, Properties.Resources.Vertical_s, Properties.Resources.Left_s);
-                case FrameLayoutTypes.FLT_VERTICAL_PRIMARY_RIGHT:
+                case FrameLayoutTypes.VerticalSplitRight:
                     return string.Format(FORMAT, Properties.Resources.Vertical_s, Properties.Resources.Right_s);
                 default:
                     // Unknown layout values show as empty text.

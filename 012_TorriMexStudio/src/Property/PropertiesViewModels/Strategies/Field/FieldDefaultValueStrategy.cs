@@ -42,7 +42,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
             {
                 // A model carries its storage type itself; any other container takes it from its
                 // field.
-                var ForAttr = IsModel ? ((Model)propertyListContainer).Attribute : Field.Attr;
+                var ForAttr = IsModel ? (StorageAttributeType)((Model)propertyListContainer).Attribute : Field.Attr;
                 switch (ForAttr)
                 {
                     case StorageAttributeType.DATE:

@@ -312,7 +312,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
             {
                 isReadonly = true;
             }
-            else if(!list.SourceTable.HasComponentElement())
+            else if(!ComponentElementReference.HasComponentElement(list.SourceTable))
             {
                 isReadonly = true;
             }
@@ -362,7 +362,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
             {
                 isReadonly = true;
             }
-            else if (!list.SourceTable.HasComponentElement())
+            else if (!ComponentElementReference.HasComponentElement(list.SourceTable))
             {
                 isReadonly = true;
             }
@@ -414,7 +414,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
             {
                 isReadonly = true;
             }
-            else if (!list.SourceTable.HasComponentElement())
+            else if (!ComponentElementReference.HasComponentElement(list.SourceTable))
             {
                 isReadonly = true;
             }
@@ -469,7 +469,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
             {
                 isReadonly = true;
             }
-            else if (!list.SourceTable.HasComponentElement())
+            else if (!ComponentElementReference.HasComponentElement(list.SourceTable))
             {
                 isReadonly = true;
             }

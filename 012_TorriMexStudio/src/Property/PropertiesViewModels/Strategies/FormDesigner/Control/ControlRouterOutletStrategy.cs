@@ -22,9 +22,9 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
                 list.SubformType = com.torrimex.util.SubformType.INDEPENDENT_WINDOW;
                 list.ReInherit(PropType.RefreshWhenHidden);
                 list.ReInherit(PropType.PrgtskNum);
-                Program.Arguments.ArgumentList newParamData = new Program.Arguments.ArgumentList(list.Task);
+                Program.Arguments.ArgumentList newParamData = new Program.Arguments.ArgumentList(viewModel.Task);
                 viewModel.SetPropertyValue(PropType.Parameters, newParamData, false);
-                list.UpdateValue(PropType.Parameters);
+                ((MagicPropList)list).UpdateValue(PropType.Parameters);
 
                 // when no subform of the form is the default router outlet yet, make this one the default
                 if (!((viewModel.Container as ControlData).ParentForm.ControlsDataMEM.DataElementCollection.OfType<ControlData>().Where(x => (x.IsSubForm && x.PropList.DefaultOutlet && x.PropList.IsRouterOutlet)).ToList().Count > 0))
