@@ -14,5 +14,6 @@ namespace Studio.VelriRen.Intellisense {
         AUTOCOMPLETE_FUNCTION,
         AUTOCOMPLETE_LITERAL,
         AUTOCOMPLETE_DOTNET,
+        AUTOCOMPLETE_PARAMETER,
     }
 }
