@@ -17,7 +17,6 @@ using TorriMex.Studio.Property;
 using Microsoft.VisualStudio.Shell;
 using TorriMex.Studio.Forms;
 using TorriMex.Common.VisualStudio;
-using TorriMex.Studio.Extensions;
 using TorriMex.Studio.Properties;
 using System.Collections.Specialized;
 using com.torrimex.util;

@@ -10,7 +10,6 @@ using System.ComponentModel.Design;
 using EnvDTE;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.DataElement;
-using TorriMex.Studio.Project.VSExtraItems;
 using EnvDTE80;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.Properties;
@@ -18,7 +17,6 @@ using System.Globalization;
 using Task = TorriMex.Studio.Program.Task;
 using TorriMex.Studio.Bridge;
 using static TorriMex.Studio.Bridge.StudioDllWrapper;
-using TorriMex.Studio.Extensions.PropertyGridUtils;
 
 namespace TorriMex.Studio
 {

@@ -29,7 +29,6 @@ using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
 using TorriMex.Studio.Repositories.Programs;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Wizard;
 using Studio.VSIntegration.Designer.ToolboxItems;
 
 namespace TorriMex.Studio

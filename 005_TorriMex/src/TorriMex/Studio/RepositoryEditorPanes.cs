@@ -4,12 +4,6 @@ using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.TextManager.Interop;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Repositories.Project;
-using TorriMex.Studio.Repositories.Misc;
-using TorriMex.Studio.Repositories.Resource;
-using TorriMex.Studio.Repositories.Menu;
-using TorriMex.Studio.Repositories.Task;
-using TorriMex.Studio.Repositories.Table;
 using TorriMex.Studio.Repositories.Programs;
 
 namespace TorriMex.Studio

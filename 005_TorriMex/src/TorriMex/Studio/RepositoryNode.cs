@@ -13,7 +13,6 @@ using Type = System.Type;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
-using TorriMex.Studio.Repositories.CRR.Utilities;
 using TorriMex.Studio.Utils;
 using Task = System.Threading.Tasks.Task;
 

@@ -4,7 +4,6 @@ using TorriMex.Common.VisualStudio.CommandHandling;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Program;
-using TorriMex.Studio.Types;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

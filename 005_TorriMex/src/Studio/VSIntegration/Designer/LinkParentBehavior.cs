@@ -10,7 +10,6 @@ using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers.DragOverTable;
 using TorriMex.Studio.Designer;
-using TorriMex.Studio.FormDesignerControls.Designers;
 using TorriMex.Studio.Properties;
 
 namespace Studio.VSIntegration.Designer

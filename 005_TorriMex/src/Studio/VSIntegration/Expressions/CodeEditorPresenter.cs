@@ -4,7 +4,6 @@ using TorriMex.Common.VisualStudio.Controls;
 using TorriMex.Studio;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Program.Analyzers;
 using TorriMex.Studio.Program.Expressions;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
@@ -19,7 +18,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using Window = System.Windows.Window;
-using BooleanToVisibilityConverter = TorriMex.Studio.Utils.Converters.BooleanToVisibilityConverter;
+using BooleanToVisibilityConverter = System.Windows.Controls.BooleanToVisibilityConverter;
 
 namespace Studio.VSIntegration.Expressions
 {

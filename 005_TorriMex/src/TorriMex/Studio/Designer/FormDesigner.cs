@@ -13,7 +13,6 @@ using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.Forms;
-using TorriMex.Studio.Program.Tables;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Utils;
 using System.Drawing.Design;
@@ -29,10 +28,8 @@ using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using com.torrimex.util;
 using com.torrimex.controls.designers;
 using TorriMex.Studio.Environment;
-using TorriMex.Studio.Program.Tasks;
 using TorriMex.Studio.Program.WebClientGenerator;
 using TorriMex.Common.Utils;
-using appUtils = com.torrimex.util.Utils;
 using System.Windows;
 using TorriMex.Studio.Forms.Dialog.Web.GenerateWebApplication;
 

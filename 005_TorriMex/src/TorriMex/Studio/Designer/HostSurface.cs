@@ -1,12 +1,8 @@
 using EnvDTE;
 using log4net;
-using TorriMex.ControlPanelLibrary;
 using static TorriMex.Studio.Bridge.StudioDllWrapper;
-using TorriMex.Studio.Common;
 using TorriMex.Studio.Designer.Loader;
 using TorriMex.Studio.Designer.Menu;
-using TorriMex.Studio.Documents;
-using TorriMex.Studio.DragDropHelper;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
 using TorriMex.Studio.Forms;

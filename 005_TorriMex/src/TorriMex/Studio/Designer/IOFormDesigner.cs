@@ -11,9 +11,7 @@ using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Program.IOForms;
-using TorriMex.Studio.Shell;
 using TorriMex.Studio.Forms;
-using IMagicMouseSupport = TorriMex.Studio.Forms.IMagicMouseSupport;
 using Control = System.Windows.Forms.Control;
 
 namespace TorriMex.Studio.Designer

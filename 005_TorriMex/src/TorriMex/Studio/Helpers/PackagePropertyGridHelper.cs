@@ -14,18 +14,15 @@ using System.Windows.Forms.ComponentModel.Com2Interop;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program;
 using System.ComponentModel.Design.Serialization;
-using TorriMex.Studio.Renamer;
 using TorriMex.Studio.Property.ComplexValues;
 using EnvDTE;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Threading;
 using Microsoft.Win32;
-using STUDIO_VSPACKAGELib;
 
 
 namespace TorriMex.Studio.Helpers
 {
-    using CommandIDs = STUDIO_VSPACKAGELib._STUDIO_VSPACKAGECmdID;
     using Action = System.Action;
 
     public class PackagePropertyGridHelper : PropertyGridHelper

@@ -15,11 +15,9 @@ using com.torrimex.win32;
 using System.Runtime.InteropServices;
 using System.Diagnostics.CodeAnalysis;
 using VSLangProj;
-using STUDIO_VSPACKAGELib;
 
 namespace TorriMex.Studio.Helpers
 {
-    using CommandIDs = STUDIO_VSPACKAGELib._STUDIO_VSPACKAGECmdID;
 
     /// <summary>
     /// Subclasses the IDE toolbox window to replace its right-click menu with a list of models for

@@ -7,7 +7,6 @@ using TorriMex.Common.VisualStudio.CommandHandling;
 using TorriMex.Studio.Helpers;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Window;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;

@@ -16,7 +16,6 @@ using TorriMex.Studio.Program.Expressions.QuickExpression;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Window;
 using TorriMex.Studio.Utils.Converters;
 
 namespace Studio.VSIntegration.Expressions.QuickExpressionEditor

@@ -1,6 +1,5 @@
 using System.ComponentModel.Design;
 using TorriMex.Studio.Bridge;
-using TorriMex.Studio.Forms.Breakpoints;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Project;

@@ -1,7 +1,5 @@
 using TorriMex.Studio.Bridge;
-using TorriMex.Studio.Forms.Breakpoints;
 using TorriMex.Studio.Program;
-using TorriMex.Studio.Program.Hierarchy;
 using TorriMex.Studio.Project;
 using com.torrimex.util;
 using System.ComponentModel.Design;

@@ -10,13 +10,8 @@ using com.torrimex.util;
 using com.torrimex.win32;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
 using TorriMex.Studio.Utils;
-using TorriMex.Web;
-using TorriMex.Web.Utils;
-using TorriMex.Studio.Forms.MessageBox;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Project;
-using Magic.Win32;
-using TorriMex.MgWindow;
 using TorriMex.Common.Forms;
 using TorriMex.Studio.GenerateProgram;
 

@@ -1,9 +1,5 @@
 using log4net;
 using TorriMex.Studio.Controls;
-using TorriMex.Studio.Controls.VisualStudio.Controls;
-using TorriMex.Studio.Controls.VisualStudio.Controls.WpfLibrary.ViewModels;
-using TorriMex.Studio.Controls.VisualStudio.Controls.WpfLibrary.ViewModels.Base;
-using TorriMex.Studio.Program.Hierarchy;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Studio.VSIntegration.Designer.ToolboxItems;

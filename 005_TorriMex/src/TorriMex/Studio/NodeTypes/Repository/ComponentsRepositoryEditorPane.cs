@@ -4,7 +4,6 @@ using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.TextManager.Interop;
 
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Repositories.Data;
 using TorriMex.Studio.Repositories.Programs;
 using TorriMex.Studio.Repositories.CRR;
 using TorriMex.Studio.Repositories.Tables;

@@ -13,7 +13,6 @@ using IServiceProvider = Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
 using ServiceProvider = Microsoft.VisualStudio.Shell.ServiceProvider;
 
 using TorriMex.Common;
-using TorriMex.Studio.Constants;
 using TorriMex.Studio.Repositories.Programs;
 
 namespace TorriMex.Studio.NodeTypes.Repository {

@@ -11,7 +11,6 @@ using Microsoft.VisualStudio.Shell;
 using WindowsFormsIntegration = System.Windows.Forms.Integration;
 using TorriMex.Common;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Forms.ToolBar;
 using TorriMex.Studio.Navigation;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.Validation.CheckerResults;
