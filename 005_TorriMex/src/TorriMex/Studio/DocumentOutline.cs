@@ -1,3 +1,4 @@
+using Component = System.ComponentModel.Component;
 using System;
 using System.IO;
 using System.Collections;

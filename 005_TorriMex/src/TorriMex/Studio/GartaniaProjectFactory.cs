@@ -1,3 +1,4 @@
+using Thread = System.Threading.Thread;
 using System;
 using System.Windows.Forms;
 using EnvDTE;

@@ -425,7 +425,7 @@ namespace TorriMex.Studio
         // is set once the shell's main window exists.
         protected virtual void DTEEvents_OnStartupComplete()
         {
-            ProjectManager.VsMainWindow = DTE.MainWindow.HWnd;
+            ProjectManager.VsMainWindow = (int)DTE.MainWindow.HWnd;
             ToolBoxHelper.SetToolBoxContextMenu();
         }
 
@@ -509,7 +509,7 @@ namespace TorriMex.Studio
                 EditorPaneBase editor = o as EditorPaneBase;
                 if (editor != null)
                 {
-                    lastEditorHwnd = GotFocus.HWnd;
+                    lastEditorHwnd = (int)GotFocus.HWnd;
                     System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
                     {
                         windowsFrames.TryGetValue(GotFocus, out winFrame);
@@ -530,7 +530,7 @@ namespace TorriMex.Studio
             if (windowsFrames.Count > 0)
             {
                 winFrame =
-                windowsFrames.Where(n => n.Key.HWnd == lastEditorHwnd)
+                windowsFrames.Where(n => (int)n.Key.HWnd == lastEditorHwnd)
                     .Select(n => n.Value)
                     .FirstOrDefault();
             }

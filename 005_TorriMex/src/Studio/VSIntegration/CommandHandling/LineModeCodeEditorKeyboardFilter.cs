@@ -32,7 +32,7 @@ namespace Studio.VSIntegration.CommandHandling
 		{
 			// Let only my commands through
 			if (!IsCommandSupported(pguidCmdGroup, nCmdID))
-				return VSConstants.OLECMDERR_E_NOTSUPPORTED;
+				return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
 
 			return base.InvokeSupersededExec(ref pguidCmdGroup, nCmdID, nCmdexecopt, pvaIn, pvaOut);
 		}

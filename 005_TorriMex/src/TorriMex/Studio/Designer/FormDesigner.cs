@@ -1,3 +1,4 @@
+using ShowOrderHelper;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;

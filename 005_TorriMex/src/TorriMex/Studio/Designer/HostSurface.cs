@@ -1,3 +1,4 @@
+using Component = System.ComponentModel.Component;
 using EnvDTE;
 using log4net;
 using static TorriMex.Studio.Bridge.StudioDllWrapper;

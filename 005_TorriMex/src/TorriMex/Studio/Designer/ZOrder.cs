@@ -1,3 +1,4 @@
+using ShowOrderHelper;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.Program.Forms;

@@ -1,3 +1,4 @@
+using DesignPropertyDescriptor = TorriMex.Studio.Property.PropertiesPresenters.DesignPropertyDescriptor;
 using System;
 using System.Windows.Forms;
 using TorriMex.Studio.Property;

@@ -113,7 +113,7 @@ namespace TorriMex.Studio.Helpers
             EnvDTE.Window toolBoxWindow = dte.Windows.Item("{B1E99781-AB81-11D0-B683-00AA00A3EE26}");
             // HWnd is read before the null check, so a missing toolbox window fails here rather
             // than being skipped.
-            toolBoxHwnd = toolBoxWindow.HWnd;
+            toolBoxHwnd = (int)toolBoxWindow.HWnd;
             if (toolBoxWindow != null && toolBoxHwnd > 0)
             {
                 // subclass the child window

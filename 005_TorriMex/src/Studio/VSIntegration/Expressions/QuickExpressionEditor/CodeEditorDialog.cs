@@ -1,3 +1,4 @@
+using Expression = TorriMex.Studio.Program.Expressions.Expression;
 using System;
 using System.ComponentModel;
 using System.Drawing;

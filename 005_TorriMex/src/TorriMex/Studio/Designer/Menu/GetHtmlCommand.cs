@@ -49,7 +49,7 @@ namespace TorriMex.Studio.Designer.Menu {
 			// Only one generation runs at a time, because MetadataDir and the generator are shared
 			// static state.
 			if (RunAngularProcess.GenerationInProgress) {
-				MgMessageBox.ErrorBox(Properties.Resources.CanNotStartANewGenerate_s);
+				MgMessageBox.ErrorBox(TorriMex.Studio.Properties.Resources.CanNotStartANewGenerate_s);
 				return;
 			}
 			var validateForms = new WebGenerationFormValidation(SingleGenerationType.SingleControl);

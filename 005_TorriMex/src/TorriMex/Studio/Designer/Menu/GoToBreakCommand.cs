@@ -37,7 +37,7 @@ namespace TorriMex.Studio.Designer.Menu
                 this.breakIsn = targetBreak.Isn;
             }
 
-            this.Text = Properties.Resources.Goto_s + " ";
+            this.Text = TorriMex.Studio.Properties.Resources.Goto_s + " ";
 
             if (targetBreak != null)
             {

@@ -1,3 +1,4 @@
+using Microsoft.VisualStudio.OLE.Interop;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.Project;
 using Microsoft.VisualStudio.Shell.Interop;

@@ -261,25 +261,25 @@ namespace TorriMex.Studio.Designer.VariablesToolbox
             switch (DisplayedVariableItem.ToolboxAttribute)
             {
                 case StorageAttributeType.ALPHA:
-                    Bitmap = Properties.Resources.alpha;
+                    Bitmap = TorriMex.Studio.Properties.Resources.alpha;
                     break;
                 case StorageAttributeType.BLOB:
-                    Bitmap = Properties.Resources.blob;
+                    Bitmap = TorriMex.Studio.Properties.Resources.blob;
                     break;
                 case StorageAttributeType.BOOLEAN:
-                    Bitmap = Properties.Resources.logical;
+                    Bitmap = TorriMex.Studio.Properties.Resources.logical;
                     break;
                 case StorageAttributeType.DATE:
-                    Bitmap = Properties.Resources.date;
+                    Bitmap = TorriMex.Studio.Properties.Resources.date;
                     break;
                 case StorageAttributeType.NUMERIC:
-                    Bitmap = Properties.Resources.numeric;
+                    Bitmap = TorriMex.Studio.Properties.Resources.numeric;
                     break;
                 case StorageAttributeType.TIME:
-                    Bitmap = Properties.Resources.time;
+                    Bitmap = TorriMex.Studio.Properties.Resources.time;
                     break;
                 case StorageAttributeType.UNICODE:
-                    Bitmap = Properties.Resources.unicode;
+                    Bitmap = TorriMex.Studio.Properties.Resources.unicode;
                     break;
                 case StorageAttributeType.DOTNET:
                     Bitmap = GetDotNetToolboxBitmap(DisplayedVariableItem.Fld.PropList);

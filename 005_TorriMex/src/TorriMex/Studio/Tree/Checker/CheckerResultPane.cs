@@ -1,5 +1,7 @@
 #region Using Directives
 
+using ValidationError = TorriMex.Studio.Validation.ValidationError;
+using ValidationResult = TorriMex.Studio.Validation.ValidationResult;
 using System;
 using System.Runtime.InteropServices;
 using System.ComponentModel.Design;
