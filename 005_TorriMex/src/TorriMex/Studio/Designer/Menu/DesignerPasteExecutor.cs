@@ -1,3 +1,4 @@
+using System.ComponentModel.Design;
 using com.torrimex.util;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.FormDesignerControls;
