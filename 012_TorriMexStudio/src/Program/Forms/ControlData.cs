@@ -24,6 +24,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
+using PropertyValueChangedEventArgs = TorriMex.Studio.Property.PropertyValueChangedEventArgs;
 
 namespace TorriMex.Studio.Program.Forms
 {
@@ -635,7 +636,7 @@ namespace TorriMex.Studio.Program.Forms
 
         public bool ControlDataIsRecMainVariable()
         {
-            TorriMex.Studio.DataSource.Break recMain = this.Task.RecordMain;
+            TorriMex.Studio.Program.Break recMain = this.Task.RecordMain;
             if (this.PropList.Data != null)
             {
                 Vee vee = (Vee)this.Task.CreateVariableReference(this.PropList.Data).ReferencedElement;
@@ -866,8 +867,8 @@ namespace TorriMex.Studio.Program.Forms
             long imgWidth = img.Size.Width;
             long imgHeight = img.Size.Height;
 
-            imgWidth = FormDesignerUtils.PixToUom(imgWidth, 1, ParentForm.PropList.HorizontalFactor, ParentForm.PropList.Uom, Axis.X);
-            imgHeight = FormDesignerUtils.PixToUom(imgHeight, 1, ParentForm.PropList.VerticalFactor, ParentForm.PropList.Uom, Axis.Y);
+            imgWidth = (long)FormDesignerUtils.PixToUom(imgWidth, 1, ParentForm.PropList.HorizontalFactor, ParentForm.PropList.Uom, Axis.X);
+            imgHeight = (long)FormDesignerUtils.PixToUom(imgHeight, 1, ParentForm.PropList.VerticalFactor, ParentForm.PropList.Uom, Axis.Y);
 
             // A zero size after unit conversion would divide by zero in the factor calculation
             // below.
@@ -922,7 +923,7 @@ namespace TorriMex.Studio.Program.Forms
                     Image img = Image.FromFile(filename);
                     if (img != null)
                     {
-                        imgWidth = FormDesignerUtils.PixToUom(img.Size.Width, 1, ParentForm.PropList.HorizontalFactor, ParentForm.PropList.Uom, Axis.X);
+                        imgWidth = (long)FormDesignerUtils.PixToUom(img.Size.Width, 1, ParentForm.PropList.HorizontalFactor, ParentForm.PropList.Uom, Axis.X);
                         imgWidth = (long)((float)imgWidth / (float)StudioEnvironment.EnvironmentItem.PushButtonImagesNumber + 0.5);
                     }
                 }
@@ -934,7 +935,7 @@ namespace TorriMex.Studio.Program.Forms
             {
                 FontItem fontItem = StudioEnvironment.ApplicationFontItemCollection[((int)PropList.Font - 1)];
                 imgWidth = ControlUtils.CalculateZoomPushButtonWidth(GuiDC.DummyForm, "...", fontItem.ToFont());
-                imgWidth = FormDesignerUtils.PixToUom(imgWidth, 1, ParentForm.PropList.HorizontalFactor, ParentForm.PropList.Uom, Axis.X);
+                imgWidth = (long)FormDesignerUtils.PixToUom(imgWidth, 1, ParentForm.PropList.HorizontalFactor, ParentForm.PropList.Uom, Axis.X);
             }
 
             // The zoom button width is added to the current width, so each call widens the control
@@ -1268,10 +1269,10 @@ namespace TorriMex.Studio.Program.Forms
                 }
                 else
                 {
-                    thisBounds = this.PropList.GetBox();
+                    thisBounds = FormDesignerUtils.GetBox(this.PropList);
                 }
 
-                containerBounds = container.PropList.GetBox();
+                containerBounds = FormDesignerUtils.GetBox(container.PropList);
 
                 // Containment only needs the two boxes to intersect, not full enclosure, so a
                 // control that sticks out past the container still counts as inside it.
@@ -1306,11 +1307,11 @@ namespace TorriMex.Studio.Program.Forms
                     }
                     else
                     {
-                        thisBounds = this.PropList.GetBox();
+                        thisBounds = FormDesignerUtils.GetBox(this.PropList);
                     }
 
                     // check that the bounding rect of the control is contained in the bounding rect of the container control
-                    if (!Rect.Intersect(thisBounds, container.PropList.GetBox()).IsEmpty)
+                    if (!Rect.Intersect(thisBounds, FormDesignerUtils.GetBox(container.PropList)).IsEmpty)
                     {
                         isContained = true;
                     }
@@ -1327,7 +1328,7 @@ namespace TorriMex.Studio.Program.Forms
         public Rect GetBoxForLine()
         {
             Rect rect = Rect.Empty;
-            MG_BOX mgBox = this.PropList.GetMGBox();
+            MG_BOX mgBox = FormDesignerUtils.GetMGBox(this.PropList);
 
             this.CalculateLineRect(mgBox);
 

@@ -151,8 +151,8 @@ namespace TorriMex.Studio.Program.Forms
             // Cancel is the only button. Acceptance comes from pressing a valid combination, not
             // from a button.
             ButtonsData.Add(new DialogButtonData(Int32.MaxValue,
-                                                 DockSide.Bottom,
-                                                 Resources.Cancel_s,
+                                                 DockSide.Right,
+                                                 Studio.Properties.Resources.Cancel_s,
                                                  CommonCommands.CancelCommand,
                                                  true,
                                                  true));
@@ -218,7 +218,7 @@ namespace TorriMex.Studio.Program.Forms
         private void HandleComleteCombination()
         {
             // ExecuteCommand maps AcceptCommand to CloseDialogYes.
-            CommonCommands.AcceptCommand.Execute(null);
+            CommonCommands.AcceptCommand.Execute(null, this);
         }
         private System.Collections.IList GetSelectedItems()
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Controls.com.torrimex.support;
 using System.Windows.Forms;
 using com.torrimex.controls;
+using Robust;
 using com.torrimex.util;
 using TorriMex.Studio.Program.Forms;
 using System;
@@ -252,7 +253,7 @@ namespace TorriMex.Studio.Program.MobilePreview.Controls.PreviewTab
             imageList = null;
             if (!string.IsNullOrEmpty(propList.ImageFilename) && !string.IsNullOrEmpty(propList.ImageListIndexes))
             {
-                imageList = TorriMex.Studio.Utils.ImageLoader.LoadImageList(propList.ImageFilename, isTransparency: true, isScaleBestFit: true);
+                imageList = TorriMex.Studio.Utils.ImageLoader.LoadImageList(propList.ImageFilename, true, true);
             }
         }
     }
