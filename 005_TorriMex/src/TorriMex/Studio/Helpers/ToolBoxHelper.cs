@@ -15,11 +15,9 @@ using com.torrimex.win32;
 using System.Runtime.InteropServices;
 using System.Diagnostics.CodeAnalysis;
 using VSLangProj;
-using STUDIO_VSPACKAGELib;
 
 namespace TorriMex.Studio.Helpers
 {
-    using CommandIDs = STUDIO_VSPACKAGELib._STUDIO_VSPACKAGECmdID;
 
     /// <summary>
     /// Subclasses the IDE toolbox window to replace its right-click menu with a list of models for
@@ -115,7 +113,7 @@ namespace TorriMex.Studio.Helpers
             EnvDTE.Window toolBoxWindow = dte.Windows.Item("{B1E99781-AB81-11D0-B683-00AA00A3EE26}");
             // HWnd is read before the null check, so a missing toolbox window fails here rather
             // than being skipped.
-            toolBoxHwnd = toolBoxWindow.HWnd;
+            toolBoxHwnd = (int)toolBoxWindow.HWnd;
             if (toolBoxWindow != null && toolBoxHwnd > 0)
             {
                 // subclass the child window

@@ -1,3 +1,4 @@
+using Expression = TorriMex.Studio.Program.Expressions.Expression;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -16,7 +17,6 @@ using TorriMex.Studio.Program.Expressions.QuickExpression;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Property;
-using TorriMex.Studio.Window;
 using TorriMex.Studio.Utils.Converters;
 
 namespace Studio.VSIntegration.Expressions.QuickExpressionEditor
