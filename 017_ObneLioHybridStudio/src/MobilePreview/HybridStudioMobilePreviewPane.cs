@@ -17,7 +17,7 @@ namespace ObneLio.HybridStudio.MobilePreview
 	/// <summary>
 	/// The tool window shows the form most recently opened in the form designer.
 	/// </summary>
-	[Guid("F3E890F2-DAD9-411A-A2B4-258E24893561")]
+	[Guid("7F7A3585-4B88-4465-98CF-37193866B349")]
     class HybridStudioMobilePreviewPane : MobilePreviewPane	
 	{
 		public HybridStudioMobilePreviewPane()
