@@ -198,6 +198,20 @@ namespace ObneLio.HybridStudio
 				selectedControl.DesignerComponentPeer.ParentForm.Isn, selectedControl.DesignerComponentPeer.ParentForm.Task.TaskId.subtaskIsn);
 		}
 
+        // The engine's calls into the Studio: task factories, breaks, sub-tasks, the main window.
+        protected override void SetStudioCallbacks()
+        {
+            base.SetStudioCallbacks();
+            ProjectManager.CreateTaskFactory = CreateNewTaskFactoryDelegate;
+            ProjectManager.CreateBreakInvoke = CreateBreakInvoke;
+            ProjectManager.CreateVariableChangeInvoke = CreateVariableChangeInvoke;
+            ProjectManager.GoToBreakInvoke = GoToBreakInvoke;
+            ProjectManager.CreateNewSubTask = CreateNewSubTaskDelegate;
+            MainWindowHelper.HideMainWindow = HideMainWindowDelegate;
+            MainWindowHelper.CloseMainWindow = CloseMainWindowDelegate;
+            PicklistPresenterFactory.IndexingStrategy = new DisplayFormsIndexingStrategy();
+        }
+
         public HybridStudioConnector HybridStudioConnector { get; set; }
 
 		BreakPointIntegrationPane breakPointIntegrationPane { get; set; }
@@ -526,7 +540,7 @@ namespace ObneLio.HybridStudio
 			bool result = false;
             if (KeyName.Equals(TorriMex.Studio.Properties.Resources.FindResult_s) || KeyName.Equals(TorriMex.Studio.Properties.Resources.CheckerResult_s))
 				result = false;
-            else if (KeyName.Equals(Resources.FindAndReplace_s))
+            else if (KeyName.Equals(TorriMex.Studio.Properties.Resources.FeFindReplace_s))
 				result = false;
             else if (!KeyName.Equals(TorriMex.Studio.Properties.Resources.MobileFormPreview_s) || (KeyName.Equals(TorriMex.Studio.Properties.Resources.MobileFormPreview_s)
                 && HybridStudioConnector.IsLastFormIsRichClient))

@@ -1,16 +1,11 @@
-using TorriMex.Studio.NestedStudio;
-using TorriMex.Studio.Components;
 using TorriMex.Studio.Program;
-using TorriMex.Studio.UI;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Validation;
 
 using System.Windows.Controls;
 using System.Windows;
-using TorriMex.Studio.Design;
 using TorriMex.Common;
 using TorriMex.Common.Forms;
-using TorriMex.MGNetInterop;
 
 namespace ObneLio.HybridStudio.Bridge
 {

@@ -7,36 +7,15 @@ using System.Security.Permissions;
 using System.Text;
 using System.Windows;
 using System.Windows.Threading;
-using Magic;
-using Magic.ApplicationConversion;
-using Magic.ComponentAnalysis;
-using Magic.cs.mgdata;
-using Magic.cs.util;
-using Magic.cs.xpa.DataElements;
-using Magic.cs.xpa.property;
-using Magic.cs.xpa.property.columns;
-using Magic.cs.xpa.property.enums;
-using Magic.cs.xpa.util;
-using Magic.cs.xpa.Win32;
-using Magic.cs.xpa.workers;
-using Magic.cs.xpa.xmlrpc;
-using Magic.cs.xpa.xmlrpc.interestnotice;
-using Magic.cs.xpa.xmlrpc.xmlconstants;
-using Magic.cs.xpa.xmlrpc.xmlobjects;
-using TorriMex.cs.web.manager;
-using ObneLio.HybridStudio.Constants;
 using ObneLio.HybridStudio.Navigation;
 using ObneLio.HybridStudio.IntegrationDialogs;
 using TorriMex.Studio;
-using TorriMex.Studio.APIs.User;
 using TorriMex.Studio.ApplicationProperties;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Forms.CheckerIntegration;
 using TorriMex.Studio.Helpers;
-using TorriMex.Studio.MobileSettingsForm;
 using TorriMex.Studio.Navigation;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.Expressions;
@@ -48,57 +27,39 @@ using TorriMex.Studio.Repositories;
 using TorriMex.Studio.Repositories.Programs;
 using TorriMex.Studio.Repositories.Tables;
 using TorriMex.Studio.Utils;
-using Microsoft.VisualStudio.ExtensibilityHosting;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
-using Magic.UNOLocator;
 using System.Collections;
 using System.Diagnostics;
 using System.Drawing;
 using System.Threading;
 using EnvDTE;
-using TorriMex.Studio.Environment.Preferences;
 using EnvDTE80;
 using System.IO;
-using TorriMex.Studio.MessagesAssociations;
 using System.Reflection;
-using TorriMex.Studio.Forms.StatusBar;
-using TorriMex.Studio.Utils.DTE;
-using TorriMex.Studio.Forms.Menu;
 using TorriMex.Common.Forms;
 using TorriMex.Common;
-using TorriMex.Studio.Integration;
 using System.Windows.Forms;
-using TorriMex.Common.Expressions.Navigations;
 using TorriMex.Common.Utils;
-using TorriMex.Studio.Program.Expressions.Presenter;
-using ObneLio.HybridStudio.FindReplace;
-using TorriMex.Studio.Explorer;
 using System.Windows.Controls;
 using com.torrimex.win32;
-using TorriMex.Studio.ProjectConversionAndValidation;
-using InteroperabilityWorker;
 using TorriMex.Studio.Program.CustomProperties;
 using TorriMex.Studio.Program.CustomValidators;
 using TorriMex.Studio.Forms.Dialog;
 using TorriMex.Studio.Forms.Dialog.Web.WebGenerationSettings;
 using TorriMex.Studio.Forms.Dialog.Web.WebCommonUtils;
-using TorriMex.Studio.Extensions;
-using TorriMex.Studio.RunAndDebugServer;
-using TorriMex.Studio.Utils.Debug;
-using TorriMex.Studio.Sui;
 using System.Xml.Linq;
 using TorriMex.Studio.Forms.Dialog.Web.GenerateWebApplication;
 using TorriMex.Studio.Program.WebClientGenerator;
-using TorriMex.Studio.Utils.Web;
 using System.Threading.Tasks;
 using com.torrimex.util;
-using TorriMex.MagicTools;
-using Task = TorriMex.Studio.Program.Task;
-using Program = TorriMex.Studio.Program.Program;
 
 namespace ObneLio.HybridStudio.Bridge
 {
+	// Inside the namespace, so that they win over the namespace ObneLio.HybridStudio.Program.
+	using Task = TorriMex.Studio.Program.Task;
+	using Program = TorriMex.Studio.Program.Program;
+
 	public class HybridStudioConnector
 	{
 		public System.Windows.Point SaveCursorPosBeforeOpenVs;
@@ -661,7 +622,7 @@ namespace ObneLio.HybridStudio.Bridge
 
 		#region Integration - Callbacks
 
-		internal bool CloseTaskEditor(bool displayConfirmationBox)
+		internal bool CloseTaskEditor(bool displayConfirmationBox = false)
 		{
 			return CloseTaskEditor(displayConfirmationBox, false);
 		}

@@ -10,6 +10,16 @@ namespace ObneLio.HybridStudio.Program
 	/// </summary>
 	class DisplayFormsIndexingStrategy : IIndexingStrategy
 	{
+		/// <summary>
+		/// A form keeps the number the engine gives it: its 1-based place among its task's display
+		/// forms. Rows that hold no form get 0.
+		/// </summary>
+		public int GetNextIndex(HierarchyItemView item)
+		{
+			var form = item.Data as TorriMex.Studio.Program.Forms.FormData;
+			return form != null ? form.Task.DisplayForms.Isn2DisplayIdx(form.Isn) : 0;
+		}
+
 		public void Reset()
 		{}
 	}

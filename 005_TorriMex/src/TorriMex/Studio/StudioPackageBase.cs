@@ -119,6 +119,7 @@ namespace TorriMex.Studio
         // GetLastFocusedEditor matches frames against it.
         private int lastEditorHwnd;
         private EnvDTE.DTEEvents eventsObj;
+        private EnvDTE.WindowEvents windowEvents;
         private const string ANCESTOR_FORM_INFO_STRING = "AncestorFormInformation";
         private const string WEB_CLIENT_GENERATE_INFO_STRING = "WebClientGenerateInformation";
         VSCommandInterceptor startCommandInterceptor;
@@ -187,6 +188,70 @@ namespace TorriMex.Studio
         }
 
         #endregion Constructor
+
+        #region Initialization
+        // Visual Studio calls this once the package is sited. The engine starts first; when it
+        // does not start, the package stays without commands. Then the Studio's callbacks, then
+        // the helpers, the dialog hooks, the commands and the factories.
+        protected override void Initialize()
+        {
+            base.Initialize();
+            log.Info("Initializing the studio package.");
+            AppDomain.CurrentDomain.UnhandledException += AppDomain_UnhandledException;
+            if (!InitializeStudioDll())
+                return;
+            SetStudioCallbacks();
+
+            repositoryInfo = new Dictionary<string, RepositoryInfo>();
+            propertyGridHelper = new PackagePropertyGridHelper(this);
+            statusBarHelper = new PackageStatusBarHelper(this);
+            commandShortcutHelper = new CommandShortcutHelper(this);
+            ToolBoxHelper = new ToolBoxHelper(this);
+            AncestorFormManager = GetAncestorFormManagerObject();
+            DocumentOutline = new DocumentOutline(this);
+
+            dialogWindowCommandsHook = CreateMappedCommandsTargetHook();
+            dialogWindowCommandsHook.RegisterWith(DialogWindow.RegisterShowDialogHook);
+            quickExpressionDialogCommandsHook = CreateMappedCommandsTargetHook();
+            quickExpressionDialogCommandsHook.RegisterWith(global::Studio.VSIntegration.Expressions.QuickExpressionEditor.CodeEditorDialog.RegisterShowDialogHook);
+            readOnlyPresenterTargetHook = CreateReadOnlyPresenterTargetHook();
+            readOnlyPresenterTargetHook.RegisterWith(DialogWindow.RegisterShowDialogHook);
+            persistSizeTargetHook = CreatePersistSizeTargetHook();
+            persistSizeTargetHook.RegisterWith(DialogWindow.RegisterShowDialogHook);
+            CreatePersistSizeTargetHook().RegisterWith(global::TorriMex.Studio.Property.PropertiesViewModels.UIEditors.SecondaryPropertyListSelectionDialog.RegisterShowDialogHook);
+
+            var mcs = GetService(typeof(System.ComponentModel.Design.IMenuCommandService)) as OleMenuCommandService;
+            if (mcs != null)
+                AddCommands(mcs);
+            startCommandInterceptor = new VSCommandInterceptor(this, VSConstants.GUID_VSStandardCommandSet97, (int)VSConstants.VSStd97CmdID.Start);
+            startCommandInterceptor.AfterExecute += StartCommandInterceptor_AfterExecute;
+            startWithoutDebugCommandInterceptor = new VSCommandInterceptor(this, VSConstants.GUID_VSStandardCommandSet97, (int)VSConstants.VSStd97CmdID.StartNoDebug);
+            startWithoutDebugCommandInterceptor.AfterExecute += StartCommandInterceptor_AfterExecute;
+
+            projectFactory = new GartaniaProjectFactory(this);
+            RegisterProjectFactory(projectFactory);
+            var repositoryEditorFactory = new RepositoryEditorFactory(this);
+            editorFactories.Add(repositoryEditorFactory);
+            RegisterEditorFactory(repositoryEditorFactory);
+
+            eventsObj = DTE.Events.DTEEvents;
+            eventsObj.OnStartupComplete += DTEEvents_OnStartupComplete;
+            windowEvents = DTE.Events.get_WindowEvents(null);
+            windowEvents.WindowActivated += winEvents_WindowActivated;
+            windowEvents.WindowClosing += winEvents_WindowClosing;
+        }
+
+        // The 012 slots that the package fills: the break points, the quick expression and
+        // secondary property dialogs, the expression auditor.
+        protected virtual void SetStudioCallbacks()
+        {
+            global::TorriMex.Studio.Property.PropertyGridHelper.QuickExpressionDialogBuilder = new global::Studio.VSIntegration.Expressions.QuickExpressionEditor.QuickExpressionDialogBuilder();
+            global::TorriMex.Studio.Forms.ZoomStrategy.QuickExressionZoomStrategy.QuickExpressionDialogBuilder = new global::Studio.VSIntegration.Expressions.QuickExpressionEditor.QuickExpressionDialogBuilder();
+            global::TorriMex.Studio.Property.PropertiesViewModels.UIEditors.SecondaryPropertyListSelectionDialog.PropertiesDialogFactory = new global::Studio.VSIntegration.Dialogs.SecondaryPropertyGrid.PropertiesDialogFactory();
+            global::TorriMex.Studio.Program.Expressions.ExpressionEditorDialogBuilder.SetExpressionsAuditorFactory(new global::Studio.VSIntegration.Expressions.ExpressionsAuditorFactory());
+        }
+        #endregion Initialization
+
         // Zoom does something only while the property grid is active.
         internal void OnZoom()
         {
