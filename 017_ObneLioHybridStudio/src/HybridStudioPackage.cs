@@ -21,7 +21,6 @@ using TorriMex.Studio;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Environment;
-using TorriMex.Studio.ErrorHandling;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.Program;

@@ -15,16 +15,12 @@ using TorriMex.Studio.Bridge;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Logger;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.Forms;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
-using TorriMex.Studio.Tasks;
+using ObneLio.HybridStudio.Bridge;
 using ObneLio.HybridStudio.IntegrationDialogs;
-using ProgressIndicator;
-using DataElementCommand = TorriMex.Studio.Forms.DataElementCommand;
-using WindowsFormsDesignerControls = TorriMex.Studio.FormDesignerControls.WindowsFormsDesignerControls;
 
 namespace ObneLio.HybridStudio
 {
@@ -134,7 +130,7 @@ namespace ObneLio.HybridStudio
 			{
 				currentTask.InitFormIsnInFormDesigner = HybridStudioConnector.InitFormIsnInFormDesignerForTask(currentTask);
 				presenter.MoveToPresenter(InitPresenter);
-				FormDesignerPresenter.MoveToDesignerInit(currentTask);
+				((IFormsTabbedPresenter)FormDesignerPresenter).MoveToDesignerInit(currentTask);
 				ResetUndoRedoCounters();
 				UnSelectAll();
 			}
@@ -193,7 +189,7 @@ namespace ObneLio.HybridStudio
 		protected override void QueryCommandStatus(object sender, EventArgs e)
 		{
 			OleMenuCommand command = sender as OleMenuCommand;
-			StudioCommand studioCommand = new CommandType(command.CommandID.ID).ID;
+			StudioCommand studioCommand = new CommandType((StudioCommand)command.CommandID.ID).ID;
 
 			switch (studioCommand)
 			{
@@ -262,7 +258,7 @@ namespace ObneLio.HybridStudio
 		/// </summary>
 		protected override void HandleCommand(object sender, EventArgs e)
 		{
-			CommandType cmd = new CommandType(((MenuCommand)sender).CommandID.ID);
+			CommandType cmd = new CommandType((StudioCommand)((MenuCommand)sender).CommandID.ID);
 			switch (cmd.ID)
 			{
 				// Handed to the package queue rather than run here.

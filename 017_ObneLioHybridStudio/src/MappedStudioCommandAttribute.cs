@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using TorriMex.Studio.Forms;
+using ObneLio.HybridStudio.Bridge;
 
 namespace ObneLio.HybridStudio
 {

@@ -1,4 +1,5 @@
 using ObneLio.HybridStudio;
+using ObneLio.HybridStudio.Bridge;
 using TorriMex.Studio.Program;
 
 namespace ObneLio.HybridStudio

@@ -222,8 +222,8 @@ namespace ObneLio.HybridStudio.Bridge
     /// <returns> CrfMessageBoxResult </returns>
     CrfMessageBoxResult CRF_ConfirmTabOpen(bool showReplaceText, string text, int posOfCurrentOccurance, int lenOfMatch, string replaceText)
     {
-      // Change is returned if the dispatcher call does not assign a result.
-      CrfMessageBoxResult restult = CrfMessageBoxResult.Change;
+      // Replace is returned if the dispatcher call does not assign a result.
+      CrfMessageBoxResult restult = CrfMessageBoxResult.Replace;
 
       // The box is shown on the studio dispatcher while the search thread waits, because the
       // result is needed before the replace can go on.
@@ -263,7 +263,7 @@ namespace ObneLio.HybridStudio.Bridge
       {
         // Each pass handles one match and moves the offset on; the loop stops when the helper
         // reports no further match in the current text. replaceAll is passed by ref so a
-        // ChangeAllInS answer stops the prompts in later passes.
+        // ReplaceAll answer stops the prompts in later passes.
         ret = this.FindReplaceText(
           oparation,
           ref replaceAll,
@@ -452,7 +452,7 @@ namespace ObneLio.HybridStudio.Bridge
         {
           if (replaceAll)
           {
-            messageBoxResult = CrfMessageBoxResult.ChangeAllInS;
+            messageBoxResult = CrfMessageBoxResult.ReplaceAll;
           }
           else if (ReplConfirm)
           {
@@ -461,7 +461,7 @@ namespace ObneLio.HybridStudio.Bridge
           }
           else
           {
-            messageBoxResult = CrfMessageBoxResult.Change;
+            messageBoxResult = CrfMessageBoxResult.Replace;
             // Without confirmation, the short pause slows successive replacements.
             System.Threading.Thread.Sleep(50);
           }
@@ -469,10 +469,10 @@ namespace ObneLio.HybridStudio.Bridge
           switch (messageBoxResult)
           {
             // ok
-            case CrfMessageBoxResult.ChangeAllInS:
+            case CrfMessageBoxResult.ReplaceAll:
 
             // Change
-            case CrfMessageBoxResult.Change:
+            case CrfMessageBoxResult.Replace:
               // Text is changed only when checkout is allowed; otherwise the native side is told
               // the item still has to be checked out.
               if (MvcsCheckOutObj)
@@ -509,7 +509,7 @@ namespace ObneLio.HybridStudio.Bridge
               break;
 
             // Stop
-            case CrfMessageBoxResult.Exit:
+            case CrfMessageBoxResult.Cancel:
               // done, stop searching and end the operation
               SubStrPresent = false;
               userStoppedReplace = true;
@@ -603,7 +603,7 @@ namespace ObneLio.HybridStudio.Bridge
       // The caller passes this offset into the next pass of the loop.
       Offset = posOfCurrentOccurance;
 
-      if (messageBoxResult == CrfMessageBoxResult.ChangeAllInS)
+      if (messageBoxResult == CrfMessageBoxResult.ReplaceAll)
       {
         replaceAll = true;
       }
@@ -624,9 +624,9 @@ namespace ObneLio.HybridStudio.Bridge
     /// <param name="callHybrid_OnAfterReplace">if set to <c>true</c> [call hybrid on after replace].</param>
     private void LetUnManageCodeContinue(CrfMessageBoxResult messageBoxResult, HybridErrorMsgId errorMsg, int replaceStatus, bool callHybrid_OnAfterReplace)
     {
-      // The native side is told only on Exit or when CloseVSWindow returns true; otherwise it is
+      // The native side is told only on Cancel or when CloseVSWindow returns true; otherwise it is
       // not called here.
-      if ((messageBoxResult == CrfMessageBoxResult.Exit) || CloseVSWindow())
+      if ((messageBoxResult == CrfMessageBoxResult.Cancel) || CloseVSWindow())
       {
         // IMPORTANT: The Hybrid_OnAfterReplace is used in the code in the Dll,
         // to manage the find and replace on the dview items of the visual studio editor
@@ -675,22 +675,22 @@ namespace ObneLio.HybridStudio.Bridge
                               int len,
                               string replaceText)
     {
-      // replaceAll skips the prompt and goes straight to ChangeAllInS.
-      CrfMessageBoxResult messageBoxResult = replaceAll ? CrfMessageBoxResult.ChangeAllInS : CrfMessageBoxResult.Change;
+      // replaceAll skips the prompt and goes straight to ReplaceAll.
+      CrfMessageBoxResult messageBoxResult = replaceAll ? CrfMessageBoxResult.ReplaceAll : CrfMessageBoxResult.Replace;
 
       var FRTStatus = CrfReplStat.Repl;
 
       // Let's show the MessageBox to see if they want to Change the item
-      if ((messageBoxResult != CrfMessageBoxResult.ChangeAllInS) & ReplConfirm)
+      if ((messageBoxResult != CrfMessageBoxResult.ReplaceAll) & ReplConfirm)
       {
         // ask for confirmation
         messageBoxResult = this.CRF_ConfirmTabOpen(false, searchText, 0, searchText.Length, replaceText);
       }
       else
       {
-        // Without a prompt, even ChangeAllInS becomes Change here, so replaceAll is not set again
+        // Without a prompt, even ReplaceAll becomes Replace here, so replaceAll is not set again
         // through the case below.
-        messageBoxResult = CrfMessageBoxResult.Change;
+        messageBoxResult = CrfMessageBoxResult.Replace;
         Thread.Sleep(50);
       }
 
@@ -698,11 +698,11 @@ namespace ObneLio.HybridStudio.Bridge
       switch (messageBoxResult)
       {
         // ok
-        case CrfMessageBoxResult.ChangeAllInS:
+        case CrfMessageBoxResult.ReplaceAll:
         // Change
-        case CrfMessageBoxResult.Change:
+        case CrfMessageBoxResult.Replace:
 
-          if (messageBoxResult == CrfMessageBoxResult.ChangeAllInS)
+          if (messageBoxResult == CrfMessageBoxResult.ReplaceAll)
           {
             replaceAll = true;
           }
@@ -722,15 +722,15 @@ namespace ObneLio.HybridStudio.Bridge
           break;
 
         // Stop
-        case CrfMessageBoxResult.Exit:
-          // 4 is sent when the user stops; on Exit, LetUnManageCodeContinue is not called.
+        case CrfMessageBoxResult.Cancel:
+          // 4 is sent when the user stops; on Cancel, LetUnManageCodeContinue is not called.
           CRF_ReplaceVarSet(4);
           break;
       }
 
-      if (messageBoxResult != CrfMessageBoxResult.Exit)
+      if (messageBoxResult != CrfMessageBoxResult.Cancel)
       {
-        // For cases Exit we dont have to 
+        // For cases Cancel we dont have to 
         this.LetUnManageCodeContinue(messageBoxResult, 
             HybridErrorMsgId.None,
             (int)FRTStatus,

@@ -44,6 +44,7 @@ namespace ObneLio.HybridStudio.Bridge
         ACT_USER_ACT_18=236,
         ACT_USER_ACT_19=237,
         ACT_USER_ACT_20=238,
+        ACT_USER_ACT_22=240,
         [MappedStudioCommand(StudioCommand.ViewModel)]
         ACT_FEO_MODELS=299,
         [MappedStudioCommand(StudioCommand.ViewFiles)]

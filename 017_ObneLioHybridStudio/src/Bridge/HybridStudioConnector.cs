@@ -603,7 +603,7 @@ namespace ObneLio.HybridStudio.Bridge
 					// thread waits on the shared validation object until
 					// EnsurePropertyGridChangesAreCommited pulses it. The lock is taken before
 					// queuing so the pulse cannot be missed.
-					lock (PropertiesPresenters.UIService.PropertyGridIValidation)
+					lock (TorriMex.Studio.Property.PropertiesPresenters.UIService.PropertyGridIValidation)
 					{
 						Package.StudioCurrentDispatcher.BeginInvoke(
 								new Action(
@@ -851,9 +851,9 @@ namespace ObneLio.HybridStudio.Bridge
 			}
 			// This pulse releases a thread waiting in CheckValidation. It also runs for calls made
 			// on the UI thread, where nobody is waiting and it has no effect.
-			lock (PropertiesPresenters.UIService.PropertyGridIValidation)
+			lock (TorriMex.Studio.Property.PropertiesPresenters.UIService.PropertyGridIValidation)
 			{
-				Monitor.Pulse(PropertiesPresenters.UIService.PropertyGridIValidation);
+				Monitor.Pulse(TorriMex.Studio.Property.PropertiesPresenters.UIService.PropertyGridIValidation);
 			}
 			return isCommited;
 		}
@@ -932,7 +932,7 @@ namespace ObneLio.HybridStudio.Bridge
 				CurrentVisualStudioWindowInfo.WindowOpen = WindowOpenType.WebModuleProperties;
 				MgAction action = MgAction.ACT_USER_ACT_20;
 				ProjectManager.Instance.IsReadOnly = false;
-				var result = WebCommonUtil.OpenWebModuleProperties(ProjectManager.VsMainWindow, folderIsn);
+				var result = WebCommonUtil.OpenWebModuleProperties((IntPtr)ProjectManager.VsMainWindow, folderIsn);
 				// A null dialog result counts as cancel; only an explicit true reports acceptance
 				// with action 19.
 				if (result ?? false)
@@ -959,7 +959,7 @@ namespace ObneLio.HybridStudio.Bridge
 				if (WebGenerationSettingsViewModel.ThemeInfoCollection.Count > 0)
 				{
 					ProjectManager.Instance.IsReadOnly = false;
-					result = WebCommonUtil.OpenWebGenerationSettings(ProjectManager.VsMainWindow);
+					result = WebCommonUtil.OpenWebGenerationSettings((IntPtr)ProjectManager.VsMainWindow);
 				}
 				else
 				{
@@ -1018,7 +1018,7 @@ namespace ObneLio.HybridStudio.Bridge
 					TaskPath path = GetTaskPath(taskIsn, prg);
 
 					prg.MoveToTask(path, false);
-					formData = (FormData)ProjectManager.Instance.MainComponent.GetTaskIfExists(new TaskId(programIsn, taskIsn)).DisplayForms.
+					formData = (FormData)ProjectManager.Instance.MainComponent.GetTaskIfExists(new TaskId(programIsn, taskIsn, ProjectManager.Instance.MainComponent.ComponentGlobalIsn)).DisplayForms.
 							DataElementCollection.ByIsn(formIsn);
 
 					RestoreTaskPath();
@@ -1064,7 +1064,7 @@ namespace ObneLio.HybridStudio.Bridge
 				generateViewModel.CreateRouteMap = false;
 				generateViewModel.IsCopyImages = true;
 				generateViewModel.IsCreateRoutingFromMenu = false;
-				generateViewModel.SelectedProgramType = ProgramType.AllWebClientPrograms;
+				generateViewModel.SelectedProgramType = ProgramType.All;
 
 				GenerationData generationData = new GenerationData(new List<PrepareAngularConfigFile.WebModuleItem>());
 				PrepareAngularConfigFile.BuildProcessConfigFile(generateViewModel, generationData, false, smartUXFormValidation);
@@ -1180,7 +1180,7 @@ namespace ObneLio.HybridStudio.Bridge
 			viewModel.CreateRouteMap = false;
 			viewModel.IsCopyImages = true;
 			viewModel.IsCreateRoutingFromMenu = false;
-			viewModel.SelectedProgramType = ProgramType.AllWebClientPrograms;
+			viewModel.SelectedProgramType = ProgramType.All;
 
 			selectedProgramsIsnArray = null;
 			// A count of zero switches the view model to SelectedProgram with no ISN list,
@@ -1192,13 +1192,13 @@ namespace ObneLio.HybridStudio.Bridge
 				viewModel.SelectedProgramsIsnCollection = selectedProgramsIsnArray.ToList();
 			}
 			else {
-				viewModel.SelectedProgramType = ProgramType.SelectedProgram;
+				viewModel.SelectedProgramType = ProgramType.Selected;
 			}
 
 			Package.StudioCurrentDispatcher.Invoke(new Action(() => {
 				try {
 					SmartUXFormValidation smartUXFormValidation = new SmartUXFormValidation(GenerationOperation);
-					success = RunAngularProcess.GenerateWebApplication(viewModel, smartUXFormValidation, ref webModuleItems);
+					success = RunAngularProcess.GenerateWebApplication(viewModel, smartUXFormValidation, out webModuleItems);
 
 					if (smartUXFormValidation.GenerateConfigFiles())
 					{

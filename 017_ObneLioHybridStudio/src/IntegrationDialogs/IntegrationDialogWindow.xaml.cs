@@ -15,7 +15,6 @@ namespace ObneLio.HybridStudio.IntegrationDialogs
 
   using Microsoft.VisualStudio.Shell;
 
-  using MgNative.Base;
 
   using com.torrimex.win32;
 

@@ -233,7 +233,7 @@ namespace ObneLio.HybridStudio.Navigation
 				new DataValidationId(x => ((CustomValidator)x).Condition));
 
 			ColumnDataMap.Add(new ColumnData { WinId = 357, ColumnId = 10 },
-				new DataValidationId(x => ((CustomValidator)x).Error));
+				new DataValidationId(x => ((CustomValidator)x).ErrorExpression));
 
 			ColumnDataMap.Add(new ColumnData { WinId = 357, ColumnId = 11 },
 				new DataValidationId(x => ((CustomValidator)x).ErrorMessage));

@@ -4,7 +4,6 @@ using TorriMex.Studio.Program.Logic.Operation;
 using TorriMex.Studio.Program.UserEvents;
 using TorriMex.Studio.Utils;
 using TorriMex.Studio.Validation;
-using TorriMex.Studio.Validation.ColumnValidation;
 using TorriMex.Studio.Validation.PropertiesValidation;
 using System;
 using System.Collections.Generic;

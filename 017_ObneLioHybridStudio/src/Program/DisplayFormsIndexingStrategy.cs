@@ -17,7 +17,7 @@ namespace ObneLio.HybridStudio.Program
 		public int GetNextIndex(HierarchyItemView item)
 		{
 			var form = item.Data as TorriMex.Studio.Program.Forms.FormData;
-			return form != null ? form.Task.DisplayForms.Isn2DisplayIdx(form.Isn) : 0;
+			return form != null ? form.Task.DisplayForms.DataElementCollection.Isn2DisplayIdx(form.Isn) : 0;
 		}
 
 		public void Reset()

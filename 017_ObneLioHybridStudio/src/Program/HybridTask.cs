@@ -17,13 +17,10 @@ using TorriMex.Studio.Program.TaskItem;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Repositories.Programs;
 using TorriMex.Studio.Repositories.Tables;
-using TorriMex.Studio.Repositories.Virtual;
-using TorriMex.Studio.VisualStudio;
 using TorriMex.Studio.Property;
 using com.torrimex.util;
 using log4net;
 using TorriMex.Studio.Program.UserEvents;
-using TorriMex.Studio.VisualStudio.Editors.TaskEditor;
 using TorriMex.Studio.Properties;
 using ObneLio.HybridStudio.IntegrationDialogs;
 using ObneLio.HybridStudio.Bridge;
@@ -166,7 +163,7 @@ namespace ObneLio.HybridStudio.Program
             else if (!IsMainProgram &&
                      ((MultipleElementManager)ProjectManager.Instance.MainComponent.GetRepositoryByMagicObject(MagicObjects.File, true)).DataElementCollection.Items.Count > 0)
             {
-                executeApgType = ExecuteApgType.Program;
+                executeApgType = ExecuteApgType.Task;
             }
 
             return executeApgType;
@@ -220,7 +217,7 @@ namespace ObneLio.HybridStudio.Program
 
             switch (executeApgType)
             {
-                case ExecuteApgType.Program:
+                case ExecuteApgType.Task:
                     TorriMex.Studio.Bridge.StudioDllWrapper.Instance.ExecuteAPG(Handle, 0);
                     break;
 
@@ -261,27 +258,27 @@ namespace ObneLio.HybridStudio.Program
 
         public override int GetIntegtaionDialogWindowIdByZoomType(ZoomType zoomType, object currentObject)
         {
-            // Zoom types not listed map to None; a logic event project call maps only when the
+            // Zoom types not listed map to None; a .NET event name maps only when the
             // current object is a logic event header.
             IntegrationDialogWindowId dialogWindowId = IntegrationDialogWindowId.None;
             switch (zoomType)
             {
-                case ZoomType.ET_LOGIC_EVENT_PROJECT_CALL:
+                case ZoomType.DotNetEventName:
                     if (currentObject is TorriMex.Studio.Program.Logic.Header.LogicEventHeader)
                     {
                         dialogWindowId = IntegrationDialogWindowId.LogicEventDotNet;
                     }
                     break;
 
-                case ZoomType.ET_LOGIC_ADD_DOTNET_CALL:
+                case ZoomType.OpenDotNetSnippet:
                     dialogWindowId = IntegrationDialogWindowId.LogicCallDotNetSnippet;
                     break;
 
-                case ZoomType.ET_LOGIC_INVOKE_WEBSERVICE:
+                case ZoomType.InvokeWebService:
                     dialogWindowId = IntegrationDialogWindowId.LogicInvokeWebService;
                     break;
 
-                case ZoomType.ET_LOGIC_INVOKE_COM:
+                case ZoomType.InvokeCom:
                     dialogWindowId = IntegrationDialogWindowId.LogicInvokeCom;
                     break;
             }
@@ -311,7 +308,7 @@ namespace ObneLio.HybridStudio.Program
                 ProjectManager.StudioDispatcher.BeginInvoke((System.Delegate)
                     new System.Action(() =>
                     {
-                        Program.SyncProgramAndSubTasksDataWithDll(suppressEvent: false);
+                        Program.SyncProgramAndSubTasksDataWithDll(refreshTaskHeaderTree: false);
                         EnsureTaskFormsDataAreValids();
 
                     }), DispatcherPriority.Render);

@@ -870,6 +870,17 @@ namespace TorriMex.Studio.Program.WebClientGenerator
             return retVal;
         }
 
+        /// <summary>
+        /// The generation operations (ValidateForms.GENERATION_OPERATION flags) that the hybrid studio
+        /// passes: one form updates its metadata only; the run-time generation writes metadata,
+        /// program list and configuration and leaves the duplicate flags alone.
+        /// </summary>
+        public static class FormAndModuleGenerationUsingSmartUXOptions
+        {
+            public const int Form = (int)ValidateForms.GENERATION_OPERATION.METADATA_UPDATE_ONLY;
+            public const int RunTime = (int)ValidateForms.GENERATION_OPERATION.METADATA_PROGRAMLIST_AND_CONFIG;
+        }
+
         public static string GetInputDirectoryPath(string inputDir)
         {
             // inputDir is treated as relative to the directory captured in
