@@ -220,7 +220,7 @@ namespace TorriMex.Studio
             persistSizeTargetHook.RegisterWith(DialogWindow.RegisterShowDialogHook);
             CreatePersistSizeTargetHook().RegisterWith(global::TorriMex.Studio.Property.PropertiesViewModels.UIEditors.SecondaryPropertyListSelectionDialog.RegisterShowDialogHook);
 
-            var mcs = GetService(typeof(System.ComponentModel.Design.IMenuCommandService)) as OleMenuCommandService;
+            var mcs = GetService(typeof(IMenuCommandService)) as OleMenuCommandService;
             if (mcs != null)
                 AddCommands(mcs);
             startCommandInterceptor = new VSCommandInterceptor(this, VSConstants.GUID_VSStandardCommandSet97, (int)VSConstants.VSStd97CmdID.Start);
@@ -241,8 +241,8 @@ namespace TorriMex.Studio
             windowEvents.WindowClosing += winEvents_WindowClosing;
         }
 
-        // The 012 slots that the package fills: the break points, the quick expression and
-        // secondary property dialogs, the expression auditor.
+        // The 012 slots that every package fills: the quick expression and secondary property
+        // dialogs, the expression auditor. A derived package adds the engine's own callbacks.
         protected virtual void SetStudioCallbacks()
         {
             global::TorriMex.Studio.Property.PropertyGridHelper.QuickExpressionDialogBuilder = new global::Studio.VSIntegration.Expressions.QuickExpressionEditor.QuickExpressionDialogBuilder();
