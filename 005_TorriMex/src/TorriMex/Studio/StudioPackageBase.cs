@@ -223,9 +223,9 @@ namespace TorriMex.Studio
             var mcs = GetService(typeof(IMenuCommandService)) as OleMenuCommandService;
             if (mcs != null)
                 AddCommands(mcs);
-            startCommandInterceptor = new VSCommandInterceptor(this, VSConstants.GUID_VSStandardCommandSet97, (int)VSConstants.VSStd97CmdID.Start);
+            startCommandInterceptor = new VSCommandInterceptor(DTE, VSConstants.GUID_VSStandardCommandSet97, (int)VSConstants.VSStd97CmdID.Start);
             startCommandInterceptor.AfterExecute += StartCommandInterceptor_AfterExecute;
-            startWithoutDebugCommandInterceptor = new VSCommandInterceptor(this, VSConstants.GUID_VSStandardCommandSet97, (int)VSConstants.VSStd97CmdID.StartNoDebug);
+            startWithoutDebugCommandInterceptor = new VSCommandInterceptor(DTE, VSConstants.GUID_VSStandardCommandSet97, (int)VSConstants.VSStd97CmdID.StartNoDebug);
             startWithoutDebugCommandInterceptor.AfterExecute += StartCommandInterceptor_AfterExecute;
 
             projectFactory = new GartaniaProjectFactory(this);
