@@ -27,12 +27,15 @@ namespace TorriMex.Studio.Validation
         {
         }
 
+        /// <summary>
+        /// Numbers the rows by the given strategy; without one, as the constructor above.
+        /// </summary>
         public ValidatableHierarchyBuilder
         (
               IEnumerableHierarchy sourceCollection,
               Predicate<object> filter,
               IIndexingStrategy indexingStrategy
-        ) : base(sourceCollection, filter, indexingStrategy)
+        ) : base (sourceCollection, filter, indexingStrategy ?? new SelectiveIndexingStrategy(1, item => (item.Data == null || item.IsHeader)))
         {
         }
 

@@ -1,5 +1,6 @@
 using log4net;
 using TorriMex.Common.Forms;
+using TorriMex.Common.Utils;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Forms.Dialog.Filters;
 using TorriMex.Studio.Project;
@@ -40,7 +41,7 @@ namespace TorriMex.Studio.Program.Forms
                 && (task.veeCollection.Items.Count > 0))
             {
                 var isn = task.veeCollection[0].Isn;
-                currentSelectedVariable = task.CreateVariableReference(isn).Literal;
+                currentSelectedVariable = task.CreateVariableReference(isn, 0).Literal;
             }
             InitDialogWindow(currentSelectedVariable, filter, filterFactory);
         }
@@ -66,7 +67,7 @@ namespace TorriMex.Studio.Program.Forms
             Nullable<bool> result = varSelectionWindow.ShowDialog();
             if (result == true)
             {
-                Program.Variables.DisplayedVariableItem data = contentProvider.Data as Program.Variables.DisplayedVariableItem;
+                Variables.DisplayedVariableItem data = contentProvider.Data as Variables.DisplayedVariableItem;
                 log.DebugFormat("Selected variable is {0}", data);
             }
             return result;
@@ -78,9 +79,9 @@ namespace TorriMex.Studio.Program.Forms
             {
                 // Returns null for no selection and for any data that is not a
                 // DisplayedVariableItem.
-                if ((contentProvider.Data != null) && (contentProvider.Data is Program.Variables.DisplayedVariableItem))
+                if ((contentProvider.Data != null) && (contentProvider.Data is Variables.DisplayedVariableItem))
                 {
-                    return (contentProvider.Data as Program.Variables.DisplayedVariableItem).Literal;
+                    return (contentProvider.Data as Variables.DisplayedVariableItem).Literal;
                 }
                 return null;
             }

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.InteropServices;
 using System.Windows;
-using com.torrimex.richclient.DllWrapper;
-using com.torrimex.richclient.local;
 using static TorriMex.Studio.Bridge.StudioDllWrapper;
 using TorriMex.Studio.Builders;
 using TorriMex.Studio.DataElement;
@@ -141,7 +139,7 @@ namespace TorriMex.Studio.Program.IODevices
             {
                 // Which media are offered depends on the owning task's type, read from its header.
                 MediaType[] mediaTypes = GetMediaTypeSubsetOptions(Task.TaskHeader.TaskType);
-                return ChoiceFactory.GetChoiceOptions(typeof(MediaType), mediaTypes, noneItemDesired: false);
+                return ChoiceFactory.GetChoiceOptions(typeof(MediaType), mediaTypes, false);
             }
         }
 
@@ -327,7 +325,7 @@ namespace TorriMex.Studio.Program.IODevices
             get
             {
                 MediaAccess[] mediaAccessOptions = GetAccessSubsetOptions(MediaType);
-                return ChoiceFactory.GetChoiceOptions(typeof(MediaAccess), mediaAccessOptions, noneItemDesired: false);
+                return ChoiceFactory.GetChoiceOptions(typeof(MediaAccess), mediaAccessOptions, false);
             }
         }
 
@@ -368,7 +366,7 @@ namespace TorriMex.Studio.Program.IODevices
             get
             {
                 MediaFormat[] mediaFormatOptions = GetFormatSubsetOptions(MediaType);
-                return ChoiceFactory.GetChoiceOptions(typeof(MediaFormat), mediaFormatOptions, noneItemDesired: false);
+                return ChoiceFactory.GetChoiceOptions(typeof(MediaFormat), mediaFormatOptions, false);
             }
         }
 
@@ -519,10 +517,10 @@ namespace TorriMex.Studio.Program.IODevices
 
             // Ties each property to a validation id so that errors are reported against the right
             // grid cell.
-            AddValidationID<IODevice>(x => x.PrintDialogYNExp, new PropertyValidationId() { PropType = PropType.PrintDialog });
-            AddValidationID<IODevice>(x => x.PreviewYNExp, new PropertyValidationId() { PropType = PropType.Preview });
+            AddValidationID(x => ((IODevice)x).PrintDialogYNExp, new PropertyValidationId() { PropType = PropType.PrintDialog });
+            AddValidationID(x => ((IODevice)x).PreviewYNExp, new PropertyValidationId() { PropType = PropType.Preview });
             // The variable is validated through its Literal, not through the reference object.
-            AddValidationID<IODevice>(x => x.Variable.Literal, new PropertyValidationId() { PropType = PropType.Var });
+            AddValidationID(x => ((IODevice)x).Variable.Literal, new PropertyValidationId() { PropType = PropType.Var });
             comment = string.Empty;
         }
 
