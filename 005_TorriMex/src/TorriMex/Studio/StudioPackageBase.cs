@@ -11,13 +11,10 @@ using TorriMex.Studio.CreateCabinet;
 using TorriMex.Studio.Designer;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Export;
-using TorriMex.Studio.Export.Project;
 using TorriMex.Studio.Forms.Dialog.Web.WebCommonUtils;
-using NodePackage;
 using TorriMex.Studio.NodeTypes.Repository;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
-using TorriMex.Studio.TaskTree;
 using Studio.VSIntegration;
 using Studio.VSIntegration.CommandHandling;
 using Studio.VSIntegration.Designer.MobilePreview;
@@ -25,7 +22,6 @@ using Studio.VSIntegration.Designer.ModelsToolbox;
 using Studio.VSIntegration.Dialogs;
 using Studio.VSIntegration.Helpers;
 using Studio.VSIntegration.IntegrationScreens;
-using Studio.VSIntegration.Project;
 using System;
 using System.ComponentModel.Design;
 using System.Drawing.Design;
@@ -44,26 +40,17 @@ using TorriMex.Studio.Forms.Dialog.Web.WebGenerationSettings;
 using TorriMex.Studio.Helpers;
 using TorriMex.Studio.Import;
 using TorriMex.Studio.Navigation;
-using TorriMex.Studio.NodeTypes.Components.Form;
-using TorriMex.Studio.Properties.Options;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Utils.Extensions;
 using Microsoft.Build.Exceptions;
 using Window = EnvDTE.Window;
 using Microsoft.VisualStudio.Text.UI;
 using TorriMex.Studio.Tree;
-using Studio.VSIntegration.Designer.VariablesToolbox;
 using log4net;
 using System.Reflection;
 using System.IO;
 using System.Globalization;
-using ManagedServices;
 using TorriMex.Studio.Forms;
-using NodePackage.Nodes;
 using TorriMex.Studio.Designer.VariablesToolbox;
-using TorriMex.Studio.TaskTree.WindowPane;
-using NodeTypes.VsExtract;
-using NodePackage.Nodes.Repository;
 using MsVsShell = Microsoft.VisualStudio.Shell;
 
 
@@ -503,7 +490,7 @@ namespace TorriMex.Studio
         // is set once the shell's main window exists.
         protected virtual void DTEEvents_OnStartupComplete()
         {
-            ProjectManager.VsMainWindow = DTE.MainWindow.HWnd;
+            ProjectManager.VsMainWindow = (int)DTE.MainWindow.HWnd;
             ToolBoxHelper.SetToolBoxContextMenu();
         }
 
@@ -587,7 +574,7 @@ namespace TorriMex.Studio
                 EditorPaneBase editor = o as EditorPaneBase;
                 if (editor != null)
                 {
-                    lastEditorHwnd = GotFocus.HWnd;
+                    lastEditorHwnd = (int)GotFocus.HWnd;
                     System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
                     {
                         windowsFrames.TryGetValue(GotFocus, out winFrame);
@@ -608,7 +595,7 @@ namespace TorriMex.Studio
             if (windowsFrames.Count > 0)
             {
                 winFrame =
-                windowsFrames.Where(n => n.Key.HWnd == lastEditorHwnd)
+                windowsFrames.Where(n => (int)n.Key.HWnd == lastEditorHwnd)
                     .Select(n => n.Value)
                     .FirstOrDefault();
             }

@@ -1,3 +1,4 @@
+using DesignPropertyDescriptor = TorriMex.Studio.Property.PropertiesPresenters.DesignPropertyDescriptor;
 using System;
 using System.Windows.Forms;
 using TorriMex.Studio.Property;
@@ -14,18 +15,15 @@ using System.Windows.Forms.ComponentModel.Com2Interop;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program;
 using System.ComponentModel.Design.Serialization;
-using TorriMex.Studio.Renamer;
 using TorriMex.Studio.Property.ComplexValues;
 using EnvDTE;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Threading;
 using Microsoft.Win32;
-using STUDIO_VSPACKAGELib;
 
 
 namespace TorriMex.Studio.Helpers
 {
-    using CommandIDs = STUDIO_VSPACKAGELib._STUDIO_VSPACKAGECmdID;
     using Action = System.Action;
 
     public class PackagePropertyGridHelper : PropertyGridHelper

@@ -10,13 +10,8 @@ using com.torrimex.util;
 using com.torrimex.win32;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
 using TorriMex.Studio.Utils;
-using TorriMex.Web;
-using TorriMex.Web.Utils;
-using TorriMex.Studio.Forms.MessageBox;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Project;
-using Magic.Win32;
-using TorriMex.MgWindow;
 using TorriMex.Common.Forms;
 using TorriMex.Studio.GenerateProgram;
 
@@ -54,7 +49,7 @@ namespace TorriMex.Studio.Designer.Menu {
 			// Only one generation runs at a time, because MetadataDir and the generator are shared
 			// static state.
 			if (RunAngularProcess.GenerationInProgress) {
-				MgMessageBox.ErrorBox(Properties.Resources.CanNotStartANewGenerate_s);
+				MgMessageBox.ErrorBox(TorriMex.Studio.Properties.Resources.CanNotStartANewGenerate_s);
 				return;
 			}
 			var validateForms = new WebGenerationFormValidation(SingleGenerationType.SingleControl);
