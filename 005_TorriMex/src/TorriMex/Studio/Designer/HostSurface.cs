@@ -573,6 +573,61 @@ namespace TorriMex.Studio.Designer
             return form != null && ((DesignerFormPeer)form.DesignerComponentPeer).IsReadOnly;
         }
 
+        /// <summary>
+        /// A component that stands for no form data, such as the table control inside a table
+        /// panel or a control inside a tab page, is replaced in the selection by the nearest
+        /// designer component that holds it, so the properties shown are those of the form item.
+        /// Components held by no designer component (the root container) stay selected, and so does
+        /// a table or tab page while it is dragged. Nothing is set when nothing is replaced, so the
+        /// selection change raised by the replacement ends here.
+        /// </summary>
+        private void ReplaceSelectedComponents()
+        {
+            var replacedComponents = new List<object>();
+            bool isReplaced = false;
+            foreach (object component in _selectionService.GetSelectedComponents())
+            {
+                object selectedComponent = component;
+                if (!(component is IDesignerComponent) && !IsDraggedTableOrTabPage(component))
+                {
+                    var owningComponent = GetOwningDesignerComponent(component as Control);
+                    if (owningComponent != null)
+                    {
+                        selectedComponent = owningComponent;
+                        isReplaced = true;
+                    }
+                }
+
+                if (!replacedComponents.Contains(selectedComponent))
+                {
+                    replacedComponents.Add(selectedComponent);
+                }
+            }
+
+            if (isReplaced)
+            {
+                SetSelectedComponents(replacedComponents);
+            }
+        }
+
+        private static bool IsDraggedTableOrTabPage(object component)
+        {
+            var tabPage = component as TabPage;
+            return (tabPage != null && tabPage.Parent is MgTabControl && ((MgTabControl)tabPage.Parent).IsDragging)
+                || (component is TableControl && ((TableControl)component).IsDragging);
+        }
+
+        private static Control GetOwningDesignerComponent(Control control)
+        {
+            Control parent = control != null ? control.Parent : null;
+            while (parent != null && !(parent is IDesignerComponent))
+            {
+                parent = parent.Parent;
+            }
+
+            return parent;
+        }
+
         public void AddService(Type type, object serviceInstance)
         {
             this.ServiceContainer.AddService(type, serviceInstance);
@@ -784,7 +839,7 @@ namespace TorriMex.Studio.Designer
                 }
                 else if (currentSelected is DesignerTableColumn)
                 {
-                    int index = tableControl.Columns.IndexOf(currentSelected);
+                    int index = tableControl.Columns.IndexOf(currentSelected as TableColumn);
                     if (index < tableControl.Columns.Count - 1)
                     {
                         nextControl = tableControl.Columns[index + 1];
@@ -827,7 +882,7 @@ namespace TorriMex.Studio.Designer
                 else
                 {
                     // get the next control backwards
-                    int index = tableControl.Columns.IndexOf(currentSelected);
+                    int index = tableControl.Columns.IndexOf(currentSelected as TableColumn);
                     if (index > 0)
                     {
                         nextControl = tableControl.Columns[index - 1];
