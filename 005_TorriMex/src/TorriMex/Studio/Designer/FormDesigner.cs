@@ -642,7 +642,7 @@ namespace TorriMex.Studio.Designer
 		{
 			if (this.hostControl.HostSurface.Package.IsDocumentOutlinePaneActive)
 			{
-				StudioDllWrapper.Instance.OpenDirectHelpWindow(22, true);
+				StudioDllWrapper.Instance.OpenDirectHelpWindow(22, true, 0);
 			}
 			else
 			{
@@ -1047,7 +1047,7 @@ namespace TorriMex.Studio.Designer
 		/// </summary>
 		private void ExecuteGenerateHTML(bool generateControlsAccessorOnly)
 		{
-			WebGenerationFormValidation validateForm = new WebGenerationFormValidation(ValidateForms.PROGRAMS | ValidateForms.PROPERTIES_VALIDATION | ValidateForms.RESULT_PLACE);
+			WebGenerationFormValidation validateForm = new WebGenerationFormValidation((int)ValidateForms.GENERATION_OPERATION.METADATA_AND_PROGRAMLIST);
 
 			if (RunAngularProcess.GenerationInProgress)
 			{

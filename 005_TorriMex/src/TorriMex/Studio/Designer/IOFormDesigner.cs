@@ -6,6 +6,7 @@ using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
+using Microsoft.VisualStudio;
 using TorriMex.Studio.FormDesignerControls;
 using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
 using TorriMex.Studio.Project;
@@ -68,16 +69,7 @@ namespace TorriMex.Studio.Designer
             UnregisterEvents();
             base.Dispose();
         }
-     
-        public override bool IsExternalCommandVisible(CommandID commandID)
-        {
-            switch (commandID.ID)
-            {
-                case (int)TorriMex.Studio.Shell.StudioMenuButtons.MsoMagicDuplicate:
-                    return false;
-            }
-            return base.IsExternalCommandVisible(commandID);
-        }
+
 
         protected override void HostSurface_NewSelection(object sender, NewSelectionEventArgs eventArgs)
         {
@@ -178,14 +170,18 @@ namespace TorriMex.Studio.Designer
         {
             switch (commandID.ID)
             {
-                case (int)MenuButtonConstants.Cut:
-                case (int)MenuButtonConstants.Copy:
-                case (int)MenuButtonConstants.Paste:
-                case (int)MenuButtonConstants.Delete:
-                case (int)TorriMex.Studio.Shell.StudioMenuButtons.MsoMagicArrange:
-                case (int)TorriMex.Studio.Shell.StudioMenuButtons.MsoMagicHorizontalSpace:
-                case (int)TorriMex.Studio.Shell.StudioMenuButtons.MsoMagicVerticalSpacee:
-                case (int)TorriMex.Studio.Shell.StudioMenuButtons.MsoMagicWizardification:
+                case (int)VSConstants.VSStd97CmdID.Cut:
+                case (int)VSConstants.VSStd97CmdID.Copy:
+                case (int)VSConstants.VSStd97CmdID.Paste:
+                case (int)VSConstants.VSStd97CmdID.Delete:
+                case (int)VSConstants.VSStd97CmdID.AlignBottom:
+                case (int)VSConstants.VSStd97CmdID.AlignHorizontalCenters:
+                case (int)VSConstants.VSStd97CmdID.AlignLeft:
+                case (int)VSConstants.VSStd97CmdID.AlignRight:
+                case (int)VSConstants.VSStd97CmdID.AlignTop:
+                case (int)VSConstants.VSStd97CmdID.AlignVerticalCenters:
+                case (int)VSConstants.VSStd97CmdID.HorizSpaceMakeEqual:
+                case (int)VSConstants.VSStd97CmdID.VertSpaceMakeEqual:
                     if (base.CanExecuteExternalCommand(commandID) && !ProjectManager.Instance.IsSelectedItemsReadOnly)
                         return AreAllSelectedCompenentsFromCurrentForm();
                     return false;

@@ -127,7 +127,7 @@ namespace Studio.VSIntegration.Designer.MobilePreview
 				{
 					// Only mobile forms are previewed; any other form, or none, collapses the
 					// content.
-					if (formData != null && formData.PropList.ModelType == TorriMex.Studio.Property.ModelType.MOBILE)
+					if (formData != null && formData.IsMobileDesignForm())
 					{
 						var designerHost = GetDesignerHost();
 						//Recreate the layout to make sure no residue remains from the last time

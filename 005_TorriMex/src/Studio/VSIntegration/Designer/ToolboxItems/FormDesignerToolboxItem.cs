@@ -87,7 +87,7 @@ namespace Studio.VSIntegration.Designer.ToolboxItems
             {
                 var designerFormPeer = (DesignerFormPeer)form.DesignerComponentPeer;
                 // The table child's visual control sits two levels below the table control panel.
-                var visualTableControlPanel = designerFormPeer.FindChildControl(x => x.Isn == addedControlData.Isn).Parent.Parent as IDesignerComponent;
+                var visualTableControlPanel = ((Control)designerFormPeer.FindChildControl(x => x.Isn == addedControlData.Isn)).Parent.Parent as IDesignerComponent;
                 var designerTablePanel = ((DesignerTableControlPanel)visualTableControlPanel).DesignerComponentPeer as DesignerTablePanelPeer;
                 // For table children the layer is the column, so this scrolls that column into
                 // view.
@@ -124,7 +124,7 @@ namespace Studio.VSIntegration.Designer.ToolboxItems
 
             // On mobile forms a container is always placed directly on the form, whatever was
             // under the cursor.
-            if (formData.IsMobileDesignForm() && ModelType == ModelType.FG_Container)
+            if (formData.IsMobileDesignForm() && ModelType == ModelType.CtrlRichClientContainer)
             {
                 defaultValues["Parent"] = form;
             }
@@ -261,7 +261,7 @@ namespace Studio.VSIntegration.Designer.ToolboxItems
             // 300 and the control is 80 px wide, Left becomes 220 px converted to UOM.
             if (snapDirection.HasFlag(SnapDirection.Right)) //we want to connect to the form border on right
             {
-                if (!formData.IsMobileDesignForm() || ModelType != ModelType.FG_Container) //mobile forms don't support setting and getting left/ right anchors of forms
+                if (!formData.IsMobileDesignForm() || ModelType != ModelType.CtrlRichClientContainer) //mobile forms don't support setting and getting left/ right anchors of forms
                 {
                     long controlWidth = FormDesignerUtils.WinUomToPix(controlData.ParentForm, controlData.PropList.Width, com.torrimex.util.Axis.X, controlData.ParentForm.PropList.Uom);
                     long left = (long)FormDesignerUtils.PixToUom(locationInPixels.X - controlWidth, controlData.ParentForm.PropList.Font, controlData.ParentForm.PropList.HorizontalFactor, controlData.ParentForm.PropList.Uom, com.torrimex.util.Axis.X);
@@ -271,7 +271,7 @@ namespace Studio.VSIntegration.Designer.ToolboxItems
             // Same as the right snap: the bottom edge lands at the drop Y.
             if (snapDirection.HasFlag(SnapDirection.Bottom)) //we want to connect to the form border on bottom
             {
-                if (!formData.IsMobileDesignForm() || ModelType != ModelType.FG_Container) //mobile forms don't support setting and getting top/ bottom anchors of forms
+                if (!formData.IsMobileDesignForm() || ModelType != ModelType.CtrlRichClientContainer) //mobile forms don't support setting and getting top/ bottom anchors of forms
                 {
                     long controlHeight = FormDesignerUtils.WinUomToPix(controlData.ParentForm, controlData.PropList.Height, com.torrimex.util.Axis.Y, controlData.ParentForm.PropList.Uom);
                     long top = (long)FormDesignerUtils.PixToUom(locationInPixels.Y - controlHeight, controlData.ParentForm.PropList.Font, controlData.ParentForm.PropList.VerticalFactor, controlData.ParentForm.PropList.Uom, com.torrimex.util.Axis.Y);

@@ -164,11 +164,11 @@ namespace Studio.VSIntegration.Designer.ToolboxItems
             lock (this)
             {
                 var modelTypes = new[] {
-                ModelType.IC_Display,
-                ModelType.IC_Edit,
-                ModelType.IC_RadioButton,
-                ModelType.GuiExternalForm,
-                ModelType.WebClientExternalForm
+                ModelType.FormGui0,
+                ModelType.FormGui1,
+                ModelType.FormText,
+                ModelType.FormRichClient,
+                ModelType.FormWebClient
             };
                 IToolboxService toolboxService = null;
                 ToolboxItemCollection toolboxItems = null;

@@ -71,7 +71,7 @@ namespace TorriMex.Studio.Designer.VariablesToolbox
             var formData = (FormData)((IDesignerContainer)host.RootComponent).CurrentEditableForm.DesignerComponentPeer.PropertyListContainer;
 
             // WEB Designer
-            if (formData.InterfaceType == ModelType.Web)
+            if (formData.InterfaceType == ModelType.FormWebClient)
             {
                 // On a web form the parent counts as a table when it lies anywhere inside one; on
                 // other forms only a direct DesignerTableControl parent counts.
@@ -90,11 +90,11 @@ namespace TorriMex.Studio.Designer.VariablesToolbox
             }
 
             // ModelType is set only for the duration of the base call, because the base creation
-            // path reads it; it is reset to Undefined afterwards so a later drop never reuses the
+            // path reads it; it is reset to TypeNone afterwards so a later drop never reuses the
             // model chosen for this form and parent.
             ModelType = GetControlModelType(formData);
             var iComponents = base.CreateComponentsCore(host, defaultValues);
-            ModelType = ModelType.Undefined;
+            ModelType = ModelType.TypeNone;
             return iComponents;
         }
 
@@ -129,13 +129,13 @@ namespace TorriMex.Studio.Designer.VariablesToolbox
                 var controlWidth = FormDesignerUtils.WinUomToPix(controlDataList[0].ParentForm, controlDataList[0].PropList.Width, Axis.X, controlDataList[0].ParentForm.PropList.Uom);
                 var singleControlWidthForRightSnapping = FormDesignerUtils.PixToUom(controlWidth + containerWidth - locationInPixels.X, controlDataList[0].ParentForm.PropList.Font, controlDataList[0].ParentForm.PropList.HorizontalFactor, controlDataList[0].ParentForm.PropList.Uom, Axis.X);
                 var controlWithOffset = controlDataList[0].PropList.Left - singleControlWidthForRightSnapping;
-                controlDataList[0].PropList.Left = controlWithOffset;
+                controlDataList[0].PropList.Left = (long)controlWithOffset;
                 // Only the first two controls are offset; any further controls in the list keep
                 // the positions the form data gave them.
                 if (controlDataList.Count > 1)
                 {
                     var control2WithOffset = controlDataList[1].PropList.Left - singleControlWidthForRightSnapping;
-                    controlDataList[1].PropList.Left = control2WithOffset;
+                    controlDataList[1].PropList.Left = (long)control2WithOffset;
                 }
             }
 
@@ -145,14 +145,14 @@ namespace TorriMex.Studio.Designer.VariablesToolbox
             {
                 var containerHeight = FormDesignerUtils.WinUomToPix(controlDataList[0].ParentForm, controlDataList[0].PropList.Height, Axis.Y, controlDataList[0].ParentForm.PropList.Uom);
                 var singleControlWidthForBottomSnapping = FormDesignerUtils.PixToUom(locationInPixels.Y - containerHeight, controlDataList[0].ParentForm.PropList.Font, controlDataList[0].ParentForm.PropList.VerticalFactor, controlDataList[0].ParentForm.PropList.Uom, Axis.Y);
-                controlDataList[0].PropList.Top = singleControlWidthForBottomSnapping;
+                controlDataList[0].PropList.Top = (long)singleControlWidthForBottomSnapping;
                 if (controlDataList.Count > 1)
                 {
                     // Each control's height is converted with its own parent form, so controls of
                     // different heights each end up with their bottom on the drop line.
                     containerHeight = FormDesignerUtils.WinUomToPix(controlDataList[1].ParentForm, controlDataList[1].PropList.Height, Axis.Y, controlDataList[1].ParentForm.PropList.Uom);
                     singleControlWidthForBottomSnapping = FormDesignerUtils.PixToUom(locationInPixels.Y - containerHeight, controlDataList[1].ParentForm.PropList.Font, controlDataList[1].ParentForm.PropList.VerticalFactor, controlDataList[1].ParentForm.PropList.Uom, Axis.Y);
-                    controlDataList[1].PropList.Top = singleControlWidthForBottomSnapping;
+                    controlDataList[1].PropList.Top = (long)singleControlWidthForBottomSnapping;
                 }
             }
             #endregion
@@ -321,27 +321,27 @@ namespace TorriMex.Studio.Designer.VariablesToolbox
             {
                 switch (formData.InterfaceType)
                 {
-                    case ModelType.GUI_Internal:
-                        return ModelType.DotNet;
+                    case ModelType.FormGui0:
+                        return ModelType.CtrlGui0Dotnet;
 
-                    case ModelType.GUI_Rich_Client:
-                        return ModelType.RichClientDotNet;
+                    case ModelType.FormRichClient:
+                        return ModelType.CtrlRichClientDotnet;
                 }
             }
 
             // Inside a table the table-specific model of the field is used for each interface
-            // type; Text_GUI has no table model here and gives None.
+            // type; a text form has no table model here and gives None.
             if (isDroppingOnTable)
             {
                 switch (formData.InterfaceType)
                 {
-                    case ModelType.GUI_Internal:
+                    case ModelType.FormGui0:
                         return DisplayedVariableItem.Fld.PropList.ModelGuiIntTbl.ModelType;
-                    case ModelType.GUI_Native:
+                    case ModelType.FormGui1:
                         return DisplayedVariableItem.Fld.PropList.ModelGuiNiTbl.ModelType;
-                    case ModelType.GUI_Rich_Client:
+                    case ModelType.FormRichClient:
                         return DisplayedVariableItem.Fld.PropList.ModelRichClientTbl.ModelType;
-                    case ModelType.Web:
+                    case ModelType.FormWebClient:
                         return DisplayedVariableItem.Fld.PropList.ModelWebClientTbl.ModelType;
                     default:
                         return ModelType.TypeNone;
@@ -350,15 +350,15 @@ namespace TorriMex.Studio.Designer.VariablesToolbox
 
             switch (formData.InterfaceType)
             {
-                case ModelType.GUI_Internal:
+                case ModelType.FormGui0:
                     return DisplayedVariableItem.Fld.PropList.ModelGuiInt.ModelType;
-                case ModelType.GUI_Native:
+                case ModelType.FormGui1:
                     return DisplayedVariableItem.Fld.PropList.ModelGuiNi.ModelType;
-                case ModelType.GUI_Rich_Client:
+                case ModelType.FormRichClient:
                     return DisplayedVariableItem.Fld.PropList.ModelRichClient.ModelType;
-                case ModelType.Web:
+                case ModelType.FormWebClient:
                     return DisplayedVariableItem.Fld.PropList.ModelWebClient.ModelType;
-                case ModelType.Text_GUI:
+                case ModelType.FormText:
                     return DisplayedVariableItem.Fld.PropList.ModelTextbase.ModelType;
             }
             // Any interface type not listed gives None.
