@@ -413,10 +413,9 @@ namespace Studio.VelriRen.SignatureHelp
                             i = ReadString(userExpStr, i - 1);
                             break;
                         }
-                    // A nested ']' is skipped with ReadFunc, which looks for '(' rather than '['.
                     case ']':
                         {
-                            i = ReadFunc(userExpStr, i);
+                            i = ReadArr(userExpStr, i);
                             break;
                         }
 

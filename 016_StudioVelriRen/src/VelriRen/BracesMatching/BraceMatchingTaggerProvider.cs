@@ -153,8 +153,6 @@ namespace VelriRen.BracesMatching
         /// </summary>
         private List<int> FindApostrophs(int position)
         {
-            // The positions are offsets into the whole text, but the matching methods compare them
-            // with in-line offsets, so they only line up on the first line.
             char[] text = View.TextBuffer.CurrentSnapshot.GetText().Substring(0, position).ToCharArray();
             List<int> positions = new List<int>();
 
@@ -214,7 +212,7 @@ namespace VelriRen.BracesMatching
                         offset += 2;
                     else
                     {
-                        int index = apostrophs.Contains(offset) ? apostrophs.FindIndex(x => x == offset) : -1;
+                        int index = apostrophs.IndexOf(line.Start.Position + offset);
                         if (index > -1 && index < apostrophs.Count - 1)
                         {
                             // Jumps from a recorded apostrophe to the next one, skipping literal
@@ -297,7 +295,7 @@ namespace VelriRen.BracesMatching
                         offset -= 2;
                     else
                     {
-                        int index = apostrophs.Contains(offset) ? apostrophs.FindIndex(x => x == offset) : -1;
+                        int index = apostrophs.IndexOf(line.Start.Position + offset);
                         if (index >= 1)
                         {
                             // Jumps back from an apostrophe to the previous recorded one, over the
