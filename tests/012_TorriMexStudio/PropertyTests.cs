@@ -1,0 +1,43 @@
+using System.ComponentModel;
+using TorriMex.Studio.Property;
+using Xunit;
+
+namespace Enterprise.Tests.Studio
+{
+    public class PropertyTests
+    {
+        [Fact]
+        public void AValueSetOnAPropertyListIsReadBackWithItsExpression()
+        {
+            var list = new MagicSystemPropList(ModelType.Field);
+
+            list.Length = 12L;
+            list.SetPropertyExpression(PropType.Length, 3);
+
+            Assert.Equal(12L, list.Length);
+            Assert.Equal(3, list.GetPropertyExpression(PropType.Length));
+            Assert.False(list.CanBreakProperty(PropType.Length));
+            Assert.True(list.CanBreakProperty(PropType.Picture));
+            Assert.Equal(0, list.GetPropertyExpression(PropType.Picture));
+        }
+
+        [Fact]
+        public void ChangeEventsWaitUntilEveryDisableIsMatchedByAnEnable()
+        {
+            var list = new MagicSystemPropList(ModelType.Field);
+            int raised = 0;
+            list.PropertyChanged += (s, e) => raised++;
+
+            list.DisableEvents();
+            list.DisableEvents();
+            list.PropertyChangedCallback(new PropertyChangedEventArgs("PropertyValue"));
+            list.EnableEvents();
+            list.PropertyChangedCallback(new PropertyChangedEventArgs("PropertyValue"));
+            Assert.Equal(0, raised);
+
+            list.EnableEvents();
+            list.PropertyChangedCallback(new PropertyChangedEventArgs("PropertyValue"));
+            Assert.Equal(1, raised);
+        }
+    }
+}
