@@ -1,16 +1,11 @@
-using TorriMex.Studio.NestedStudio;
-using TorriMex.Studio.Components;
 using TorriMex.Studio.Program;
-using TorriMex.Studio.UI;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Validation;
 
 using System.Windows.Controls;
 using System.Windows;
-using TorriMex.Studio.Design;
 using TorriMex.Common;
 using TorriMex.Common.Forms;
-using TorriMex.MGNetInterop;
 
 namespace ObneLio.HybridStudio.Bridge
 {
@@ -49,6 +44,7 @@ namespace ObneLio.HybridStudio.Bridge
         ACT_USER_ACT_18=236,
         ACT_USER_ACT_19=237,
         ACT_USER_ACT_20=238,
+        ACT_USER_ACT_22=240,
         [MappedStudioCommand(StudioCommand.ViewModel)]
         ACT_FEO_MODELS=299,
         [MappedStudioCommand(StudioCommand.ViewFiles)]

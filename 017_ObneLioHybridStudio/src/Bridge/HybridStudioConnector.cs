@@ -7,36 +7,15 @@ using System.Security.Permissions;
 using System.Text;
 using System.Windows;
 using System.Windows.Threading;
-using Magic;
-using Magic.ApplicationConversion;
-using Magic.ComponentAnalysis;
-using Magic.cs.mgdata;
-using Magic.cs.util;
-using Magic.cs.xpa.DataElements;
-using Magic.cs.xpa.property;
-using Magic.cs.xpa.property.columns;
-using Magic.cs.xpa.property.enums;
-using Magic.cs.xpa.util;
-using Magic.cs.xpa.Win32;
-using Magic.cs.xpa.workers;
-using Magic.cs.xpa.xmlrpc;
-using Magic.cs.xpa.xmlrpc.interestnotice;
-using Magic.cs.xpa.xmlrpc.xmlconstants;
-using Magic.cs.xpa.xmlrpc.xmlobjects;
-using TorriMex.cs.web.manager;
-using ObneLio.HybridStudio.Constants;
 using ObneLio.HybridStudio.Navigation;
 using ObneLio.HybridStudio.IntegrationDialogs;
 using TorriMex.Studio;
-using TorriMex.Studio.APIs.User;
 using TorriMex.Studio.ApplicationProperties;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Forms.CheckerIntegration;
 using TorriMex.Studio.Helpers;
-using TorriMex.Studio.MobileSettingsForm;
 using TorriMex.Studio.Navigation;
 using TorriMex.Studio.Program;
 using TorriMex.Studio.Program.Expressions;
@@ -48,57 +27,39 @@ using TorriMex.Studio.Repositories;
 using TorriMex.Studio.Repositories.Programs;
 using TorriMex.Studio.Repositories.Tables;
 using TorriMex.Studio.Utils;
-using Microsoft.VisualStudio.ExtensibilityHosting;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
-using Magic.UNOLocator;
 using System.Collections;
 using System.Diagnostics;
 using System.Drawing;
 using System.Threading;
 using EnvDTE;
-using TorriMex.Studio.Environment.Preferences;
 using EnvDTE80;
 using System.IO;
-using TorriMex.Studio.MessagesAssociations;
 using System.Reflection;
-using TorriMex.Studio.Forms.StatusBar;
-using TorriMex.Studio.Utils.DTE;
-using TorriMex.Studio.Forms.Menu;
 using TorriMex.Common.Forms;
 using TorriMex.Common;
-using TorriMex.Studio.Integration;
 using System.Windows.Forms;
-using TorriMex.Common.Expressions.Navigations;
 using TorriMex.Common.Utils;
-using TorriMex.Studio.Program.Expressions.Presenter;
-using ObneLio.HybridStudio.FindReplace;
-using TorriMex.Studio.Explorer;
 using System.Windows.Controls;
 using com.torrimex.win32;
-using TorriMex.Studio.ProjectConversionAndValidation;
-using InteroperabilityWorker;
 using TorriMex.Studio.Program.CustomProperties;
 using TorriMex.Studio.Program.CustomValidators;
 using TorriMex.Studio.Forms.Dialog;
 using TorriMex.Studio.Forms.Dialog.Web.WebGenerationSettings;
 using TorriMex.Studio.Forms.Dialog.Web.WebCommonUtils;
-using TorriMex.Studio.Extensions;
-using TorriMex.Studio.RunAndDebugServer;
-using TorriMex.Studio.Utils.Debug;
-using TorriMex.Studio.Sui;
 using System.Xml.Linq;
 using TorriMex.Studio.Forms.Dialog.Web.GenerateWebApplication;
 using TorriMex.Studio.Program.WebClientGenerator;
-using TorriMex.Studio.Utils.Web;
 using System.Threading.Tasks;
 using com.torrimex.util;
-using TorriMex.MagicTools;
-using Task = TorriMex.Studio.Program.Task;
-using Program = TorriMex.Studio.Program.Program;
 
 namespace ObneLio.HybridStudio.Bridge
 {
+	// Inside the namespace, so that they win over the namespace ObneLio.HybridStudio.Program.
+	using Task = TorriMex.Studio.Program.Task;
+	using Program = TorriMex.Studio.Program.Program;
+
 	public class HybridStudioConnector
 	{
 		public System.Windows.Point SaveCursorPosBeforeOpenVs;
@@ -642,7 +603,7 @@ namespace ObneLio.HybridStudio.Bridge
 					// thread waits on the shared validation object until
 					// EnsurePropertyGridChangesAreCommited pulses it. The lock is taken before
 					// queuing so the pulse cannot be missed.
-					lock (PropertiesPresenters.UIService.PropertyGridIValidation)
+					lock (TorriMex.Studio.Property.PropertiesPresenters.UIService.PropertyGridIValidation)
 					{
 						Package.StudioCurrentDispatcher.BeginInvoke(
 								new Action(
@@ -661,7 +622,7 @@ namespace ObneLio.HybridStudio.Bridge
 
 		#region Integration - Callbacks
 
-		internal bool CloseTaskEditor(bool displayConfirmationBox)
+		internal bool CloseTaskEditor(bool displayConfirmationBox = false)
 		{
 			return CloseTaskEditor(displayConfirmationBox, false);
 		}
@@ -890,9 +851,9 @@ namespace ObneLio.HybridStudio.Bridge
 			}
 			// This pulse releases a thread waiting in CheckValidation. It also runs for calls made
 			// on the UI thread, where nobody is waiting and it has no effect.
-			lock (PropertiesPresenters.UIService.PropertyGridIValidation)
+			lock (TorriMex.Studio.Property.PropertiesPresenters.UIService.PropertyGridIValidation)
 			{
-				Monitor.Pulse(PropertiesPresenters.UIService.PropertyGridIValidation);
+				Monitor.Pulse(TorriMex.Studio.Property.PropertiesPresenters.UIService.PropertyGridIValidation);
 			}
 			return isCommited;
 		}
@@ -971,7 +932,7 @@ namespace ObneLio.HybridStudio.Bridge
 				CurrentVisualStudioWindowInfo.WindowOpen = WindowOpenType.WebModuleProperties;
 				MgAction action = MgAction.ACT_USER_ACT_20;
 				ProjectManager.Instance.IsReadOnly = false;
-				var result = WebCommonUtil.OpenWebModuleProperties(ProjectManager.VsMainWindow, folderIsn);
+				var result = WebCommonUtil.OpenWebModuleProperties((IntPtr)ProjectManager.VsMainWindow, folderIsn);
 				// A null dialog result counts as cancel; only an explicit true reports acceptance
 				// with action 19.
 				if (result ?? false)
@@ -998,7 +959,7 @@ namespace ObneLio.HybridStudio.Bridge
 				if (WebGenerationSettingsViewModel.ThemeInfoCollection.Count > 0)
 				{
 					ProjectManager.Instance.IsReadOnly = false;
-					result = WebCommonUtil.OpenWebGenerationSettings(ProjectManager.VsMainWindow);
+					result = WebCommonUtil.OpenWebGenerationSettings((IntPtr)ProjectManager.VsMainWindow);
 				}
 				else
 				{
@@ -1057,7 +1018,7 @@ namespace ObneLio.HybridStudio.Bridge
 					TaskPath path = GetTaskPath(taskIsn, prg);
 
 					prg.MoveToTask(path, false);
-					formData = (FormData)ProjectManager.Instance.MainComponent.GetTaskIfExists(new TaskId(programIsn, taskIsn)).DisplayForms.
+					formData = (FormData)ProjectManager.Instance.MainComponent.GetTaskIfExists(new TaskId(programIsn, taskIsn, ProjectManager.Instance.MainComponent.ComponentGlobalIsn)).DisplayForms.
 							DataElementCollection.ByIsn(formIsn);
 
 					RestoreTaskPath();
@@ -1103,7 +1064,7 @@ namespace ObneLio.HybridStudio.Bridge
 				generateViewModel.CreateRouteMap = false;
 				generateViewModel.IsCopyImages = true;
 				generateViewModel.IsCreateRoutingFromMenu = false;
-				generateViewModel.SelectedProgramType = ProgramType.AllWebClientPrograms;
+				generateViewModel.SelectedProgramType = ProgramType.All;
 
 				GenerationData generationData = new GenerationData(new List<PrepareAngularConfigFile.WebModuleItem>());
 				PrepareAngularConfigFile.BuildProcessConfigFile(generateViewModel, generationData, false, smartUXFormValidation);
@@ -1219,7 +1180,7 @@ namespace ObneLio.HybridStudio.Bridge
 			viewModel.CreateRouteMap = false;
 			viewModel.IsCopyImages = true;
 			viewModel.IsCreateRoutingFromMenu = false;
-			viewModel.SelectedProgramType = ProgramType.AllWebClientPrograms;
+			viewModel.SelectedProgramType = ProgramType.All;
 
 			selectedProgramsIsnArray = null;
 			// A count of zero switches the view model to SelectedProgram with no ISN list,
@@ -1231,13 +1192,13 @@ namespace ObneLio.HybridStudio.Bridge
 				viewModel.SelectedProgramsIsnCollection = selectedProgramsIsnArray.ToList();
 			}
 			else {
-				viewModel.SelectedProgramType = ProgramType.SelectedProgram;
+				viewModel.SelectedProgramType = ProgramType.Selected;
 			}
 
 			Package.StudioCurrentDispatcher.Invoke(new Action(() => {
 				try {
 					SmartUXFormValidation smartUXFormValidation = new SmartUXFormValidation(GenerationOperation);
-					success = RunAngularProcess.GenerateWebApplication(viewModel, smartUXFormValidation, ref webModuleItems);
+					success = RunAngularProcess.GenerateWebApplication(viewModel, smartUXFormValidation, out webModuleItems);
 
 					if (smartUXFormValidation.GenerateConfigFiles())
 					{

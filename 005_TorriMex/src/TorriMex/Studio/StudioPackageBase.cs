@@ -11,13 +11,10 @@ using TorriMex.Studio.CreateCabinet;
 using TorriMex.Studio.Designer;
 using TorriMex.Studio.Environment;
 using TorriMex.Studio.Export;
-using TorriMex.Studio.Export.Project;
 using TorriMex.Studio.Forms.Dialog.Web.WebCommonUtils;
-using NodePackage;
 using TorriMex.Studio.NodeTypes.Repository;
 using TorriMex.Studio.Project;
 using TorriMex.Studio.Properties;
-using TorriMex.Studio.TaskTree;
 using Studio.VSIntegration;
 using Studio.VSIntegration.CommandHandling;
 using Studio.VSIntegration.Designer.MobilePreview;
@@ -25,7 +22,6 @@ using Studio.VSIntegration.Designer.ModelsToolbox;
 using Studio.VSIntegration.Dialogs;
 using Studio.VSIntegration.Helpers;
 using Studio.VSIntegration.IntegrationScreens;
-using Studio.VSIntegration.Project;
 using System;
 using System.ComponentModel.Design;
 using System.Drawing.Design;
@@ -44,26 +40,17 @@ using TorriMex.Studio.Forms.Dialog.Web.WebGenerationSettings;
 using TorriMex.Studio.Helpers;
 using TorriMex.Studio.Import;
 using TorriMex.Studio.Navigation;
-using TorriMex.Studio.NodeTypes.Components.Form;
-using TorriMex.Studio.Properties.Options;
 using TorriMex.Studio.Utils;
-using TorriMex.Studio.Utils.Extensions;
 using Microsoft.Build.Exceptions;
 using Window = EnvDTE.Window;
 using Microsoft.VisualStudio.Text.UI;
 using TorriMex.Studio.Tree;
-using Studio.VSIntegration.Designer.VariablesToolbox;
 using log4net;
 using System.Reflection;
 using System.IO;
 using System.Globalization;
-using ManagedServices;
 using TorriMex.Studio.Forms;
-using NodePackage.Nodes;
 using TorriMex.Studio.Designer.VariablesToolbox;
-using TorriMex.Studio.TaskTree.WindowPane;
-using NodeTypes.VsExtract;
-using NodePackage.Nodes.Repository;
 using MsVsShell = Microsoft.VisualStudio.Shell;
 
 
@@ -119,6 +106,7 @@ namespace TorriMex.Studio
         // GetLastFocusedEditor matches frames against it.
         private int lastEditorHwnd;
         private EnvDTE.DTEEvents eventsObj;
+        private EnvDTE.WindowEvents windowEvents;
         private const string ANCESTOR_FORM_INFO_STRING = "AncestorFormInformation";
         private const string WEB_CLIENT_GENERATE_INFO_STRING = "WebClientGenerateInformation";
         VSCommandInterceptor startCommandInterceptor;
@@ -187,6 +175,70 @@ namespace TorriMex.Studio
         }
 
         #endregion Constructor
+
+        #region Initialization
+        // Visual Studio calls this once the package is sited. The engine starts first; when it
+        // does not start, the package stays without commands. Then the Studio's callbacks, then
+        // the helpers, the dialog hooks, the commands and the factories.
+        protected override void Initialize()
+        {
+            base.Initialize();
+            log.Info("Initializing the studio package.");
+            AppDomain.CurrentDomain.UnhandledException += AppDomain_UnhandledException;
+            if (!InitializeStudioDll())
+                return;
+            SetStudioCallbacks();
+
+            repositoryInfo = new Dictionary<string, RepositoryInfo>();
+            propertyGridHelper = new PackagePropertyGridHelper(this);
+            statusBarHelper = new PackageStatusBarHelper(this);
+            commandShortcutHelper = new CommandShortcutHelper(this);
+            ToolBoxHelper = new ToolBoxHelper(this);
+            AncestorFormManager = GetAncestorFormManagerObject();
+            DocumentOutline = new DocumentOutline(this);
+
+            dialogWindowCommandsHook = CreateMappedCommandsTargetHook();
+            dialogWindowCommandsHook.RegisterWith(DialogWindow.RegisterShowDialogHook);
+            quickExpressionDialogCommandsHook = CreateMappedCommandsTargetHook();
+            quickExpressionDialogCommandsHook.RegisterWith(global::Studio.VSIntegration.Expressions.QuickExpressionEditor.CodeEditorDialog.RegisterShowDialogHook);
+            readOnlyPresenterTargetHook = CreateReadOnlyPresenterTargetHook();
+            readOnlyPresenterTargetHook.RegisterWith(DialogWindow.RegisterShowDialogHook);
+            persistSizeTargetHook = CreatePersistSizeTargetHook();
+            persistSizeTargetHook.RegisterWith(DialogWindow.RegisterShowDialogHook);
+            CreatePersistSizeTargetHook().RegisterWith(global::TorriMex.Studio.Property.PropertiesViewModels.UIEditors.SecondaryPropertyListSelectionDialog.RegisterShowDialogHook);
+
+            var mcs = GetService(typeof(IMenuCommandService)) as OleMenuCommandService;
+            if (mcs != null)
+                AddCommands(mcs);
+            startCommandInterceptor = new VSCommandInterceptor(DTE, VSConstants.GUID_VSStandardCommandSet97, (int)VSConstants.VSStd97CmdID.Start);
+            startCommandInterceptor.AfterExecute += StartCommandInterceptor_AfterExecute;
+            startWithoutDebugCommandInterceptor = new VSCommandInterceptor(DTE, VSConstants.GUID_VSStandardCommandSet97, (int)VSConstants.VSStd97CmdID.StartNoDebug);
+            startWithoutDebugCommandInterceptor.AfterExecute += StartCommandInterceptor_AfterExecute;
+
+            projectFactory = new GartaniaProjectFactory(this);
+            RegisterProjectFactory(projectFactory);
+            var repositoryEditorFactory = new RepositoryEditorFactory(this);
+            editorFactories.Add(repositoryEditorFactory);
+            RegisterEditorFactory(repositoryEditorFactory);
+
+            eventsObj = DTE.Events.DTEEvents;
+            eventsObj.OnStartupComplete += DTEEvents_OnStartupComplete;
+            windowEvents = DTE.Events.get_WindowEvents(null);
+            windowEvents.WindowActivated += winEvents_WindowActivated;
+            windowEvents.WindowClosing += winEvents_WindowClosing;
+        }
+
+        // The 012 slots that every package fills: the quick expression and secondary property
+        // dialogs, the expression auditor. A derived package adds the engine's own callbacks.
+        protected virtual void SetStudioCallbacks()
+        {
+            global::TorriMex.Studio.Property.PropertyGridHelper.QuickExpressionDialogBuilder = new global::Studio.VSIntegration.Expressions.QuickExpressionEditor.QuickExpressionDialogBuilder();
+            global::TorriMex.Studio.Forms.ZoomStrategy.QuickExressionZoomStrategy.QuickExpressionDialogBuilder = new global::Studio.VSIntegration.Expressions.QuickExpressionEditor.QuickExpressionDialogBuilder();
+            global::TorriMex.Studio.Property.PropertiesViewModels.UIEditors.SecondaryPropertyListSelectionDialog.PropertiesDialogFactory = new global::Studio.VSIntegration.Dialogs.SecondaryPropertyGrid.PropertiesDialogFactory();
+            global::TorriMex.Studio.Program.Expressions.ExpressionEditorDialogBuilder.SetExpressionsAuditorFactory(new global::Studio.VSIntegration.Expressions.ExpressionsAuditorFactory());
+        }
+        #endregion Initialization
+
         // Zoom does something only while the property grid is active.
         internal void OnZoom()
         {
@@ -438,7 +490,7 @@ namespace TorriMex.Studio
         // is set once the shell's main window exists.
         protected virtual void DTEEvents_OnStartupComplete()
         {
-            ProjectManager.VsMainWindow = DTE.MainWindow.HWnd;
+            ProjectManager.VsMainWindow = (int)DTE.MainWindow.HWnd;
             ToolBoxHelper.SetToolBoxContextMenu();
         }
 
@@ -522,7 +574,7 @@ namespace TorriMex.Studio
                 EditorPaneBase editor = o as EditorPaneBase;
                 if (editor != null)
                 {
-                    lastEditorHwnd = GotFocus.HWnd;
+                    lastEditorHwnd = (int)GotFocus.HWnd;
                     System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
                     {
                         windowsFrames.TryGetValue(GotFocus, out winFrame);
@@ -543,7 +595,7 @@ namespace TorriMex.Studio
             if (windowsFrames.Count > 0)
             {
                 winFrame =
-                windowsFrames.Where(n => n.Key.HWnd == lastEditorHwnd)
+                windowsFrames.Where(n => (int)n.Key.HWnd == lastEditorHwnd)
                     .Select(n => n.Value)
                     .FirstOrDefault();
             }

@@ -1,5 +1,7 @@
 #region Using Directives
 
+using ValidationError = TorriMex.Studio.Validation.ValidationError;
+using ValidationResult = TorriMex.Studio.Validation.ValidationResult;
 using System;
 using System.Runtime.InteropServices;
 using System.ComponentModel.Design;
@@ -11,7 +13,6 @@ using Microsoft.VisualStudio.Shell;
 using WindowsFormsIntegration = System.Windows.Forms.Integration;
 using TorriMex.Common;
 using TorriMex.Studio.Forms;
-using TorriMex.Studio.Forms.ToolBar;
 using TorriMex.Studio.Navigation;
 using TorriMex.Studio.Validation;
 using TorriMex.Studio.Validation.CheckerResults;
