@@ -159,9 +159,9 @@ namespace TorriMex.Common.Controls.DataGrid
         public AutoResetFlag LockSelection { get; } = new AutoResetFlag();
 
         /// <summary>
-        /// Gets where, relative to the grid, the mouse was last pressed.
+        /// Gets or sets where, relative to the grid, the mouse was last pressed.
         /// </summary>
-        public Point LastMouseDown { get; private set; }
+        public Point LastMouseDown { get; set; }
 
         /// <summary>
         /// Gets the cell at the given row and column index (see GetCell).

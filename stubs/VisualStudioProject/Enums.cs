@@ -52,6 +52,18 @@ namespace Microsoft.VisualStudio.Project
     }
 
     /// <summary>
+    /// What a property page tells its frame through IPropertyPageSite.OnStatusChange (the OLE
+    /// PROPPAGESTATUS flags).
+    /// </summary>
+    [Flags]
+    public enum PropPageStatus
+    {
+        Dirty = 0x1,
+        Validate = 0x2,
+        Clean = 0x4
+    }
+
+    /// <summary>
     /// MSBuild item types the project file holds.
     /// </summary>
     public static class ProjectFileConstants

@@ -1,6 +1,7 @@
 // Stand-in for the Visual Studio project framework: one node of a project's tree, as the
 // shell's hierarchy window sees it.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
@@ -163,6 +164,21 @@ namespace Microsoft.VisualStudio.Project
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// Adds every node of type T below this one, depth first, to the given list.
+        /// </summary>
+        public void FindNodesOfType<T>(List<T> nodes) where T : HierarchyNode
+        {
+            for (HierarchyNode child = FirstChild; child != null; child = child.NextSibling)
+            {
+                if (child is T node)
+                {
+                    nodes.Add(node);
+                }
+                child.FindNodesOfType(nodes);
+            }
         }
 
         #endregion

@@ -1,5 +1,7 @@
 // Stand-in for the Visual Studio project framework: the factory the shell asks for projects.
 using System;
+using System.Linq;
+using System.Xml.Linq;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using IOleServiceProvider = Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
@@ -33,6 +35,19 @@ namespace Microsoft.VisualStudio.Project
                 node.SetSite((IOleServiceProvider)Site.GetService(typeof(IOleServiceProvider)));
             }
             ErrorHandler.ThrowOnFailure(node.InitializeForOuter(fileName, location, name, flags, ref projectGuid, out project, out canceled));
+        }
+
+        /// <summary>
+        /// The project type GUIDs (the flavors, outermost first) that the project file lists; a
+        /// file that lists none gives this factory's own GUID.
+        /// </summary>
+        protected string ProjectTypeGuids(string file)
+        {
+            string typeGuids = XDocument.Load(file).Descendants()
+                .Where(e => e.Name.LocalName == "ProjectTypeGuids")
+                .Select(e => e.Value.Trim())
+                .FirstOrDefault();
+            return string.IsNullOrEmpty(typeGuids) ? GetType().GUID.ToString("B") : typeGuids;
         }
 
         #region IVsProjectFactory

@@ -427,6 +427,20 @@ namespace Microsoft.VisualStudio.Project
             return false;
         }
 
+        /// <summary>
+        /// The Add Reference dialog's tab of recently used components.
+        /// </summary>
+        public static readonly Guid GUID_MruPage = new Guid("{19B97F03-9594-4c1c-BE28-25FF030113B3}");
+
+        /// <summary>
+        /// The folders whose assemblies the Add Reference dialog's .NET tab lists: the reference
+        /// assemblies of the project's target framework, separated by ';'.
+        /// </summary>
+        protected virtual object GetComponentPickerDirectories()
+        {
+            return string.Join(";", Microsoft.Build.Utilities.ToolLocationHelper.GetPathToReferenceAssemblies(TargetFrameworkMoniker));
+        }
+
         public virtual int AddProjectReference()
         {
             return VSConstants.E_NOTIMPL;

@@ -169,7 +169,7 @@ namespace TorriMex.Studio
             {
                 return new ContextMenuId
                 {
-                    ClsidActive = Guids.guidSelbeLorCmdSet,
+                    ClsidActive = Guids.guidMagicStudioCmdSet,
                     MenuId = 4448
                 };
             }

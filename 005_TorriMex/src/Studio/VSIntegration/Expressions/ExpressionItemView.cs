@@ -114,20 +114,20 @@ namespace Studio.VSIntegration.Expressions
 				else if (Expression.Task.IsMainProgram)
 				{
 					//check for handling info BC
-					if (StudioEnvironment.ShowHandlingInfo == StudioEnvironment.HandlingInfo.Beutified)
+					if (StudioEnvironment.ShowHandlingInfo == StudioEnvironment.HandlingInfo.ShowBC)
 					{
 						//set the mask to BC if handling info is radio button BC
 						mask = Expression.ExecutionFlagsBC;
 					}
 					//check whether rich client is selected
 					else if (StudioEnvironment.ShowHandlingInfo ==
-						StudioEnvironment.HandlingInfo.RichClient)
+						StudioEnvironment.HandlingInfo.ShowRC)
 					{
 						//otherwise set mask to RC
 						mask = Expression.ExecutionFlagsRC;
 					}
 					//check whether Web client is selected
-					else if (StudioEnvironment.ShowHandlingInfo == StudioEnvironment.HandlingInfo.WebClient)
+					else if (StudioEnvironment.ShowHandlingInfo == StudioEnvironment.HandlingInfo.ShowWebC)
 					{
 						//otherwise set mask to WV
 						mask = Expression.ExecutionFlagsWebC;
@@ -137,22 +137,22 @@ namespace Studio.VSIntegration.Expressions
 				if (mask != null)
 				{
 					//check if the mask has the execute enabled
-					if ((mask.Mask & ExecutionMaskFlags.Enabled) == ExecutionMaskFlags.Enabled)
+					if ((mask.Mask & ExecutionMaskFlags.Error) == ExecutionMaskFlags.Error)
 					{
 						return "E";
 					}
-					if (mask.Mask == ExecutionMaskFlags.ExecutedOnClient) //client
+					if (mask.Mask == ExecutionMaskFlags.OnClient) //client
 					{
 						//set mask for only client
 						return "C";
 					}
-					if (mask.Mask == ExecutionMaskFlags.ExecutedOnServer) //server
+					if (mask.Mask == ExecutionMaskFlags.OnServer) //server
 					{
 						//set mask for only server
 						return "S";
 					}
 					//check for both
-					if (mask.Mask == (ExecutionMaskFlags.ExecutedOnClient | ExecutionMaskFlags.ExecutedOnServer))
+					if (mask.Mask == (ExecutionMaskFlags.OnClient | ExecutionMaskFlags.OnServer))
 					{
 						//set mask for both
 						return "M";

@@ -85,7 +85,7 @@ namespace Studio.VSIntegration.Expressions
             AddPresenter("ExpressionList", modesPresenter, p => p.MinHeight = 80);
 
             var builder = new ExpressionColumnBuilder(CustomizeExpressionColumn);
-            exprListPresenter = new PickListPresenter(builder, true, initiallySelectedDisplayIndex);
+            exprListPresenter = new PickListPresenter(builder, true, initiallySelectedDisplayIndex, HelpWindowId.ExpressionPickList);
             exprListPresenter.SetEditMode(DataGridEditMode.Tabular);
             exprListPresenter.DataContext = ViewModel.ItemsView;
             exprListPresenter.DisplayToolBar = false;
@@ -135,7 +135,7 @@ namespace Studio.VSIntegration.Expressions
             var titleBinding = new Binding("CurrentItemIndex") { Source = ViewModel, Converter = new ExpandedViewTitleConverter() };
             BindingOperations.SetBinding(expandedViewPresenter, RTFPresenter.TitleProperty, titleBinding);
 
-            AddPresenter("Rtf", expandedViewPresenter, p => p.MinHeight = 60, size: 1);
+            AddPresenter("Rtf", expandedViewPresenter, p => p.MinHeight = 60, paneProportionWeight: 1);
 
             // The preview handler sees BeginEdit, CancelEdit and Pick before they run, so the
             // modification tracking is reset in time.
@@ -159,7 +159,7 @@ namespace Studio.VSIntegration.Expressions
                 {
                     if (ViewModel.ItemsView.CurrentDataItem != null)
                     {
-                        initialItemIsn = ViewModel.ItemsView.CurrentDataItem.Isn;
+                        initialItemIsn = ((Expression)ViewModel.ItemsView.CurrentDataItem).Isn;
                     }
                 });
             }
@@ -789,7 +789,7 @@ namespace Studio.VSIntegration.Expressions
 
         private CodeEditor GetCurrentItemEditor()
         {
-            return exprListPresenter.GetVisualChild<CodeEditor>(x => true);
+            return exprListPresenter.GetVisualChild<CodeEditor>(x => true, SearchOrder.FirstToLast);
         }
 
         private void LineCodeEditor_CodeTextChanged(object sender, RoutedEventArgs args)
@@ -853,7 +853,7 @@ namespace Studio.VSIntegration.Expressions
                 // its caret to the start.
                 e.Dispatcher.BeginInvoke(DispatcherPriority.Render, (Action) (() =>
                 {
-                    exprListPresenter.MoveToRow(ViewModel.WideModeItem.Data);
+                    exprListPresenter.MoveToRow(((ExpressionItemView)ViewModel.WideModeItem).Data);
                 
                     if (CommonCommands.ResumeEditCommand.CanExecute(null, null))
                     {

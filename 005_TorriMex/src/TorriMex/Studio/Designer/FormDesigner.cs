@@ -1047,7 +1047,7 @@ namespace TorriMex.Studio.Designer
 		/// </summary>
 		private void ExecuteGenerateHTML(bool generateControlsAccessorOnly)
 		{
-			WebGenerationFormValidation validateForm = new WebGenerationFormValidation(ValidateForms.PROGRAMS | ValidateForms.PROPERTIES_VALIDATION | ValidateForms.RESULT_PLACE);
+			WebGenerationFormValidation validateForm = new WebGenerationFormValidation((int)ValidateForms.GENERATION_OPERATION.METADATA_PROGRAMLIST_AND_CONFIG);
 
 			if (RunAngularProcess.GenerationInProgress)
 			{

@@ -79,7 +79,7 @@ namespace TorriMex.Studio.Navigation {
 			// Failures during the visual-tree search are logged and treated as finding no element.
 			try {
 				elem = row.GetVisualChild<DataGridCellsPresenter>() // Obtain the cells presenter
-					.GetVisualChild<FrameworkElement>(c => MatchValidationId(c, validationIdProducer, this.validationId)); // Obtain the write element in the line
+					.GetVisualChild<FrameworkElement>(c => MatchValidationId(c, validationIdProducer, this.validationId), SearchOrder.FirstToLast); // Obtain the write element in the line
 
 			} catch (Exception e) {
 				log.Error(e);
@@ -154,7 +154,7 @@ namespace TorriMex.Studio.Navigation {
 			}
 
 			Object propertyOwner = null;
-			var foundValidationId = validationIdProducer.FindValidationId(bindingExpressionBase, out propertyOwner);
+			var foundValidationId = validationIdProducer.FindValidationId(bindingExpressionBase, ref propertyOwner);
 			log.LogMessage(log4net.Core.Level.Finer, "Validation ID of element {0} bound to {1} is {2}", c, bindingExpressionBase, foundValidationId);
 
 			if (foundValidationId == null) {

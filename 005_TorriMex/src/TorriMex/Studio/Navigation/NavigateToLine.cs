@@ -29,7 +29,7 @@ namespace TorriMex.Studio.Navigation {
 			object selectedItem = null;
 			// A strategy that reports success with a null item also aborts, so the remaining steps
 			// of the path are skipped.
-			if (!lookupStrategy.SelectItem(itemsPresenter, out selectedItem) || selectedItem == null) {
+			if (!lookupStrategy.SelectItem(itemsPresenter, ref selectedItem) || selectedItem == null) {
 				throw new NavigationAbortException("Failed locating line by " + lookupStrategy + " on " + itemsPresenter);
 			}
 

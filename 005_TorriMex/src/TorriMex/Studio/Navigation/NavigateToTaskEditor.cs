@@ -59,7 +59,7 @@ namespace TorriMex.Studio.Navigation
                     {
                         // AddProgramNode takes the relative path while FindChild takes the
                         // absolute one, so both are built from the same SourceFileName.
-                        currentProject.Project.AddProgramNode(@"Source\" + (refs.ReferencedElement as TaskHeader).SourceFileName);
+                        ((GartaniaProjectNode)currentProject.Project).AddProgramNode(@"Source\" + (refs.ReferencedElement as TaskHeader).SourceFileName);
                         programNode = currentProject.Project.FindChild(absPath) as Studio.NodeTypes.ProgramNode;
                     }
                     // Set only on nodes found or created here, not on nodes already in the tree.

@@ -3,6 +3,7 @@ using TorriMex.Studio.Navigation;
 using log4net;
 using System.Collections.Generic;
 using TorriMex.Studio.Validation;
+using TorriMex.Studio.Validation.PropertiesValidation;
 using TorriMex.Studio.Property;
 using Studio.VSIntegration.Dialogs.SecondaryPropertyGrid;
 using TorriMex.Common.Forms;

@@ -205,7 +205,7 @@ namespace Studio.VSIntegration.Expressions.QuickExpressionEditor
       // move the view model to the end of the collection
       viewModel.MoveCurrentToLast();
 
-      var expression = (Expression)viewModel.CreateLine(InsertLocation.New, null);
+      var expression = (Expression)viewModel.CreateLine(InsertLocation.AfterCurrentItem, null);
       expression.ShortFormat = text;
       // ShortFormat must be set before CommitChanges stores the expression in the task.
       expressionsManager.CommitChanges(expression);

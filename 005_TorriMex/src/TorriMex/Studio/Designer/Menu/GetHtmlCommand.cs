@@ -52,7 +52,7 @@ namespace TorriMex.Studio.Designer.Menu {
 				MgMessageBox.ErrorBox(TorriMex.Studio.Properties.Resources.CanNotStartANewGenerate_s);
 				return;
 			}
-			var validateForms = new WebGenerationFormValidation(SingleGenerationType.SingleControl);
+			var validateForms = new WebGenerationFormValidation((int)ValidateForms.GENERATION_OPERATION.METADATA_UPDATE_ONLY);
 			RunAngularProcess.MetadataDir = validateForms.GetMetaDataDirectory();
 
 			ProgramsJsonGenerator programsWebJsonGenerator = new ProgramsJsonGenerator(null, validateForms);

@@ -51,7 +51,7 @@ namespace TorriMex.Studio.NodeTypes.Repository {
 				VSCOMPONENTSELECTORDATA selectorData = new VSCOMPONENTSELECTORDATA();
 				selectorData = (VSCOMPONENTSELECTORDATA)Marshal.PtrToStructure(rgpcsdComponents[i], typeof(VSCOMPONENTSELECTORDATA));
 
-				if (!SeldaNex.IsValidAssembly(selectorData.bstrFile)) {
+				if (!TorriMex.Studio.Project.ProjectManager.SeldaNex.IsValidAssembly(selectorData.bstrFile)) {
 					MessageBox.Show(TorriMex.Studio.Properties.Resources.InvalidAssemblyError_s);
 					pResult[0] = VSADDCOMPRESULT.ADDCOMPRESULT_Failure;
 					return VSConstants.S_OK;
