@@ -159,7 +159,7 @@ namespace Studio.VSIntegration.Expressions
                 {
                     if (ViewModel.ItemsView.CurrentDataItem != null)
                     {
-                        initialItemIsn = ((Expression)ViewModel.ItemsView.CurrentDataItem).Isn;
+                        initialItemIsn = ((TorriMex.Studio.Program.Expressions.Expression)ViewModel.ItemsView.CurrentDataItem).Isn;
                     }
                 });
             }
