@@ -43,7 +43,7 @@ namespace Enterprise.Tests.VSIntegration
             handler.Allowed = true;
             service.Exec(ref g, cutId, 0, IntPtr.Zero, IntPtr.Zero);
 
-            Assert.Equal(new[] { StudioCommand.Cut }, handler.Handled);
+            Assert.Equal(new List<StudioCommand> { StudioCommand.Cut }, handler.Handled);
             // the refused run is reported too; the removed mapping is not
             Assert.Equal(2, raised);
         }
