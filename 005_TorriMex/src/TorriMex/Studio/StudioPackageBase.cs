@@ -190,6 +190,15 @@ namespace TorriMex.Studio
             SetStudioCallbacks();
 
             repositoryInfo = new Dictionary<string, RepositoryInfo>();
+            AddRepositoryInfo(Resources.Models_s, typeof(global::TorriMex.Studio.Repositories.Models.ModelsRepositoryScreen), "Models.xml");
+            AddRepositoryInfo(Resources.Data_s, typeof(global::TorriMex.Studio.Repositories.Tables.DataRepositoryPresenter), "DataSources.xml");
+            AddRepositoryInfo(Resources.Programs_s, typeof(global::TorriMex.Studio.Repositories.Programs.ProgramsRepositoryScreen), "Progs.xml");
+            AddRepositoryInfo(Resources.Helps_s, typeof(global::TorriMex.Studio.Repositories.Helps.HelpsRepositoryScreen), "Helps.xml");
+            AddRepositoryInfo(Resources.Rights_s, typeof(global::TorriMex.Studio.Repositories.Rights.RightsRepositoryScreen), "Rights.xml");
+            AddRepositoryInfo(Resources.Menus_s, typeof(global::TorriMex.Studio.Repositories.Menus.MenusRepositoryScreen), "Menus.xml");
+            AddRepositoryInfo(Resources.CRR_s, typeof(global::TorriMex.Studio.Repositories.CRR.ComponentsRepositoryScreen), "Comps.xml");
+            // The data sources command opens the same node as Data_s: the node takes the first entry of its file.
+            AddRepositoryInfo(Resources.DataSources_s, typeof(global::TorriMex.Studio.Repositories.Tables.DataRepositoryPresenter), "DataSources.xml");
             propertyGridHelper = new PackagePropertyGridHelper(this);
             statusBarHelper = new PackageStatusBarHelper(this);
             commandShortcutHelper = new CommandShortcutHelper(this);
