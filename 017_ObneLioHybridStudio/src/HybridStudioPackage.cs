@@ -288,6 +288,8 @@ namespace ObneLio.HybridStudio
             return result;
         }
 
+		protected override System.Type MobilePreviewPaneType => typeof(HybridStudioMobilePreviewPane);
+
 		public override MobilePreviewPane MobilePreviewPane
 		{
 			get

@@ -300,6 +300,9 @@ namespace TorriMex.Studio.Project
             ExecutionManager = new ExecutionManager(this);
             FunctionsManager = new InternalFunctions.InternalFunctionsManager();
 
+            // The shared libraries read the Studio's strings and images through these.
+            MgResourceManager.ResourceManager = TorriMex.Studio.Properties.Resources.ResourceManager;
+            com.torrimex.support.ImageUtils.ImageLoader = new TorriMex.Studio.Utils.ImageLoader();
 
 			#endregion
 		}

@@ -260,7 +260,9 @@ namespace TorriMex.Studio
         public bool IsVariablePaneActive => IsPaneActive("50B678C2-9929-4D65-A6EF-5D6617EC1BC9");
         public bool IsModelPaneActive => IsPaneActive("C231765E-4D67-41D6-9ABD-73771F78975C");
         public bool IsDocumentOutlinePaneActive => IsPaneActive("25F7E850-FFA1-11D0-B63F-00A0C922E851");
-        public bool IsMobilePreviewPaneActive => IsPaneActive("F3E890F2-DAD9-411A-A2B4-258E24893561");
+        public bool IsMobilePreviewPaneActive => IsPaneActive(MobilePreviewPaneType.GUID.ToString().ToUpperInvariant());
+        // The tool window type that this package shows as its mobile preview.
+        protected virtual System.Type MobilePreviewPaneType => typeof(MobilePreviewPane);
         public bool IsToolboxPaneActive => IsPaneActive("B1E99781-AB81-11D0-B683-00AA00A3EE26");
         // The GUIDs are passed without braces and wrapped here. string.Equals is ordinal and
         // case-sensitive, so the casing must match the ObjectKind the shell reports.
