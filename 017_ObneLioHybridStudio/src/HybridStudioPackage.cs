@@ -440,6 +440,12 @@ namespace ObneLio.HybridStudio
             AddCommand(mcs, Guids.guidMagicStudioCmdSet, new CommandType(StudioCommand.ForceToRun));
             AddCommand(mcs, Guids.guidMagicStudioCmdSet, new CommandType(StudioCommand.ForceToRunNoLog));
             AddCommand(mcs, Guids.guidMagicStudioCmdSet, new CommandType(StudioCommand.ExportWeb));
+            AddCommand(mcs, Guids.guidMagicStudioCmdSet, new CommandType(StudioCommand.RightToLeftEnvironment));
+            AddCommand(mcs, Guids.guidMagicStudioCmdSet, new CommandType(StudioCommand.LeftToRightEnvironment));
+            AddCommand(mcs, Guids.guidMagicStudioCmdSet, new CommandType(StudioCommand.RightToLeftLanguage));
+            AddCommand(mcs, Guids.guidMagicStudioCmdSet, new CommandType(StudioCommand.LeftToRightLanguage));
+            AddCommand(mcs, Guids.guidMagicStudioCmdSet, new CommandType(StudioCommand.ProgramContext));
+            AddCommand(mcs, Guids.guidMagicStudioCmdSet, new CommandType(StudioCommand.HideEditor));
 
             CommandBars commandBars = DTE.CommandBars as CommandBars;
             // Each toggle command carries the command bar it controls in its properties.

@@ -179,12 +179,21 @@ namespace ObneLio.HybridStudio
 				AddMagicCommand(mcs, new CommandType(StudioCommand.Zoom, null));
 				AddMagicCommand(mcs, new CommandType(StudioCommand.Sort, null));
 				AddMagicCommand(mcs, new CommandType(StudioCommand.Reindex, null));
+				AddMagicCommand(mcs, new CommandType(StudioCommand.DataSource, null));
+				AddMagicCommand(mcs, new CommandType(StudioCommand.RangeLocate, null));
+				AddMagicCommand(mcs, new CommandType(StudioCommand.TaskProperties, null));
+				AddMagicCommand(mcs, new CommandType(StudioCommand.Contracts, null));
+				AddMagicCommand(mcs, new CommandType(StudioCommand.ZoomInMenu, null));
+				AddMagicCommand(mcs, new CommandType(StudioCommand.DataReload, null));
+				AddMagicCommand(mcs, new CommandType(StudioCommand.GenerateAPGOnTask, null));
+				AddMagicCommand(mcs, new CommandType(StudioCommand.ShowExpressionEvaluator, null));
 			}
 		}
 
 		/// <summary>
-		/// Zoom and Reindex are always enabled; DataReload and APG follow the current task's own
-		/// checks; everything else falls to the base.
+		/// The commands queued to the package are always enabled, and so are those whose dialog this
+		/// pane opens in its mode; DataReload and APG follow the current task's own checks;
+		/// everything else falls to the base.
 		/// </summary>
 		protected override void QueryCommandStatus(object sender, EventArgs e)
 		{
@@ -195,8 +204,22 @@ namespace ObneLio.HybridStudio
 			{
 				case StudioCommand.Zoom:
 				case StudioCommand.Reindex:
+				case StudioCommand.ZoomInMenu:
+				case StudioCommand.ShowExpressionEvaluator:
 					command.Enabled = true;
 					command.Visible = true;
+					break;
+				case StudioCommand.DataSource:
+				case StudioCommand.RangeLocate:
+				case StudioCommand.TaskProperties:
+				case StudioCommand.Sort:
+				case StudioCommand.Contracts:
+					// Contracts are queued in form-only mode, the others open their dialog in the
+					// full editor; the base decides the rest.
+					if (StudioEnvironment.EnvironmentItem.IsFullTaskEditor == (studioCommand != StudioCommand.Contracts))
+						command.Visible = command.Enabled = true;
+					else
+						base.QueryCommandStatus(sender, e);
 					break;
 				case StudioCommand.DataReload:
 					command.Visible = command.Enabled = currentTask.CanExecuteSqlCommand(currentTask, presenter);

@@ -79,6 +79,10 @@ namespace TorriMex.Common.VisualStudio.CommandHandling
             {
                 this.targetWindow = targetWindow;
                 this.commandContexts = commandContexts;
+                form = targetWindow;
+                iServiceProvider = serviceProvider;
+                iOleCommandTarget = commandTarget;
+                this.AddPreProcessMessage = AddPreProcessMessage;
 
                 regService =
                     serviceProvider.GetService(typeof (IVsRegisterPriorityCommandTarget)) as

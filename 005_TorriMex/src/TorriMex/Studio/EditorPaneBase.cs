@@ -59,6 +59,16 @@ namespace TorriMex.Studio
 			VSConstants.VSStd97CmdID.SelectAll, VSConstants.VSStd97CmdID.TabOrder,
 		};
 
+		/// <summary>
+		/// The line tools the items presenters carry out (ItemsPresenter.HandleCommand).
+		/// </summary>
+		private static readonly StudioCommand[] lineCommands =
+		{
+			StudioCommand.CreateLine, StudioCommand.DeleteLine, StudioCommand.CreateLineBefore,
+			StudioCommand.CreateHeaderLine, StudioCommand.CreateHeaderLineBefore, StudioCommand.DeleteLineRange,
+			StudioCommand.RepeatEntries, StudioCommand.MoveEntries, StudioCommand.OverwriteEntry, StudioCommand.JumpToRow,
+		};
+
 		protected StudioPackageBase package;
 		protected IUIContext uiContext;
 		protected ICommandHandler commandHandler;
@@ -106,7 +116,7 @@ namespace TorriMex.Studio
 
 		/// <summary>
 		/// Registers the standard commands the presenters carry out: the ones a Studio command stands
-		/// for and the form designer's layout commands.
+		/// for and the form designer's layout commands; then the line tools.
 		/// </summary>
 		protected virtual void SetupCommands()
 		{
@@ -116,6 +126,10 @@ namespace TorriMex.Studio
 			foreach (var vsCommand in StudioCommandToVSConstant.Values.Concat(designerCommands))
 			{
 				AddVSCommand(mcs, VSConstants.GUID_VSStandardCommandSet97, (uint)vsCommand, OnVSCommand, OnQueryVSCommand);
+			}
+			foreach (var lineCommand in lineCommands)
+			{
+				AddMagicCommand(mcs, new CommandType(lineCommand));
 			}
 		}
 
@@ -291,6 +305,22 @@ namespace TorriMex.Studio
 		{
 			if (EditorControl is ICheckerExecutor)
 				((ICheckerExecutor)EditorControl).ExecuteChecker(currentResultsNode, navigationHints, checkToEnd);
+		}
+
+		/// <summary>
+		/// Runs a checker command of the package (StudioPackageBase.HandleCommand) on this pane: a
+		/// fresh root node, the pane's navigation hint, and the results shown in the checker pane.
+		/// ExecuteCheckerToEnd checks from the current item onward.
+		/// </summary>
+		public void ExecuteChecker(StudioCommand command)
+		{
+			var navigationHints = new List<NavigationHintBase>();
+			var paneNavigation = CreatePaneNavigation();
+			if (paneNavigation != null)
+				navigationHints.Add(paneNavigation);
+			ICheckerResultNode rootNode = new CheckerTreeNode("root");
+			ExecuteChecker(rootNode, navigationHints, command == StudioCommand.ExecuteCheckerToEnd);
+			DisplayCheckerTree(rootNode);
 		}
 
 		protected void DisplayCheckerTree(ICheckerResultNode rootNode)

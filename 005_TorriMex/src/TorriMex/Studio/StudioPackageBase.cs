@@ -215,6 +215,11 @@ namespace TorriMex.Studio
             persistSizeTargetHook = CreatePersistSizeTargetHook();
             persistSizeTargetHook.RegisterWith(DialogWindow.RegisterShowDialogHook);
             CreatePersistSizeTargetHook().RegisterWith(global::TorriMex.Studio.Property.PropertiesViewModels.UIEditors.SecondaryPropertyListSelectionDialog.RegisterShowDialogHook);
+            // The properties dialog hands its keys to this hook (IPreProcessMessage) and is itself
+            // the command target of the package's binding scope (IOleCommandTarget).
+            var propertiesDialogCommandsHook = new global::TorriMex.Common.VisualStudio.CommandHandling.WinFormsCommandsRedirectingHook(this, null);
+            propertiesDialogCommandsHook.AddTranslationScope(Guids.guidRepositoryEditorFactory);
+            propertiesDialogCommandsHook.RegisterWith(global::TorriMex.Studio.Property.PropertiesViewModels.UIEditors.SecondaryPropertyListSelectionDialog.RegisterShowDialogHook);
 
             var mcs = GetService(typeof(IMenuCommandService)) as OleMenuCommandService;
             if (mcs != null)
@@ -426,7 +431,10 @@ namespace TorriMex.Studio
             defaultCommandsService.SetCommandMapping(Guids.guidMagicStudioCmdSet, (uint)StudioCommand.StudioCommand_ZoomSubform, StudioCommand.StudioCommand_ZoomSubform);
             defaultCommandsService.SetCommandMapping(Guids.guidMagicStudioCmdSet, (uint)StudioCommand.StudioCommand_ZoomModel, StudioCommand.StudioCommand_ZoomModel);
             defaultCommandsService.SetCommandMapping(Guids.guidMagicStudioCmdSet, (uint)StudioCommand.StudioCommand_ZoomRecord, StudioCommand.StudioCommand_ZoomRecord);
-            return new MappedCommandsTargetHook(this, defaultCommandsService);
+            var hook = new MappedCommandsTargetHook(this, defaultCommandsService);
+            // Keys are translated in the scope of the package's key binding table (ProvideKeyBindingTable).
+            hook.AddTranslationScope(Guids.guidRepositoryEditorFactory);
+            return hook;
         }
 
         protected virtual ReadOnlyPresenterTargetHook CreateReadOnlyPresenterTargetHook()
@@ -495,6 +503,22 @@ namespace TorriMex.Studio
             AddCommand(mcs, Guids.guidRepositoryNavigationCmdSet, new CommandType(StudioCommand.StudioCommand_Rights));
             AddCommand(mcs, Guids.guidRepositoryNavigationCmdSet, new CommandType(StudioCommand.StudioCommand_Menus));
             AddCommand(mcs, Guids.guidRepositoryNavigationCmdSet, new CommandType(StudioCommand.StudioCommand_CRR));
+
+            // Export, import, cabinet, table definition, stop and navigation dialog
+            AddCommand(mcs, new CommandType(StudioCommand.StudioCommand_Export));
+            AddCommand(mcs, new CommandType(StudioCommand.StudioCommand_Import));
+            AddCommand(mcs, new CommandType(StudioCommand.StudioCommand_CreateCabinet));
+            AddCommand(mcs, new CommandType(StudioCommand.StudioCommand_GetDefinition));
+            AddCommand(mcs, new CommandType(StudioCommand.StudioCommand_Go));
+            AddCommand(mcs, new CommandType(StudioCommand.StudioCommand_Project));
+
+            // Checker: the active editor decides the status and runs it
+            foreach (var checkerCommand in new[] { StudioCommand.ExecuteChecker, StudioCommand.ExecuteCheckerToEnd, StudioCommand.ExecuteNextChecker })
+            {
+                var menuItem = AddCommand(mcs, new CommandType(checkerCommand));
+                menuItem.BeforeQueryStatus -= QueryCommandStatus;
+                menuItem.BeforeQueryStatus += executeCheckerCommand_BeforeQueryStatus;
+            }
         }
 
         // VsMainWindow is used as the owner handle for the dialogs opened in HandleCommand, so it
@@ -884,6 +908,16 @@ namespace TorriMex.Studio
 
                 case StudioCommand.StudioCommand_Go:
                     ProjectManager.Instance.ExecutionManager.StopProgram();
+                    break;
+
+                // The same active editor that executeCheckerCommand_BeforeQueryStatus asks.
+                case StudioCommand.ExecuteChecker:
+                case StudioCommand.ExecuteCheckerToEnd:
+                case StudioCommand.ExecuteNextChecker:
+                    EditorPaneBase checkedPane;
+                    GetEditorPane(null, out checkedPane);
+                    if (checkedPane != null)
+                        checkedPane.ExecuteChecker(eventType);
                     break;
 
                 // Defaults apply outside the table view: the dialog opens with an empty database

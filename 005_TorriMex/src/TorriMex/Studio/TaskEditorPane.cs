@@ -172,6 +172,15 @@ namespace TorriMex.Studio
 				addCommand( mcs, new CommandType( StudioCommand.VsCmdIDGOTOUSETRIGGERS ) );
 				addCommand( mcs, new CommandType( StudioCommand.VsCmdIDGOTOUSEIOS ) );
                 addCommand(mcs, new CommandType(StudioCommand.VsCmdIDFIND_AND_REPLACE));
+				addCommand( mcs, new CommandType( StudioCommand.VsCmdIDEXPREDIT ) );
+				// The form designer's context menus (FormDesignerScreen.HandleCommand)
+				foreach ( var designerCommand in new[] { StudioCommand.ShowZOrder, StudioCommand.FitControlSize, StudioCommand.MoveForward,
+					StudioCommand.MoveBackward, StudioCommand.LinkParent, StudioCommand.UnlinkParent, StudioCommand.IndicateParent,
+					StudioCommand.GotoObject, StudioCommand.ReturnFromObject, StudioCommand.FitToForm,
+					StudioCommand.GenerateFormComponent, StudioCommand.GenerateControlsAccessor } )
+				{
+					addCommand( mcs, new CommandType( designerCommand ) );
+				}
             }
         }
 
@@ -282,6 +291,7 @@ namespace TorriMex.Studio
             case StudioCommand.VsCmdIDCASERECORDEDIT:
 			case StudioCommand.VsCmdIDCHOSETASK:
 			case StudioCommand.VsCmdIDDATAVIEWPICKER:
+			case StudioCommand.VsCmdIDEXPREDIT:
 			{
 				menuCmd.Visible = menuCmd.Enabled = true;
 				break;

@@ -75,6 +75,7 @@ namespace TorriMex.Studio.Tree.Checker
             OleMenuCommandService mcs = ((StudioPackageBase)Package).GetService(typeof(IMenuCommandService)) as OleMenuCommandService;
             if (null != mcs)
             {
+                addCommand(mcs, new CommandType(StudioCommand.CheckerPaneErrorsFilter, null));
                 addCommand(mcs, new CommandType(StudioCommand.CheckerFilterWarnings, null));
                 addCommand(mcs, new CommandType(StudioCommand.CheckerFilterInfos, null));
                 addCommand(mcs, new CommandType(StudioCommand.CheckerFilterSkippedCode, null));
@@ -97,10 +98,11 @@ namespace TorriMex.Studio.Tree.Checker
         protected void QueryCommandStatus(object sender, EventArgs e)
         {
             OleMenuCommand command = (OleMenuCommand)sender;
-            // Only the three filter commands are enabled here. Any other command keeps its current
+            // Only the four filter commands are enabled here. Any other command keeps its current
             // state.
             switch ((StudioCommand)command.CommandID.ID)
             {
+                case StudioCommand.CheckerPaneErrorsFilter:
                 case StudioCommand.CheckerFilterWarnings:
                 case StudioCommand.CheckerFilterInfos:
                 case StudioCommand.CheckerFilterSkippedCode:
@@ -119,6 +121,7 @@ namespace TorriMex.Studio.Tree.Checker
             MenuCommand menuCommand = (MenuCommand)sender;
             switch ((StudioCommand)menuCommand.CommandID.ID)
             {
+                case StudioCommand.CheckerPaneErrorsFilter:
                 case StudioCommand.CheckerFilterWarnings:
                 case StudioCommand.CheckerFilterInfos:
                 case StudioCommand.CheckerFilterSkippedCode:
