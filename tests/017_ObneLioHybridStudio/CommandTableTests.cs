@@ -28,7 +28,12 @@ namespace Enterprise.Tests.HybridStudio
                 StudioCommand.StudioCommand_AncestorFormGetList, StudioCommand.StudioCommand_AddClassDefinition, StudioCommand.StudioCommand_StartChecker,
                 StudioCommand.StudioCommand_StartCRF, StudioCommand.StudioCommand_DefaultWebGenerationSettings, StudioCommand.StudioCommand_WebGenerationSettings,
                 StudioCommand.StudioCommand_VerifyWebEnviroment, StudioCommand.StudioCommand_ShowRecentWebGenerationLog, StudioCommand.StudioCommand_ZoomModel,
-                StudioCommand.ForceToRun, StudioCommand.ForceToRunNoLog, StudioCommand.ExportWeb
+                StudioCommand.StudioCommand_Export, StudioCommand.StudioCommand_Import, StudioCommand.StudioCommand_CreateCabinet,
+                StudioCommand.StudioCommand_GetDefinition, StudioCommand.StudioCommand_Go, StudioCommand.StudioCommand_Project,
+                StudioCommand.ExecuteChecker, StudioCommand.ExecuteCheckerToEnd, StudioCommand.ExecuteNextChecker,
+                StudioCommand.ForceToRun, StudioCommand.ForceToRunNoLog, StudioCommand.ExportWeb,
+                StudioCommand.RightToLeftEnvironment, StudioCommand.LeftToRightEnvironment, StudioCommand.RightToLeftLanguage,
+                StudioCommand.LeftToRightLanguage, StudioCommand.ProgramContext, StudioCommand.HideEditor
             }.Select(c => Tuple.Create(StudioCmdSet, (int)c))
             .Concat(new[]
             {
@@ -41,6 +46,38 @@ namespace Enterprise.Tests.HybridStudio
             .Concat(new[] { Tuple.Create(ToolbarsCmdSet, 0xF001), Tuple.Create(ToolbarsCmdSet, 0xF002) })
             .ToArray();
 
+        // What the panes register on their own command services for the user to reach: the line tools
+        // (EditorPaneBase), the expression editor and the form designer's context menus (TaskEditorPane),
+        // the hybrid task editor's dialogs, the task tree's context menu and the checker results' filters.
+        private static readonly StudioCommand[] paneCommands =
+        {
+            StudioCommand.CreateLine, StudioCommand.DeleteLine, StudioCommand.CreateLineBefore, StudioCommand.CreateHeaderLine,
+            StudioCommand.CreateHeaderLineBefore, StudioCommand.DeleteLineRange, StudioCommand.RepeatEntries, StudioCommand.MoveEntries,
+            StudioCommand.OverwriteEntry, StudioCommand.JumpToRow, StudioCommand.VsCmdIDEXPREDIT,
+            StudioCommand.ShowZOrder, StudioCommand.FitControlSize, StudioCommand.MoveForward, StudioCommand.MoveBackward,
+            StudioCommand.LinkParent, StudioCommand.UnlinkParent, StudioCommand.IndicateParent, StudioCommand.GotoObject,
+            StudioCommand.ReturnFromObject, StudioCommand.FitToForm, StudioCommand.GenerateFormComponent, StudioCommand.GenerateControlsAccessor,
+            StudioCommand.Zoom, StudioCommand.Sort, StudioCommand.Reindex, StudioCommand.DataSource, StudioCommand.RangeLocate,
+            StudioCommand.TaskProperties, StudioCommand.Contracts, StudioCommand.ZoomInMenu, StudioCommand.DataReload,
+            StudioCommand.GenerateAPGOnTask, StudioCommand.ShowExpressionEvaluator,
+            StudioCommand.TaskEditorDoDefaultAction, StudioCommand.TaskEditorOpenProperties, StudioCommand.TaskEditorDesignerView,
+            StudioCommand.TaskEditorListingView, StudioCommand.TaskEditorOpenAsXml, StudioCommand.TaskEditorOpenAsXmlWithSchemaVersion,
+            StudioCommand.TaskEditorOpenXrefNewPane, StudioCommand.TaskEditorResetWindowLayout, StudioCommand.TaskEditorExecuteCheckerTask,
+            StudioCommand.TaskEditorClearCompilationWarnings, StudioCommand.TaskEditorChangeStatusToSpec,
+            StudioCommand.TaskEditorChangeStatusToNeedsCoding, StudioCommand.TaskEditorChangeStatusToModified,
+            StudioCommand.TaskEditorChangeStatusToTestOk, StudioCommand.TaskEditorChangeStatusToDone,
+            StudioCommand.TaskEditorChangeStatusToProduction,
+            StudioCommand.CheckerPaneErrorsFilter, StudioCommand.CheckerFilterWarnings, StudioCommand.CheckerFilterInfos,
+            StudioCommand.CheckerFilterSkippedCode
+        };
+
+        // The toolbar and context menus the code shows: CheckerResultPane, DesignerMenuService, TaskVisualTreeManager.
+        private static readonly StudioCommand[] shownMenus =
+        {
+            StudioCommand.ErrorListToolBar, StudioCommand.FormDesignerControlContextMenu, StudioCommand.FormDesignerFormContextMenu,
+            StudioCommand.TaskTreeContextMenu
+        };
+
         private static XDocument Table()
         {
             return XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HybridStudio.vsct"));
@@ -52,20 +89,63 @@ namespace Enterprise.Tests.HybridStudio
             return v.StartsWith("0x") ? Convert.ToInt32(v.Substring(2), 16) : int.Parse(v);
         }
 
+        // The (command set, number) an element's guid and id attributes name; a shell extern's id has no number here.
+        private static Tuple<Guid, int> Command(XDocument table, XElement element, string guid = "guid", string id = "id")
+        {
+            var set = table.Descendants(ns + "GuidSymbol").SingleOrDefault(g => (string)g.Attribute("name") == (string)element.Attribute(guid));
+            if (set == null)
+                return null;
+            var symbol = set.Elements(ns + "IDSymbol").Single(s => (string)s.Attribute("name") == (string)element.Attribute(id));
+            return Tuple.Create(new Guid((string)set.Attribute("value")), Value(symbol));
+        }
+
         [Fact]
         public void EveryRegisteredCommandIsAButtonOfTheTableUnderItsNumber()
         {
             var table = Table();
-            var symbols = table.Descendants(ns + "GuidSymbol").ToDictionary(g => (string)g.Attribute("name"));
-            var buttons = table.Descendants(ns + "Button").Select(b =>
-            {
-                var set = symbols[(string)b.Attribute("guid")];
-                var id = set.Elements(ns + "IDSymbol").Single(s => (string)s.Attribute("name") == (string)b.Attribute("id"));
-                return Tuple.Create(new Guid((string)set.Attribute("value")), Value(id));
-            }).ToList();
+            var buttons = table.Descendants(ns + "Button").Select(b => Command(table, b)).ToList();
 
             var missing = registered.Where(r => !buttons.Contains(Tuple.Create(new Guid(r.Item1), r.Item2))).ToList();
             Assert.Empty(missing);
+        }
+
+        [Fact]
+        public void EveryRegisteredCommandSitsInAMenuOrToolbarOfTheShellOrTheTable()
+        {
+            var table = Table();
+            var menus = table.Descendants(ns + "Menu").Select(m => Command(table, m)).ToList();
+            Assert.Empty(shownMenus.Where(m => !menus.Contains(Tuple.Create(new Guid(StudioCmdSet), (int)m))));
+
+            // A group counts when its parent is a menu of the shell (an extern, no number here) or of the table.
+            var groups = table.Descendants(ns + "Group")
+                .Where(g => { var parent = Command(table, g.Element(ns + "Parent")); return parent == null || menus.Contains(parent); })
+                .Select(g => Command(table, g)).ToList();
+            var placed = table.Descendants(ns + "Button")
+                .Where(b => b.Element(ns + "Parent") != null && groups.Contains(Command(table, b.Element(ns + "Parent"))))
+                .Select(b => Command(table, b)).ToList();
+
+            var unplaced = registered.Select(r => Tuple.Create(new Guid(r.Item1), r.Item2))
+                .Concat(paneCommands.Select(c => Tuple.Create(new Guid(StudioCmdSet), (int)c)))
+                .Where(c => !placed.Contains(c)).ToList();
+            Assert.Empty(unplaced);
+        }
+
+        [Fact]
+        public void KeyBindingsAreThoseTheCodeNamesInTheScopeTheCommandHooksTranslate()
+        {
+            var table = Table();
+            var bindings = table.Descendants(ns + "KeyBinding").Select(k => new
+            {
+                Command = Command(table, k),
+                Scope = new Guid((string)table.Descendants(ns + "GuidSymbol").Single(g => (string)g.Attribute("name") == (string)k.Attribute("editor")).Attribute("value")),
+                Keys = (string)k.Attribute("mod1") + "+" + (string)k.Attribute("key1")
+            }).ToList();
+
+            // Zoom: CommandShortcutHelper's Ctrl+J; Help: the F1 command 016 and 005's keyboard filter wait for.
+            Assert.Equal(new[] { Tuple.Create((int)StudioCommand.Zoom, "Control+J"), Tuple.Create((int)StudioCommand.Help, "+VK_F1") },
+                bindings.Select(b => Tuple.Create(b.Command.Item2, b.Keys)).ToArray());
+            Assert.All(bindings, b => Assert.Equal(new Guid(StudioCmdSet), b.Command.Item1));
+            Assert.All(bindings, b => Assert.Equal(TorriMex.Studio.Guids.guidRepositoryEditorFactory, b.Scope));
         }
 
         [Fact]

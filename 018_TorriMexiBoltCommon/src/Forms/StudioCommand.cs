@@ -128,6 +128,7 @@ namespace TorriMex.Studio.Forms
         ErrorListToolBar = 544,
         FormDesignerControlContextMenu = 4464,
         FormDesignerFormContextMenu = 4480,
+        TaskTreeContextMenu = 4448,
         CheckerPaneErrorsFilter = 8198,
         CheckerPaneWarningsFilter = 8199,
         CheckerPanInformationFilter = 8200,
