@@ -209,14 +209,19 @@ namespace ObneLio.HybridStudio
 					command.Enabled = true;
 					command.Visible = true;
 					break;
+				// Enabled where HandleCommand serves them itself: the dialogs in the full editor,
+				// Contracts queued in form-only mode; the base decides the rest.
 				case StudioCommand.DataSource:
 				case StudioCommand.RangeLocate:
 				case StudioCommand.TaskProperties:
 				case StudioCommand.Sort:
+					if (StudioEnvironment.EnvironmentItem.IsFullTaskEditor)
+						command.Visible = command.Enabled = true;
+					else
+						base.QueryCommandStatus(sender, e);
+					break;
 				case StudioCommand.Contracts:
-					// Contracts are queued in form-only mode, the others open their dialog in the
-					// full editor; the base decides the rest.
-					if (StudioEnvironment.EnvironmentItem.IsFullTaskEditor == (studioCommand != StudioCommand.Contracts))
+					if (!StudioEnvironment.EnvironmentItem.IsFullTaskEditor)
 						command.Visible = command.Enabled = true;
 					else
 						base.QueryCommandStatus(sender, e);
