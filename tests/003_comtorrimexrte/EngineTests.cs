@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -53,6 +54,38 @@ namespace Enterprise.Tests.Rte
             }
         }
 
+        /// <summary>
+        /// An operand as the core passes it: its storage letter and its bytes.
+        /// </summary>
+        private static ManagedExpVal Operand(char attr, byte[] bytes)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Math.Max(1, bytes.Length));
+            Marshal.Copy(bytes, 0, data, bytes.Length);
+            return new ManagedExpVal { attr = (sbyte)attr, len = bytes.Length, data = data };
+        }
+
+        private static ManagedExpVal Alpha(string text) { return Operand('A', Encoding.Default.GetBytes(text)); }
+        private static ManagedExpVal Number(int value) { return Operand('N', Encoding.ASCII.GetBytes(value.ToString())); }
+
+        /// <summary>
+        /// Evaluates the function as the core does and gives its result's text.
+        /// </summary>
+        private static string Evaluate(int opcode, params ManagedExpVal[] operands)
+        {
+            int size = Marshal.SizeOf(typeof(ManagedExpVal));
+            IntPtr expVals = Marshal.AllocHGlobal(size * Math.Max(1, operands.Length));
+            for (int i = 0; i < operands.Length; i++)
+                Marshal.StructureToPtr(operands[i], expVals + i * size, false);
+            IntPtr resVal = Marshal.AllocHGlobal(size);
+            Marshal.StructureToPtr(new ManagedExpVal { attr = (sbyte)(char)com.torrimex.util.StorageAttribute.NONE, len = 256, data = Marshal.AllocHGlobal(256) }, resVal, false);
+            RteExecutorEndpoint.EvaluateOpcode(TaskID, opcode, expVals, operands.Length, ref resVal);
+
+            ManagedExpVal result = (ManagedExpVal)Marshal.PtrToStructure(resVal, typeof(ManagedExpVal));
+            byte[] bytes = new byte[result.len];
+            Marshal.Copy(result.data, bytes, 0, result.len);
+            return result.attr == 'B' ? (bytes[0] != 0).ToString() : Encoding.Default.GetString(bytes);
+        }
+
         [Fact]
         public void StartOpensTheTaskFormWithItsValues()
         {
@@ -95,6 +128,51 @@ namespace Enterprise.Tests.Rte
             byte[] bytes = new byte[result.len];
             Marshal.Copy(result.data, bytes, 0, result.len);
             Assert.Equal("12", Encoding.Default.GetString(bytes));
+        }
+
+        [Fact]
+        public void ClipboardFunctionsUseTheSystemClipboard()
+        {
+            Assert.True(RteExecutorEndpoint.EvalClipWrite(TaskID, "from the core"));
+            Assert.Equal("from the core", _engine.Form.Invoke(new Func<string>(Clipboard.GetText)));
+            _engine.Form.Invoke(new Action(() => Clipboard.SetText("from elsewhere")));
+            Assert.Equal("from elsewhere", RteExecutorEndpoint.EvalClipRead());
+        }
+
+        [Fact]
+        public void ColorSetAndFontSetChangeTheirTablesEntries()
+        {
+            Assert.Equal("True", Evaluate(OpCode.OP_COLOR_SET, Number(40), Number(255), Number(0)));
+            Assert.Equal("255,0", Manager.GetColorsTable().getEntry(40));
+            Assert.Equal("False", Evaluate(OpCode.OP_COLOR_SET, Number(0), Number(255), Number(0)));
+
+            ManagedExpVal yes = Operand('B', new byte[] { 1 }), no = Operand('B', new byte[] { 0 });
+            Assert.Equal("True", Evaluate(OpCode.OP_FONT_SET, Number(12), Alpha("Arial   "), Number(9), Number(0), Number(0), yes, no, no, no));
+            Assert.Equal("Arial,9,0,0,1,0,0,0", Manager.GetFontsTable().getEntry(12));
+        }
+
+        [Fact]
+        public void DraggedDataIsReadWhereItIsDropped()
+        {
+            // the core sets the data of a drag from Customer, and an expression adds a user format
+            Type("Customer", "Smith");
+            MgControlBase customer = (MgControlBase)_engine.Form.Invoke(new Func<object>(() => _engine.Form.Controls["Customer"].Tag));
+            RteExecutorEndpoint.DragSetData(TaskID, customer.getDitIdx() + 1, 0);
+            Assert.Equal("True", Evaluate(OpCode.OP_DRAG_SET_DATA, Alpha("C-17"), Number(0), Alpha("CustomerId")));
+
+            // dropped on Price: the drop functions read its formats, data and point
+            _engine.Form.Invoke(new Action(() =>
+            {
+                Control price = _engine.Form.Controls["Price"];
+                Point screen = price.PointToScreen(new Point(5, 7));
+                typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(price, new object[] { new DragEventArgs(Manager.DragData, 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy) });
+            }));
+            Assert.Equal("Smith", Evaluate(OpCode.OP_DROP_GET_DATA, Number(1)));
+            Assert.Equal("C-17", Evaluate(OpCode.OP_DROP_GET_DATA, Number(0), Alpha("CustomerId")));
+            Assert.Equal("False", Evaluate(OpCode.OP_DROP_FORMAT, Number(3)));
+            Assert.Equal("5", Evaluate(OpCode.OP_DROP_MOUSE_X));
+            Assert.Equal("7", Evaluate(OpCode.OP_DROP_MOUSE_Y));
         }
 
         [Fact]

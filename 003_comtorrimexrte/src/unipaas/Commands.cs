@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.Threading;
 using System.Windows.Forms;
 using com.torrimex.unipaas.gui;
@@ -218,6 +219,35 @@ namespace com.torrimex.unipaas
 			});
 		}
 
+		public static string fileSaveDialogBox(string caption, string initialDir, string filter, string defaultExt, bool overwritePrompt)
+		{
+			invoke();
+			return GuiThread.Invoke(() =>
+			{
+				using (SaveFileDialog dialog = new SaveFileDialog { Title = caption, InitialDirectory = initialDir, DefaultExt = defaultExt, OverwritePrompt = overwritePrompt })
+				{
+					try
+					{
+						dialog.Filter = filter;
+					}
+					catch (ArgumentException)
+					{
+					}
+					return dialog.ShowDialog() == DialogResult.OK ? dialog.FileName : null;
+				}
+			});
+		}
+
+		public static string folderDialogBox(string description, string initialDir, bool showNewFolderButton)
+		{
+			invoke();
+			return GuiThread.Invoke(() =>
+			{
+				using (FolderBrowserDialog dialog = new FolderBrowserDialog { Description = description, SelectedPath = initialDir, ShowNewFolderButton = showNewFolderButton })
+					return dialog.ShowDialog() == DialogResult.OK ? dialog.SelectedPath : null;
+			});
+		}
+
 		/// <summary>
 		/// Sends a character to the control as if typed.
 		/// </summary>
@@ -244,16 +274,108 @@ namespace com.torrimex.unipaas
 			return GuiThread.Invoke(() => Events.OnInvokeUDP(contextID));
 		}
 
-		// Printing and native windows belong to the core's print preview, which this layer does
-		// not host.
-		public static void printPreviewStart(long contextID, IntPtr ioPtr, int copies, bool enablePDlg, GuiMgForm form) { }
-		public static void printPreviewSetCursor(IntPtr printPreviewData) { }
-		public static void printPreviewUpdate(IntPtr printPreviewData) { }
-		public static void printPreviewClose(IntPtr printPreviewData, IntPtr hWnd) { }
-		public static IntPtr printPreviewGetActiveForm() { return IntPtr.Zero; }
-		public static void printPreviewShow(IntPtr hWnd) { }
+		#region print preview
+		private static PrintPreviewDialog _printPreview;
+
+		/// <summary>
+		/// Opens the print preview of the form the print started from: its pages show the form's
+		/// window (the core's own page data stays with the core). With enablePDlg the print
+		/// dialog comes before printing.
+		/// </summary>
+		public static void printPreviewStart(long contextID, IntPtr ioPtr, int copies, bool enablePDlg, GuiMgForm form)
+		{
+			invoke();
+			GuiThread.Invoke(() =>
+			{
+				Control window = form != null ? form.MapObject as Control : null;
+				PrintDocument document = new PrintDocument { DocumentName = window != null ? window.Text : "" };
+				document.PrinterSettings.Copies = (short)Math.Max(1, copies);
+				document.BeginPrint += (s, e) => e.Cancel = enablePDlg && e.PrintAction == PrintAction.PrintToPrinter && showPrintDialog(document.PrinterSettings) != 1;
+				document.PrintPage += (s, e) =>
+				{
+					if (window != null && !window.IsDisposed)
+						using (Bitmap image = new Bitmap(window.Width, window.Height))
+						{
+							window.DrawToBitmap(image, new Rectangle(Point.Empty, window.Size));
+							e.Graphics.DrawImage(image, e.MarginBounds.Location);
+						}
+				};
+				printPreviewClose(IntPtr.Zero, IntPtr.Zero);
+				_printPreview = new PrintPreviewDialog { Document = document, Text = document.DocumentName };
+				_printPreview.FormClosed += (s, e) => PrintPreviewFocusManager.GetInstance().ShouldPrintPreviewBeFocused = false;
+				_printPreview.Show(window as Form);
+				PrintPreviewFocusManager.GetInstance().PrintPreviewFormHandle = _printPreview.Handle;
+				PrintPreviewFocusManager.GetInstance().ShouldPrintPreviewBeFocused = true;
+			}, true);
+		}
+
+		public static void printPreviewSetCursor(IntPtr printPreviewData)
+		{
+			GuiThread.Invoke(() => { if (_printPreview != null) _printPreview.Cursor = Cursors.WaitCursor; }, false);
+		}
+
+		/// <summary>
+		/// Draws the pages again.
+		/// </summary>
+		public static void printPreviewUpdate(IntPtr printPreviewData)
+		{
+			GuiThread.Invoke(() =>
+			{
+				if (_printPreview != null && !_printPreview.IsDisposed)
+				{
+					_printPreview.PrintPreviewControl.InvalidatePreview();
+					_printPreview.Cursor = Cursors.Default;
+				}
+			}, false);
+		}
+
+		public static void printPreviewClose(IntPtr printPreviewData, IntPtr hWnd)
+		{
+			GuiThread.Invoke(() =>
+			{
+				if (_printPreview != null && !_printPreview.IsDisposed)
+					_printPreview.Close();
+				_printPreview = null;
+			}, true);
+		}
+
+		public static IntPtr printPreviewGetActiveForm()
+		{
+			return GuiThread.Invoke(() => _printPreview != null && !_printPreview.IsDisposed ? _printPreview.Handle : IntPtr.Zero);
+		}
+
+		public static void printPreviewShow(IntPtr hWnd)
+		{
+			GuiThread.Invoke(() =>
+			{
+				if (_printPreview != null && !_printPreview.IsDisposed)
+				{
+					_printPreview.Show();
+					_printPreview.Activate();
+				}
+			}, false);
+		}
+
+		/// <summary>
+		/// The print dialog: 1 when the user prints, 0 when cancelled (the core's PRINTDLG stays
+		/// with the core).
+		/// </summary>
+		public static int showPrintDialog(IntPtr gpd)
+		{
+			return showPrintDialog(new PrinterSettings());
+		}
+
+		private static int showPrintDialog(PrinterSettings settings)
+		{
+			return GuiThread.Invoke(() =>
+			{
+				using (PrintDialog dialog = new PrintDialog { PrinterSettings = settings, UseEXDialog = true })
+					return dialog.ShowDialog() == DialogResult.OK ? 1 : 0;
+			});
+		}
+		#endregion
+
 		public static void CreateRichWindow(long contextID, IntPtr ctrlPtr, IntPtr prmPtr, uint style, uint dwExStyle) { }
-		public static int showPrintDialog(IntPtr gpd) { return 0; }
 		public static IntPtr CreateGuiWindow(uint exStyle, string className, string windowName, uint style, int x, int y, int width, int height, IntPtr hwndParent, IntPtr hMenu, IntPtr hInstance, IntPtr lParam) { return IntPtr.Zero; }
 		public static void DestroyGuiWindow(IntPtr hWnd) { }
 
@@ -467,6 +589,9 @@ namespace com.torrimex.unipaas
 				case MgControlType.CTRL_TYPE_CHECKBOX:
 					control = new CheckBox();
 					break;
+				case MgControlType.CTRL_TYPE_BROWSER:
+					control = new WebBrowser();
+					break;
 				default:
 					control = new Label { AutoSize = false };
 					break;
@@ -489,6 +614,10 @@ namespace com.torrimex.unipaas
 					e.IsInputKey = true;
 			};
 			control.GotFocus += (s, e) => Events.OnFocus(ctrl, 0, false);
+			// a drop keeps its data and point for the Drop functions of expressions
+			control.AllowDrop = true;
+			control.DragEnter += (s, e) => e.Effect = e.AllowedEffect & DragDropEffects.Copy;
+			control.DragDrop += (s, e) => Manager.SetDropData(e.Data, control.PointToClient(new Point(e.X, e.Y)));
 			ctrl.MapObject = control;
 			if (window != null)
 				window.Controls.Add(control);

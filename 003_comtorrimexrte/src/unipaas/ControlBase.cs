@@ -291,11 +291,11 @@ namespace com.torrimex.unipaas.management.gui
 		public bool isRadio() { return Type == MgControlType.CTRL_TYPE_RADIO; }
 		public bool isTabControl() { return Type == MgControlType.CTRL_TYPE_TAB; }
 		public bool isTableControl() { return Type == MgControlType.CTRL_TYPE_TABLE; }
-		// MgControlType names no tree, rich edit, browser or .NET control: forms here hold none
+		// MgControlType names no tree, rich edit or .NET control: forms here hold none
 		public bool isTreeControl() { return false; }
 		public bool isSubform() { return Type == MgControlType.CTRL_TYPE_SUBFORM; }
 		public bool isRichEditControl() { return false; }
-		public bool isBrowserControl() { return false; }
+		public bool isBrowserControl() { return Type == MgControlType.CTRL_TYPE_BROWSER; }
 		public bool IsDotNetControl() { return false; }
 		public bool isChoiceControl() { return isComboBox() || isListBox() || isRadio() || isTabControl(); }
 		public bool isStatic() { return Type == MgControlType.CTRL_TYPE_LABEL; }

@@ -171,6 +171,11 @@ namespace com.torrimex.unipaas.management.gui
 			return _entries.TryGetValue(number, out entry) ? entry : null;
 		}
 
+		public void setEntry(int number, string definition)
+		{
+			_entries[number] = definition;
+		}
+
 		public int Count { get { return _entries.Count; } }
 	}
 

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Windows.Forms;
 using com.torrimex.unipaas.gui;
 using com.torrimex.unipaas.management.data;
 using com.torrimex.unipaas.management.gui;
@@ -13,8 +14,8 @@ namespace com.torrimex.unipaas.management.exp
 {
 	/// <summary>
 	/// Evaluates the expression functions that need the GUI: control names, sizes and texts,
-	/// focus moves, the status bar. Functions of GUI parts this layer does not draw (browser,
-	/// drag and drop, dialogs, fonts, .NET objects) give a null result of their type.
+	/// focus moves, the status bar, the browser, drag and drop, the file dialogs, the colors and
+	/// fonts tables, .NET objects.
 	/// </summary>
 	public abstract class GuiExpressionEvaluator
 	{
@@ -278,20 +279,153 @@ namespace com.torrimex.unipaas.management.exp
 		protected void eval_op_win_help(ExpVal file, ExpVal command, ExpVal key, ExpVal resVal) { SetBool(resVal, false); }
 		protected void eval_op_PixelsToFormUnits(ExpVal value, ExpVal isX, ExpVal resVal) { SetNumber(resVal, IntOf(value)); }
 		protected void eval_op_FormUnitsToPixels(ExpVal value, ExpVal isX, ExpVal resVal) { SetNumber(resVal, IntOf(value)); }
-		protected void eval_op_ColorSet(ExpVal a, ExpVal b, ExpVal c, ExpVal resVal) { SetBool(resVal, false); }
-		protected void eval_op_FontSet(ExpVal a, ExpVal b, ExpVal c, ExpVal d, ExpVal e, ExpVal f, ExpVal g, ExpVal h, ExpVal i, ExpVal resVal) { SetBool(resVal, false); }
-		protected void eval_op_GetDropMouseX(ExpVal resVal) { SetNumber(resVal, 0); }
-		protected void eval_op_GetDropMouseY(ExpVal resVal) { SetNumber(resVal, 0); }
-		protected void eval_op_browserGetContent(ExpVal resVal, ExpVal ctrlName) { SetNull(resVal, StorageAttribute.ALPHA); }
-		protected void eval_op_browserSetContent(ExpVal resVal, ExpVal ctrlName, ExpVal text) { SetBool(resVal, false); }
-		protected void eval_op_browserExecute_DO(ExpVal resVal, ExpVal ctrlName, ExpVal method, ExpVal args, string methodType) { SetBool(resVal, false); }
-		protected void eval_op_fileopen_dlg(ExpVal resVal, ExpVal a, ExpVal b, ExpVal c, ExpVal d, ExpVal e) { SetString(resVal, string.Empty); }
-		protected void eval_op_filesave_dlg(ExpVal resVal, ExpVal a, ExpVal b, ExpVal c, ExpVal d, ExpVal e) { SetString(resVal, string.Empty); }
-		protected void eval_op_client_dir_dlg(ExpVal a, ExpVal b, ExpVal c, ExpVal resVal) { SetString(resVal, string.Empty); }
-		public static void eval_op_DragSetData(ExpVal resVal, ExpVal data, ExpVal format, ExpVal userFormat) { SetBool(resVal, false); }
-		public static void eval_op_DragSetCursor(ExpVal resVal, ExpVal fileName, ExpVal cursorType) { SetBool(resVal, false); }
-		public static void eval_op_DropFormat(ExpVal resVal, ExpVal format, ExpVal userFormat) { SetBool(resVal, false); }
-		public static void eval_op_DropGetData(ExpVal resVal, ExpVal format, ExpVal userFormat) { SetNull(resVal, StorageAttribute.ALPHA); }
+
+		/// <summary>
+		/// ColorSet(number, foreground, background): the entry of the colors table.
+		/// </summary>
+		protected void eval_op_ColorSet(ExpVal number, ExpVal fore, ExpVal back, ExpVal resVal)
+		{
+			int idx = IntOf(number);
+			if (idx > 0)
+				Manager.GetColorsTable().setEntry(idx, IntOf(fore) + "," + IntOf(back));
+			SetBool(resVal, idx > 0);
+		}
+
+		/// <summary>
+		/// FontSet(number, name, size, script, orientation, bold, italic, strike, underline): the
+		/// entry of the fonts table.
+		/// </summary>
+		protected void eval_op_FontSet(ExpVal number, ExpVal name, ExpVal size, ExpVal script, ExpVal orientation, ExpVal bold, ExpVal italic, ExpVal strike, ExpVal underline, ExpVal resVal)
+		{
+			int idx = IntOf(number);
+			if (idx > 0)
+				Manager.GetFontsTable().setEntry(idx, string.Join(",", exp_build_string(name).TrimEnd(), IntOf(size).ToString(), IntOf(script).ToString(), IntOf(orientation).ToString(),
+					bold.BoolVal ? "1" : "0", italic.BoolVal ? "1" : "0", strike.BoolVal ? "1" : "0", underline.BoolVal ? "1" : "0"));
+			SetBool(resVal, idx > 0);
+		}
+
+		protected void eval_op_GetDropMouseX(ExpVal resVal) { SetNumber(resVal, Manager.DropPoint.X); }
+		protected void eval_op_GetDropMouseY(ExpVal resVal) { SetNumber(resVal, Manager.DropPoint.Y); }
+
+		/// <summary>
+		/// The web browser a named control shows, null when it is none.
+		/// </summary>
+		private WebBrowser BrowserOf(ExpVal ctrlName)
+		{
+			MgControlBase ctrl = FindControl(ctrlName);
+			return ctrl != null ? ctrl.MapObject as WebBrowser : null;
+		}
+
+		protected void eval_op_browserGetContent(ExpVal resVal, ExpVal ctrlName)
+		{
+			WebBrowser browser = BrowserOf(ctrlName);
+			if (browser == null)
+				SetNull(resVal, StorageAttribute.ALPHA);
+			else
+				SetString(resVal, GuiThread.Invoke(() => browser.DocumentText));
+		}
+
+		protected void eval_op_browserSetContent(ExpVal resVal, ExpVal ctrlName, ExpVal text)
+		{
+			WebBrowser browser = BrowserOf(ctrlName);
+			if (browser != null)
+				GuiThread.Invoke(() => browser.DocumentText = exp_build_string(text), true);
+			SetBool(resVal, browser != null);
+		}
+
+		/// <summary>
+		/// Runs a script function of the page the browser shows, with the comma separated arguments.
+		/// </summary>
+		protected void eval_op_browserExecute_DO(ExpVal resVal, ExpVal ctrlName, ExpVal method, ExpVal args, string methodType)
+		{
+			WebBrowser browser = BrowserOf(ctrlName);
+			object result = null;
+			if (browser != null)
+				result = GuiThread.Invoke(() => browser.Document != null
+					? browser.Document.InvokeScript(exp_build_string(method).TrimEnd(), exp_build_string(args).Split(','))
+					: null);
+			SetBool(resVal, result != null);
+		}
+
+		/// <summary>
+		/// ClientFileOpenDlg(caption, folder, filter, must exist, several): the chosen file(s), ""
+		/// when cancelled.
+		/// </summary>
+		protected void eval_op_fileopen_dlg(ExpVal resVal, ExpVal caption, ExpVal dir, ExpVal filter, ExpVal checkExist, ExpVal multiSelect)
+		{
+			SetString(resVal, Commands.fileOpenDialogBox(exp_build_string(caption), Translate(exp_build_string(dir).TrimEnd()), "",
+				exp_build_string(filter), checkExist.BoolVal, multiSelect.BoolVal));
+		}
+
+		/// <summary>
+		/// ClientFileSaveDlg(caption, folder, filter, default extension, confirm overwrite).
+		/// </summary>
+		protected void eval_op_filesave_dlg(ExpVal resVal, ExpVal caption, ExpVal dir, ExpVal filter, ExpVal defaultExt, ExpVal overwritePrompt)
+		{
+			SetString(resVal, Commands.fileSaveDialogBox(exp_build_string(caption), Translate(exp_build_string(dir).TrimEnd()),
+				exp_build_string(filter), exp_build_string(defaultExt).TrimEnd(), overwritePrompt.BoolVal));
+		}
+
+		/// <summary>
+		/// ClientDirDlg(description, folder, new folder button).
+		/// </summary>
+		protected void eval_op_client_dir_dlg(ExpVal description, ExpVal dir, ExpVal showNewFolder, ExpVal resVal)
+		{
+			SetString(resVal, Commands.folderDialogBox(exp_build_string(description), Translate(exp_build_string(dir).TrimEnd()), showNewFolder.BoolVal));
+		}
+
+		/// <summary>
+		/// The data formats of DragSetData() and the Drop functions by number (1 text, 2 OEM text,
+		/// 3 RTF, 4 HTML, 5 hyperlink, 6 file list); another number takes the user format's name.
+		/// </summary>
+		private static readonly string[] DropFormats = { DataFormats.Text, DataFormats.OemText, DataFormats.Rtf, DataFormats.Html, "UniformResourceLocator", DataFormats.FileDrop };
+
+		private static string DataFormatOf(ExpVal format, ExpVal userFormat)
+		{
+			int number = IntOf(format);
+			if (number >= 1 && number <= DropFormats.Length)
+				return DropFormats[number - 1];
+			string name = userFormat != null ? (userFormat.StrVal ?? string.Empty).TrimEnd() : string.Empty;
+			return name.Length > 0 ? name : null;
+		}
+
+		public static void eval_op_DragSetData(ExpVal resVal, ExpVal data, ExpVal format, ExpVal userFormat)
+		{
+			string dataFormat = DataFormatOf(format, userFormat);
+			if (dataFormat == DataFormats.FileDrop)
+				Manager.DragData.SetData(dataFormat, (data.StrVal ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+			else if (dataFormat != null)
+				Manager.DragData.SetData(dataFormat, data.IsNull ? string.Empty : data.StrVal ?? data.ToMgVal());
+			SetBool(resVal, dataFormat != null);
+		}
+
+		/// <summary>
+		/// DragSetCursor(file, kind): the cursor file shown while dragging.
+		/// </summary>
+		public static void eval_op_DragSetCursor(ExpVal resVal, ExpVal fileName, ExpVal cursorType)
+		{
+			string file = (fileName.StrVal ?? string.Empty).TrimEnd();
+			bool set = System.IO.File.Exists(file);
+			if (set)
+				Manager.DragData.SetData("DragCursor", file);
+			SetBool(resVal, set);
+		}
+
+		public static void eval_op_DropFormat(ExpVal resVal, ExpVal format, ExpVal userFormat)
+		{
+			string dataFormat = DataFormatOf(format, userFormat);
+			SetBool(resVal, dataFormat != null && Manager.DropData != null && Manager.DropData.GetDataPresent(dataFormat));
+		}
+
+		public static void eval_op_DropGetData(ExpVal resVal, ExpVal format, ExpVal userFormat)
+		{
+			string dataFormat = DataFormatOf(format, userFormat);
+			object data = dataFormat != null && Manager.DropData != null ? Manager.DropData.GetData(dataFormat) : null;
+			if (data == null)
+				SetNull(resVal, StorageAttribute.ALPHA);
+			else
+				SetString(resVal, data is string[] ? string.Join(",", (string[])data) : data.ToString());
+		}
 		#endregion
 
 		#region .NET

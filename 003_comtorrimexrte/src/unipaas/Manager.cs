@@ -32,7 +32,9 @@ namespace com.torrimex.unipaas
 		public static TextMaskEditor TextMaskEditor { get; private set; } = new TextMaskEditor();
 		private static readonly FontsTable _fontsTable = new FontsTable();
 		private static readonly ColorsTable _colorsTable = new ColorsTable();
-		private static string _clipboardData;
+		private static DataObject _dragData;
+		private static IDataObject _dropData;
+		private static System.Drawing.Point _dropPoint;
 
 		/// <summary>
 		/// Creates the hidden main window of the GUI thread; commands queued from the worker thread
@@ -163,31 +165,87 @@ namespace com.torrimex.unipaas
 				form.UpdateStatusBar(0, "", false);
 		}
 
+		/// <summary>
+		/// The text on the system clipboard, null when it holds none.
+		/// </summary>
 		public static string ClipboardRead()
 		{
-			return _clipboardData;
+			return GuiThread.Invoke(() => Clipboard.ContainsText() ? Clipboard.GetText() : null);
 		}
 
 		public static void ClipboardWrite(MgControlBase ctrl, string data)
 		{
-			_clipboardData = data;
+			GuiThread.Invoke(() =>
+			{
+				if (string.IsNullOrEmpty(data))
+					Clipboard.Clear();
+				else
+					Clipboard.SetText(data);
+			}, true);
 		}
 
 		public static void StoreLastOrphanFormInFrame(MgFormBase form, bool store)
 		{
 		}
 
+		/// <summary>
+		/// Opens the help file (a keyword's entry when one is given).
+		/// </summary>
 		public static void ShowWindowHelp(string filePath, HelpCommand helpCmd, string helpKey)
 		{
 			Log.InfoFormat("help requested: {0} {1} {2}", filePath, helpCmd, helpKey);
+			GuiThread.Invoke(() =>
+			{
+				if (string.IsNullOrEmpty(helpKey))
+					Help.ShowHelp(null, filePath);
+				else
+					Help.ShowHelp(null, filePath, HelpNavigator.KeywordIndex, helpKey);
+			}, false);
 		}
 
+		#region drag and drop
+		/// <summary>
+		/// The data of the drag that starts on the control: its shown text, to which DragSetData()
+		/// of expressions adds other formats.
+		/// </summary>
 		public static void DragSetData(MgControlBase ctrl, int line)
 		{
+			_dragData = new DataObject();
+			string text = GetCtrlVal(ctrl);
+			if (!string.IsNullOrEmpty(text))
+				_dragData.SetText(text);
 		}
 
+		/// <summary>
+		/// Starts dragging the data set for the control.
+		/// </summary>
 		public static void BeginDrag(MgControlBase ctrl, MgFormBase form, int line)
 		{
+			DataObject data = _dragData ?? new DataObject();
+			GuiThread.Invoke(() =>
+			{
+				Control control = ctrl.MapObject as Control;
+				if (control != null)
+					control.DoDragDrop(data, DragDropEffects.Copy | DragDropEffects.Move);
+			}, false);
 		}
+
+		internal static DataObject DragData
+		{
+			get { return _dragData ?? (_dragData = new DataObject()); }
+		}
+
+		/// <summary>
+		/// The data and the point (in the control's pixels) of the last drop on a control.
+		/// </summary>
+		internal static void SetDropData(IDataObject data, System.Drawing.Point point)
+		{
+			_dropData = data;
+			_dropPoint = point;
+		}
+
+		internal static IDataObject DropData { get { return _dropData; } }
+		internal static System.Drawing.Point DropPoint { get { return _dropPoint; } }
+		#endregion
 	}
 }
