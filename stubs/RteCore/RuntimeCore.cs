@@ -26,6 +26,8 @@ namespace com.torrimex.rte.core
 		private readonly BlockingCollection<Action> _events = new BlockingCollection<Action>();
 		private readonly List<CoreField> _fields = new List<CoreField>();
 		private readonly List<CoreControl> _controls = new List<CoreControl>();
+		private List<XElement> _rows;
+		private XElement _print;
 		private XElement _form;
 		private int _taskId;
 		private int _current = -1;
@@ -86,6 +88,8 @@ namespace com.torrimex.rte.core
 				field.Value = field.Default ?? (field.Attr == 'N' ? "0" : "");
 				_fields.Add(field);
 			}
+			_rows = task.Elements("row").ToList();
+			_print = task.Element("print");
 			_form = task.Element("form");
 			foreach (XElement c in _form.Elements("control"))
 			{
@@ -115,7 +119,8 @@ namespace com.torrimex.rte.core
 			{
 				xml.Append("<control");
 				foreach (XAttribute a in c.Element.Attributes())
-					xml.AppendFormat(" {0}=\"{1}\"", a.Name.LocalName, a.Name == "field" ? c.FieldIdx.ToString() : Escape(a.Value));
+					xml.AppendFormat(" {0}=\"{1}\"", a.Name.LocalName, a.Name == "field" ? c.FieldIdx.ToString()
+						: a.Name == "parent" ? _controls.FindIndex(p => (string)p.Element.Attribute("name") == a.Value).ToString() : Escape(a.Value));
 				xml.Append("/>");
 			}
 			xml.Append("</form></task></xml>");
@@ -140,6 +145,12 @@ namespace com.torrimex.rte.core
 			RteExecutorEndpoint.TaskPrefixWasExecuted(_taskId);
 			RteExecutorEndpoint.OpenForm(_taskId, 0, 0);
 			RefreshControls();
+			ShowRows();
+			if (_print != null)
+			{
+				RteExecutorEndpoint.PrintPreviewStart(ContextID, IntPtr.Zero, (int?)_print.Attribute("copies") ?? 1, true, (uint)_taskId);
+				RteExecutorEndpoint.PrintPreviewUpdate(IntPtr.Zero);
+			}
 			Park(NextParkable(-1, 1));
 
 			while (!_closed)
@@ -221,6 +232,24 @@ namespace com.torrimex.rte.core
 			_current = idx;
 			if (idx >= 0)
 				RteExecutorEndpoint.SetFocus(_taskId, idx + 1, 0, 0, true);
+		}
+
+		/// <summary>
+		/// The task's rows (one "row" element each, a field's value in the attribute of its name),
+		/// shown one by one in the table.
+		/// </summary>
+		private void ShowRows()
+		{
+			if (_rows.Count == 0)
+				return;
+			RteExecutorEndpoint.SetNumberOfRowsInTable(_taskId, _rows.Count);
+			for (int i = 0; i < _rows.Count; i++)
+			{
+				foreach (CoreField field in _fields)
+					field.Value = (string)_rows[i].Attribute(field.Name) ?? field.Default ?? "";
+				Recompute();
+				RteExecutorEndpoint.DisplayRow(_taskId, i, false, "");
+			}
 		}
 
 		private void RefreshControls()

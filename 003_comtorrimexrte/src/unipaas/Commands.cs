@@ -387,9 +387,62 @@ namespace com.torrimex.unipaas
 	}
 
 	/// <summary>
+	/// A table over 021's table control: a column of the task is a column under the header, and
+	/// the texts of the controls in the columns are drawn row by row below it.
+	/// </summary>
+	internal class TableView : com.torrimex.controls.TableControl
+	{
+		internal readonly List<List<string>> Rows = new List<List<string>>();
+
+		/// <summary>
+		/// Where a control in a column shows its values: the table and the column's index.
+		/// </summary>
+		internal class Cell
+		{
+			internal TableView Table;
+			internal int Column;
+		}
+
+		internal void SetText(int row, int column, string text)
+		{
+			while (Rows.Count <= row)
+				Rows.Add(new List<string>());
+			while (Rows[row].Count <= column)
+				Rows[row].Add(string.Empty);
+			Rows[row][column] = text;
+			Invalidate();
+		}
+
+		internal void SetRowCount(int count)
+		{
+			while (Rows.Count > count)
+				Rows.RemoveAt(Rows.Count - 1);
+			while (Rows.Count < count)
+				Rows.Add(new List<string>());
+			Invalidate();
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			for (int column = 0; column < Columns.Count; column++)
+			{
+				Rectangle cells = GetColumnRectangle(column, false);
+				for (int row = 0; row < Rows.Count && column < Rows[row].Count; row++)
+				{
+					Rectangle cell = new Rectangle(cells.Left + 2, cells.Top + row * RowHeight, cells.Width - 4, RowHeight);
+					if (cell.Top < cells.Bottom)
+						TextRenderer.DrawText(e.Graphics, Rows[row][column], Font, cell, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+				}
+			}
+		}
+	}
+
+	/// <summary>
 	/// Runs GUI commands on the GUI thread over WinForms windows and controls; the form or control
-	/// object keeps its window in MapObject. Commands for features this layer does not draw
-	/// (tables, menus, trees) are accepted and change nothing.
+	/// object keeps its window in MapObject (a table's column its TableColumn, a control in a
+	/// column its cell). Commands for features this layer does not draw (menus, trees) are
+	/// accepted and change nothing.
 	/// </summary>
 	internal static class GuiCommandExecutor
 	{
@@ -446,6 +499,47 @@ namespace com.torrimex.unipaas
 				case CommandType.SET_FORM_TITLE:
 					if (control != null)
 						control.Text = (string)args[2];
+					else if (obj is GuiMgControl && ((GuiMgControl)obj).MapObject is TableView.Cell)
+					{
+						TableView.Cell cell = (TableView.Cell)((GuiMgControl)obj).MapObject;
+						cell.Table.SetText((int)args[1], cell.Column, (string)args[2]);
+					}
+					break;
+
+				case CommandType.ADD_TABLE_ROWS:
+					if (control is TableView)
+					{
+						TableView table = (TableView)control;
+						for (int i = 0; i < (int)args[3]; i++)
+							table.Rows.Insert(Math.Min((int)args[2], table.Rows.Count), new List<string>());
+						table.Invalidate();
+					}
+					break;
+
+				case CommandType.REMOVE_TABLE_ROWS:
+					if (control is TableView)
+					{
+						TableView table = (TableView)control;
+						for (int i = 0; i < (int)args[3] && (int)args[2] < table.Rows.Count; i++)
+							table.Rows.RemoveAt((int)args[2]);
+						table.Invalidate();
+					}
+					break;
+
+				case CommandType.VIRTUAL_TABLE_ITEM_COUNT:
+					if (control is TableView)
+						((TableView)control).SetRowCount((int)args[2]);
+					break;
+
+				case CommandType.SET_VISIBLE_ROW:
+					if (control is TableView && (int)args[1] >= ((TableView)control).Rows.Count)
+						((TableView)control).SetRowCount((int)args[1] + 1);
+					break;
+
+				case CommandType.SEL_CHANGE:
+				case CommandType.TABLE_REFRESH:
+					if (control != null)
+						control.Invalidate();
 					break;
 
 				case CommandType.MOVE_FORM:
@@ -572,10 +666,28 @@ namespace com.torrimex.unipaas
 			return status;
 		}
 
+		/// <summary>
+		/// The table a column, or a control in a column, belongs to.
+		/// </summary>
+		private static TableView ParentTableOf(GuiMgControl ctrl)
+		{
+			MgControlBase parent = ((MgControlBase)ctrl).getParent() as MgControlBase;
+			while (parent != null && !parent.isTableControl())
+				parent = parent.getParent() as MgControlBase;
+			return parent != null ? parent.MapObject as TableView : null;
+		}
+
 		private static void ConstructControl(GuiMgForm form, GuiMgControl ctrl)
 		{
 			Control window = form.MapObject as Control;
 			Control control;
+			TableView table = ParentTableOf(ctrl);
+			if (((MgControlBase)ctrl).IsRepeatable && table != null)
+			{
+				object column = ((MgControlBase)((MgControlBase)ctrl).getParent()).MapObject;
+				ctrl.MapObject = new TableView.Cell { Table = table, Column = Math.Max(0, table.Columns.IndexOf(column as com.torrimex.controls.TableColumn)) };
+				return;
+			}
 			switch (ctrl.Type)
 			{
 				case MgControlType.CTRL_TYPE_EDIT:
@@ -592,6 +704,15 @@ namespace com.torrimex.unipaas
 				case MgControlType.CTRL_TYPE_BROWSER:
 					control = new WebBrowser();
 					break;
+				case MgControlType.CTRL_TYPE_TABLE:
+					control = new TableView { BorderStyle = BorderStyle.FixedSingle };
+					break;
+				case MgControlType.CTRL_TYPE_COLUMN:
+					com.torrimex.controls.TableColumn tableColumn = new com.torrimex.controls.TableColumn { Text = ((MgControlBase)ctrl).Text, Width = ((MgControlBase)ctrl).Width };
+					if (table != null)
+						table.Columns.Add(tableColumn);
+					ctrl.MapObject = tableColumn;
+					return;
 				default:
 					control = new Label { AutoSize = false };
 					break;

@@ -85,8 +85,13 @@ namespace com.torrimex.unipaas.management.gui
 					case "field": setField(attr.Value); break;
 					case "picture": _picture = attr.Value; break;
 					case "modifiable": setProp((int)PropInterface.PROP_TYPE_MODIFIABLE, attr.Value == "N" ? "0" : "1"); break;
+					case "parent": _parentControlIdx = Int32.Parse(attr.Value); break;
 				}
 			}
+			// a control in a table's column shows a value on each row
+			MgControlBase parent = getParent() as MgControlBase;
+			IsRepeatable = parent != null && Type != MgControlType.CTRL_TYPE_COLUMN
+				&& (parent.isTableControl() || parent.Type == MgControlType.CTRL_TYPE_COLUMN);
 		}
 
 		/// <summary>

@@ -94,6 +94,8 @@ namespace com.torrimex.unipaas.management.gui
 					CtrlTab.addControl(ctrl);
 					if (ctrl.isTableControl())
 						_tableMgControl = ctrl;
+					if (ctrl.IsRepeatable)
+						(TableChildren ?? (TableChildren = new List<MgControlBase>())).Add(ctrl);
 				}
 				else
 					parser.setCurrIndex2EndOfTag();
@@ -175,9 +177,16 @@ namespace com.torrimex.unipaas.management.gui
 			}
 		}
 
+		/// <summary>
+		/// Shows the values of the row: the table's controls show them on that line.
+		/// </summary>
 		protected void refreshRow(int rowIdx, bool repeatableOnly)
 		{
+			int displayLine = DisplayLine;
+			DisplayLine = rowIdx;
+			checkAndCreateRow(rowIdx);
 			refreshControls(repeatableOnly);
+			DisplayLine = displayLine;
 		}
 		#endregion
 
