@@ -72,6 +72,29 @@ namespace Enterprise.Tests.Rte
         /// </summary>
         private static string Evaluate(int opcode, params ManagedExpVal[] operands)
         {
+            ManagedExpVal result = Call(opcode, operands);
+            byte[] bytes = new byte[result.len];
+            Marshal.Copy(result.data, bytes, 0, result.len);
+            return result.attr == 'B' ? (bytes[0] != 0).ToString() : Encoding.Default.GetString(bytes);
+        }
+
+        /// <summary>
+        /// Evaluates a .NET function as the core does: its result is a key to the value.
+        /// </summary>
+        private static int EvaluateDotNet(int opcode, params ManagedExpVal[] operands)
+        {
+            return Marshal.ReadInt32(Call(opcode, operands).data);
+        }
+
+        private static object DotNetValue(int key)
+        {
+            return com.torrimex.rte.dotnet.DNMemberInfoCollection.getInstance().get(key)?.value;
+        }
+
+        private static ManagedExpVal DotNet(int key) { return Operand('E', BitConverter.GetBytes(key)); }
+
+        private static ManagedExpVal Call(int opcode, ManagedExpVal[] operands)
+        {
             int size = Marshal.SizeOf(typeof(ManagedExpVal));
             IntPtr expVals = Marshal.AllocHGlobal(size * Math.Max(1, operands.Length));
             for (int i = 0; i < operands.Length; i++)
@@ -79,11 +102,7 @@ namespace Enterprise.Tests.Rte
             IntPtr resVal = Marshal.AllocHGlobal(size);
             Marshal.StructureToPtr(new ManagedExpVal { attr = (sbyte)(char)com.torrimex.util.StorageAttribute.NONE, len = 256, data = Marshal.AllocHGlobal(256) }, resVal, false);
             RteExecutorEndpoint.EvaluateOpcode(TaskID, opcode, expVals, operands.Length, ref resVal);
-
-            ManagedExpVal result = (ManagedExpVal)Marshal.PtrToStructure(resVal, typeof(ManagedExpVal));
-            byte[] bytes = new byte[result.len];
-            Marshal.Copy(result.data, bytes, 0, result.len);
-            return result.attr == 'B' ? (bytes[0] != 0).ToString() : Encoding.Default.GetString(bytes);
+            return (ManagedExpVal)Marshal.PtrToStructure(resVal, typeof(ManagedExpVal));
         }
 
         [Fact]
@@ -173,6 +192,23 @@ namespace Enterprise.Tests.Rte
             Assert.Equal("False", Evaluate(OpCode.OP_DROP_FORMAT, Number(3)));
             Assert.Equal("5", Evaluate(OpCode.OP_DROP_MOUSE_X));
             Assert.Equal("7", Evaluate(OpCode.OP_DROP_MOUSE_Y));
+        }
+
+        [Fact]
+        public void DotNetFunctionsReachTheLoadedAssemblies()
+        {
+            int builder = EvaluateDotNet(OpCode.OP_DNCTOR, Number(0), Alpha("System.Text.StringBuilder"), Alpha("ab"));
+            EvaluateDotNet(OpCode.OP_DNMETHOD, DotNet(builder), Alpha("Append"), Alpha("cd"));
+            Assert.Equal("abcd", DotNetValue(builder).ToString());
+            Assert.Equal(4, DotNetValue(EvaluateDotNet(OpCode.OP_DNMEMBER, DotNet(builder), Alpha("Length"), Number(0))));
+            Assert.Equal(System.IO.Path.Combine("a", "b"), DotNetValue(EvaluateDotNet(OpCode.OP_DN_STATIC_METHOD, Number(0), Alpha("System.IO.Path"), Alpha("Combine"), Alpha("a"), Alpha("b"))));
+            Assert.Equal(DayOfWeek.Friday, DotNetValue(EvaluateDotNet(OpCode.OP_DN_ENUM, Alpha("System.DayOfWeek"), Alpha("friday"))));
+            Assert.Equal("False", Evaluate(OpCode.OP_DN_EXCEPTION_OCCURED));
+
+            // a failing call leaves a null result and its exception for DNException()
+            Assert.Null(DotNetValue(EvaluateDotNet(OpCode.OP_DN_STATIC_METHOD, Number(0), Alpha("System.IO.File"), Alpha("ReadAllText"), Alpha("/no/such/file"))));
+            Assert.Equal("True", Evaluate(OpCode.OP_DN_EXCEPTION_OCCURED));
+            Assert.IsAssignableFrom<System.IO.IOException>(DotNetValue(EvaluateDotNet(OpCode.OP_DN_EXCEPTION)));
         }
 
         [Fact]

@@ -35,12 +35,13 @@ namespace com.torrimex.unipaas.dotnet
 	}
 
 	/// <summary>
-	/// A value handed across to the core, with the member it came from.
+	/// A value handed across to the core, with the member it came from and that member's object.
 	/// </summary>
 	public class DNMemberInfo
 	{
 		public object value;
 		public MemberInfo memberInfo;
+		public object parent;
 
 		public DNMemberInfo(object value)
 		{

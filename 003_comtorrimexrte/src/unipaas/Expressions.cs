@@ -3,11 +3,13 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using System.Windows.Forms;
 using com.torrimex.unipaas.gui;
 using com.torrimex.unipaas.management.data;
 using com.torrimex.unipaas.management.gui;
 using com.torrimex.unipaas.management.tasks;
+using com.torrimex.unipaas.util;
 using com.torrimex.util;
 
 namespace com.torrimex.unipaas.management.exp
@@ -429,23 +431,268 @@ namespace com.torrimex.unipaas.management.exp
 		#endregion
 
 		#region .NET
-		protected void eval_op_dn_member(ExpVal resVal, ExpVal a, ExpVal b, ExpVal c) { SetNull(resVal, StorageAttribute.DOTNET); }
-		protected void eval_op_dn_static_member(ExpVal resVal, ExpVal a, ExpVal b, ExpVal c) { SetNull(resVal, StorageAttribute.DOTNET); }
-		protected void eval_op_dn_method(ExpVal resVal, ExpVal[] args) { SetNull(resVal, StorageAttribute.DOTNET); }
-		protected void eval_op_dn_static_method(ExpVal resVal, ExpVal[] args) { SetNull(resVal, StorageAttribute.DOTNET); }
-		protected void eval_op_dn_ctor(ExpVal resVal, ExpVal[] args) { SetNull(resVal, StorageAttribute.DOTNET); }
-		protected void eval_op_dn_array_ctor(ExpVal resVal, ExpVal[] args) { SetNull(resVal, StorageAttribute.DOTNET); }
-		protected void eval_op_dn_array_element(ExpVal resVal, ExpVal[] args) { SetNull(resVal, StorageAttribute.DOTNET); }
-		protected void eval_op_dn_indexer(ExpVal resVal, ExpVal[] args) { SetNull(resVal, StorageAttribute.DOTNET); }
-		protected void eval_op_dn_prop_get(ExpVal resVal, ExpVal a, ExpVal b, ExpVal c) { SetNull(resVal, StorageAttribute.DOTNET); }
-		protected void eval_op_dn_static_prop_get(ExpVal resVal, ExpVal a, ExpVal b, ExpVal c) { SetNull(resVal, StorageAttribute.DOTNET); }
-		protected void eval_op_dn_enum(ExpVal resVal, ExpVal a, ExpVal b) { SetNull(resVal, StorageAttribute.DOTNET); }
-		protected void eval_op_dn_cast(ExpVal resVal, ExpVal a, ExpVal b) { SetNull(resVal, StorageAttribute.DOTNET); }
-		protected void eval_op_dn_set(ExpVal resVal, ExpVal a, ExpVal b) { SetNull(resVal, StorageAttribute.DOTNET); }
+		// Operands: a .NET value is a DOTNET operand; a type is an assembly's hash code and a type
+		// name (or, for DNEnum and DNCast, a DOTNET Type or a type name); members go by name, case
+		// ignored. A failure leaves a null result and is kept for DNException().
+		private const BindingFlags AnyMember = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.IgnoreCase;
+
+		/// <summary>
+		/// Runs a .NET operation; its failure is kept in the context's DNException.
+		/// </summary>
+		private void RunDotNet(ExpVal resVal, Func<object> operation)
+		{
+			RuntimeContextBase context = Manager.GetCurrentRuntimeContext();
+			context.DNException.set(null);
+			try
+			{
+				SetDotNet(resVal, operation());
+			}
+			catch (Exception ex)
+			{
+				context.DNException.set(ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex);
+				SetNull(resVal, StorageAttribute.DOTNET);
+			}
+		}
+
+		private static void SetDotNet(ExpVal resVal, object value)
+		{
+			dotnet.DNMemberInfo member = value as dotnet.DNMemberInfo ?? new dotnet.DNMemberInfo(value);
+			resVal.Init(StorageAttribute.DOTNET, member.value == null, null);
+			resVal.DnMemberInfo = member;
+		}
+
+		/// <summary>
+		/// The .NET value of an operand, converted to the type asked for.
+		/// </summary>
+		private static object DotNetOf(ExpVal val, Type type)
+		{
+			if (val.Attr == StorageAttribute.DOTNET)
+				return val.DnMemberInfo != null ? val.DnMemberInfo.value : null;
+			if (val.IsNull)
+				return null;
+			if (type == null || type == typeof(object))
+				type = val.Attr == StorageAttribute.NUMERIC ? typeof(decimal) : val.Attr == StorageAttribute.BOOLEAN ? typeof(bool) : typeof(string);
+			return dotnet.DNConvert.convertMagicToDotNet(val.StrVal ?? val.ToMgVal(), val.Attr, type);
+		}
+
+		private Type TypeOf(ExpVal assembly, ExpVal typeName)
+		{
+			string name = exp_build_string(typeName).TrimEnd();
+			Type type = ReflectionServices.GetType(IntOf(assembly), name);
+			if (type == null)
+				throw new TypeLoadException("no type " + name);
+			return type;
+		}
+
+		private Type TypeOf(ExpVal type)
+		{
+			return DotNetOf(type, null) as Type ?? TypeOf(null, type);
+		}
+
+		/// <summary>
+		/// The value of a field or property of the object (null object: a static one of the type),
+		/// with the member, for DNSet.
+		/// </summary>
+		private static dotnet.DNMemberInfo MemberValue(Type type, object obj, string name)
+		{
+			MemberInfo member = ReflectionServices.GetMemeberInfo(type, name.TrimEnd(), obj == null);
+			object value;
+			if (member is FieldInfo)
+				value = ((FieldInfo)member).GetValue(obj);
+			else if (member is PropertyInfo)
+				value = ((PropertyInfo)member).GetValue(obj, null);
+			else
+				throw new MissingMemberException(type.Name, name);
+			return new dotnet.DNMemberInfo(value) { memberInfo = member, parent = obj };
+		}
+
+		/// <summary>
+		/// Calls the method (or constructor) that takes the arguments: first one whose parameters
+		/// take them as they are, else one they convert to.
+		/// </summary>
+		private static object Invoke(IEnumerable<MethodBase> candidates, object obj, ExpVal[] args, int first)
+		{
+			for (int pass = 0; pass < 2; pass++)
+				foreach (MethodBase method in candidates)
+				{
+					ParameterInfo[] parameters = method.GetParameters();
+					if (parameters.Length != args.Length - first)
+						continue;
+					object[] values = new object[parameters.Length];
+					try
+					{
+						for (int i = 0; i < parameters.Length; i++)
+						{
+							Type type = parameters[i].ParameterType;
+							values[i] = DotNetOf(args[first + i], pass == 0 ? null : type);
+							if (values[i] != null && !type.IsInstanceOfType(values[i]))
+								throw new InvalidCastException();
+						}
+					}
+					catch (Exception ex) when (ex is InvalidCastException || ex is FormatException || ex is OverflowException)
+					{
+						continue;
+					}
+					return method is ConstructorInfo ? ((ConstructorInfo)method).Invoke(values) : method.Invoke(obj, values);
+				}
+			throw new MissingMethodException("no method taking " + (args.Length - first) + " arguments");
+		}
+
+		private static IEnumerable<MethodBase> MethodsOf(Type type, string name, BindingFlags kind)
+		{
+			foreach (MethodInfo method in type.GetMethods(AnyMember | kind))
+				if (string.Equals(method.Name, name.TrimEnd(), StringComparison.OrdinalIgnoreCase))
+					yield return method;
+		}
+
+		protected void eval_op_dn_member(ExpVal resVal, ExpVal obj, ExpVal member, ExpVal c)
+		{
+			RunDotNet(resVal, () => { object o = DotNetOf(obj, null); return MemberValue(o.GetType(), o, exp_build_string(member)); });
+		}
+
+		protected void eval_op_dn_static_member(ExpVal resVal, ExpVal assembly, ExpVal typeName, ExpVal member)
+		{
+			RunDotNet(resVal, () => MemberValue(TypeOf(assembly, typeName), null, exp_build_string(member)));
+		}
+
+		/// <summary>
+		/// DNMethod: the object, the method's name, its arguments.
+		/// </summary>
+		protected void eval_op_dn_method(ExpVal resVal, ExpVal[] args)
+		{
+			RunDotNet(resVal, () => { object o = DotNetOf(args[0], null); return Invoke(MethodsOf(o.GetType(), exp_build_string(args[1]), BindingFlags.Instance), o, args, 2); });
+		}
+
+		/// <summary>
+		/// DNStaticMethod: the assembly, the type, the method's name, its arguments.
+		/// </summary>
+		protected void eval_op_dn_static_method(ExpVal resVal, ExpVal[] args)
+		{
+			RunDotNet(resVal, () => Invoke(MethodsOf(TypeOf(args[0], args[1]), exp_build_string(args[2]), BindingFlags.Static), null, args, 3));
+		}
+
+		/// <summary>
+		/// DNCtor: the assembly, the type, the constructor's arguments.
+		/// </summary>
+		protected void eval_op_dn_ctor(ExpVal resVal, ExpVal[] args)
+		{
+			RunDotNet(resVal, () =>
+			{
+				Type type = TypeOf(args[0], args[1]);
+				return args.Length == 2 && type.IsValueType ? Activator.CreateInstance(type) : Invoke(type.GetConstructors(), null, args, 2);
+			});
+		}
+
+		/// <summary>
+		/// DNArrayCtor: the assembly, the element type, the length of each dimension.
+		/// </summary>
+		protected void eval_op_dn_array_ctor(ExpVal resVal, ExpVal[] args)
+		{
+			RunDotNet(resVal, () =>
+			{
+				int[] lengths = new int[args.Length - 2];
+				for (int i = 0; i < lengths.Length; i++)
+					lengths[i] = IntOf(args[i + 2]);
+				return Array.CreateInstance(TypeOf(args[0], args[1]), lengths);
+			});
+		}
+
+		/// <summary>
+		/// DNArrayElement: the array, the index in each dimension.
+		/// </summary>
+		protected void eval_op_dn_array_element(ExpVal resVal, ExpVal[] args)
+		{
+			RunDotNet(resVal, () =>
+			{
+				int[] indexes = new int[args.Length - 1];
+				for (int i = 0; i < indexes.Length; i++)
+					indexes[i] = IntOf(args[i + 1]);
+				return ((Array)DotNetOf(args[0], null)).GetValue(indexes);
+			});
+		}
+
+		/// <summary>
+		/// DNIndexer: the object and the indexer's arguments.
+		/// </summary>
+		protected void eval_op_dn_indexer(ExpVal resVal, ExpVal[] args)
+		{
+			RunDotNet(resVal, () =>
+			{
+				object o = DotNetOf(args[0], null);
+				List<MethodBase> getters = new List<MethodBase>();
+				foreach (PropertyInfo property in o.GetType().GetProperties())
+					if (property.GetIndexParameters().Length == args.Length - 1)
+						getters.Add(property.GetGetMethod());
+				return Invoke(getters, o, args, 1);
+			});
+		}
+
+		protected void eval_op_dn_prop_get(ExpVal resVal, ExpVal obj, ExpVal member, ExpVal c)
+		{
+			eval_op_dn_member(resVal, obj, member, c);
+		}
+
+		protected void eval_op_dn_static_prop_get(ExpVal resVal, ExpVal assembly, ExpVal typeName, ExpVal member)
+		{
+			eval_op_dn_static_member(resVal, assembly, typeName, member);
+		}
+
+		protected void eval_op_dn_enum(ExpVal resVal, ExpVal type, ExpVal name)
+		{
+			RunDotNet(resVal, () => Enum.Parse(TypeOf(type), exp_build_string(name).TrimEnd(), true));
+		}
+
+		/// <summary>
+		/// DNCast: the value as the type (converted when it is a simple value).
+		/// </summary>
+		protected void eval_op_dn_cast(ExpVal resVal, ExpVal value, ExpVal type)
+		{
+			RunDotNet(resVal, () =>
+			{
+				Type target = TypeOf(type);
+				object o = DotNetOf(value, target);
+				if (o == null || target.IsInstanceOfType(o))
+					return o;
+				if (o is IConvertible)
+					return Convert.ChangeType(o, target, CultureInfo.InvariantCulture);
+				throw new InvalidCastException(o.GetType() + " is no " + target);
+			});
+		}
+
+		/// <summary>
+		/// DNSet: the value into the object's field or property.
+		/// </summary>
+		protected void eval_op_dn_set(ExpVal resVal, ExpVal target, ExpVal value)
+		{
+			RunDotNet(resVal, () =>
+			{
+				dotnet.DNMemberInfo member = target.DnMemberInfo;
+				if (member == null || member.memberInfo == null)
+					throw new ArgumentException("no member to set");
+				if (member.memberInfo is FieldInfo)
+					ReflectionServices.SetFieldValue((FieldInfo)member.memberInfo, member.parent, DotNetOf(value, ((FieldInfo)member.memberInfo).FieldType));
+				else
+					ReflectionServices.SetPropertyValue((PropertyInfo)member.memberInfo, member.parent, null, DotNetOf(value, ((PropertyInfo)member.memberInfo).PropertyType));
+				return DotNetOf(value, null);
+			});
+		}
+
 		protected void eval_op_dataview_to_dn_datatable(ExpVal resVal, ExpVal a, ExpVal b, ExpVal c) { SetNull(resVal, StorageAttribute.DOTNET); }
-		protected void eval_op_dntype(ExpVal resVal, ExpVal a, ExpVal b) { SetNull(resVal, StorageAttribute.DOTNET); }
-		protected void eval_op_dn_exception(ExpVal resVal) { SetNull(resVal, StorageAttribute.DOTNET); }
-		protected void eval_op_dn_exception_occured(ExpVal resVal) { SetBool(resVal, false); }
+
+		protected void eval_op_dntype(ExpVal resVal, ExpVal assembly, ExpVal typeName)
+		{
+			RunDotNet(resVal, () => TypeOf(assembly, typeName));
+		}
+
+		protected void eval_op_dn_exception(ExpVal resVal)
+		{
+			SetDotNet(resVal, Manager.GetCurrentRuntimeContext().DNException.get());
+		}
+
+		protected void eval_op_dn_exception_occured(ExpVal resVal)
+		{
+			SetBool(resVal, Manager.GetCurrentRuntimeContext().DNException.get() != null);
+		}
 		#endregion
 	}
 }
