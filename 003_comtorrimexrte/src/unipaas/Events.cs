@@ -246,6 +246,11 @@ namespace com.torrimex.unipaas
 			return InvokeUDPEvent != null ? InvokeUDPEvent(contextID) : 0;
 		}
 
+		internal static string GetDataViewContent(TaskBase task, int generation, string taskVarList, DataViewOutputType outputType)
+		{
+			return GetDataViewContentEvent != null ? GetDataViewContentEvent(task, generation, taskVarList, outputType, 0, string.Empty) : null;
+		}
+
 		internal static long GetEventTime()
 		{
 			return GetEventTimeEvent != null ? GetEventTimeEvent() : 0;

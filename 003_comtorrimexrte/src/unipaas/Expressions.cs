@@ -677,7 +677,25 @@ namespace com.torrimex.unipaas.management.exp
 			});
 		}
 
-		protected void eval_op_dataview_to_dn_datatable(ExpVal resVal, ExpVal a, ExpVal b, ExpVal c) { SetNull(resVal, StorageAttribute.DOTNET); }
+		/// <summary>
+		/// DataViewToDNDataTable(generation, variables, column names): the task's data view, as the
+		/// core writes it in XML, read into a DataTable whose columns take the names given.
+		/// </summary>
+		protected void eval_op_dataview_to_dn_datatable(ExpVal resVal, ExpVal generation, ExpVal variables, ExpVal columnNames)
+		{
+			RunDotNet(resVal, () =>
+			{
+				string content = Events.GetDataViewContent(ExpTask, IntOf(generation), exp_build_string(variables).TrimEnd(), DataViewOutputType.DataTable);
+				System.Data.DataSet data = new System.Data.DataSet();
+				if (!string.IsNullOrEmpty(content))
+					data.ReadXml(new System.IO.StringReader(content));
+				System.Data.DataTable table = data.Tables.Count > 0 ? data.Tables[0] : new System.Data.DataTable();
+				string[] names = exp_build_string(columnNames).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+				for (int i = 0; i < names.Length && i < table.Columns.Count; i++)
+					table.Columns[i].ColumnName = names[i].Trim();
+				return table;
+			});
+		}
 
 		protected void eval_op_dntype(ExpVal resVal, ExpVal assembly, ExpVal typeName)
 		{
