@@ -142,7 +142,8 @@ namespace com.torrimex.unipaas
 
 		public static int GetHiddenRowsCountInTable(GuiMgControl table)
 		{
-			return 0;
+			invoke();
+			return GuiThread.Invoke(() => { TableView view = table.MapObject as TableView; return view != null ? view.HiddenRows.Count : 0; });
 		}
 
 		public static bool IsComboBoxInDroppedDownState(GuiMgControl ctrl, int line)
@@ -393,6 +394,7 @@ namespace com.torrimex.unipaas
 	internal class TableView : com.torrimex.controls.TableControl
 	{
 		internal readonly List<List<string>> Rows = new List<List<string>>();
+		internal readonly HashSet<List<string>> HiddenRows = new HashSet<List<string>>();
 
 		/// <summary>
 		/// Where a control in a column shows its values: the table and the column's index.
@@ -416,9 +418,29 @@ namespace com.torrimex.unipaas
 		internal void SetRowCount(int count)
 		{
 			while (Rows.Count > count)
-				Rows.RemoveAt(Rows.Count - 1);
+				RemoveRow(Rows.Count - 1);
 			while (Rows.Count < count)
 				Rows.Add(new List<string>());
+			Invalidate();
+		}
+
+		internal void RemoveRow(int row)
+		{
+			HiddenRows.Remove(Rows[row]);
+			Rows.RemoveAt(row);
+		}
+
+		/// <summary>
+		/// Shows or hides the row (made when missing).
+		/// </summary>
+		internal void SetRowVisible(int row, bool show)
+		{
+			if (Rows.Count <= row)
+				SetRowCount(row + 1);
+			if (show)
+				HiddenRows.Remove(Rows[row]);
+			else
+				HiddenRows.Add(Rows[row]);
 			Invalidate();
 		}
 
@@ -428,11 +450,14 @@ namespace com.torrimex.unipaas
 			for (int column = 0; column < Columns.Count; column++)
 			{
 				Rectangle cells = GetColumnRectangle(column, false);
-				for (int row = 0; row < Rows.Count && column < Rows[row].Count; row++)
+				int line = 0;
+				foreach (List<string> row in Rows)
 				{
-					Rectangle cell = new Rectangle(cells.Left + 2, cells.Top + row * RowHeight, cells.Width - 4, RowHeight);
-					if (cell.Top < cells.Bottom)
-						TextRenderer.DrawText(e.Graphics, Rows[row][column], Font, cell, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+					if (HiddenRows.Contains(row))
+						continue;
+					Rectangle cell = new Rectangle(cells.Left + 2, cells.Top + line++ * RowHeight, cells.Width - 4, RowHeight);
+					if (column < row.Count && cell.Top < cells.Bottom)
+						TextRenderer.DrawText(e.Graphics, row[column], Font, cell, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
 				}
 			}
 		}
@@ -521,7 +546,7 @@ namespace com.torrimex.unipaas
 					{
 						TableView table = (TableView)control;
 						for (int i = 0; i < (int)args[3] && (int)args[2] < table.Rows.Count; i++)
-							table.Rows.RemoveAt((int)args[2]);
+							table.RemoveRow((int)args[2]);
 						table.Invalidate();
 					}
 					break;
@@ -532,8 +557,8 @@ namespace com.torrimex.unipaas
 					break;
 
 				case CommandType.SET_VISIBLE_ROW:
-					if (control is TableView && (int)args[1] >= ((TableView)control).Rows.Count)
-						((TableView)control).SetRowCount((int)args[1] + 1);
+					if (control is TableView)
+						((TableView)control).SetRowVisible((int)args[1], (bool)args[2]);
 					break;
 
 				case CommandType.SEL_CHANGE:

@@ -409,7 +409,7 @@ namespace com.torrimex.unipaas.management.exp
 			string file = (fileName.StrVal ?? string.Empty).TrimEnd();
 			bool set = System.IO.File.Exists(file);
 			if (set)
-				Manager.DragData.SetData("DragCursor", file);
+				Manager.SetDragCursor(file);
 			SetBool(resVal, set);
 		}
 

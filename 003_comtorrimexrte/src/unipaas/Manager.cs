@@ -33,6 +33,7 @@ namespace com.torrimex.unipaas
 		private static readonly FontsTable _fontsTable = new FontsTable();
 		private static readonly ColorsTable _colorsTable = new ColorsTable();
 		private static DataObject _dragData;
+		private static string _dragCursorFile;
 		private static IDataObject _dropData;
 		private static System.Drawing.Point _dropPoint;
 
@@ -211,23 +212,42 @@ namespace com.torrimex.unipaas
 		public static void DragSetData(MgControlBase ctrl, int line)
 		{
 			_dragData = new DataObject();
+			_dragCursorFile = null;
 			string text = GetCtrlVal(ctrl);
 			if (!string.IsNullOrEmpty(text))
 				_dragData.SetText(text);
 		}
 
 		/// <summary>
-		/// Starts dragging the data set for the control.
+		/// Starts dragging the data set for the control, showing the cursor DragSetCursor() set.
 		/// </summary>
 		public static void BeginDrag(MgControlBase ctrl, MgFormBase form, int line)
 		{
 			DataObject data = _dragData ?? new DataObject();
+			string cursorFile = _dragCursorFile;
 			GuiThread.Invoke(() =>
 			{
 				Control control = ctrl.MapObject as Control;
-				if (control != null)
+				if (control == null)
+					return;
+				using (Cursor cursor = cursorFile != null ? new Cursor(cursorFile) : null)
+				{
+					GiveFeedbackEventHandler feedback = (s, e) =>
+					{
+						e.UseDefaultCursors = cursor == null;
+						if (cursor != null)
+							Cursor.Current = cursor;
+					};
+					control.GiveFeedback += feedback;
 					control.DoDragDrop(data, DragDropEffects.Copy | DragDropEffects.Move);
+					control.GiveFeedback -= feedback;
+				}
 			}, false);
+		}
+
+		internal static void SetDragCursor(string fileName)
+		{
+			_dragCursorFile = fileName;
 		}
 
 		internal static DataObject DragData
