@@ -402,9 +402,10 @@ namespace com.torrimex.unipaas.management.exp
 		}
 
 		/// <summary>
-		/// DragSetCursor(file, kind): the cursor file shown while dragging.
+		/// DragSetCursor: the cursor file (the second operand, which the engine translates) shown
+		/// while dragging.
 		/// </summary>
-		public static void eval_op_DragSetCursor(ExpVal resVal, ExpVal fileName, ExpVal cursorType)
+		public static void eval_op_DragSetCursor(ExpVal resVal, ExpVal cursorType, ExpVal fileName)
 		{
 			string file = (fileName.StrVal ?? string.Empty).TrimEnd();
 			bool set = System.IO.File.Exists(file);
