@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -53,6 +54,57 @@ namespace Enterprise.Tests.Rte
             }
         }
 
+        /// <summary>
+        /// An operand as the core passes it: its storage letter and its bytes.
+        /// </summary>
+        private static ManagedExpVal Operand(char attr, byte[] bytes)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Math.Max(1, bytes.Length));
+            Marshal.Copy(bytes, 0, data, bytes.Length);
+            return new ManagedExpVal { attr = (sbyte)attr, len = bytes.Length, data = data };
+        }
+
+        private static ManagedExpVal Alpha(string text) { return Operand('A', Encoding.Default.GetBytes(text)); }
+        private static ManagedExpVal Number(int value) { return Operand('N', Encoding.ASCII.GetBytes(value.ToString())); }
+
+        /// <summary>
+        /// Evaluates the function as the core does and gives its result's text.
+        /// </summary>
+        private static string Evaluate(int opcode, params ManagedExpVal[] operands)
+        {
+            ManagedExpVal result = Call(opcode, operands);
+            byte[] bytes = new byte[result.len];
+            Marshal.Copy(result.data, bytes, 0, result.len);
+            return result.attr == 'B' ? (bytes[0] != 0).ToString() : Encoding.Default.GetString(bytes);
+        }
+
+        /// <summary>
+        /// Evaluates a .NET function as the core does: its result is a key to the value.
+        /// </summary>
+        private static int EvaluateDotNet(int opcode, params ManagedExpVal[] operands)
+        {
+            return Marshal.ReadInt32(Call(opcode, operands).data);
+        }
+
+        private static object DotNetValue(int key)
+        {
+            return com.torrimex.rte.dotnet.DNMemberInfoCollection.getInstance().get(key)?.value;
+        }
+
+        private static ManagedExpVal DotNet(int key) { return Operand('E', BitConverter.GetBytes(key)); }
+
+        private static ManagedExpVal Call(int opcode, ManagedExpVal[] operands)
+        {
+            int size = Marshal.SizeOf(typeof(ManagedExpVal));
+            IntPtr expVals = Marshal.AllocHGlobal(size * Math.Max(1, operands.Length));
+            for (int i = 0; i < operands.Length; i++)
+                Marshal.StructureToPtr(operands[i], expVals + i * size, false);
+            IntPtr resVal = Marshal.AllocHGlobal(size);
+            Marshal.StructureToPtr(new ManagedExpVal { attr = (sbyte)(char)com.torrimex.util.StorageAttribute.NONE, len = 256, data = Marshal.AllocHGlobal(256) }, resVal, false);
+            RteExecutorEndpoint.EvaluateOpcode(TaskID, opcode, expVals, operands.Length, ref resVal);
+            return (ManagedExpVal)Marshal.PtrToStructure(resVal, typeof(ManagedExpVal));
+        }
+
         [Fact]
         public void StartOpensTheTaskFormWithItsValues()
         {
@@ -95,6 +147,68 @@ namespace Enterprise.Tests.Rte
             byte[] bytes = new byte[result.len];
             Marshal.Copy(result.data, bytes, 0, result.len);
             Assert.Equal("12", Encoding.Default.GetString(bytes));
+        }
+
+        [Fact]
+        public void ClipboardFunctionsUseTheSystemClipboard()
+        {
+            Assert.True(RteExecutorEndpoint.EvalClipWrite(TaskID, "from the core"));
+            Assert.Equal("from the core", _engine.Form.Invoke(new Func<string>(Clipboard.GetText)));
+            _engine.Form.Invoke(new Action(() => Clipboard.SetText("from elsewhere")));
+            Assert.Equal("from elsewhere", RteExecutorEndpoint.EvalClipRead());
+        }
+
+        [Fact]
+        public void ColorSetAndFontSetChangeTheirTablesEntries()
+        {
+            Assert.Equal("True", Evaluate(OpCode.OP_COLOR_SET, Number(40), Number(255), Number(0)));
+            Assert.Equal("255,0", Manager.GetColorsTable().getEntry(40));
+            Assert.Equal("False", Evaluate(OpCode.OP_COLOR_SET, Number(0), Number(255), Number(0)));
+
+            ManagedExpVal yes = Operand('B', new byte[] { 1 }), no = Operand('B', new byte[] { 0 });
+            Assert.Equal("True", Evaluate(OpCode.OP_FONT_SET, Number(12), Alpha("Arial   "), Number(9), Number(0), Number(0), yes, no, no, no));
+            Assert.Equal("Arial,9,0,0,1,0,0,0", Manager.GetFontsTable().getEntry(12));
+        }
+
+        [Fact]
+        public void DraggedDataIsReadWhereItIsDropped()
+        {
+            // the core sets the data of a drag from Customer, and an expression adds a user format
+            Type("Customer", "Smith");
+            MgControlBase customer = (MgControlBase)_engine.Form.Invoke(new Func<object>(() => _engine.Form.Controls["Customer"].Tag));
+            RteExecutorEndpoint.DragSetData(TaskID, customer.getDitIdx() + 1, 0);
+            Assert.Equal("True", Evaluate(OpCode.OP_DRAG_SET_DATA, Alpha("C-17"), Number(0), Alpha("CustomerId")));
+
+            // dropped on Price: the drop functions read its formats, data and point
+            _engine.Form.Invoke(new Action(() =>
+            {
+                Control price = _engine.Form.Controls["Price"];
+                Point screen = price.PointToScreen(new Point(5, 7));
+                typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(price, new object[] { new DragEventArgs(Manager.DragData, 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy) });
+            }));
+            Assert.Equal("Smith", Evaluate(OpCode.OP_DROP_GET_DATA, Number(1)));
+            Assert.Equal("C-17", Evaluate(OpCode.OP_DROP_GET_DATA, Number(0), Alpha("CustomerId")));
+            Assert.Equal("False", Evaluate(OpCode.OP_DROP_FORMAT, Number(3)));
+            Assert.Equal("5", Evaluate(OpCode.OP_DROP_MOUSE_X));
+            Assert.Equal("7", Evaluate(OpCode.OP_DROP_MOUSE_Y));
+        }
+
+        [Fact]
+        public void DotNetFunctionsReachTheLoadedAssemblies()
+        {
+            int builder = EvaluateDotNet(OpCode.OP_DNCTOR, Number(0), Alpha("System.Text.StringBuilder"), Alpha("ab"));
+            EvaluateDotNet(OpCode.OP_DNMETHOD, DotNet(builder), Alpha("Append"), Alpha("cd"));
+            Assert.Equal("abcd", DotNetValue(builder).ToString());
+            Assert.Equal(4, DotNetValue(EvaluateDotNet(OpCode.OP_DNMEMBER, DotNet(builder), Alpha("Length"), Number(0))));
+            Assert.Equal(System.IO.Path.Combine("a", "b"), DotNetValue(EvaluateDotNet(OpCode.OP_DN_STATIC_METHOD, Number(0), Alpha("System.IO.Path"), Alpha("Combine"), Alpha("a"), Alpha("b"))));
+            Assert.Equal(DayOfWeek.Friday, DotNetValue(EvaluateDotNet(OpCode.OP_DN_ENUM, Alpha("System.DayOfWeek"), Alpha("friday"))));
+            Assert.Equal("False", Evaluate(OpCode.OP_DN_EXCEPTION_OCCURED));
+
+            // a failing call leaves a null result and its exception for DNException()
+            Assert.Null(DotNetValue(EvaluateDotNet(OpCode.OP_DN_STATIC_METHOD, Number(0), Alpha("System.IO.File"), Alpha("ReadAllText"), Alpha("/no/such/file"))));
+            Assert.Equal("True", Evaluate(OpCode.OP_DN_EXCEPTION_OCCURED));
+            Assert.IsAssignableFrom<System.IO.IOException>(DotNetValue(EvaluateDotNet(OpCode.OP_DN_EXCEPTION)));
         }
 
         [Fact]

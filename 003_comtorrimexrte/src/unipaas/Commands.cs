@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.Threading;
 using System.Windows.Forms;
 using com.torrimex.unipaas.gui;
@@ -141,7 +142,8 @@ namespace com.torrimex.unipaas
 
 		public static int GetHiddenRowsCountInTable(GuiMgControl table)
 		{
-			return 0;
+			invoke();
+			return GuiThread.Invoke(() => { TableView view = table.MapObject as TableView; return view != null ? view.HiddenRows.Count : 0; });
 		}
 
 		public static bool IsComboBoxInDroppedDownState(GuiMgControl ctrl, int line)
@@ -218,6 +220,35 @@ namespace com.torrimex.unipaas
 			});
 		}
 
+		public static string fileSaveDialogBox(string caption, string initialDir, string filter, string defaultExt, bool overwritePrompt)
+		{
+			invoke();
+			return GuiThread.Invoke(() =>
+			{
+				using (SaveFileDialog dialog = new SaveFileDialog { Title = caption, InitialDirectory = initialDir, DefaultExt = defaultExt, OverwritePrompt = overwritePrompt })
+				{
+					try
+					{
+						dialog.Filter = filter;
+					}
+					catch (ArgumentException)
+					{
+					}
+					return dialog.ShowDialog() == DialogResult.OK ? dialog.FileName : null;
+				}
+			});
+		}
+
+		public static string folderDialogBox(string description, string initialDir, bool showNewFolderButton)
+		{
+			invoke();
+			return GuiThread.Invoke(() =>
+			{
+				using (FolderBrowserDialog dialog = new FolderBrowserDialog { Description = description, SelectedPath = initialDir, ShowNewFolderButton = showNewFolderButton })
+					return dialog.ShowDialog() == DialogResult.OK ? dialog.SelectedPath : null;
+			});
+		}
+
 		/// <summary>
 		/// Sends a character to the control as if typed.
 		/// </summary>
@@ -244,16 +275,108 @@ namespace com.torrimex.unipaas
 			return GuiThread.Invoke(() => Events.OnInvokeUDP(contextID));
 		}
 
-		// Printing and native windows belong to the core's print preview, which this layer does
-		// not host.
-		public static void printPreviewStart(long contextID, IntPtr ioPtr, int copies, bool enablePDlg, GuiMgForm form) { }
-		public static void printPreviewSetCursor(IntPtr printPreviewData) { }
-		public static void printPreviewUpdate(IntPtr printPreviewData) { }
-		public static void printPreviewClose(IntPtr printPreviewData, IntPtr hWnd) { }
-		public static IntPtr printPreviewGetActiveForm() { return IntPtr.Zero; }
-		public static void printPreviewShow(IntPtr hWnd) { }
+		#region print preview
+		private static PrintPreviewDialog _printPreview;
+
+		/// <summary>
+		/// Opens the print preview of the form the print started from: its pages show the form's
+		/// window (the core's own page data stays with the core). With enablePDlg the print
+		/// dialog comes before printing.
+		/// </summary>
+		public static void printPreviewStart(long contextID, IntPtr ioPtr, int copies, bool enablePDlg, GuiMgForm form)
+		{
+			invoke();
+			GuiThread.Invoke(() =>
+			{
+				Control window = form != null ? form.MapObject as Control : null;
+				PrintDocument document = new PrintDocument { DocumentName = window != null ? window.Text : "" };
+				document.PrinterSettings.Copies = (short)Math.Max(1, copies);
+				document.BeginPrint += (s, e) => e.Cancel = enablePDlg && e.PrintAction == PrintAction.PrintToPrinter && showPrintDialog(document.PrinterSettings) != 1;
+				document.PrintPage += (s, e) =>
+				{
+					if (window != null && !window.IsDisposed)
+						using (Bitmap image = new Bitmap(window.Width, window.Height))
+						{
+							window.DrawToBitmap(image, new Rectangle(Point.Empty, window.Size));
+							e.Graphics.DrawImage(image, e.MarginBounds.Location);
+						}
+				};
+				printPreviewClose(IntPtr.Zero, IntPtr.Zero);
+				_printPreview = new PrintPreviewDialog { Document = document, Text = document.DocumentName };
+				_printPreview.FormClosed += (s, e) => PrintPreviewFocusManager.GetInstance().ShouldPrintPreviewBeFocused = false;
+				_printPreview.Show(window as Form);
+				PrintPreviewFocusManager.GetInstance().PrintPreviewFormHandle = _printPreview.Handle;
+				PrintPreviewFocusManager.GetInstance().ShouldPrintPreviewBeFocused = true;
+			}, true);
+		}
+
+		public static void printPreviewSetCursor(IntPtr printPreviewData)
+		{
+			GuiThread.Invoke(() => { if (_printPreview != null) _printPreview.Cursor = Cursors.WaitCursor; }, false);
+		}
+
+		/// <summary>
+		/// Draws the pages again.
+		/// </summary>
+		public static void printPreviewUpdate(IntPtr printPreviewData)
+		{
+			GuiThread.Invoke(() =>
+			{
+				if (_printPreview != null && !_printPreview.IsDisposed)
+				{
+					_printPreview.PrintPreviewControl.InvalidatePreview();
+					_printPreview.Cursor = Cursors.Default;
+				}
+			}, false);
+		}
+
+		public static void printPreviewClose(IntPtr printPreviewData, IntPtr hWnd)
+		{
+			GuiThread.Invoke(() =>
+			{
+				if (_printPreview != null && !_printPreview.IsDisposed)
+					_printPreview.Close();
+				_printPreview = null;
+			}, true);
+		}
+
+		public static IntPtr printPreviewGetActiveForm()
+		{
+			return GuiThread.Invoke(() => _printPreview != null && !_printPreview.IsDisposed ? _printPreview.Handle : IntPtr.Zero);
+		}
+
+		public static void printPreviewShow(IntPtr hWnd)
+		{
+			GuiThread.Invoke(() =>
+			{
+				if (_printPreview != null && !_printPreview.IsDisposed)
+				{
+					_printPreview.Show();
+					_printPreview.Activate();
+				}
+			}, false);
+		}
+
+		/// <summary>
+		/// The print dialog: 1 when the user prints, 0 when cancelled (the core's PRINTDLG stays
+		/// with the core).
+		/// </summary>
+		public static int showPrintDialog(IntPtr gpd)
+		{
+			return showPrintDialog(new PrinterSettings());
+		}
+
+		private static int showPrintDialog(PrinterSettings settings)
+		{
+			return GuiThread.Invoke(() =>
+			{
+				using (PrintDialog dialog = new PrintDialog { PrinterSettings = settings, UseEXDialog = true })
+					return dialog.ShowDialog() == DialogResult.OK ? 1 : 0;
+			});
+		}
+		#endregion
+
 		public static void CreateRichWindow(long contextID, IntPtr ctrlPtr, IntPtr prmPtr, uint style, uint dwExStyle) { }
-		public static int showPrintDialog(IntPtr gpd) { return 0; }
 		public static IntPtr CreateGuiWindow(uint exStyle, string className, string windowName, uint style, int x, int y, int width, int height, IntPtr hwndParent, IntPtr hMenu, IntPtr hInstance, IntPtr lParam) { return IntPtr.Zero; }
 		public static void DestroyGuiWindow(IntPtr hWnd) { }
 
@@ -265,9 +388,86 @@ namespace com.torrimex.unipaas
 	}
 
 	/// <summary>
+	/// A table over 021's table control: a column of the task is a column under the header, and
+	/// the texts of the controls in the columns are drawn row by row below it.
+	/// </summary>
+	internal class TableView : com.torrimex.controls.TableControl
+	{
+		internal readonly List<List<string>> Rows = new List<List<string>>();
+		internal readonly HashSet<List<string>> HiddenRows = new HashSet<List<string>>();
+
+		/// <summary>
+		/// Where a control in a column shows its values: the table and the column's index.
+		/// </summary>
+		internal class Cell
+		{
+			internal TableView Table;
+			internal int Column;
+		}
+
+		internal void SetText(int row, int column, string text)
+		{
+			while (Rows.Count <= row)
+				Rows.Add(new List<string>());
+			while (Rows[row].Count <= column)
+				Rows[row].Add(string.Empty);
+			Rows[row][column] = text;
+			Invalidate();
+		}
+
+		internal void SetRowCount(int count)
+		{
+			while (Rows.Count > count)
+				RemoveRow(Rows.Count - 1);
+			while (Rows.Count < count)
+				Rows.Add(new List<string>());
+			Invalidate();
+		}
+
+		internal void RemoveRow(int row)
+		{
+			HiddenRows.Remove(Rows[row]);
+			Rows.RemoveAt(row);
+		}
+
+		/// <summary>
+		/// Shows or hides the row (made when missing).
+		/// </summary>
+		internal void SetRowVisible(int row, bool show)
+		{
+			if (Rows.Count <= row)
+				SetRowCount(row + 1);
+			if (show)
+				HiddenRows.Remove(Rows[row]);
+			else
+				HiddenRows.Add(Rows[row]);
+			Invalidate();
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			for (int column = 0; column < Columns.Count; column++)
+			{
+				Rectangle cells = GetColumnRectangle(column, false);
+				int line = 0;
+				foreach (List<string> row in Rows)
+				{
+					if (HiddenRows.Contains(row))
+						continue;
+					Rectangle cell = new Rectangle(cells.Left + 2, cells.Top + line++ * RowHeight, cells.Width - 4, RowHeight);
+					if (column < row.Count && cell.Top < cells.Bottom)
+						TextRenderer.DrawText(e.Graphics, row[column], Font, cell, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+				}
+			}
+		}
+	}
+
+	/// <summary>
 	/// Runs GUI commands on the GUI thread over WinForms windows and controls; the form or control
-	/// object keeps its window in MapObject. Commands for features this layer does not draw
-	/// (tables, menus, trees) are accepted and change nothing.
+	/// object keeps its window in MapObject (a table's column its TableColumn, a control in a
+	/// column its cell). Commands for features this layer does not draw (menus, trees) are
+	/// accepted and change nothing.
 	/// </summary>
 	internal static class GuiCommandExecutor
 	{
@@ -324,6 +524,47 @@ namespace com.torrimex.unipaas
 				case CommandType.SET_FORM_TITLE:
 					if (control != null)
 						control.Text = (string)args[2];
+					else if (obj is GuiMgControl && ((GuiMgControl)obj).MapObject is TableView.Cell)
+					{
+						TableView.Cell cell = (TableView.Cell)((GuiMgControl)obj).MapObject;
+						cell.Table.SetText((int)args[1], cell.Column, (string)args[2]);
+					}
+					break;
+
+				case CommandType.ADD_TABLE_ROWS:
+					if (control is TableView)
+					{
+						TableView table = (TableView)control;
+						for (int i = 0; i < (int)args[3]; i++)
+							table.Rows.Insert(Math.Min((int)args[2], table.Rows.Count), new List<string>());
+						table.Invalidate();
+					}
+					break;
+
+				case CommandType.REMOVE_TABLE_ROWS:
+					if (control is TableView)
+					{
+						TableView table = (TableView)control;
+						for (int i = 0; i < (int)args[3] && (int)args[2] < table.Rows.Count; i++)
+							table.RemoveRow((int)args[2]);
+						table.Invalidate();
+					}
+					break;
+
+				case CommandType.VIRTUAL_TABLE_ITEM_COUNT:
+					if (control is TableView)
+						((TableView)control).SetRowCount((int)args[2]);
+					break;
+
+				case CommandType.SET_VISIBLE_ROW:
+					if (control is TableView)
+						((TableView)control).SetRowVisible((int)args[1], (bool)args[2]);
+					break;
+
+				case CommandType.SEL_CHANGE:
+				case CommandType.TABLE_REFRESH:
+					if (control != null)
+						control.Invalidate();
 					break;
 
 				case CommandType.MOVE_FORM:
@@ -450,10 +691,28 @@ namespace com.torrimex.unipaas
 			return status;
 		}
 
+		/// <summary>
+		/// The table a column, or a control in a column, belongs to.
+		/// </summary>
+		private static TableView ParentTableOf(GuiMgControl ctrl)
+		{
+			MgControlBase parent = ((MgControlBase)ctrl).getParent() as MgControlBase;
+			while (parent != null && !parent.isTableControl())
+				parent = parent.getParent() as MgControlBase;
+			return parent != null ? parent.MapObject as TableView : null;
+		}
+
 		private static void ConstructControl(GuiMgForm form, GuiMgControl ctrl)
 		{
 			Control window = form.MapObject as Control;
 			Control control;
+			TableView table = ParentTableOf(ctrl);
+			if (((MgControlBase)ctrl).IsRepeatable && table != null)
+			{
+				object column = ((MgControlBase)((MgControlBase)ctrl).getParent()).MapObject;
+				ctrl.MapObject = new TableView.Cell { Table = table, Column = Math.Max(0, table.Columns.IndexOf(column as com.torrimex.controls.TableColumn)) };
+				return;
+			}
 			switch (ctrl.Type)
 			{
 				case MgControlType.CTRL_TYPE_EDIT:
@@ -467,6 +726,18 @@ namespace com.torrimex.unipaas
 				case MgControlType.CTRL_TYPE_CHECKBOX:
 					control = new CheckBox();
 					break;
+				case MgControlType.CTRL_TYPE_BROWSER:
+					control = new WebBrowser();
+					break;
+				case MgControlType.CTRL_TYPE_TABLE:
+					control = new TableView { BorderStyle = BorderStyle.FixedSingle };
+					break;
+				case MgControlType.CTRL_TYPE_COLUMN:
+					com.torrimex.controls.TableColumn tableColumn = new com.torrimex.controls.TableColumn { Text = ((MgControlBase)ctrl).Text, Width = ((MgControlBase)ctrl).Width };
+					if (table != null)
+						table.Columns.Add(tableColumn);
+					ctrl.MapObject = tableColumn;
+					return;
 				default:
 					control = new Label { AutoSize = false };
 					break;
@@ -489,6 +760,10 @@ namespace com.torrimex.unipaas
 					e.IsInputKey = true;
 			};
 			control.GotFocus += (s, e) => Events.OnFocus(ctrl, 0, false);
+			// a drop keeps its data and point for the Drop functions of expressions
+			control.AllowDrop = true;
+			control.DragEnter += (s, e) => e.Effect = e.AllowedEffect & DragDropEffects.Copy;
+			control.DragDrop += (s, e) => Manager.SetDropData(e.Data, control.PointToClient(new Point(e.X, e.Y)));
 			ctrl.MapObject = control;
 			if (window != null)
 				window.Controls.Add(control);
