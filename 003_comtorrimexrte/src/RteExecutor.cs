@@ -120,7 +120,7 @@ namespace com.torrimex.rte
 					// menu is assigned after it, so the form never points at a destroyed menu
 					// object.
 					Commands.addAsync(CommandType.REMOVE_FORM_COMPLETELY, form);
-					Manager.MenuManager.destroyAndRebuild(url);
+					Manager.MenuManager.destroyAndRebuild(url, mainProgram);
 					Commands.addAsync(CommandType.ASSIGN_APP_MENU, form);
 				}
 			}

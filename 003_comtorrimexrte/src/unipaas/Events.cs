@@ -207,6 +207,11 @@ namespace com.torrimex.unipaas
 			return GetRuntimeContextEvent != null ? GetRuntimeContextEvent(contextID) : null;
 		}
 
+		internal static ITask GetMainProgram(long contextID, int ctlIdx)
+		{
+			return GetMainProgramEvent != null ? GetMainProgramEvent(contextID, ctlIdx) : null;
+		}
+
 		internal static void OnTimer(MgTimer timer)
 		{
 			if (TimerEvent != null)

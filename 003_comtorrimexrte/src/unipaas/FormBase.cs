@@ -118,6 +118,12 @@ namespace com.torrimex.unipaas.management.gui
 		{
 			Opened = true;
 			string title = Title ?? Name;
+			string userState = Name != null && !FormUserState.GetInstance().IsDisabled ? FormUserState.GetInstance().Get(Name) : null;
+			if (userState != null)
+			{
+				Width = Int32.Parse(userState.Split(',')[0]);
+				Height = Int32.Parse(userState.Split(',')[1]);
+			}
 			Commands.addAsync(CommandType.OPEN, ParentForm, this, ConcreteWindowType, title, false, false, _task != null && _task.IsBlockingBatch, false);
 			Commands.addAsync(CommandType.MOVE_FORM, this, 0, -999999, -999999, Width, Height, false, false);
 			for (int i = 0; i < CtrlTab.getSize(); i++)
@@ -235,6 +241,7 @@ namespace com.torrimex.unipaas.management.gui
 		public MgControlBase getTreeCtrl() { return null; }
 		public bool hasTree() { return _mgTree != null; }
 		public MgTreeBase getMgTree() { return _mgTree; }
+		internal void setMgTree(MgTreeBase mgTree) { _mgTree = mgTree; }
 		public int getRowsInPage() { return _rowsInPage; }
 		public void setRowsInPage(int rows) { _rowsInPage = rows; }
 		public bool IsValidRow(int row) { return row >= 0 && row < Math.Max(_tableItemsCount, 1); }
@@ -247,11 +254,32 @@ namespace com.torrimex.unipaas.management.gui
 		public MgControlBase getControlColumn(MgControlBase ctrl) { return null; }
 		public MgFormBase GetInternalHelpWindowForm() { return null; }
 		public void CloseInternalHelp() { }
-		public MgMenu getPulldownMenu() { return null; }
-		public MenuEntry getMenuEntrybyAccessKey(KeyboardItem key, MenuStyle menuStyle) { return null; }
+		public MgMenu getPulldownMenu() { return Manager.MenuManager.getApplicationMenu(_task); }
+
+		/// <summary>
+		/// The enabled entry of the form's menu whose accelerator is the key.
+		/// </summary>
+		public MenuEntry getMenuEntrybyAccessKey(KeyboardItem key, MenuStyle menuStyle)
+		{
+			MgMenu menu = getPulldownMenu();
+			return menu != null ? menu.Entries.Find(entry => key.Equals(entry.AccessKey) && entry.Enabled) : null;
+		}
+
 		public void SetMenuAndToolBar() { }
 		public void EnableActionMenu(int action, bool enable) { }
-		public void SaveUserState() { }
+
+		/// <summary>
+		/// Keeps the size the user gave the window, for the next time the form opens.
+		/// </summary>
+		public void SaveUserState()
+		{
+			if (FormUserState.GetInstance().IsDisabled || Name == null)
+				return;
+			System.Drawing.Size? size = GuiThread.Invoke(() => (MapObject as System.Windows.Forms.Control)?.ClientSize);
+			if (size != null)
+				FormUserState.GetInstance().Set(Name, size.Value.Width + "," + size.Value.Height);
+		}
+
 		public void SuspendLayout() { }
 		public void ResumeLayout() { }
 		public void ReinitControls() { }
@@ -365,21 +393,38 @@ namespace com.torrimex.unipaas.management.gui
 	}
 
 	/// <summary>
-	/// The status bar of a form; pane 0 is the message pane.
+	/// The status bar of a form; pane 0 is the message pane, the others are kept by their index.
 	/// </summary>
 	public class MgStatusBar
 	{
 		private readonly MgFormBase _form;
+		private readonly SortedList<int, MgControlBase> _panes = new SortedList<int, MgControlBase>();
 
-		public int PanesCount { get { return 1; } }
+		/// <summary>
+		/// The highest pane index.
+		/// </summary>
+		public int PanesCount { get { return _panes.Count > 0 ? _panes.Keys[_panes.Count - 1] : 0; } }
 
 		internal MgStatusBar(MgFormBase form)
 		{
 			_form = form;
 		}
 
-		public MgControlBase getPane(int idx) { return null; }
-		public void AddPane(MgControlType type, int idx, int width, bool showSeparator) { }
+		public MgControlBase getPane(int idx)
+		{
+			MgControlBase pane;
+			return _panes.TryGetValue(idx, out pane) ? pane : null;
+		}
+
+		/// <summary>
+		/// Adds a pane of the type and width at the index.
+		/// </summary>
+		public void AddPane(MgControlType type, int idx, int width, bool showSeparator)
+		{
+			MgControlBase pane = _form.ConstructMgControl(type, _form.getTask(), -1);
+			pane.Width = width;
+			_panes[idx] = pane;
+		}
 		public void RefreshPanes() { }
 	}
 }

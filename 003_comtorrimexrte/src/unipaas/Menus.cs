@@ -7,6 +7,7 @@ using com.torrimex.unipaas.gui;
 using com.torrimex.unipaas.management.gui;
 using com.torrimex.unipaas.management.tasks;
 using com.torrimex.util;
+using com.torrimex.util.Xml;
 
 namespace com.torrimex.unipaas.management.gui
 {
@@ -170,10 +171,96 @@ namespace com.torrimex.unipaas.gui.low
 			}
 		}
 
-		public void destroyAndRebuild(string menusFileURL)
+		/// <summary>
+		/// Drops the menus kept for the URL and builds them again from the menus content of the main
+		/// program that refers to it.
+		/// </summary>
+		public void destroyAndRebuild(string menusFileURL, TaskBase mainProg)
 		{
 			if (menusFileURL != null)
 				_applicationMenus.Remove(menusFileURL);
+			getApplicationMenu(mainProg);
+		}
+
+		/// <summary>
+		/// The menu of the task's main program, built from the program's menus content the first time
+		/// it is asked for: a "menu" tag (name) holding one "entry" tag an entry (type, name, text,
+		/// key and modifier of its accelerator; program and comp, command and wait, event, or
+		/// event_key and event_modifier, by type).
+		/// </summary>
+		public MgMenu getApplicationMenu(TaskBase task)
+		{
+			TaskBase mainProg = task == null || task.isMainProg() ? task : (TaskBase)Events.GetMainProgram(task.ContextID, task.getCtlIdx());
+			if (mainProg == null || mainProg.getMenusFileURL() == null || mainProg.getMenusContent().Length == 0)
+				return null;
+			MgMenu menu;
+			if (!_applicationMenus.TryGetValue(mainProg.getMenusFileURL(), out menu))
+			{
+				menu = new MgMenu { CtlIdx = mainProg.getCtlIdx() };
+				XmlParser parser = new XmlParser(System.Text.Encoding.Unicode.GetString(mainProg.getMenusContent()));
+				string tag;
+				while ((tag = parser.getNextTag()) != null)
+				{
+					if (tag == "menu")
+						menu.Name = Attr(XmlAttributes.Read(parser), "name");
+					else if (tag == "entry")
+						menu.Entries.Add(CreateEntry(XmlAttributes.Read(parser), menu));
+					else
+						parser.setCurrIndex2EndOfTag();
+				}
+				_applicationMenus[mainProg.getMenusFileURL()] = menu;
+			}
+			return menu;
+		}
+
+		private static string Attr(Dictionary<string, string> attributes, string name)
+		{
+			string value;
+			return attributes.TryGetValue(name, out value) ? value : null;
+		}
+
+		private static int IntAttr(Dictionary<string, string> attributes, string name)
+		{
+			string value = Attr(attributes, name);
+			return value != null ? Int32.Parse(value) : 0;
+		}
+
+		private static Modifiers ModifierAttr(Dictionary<string, string> attributes, string name)
+		{
+			string value = Attr(attributes, name);
+			return value != null ? (Modifiers)Enum.Parse(typeof(Modifiers), value, true) : Modifiers.NONE;
+		}
+
+		private static MenuEntry CreateEntry(Dictionary<string, string> attributes, MgMenu menu)
+		{
+			MenuEntry entry;
+			GuiMenuEntry.MenuType type = (GuiMenuEntry.MenuType)Enum.Parse(typeof(GuiMenuEntry.MenuType), Attr(attributes, "type"), true);
+			switch (type)
+			{
+				case GuiMenuEntry.MenuType.PROGRAM:
+					entry = new MenuEntryProgram { Idx = IntAttr(attributes, "program"), Comp = IntAttr(attributes, "comp"), SourceContext = MenuEntryProgram.SrcContext.Current };
+					break;
+				case GuiMenuEntry.MenuType.OSCOMMAND:
+					entry = new MenuEntryOSCommand { OsCommand = Attr(attributes, "command"), Wait = Attr(attributes, "wait") == "Y" };
+					break;
+				case GuiMenuEntry.MenuType.EVENTKEYBOARD:
+					entry = new MenuEntryEvent(type) { KbdEvent = new KeyboardItem(IntAttr(attributes, "event_key"), ModifierAttr(attributes, "event_modifier")) };
+					break;
+				case GuiMenuEntry.MenuType.USEREVENT:
+					entry = new MenuEntryEvent(type) { UserEvtIdx = IntAttr(attributes, "event") };
+					break;
+				case GuiMenuEntry.MenuType.INTERNALEVENT:
+					entry = new MenuEntryEvent(type) { InternalEvent = IntAttr(attributes, "event") };
+					break;
+				default:
+					throw new ArgumentException("menu entry type " + type + " is not kept");
+			}
+			entry.ParentMenu = menu;
+			entry.Name = Attr(attributes, "name");
+			entry.TextMLS = Attr(attributes, "text");
+			if (Attr(attributes, "key") != null)
+				entry.AccessKey = new KeyboardItem(IntAttr(attributes, "key"), ModifierAttr(attributes, "modifier"));
+			return entry;
 		}
 
 		public void removeApplicationMenu(string menusFileURL)
@@ -189,10 +276,8 @@ namespace com.torrimex.unipaas.gui.low
 
 		private IEnumerable<MenuEntry> Entries(TaskBase task)
 		{
-			MgMenu menu;
-			if (task != null && task.getMenusFileURL() != null && _applicationMenus.TryGetValue(task.getMenusFileURL(), out menu))
-				return menu.Entries;
-			return new MenuEntry[0];
+			MgMenu menu = getApplicationMenu(task);
+			return menu != null ? menu.Entries : new List<MenuEntry>();
 		}
 
 		private MenuEntry Find(TaskBase task, string entryName)
@@ -262,7 +347,17 @@ namespace com.torrimex.unipaas.gui.low
 		public bool MenuRemove(TaskBase mainProg, TaskBase task, int menuIndex, string menuPath) { return false; }
 		public bool MenuReset(TaskBase mainProg, TaskBase task) { return true; }
 		public void RefreshMenusText(long contextID) { }
-		public void refreshMenuActionForTask(TaskBase task) { }
+		/// <summary>
+		/// Enables each internal-event entry of the task's menu as its action is enabled in the task.
+		/// </summary>
+		public void refreshMenuActionForTask(TaskBase task)
+		{
+			if (task == null || task.ActionManager == null)
+				return;
+			foreach (MenuEntry entry in Entries(task))
+				if (entry is MenuEntryEvent && entry.menuType() == GuiMenuEntry.MenuType.INTERNALEVENT)
+					entry.Enabled = task.ActionManager.isEnabled(((MenuEntryEvent)entry).InternalEvent);
+		}
 		public void RefreshPulldownMenuActions(MgFormBase form) { }
 	}
 

@@ -276,6 +276,8 @@ namespace com.torrimex.unipaas.management.tasks
 		protected MgTreeBase(TaskBase task)
 		{
 			Task = task;
+			if (task.getForm() != null)
+				task.getForm().setMgTree(this);
 		}
 
 		private NodeBase Node(int nodeId)
