@@ -232,6 +232,20 @@ namespace com.torrimex.unipaas
 			}, true);
 		}
 
+		/// <summary>
+		/// Makes the button the one Enter presses in the form's window (none when null).
+		/// </summary>
+		public static void setDefaultButton(GuiMgForm form, GuiMgControl button)
+		{
+			beginInvoke();
+			GuiThread.Invoke(() =>
+			{
+				Form window = form.MapObject as Form;
+				if (window != null)
+					window.AcceptButton = button != null ? button.MapObject as IButtonControl : null;
+			}, false);
+		}
+
 		public static int GetMDIChildCount() { return 0; }
 		public static void ClearImagesCache() { }
 		public static void AttachDnKeyToObject(GuiMgControl ctrl, int dnKey) { }
@@ -394,7 +408,6 @@ namespace com.torrimex.unipaas
 					break;
 
 				case CommandType.ACCESS_CLOSE:
-				case CommandType.REMOVE_FORM_COMPLETELY:
 				case CommandType.REMOVE_CONTROL:
 					if (control is Form)
 					{
@@ -450,6 +463,15 @@ namespace com.torrimex.unipaas
 			return status;
 		}
 
+		private static Modifiers ModifierOf(KeyEventArgs e)
+		{
+			if (e.Shift)
+				return e.Control ? Modifiers.SHIFT_CTRL : (e.Alt ? Modifiers.SHIFT_ALT : Modifiers.SHIFT);
+			if (e.Control)
+				return e.Alt ? Modifiers.ALT_CTRL : Modifiers.CTRL;
+			return e.Alt ? Modifiers.ALT : Modifiers.NONE;
+		}
+
 		private static void ConstructControl(GuiMgForm form, GuiMgControl ctrl)
 		{
 			Control window = form.MapObject as Control;
@@ -475,14 +497,31 @@ namespace com.torrimex.unipaas
 			control.Tag = ctrl;
 			control.KeyDown += (s, e) =>
 			{
-				// navigation keys go to the runtime, which moves the focus itself
-				if (e.KeyCode == Keys.Tab || e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape)
+				// every key goes to the runtime, which acts on those it maps, and the clipboard keys
+				// as cut, copy and paste; the control keeps its own editing, but with the navigation
+				// keys the runtime moves the focus itself
+				if (e.KeyCode == Keys.ShiftKey || e.KeyCode == Keys.ControlKey || e.KeyCode == Keys.Menu)
+					return;
+				if (e.KeyData == (Keys.Control | Keys.X) || e.KeyData == (Keys.Shift | Keys.Delete))
+					Events.OnCut(ctrl);
+				else if (e.KeyData == (Keys.Control | Keys.C) || e.KeyData == (Keys.Control | Keys.Insert))
+					Events.OnCopy(ctrl);
+				else if (e.KeyData == (Keys.Control | Keys.V) || e.KeyData == (Keys.Shift | Keys.Insert))
+					Events.OnPaste(ctrl);
+				else
 				{
-					Modifiers modifier = e.Shift ? Modifiers.SHIFT : (e.Control ? Modifiers.CTRL : (e.Alt ? Modifiers.ALT : Modifiers.NONE));
-					e.Handled = Events.OnKeyDown(ctrl.GuiMgForm, ctrl, modifier, (int)e.KeyCode, null, false);
-					e.SuppressKeyPress = e.Handled;
+					bool handled = Events.OnKeyDown(ctrl.GuiMgForm, ctrl, ModifierOf(e), (int)e.KeyCode, null, false);
+					if (e.KeyCode == Keys.Tab || e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape)
+						e.Handled = e.SuppressKeyPress = handled;
 				}
 			};
+			control.MouseUp += (s, e) =>
+			{
+				// the runtime's context menu instead of the control's own
+				if (e.Button == MouseButtons.Right && Events.OnBeforeContextMenu(ctrl, 0, false))
+					Events.OnOpenContextMenu(ctrl, ctrl.GuiMgForm, e.X, e.Y, 0);
+			};
+			control.ContextMenuStrip = new ContextMenuStrip();
 			control.PreviewKeyDown += (s, e) =>
 			{
 				if (e.KeyCode == Keys.Tab)

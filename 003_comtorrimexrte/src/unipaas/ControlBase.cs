@@ -262,7 +262,18 @@ namespace com.torrimex.unipaas.management.gui
 			Commands.addAsync(CommandType.PARK_CTRL, ctrl, line, activateForm);
 		}
 
-		public void refreshDefaultButton() { }
+		/// <summary>
+		/// While this control is parked, Enter presses the form's default button; a button or a
+		/// multi-line edit takes Enter itself, so then the form has none.
+		/// </summary>
+		public void refreshDefaultButton()
+		{
+			Property defaultButton = getForm().GetComputedProperty((int)PropInterface.PROP_TYPE_DEFAULT_BUTTON);
+			if (defaultButton == null)
+				return;
+			bool takesEnter = isButton() || GetComputedBooleanProperty(PropInterface.PROP_TYPE_MULTI_LINE, false);
+			Commands.setDefaultButton(getForm(), takesEnter ? null : getForm().getCtrl(defaultButton.getValue()));
+		}
 		#endregion
 
 		#region tree

@@ -218,6 +218,35 @@ namespace com.torrimex.unipaas
 				TimerEvent(timer);
 		}
 
+		internal static bool OnBeforeContextMenu(GuiMgControl ctrl, int line, bool onMultiMark)
+		{
+			return BeforeContextMenuEvent != null && BeforeContextMenuEvent(ctrl, line, onMultiMark);
+		}
+
+		internal static void OnOpenContextMenu(GuiMgControl ctrl, GuiMgForm form, int left, int top, int line)
+		{
+			if (OnOpenContextMenuEvent != null)
+				OnOpenContextMenuEvent(ctrl, form, left, top, line);
+		}
+
+		internal static void OnCut(GuiMgControl ctrl)
+		{
+			if (CutEvent != null)
+				CutEvent(ctrl);
+		}
+
+		internal static void OnCopy(GuiMgControl ctrl)
+		{
+			if (CopyEvent != null)
+				CopyEvent(ctrl);
+		}
+
+		internal static void OnPaste(GuiMgControl ctrl)
+		{
+			if (PasteEvent != null)
+				PasteEvent(ctrl);
+		}
+
 		internal static void OnFocus(GuiMgControl ctrl, int line, bool isProduceClick)
 		{
 			if (FocusEvent != null)

@@ -85,21 +85,41 @@ namespace com.torrimex.unipaas.management.gui
 			setProp((int)PropInterface.PROP_TYPE_HEIGHT, Height.ToString());
 
 			string tag;
+			MgControlBase ctrl = null;
 			while ((tag = parser.getNextTag()) != null && tag != "/form")
 			{
 				if (tag == "control")
 				{
-					MgControlBase ctrl = ConstructMgControl();
+					ctrl = ConstructMgControl();
 					ctrl.fillData(this, CtrlTab.getSize());
 					CtrlTab.addControl(ctrl);
 					if (ctrl.isTableControl())
 						_tableMgControl = ctrl;
 				}
+				else if (tag == "prop")
+					fillProp(XmlAttributes.Read(parser), ctrl);
 				else
 					parser.setCurrIndex2EndOfTag();
 			}
 			if (tag != null)
 				parser.setCurrIndex2EndOfTag();
+		}
+
+		/// <summary>
+		/// A "prop" tag: id, val and exp, the id of the expression the core computes the value by.
+		/// Before the first control it is the form's, after a control that control's.
+		/// </summary>
+		private void fillProp(Dictionary<string, string> attributes, MgControlBase ctrl)
+		{
+			int id = Int32.Parse(attributes["id"]);
+			string value, exp;
+			attributes.TryGetValue("val", out value);
+			if (ctrl != null)
+				ctrl.setProp(id, value);
+			else
+				setProp(id, value);
+			if (attributes.TryGetValue("exp", out exp))
+				(ctrl != null ? ctrl.getProp(id) : getProp(id)).ExpressionId = Int32.Parse(exp);
 		}
 
 		/// <summary>
@@ -159,7 +179,10 @@ namespace com.torrimex.unipaas.management.gui
 
 		public void refreshProps()
 		{
-			if (Title != null)
+			Property text = GetComputedProperty((int)PropInterface.PROP_TYPE_TEXT);
+			if (text != null)
+				text.RefreshDisplay(true);
+			else if (Title != null)
 				Commands.addAsync(CommandType.SET_FORM_TITLE, this, 0, Title, 0);
 		}
 
