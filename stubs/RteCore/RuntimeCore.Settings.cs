@@ -1,5 +1,6 @@
 // Stand-in for the runtime engine's native core: the neutral start-up settings it reports and
-// the requests it takes without effect here (menus, printing, native windows, .NET events).
+// the requests it takes without effect here (program and OS command menu entries, printing,
+// native windows, .NET events).
 using System;
 
 namespace com.torrimex.rte.core
@@ -81,7 +82,6 @@ namespace com.torrimex.rte.core
 		internal int GetTooltipTimeout() { return 0; }
 		internal int GetTriggeringTaskID(long p0, int p1) { return 0; }
 		internal bool GetWindowsXPThemes() { return false; }
-		internal void HandleInternalEventMenuSelection(long p0, int p1, int[] p2, string p3) {  }
 		internal void HandleOSCommandMenuSelection(long p0, string p1, bool p2, int p3, bool p4) {  }
 		internal void HandleProgramMenuSelection(long p0, int p1, int p2, int p3, int[] p4, int p5, int p6, bool p7) {  }
 		internal void HandleUserEventMenuSelection(long p0, int p1, int p2, int p3, int[] p4, string p5) {  }

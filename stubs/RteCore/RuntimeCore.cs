@@ -1,7 +1,9 @@
 // Stand-in for the runtime engine's native core (the host that runs the application's tasks),
-// which can't be had here. It starts with neutral settings, opens the one task described in
-// OrderTask.xml, takes the keys and actions the GUI sends, computes the fields it shows from what
-// was typed, refreshes the form through the engine's callbacks and ends when the form is closed.
+// which can't be had here. It starts with neutral settings, opens a main program with the menus
+// and the one task described in OrderTask.xml, takes the keys and actions the GUI sends (a key
+// first through the menus' accelerators), computes the fields it shows from what was typed,
+// refreshes the form and its property expressions through the engine's callbacks, runs the
+// task's web-service gateway request and ends when the form is closed.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -18,8 +20,9 @@ namespace com.torrimex.rte.core
 	{
 		private static readonly log4net.ILog Log = log4net.LogManager.GetLogger(typeof(RuntimeCore));
 		private const long ContextID = 1;
+		private const int MainProgramID = 1000;
 		private const int KeyTab = 9, KeyEnter = 13, KeyEscape = 27;
-		private const int ActionClose = 16, ModifierShift = 2;
+		private const int ActionNextField = 3, ActionPrevField = 4, ActionClose = 16, ModifierShift = 2;
 
 		internal static RuntimeCore Instance { get; } = new RuntimeCore();
 
@@ -27,6 +30,9 @@ namespace com.torrimex.rte.core
 		private readonly List<CoreField> _fields = new List<CoreField>();
 		private readonly List<CoreControl> _controls = new List<CoreControl>();
 		private XElement _form;
+		private XElement _menus;
+		private XElement _gateway;
+		private string _folder = AppDomain.CurrentDomain.BaseDirectory;
 		private int _taskId;
 		private int _current = -1;
 		private bool _closed;
@@ -64,6 +70,7 @@ namespace com.torrimex.rte.core
 				Log.Error("task description not found: " + path);
 				return false;
 			}
+			_folder = Path.GetDirectoryName(Path.GetFullPath(path));
 			Load(XDocument.Load(path).Root);
 			return true;
 		}
@@ -87,6 +94,8 @@ namespace com.torrimex.rte.core
 				_fields.Add(field);
 			}
 			_form = task.Element("form");
+			_menus = task.Element("menu");
+			_gateway = task.Element("gateway");
 			foreach (XElement c in _form.Elements("control"))
 			{
 				string fieldName = (string)c.Attribute("field");
@@ -111,15 +120,39 @@ namespace com.torrimex.rte.core
 				xml.AppendFormat("<fldh name=\"{0}\" attr=\"{1}\" size=\"{2}\"/>", Escape(f.Name), f.Attr, f.Size);
 			xml.AppendFormat("<form name=\"{0}\" title=\"{0}\" width=\"{1}\" height=\"{2}\">", Escape((string)_form.Attribute("title")),
 				(string)_form.Attribute("width"), (string)_form.Attribute("height"));
+			AppendProps(xml, _form);
 			foreach (CoreControl c in _controls)
 			{
 				xml.Append("<control");
 				foreach (XAttribute a in c.Element.Attributes())
 					xml.AppendFormat(" {0}=\"{1}\"", a.Name.LocalName, a.Name == "field" ? c.FieldIdx.ToString() : Escape(a.Value));
-				xml.Append("/>");
+				xml.Append(">");
+				AppendProps(xml, c.Element);
+				xml.Append("</control>");
 			}
 			xml.Append("</form></task></xml>");
 			return xml.ToString();
+		}
+
+		/// <summary>
+		/// The "prop" tags of a form or control: the property's id (a number, or its name without
+		/// PROP_TYPE_), its value, and as exp the number of the field whose value the expression is.
+		/// </summary>
+		private void AppendProps(StringBuilder xml, XElement owner)
+		{
+			foreach (XElement p in owner.Elements("prop"))
+			{
+				string id = (string)p.Attribute("id");
+				int number;
+				if (!int.TryParse(id, out number))
+					number = (int)Enum.Parse(typeof(com.torrimex.unipaas.PropInterface), "PROP_TYPE_" + id, true);
+				xml.AppendFormat("<prop id=\"{0}\"", number);
+				if (p.Attribute("val") != null)
+					xml.AppendFormat(" val=\"{0}\"", Escape((string)p.Attribute("val")));
+				if (p.Attribute("exp") != null)
+					xml.AppendFormat(" exp=\"{0}\"", _fields.FindIndex(f => f.Name == (string)p.Attribute("exp")) + 1);
+				xml.Append("/>");
+			}
 		}
 
 		private static string Escape(string s)
@@ -136,10 +169,16 @@ namespace com.torrimex.rte.core
 			_closed = false;
 			RteExecutorEndpoint.OnContextCreation(ContextID, false);
 			RteExecutorEndpoint.SetCurrentContextID(ContextID);
+			RteExecutorEndpoint.OpenTask(ContextID, string.Format("<xml><task id=\"{0}\" ctl_idx=\"0\" main_prg=\"Y\" menus_file=\"{1}.menus\"></task></xml>",
+				MainProgramID, _taskId), 0, 0);
 			RteExecutorEndpoint.OpenTask(ContextID, SerializeTask(ContextID, _taskId), 0, 0);
 			RteExecutorEndpoint.TaskPrefixWasExecuted(_taskId);
 			RteExecutorEndpoint.OpenForm(_taskId, 0, 0);
+			if (_menus != null)
+				RteExecutorEndpoint.ReloadMenus(ContextID, 0, _menus.ToString(SaveOptions.DisableFormatting));
 			RefreshControls();
+			if (_gateway != null)
+				RunGatewayRequest();
 			Park(NextParkable(-1, 1));
 
 			while (!_closed)
@@ -150,6 +189,7 @@ namespace com.torrimex.rte.core
 
 			RteExecutorEndpoint.CloseForm(_taskId);
 			RteExecutorEndpoint.CloseTask(_taskId, false, 0, false, false);
+			RteExecutorEndpoint.CloseTask(MainProgramID, false, 0, false, false);
 			RteExecutorEndpoint.OnContextTermination(ContextID, false);
 		}
 
@@ -158,13 +198,22 @@ namespace com.torrimex.rte.core
 			return _events.Count == 0;
 		}
 
+		/// <summary>
+		/// A key runs the menu entry whose accelerator it is; unless that entry was a program or an
+		/// OS command, Tab and Enter then move to the next field (Shift: previous), Escape closes.
+		/// </summary>
 		internal void AddKeyboardEvent(long contextID, int keyCode, int modifier, bool isActChar, ushort chr, string destContext,
 			int im0, int im1, int im2, int im3, int im4, int im5, int im6, int im7)
 		{
-			if (keyCode == KeyTab || keyCode == KeyEnter)
-				_events.Add(() => MoveToNext(modifier == ModifierShift ? -1 : 1));
-			else if (keyCode == KeyEscape)
-				_events.Add(Close);
+			_events.Add(() =>
+			{
+				if (!RteExecutorEndpoint.ExecuteMenuForKeyboard(_taskId, keyCode, modifier))
+					return;
+				if (keyCode == KeyTab || keyCode == KeyEnter)
+					MoveToNext(modifier == ModifierShift ? -1 : 1);
+				else if (keyCode == KeyEscape)
+					Close();
+			});
 		}
 
 		internal void AddAction(long contextID, int taskTag, int ditIdx, int actionCode, int val, int row, int keyCode,
@@ -172,6 +221,33 @@ namespace com.torrimex.rte.core
 		{
 			if (actionCode == ActionClose)
 				_events.Add(Close);
+		}
+
+		/// <summary>
+		/// A menu entry of an internal event: next field, previous field or close.
+		/// </summary>
+		internal void HandleInternalEventMenuSelection(long contextID, int actionCode, int[] paramList, string destContext)
+		{
+			if (actionCode == ActionNextField || actionCode == ActionPrevField)
+				_events.Add(() => MoveToNext(actionCode == ActionNextField ? 1 : -1));
+			else if (actionCode == ActionClose)
+				_events.Add(Close);
+		}
+
+		/// <summary>
+		/// The task's gateway request: the engine loads the proxy's assembly, calls the proxy class's
+		/// method with the request and hands back the reply, which the named field shows.
+		/// </summary>
+		private void RunGatewayRequest()
+		{
+			string assembly = Path.Combine(_folder, (string)_gateway.Attribute("assembly"));
+			string name = Path.GetFileNameWithoutExtension(assembly);
+			RteExecutorEndpoint.AddAssembly(string.Format("<assemblies><assembly name=\"{0}\" path=\"{1}\"/></assemblies>", Escape(name), Escape(assembly)));
+			string reply = RteExecutorEndpoint.ExecuteWSGatewayRequest(com.torrimex.unipaas.util.ReflectionServices.GetHashCode(name), (string)_gateway.Attribute("proxy"),
+				(string)_gateway.Attribute("method"), (string)_gateway.Attribute("endpoint") ?? "", string.Concat(_gateway.Nodes()), "", "", "");
+			int fieldIdx = _fields.FindIndex(f => f.Name == (string)_gateway.Attribute("field"));
+			if (fieldIdx >= 0)
+				UpdateFieldValueAndStartRecompute(ContextID, _taskId, fieldIdx + 1, reply, false);
 		}
 
 		private void Close()
@@ -226,8 +302,14 @@ namespace com.torrimex.rte.core
 		private void RefreshControls()
 		{
 			for (int i = 0; i < _controls.Count; i++)
+			{
 				if (_controls[i].FieldIdx >= 0)
 					RteExecutorEndpoint.ComputeAndRefreshControlValue(_taskId, i + 1);
+				if (_controls[i].Element.Elements("prop").Any(p => p.Attribute("exp") != null))
+					RteExecutorEndpoint.RefreshControlPropsWithExpressions(_taskId, i + 1);
+			}
+			if (_form.Elements("prop").Any(p => p.Attribute("exp") != null))
+				RteExecutorEndpoint.RefreshFormPropsWithExpressions(_taskId);
 		}
 		#endregion
 

@@ -463,15 +463,6 @@ namespace com.torrimex.unipaas
 			return status;
 		}
 
-		private static Modifiers ModifierOf(KeyEventArgs e)
-		{
-			if (e.Shift)
-				return e.Control ? Modifiers.SHIFT_CTRL : (e.Alt ? Modifiers.SHIFT_ALT : Modifiers.SHIFT);
-			if (e.Control)
-				return e.Alt ? Modifiers.ALT_CTRL : Modifiers.CTRL;
-			return e.Alt ? Modifiers.ALT : Modifiers.NONE;
-		}
-
 		private static void ConstructControl(GuiMgForm form, GuiMgControl ctrl)
 		{
 			Control window = form.MapObject as Control;
@@ -510,7 +501,8 @@ namespace com.torrimex.unipaas
 					Events.OnPaste(ctrl);
 				else
 				{
-					bool handled = Events.OnKeyDown(ctrl.GuiMgForm, ctrl, ModifierOf(e), (int)e.KeyCode, null, false);
+					Modifiers modifier = e.Shift ? Modifiers.SHIFT : (e.Control ? Modifiers.CTRL : (e.Alt ? Modifiers.ALT : Modifiers.NONE));
+					bool handled = Events.OnKeyDown(ctrl.GuiMgForm, ctrl, modifier, (int)e.KeyCode, null, false);
 					if (e.KeyCode == Keys.Tab || e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape)
 						e.Handled = e.SuppressKeyPress = handled;
 				}
@@ -521,7 +513,7 @@ namespace com.torrimex.unipaas
 				if (e.Button == MouseButtons.Right && Events.OnBeforeContextMenu(ctrl, 0, false))
 					Events.OnOpenContextMenu(ctrl, ctrl.GuiMgForm, e.X, e.Y, 0);
 			};
-			control.ContextMenuStrip = new ContextMenuStrip();
+			control.ContextMenu = new ContextMenu();
 			control.PreviewKeyDown += (s, e) =>
 			{
 				if (e.KeyCode == Keys.Tab)
