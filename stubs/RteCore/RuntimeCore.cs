@@ -244,7 +244,7 @@ namespace com.torrimex.rte.core
 			string name = Path.GetFileNameWithoutExtension(assembly);
 			RteExecutorEndpoint.AddAssembly(string.Format("<assemblies><assembly name=\"{0}\" path=\"{1}\"/></assemblies>", Escape(name), Escape(assembly)));
 			string reply = RteExecutorEndpoint.ExecuteWSGatewayRequest(com.torrimex.unipaas.util.ReflectionServices.GetHashCode(name), (string)_gateway.Attribute("proxy"),
-				(string)_gateway.Attribute("method"), (string)_gateway.Attribute("endpoint") ?? "", string.Concat(_gateway.Nodes()), "", "", "");
+				(string)_gateway.Attribute("method"), (string)_gateway.Attribute("endpoint") ?? "", string.Concat(_gateway.Nodes().Select(n => n.ToString(SaveOptions.DisableFormatting))), "", "", "");
 			int fieldIdx = _fields.FindIndex(f => f.Name == (string)_gateway.Attribute("field"));
 			if (fieldIdx >= 0)
 				UpdateFieldValueAndStartRecompute(ContextID, _taskId, fieldIdx + 1, reply, false);
