@@ -13,6 +13,7 @@ using System.Linq;
 using System.Security;
 using System.Text;
 using System.Xml.Linq;
+using com.torrimex.util;
 
 namespace com.torrimex.rte.core
 {
@@ -22,7 +23,7 @@ namespace com.torrimex.rte.core
 		private const long ContextID = 1;
 		private const int MainProgramID = 1000;
 		private const int KeyTab = 9, KeyEnter = 13, KeyEscape = 27;
-		private const int ActionNextField = 3, ActionPrevField = 4, ActionClose = 16, ModifierShift = 2;
+		private const int ActionNextField = 3, ActionPrevField = 4, ActionClose = 16, ActionHyperlink = 500, ModifierShift = 2;
 
 		internal static RuntimeCore Instance { get; } = new RuntimeCore();
 
@@ -118,8 +119,8 @@ namespace com.torrimex.rte.core
 			xml.AppendFormat("<task id=\"{0}\" ctl_idx=\"0\" main_prg=\"N\" interactive=\"Y\">", _taskId);
 			foreach (CoreField f in _fields)
 				xml.AppendFormat("<fldh name=\"{0}\" attr=\"{1}\" size=\"{2}\"/>", Escape(f.Name), f.Attr, f.Size);
-			xml.AppendFormat("<form name=\"{0}\" title=\"{0}\" width=\"{1}\" height=\"{2}\">", Escape((string)_form.Attribute("title")),
-				(string)_form.Attribute("width"), (string)_form.Attribute("height"));
+			xml.AppendFormat("<form name=\"{0}\" title=\"{0}\" width=\"{1}\" height=\"{2}\" window_type=\"{3}\">", Escape((string)_form.Attribute("title")),
+				(string)_form.Attribute("width"), (string)_form.Attribute("height"), (int)Enum.Parse(typeof(WindowType), (string)_form.Attribute("window_type") ?? "MDIChild", true));
 			AppendProps(xml, _form);
 			foreach (CoreControl c in _controls)
 			{
@@ -216,15 +217,21 @@ namespace com.torrimex.rte.core
 			});
 		}
 
+		/// <summary>
+		/// Closing, and a button's click, which raises the internal event its "action" attribute
+		/// names.
+		/// </summary>
 		internal void AddAction(long contextID, int taskTag, int ditIdx, int actionCode, int val, int row, int keyCode,
 			bool onWideWindow, bool allowParking, char raisedBy, bool isOnMultiMarking)
 		{
 			if (actionCode == ActionClose)
 				_events.Add(Close);
+			else if (actionCode == ActionHyperlink && ditIdx >= 1 && ditIdx <= _controls.Count && _controls[ditIdx - 1].Element.Attribute("action") != null)
+				HandleInternalEventMenuSelection(contextID, (int)_controls[ditIdx - 1].Element.Attribute("action"), null, null);
 		}
 
 		/// <summary>
-		/// A menu entry of an internal event: next field, previous field or close.
+		/// An internal event (of a menu entry or a button): next field, previous field or close.
 		/// </summary>
 		internal void HandleInternalEventMenuSelection(long contextID, int actionCode, int[] paramList, string destContext)
 		{

@@ -280,12 +280,13 @@ namespace com.torrimex.unipaas.management.gui
 		public MgMenu getPulldownMenu() { return Manager.MenuManager.getApplicationMenu(_task); }
 
 		/// <summary>
-		/// The enabled entry of the form's menu whose accelerator is the key.
+		/// The entry of the form's menu whose accelerator is the key, while it and its action are
+		/// enabled.
 		/// </summary>
 		public MenuEntry getMenuEntrybyAccessKey(KeyboardItem key, MenuStyle menuStyle)
 		{
 			MgMenu menu = getPulldownMenu();
-			return menu != null ? menu.Entries.Find(entry => key.Equals(entry.AccessKey) && entry.Enabled) : null;
+			return menu != null ? menu.Entries.Find(entry => key.Equals(entry.AccessKey) && entry.Enabled && entry.ActionEnabled) : null;
 		}
 
 		public void SetMenuAndToolBar() { }

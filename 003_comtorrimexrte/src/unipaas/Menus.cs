@@ -71,11 +71,13 @@ namespace com.torrimex.unipaas.management.gui
 		public bool Checked { get; set; }
 		public bool Visible { get; set; }
 		public bool Enabled { get; set; }
+		public bool ActionEnabled { get; set; }
 
 		protected MenuEntry()
 		{
 			Visible = true;
 			Enabled = true;
+			ActionEnabled = true;
 		}
 
 		public int menuUid() { return _uid; }
@@ -356,7 +358,7 @@ namespace com.torrimex.unipaas.gui.low
 				return;
 			foreach (MenuEntry entry in Entries(task))
 				if (entry is MenuEntryEvent && entry.menuType() == GuiMenuEntry.MenuType.INTERNALEVENT)
-					entry.Enabled = task.ActionManager.isEnabled(((MenuEntryEvent)entry).InternalEvent);
+					entry.ActionEnabled = task.ActionManager.isEnabled(((MenuEntryEvent)entry).InternalEvent);
 		}
 		public void RefreshPulldownMenuActions(MgFormBase form) { }
 	}
