@@ -85,11 +85,12 @@ namespace com.torrimex.unipaas.management.gui
 			setProp((int)PropInterface.PROP_TYPE_HEIGHT, Height.ToString());
 
 			string tag;
+			MgControlBase ctrl = null;
 			while ((tag = parser.getNextTag()) != null && tag != "/form")
 			{
 				if (tag == "control")
 				{
-					MgControlBase ctrl = ConstructMgControl();
+					ctrl = ConstructMgControl();
 					ctrl.fillData(this, CtrlTab.getSize());
 					CtrlTab.addControl(ctrl);
 					if (ctrl.isTableControl())
@@ -97,11 +98,30 @@ namespace com.torrimex.unipaas.management.gui
 					if (ctrl.IsRepeatable)
 						(TableChildren ?? (TableChildren = new List<MgControlBase>())).Add(ctrl);
 				}
+				else if (tag == "prop")
+					fillProp(XmlAttributes.Read(parser), ctrl);
 				else
 					parser.setCurrIndex2EndOfTag();
 			}
 			if (tag != null)
 				parser.setCurrIndex2EndOfTag();
+		}
+
+		/// <summary>
+		/// A "prop" tag: id, val and exp, the id of the expression the core computes the value by.
+		/// Before the first control it is the form's, after a control that control's.
+		/// </summary>
+		private void fillProp(Dictionary<string, string> attributes, MgControlBase ctrl)
+		{
+			int id = Int32.Parse(attributes["id"]);
+			string value, exp;
+			attributes.TryGetValue("val", out value);
+			if (ctrl != null)
+				ctrl.setProp(id, value);
+			else
+				setProp(id, value);
+			if (attributes.TryGetValue("exp", out exp))
+				(ctrl != null ? ctrl.getProp(id) : getProp(id)).ExpressionId = Int32.Parse(exp);
 		}
 
 		/// <summary>
@@ -120,6 +140,12 @@ namespace com.torrimex.unipaas.management.gui
 		{
 			Opened = true;
 			string title = Title ?? Name;
+			string userState = Name != null && !FormUserState.GetInstance().IsDisabled ? FormUserState.GetInstance().Get(Name) : null;
+			if (userState != null)
+			{
+				Width = Int32.Parse(userState.Split(',')[0]);
+				Height = Int32.Parse(userState.Split(',')[1]);
+			}
 			Commands.addAsync(CommandType.OPEN, ParentForm, this, ConcreteWindowType, title, false, false, _task != null && _task.IsBlockingBatch, false);
 			Commands.addAsync(CommandType.MOVE_FORM, this, 0, -999999, -999999, Width, Height, false, false);
 			for (int i = 0; i < CtrlTab.getSize(); i++)
@@ -155,7 +181,10 @@ namespace com.torrimex.unipaas.management.gui
 
 		public void refreshProps()
 		{
-			if (Title != null)
+			Property text = GetComputedProperty((int)PropInterface.PROP_TYPE_TEXT);
+			if (text != null)
+				text.RefreshDisplay(true);
+			else if (Title != null)
 				Commands.addAsync(CommandType.SET_FORM_TITLE, this, 0, Title, 0);
 		}
 
@@ -244,6 +273,7 @@ namespace com.torrimex.unipaas.management.gui
 		public MgControlBase getTreeCtrl() { return null; }
 		public bool hasTree() { return _mgTree != null; }
 		public MgTreeBase getMgTree() { return _mgTree; }
+		internal void setMgTree(MgTreeBase mgTree) { _mgTree = mgTree; }
 		public int getRowsInPage() { return _rowsInPage; }
 		public void setRowsInPage(int rows) { _rowsInPage = rows; }
 		public bool IsValidRow(int row) { return row >= 0 && row < Math.Max(_tableItemsCount, 1); }
@@ -256,11 +286,33 @@ namespace com.torrimex.unipaas.management.gui
 		public MgControlBase getControlColumn(MgControlBase ctrl) { return null; }
 		public MgFormBase GetInternalHelpWindowForm() { return null; }
 		public void CloseInternalHelp() { }
-		public MgMenu getPulldownMenu() { return null; }
-		public MenuEntry getMenuEntrybyAccessKey(KeyboardItem key, MenuStyle menuStyle) { return null; }
+		public MgMenu getPulldownMenu() { return Manager.MenuManager.getApplicationMenu(_task); }
+
+		/// <summary>
+		/// The entry of the form's menu whose accelerator is the key, while it and its action are
+		/// enabled.
+		/// </summary>
+		public MenuEntry getMenuEntrybyAccessKey(KeyboardItem key, MenuStyle menuStyle)
+		{
+			MgMenu menu = getPulldownMenu();
+			return menu != null ? menu.Entries.Find(entry => key.Equals(entry.AccessKey) && entry.Enabled && entry.ActionEnabled) : null;
+		}
+
 		public void SetMenuAndToolBar() { }
 		public void EnableActionMenu(int action, bool enable) { }
-		public void SaveUserState() { }
+
+		/// <summary>
+		/// Keeps the size the user gave the window, for the next time the form opens.
+		/// </summary>
+		public void SaveUserState()
+		{
+			if (FormUserState.GetInstance().IsDisabled || Name == null)
+				return;
+			System.Drawing.Size? size = GuiThread.Invoke(() => (MapObject as System.Windows.Forms.Control)?.ClientSize);
+			if (size != null)
+				FormUserState.GetInstance().Set(Name, size.Value.Width + "," + size.Value.Height);
+		}
+
 		public void SuspendLayout() { }
 		public void ResumeLayout() { }
 		public void ReinitControls() { }
@@ -374,21 +426,38 @@ namespace com.torrimex.unipaas.management.gui
 	}
 
 	/// <summary>
-	/// The status bar of a form; pane 0 is the message pane.
+	/// The status bar of a form; pane 0 is the message pane, the others are kept by their index.
 	/// </summary>
 	public class MgStatusBar
 	{
 		private readonly MgFormBase _form;
+		private readonly SortedList<int, MgControlBase> _panes = new SortedList<int, MgControlBase>();
 
-		public int PanesCount { get { return 1; } }
+		/// <summary>
+		/// The highest pane index.
+		/// </summary>
+		public int PanesCount { get { return _panes.Count > 0 ? _panes.Keys[_panes.Count - 1] : 0; } }
 
 		internal MgStatusBar(MgFormBase form)
 		{
 			_form = form;
 		}
 
-		public MgControlBase getPane(int idx) { return null; }
-		public void AddPane(MgControlType type, int idx, int width, bool showSeparator) { }
+		public MgControlBase getPane(int idx)
+		{
+			MgControlBase pane;
+			return _panes.TryGetValue(idx, out pane) ? pane : null;
+		}
+
+		/// <summary>
+		/// Adds a pane of the type and width at the index.
+		/// </summary>
+		public void AddPane(MgControlType type, int idx, int width, bool showSeparator)
+		{
+			MgControlBase pane = _form.ConstructMgControl(type, _form.getTask(), -1);
+			pane.Width = width;
+			_panes[idx] = pane;
+		}
 		public void RefreshPanes() { }
 	}
 }
