@@ -86,6 +86,7 @@ namespace ObneLio.HybridStudio
 		    // Captured on the constructing thread so the startup work in
 		    // DTEEvents_OnStartupComplete can be posted back to this dispatcher.
 		    this.StudioCurrentDispatcher = Dispatcher.CurrentDispatcher;
+		    CaptureTracker.Initialize();
 			Trace.WriteLine (string.Format(CultureInfo.CurrentCulture, "Entering constructor for: {0}", this.ToString()));
 			DialogWindow.DialogWindowStatusChanged += onOpenCloseDialogWindow;
 		}

@@ -48,7 +48,7 @@ namespace Microsoft.VisualStudio.Project
         /// <summary>
         /// The object a node stands for.
         /// </summary>
-        PROPID_RelatedObject = 1
+        PROPID_RelatedObject = 4097
     }
 
     /// <summary>

@@ -34,6 +34,7 @@ namespace TorriMex.Studio.Forms
         CreateCabinetFile = 1025,
         ExternalCommand = 1026,
         GetDefinition = 518,
+        MGZoom = 519,
 
         /// <summary>
         /// The GoTo and Task navigation IDs come in runs with gaps; pick a new ID that no other
@@ -314,7 +315,6 @@ namespace TorriMex.Studio.Forms
         /// lookup of the first field with a value finds the first spelling.
         /// </summary>
         StudioCommand_Zoom = Zoom,
-        MGZoom = Zoom,
         StudioCommand_Help = Help,
         ShowHelp = Help,
         StudioCommand_Copy = Copy,

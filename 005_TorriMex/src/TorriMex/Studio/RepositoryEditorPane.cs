@@ -32,9 +32,9 @@ namespace TorriMex.Studio
 
         protected override UIElement GetEditorControl(string pszMkDocument)
         {
-            // The pane's document moniker selects the repository. A null entry leads to the
-            // exception at the end of this method.
-            RepositoryInfo repositoryInfo = StudioPackageBase.RepositoryInfo[pszMkDocument];
+            // The pane's physical view (the repository node's caption) selects the repository. A
+            // null entry leads to the exception at the end of this method.
+            RepositoryInfo repositoryInfo = StudioPackageBase.RepositoryInfo[physicalView];
             if (repositoryInfo != null)
             {
                 // The Editor type must implement IPresenter and have a constructor taking the main
@@ -45,7 +45,7 @@ namespace TorriMex.Studio
                 return editorControl as UIElement;
             }
 
-            throw new ArgumentOutOfRangeException("Unknown repository id " + pszMkDocument);
+            throw new ArgumentOutOfRangeException("Unknown repository id " + physicalView);
         }
 
         private void RegisterEditorControlEventHandlers(UIElement element) {

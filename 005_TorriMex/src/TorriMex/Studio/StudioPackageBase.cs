@@ -185,6 +185,9 @@ namespace TorriMex.Studio
             base.Initialize();
             log.Info("Initializing the studio package.");
             AppDomain.CurrentDomain.UnhandledException += AppDomain_UnhandledException;
+            // Visual Studio sites the package on its UI thread: the Studio's work is invoked there.
+            ProjectManager.StudioDispatcher = Dispatcher.CurrentDispatcher;
+            NavigationPathFactory.package = this;
             if (!InitializeStudioDll())
                 return;
             SetStudioCallbacks();
