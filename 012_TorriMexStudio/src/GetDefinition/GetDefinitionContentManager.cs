@@ -47,7 +47,16 @@ namespace TorriMex.Studio.GetDefinition
         MgMessageBox.ErrorBox("Get Definition for XML Database is not implemented");
         return CommandResult.WizardActionPerformed;
       }
-      return base.ExecuteCommand(d, cmd);
+      CommandResult result = base.ExecuteCommand(d, cmd);
+      // Finish hands the caller the data source to select (its Isn); a message of the engine is
+      // shown rather than handed on.
+      if (cmd == TorriMex.Common.Wizard.NavigationCommands.FinishCommand && result == CommandResult.CloseOK)
+      {
+        if (Data != null)
+          MgMessageBox.ErrorBox(Data.ToString());
+        Data = ((GetDefinitionData)WizardData).CurrentDbh;
+      }
+      return result;
     }
 
     public override bool CanExecuteCommand(ICommand cmd)

@@ -1180,11 +1180,11 @@ namespace ObneLio.HybridStudio.Bridge
 			viewModel.CreateRouteMap = false;
 			viewModel.IsCopyImages = true;
 			viewModel.IsCreateRoutingFromMenu = false;
-			viewModel.SelectedProgramType = ProgramType.All;
+			viewModel.SelectedProgramType = ProgramType.Selected;
 
 			selectedProgramsIsnArray = null;
-			// A count of zero switches the view model to SelectedProgram with no ISN list,
-			// replacing the AllWebClientPrograms type set above.
+			// A count of zero switches the view model to all web client programs, replacing the
+			// Selected type set above.
 			if (selectedProgramsCount > 0)
 			{
 				selectedProgramsIsnArray = new int[selectedProgramsCount];
@@ -1192,7 +1192,7 @@ namespace ObneLio.HybridStudio.Bridge
 				viewModel.SelectedProgramsIsnCollection = selectedProgramsIsnArray.ToList();
 			}
 			else {
-				viewModel.SelectedProgramType = ProgramType.Selected;
+				viewModel.SelectedProgramType = ProgramType.All;
 			}
 
 			Package.StudioCurrentDispatcher.Invoke(new Action(() => {

@@ -8,9 +8,9 @@ namespace com.torrimex.util
     {
         insert = 0,
         cut = 1,
-        LinemanipRepeat = 2,
-        LinemanipMove = 3,
-        LinemanipOverwrite = 4,
+        LinemanipRepeat = Copy,
+        LinemanipMove = cut,
+        LinemanipOverwrite = Overwrite,
         DragSource = 5,
         Copy = 6,
         Cut = cut,

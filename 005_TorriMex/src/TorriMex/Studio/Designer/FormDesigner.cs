@@ -1017,9 +1017,11 @@ namespace TorriMex.Studio.Designer
 					ExecuteDeleteCommand();
 					break;
 				case StudioCommand.GenerateHTMLAll:
+				case StudioCommand.GenerateFormComponent:
 					ExecuteGenerateHTML(false);
 					break;
 				case StudioCommand.GenerateHTMLMetaData:
+				case StudioCommand.GenerateControlsAccessor:
 					ExecuteGenerateHTML(true);
 					break;
 				case StudioCommand.OpenInVisualCode:
@@ -1133,6 +1135,8 @@ namespace TorriMex.Studio.Designer
 					return this.CanExecuteFitToForm();
 				case StudioCommand.GenerateHTMLAll:
 				case StudioCommand.GenerateHTMLMetaData:
+				case StudioCommand.GenerateFormComponent:
+				case StudioCommand.GenerateControlsAccessor:
 					return ((IDesignerContainer)DesignerHost.RootComponent).CurrentEditableForm.DesignerComponentPeer.ParentForm.IsWebClient;
 				case StudioCommand.OpenInVisualCode:
 					return ((IDesignerContainer)DesignerHost.RootComponent).CurrentEditableForm.DesignerComponentPeer.ParentForm.IsWebClient;
