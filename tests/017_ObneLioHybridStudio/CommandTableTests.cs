@@ -53,6 +53,18 @@ namespace Enterprise.Tests.HybridStudio
         }
 
         [Fact]
+        public void TheApplicationPagesZoomIsACommandOfItsOwn()
+        {
+            // GartaniaApplicationPropertyPage adds MGZoom to the Studio's command set, where
+            // StudioPackageBase.AddCommands has added StudioCommand_Zoom: one number may stand once.
+            var table = Table();
+            var set = table.Descendants(ns + "GuidSymbol").Single(g => new Guid((string)g.Attribute("value")) == new Guid(StudioCmdSet));
+            Assert.NotEqual((int)StudioCommand.StudioCommand_Zoom, (int)StudioCommand.MGZoom);
+            Assert.Single(set.Elements(ns + "IDSymbol"), s => Value(s) == (int)StudioCommand.MGZoom);
+            Assert.Contains(table.Descendants(ns + "Button"), b => (string)b.Attribute("guid") == (string)set.Attribute("name") && (string)b.Attribute("id") == "MGZoom");
+        }
+
+        [Fact]
         public void EveryRegisteredCommandIsAButtonOfTheTableUnderItsNumber()
         {
             var table = Table();

@@ -77,5 +77,15 @@ namespace Enterprise.Tests.ComTorrimex
             Assert.Equal((int)StorageAttribute.DOTNET, (int)StorageAttributeType.DOTNET);
             Assert.Equal(MgControlType.CTRL_TYPE_BUTTON, MgControlType.CTRL_TYPE_PUSH_BUTTON);
         }
+
+        [Fact]
+        public void TheLineToolsHandTheirScreensTheTypesTheScreensTake()
+        {
+            // ItemsPresenter hands Repeat, Move and Overwrite Entries on as Copy, Cut and Overwrite;
+            // LineManipulationScreenFactory and its screens switch on the Linemanip names.
+            Assert.Equal(LineManipulationType.LinemanipRepeat, LineManipulationType.Copy);
+            Assert.Equal(LineManipulationType.LinemanipMove, LineManipulationType.Cut);
+            Assert.Equal(LineManipulationType.LinemanipOverwrite, LineManipulationType.Overwrite);
+        }
     }
 }
