@@ -141,6 +141,8 @@ namespace Torrimex.iBolt.Common
             // Init must run after loading. The first element whose default is still unset supplies
             // DefaultResource, which also sets IsDefault across the list. Each element is then
             // given this collection as its parent. An empty list leaves DefaultResource unchanged.
+            // New resources are numbered on from the loaded list's last ID.
+            iBResourceSettings.LastID = this.GetLastID();
             foreach (ResourceElement q in this.ResourceDefinitionList)
             {
                 if (this.DefaultResource == null)

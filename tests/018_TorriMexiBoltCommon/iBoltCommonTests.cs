@@ -187,5 +187,21 @@ namespace Enterprise.Tests.iBoltCommon
             interval.PrepareForSave();
             Assert.Equal(3661, interval.Interval);
         }
+
+        [Fact]
+        public void NewResource_NumberedAfterTheLoadedOnes()
+        {
+            const string xml = @"<ResourceElementsCollection>
+  <Main_Resource_Defintion><Resource_Type_ID>1</Resource_Type_ID><Resource_Type_Name>dev</Resource_Type_Name></Main_Resource_Defintion>
+  <Main_Resource_Defintion><Resource_Type_ID>2</Resource_Type_ID><Resource_Type_Name>test</Resource_Type_Name></Main_Resource_Defintion>
+  <Main_Resource_Defintion><Resource_Type_ID>3</Resource_Type_ID><Resource_Type_Name>prod</Resource_Type_Name></Main_Resource_Defintion>
+</ResourceElementsCollection>";
+            var resources = (ResourceElementsCollection)new XmlSerializer(typeof(ResourceElementsCollection)).Deserialize(new StringReader(xml));
+            resources.Init();
+
+            var created = ResourceElement.CreateNewResourceDef(new RS_DefinitonElement { PropertiesDefinitionCollection = new System.Collections.Generic.List<RS_Property_Definition>() }, "stage");
+
+            Assert.Equal("4", created.Resource_Type_ID);
+        }
     }
 }
