@@ -151,10 +151,16 @@ namespace TorriMex.Common.Controls
             e.Handled = true;
         }
 
+        /// <summary>
+        /// The zoomed control, the source of the event, is the content, or its element named
+        /// ZoomTargetElementName.
+        /// </summary>
         private void ZoomCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             e.Handled = true;
-            RaiseEvent(new RoutedEventArgs(ZoomEvent, this));
+            var content = Content as FrameworkElement;
+            object target = content != null && !string.IsNullOrEmpty(ZoomTargetElementName) ? content.FindName(ZoomTargetElementName) : null;
+            RaiseEvent(new RoutedEventArgs(ZoomEvent, target ?? Content));
         }
     }
 }
