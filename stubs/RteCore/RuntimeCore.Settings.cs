@@ -12,7 +12,6 @@ namespace com.torrimex.rte.core
 		internal void AddBrowserTextChangeEvent(int p0, long p1, int p2, int p3, string p4) {  }
 		internal void AddColumnClickEvent(long p0, int p1, int p2, int p3, int p4, string p5) {  }
 		internal void AddColumnFilterEvent(long p0, int p1, int p2, string p3, int p4, int p5, int p6, int p7, int p8) {  }
-		internal void AddTreeEvent(long p0, int p1, int p2, int p3, int p4) {  }
 		internal void ApplyTabOrderAfterTableReorder(long p0, int p1, int[] p2) {  }
 		internal bool Authenticate(string p0, string p1) { return false; }
 		internal bool CanReplaceDecimalSeparator() { return true; }

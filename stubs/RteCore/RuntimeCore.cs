@@ -1,9 +1,10 @@
 // Stand-in for the runtime engine's native core (the host that runs the application's tasks),
 // which can't be had here. It starts with neutral settings, opens a main program with the menus
-// and the one task described in OrderTask.xml, takes the keys and actions the GUI sends (a key
-// first through the menus' accelerators), computes the fields it shows from what was typed,
-// refreshes the form and its property expressions through the engine's callbacks, runs the
-// task's web-service gateway request and ends when the form is closed.
+// and the one task described in OrderTask.xml (its rows and its tree's nodes), takes the keys,
+// actions and tree events the GUI sends (a key first through the menus' accelerators), computes
+// the fields it shows from what was typed, refreshes the form and its property expressions
+// through the engine's callbacks, runs the task's web-service gateway request and ends when the
+// form is closed.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -31,6 +32,8 @@ namespace com.torrimex.rte.core
 		private readonly List<CoreField> _fields = new List<CoreField>();
 		private readonly List<CoreControl> _controls = new List<CoreControl>();
 		private List<XElement> _rows;
+		private readonly Dictionary<int, XElement> _nodes = new Dictionary<int, XElement>();
+		private XElement _task;
 		private XElement _print;
 		private XElement _form;
 		private XElement _menus;
@@ -82,6 +85,7 @@ namespace com.torrimex.rte.core
 		{
 			_taskId = (int?)task.Attribute("id") ?? 1;
 			_fields.Clear();
+			_nodes.Clear();
 			_controls.Clear();
 			foreach (XElement f in task.Elements("field"))
 			{
@@ -96,6 +100,7 @@ namespace com.torrimex.rte.core
 				field.Value = field.Default ?? (field.Attr == 'N' ? "0" : "");
 				_fields.Add(field);
 			}
+			_task = task;
 			_rows = task.Elements("row").ToList();
 			_print = task.Element("print");
 			_form = task.Element("form");
@@ -184,6 +189,9 @@ namespace com.torrimex.rte.core
 				RteExecutorEndpoint.ReloadMenus(ContextID, 0, _menus.ToString(SaveOptions.DisableFormatting));
 			RefreshControls();
 			ShowRows();
+			ShowNodes(_task.Elements("node"), 0);
+			if (_nodes.Count > 0)
+				SelectNode(_nodes.Keys.Min());
 			if (_print != null)
 			{
 				RteExecutorEndpoint.PrintPreviewStart(ContextID, IntPtr.Zero, (int?)_print.Attribute("copies") ?? 1, true, (uint)_taskId);
@@ -333,6 +341,49 @@ namespace com.torrimex.rte.core
 				Recompute();
 				RteExecutorEndpoint.DisplayRow(_taskId, i, false, "");
 			}
+		}
+
+		/// <summary>
+		/// The task's tree nodes (one "node" element each, under its parent node; a field's value in
+		/// the attribute of its name), added to the tree and shown one by one.
+		/// </summary>
+		private void ShowNodes(IEnumerable<XElement> nodes, int parentId)
+		{
+			int nodeId = 0;
+			foreach (XElement node in nodes)
+			{
+				nodeId = RteExecutorEndpoint.AddTreeNode(_taskId, parentId, nodeId, false);
+				_nodes[nodeId] = node;
+				foreach (CoreField field in _fields.Where(f => node.Attribute(f.Name) != null))
+					field.Value = (string)node.Attribute(field.Name);
+				Recompute();
+				RteExecutorEndpoint.DisplayRow(_taskId, nodeId, true, "");
+				ShowNodes(node.Elements("node"), nodeId);
+			}
+		}
+
+		/// <summary>
+		/// The node becomes the tree's current one: its values are the fields'.
+		/// </summary>
+		private void SelectNode(int nodeId)
+		{
+			foreach (CoreField field in _fields.Where(f => _nodes[nodeId].Attribute(f.Name) != null))
+				field.Value = (string)_nodes[nodeId].Attribute(field.Name);
+			Recompute();
+			RteExecutorEndpoint.UpdateSelectedTreeNode(_taskId, nodeId);
+			RefreshControls();
+		}
+
+		/// <summary>
+		/// The user's tree: a node selected becomes the current one, a node expanded or collapsed is
+		/// kept so.
+		/// </summary>
+		internal void AddTreeEvent(long contextID, int taskTag, int actionCode, int currNode, int nextNode)
+		{
+			if (actionCode == (int)com.torrimex.unipaas.EventType.EVENT_TREE_CHILD_PARENT_CHANGE && _nodes.ContainsKey(nextNode))
+				_events.Add(() => SelectNode(nextNode));
+			else if (actionCode == (int)com.torrimex.unipaas.EventType.EVENT_EXPAD_NODE || actionCode == (int)com.torrimex.unipaas.EventType.EVENT_COLLAPSE_NODE)
+				_events.Add(() => RteExecutorEndpoint.SetExpandTreeNode(_taskId, nextNode, actionCode == (int)com.torrimex.unipaas.EventType.EVENT_EXPAD_NODE));
 		}
 
 		private void RefreshControls()

@@ -185,16 +185,31 @@ namespace Enterprise.Tests.Rte
         }
 
         [Fact]
-        public void TreeNodesAreFoundUnderTheirParent()
+        public void MenuBarEntryRunsItsActionWhenClicked()
         {
-            int first = RteExecutorEndpoint.AddTreeNode(TaskID, 0, 0, false);
-            int second = RteExecutorEndpoint.AddTreeNode(TaskID, 0, first, false);
-            int child = RteExecutorEndpoint.AddTreeNode(TaskID, first, 0, false);
-            Assert.Equal(first, RteExecutorEndpoint.GetTreeNodeFirstChild(TaskID, 0));
-            Assert.Equal(second, RteExecutorEndpoint.GetTreeNodeNextSibling(TaskID, first));
-            Assert.Equal(child, RteExecutorEndpoint.GetTreeNodeFirstChild(TaskID, first));
-            Assert.Equal(0, RteExecutorEndpoint.GetTreeNodeNextSibling(TaskID, second));
-            RteExecutorEndpoint.CleanTree(TaskID);
+            ParkOn("Quantity");
+            _engine.Form.Invoke(new Action(() => _engine.Form.Menu.MenuItems[0].MenuItems.Cast<MenuItem>().First(item => item.Text == "Next field").PerformClick()));
+            EngineFixture.WaitUntil(() => Parked() == "Price");
+            Assert.Equal("NextField", RteExecutorEndpoint.EvalGetMenuPath(1, 0, TaskID));
+        }
+
+        [Fact]
+        public void TreeShowsTheNodesTheCoreAddsAndTellsItTheSelectedOne()
+        {
+            TreeView tree = (TreeView)_engine.Form.Controls["trCategory"];
+            Func<string> drawn = () => (string)tree.Invoke(new Func<string>(() => string.Join(" ", tree.Nodes.Cast<TreeNode>()
+                .Select(node => node.Text + "(" + string.Join(",", node.Nodes.Cast<TreeNode>().Select(child => child.Text)) + ")"))));
+            EngineFixture.WaitUntil(() => drawn() == "Office(Pens,Paper) Print(Ink)");
+
+            Func<TreeNode, int> id = node => int.Parse(node.Name);
+            TreeNode office = tree.Nodes[0], paper = office.Nodes[1];
+            Assert.Equal(id(office.Nodes[0]), RteExecutorEndpoint.GetTreeNodeFirstChild(TaskID, id(office)));
+            Assert.Equal(id(paper), RteExecutorEndpoint.GetTreeNodeNextSibling(TaskID, id(office.Nodes[0])));
+            Assert.Equal(id(tree.Nodes[1]), RteExecutorEndpoint.GetTreeNodeNextSibling(TaskID, id(office)));
+
+            // the user selects Paper: the runtime makes it the current node
+            tree.Invoke(new Action(() => tree.SelectedNode = paper));
+            EngineFixture.WaitUntil(() => RteExecutorEndpoint.GetSelectedTreeNode(TaskID) == id(paper));
         }
 
         [Fact]

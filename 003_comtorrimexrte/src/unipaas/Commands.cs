@@ -480,8 +480,9 @@ namespace com.torrimex.unipaas
 	/// <summary>
 	/// Runs GUI commands on the GUI thread over WinForms windows and controls; the form or control
 	/// object keeps its window in MapObject (a table's column its TableColumn, a control in a
-	/// column its cell). Commands for features this layer does not draw (menus, trees) are
-	/// accepted and change nothing.
+	/// column its cell). A tree's node is the TreeNode named by its id, the form's application
+	/// menu its menu bar. Commands for features this layer does not draw are accepted and change
+	/// nothing.
 	/// </summary>
 	internal static class GuiCommandExecutor
 	{
@@ -536,7 +537,13 @@ namespace com.torrimex.unipaas
 
 				case CommandType.SET_TEXT:
 				case CommandType.SET_FORM_TITLE:
-					if (control != null)
+					if (control is TreeView)
+					{
+						TreeNode node = NodeOf((TreeView)control, (int)args[1]);
+						if (node != null)
+							node.Text = (string)args[2];
+					}
+					else if (control != null)
 						control.Text = (string)args[2];
 					else if (obj is GuiMgControl && ((GuiMgControl)obj).MapObject is TableView.Cell)
 					{
@@ -577,8 +584,59 @@ namespace com.torrimex.unipaas
 
 				case CommandType.SEL_CHANGE:
 				case CommandType.TABLE_REFRESH:
-					if (control != null)
+					if (control is TreeView)
+						((TreeView)control).SelectedNode = NodeOf((TreeView)control, (int)args[1]);
+					else if (control != null)
 						control.Invalidate();
+					break;
+
+				case CommandType.CREATE_TREE_NODE:
+					if (control is TreeView)
+					{
+						TreeNode parent = NodeOf((TreeView)control, (int)args[1]), after = NodeOf((TreeView)control, (int)args[2]);
+						TreeNodeCollection nodes = parent != null ? parent.Nodes : ((TreeView)control).Nodes;
+						NodeBase node = (NodeBase)args[3];
+						nodes.Insert(after != null ? after.Index + 1 : nodes.Count, new TreeNode { Name = node.NodeId.ToString(), Tag = node });
+					}
+					break;
+
+				case CommandType.DELETE_TREE_NODE:
+					if (control is TreeView && (int)args[1] == 0)
+						((TreeView)control).Nodes.Clear();
+					else if (control is TreeView && NodeOf((TreeView)control, (int)args[1]) != null)
+						NodeOf((TreeView)control, (int)args[1]).Remove();
+					break;
+
+				case CommandType.MOVE_TREE_NODE:
+					if (control is TreeView && NodeOf((TreeView)control, (int)args[1]) != null)
+					{
+						// among its siblings, after the other node (first without it)
+						TreeNode node = NodeOf((TreeView)control, (int)args[1]), after = NodeOf((TreeView)control, (int)args[2]);
+						TreeNodeCollection nodes = node.Parent != null ? node.Parent.Nodes : ((TreeView)control).Nodes;
+						node.Remove();
+						nodes.Insert(after != null ? after.Index + 1 : 0, node);
+					}
+					break;
+
+				case CommandType.SET_EXPANDED:
+					if (control is TreeView && NodeOf((TreeView)control, (int)args[1]) != null)
+					{
+						if ((bool)args[2])
+							NodeOf((TreeView)control, (int)args[1]).Expand();
+						else
+							NodeOf((TreeView)control, (int)args[1]).Collapse();
+					}
+					break;
+
+				case CommandType.ASSIGN_APP_MENU:
+				case CommandType.ADD_MENU_AND_TOOLBAR:
+					if (control is Form)
+						((Form)control).Menu = MenuBarOf((MgFormBase)obj);
+					break;
+
+				case CommandType.REMOVE_MENU_AND_TOOLBAR:
+					if (control is Form)
+						((Form)control).Menu = null;
 					break;
 
 				case CommandType.MOVE_FORM:
@@ -705,6 +763,41 @@ namespace com.torrimex.unipaas
 		}
 
 		/// <summary>
+		/// The node of a tree by its id (none for 0, the root).
+		/// </summary>
+		private static TreeNode NodeOf(TreeView tree, int nodeId)
+		{
+			TreeNode[] found = tree.Nodes.Find(nodeId.ToString(), true);
+			return found.Length > 0 ? found[0] : null;
+		}
+
+		/// <summary>
+		/// The menu bar of the form's application menu: one pull-down of its entries, which show
+		/// the entries' text and state when it opens; a click on an entry runs it in the runtime.
+		/// </summary>
+		private static MainMenu MenuBarOf(MgFormBase form)
+		{
+			MgMenu menu = form.getPulldownMenu();
+			if (menu == null)
+				return null;
+			MenuItem pulldown = new MenuItem(menu.Name);
+			foreach (MenuEntry entry in menu.Entries)
+				pulldown.MenuItems.Add(new MenuItem(entry.TextMLS ?? entry.Name, (s, e) => Events.OnMenuSelection(entry, form)) { Tag = entry });
+			pulldown.Popup += (s, e) =>
+			{
+				foreach (MenuItem item in pulldown.MenuItems)
+				{
+					MenuEntry entry = (MenuEntry)item.Tag;
+					item.Text = entry.TextMLS ?? entry.Name;
+					item.Checked = entry.Checked;
+					item.Visible = entry.Visible;
+					item.Enabled = entry.Enabled && entry.ActionEnabled;
+				}
+			};
+			return new MainMenu(new[] { pulldown });
+		}
+
+		/// <summary>
 		/// The table a column, or a control in a column, belongs to.
 		/// </summary>
 		private static TableView ParentTableOf(GuiMgControl ctrl)
@@ -744,6 +837,15 @@ namespace com.torrimex.unipaas
 					break;
 				case MgControlType.CTRL_TYPE_TABLE:
 					control = new TableView { BorderStyle = BorderStyle.FixedSingle };
+					break;
+				case MgControlType.CTRL_TYPE_TREE:
+					// the user's selecting, expanding and collapsing of a node go to the runtime; a
+					// node the runtime already has so (its own command) raises nothing
+					TreeView tree = new TreeView { HideSelection = false };
+					tree.AfterSelect += (s, e) => Events.OnTreeNodeSelectChange(ctrl, ((MgControlBase)ctrl).getForm().DisplayLine, ((NodeBase)e.Node.Tag).NodeId);
+					tree.AfterExpand += (s, e) => { if (!((NodeBase)e.Node.Tag).Expanded) Events.OnExpand(ctrl, ((NodeBase)e.Node.Tag).NodeId); };
+					tree.AfterCollapse += (s, e) => { if (((NodeBase)e.Node.Tag).Expanded) Events.OnCollapse(ctrl, ((NodeBase)e.Node.Tag).NodeId); };
+					control = tree;
 					break;
 				case MgControlType.CTRL_TYPE_COLUMN:
 					com.torrimex.controls.TableColumn tableColumn = new com.torrimex.controls.TableColumn { Text = ((MgControlBase)ctrl).Text, Width = ((MgControlBase)ctrl).Width };

@@ -88,9 +88,9 @@ namespace com.torrimex.unipaas.management.gui
 					case "parent": _parentControlIdx = Int32.Parse(attr.Value); break;
 				}
 			}
-			// a control in a table's column shows a value on each row
+			// a control in a table's column shows a value on each row, a tree on each node
 			MgControlBase parent = getParent() as MgControlBase;
-			IsRepeatable = parent != null && Type != MgControlType.CTRL_TYPE_COLUMN
+			IsRepeatable = isTreeControl() || parent != null && Type != MgControlType.CTRL_TYPE_COLUMN
 				&& (parent.isTableControl() || parent.Type == MgControlType.CTRL_TYPE_COLUMN);
 		}
 
@@ -307,8 +307,8 @@ namespace com.torrimex.unipaas.management.gui
 		public bool isRadio() { return Type == MgControlType.CTRL_TYPE_RADIO; }
 		public bool isTabControl() { return Type == MgControlType.CTRL_TYPE_TAB; }
 		public bool isTableControl() { return Type == MgControlType.CTRL_TYPE_TABLE; }
-		// MgControlType names no tree, rich edit or .NET control: forms here hold none
-		public bool isTreeControl() { return false; }
+		// MgControlType names no rich edit or .NET control: forms here hold none
+		public bool isTreeControl() { return Type == MgControlType.CTRL_TYPE_TREE; }
 		public bool isSubform() { return Type == MgControlType.CTRL_TYPE_SUBFORM; }
 		public bool isRichEditControl() { return false; }
 		public bool isBrowserControl() { return Type == MgControlType.CTRL_TYPE_BROWSER; }

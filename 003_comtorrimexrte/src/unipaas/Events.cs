@@ -229,6 +229,38 @@ namespace com.torrimex.unipaas
 				OnOpenContextMenuEvent(ctrl, form, left, top, line);
 		}
 
+		/// <summary>
+		/// A click on an entry of a form's menu: the selection event of the entry's kind.
+		/// </summary>
+		internal static void OnMenuSelection(MenuEntry entry, MgFormBase form)
+		{
+			long contextID = form.getTask().ContextID;
+			if (entry is MenuEntryProgram && MenuProgramSelectionEvent != null)
+				MenuProgramSelectionEvent(contextID, (MenuEntryProgram)entry, form, form.IsMDIFrame);
+			else if (entry is MenuEntryEvent && MenuEventSelectionEvent != null)
+				MenuEventSelectionEvent(contextID, (MenuEntryEvent)entry, form, entry.getParentMgMenu().CtlIdx);
+			else if (entry is MenuEntryOSCommand && MenuOSCommandSelectionEvent != null)
+				MenuOSCommandSelectionEvent(contextID, (MenuEntryOSCommand)entry, form);
+		}
+
+		internal static void OnExpand(GuiMgControl ctrl, int line)
+		{
+			if (ExpandEvent != null)
+				ExpandEvent(ctrl, line);
+		}
+
+		internal static void OnCollapse(GuiMgControl ctrl, int line)
+		{
+			if (CollapseEvent != null)
+				CollapseEvent(ctrl, line);
+		}
+
+		internal static void OnTreeNodeSelectChange(GuiMgControl ctrl, int currNode, int nextNode)
+		{
+			if (TreeNodeSelectChangeEvent != null)
+				TreeNodeSelectChangeEvent(ctrl, currNode, nextNode);
+		}
+
 		internal static void OnCut(GuiMgControl ctrl)
 		{
 			if (CutEvent != null)

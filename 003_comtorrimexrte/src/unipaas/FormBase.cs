@@ -270,7 +270,18 @@ namespace com.torrimex.unipaas.management.gui
 
 		public bool HasTable() { return _tableMgControl != null; }
 		public MgControlBase getTableCtrl() { return _tableMgControl; }
-		public MgControlBase getTreeCtrl() { return null; }
+
+		/// <summary>
+		/// The form's tree control, null when it has none.
+		/// </summary>
+		public MgControlBase getTreeCtrl()
+		{
+			for (int i = 0; i < CtrlTab.getSize(); i++)
+				if (CtrlTab.getCtrl(i).isTreeControl())
+					return CtrlTab.getCtrl(i);
+			return null;
+		}
+
 		public bool hasTree() { return _mgTree != null; }
 		public MgTreeBase getMgTree() { return _mgTree; }
 		internal void setMgTree(MgTreeBase mgTree) { _mgTree = mgTree; }
@@ -341,7 +352,15 @@ namespace com.torrimex.unipaas.management.gui
 		#endregion
 
 		#region table
-		public virtual void SelectRow(bool sendAlways) { }
+		/// <summary>
+		/// Shows the display line as the selected one: in a tree, the node of that id.
+		/// </summary>
+		public virtual void SelectRow(bool sendAlways)
+		{
+			if (getTreeCtrl() != null)
+				Commands.addAsync(CommandType.SEL_CHANGE, getTreeCtrl(), DisplayLine, false);
+		}
+
 		public void SelectRow(int rowIdx, bool sendAlways) { DisplayLine = rowIdx; SelectRow(sendAlways); }
 		public void MarkRow(int rowIdx, bool isMarked) { }
 		public virtual void firstTableRefresh() { }

@@ -263,7 +263,7 @@ namespace com.torrimex.unipaas.management.tasks
 	}
 
 	/// <summary>
-	/// A tree of nodes shown by a tree control; node ids start at 1.
+	/// A tree of nodes shown by the form's tree control; node ids start at 1, node 0 is the root.
 	/// </summary>
 	public abstract class MgTreeBase
 	{
@@ -278,6 +278,14 @@ namespace com.torrimex.unipaas.management.tasks
 			Task = task;
 			if (task.getForm() != null)
 				task.getForm().setMgTree(this);
+		}
+
+		/// <summary>
+		/// The tree control of the form, which the node commands go to (none: they change nothing).
+		/// </summary>
+		internal MgControlBase TreeCtrl
+		{
+			get { return Task.getForm() != null ? Task.getForm().getTreeCtrl() : null; }
 		}
 
 		private NodeBase Node(int nodeId)
@@ -412,6 +420,7 @@ namespace com.torrimex.unipaas.management.tasks
 			foreach (NodeBase child in ChildrenOf(node))
 				delete(child.NodeId);
 			node.deleteFromMappings();
+			Commands.addAsync(CommandType.DELETE_TREE_NODE, TreeCtrl, nodeId);
 		}
 
 		public void moveNode(int nodeId, int afterNodeId)
@@ -419,6 +428,7 @@ namespace com.torrimex.unipaas.management.tasks
 			NodeBase node = Node(nodeId), after = Node(afterNodeId);
 			if (node != null)
 				node.Order = after != null ? after.Order + 0.5 : -1;
+			Commands.addAsync(CommandType.MOVE_TREE_NODE, TreeCtrl, nodeId, afterNodeId);
 		}
 
 		public bool isAncestor(int ancestorNodeId, int childNodeId)
@@ -439,6 +449,7 @@ namespace com.torrimex.unipaas.management.tasks
 		{
 			_nodes.Clear();
 			_lastNodeId = 0;
+			Commands.addAsync(CommandType.DELETE_TREE_NODE, TreeCtrl, 0);
 		}
 
 		protected abstract NodeBase ConstructNode(NodeBase parent, NodeBase afterSibling);
@@ -452,6 +463,7 @@ namespace com.torrimex.unipaas.management.tasks
 			node.NodeId = ++_lastNodeId;
 			node.Order = after != null ? after.Order + 0.5 : node.NodeId;
 			_nodes[node.NodeId] = node;
+			Commands.addAsync(CommandType.CREATE_TREE_NODE, TreeCtrl, parentNodeId, afterNodeId, node);
 			return node;
 		}
 
@@ -480,6 +492,8 @@ namespace com.torrimex.unipaas.management.tasks
 		public void setExpanded(bool expanded, bool updateGui)
 		{
 			Expanded = expanded;
+			if (updateGui)
+				Commands.addAsync(CommandType.SET_EXPANDED, _tree.TreeCtrl, NodeId, expanded);
 		}
 
 		public void setChildrenRetrieved(bool retrieved)

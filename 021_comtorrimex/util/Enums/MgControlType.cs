@@ -31,5 +31,6 @@ namespace com.torrimex.util
         CTRL_TYPE_STATUSBAR_SCREEN_LOCATER = 'S',
         CTRL_TYPE_YEAR_MONTH_EDIT = 'Y',
         CTRL_TYPE_BROWSER = 'W',
+        CTRL_TYPE_TREE = 'V',
     }
 }
