@@ -601,10 +601,15 @@ namespace com.torrimex.unipaas
 					break;
 
 				case CommandType.DELETE_TREE_NODE:
-					if (control is TreeView && (int)args[1] == 0)
-						((TreeView)control).Nodes.Clear();
-					else if (control is TreeView && NodeOf((TreeView)control, (int)args[1]) != null)
-						NodeOf((TreeView)control, (int)args[1]).Remove();
+					if (control is TreeView)
+					{
+						// node 0, the root: every node
+						TreeNode node = NodeOf((TreeView)control, (int)args[1]);
+						if ((int)args[1] == 0)
+							((TreeView)control).Nodes.Clear();
+						else if (node != null)
+							node.Remove();
+					}
 					break;
 
 				case CommandType.MOVE_TREE_NODE:
@@ -621,10 +626,11 @@ namespace com.torrimex.unipaas
 				case CommandType.SET_EXPANDED:
 					if (control is TreeView && NodeOf((TreeView)control, (int)args[1]) != null)
 					{
+						TreeNode node = NodeOf((TreeView)control, (int)args[1]);
 						if ((bool)args[2])
-							NodeOf((TreeView)control, (int)args[1]).Expand();
+							node.Expand();
 						else
-							NodeOf((TreeView)control, (int)args[1]).Collapse();
+							node.Collapse();
 					}
 					break;
 

@@ -1,6 +1,7 @@
 // Part of the runtime's managed GUI framework (com.torrimex.unipaas), written here because only
-// 003 uses it: menus, menu entries and the window list. This layer draws no menu bar; the
-// application menus the core sends are kept by URL and the entries answer the runtime's queries.
+// 003 uses it: menus, menu entries and the window list. The application menus the core sends are
+// kept by URL; the entries answer the runtime's queries, and the form's menu bar (Commands.cs)
+// draws them.
 using System;
 using System.Collections.Generic;
 using com.torrimex.unipaas.gui;
