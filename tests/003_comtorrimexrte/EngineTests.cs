@@ -285,15 +285,7 @@ namespace Enterprise.Tests.Rte
             string parked = null;
             EngineFixture.WaitUntil(() => (parked = Parked()) != null);
             Type(parked, "12");
-
-            IntPtr resVal = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ManagedExpVal)));
-            Marshal.StructureToPtr(new ManagedExpVal { attr = (sbyte)(char)com.torrimex.util.StorageAttribute.NONE, len = 16, data = Marshal.AllocHGlobal(16) }, resVal, false);
-            RteExecutorEndpoint.EvaluateOpcode(TaskID, OpCode.OP_EDITGET, IntPtr.Zero, 0, ref resVal);
-
-            ManagedExpVal result = (ManagedExpVal)Marshal.PtrToStructure(resVal, typeof(ManagedExpVal));
-            byte[] bytes = new byte[result.len];
-            Marshal.Copy(result.data, bytes, 0, result.len);
-            Assert.Equal("12", Encoding.Default.GetString(bytes));
+            Assert.Equal("12", Evaluate(OpCode.OP_EDITGET));
         }
 
         [Fact]

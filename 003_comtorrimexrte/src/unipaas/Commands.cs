@@ -203,29 +203,26 @@ namespace com.torrimex.unipaas
 		/// </summary>
 		public static string fileOpenDialogBox(string caption, string initialDir, string fileName, string filter, bool checkExist, bool multiSelect)
 		{
-			invoke();
-			return GuiThread.Invoke(() =>
-			{
-				using (OpenFileDialog dialog = new OpenFileDialog { Title = caption, InitialDirectory = initialDir, FileName = fileName, CheckFileExists = checkExist, Multiselect = multiSelect })
-				{
-					try
-					{
-						dialog.Filter = filter;
-					}
-					catch (ArgumentException)
-					{
-					}
-					return dialog.ShowDialog() == DialogResult.OK ? string.Join("|", dialog.FileNames) : null;
-				}
-			});
+			return ShowFileDialog(() => new OpenFileDialog { Title = caption, InitialDirectory = initialDir, FileName = fileName, CheckFileExists = checkExist, Multiselect = multiSelect },
+				filter, dialog => string.Join("|", dialog.FileNames));
 		}
 
 		public static string fileSaveDialogBox(string caption, string initialDir, string filter, string defaultExt, bool overwritePrompt)
 		{
+			return ShowFileDialog(() => new SaveFileDialog { Title = caption, InitialDirectory = initialDir, DefaultExt = defaultExt, OverwritePrompt = overwritePrompt },
+				filter, dialog => dialog.FileName);
+		}
+
+		/// <summary>
+		/// Shows the file dialog, made on the GUI thread, with the filter unless it is not a valid one:
+		/// what the dialog answers, null when cancelled.
+		/// </summary>
+		private static string ShowFileDialog(Func<FileDialog> create, string filter, Func<FileDialog, string> answer)
+		{
 			invoke();
 			return GuiThread.Invoke(() =>
 			{
-				using (SaveFileDialog dialog = new SaveFileDialog { Title = caption, InitialDirectory = initialDir, DefaultExt = defaultExt, OverwritePrompt = overwritePrompt })
+				using (FileDialog dialog = create())
 				{
 					try
 					{
@@ -234,7 +231,7 @@ namespace com.torrimex.unipaas
 					catch (ArgumentException)
 					{
 					}
-					return dialog.ShowDialog() == DialogResult.OK ? dialog.FileName : null;
+					return dialog.ShowDialog() == DialogResult.OK ? answer(dialog) : null;
 				}
 			});
 		}

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using com.torrimex.unipaas.gui;
@@ -589,13 +590,7 @@ namespace com.torrimex.unipaas.management.exp
 		/// </summary>
 		protected void eval_op_dn_array_ctor(ExpVal resVal, ExpVal[] args)
 		{
-			RunDotNet(resVal, () =>
-			{
-				int[] lengths = new int[args.Length - 2];
-				for (int i = 0; i < lengths.Length; i++)
-					lengths[i] = IntOf(args[i + 2]);
-				return Array.CreateInstance(TypeOf(args[0], args[1]), lengths);
-			});
+			RunDotNet(resVal, () => Array.CreateInstance(TypeOf(args[0], args[1]), args.Skip(2).Select(IntOf).ToArray()));
 		}
 
 		/// <summary>
@@ -603,13 +598,7 @@ namespace com.torrimex.unipaas.management.exp
 		/// </summary>
 		protected void eval_op_dn_array_element(ExpVal resVal, ExpVal[] args)
 		{
-			RunDotNet(resVal, () =>
-			{
-				int[] indexes = new int[args.Length - 1];
-				for (int i = 0; i < indexes.Length; i++)
-					indexes[i] = IntOf(args[i + 1]);
-				return ((Array)DotNetOf(args[0], null)).GetValue(indexes);
-			});
+			RunDotNet(resVal, () => ((Array)DotNetOf(args[0], null)).GetValue(args.Skip(1).Select(IntOf).ToArray()));
 		}
 
 		/// <summary>
@@ -620,11 +609,7 @@ namespace com.torrimex.unipaas.management.exp
 			RunDotNet(resVal, () =>
 			{
 				object o = DotNetOf(args[0], null);
-				List<MethodBase> getters = new List<MethodBase>();
-				foreach (PropertyInfo property in o.GetType().GetProperties())
-					if (property.GetIndexParameters().Length == args.Length - 1)
-						getters.Add(property.GetGetMethod());
-				return Invoke(getters, o, args, 1);
+				return Invoke(o.GetType().GetProperties().Where(p => p.GetIndexParameters().Length == args.Length - 1).Select(p => p.GetGetMethod()), o, args, 1);
 			});
 		}
 
