@@ -188,6 +188,8 @@ namespace TorriMex.Studio
             // Visual Studio sites the package on its UI thread: the Studio's work is invoked there.
             ProjectManager.StudioDispatcher = Dispatcher.CurrentDispatcher;
             NavigationPathFactory.package = this;
+            navigationPathFactory = new ParameterizedNavigationPathFactory(this);
+            SetDialogRegistryKeys();
             if (!InitializeStudioDll())
                 return;
             SetStudioCallbacks();
@@ -243,6 +245,15 @@ namespace TorriMex.Studio
             windowEvents = DTE.Events.get_WindowEvents(null);
             windowEvents.WindowActivated += winEvents_WindowActivated;
             windowEvents.WindowClosing += winEvents_WindowClosing;
+        }
+
+        // Every dialog keeps its bounds by its title under the environment's registry key, in
+        // "Dialog Window" (as MgRegistry keeps the forms' under it); the key is read when a dialog
+        // opens.
+        private static void SetDialogRegistryKeys()
+        {
+            WindowLocationRegistryUtils.GetMagicRegistryKeyDelegateRef = () => StudioEnvironment.EnvironmentItem.MagicRegistryKey;
+            WindowLocationRegistryUtils.GetDialogRegistryKeyIdDelegateRef = title => title;
         }
 
         // The 012 slots that every package fills: the quick expression and secondary property
