@@ -56,13 +56,15 @@ namespace TorriMex.Studio.GetDefinition
       object result = base.HandleFinish();
 
       IntPtr messageInfoPtr;
-      // The current database handle goes to the native call as marshalled extra data. That data is
-      // freed in the finally block.
+      // The current database handle goes to the native call as marshalled extra data, and the
+      // engine writes there the data source it defined (-1 from the tree view in, its Isn out).
+      // That data is freed in the finally block.
       IntPtr extraData = MarshalObject.MarshalStructure(new StudioDllWrapper.SqlTablesExtraData(((GetDefinitionData)wizardData).CurrentDbh));
       StudioDllWrapper.Instance.PerformDataCollectionAction(StudioDllWrapper.DataCollectionAction.GetDefinition, ((GetDefinitionData)wizardData).SqlTablesManager.Handle, ref extraData, out messageInfoPtr);
 
       try
       {
+        ((GetDefinitionData)wizardData).CurrentDbh = ((StudioDllWrapper.SqlTablesExtraData)Marshal.PtrToStructure(extraData, typeof(StudioDllWrapper.SqlTablesExtraData))).dbhIsn;
         StudioDllWrapper.MESSAGE_INFO messageInfo = (StudioDllWrapper.MESSAGE_INFO)Marshal.PtrToStructure(messageInfoPtr, typeof(StudioDllWrapper.MESSAGE_INFO));
         // A message from the engine carries its text as the first parameter, which replaces the
         // result.
