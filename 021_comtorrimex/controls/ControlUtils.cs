@@ -135,20 +135,17 @@ namespace com.torrimex.controls
       }
 
       /// <summary>
-      /// the Color of an MgColor. A system colour carries no channels of its own (they stay at
-      /// alpha 255, RGB 0) and is taken from the system; a transparent colour is transparent when
-      /// the control supports transparency; useAlpha keeps the colour's alpha, else it is opaque.
-      /// An opaque black that names WINDOW_BACK_GROUND can't be told from that system colour and
-      /// is read as the system colour.
+      /// the Color of an MgColor. A system colour is taken from the system; a transparent colour is
+      /// transparent when the control supports transparency; useAlpha keeps the colour's alpha,
+      /// else it is opaque.
       /// </summary>
       public static Color MgColor2Color(MgColor mgColor, bool supportsTransparency, bool useAlpha)
       {
-         bool noChannels = mgColor.Alpha == 0xFF && mgColor.Red == 0 && mgColor.Green == 0 && mgColor.Blue == 0;
          if (mgColor.IsTransparent)
             return supportsTransparency ? Color.FromArgb(0, mgColor.Red, mgColor.Green, mgColor.Blue) : Color.FromArgb(255, mgColor.Red, mgColor.Green, mgColor.Blue);
-         if (noChannels)
+         if (mgColor.IsSystemColor)
          {
-            var systemColor = ColorUtils.GetSystemColor((int)mgColor.SystemColor);
+            var systemColor = ColorUtils.ToKnownColor((int)mgColor.SystemColor);
             return Color.FromArgb(systemColor.A, systemColor.R, systemColor.G, systemColor.B);
          }
          return Color.FromArgb(useAlpha ? mgColor.Alpha : 255, mgColor.Red, mgColor.Green, mgColor.Blue);

@@ -29,8 +29,8 @@ namespace com.torrimex.util
         BUTTON_HIGHLIGHT = 20,
         DARK_SHADOW_3D = 21,
         LIGHT_3D = 22,
-        INFO_BACKGROUND = 23,
-        INFO_TEXT = 24,
+        INFO_TEXT = 23,
+        INFO_BACKGROUND = 24,
         HOT_TRACK = 26,
         GRADIENT_ACTIVE_CAPTION = 27,
         GRADIENT_INACTIVE_CAPTION = 28,
@@ -44,7 +44,7 @@ namespace com.torrimex.util
     /// </summary>
     public class MgColor
     {
-        public MgColor(int alpha, int red, int green, int blue, MagicSystemColor systemColor, bool isTransparent)
+        public MgColor(int alpha, int red, int green, int blue, MagicSystemColor systemColor, bool isTransparent, bool isSystemColor)
         {
             Alpha = alpha;
             Red = red;
@@ -52,6 +52,7 @@ namespace com.torrimex.util
             Blue = blue;
             SystemColor = systemColor;
             IsTransparent = isTransparent;
+            IsSystemColor = isSystemColor;
         }
 
         public int Alpha { get; private set; }
@@ -60,5 +61,6 @@ namespace com.torrimex.util
         public int Blue { get; private set; }
         public MagicSystemColor SystemColor { get; private set; }
         public bool IsTransparent { get; private set; }
+        public bool IsSystemColor { get; private set; }
     }
 }

@@ -110,7 +110,7 @@ namespace TorriMex.Studio.Environment
         b = (byte) (fgColor >> 8);
         a = (byte) fgColor;
       }
-      return ControlUtils.MgColor2Color(new MgColor(r, a, b, g, msc, false), false, false);
+      return ControlUtils.MgColor2Color(new MgColor(r, a, b, g, msc, false, IsSystemForegroundColor), false, false);
     }
 
     /// <summary>
@@ -146,7 +146,7 @@ namespace TorriMex.Studio.Environment
       }
       // The transparency flag travels inside MgColor, while supportsTransparency and useAlpha are
       // forwarded unchanged to decide how it is rendered.
-      return ControlUtils.MgColor2Color(new MgColor(r, a, b, g, msc, IsBackGroundColorTransparent),
+      return ControlUtils.MgColor2Color(new MgColor(r, a, b, g, msc, IsBackGroundColorTransparent, IsSystemBackgroundColor),
                               supportsTransparency, useAlpha);
     }
 

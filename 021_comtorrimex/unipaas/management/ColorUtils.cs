@@ -48,7 +48,8 @@ namespace com.torrimex.unipaas.management
             return ToKnownColor(value).IsKnownColor ? ToKnownColor(value).Name : systemColor.ToString();
         }
 
-        private static System.Drawing.Color ToKnownColor(int value)
+        /// <summary>The system colour of a value as WinForms takes it (ControlUtils.MgColor2Color).</summary>
+        internal static System.Drawing.Color ToKnownColor(int value)
         {
             switch ((MagicSystemColor)Math.Abs(value))
             {
