@@ -445,7 +445,10 @@ namespace ObneLio.HybridStudio
             AddCommand(mcs, Guids.guidMagicStudioCmdSet, new CommandType(StudioCommand.LeftToRightEnvironment));
             AddCommand(mcs, Guids.guidMagicStudioCmdSet, new CommandType(StudioCommand.RightToLeftLanguage));
             AddCommand(mcs, Guids.guidMagicStudioCmdSet, new CommandType(StudioCommand.LeftToRightLanguage));
-            AddCommand(mcs, Guids.guidMagicStudioCmdSet, new CommandType(StudioCommand.ProgramContext));
+            // Program context runs on the editor of the last program: its status asks for that editor.
+            OleMenuCommand programContext = AddCommand(mcs, Guids.guidMagicStudioCmdSet, new CommandType(StudioCommand.ProgramContext));
+            programContext.BeforeQueryStatus -= QueryCommandStatus;
+            programContext.BeforeQueryStatus += programContext_BeforeQueryStatus;
             AddCommand(mcs, Guids.guidMagicStudioCmdSet, new CommandType(StudioCommand.HideEditor));
 
             CommandBars commandBars = DTE.CommandBars as CommandBars;
@@ -458,6 +461,16 @@ namespace ObneLio.HybridStudio
                 commandBars["Layout"]);
             mcs.AddCommand(menuCommand);
 
+        }
+
+        /// <summary>
+        /// Enabled only while an editor of the last program opened in VS is open, the pane that
+        /// HandleCommand hands the command to.
+        /// </summary>
+        private void programContext_BeforeQueryStatus(object sender, EventArgs e)
+        {
+            IVsWindowFrame frame;
+            ((OleMenuCommand)sender).Enabled = GetEditorPaneBase(new ProgramMatcher(HybridStudioConnector.LastProgramIsnInVS).match, out frame) != null;
         }
 
         private OleMenuCommand CreateToolbarVisibilityMenuCommand(Guid commandGuid, int commandId, CommandBar commandBar)
@@ -649,7 +662,7 @@ namespace ObneLio.HybridStudio
                     break;
 				case StudioCommand.ProgramContext:
                     // The base handler runs first. The command then goes to the editor pane of the
-                    // last program opened in VS.
+                    // last program opened in VS, which shows itself (TaskEditorPane.HandleCommand).
                     base.HandleCommand(sender, e);
 					IVsWindowFrame frame;
 					var pane = (GetEditorPaneBase(new ProgramMatcher(HybridStudioConnector.LastProgramIsnInVS).match, out frame)) 

@@ -47,16 +47,19 @@ namespace Enterprise.Tests.HybridStudio
             .ToArray();
 
         // What the panes register on their own command services for the user to reach: the line tools
-        // (EditorPaneBase), the expression editor and the form designer's context menus (TaskEditorPane),
-        // the hybrid task editor's dialogs, the task tree's context menu and the checker results' filters.
+        // (EditorPaneBase), the components' and programs' repository commands, the expression editor and
+        // the form designer's context menus (TaskEditorPane), the hybrid task editor's dialogs, the task
+        // tree's context menu and the checker results' filters.
         private static readonly StudioCommand[] paneCommands =
         {
             StudioCommand.CreateLine, StudioCommand.DeleteLine, StudioCommand.CreateLineBefore, StudioCommand.CreateHeaderLine,
             StudioCommand.CreateHeaderLineBefore, StudioCommand.DeleteLineRange, StudioCommand.RepeatEntries, StudioCommand.MoveEntries,
-            StudioCommand.OverwriteEntry, StudioCommand.JumpToRow, StudioCommand.VsCmdIDEXPREDIT,
+            StudioCommand.OverwriteEntry, StudioCommand.JumpToRow, StudioCommand.LoadComponent, StudioCommand.DotNetAliases,
+            StudioCommand.GenerateProgram, StudioCommand.VsCmdIDEXPREDIT,
             StudioCommand.ShowZOrder, StudioCommand.FitControlSize, StudioCommand.MoveForward, StudioCommand.MoveBackward,
             StudioCommand.LinkParent, StudioCommand.UnlinkParent, StudioCommand.IndicateParent, StudioCommand.GotoObject,
             StudioCommand.ReturnFromObject, StudioCommand.FitToForm, StudioCommand.GenerateFormComponent, StudioCommand.GenerateControlsAccessor,
+            StudioCommand.GenerateHTMLAll, StudioCommand.GenerateHTMLMetaData,
             StudioCommand.Zoom, StudioCommand.Sort, StudioCommand.Reindex, StudioCommand.DataSource, StudioCommand.RangeLocate,
             StudioCommand.TaskProperties, StudioCommand.Contracts, StudioCommand.ZoomInMenu, StudioCommand.DataReload,
             StudioCommand.GenerateAPGOnTask, StudioCommand.ShowExpressionEvaluator,
@@ -99,6 +102,14 @@ namespace Enterprise.Tests.HybridStudio
             return Tuple.Create(new Guid((string)set.Attribute("value")), Value(symbol));
         }
 
+        // Each (command, group) a button's parent or a command placement puts it in.
+        private static Tuple<Tuple<Guid, int>, Tuple<Guid, int>>[] Placements(XDocument table)
+        {
+            return table.Descendants(ns + "Button").Concat(table.Descendants(ns + "CommandPlacement"))
+                .Where(b => b.Element(ns + "Parent") != null)
+                .Select(b => Tuple.Create(Command(table, b), Command(table, b.Element(ns + "Parent")))).ToArray();
+        }
+
         [Fact]
         public void TheApplicationPagesZoomIsACommandOfItsOwn()
         {
@@ -132,14 +143,44 @@ namespace Enterprise.Tests.HybridStudio
             var groups = table.Descendants(ns + "Group")
                 .Where(g => { var parent = Command(table, g.Element(ns + "Parent")); return parent == null || menus.Contains(parent); })
                 .Select(g => Command(table, g)).ToList();
-            var placed = table.Descendants(ns + "Button")
-                .Where(b => b.Element(ns + "Parent") != null && groups.Contains(Command(table, b.Element(ns + "Parent"))))
-                .Select(b => Command(table, b)).ToList();
+            var placed = Placements(table).Where(p => groups.Contains(p.Item2)).Select(p => p.Item1).ToList();
 
             var unplaced = registered.Select(r => Tuple.Create(new Guid(r.Item1), r.Item2))
                 .Concat(paneCommands.Select(c => Tuple.Create(new Guid(StudioCmdSet), (int)c)))
                 .Where(c => !placed.Contains(c)).ToList();
             Assert.Empty(unplaced);
+        }
+
+        [Fact]
+        public void TheDesignersHtmlCommandsSitInBothMenusDesignerMenuServiceAddsThemTo()
+        {
+            var table = Table();
+            var placements = Placements(table);
+            foreach (var command in new[] { StudioCommand.GenerateControlHTML, StudioCommand.GenerateControlHTMLWithChildren })
+            {
+                var groups = placements.Where(p => p.Item1.Item2 == (int)command).Select(p => p.Item2.Item2).ToList();
+                Assert.Equal(new[] { 0x7003, 0x7004 }, groups.OrderBy(g => g));   // ControlContextGroup, FormContextGroup
+            }
+        }
+
+        [Fact]
+        public void EntriesWhoseStatusHidesThemCarryDynamicVisibility()
+        {
+            // Their status hides them: always (StudioPackageBase.QueryCommandStatus, no handler), outside the
+            // pane that registers them (EditorPaneBase.QueryCommandStatus), or where the task tree has no
+            // handler (TaskTreeWindowPane.QueryCommandStatus). The shell hides only a button with DynamicVisibility.
+            var table = Table();
+            var hiddenByStatus = new[]
+            {
+                StudioCommand.StudioCommand_ZoomModel, StudioCommand.StudioCommand_ZoomVariable, StudioCommand.StudioCommand_ZoomGlobalVariable,
+                StudioCommand.StudioCommand_ZoomExternalVariable, StudioCommand.StudioCommand_ZoomResource, StudioCommand.StudioCommand_AddClassDefinition,
+                StudioCommand.LoadComponent, StudioCommand.DotNetAliases, StudioCommand.GenerateProgram
+            }.Select(c => (int)c).Concat(Enumerable.Range((int)StudioCommand.TaskEditorDoDefaultAction, 16)).ToList();
+
+            // The zooms 532-535 are placed once, in View under the navigation set.
+            var buttons = table.Descendants(ns + "Button").Where(b => b.Element(ns + "Parent") != null && hiddenByStatus.Contains(Command(table, b).Item2)).ToList();
+            Assert.Equal(hiddenByStatus.Count, buttons.Count);
+            Assert.All(buttons, b => Assert.Contains("DynamicVisibility", b.Elements(ns + "CommandFlag").Select(f => f.Value)));
         }
 
         [Fact]

@@ -902,6 +902,8 @@ namespace TorriMex.Studio.Forms
                 case StudioCommand.RepeatEntries: 
                 case StudioCommand.MoveEntries: 
                 case StudioCommand.OverwriteEntry: 
+                case StudioCommand.DeleteLineRange:
+                case StudioCommand.JumpToRow:
                 case StudioCommand.ShowComment:
                 case StudioCommand.Help:
                     return true;

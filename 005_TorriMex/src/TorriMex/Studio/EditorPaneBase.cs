@@ -1,5 +1,6 @@
 using log4net;
 
+using TorriMex.Common.Utils;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Navigation;
 using TorriMex.Studio.Project;
@@ -200,8 +201,31 @@ namespace TorriMex.Studio
 			QueryCommandStatus(sender, e);
 		}
 
+		/// <summary>
+		/// The package's Help (F1) on this pane (StudioPackageBase.OnHelp): the presenter's help.
+		/// </summary>
+		public void OnHelp()
+		{
+			var help = new CommandType(StudioCommand.Help);
+			if (commandHandler != null && commandHandler.CanExec(help, uiContext))
+				commandHandler.HandleCommand(help);
+		}
+
+		/// <summary>
+		/// The package's Zoom stays disabled here, so its keys reach the pane: a key the shell binds
+		/// to Zoom (CommandShortcutHelper) zooms the focused field, as the dialogs' mapping of Zoom
+		/// does.
+		/// </summary>
 		protected virtual void PreviewKeyDown(object sender, KeyEventArgs e)
 		{
+			var zoomShortcuts = package.commandShortcutHelper.ZoomCommandShortcuts;
+			ICommand zoom = CommonCommands.ZoomCommand;
+			if (zoomShortcuts != null && zoomShortcuts.Contains((System.Windows.Forms.Keys)KeyInterop.VirtualKeyFromKey(e.Key) | System.Windows.Forms.Control.ModifierKeys)
+				&& zoom.CanExecute(null))
+			{
+				zoom.Execute(null);
+				e.Handled = true;
+			}
 		}
 
 		#endregion

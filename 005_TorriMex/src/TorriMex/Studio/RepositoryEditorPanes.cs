@@ -1,3 +1,4 @@
+using System.ComponentModel.Design;
 using System.Runtime.InteropServices;
 using System.Windows;
 using Microsoft.VisualStudio.Shell;
@@ -28,6 +29,17 @@ namespace TorriMex.Studio
 		private void ProgramsRepositoryEditorPane_ProgramDeleted(int programIsn) 
 			{
 			package.CloseWindow(new ProgramMatcher(programIsn).match);
+			}
+
+		/// <summary>
+		/// Besides the line tools: generating a program (ProgramsRepositoryScreen).
+		/// </summary>
+		protected override void SetupCommands()
+			{
+			base.SetupCommands();
+			var mcs = GetService(typeof(IMenuCommandService)) as OleMenuCommandService;
+			if (mcs != null)
+				AddMagicCommand(mcs, new CommandType(StudioCommand.GenerateProgram));
 			}
 
 		public override void ResetProgramToRun()

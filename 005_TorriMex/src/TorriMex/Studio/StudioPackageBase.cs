@@ -279,8 +279,8 @@ namespace TorriMex.Studio
             return DTE.ActiveWindow != null && string.Equals(DTE.ActiveWindow.ObjectKind, "{" + guid + "}");
         }
         // The first active pane in this order wins, and the variable and model panes share one
-        // help entry. When none of these panes and not the property grid is active, nothing is
-        // shown.
+        // help entry. An editor pane shows its presenter's help; when none of these is active,
+        // nothing is shown.
         private void OnHelp()
         {
             if (IsVariablePaneActive || IsModelPaneActive)
@@ -298,6 +298,10 @@ namespace TorriMex.Studio
             else if (propertyGridHelper.IsPropertyGridActive)
             {
                 propertyGridHelper.OnHelp();
+            }
+            else if (GetEditorPane(typeof(EditorPaneBase), out EditorPaneBase editorPane))
+            {
+                editorPane.OnHelp();
             }
         }
 
@@ -844,7 +848,8 @@ namespace TorriMex.Studio
                 case StudioCommand.StudioCommand_StartCRF:
                     break;
                 case StudioCommand.StudioCommand_Zoom:
-                    //If this is false then CommonDialog_Eventhandler will handle command
+                    //If this is false then CommonDialog_Eventhandler will handle command, and in
+                    //an editor pane EditorPaneBase.PreviewKeyDown
                     command.Enabled = false;
                     break;
                 case StudioCommand.StudioCommand_SelectAncestorForm:
@@ -857,8 +862,15 @@ namespace TorriMex.Studio
                     command.Enabled = DTE.Solution.IsOpen && !ProjectManager.Instance.IsReadOnly;
                     command.Checked = DTE.Solution.IsOpen && ProjectManager.Instance.IsMobileDesignMode;
                     break;
+                // HandleCommand has no case for these (for AddClassDefinition an empty one), and the
+                // dialogs' mapping of the zooms reaches no presenter that takes them: hidden.
+                case StudioCommand.StudioCommand_ZoomModel:
+                case StudioCommand.StudioCommand_ZoomVariable:
+                case StudioCommand.StudioCommand_ZoomGlobalVariable:
+                case StudioCommand.StudioCommand_ZoomExternalVariable:
+                case StudioCommand.StudioCommand_ZoomResource:
                 case StudioCommand.StudioCommand_AddClassDefinition:
-                    command.Enabled = DTE.Solution.IsOpen && !ProjectManager.Instance.IsReadOnly;
+                    command.Visible = command.Enabled = false;
                     break;
                 case StudioCommand.StudioCommand_DefaultWebGenerationSettings:
                     command.Enabled = false;

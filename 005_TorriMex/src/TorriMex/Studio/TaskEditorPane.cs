@@ -177,7 +177,8 @@ namespace TorriMex.Studio
 				foreach ( var designerCommand in new[] { StudioCommand.ShowZOrder, StudioCommand.FitControlSize, StudioCommand.MoveForward,
 					StudioCommand.MoveBackward, StudioCommand.LinkParent, StudioCommand.UnlinkParent, StudioCommand.IndicateParent,
 					StudioCommand.GotoObject, StudioCommand.ReturnFromObject, StudioCommand.FitToForm,
-					StudioCommand.GenerateFormComponent, StudioCommand.GenerateControlsAccessor } )
+					StudioCommand.GenerateFormComponent, StudioCommand.GenerateControlsAccessor,
+					StudioCommand.GenerateHTMLAll, StudioCommand.GenerateHTMLMetaData } )
 				{
 					addCommand( mcs, new CommandType( designerCommand ) );
 				}
@@ -765,6 +766,13 @@ namespace TorriMex.Studio
 			{
 				IVsWindowFrame frame = package.TaskTreePane.Frame as IVsWindowFrame;
 				frame.Show();
+				break;
+			}
+			// The package's program context (HybridStudioPackage) reaches the pane of its program:
+			// that editor is shown.
+			case StudioCommand.ProgramContext:
+			{
+				ActivatePane();
 				break;
 			}
 			default:

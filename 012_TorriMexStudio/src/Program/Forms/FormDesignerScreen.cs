@@ -36,7 +36,7 @@ namespace TorriMex.Studio.Program.Forms
         static List<StudioCommand> commandsAllowedInReadOnlyMode =
             new List<StudioCommand> { StudioCommand.Help, StudioCommand.ExternalCommand, StudioCommand.ShowZOrder, StudioCommand.IndicateParent, StudioCommand.OpenExpressionEditor, StudioCommand.ExecuteChecker,
                                       StudioCommand.ExecuteNextChecker, StudioCommand.ExecuteCheckerToEnd, StudioCommand.GotoObject, StudioCommand.ReturnFromObject, StudioCommand.GenerateFormComponent,
-                                      StudioCommand.GenerateControlsAccessor, StudioCommand.OpenInVisualCode };
+                                      StudioCommand.GenerateControlsAccessor, StudioCommand.OpenInVisualCode, StudioCommand.GenerateHTMLAll, StudioCommand.GenerateHTMLMetaData };
 
         public bool IsUnSelectingAllControls { get; set; }
         protected IFormDesigner formDesigner;
@@ -357,6 +357,8 @@ namespace TorriMex.Studio.Program.Forms
                 case StudioCommand.GenerateFormComponent:
                 case StudioCommand.OpenInVisualCode:
                 case StudioCommand.GenerateControlsAccessor:
+                case StudioCommand.GenerateHTMLAll:
+                case StudioCommand.GenerateHTMLMetaData:
                     FormDesignerExecuteCommand(command);
                     break;
 
@@ -414,6 +416,8 @@ namespace TorriMex.Studio.Program.Forms
                 case StudioCommand.GenerateFormComponent:
                 case StudioCommand.OpenInVisualCode:
                 case StudioCommand.GenerateControlsAccessor:
+                case StudioCommand.GenerateHTMLAll:
+                case StudioCommand.GenerateHTMLMetaData:
                     return CanFormDesignerExecuteCommand(command, context);
 
                 default:
@@ -492,6 +496,8 @@ namespace TorriMex.Studio.Program.Forms
                 case StudioCommand.GenerateFormComponent:
                 case StudioCommand.OpenInVisualCode:
                 case StudioCommand.GenerateControlsAccessor:
+                case StudioCommand.GenerateHTMLAll:
+                case StudioCommand.GenerateHTMLMetaData:
                     return true;
 
                 case StudioCommand.ShowZOrder:

@@ -54,8 +54,8 @@ namespace TorriMex.Studio.Tree
         /// </summary>
         protected void SetupCommands()
 		{
-            // Each command below is handled only by forwarding. HandleCommand and
-            // QueryCommandStatus pass the work to the owning task editor pane.
+            // Each command below but the checker's is handled only by forwarding. HandleCommand
+            // and QueryCommandStatus pass the work to the owning task editor pane.
             OleMenuCommandService mcs = ((StudioPackageBase)Package).GetService(typeof(IMenuCommandService)) as OleMenuCommandService;
             if (null != mcs)
     		{
@@ -137,7 +137,14 @@ namespace TorriMex.Studio.Tree
         /// <param name="e">The event.</param>
 	    protected void QueryCommandStatus(object sender, EventArgs e)
         {
-            if (null != OwningPane)
+            OleMenuCommand command = (OleMenuCommand)sender;
+            if (null != OwningPane && command.CommandID.ID == (int)TorriMex.Studio.Forms.StudioCommand.TaskEditorExecuteCheckerTask)
+            {
+                // HandleCommand runs the check itself, on the task of the first selected node.
+                var selectedNodes = Hierarchy.GetSelectedNodes();
+                command.Visible = command.Enabled = selectedNodes.Count > 0 && selectedNodes[0].Item is DataElementNode<TaskHeader>;
+            }
+            else if (null != OwningPane)
             {
                 ((TaskEditorPane)OwningPane).QueryTaskCommandStatus(sender, e);
             }
@@ -145,7 +152,6 @@ namespace TorriMex.Studio.Tree
             {
                 // With no editor to forward to, the commands are both disabled and hidden rather
                 // than shown greyed out.
-                OleMenuCommand command = (OleMenuCommand)sender;
                 command.Enabled = command.Visible = false;
             }
         }

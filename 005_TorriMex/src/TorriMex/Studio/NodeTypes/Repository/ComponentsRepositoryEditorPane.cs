@@ -36,6 +36,19 @@ namespace TorriMex.Studio.NodeTypes.Repository {
 		}
 
 		/// <summary>
+		/// Besides the line tools: loading a component (ComponentsRepositoryScreen) and the .NET
+		/// aliases (HandleCommand).
+		/// </summary>
+		protected override void SetupCommands() {
+			base.SetupCommands();
+			var mcs = GetService(typeof(IMenuCommandService)) as OleMenuCommandService;
+			if (mcs != null) {
+				AddMagicCommand(mcs, new CommandType(StudioCommand.LoadComponent));
+				AddMagicCommand(mcs, new CommandType(StudioCommand.DotNetAliases));
+			}
+		}
+
+		/// <summary>
 		/// Command ID 517 opens the components repository; every other command goes to the base
 		/// handler.
 		/// </summary>
