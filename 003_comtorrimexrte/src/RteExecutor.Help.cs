@@ -1,3 +1,4 @@
+using com.torrimex.unipaas;
 using com.torrimex.util;
 
 namespace com.torrimex.rte
@@ -5,8 +6,6 @@ namespace com.torrimex.rte
 	internal partial class RteExecutor
 	{
 		#region Help
-
-		private const int HelpContext = 1; // the help command that shows a topic by its context number
 
 		/// <summary>
 		/// Shows a help file: filePath is a logical name or a path, helpCmd a HelpCommand value and
@@ -22,7 +21,7 @@ namespace com.torrimex.rte
 		/// </summary>
 		internal void ShowHelpByHelpIndex(int helpIndex)
 		{
-			ShowWindowsHelp(RTEmanager.CoreExecutor.GetHelpFile(), (HelpCommand)HelpContext, helpIndex.ToString());
+			ShowWindowsHelp(RTEmanager.CoreExecutor.GetHelpFile(), (HelpCommand)Manager.HelpContext, helpIndex.ToString());
 		}
 
 		#endregion

@@ -1,10 +1,11 @@
 // Stand-in for the runtime engine's native core (the host that runs the application's tasks),
 // which can't be had here. It starts with neutral settings, opens a main program with the menus
 // and the one task described in OrderTask.xml (its rows and its tree's nodes), takes the keys,
-// actions and tree events the GUI sends (a key first through the menus' accelerators), computes
-// the fields it shows from what was typed, refreshes the form and its property expressions
-// through the engine's callbacks, runs the task's web-service gateway request and ends when the
-// form is closed.
+// actions and tree events the GUI sends (a key first through the menus' accelerators, with Alt
+// the form's mnemonic; a right click answered with the context menu), computes the fields it
+// shows from what was typed, refreshes the form and its property expressions through the
+// engine's callbacks, runs the task's web-service gateway request and ends when the form is
+// closed.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -24,7 +25,7 @@ namespace com.torrimex.rte.core
 		private const long ContextID = 1;
 		private const int MainProgramID = 1000;
 		private const int KeyTab = 9, KeyEnter = 13, KeyEscape = 27;
-		private const int ActionNextField = 3, ActionPrevField = 4, ActionClose = 16, ActionHyperlink = 500, ModifierShift = 2;
+		private const int ActionNextField = 3, ActionPrevField = 4, ActionClose = 16, ActionContextMenu = 80, ActionHyperlink = 500, ModifierShift = 2, ModifierAlt = 3;
 
 		internal static RuntimeCore Instance { get; } = new RuntimeCore();
 
@@ -36,7 +37,7 @@ namespace com.torrimex.rte.core
 		private XElement _task;
 		private XElement _print;
 		private XElement _form;
-		private XElement _menus;
+		private string _menus;
 		private XElement _gateway;
 		private string _folder = AppDomain.CurrentDomain.BaseDirectory;
 		private int _taskId;
@@ -104,7 +105,7 @@ namespace com.torrimex.rte.core
 			_rows = task.Elements("row").ToList();
 			_print = task.Element("print");
 			_form = task.Element("form");
-			_menus = task.Element("menu");
+			_menus = string.Concat(task.Elements("menu").Select(m => m.ToString(SaveOptions.DisableFormatting)));
 			_gateway = task.Element("gateway");
 			foreach (XElement c in _form.Elements("control"))
 			{
@@ -185,8 +186,8 @@ namespace com.torrimex.rte.core
 			RteExecutorEndpoint.OpenTask(ContextID, SerializeTask(ContextID, _taskId), 0, 0);
 			RteExecutorEndpoint.TaskPrefixWasExecuted(_taskId);
 			RteExecutorEndpoint.OpenForm(_taskId, 0, 0);
-			if (_menus != null)
-				RteExecutorEndpoint.ReloadMenus(ContextID, 0, _menus.ToString(SaveOptions.DisableFormatting));
+			if (_menus.Length > 0)
+				RteExecutorEndpoint.ReloadMenus(ContextID, 0, _menus);
 			RefreshControls();
 			ShowRows();
 			ShowNodes(_task.Elements("node"), 0);
@@ -220,7 +221,8 @@ namespace com.torrimex.rte.core
 
 		/// <summary>
 		/// A key runs the menu entry whose accelerator it is; unless that entry was a program or an
-		/// OS command, Tab and Enter then move to the next field (Shift: previous), Escape closes.
+		/// OS command, Tab and Enter then move to the next field (Shift: previous), Escape closes,
+		/// and a key with Alt is the form's mnemonic.
 		/// </summary>
 		internal void AddKeyboardEvent(long contextID, int keyCode, int modifier, bool isActChar, ushort chr, string destContext,
 			int im0, int im1, int im2, int im3, int im4, int im5, int im6, int im7)
@@ -233,18 +235,22 @@ namespace com.torrimex.rte.core
 					MoveToNext(modifier == ModifierShift ? -1 : 1);
 				else if (keyCode == KeyEscape)
 					Close();
+				else if (modifier == ModifierAlt)
+					RteExecutorEndpoint.ExecuteMnemonic(_taskId, keyCode);
 			});
 		}
 
 		/// <summary>
-		/// Closing, and a button's click, which raises the internal event its "action" attribute
-		/// names.
+		/// Closing, a right click, which shows the context menu at its point (val, keyCode), and a
+		/// button's click, which raises the internal event its "action" attribute names.
 		/// </summary>
 		internal void AddAction(long contextID, int taskTag, int ditIdx, int actionCode, int val, int row, int keyCode,
 			bool onWideWindow, bool allowParking, char raisedBy, bool isOnMultiMarking)
 		{
 			if (actionCode == ActionClose)
 				_events.Add(Close);
+			else if (actionCode == ActionContextMenu)
+				_events.Add(() => RteExecutorEndpoint.ShowContextMenu(taskTag, ditIdx, val, keyCode, row));
 			else if (actionCode == ActionHyperlink && ditIdx >= 1 && ditIdx <= _controls.Count && _controls[ditIdx - 1].Element.Attribute("action") != null)
 				HandleInternalEventMenuSelection(contextID, (int)_controls[ditIdx - 1].Element.Attribute("action"), null, null);
 		}

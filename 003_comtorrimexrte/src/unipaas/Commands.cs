@@ -2,10 +2,13 @@
 // 003 uses it: the GUI command queue and the thread that runs it.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Design;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using System.Windows.Forms.VisualStyles;
 using com.torrimex.unipaas.gui;
 using com.torrimex.unipaas.management.gui;
 using com.torrimex.unipaas.management.tasks;
@@ -40,6 +43,14 @@ namespace com.torrimex.unipaas
 				_mainWindow.Invoke(action);
 			else
 				_mainWindow.BeginInvoke(action);
+		}
+
+		/// <summary>
+		/// Runs the action on the GUI thread after what it is running now.
+		/// </summary>
+		internal static void Post(Action action)
+		{
+			_mainWindow.BeginInvoke(action);
 		}
 
 		internal static T Invoke<T>(Func<T> func)
@@ -123,16 +134,92 @@ namespace com.torrimex.unipaas
 			}
 		}
 
+		/// <summary>
+		/// Shows, at the point asked in the control's (else the form's) window, the menu the control
+		/// (else the form) names by its number in the menus content; its entries run as the menu
+		/// bar's do.
+		/// </summary>
 		public static void ShowContextMenu(GuiMgControl ctrl, GuiMgForm form, int left, int top, int line)
 		{
+			MgFormBase mgForm = (MgFormBase)form;
+			MgMenu menu = Manager.MenuManager.GetMenu(mgForm.getTask(), ctrl != null ? ((MgControlBase)ctrl).getContextMenuNumber() : mgForm.getContextMenuNumber());
+			invoke();
+			GuiThread.Invoke(() =>
+			{
+				Control owner = (ctrl != null ? ctrl.MapObject : form.MapObject) as Control;
+				if (menu == null || owner == null)
+					return;
+				owner.ContextMenuStrip?.Dispose();
+				owner.ContextMenuStrip = new ContextMenuStrip();
+				foreach (MenuEntry entry in menu.Entries)
+					owner.ContextMenuStrip.Items.Add(new ToolStripMenuItem(entry.TextMLS ?? entry.Name, null, (s, e) => Events.OnMenuSelection(entry, mgForm))
+						{ Checked = entry.Checked, Visible = entry.Visible, Enabled = entry.Enabled && entry.ActionEnabled });
+				owner.ContextMenuStrip.Show(owner, new Point(left, top));
+			}, false);
 		}
 
+		/// <summary>
+		/// The key of a mnemonic: the control of the form's window whose text marks it with &amp; is
+		/// clicked (a button) or focused (else the control after it, as for a label).
+		/// </summary>
 		public static void processMnemonic(object mapObject, int keyCode)
 		{
+			invoke();
+			GuiThread.Invoke(() =>
+			{
+				Control window = mapObject as Control;
+				Control target = window?.Controls.Cast<Control>().FirstOrDefault(c => Control.IsMnemonic((char)keyCode, c.Text));
+				if (target is IButtonControl)
+					((IButtonControl)target).PerformClick();
+				else if (target != null && target.CanSelect)
+					target.Focus();
+				else if (target != null)
+					window.SelectNextControl(target, true, true, false, false);
+			}, false);
 		}
 
+		/// <summary>
+		/// Opens the form in WinForms' designer: a design surface with a copy of each of its
+		/// controls, which the user moves and sizes. When the designer closes, the controls take
+		/// the places they were given, which the form keeps in its designer information.
+		/// </summary>
 		public static void OpenFormDesigner(GuiMgForm form, bool adminMode)
 		{
+			invoke();
+			GuiThread.Invoke(() =>
+			{
+				Form window = form.MapObject as Form;
+				if (window == null)
+					return;
+				DesignSurface surface = new DesignSurface(typeof(Form));
+				IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+				Form root = (Form)host.RootComponent;
+				root.ClientSize = window.ClientSize;
+				Dictionary<Control, Control> copies = new Dictionary<Control, Control>();
+				foreach (Control control in window.Controls.Cast<Control>().Where(c => c.Tag is MgControlBase))
+				{
+					copies[control] = (Control)host.CreateComponent(control.GetType(), control.Name);
+					copies[control].Name = control.Name;
+					copies[control].Bounds = control.Bounds;
+					copies[control].Text = control.Text;
+					root.Controls.Add(copies[control]);
+				}
+				Form designer = new Form { Text = window.Text, Size = window.Size };
+				Control view = (Control)surface.View;
+				view.Dock = DockStyle.Fill;
+				designer.Controls.Add(view);
+				designer.FormClosed += (s, e) =>
+				{
+					foreach (KeyValuePair<Control, Control> copy in copies)
+					{
+						copy.Key.Bounds = copy.Value.Bounds;
+						((MgFormBase)form).DesignerInfoDictionary[(MgControlBase)copy.Key.Tag] = new Dictionary<string, object>
+							{ { "Left", copy.Value.Left }, { "Top", copy.Value.Top }, { "Width", copy.Value.Width }, { "Height", copy.Value.Height } };
+					}
+					surface.Dispose();
+				};
+				designer.Show(window);
+			}, false);
 		}
 
 		public static bool IsTableInMultimark(GuiMgControl table)
@@ -274,7 +361,15 @@ namespace com.torrimex.unipaas
 			}, false);
 		}
 
-		public static int GetMDIChildCount() { return 0; }
+		/// <summary>
+		/// The open MDI child windows.
+		/// </summary>
+		public static int GetMDIChildCount()
+		{
+			invoke();
+			return GuiThread.Invoke(() => Application.OpenForms.Cast<Form>().Count(window => window.IsMdiChild));
+		}
+
 		public static void ClearImagesCache() { }
 		public static void AttachDnKeyToObject(GuiMgControl ctrl, int dnKey) { }
 
@@ -387,9 +482,27 @@ namespace com.torrimex.unipaas
 		}
 		#endregion
 
-		public static void CreateRichWindow(long contextID, IntPtr ctrlPtr, IntPtr prmPtr, uint style, uint dwExStyle) { }
-		public static IntPtr CreateGuiWindow(uint exStyle, string className, string windowName, uint style, int x, int y, int width, int height, IntPtr hwndParent, IntPtr hMenu, IntPtr hInstance, IntPtr lParam) { return IntPtr.Zero; }
-		public static void DestroyGuiWindow(IntPtr hWnd) { }
+		/// <summary>
+		/// A rich edit window filling the window ctrlPtr is the handle of.
+		/// </summary>
+		public static void CreateRichWindow(long contextID, IntPtr ctrlPtr, IntPtr prmPtr, uint style, uint dwExStyle)
+		{
+			GuiThread.Invoke(() => new RichTextBox { Parent = Control.FromHandle(ctrlPtr), Dock = DockStyle.Fill }.CreateControl(), true);
+		}
+
+		/// <summary>
+		/// A window (a WinForms control) with the name as its text, at the place given in the
+		/// parent's window; its handle.
+		/// </summary>
+		public static IntPtr CreateGuiWindow(uint exStyle, string className, string windowName, uint style, int x, int y, int width, int height, IntPtr hwndParent, IntPtr hMenu, IntPtr hInstance, IntPtr lParam)
+		{
+			return GuiThread.Invoke(() => new Control(Control.FromHandle(hwndParent), windowName, x, y, width, height).Handle);
+		}
+
+		public static void DestroyGuiWindow(IntPtr hWnd)
+		{
+			GuiThread.Invoke(() => Control.FromHandle(hWnd)?.Dispose(), true);
+		}
 
 		public static bool canFocus(GuiMgControl ctrl)
 		{
@@ -670,8 +783,17 @@ namespace com.torrimex.unipaas
 
 				case CommandType.SHOW:
 				case CommandType.SHOW_WINDOW:
-					if (control is Form && !control.IsDisposed)
+					if (control is Form && !control.IsDisposed && ((MgFormBase)obj).IsModal)
+						ShowModal((Form)control, (MgFormBase)obj);
+					else if (control is Form && !control.IsDisposed)
 						((Form)control).Show();
+					break;
+
+				case CommandType.SHOW_MODAL:
+					if (control is Form && (bool)args[1])
+						ShowModal((Form)control, (MgFormBase)obj);
+					else if (control is Form && ((Form)control).Modal)
+						control.Hide();
 					break;
 
 				case CommandType.TOFRONT:
@@ -706,15 +828,30 @@ namespace com.torrimex.unipaas
 
 				case CommandType.SET_STATUS_BAR_TEXT:
 					if (control is Form)
-						StatusLabelOf((Form)control).Text = (string)args[2];
+						StatusLabelOf((Form)control, (int)args[1]).Text = (string)args[2];
+					break;
+
+				case CommandType.ENABLE_XP_STYLES:
+					Application.VisualStyleState = (bool)args[1] ? VisualStyleState.ClientAndNonClientAreasEnabled : VisualStyleState.NoneEnabled;
+					break;
+
+				case CommandType.ADD_CARET:
+					// the caret of the control parked on in the form
+					Control parked = ControlOf(((MgFormBase)obj).getTask().getLastParkedCtrl());
+					if (parked != null)
+						Manager.SetCaretVisible(parked.Handle, (bool)args[1]);
 					break;
 
 				case CommandType.ACCESS_CLOSE:
 				case CommandType.REMOVE_CONTROL:
 					if (control is Form)
 					{
+						// a modal window is closed, which ends its dialog, and disposed once it has
 						((GuiMgForm)obj).MapObject = null;
-						control.Dispose();
+						if (((Form)control).Modal)
+							((Form)control).Close();
+						else
+							control.Dispose();
 					}
 					break;
 
@@ -732,11 +869,19 @@ namespace com.torrimex.unipaas
 			}
 		}
 
+		/// <summary>
+		/// The window of the form: an MDI frame holds MDI children, an MDI child stands inside the
+		/// window of its frame.
+		/// </summary>
 		private static void OpenForm(GuiMgForm form, string title)
 		{
 			if (form.MapObject != null)
 				return;
-			Form window = new Form { Text = title, KeyPreview = true, StartPosition = FormStartPosition.CenterScreen };
+			MgFormBase mgForm = (MgFormBase)form;
+			MgFormBase frame = mgForm.ParentForm != null ? mgForm.ParentForm.getTopMostFrameForm() : null;
+			Form window = new Form { Text = title, KeyPreview = true, StartPosition = FormStartPosition.CenterScreen, IsMdiContainer = mgForm.IsMDIFrame };
+			if (mgForm.IsMDIChild && frame != null && frame.IsMDIFrame)
+				window.MdiParent = frame.MapObject as Form;
 			window.Tag = form;
 			form.MapObject = window;
 			window.FormClosing += (sender, e) =>
@@ -745,22 +890,42 @@ namespace com.torrimex.unipaas
 				if (form.MapObject != null && e.CloseReason == CloseReason.UserClosing)
 					e.Cancel = !Events.OnFormClose(form);
 			};
-			window.Activated += (sender, e) => Events.OnFormActivate(form);
+			window.Activated += (sender, e) =>
+			{
+				Events.OnFormActivate(form);
+				Events.OnNCActivate(form);
+			};
 		}
 
 		/// <summary>
-		/// The status bar of the window: a label docked at its bottom, made on first use.
+		/// Shows the window modally to its parent form's window, once the commands being run are
+		/// done; when the form was closed meanwhile, the window is disposed after.
 		/// </summary>
-		private static Label StatusLabelOf(Form window)
+		private static void ShowModal(Form window, MgFormBase form)
 		{
-			Label status = null;
-			foreach (Control c in window.Controls)
-				if (c is Label && "status".Equals(c.Name))
-					status = (Label)c;
+			Form owner = form.ParentForm != null ? form.ParentForm.MapObject as Form : null;
+			GuiThread.Post(() =>
+			{
+				if (!window.Visible && !window.IsDisposed)
+					window.ShowDialog(owner);
+				if (form.MapObject == null)
+					window.Dispose();
+			});
+		}
+
+		/// <summary>
+		/// A pane of the status bar of the window, made on first use: pane 0 a label docked at its
+		/// bottom, each other pane a label docked at the right of pane 0.
+		/// </summary>
+		private static Label StatusLabelOf(Form window, int paneIdx)
+		{
+			Control bar = paneIdx == 0 ? (Control)window : StatusLabelOf(window, 0);
+			string name = paneIdx == 0 ? "status" : "status" + paneIdx;
+			Label status = bar.Controls[name] as Label;
 			if (status == null)
 			{
-				status = new Label { Name = "status", Dock = DockStyle.Bottom, BorderStyle = BorderStyle.Fixed3D };
-				window.Controls.Add(status);
+				status = new Label { Name = name, Dock = paneIdx == 0 ? DockStyle.Bottom : DockStyle.Right, BorderStyle = BorderStyle.Fixed3D, AutoSize = paneIdx != 0 };
+				bar.Controls.Add(status);
 			}
 			return status;
 		}
@@ -775,8 +940,9 @@ namespace com.torrimex.unipaas
 		}
 
 		/// <summary>
-		/// The menu bar of the form's application menu: one pull-down of its entries, which show
-		/// the entries' text and state when it opens; a click on an entry runs it in the runtime.
+		/// The menu bar of the form's application menu: one pull-down of its entries, which shows
+		/// the entries as they are (added, removed, text and state) when it opens; a click on an
+		/// entry runs it in the runtime.
 		/// </summary>
 		private static MainMenu MenuBarOf(MgFormBase form)
 		{
@@ -784,20 +950,17 @@ namespace com.torrimex.unipaas
 			if (menu == null)
 				return null;
 			MenuItem pulldown = new MenuItem(menu.Name);
-			foreach (MenuEntry entry in menu.Entries)
-				pulldown.MenuItems.Add(new MenuItem(entry.TextMLS ?? entry.Name, (s, e) => Events.OnMenuSelection(entry, form)) { Tag = entry });
-			pulldown.Popup += (s, e) =>
-			{
-				foreach (MenuItem item in pulldown.MenuItems)
-				{
-					MenuEntry entry = (MenuEntry)item.Tag;
-					item.Text = entry.TextMLS ?? entry.Name;
-					item.Checked = entry.Checked;
-					item.Visible = entry.Visible;
-					item.Enabled = entry.Enabled && entry.ActionEnabled;
-				}
-			};
+			FillMenu(pulldown, menu, form);
+			pulldown.Popup += (s, e) => FillMenu(pulldown, form.getPulldownMenu() ?? menu, form);
 			return new MainMenu(new[] { pulldown });
+		}
+
+		private static void FillMenu(MenuItem pulldown, MgMenu menu, MgFormBase form)
+		{
+			pulldown.MenuItems.Clear();
+			foreach (MenuEntry entry in menu.Entries)
+				pulldown.MenuItems.Add(new MenuItem(entry.TextMLS ?? entry.Name, (s, e) => Events.OnMenuSelection(entry, form))
+					{ Checked = entry.Checked, Visible = entry.Visible, Enabled = entry.Enabled && entry.ActionEnabled });
 		}
 
 		/// <summary>
@@ -866,7 +1029,7 @@ namespace com.torrimex.unipaas
 			{
 				// every key goes to the runtime, which acts on those it maps, and the clipboard keys
 				// as cut, copy and paste; the control keeps its own editing, but with the navigation
-				// keys the runtime moves the focus itself
+				// keys the runtime moves the focus itself, and with Alt it runs the mnemonic
 				if (e.KeyCode == Keys.ShiftKey || e.KeyCode == Keys.ControlKey || e.KeyCode == Keys.Menu)
 					return;
 				if (e.KeyData == (Keys.Control | Keys.X) || e.KeyData == (Keys.Shift | Keys.Delete))
@@ -879,7 +1042,7 @@ namespace com.torrimex.unipaas
 				{
 					Modifiers modifier = e.Shift ? Modifiers.SHIFT : (e.Control ? Modifiers.CTRL : (e.Alt ? Modifiers.ALT : Modifiers.NONE));
 					bool handled = Events.OnKeyDown(ctrl.GuiMgForm, ctrl, modifier, (int)e.KeyCode, null, false);
-					if (e.KeyCode == Keys.Tab || e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape)
+					if (e.KeyCode == Keys.Tab || e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape || e.Alt)
 						e.Handled = e.SuppressKeyPress = handled;
 				}
 			};
@@ -889,7 +1052,10 @@ namespace com.torrimex.unipaas
 				if (e.Button == MouseButtons.Right && Events.OnBeforeContextMenu(ctrl, 0, false))
 					Events.OnOpenContextMenu(ctrl, ctrl.GuiMgForm, e.X, e.Y, 0);
 			};
-			control.ContextMenu = new ContextMenu();
+			// the runtime's context menu, when the control or its form names one, instead of the
+			// control's own (a text box's cut, copy and paste)
+			if (((MgControlBase)ctrl).getContextMenuNumber() > 0)
+				control.ContextMenu = new ContextMenu();
 			control.PreviewKeyDown += (s, e) =>
 			{
 				if (e.KeyCode == Keys.Tab)

@@ -343,7 +343,33 @@ namespace com.torrimex.unipaas.management.gui
 		public int[] getCurrentIndexOfChoice() { return new int[0]; }
 		public void processComboDroppingdown(int line) { }
 		public void ProcessRichTextAction(int internalEventCode) { }
-		public void SetKeyboardLanguage(bool restoreLanguage) { }
+
+		private static System.Windows.Forms.InputLanguage _userInputLanguage;
+
+		/// <summary>
+		/// While the control is edited the keyboard takes the system's default input language;
+		/// restoring brings back the one the user had.
+		/// </summary>
+		public void SetKeyboardLanguage(bool restoreLanguage)
+		{
+			GuiThread.Invoke(() =>
+			{
+				if (!restoreLanguage)
+					_userInputLanguage = System.Windows.Forms.InputLanguage.CurrentInputLanguage;
+				System.Windows.Forms.InputLanguage.CurrentInputLanguage = restoreLanguage ? _userInputLanguage ?? System.Windows.Forms.InputLanguage.CurrentInputLanguage : System.Windows.Forms.InputLanguage.DefaultInputLanguage;
+			}, false);
+		}
+
+		/// <summary>
+		/// The number (in the menus content) of the context menu the control names, else its
+		/// form's; 0 when neither names one.
+		/// </summary>
+		public int getContextMenuNumber()
+		{
+			Property prop = GetComputedProperty((int)PropInterface.PROP_TYPE_CONTEXT_MENU);
+			return prop != null && prop.getValueInt() > 0 ? prop.getValueInt() : getForm().getContextMenuNumber();
+		}
+
 		public void ResetDcValueId() { DcValId = 0; }
 		#endregion
 

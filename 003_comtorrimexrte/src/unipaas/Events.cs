@@ -202,6 +202,12 @@ namespace com.torrimex.unipaas
 				OnFormActivateEvent(form);
 		}
 
+		internal static void OnNCActivate(GuiMgForm form)
+		{
+			if (OnNCActivateEvent != null)
+				OnNCActivateEvent(form);
+		}
+
 		internal static RuntimeContextBase GetRuntimeContext(long contextID)
 		{
 			return GetRuntimeContextEvent != null ? GetRuntimeContextEvent(contextID) : null;

@@ -296,7 +296,7 @@ namespace com.torrimex.unipaas.management.gui
 		public void closeWide() { }
 		public MgControlBase getControlColumn(MgControlBase ctrl) { return null; }
 		public MgFormBase GetInternalHelpWindowForm() { return null; }
-		public void CloseInternalHelp() { }
+		public void CloseInternalHelp() { Manager.CloseHelp(); }
 		public MgMenu getPulldownMenu() { return Manager.MenuManager.getApplicationMenu(_task); }
 
 		/// <summary>
@@ -310,7 +310,26 @@ namespace com.torrimex.unipaas.management.gui
 		}
 
 		public void SetMenuAndToolBar() { }
-		public void EnableActionMenu(int action, bool enable) { }
+
+		/// <summary>
+		/// Enables the entries of the form's menu that raise the action as the action is.
+		/// </summary>
+		public void EnableActionMenu(int action, bool enable)
+		{
+			MgMenu menu = getPulldownMenu();
+			if (menu != null)
+				foreach (MenuEntry entry in menu.Entries.FindAll(entry => entry is MenuEntryEvent && entry.menuType() == GuiMenuEntry.MenuType.INTERNALEVENT && ((MenuEntryEvent)entry).InternalEvent == action))
+					entry.ActionEnabled = enable;
+		}
+
+		/// <summary>
+		/// The number (in the menus content) of the context menu the form names, 0 when none.
+		/// </summary>
+		public int getContextMenuNumber()
+		{
+			Property prop = GetComputedProperty((int)PropInterface.PROP_TYPE_CONTEXT_MENU);
+			return prop != null ? prop.getValueInt() : 0;
+		}
 
 		/// <summary>
 		/// Keeps the size the user gave the window, for the next time the form opens.
@@ -324,8 +343,22 @@ namespace com.torrimex.unipaas.management.gui
 				FormUserState.GetInstance().Set(Name, size.Value.Width + "," + size.Value.Height);
 		}
 
-		public void SuspendLayout() { }
-		public void ResumeLayout() { }
+		/// <summary>
+		/// The window lays its controls out again only once ResumeLayout is called (after the
+		/// commands queued before).
+		/// </summary>
+		public void SuspendLayout()
+		{
+			Commands.beginInvoke();
+			GuiThread.Invoke(() => (MapObject as System.Windows.Forms.Control)?.SuspendLayout(), false);
+		}
+
+		public void ResumeLayout()
+		{
+			Commands.beginInvoke();
+			GuiThread.Invoke(() => (MapObject as System.Windows.Forms.Control)?.ResumeLayout(), false);
+		}
+
 		public void ReinitControls() { }
 
 		public void removeRefsToCtrls()
@@ -411,11 +444,13 @@ namespace com.torrimex.unipaas.management.gui
 		}
 
 		/// <summary>
-		/// Shows the text in the status bar pane of the form.
+		/// Shows the text in the status bar pane of the form, with a beep when asked.
 		/// </summary>
 		public void UpdateStatusBar(int paneIdx, string text, bool soundBeep)
 		{
 			GetStatusBar(true);
+			if (soundBeep)
+				System.Media.SystemSounds.Beep.Play();
 			Commands.addAsync(CommandType.SET_STATUS_BAR_TEXT, this, paneIdx, text);
 			Commands.beginInvoke();
 		}

@@ -61,8 +61,53 @@ namespace com.torrimex.unipaas
 			GuiThread.Invoke(() => Application.ExitThread(), false);
 		}
 
+		[System.Runtime.InteropServices.DllImport("user32.dll")]
+		private static extern bool SetProcessDPIAware();
+
+		[System.Runtime.InteropServices.DllImport("user32.dll")]
+		private static extern bool ShowCaret(IntPtr hWnd);
+
+		[System.Runtime.InteropServices.DllImport("user32.dll")]
+		private static extern bool HideCaret(IntPtr hWnd);
+
+		[System.Runtime.InteropServices.DllImport("hhctrl.ocx", CharSet = System.Runtime.InteropServices.CharSet.Unicode, EntryPoint = "HtmlHelpW")]
+		private static extern IntPtr HtmlHelp(IntPtr hwndCaller, string file, int command, IntPtr data);
+
+		private const int HH_CLOSE_ALL = 0x12;
+
+		/// <summary>
+		/// The windows of the process are drawn at the screen's resolution instead of being scaled.
+		/// </summary>
 		public static void SetProcessDPIAwareness()
 		{
+			try
+			{
+				SetProcessDPIAware();
+			}
+			catch (Exception ex)
+			{
+				// no user32 (e.g. under Mono): the windows keep the resolution they have
+				Log.Warn("the process could not be made DPI aware", ex);
+			}
+		}
+
+		/// <summary>
+		/// Shows or hides the caret of the window (WinForms has no call of its own for it).
+		/// </summary>
+		internal static void SetCaretVisible(IntPtr window, bool show)
+		{
+			try
+			{
+				if (show)
+					ShowCaret(window);
+				else
+					HideCaret(window);
+			}
+			catch (Exception ex)
+			{
+				// no user32 (e.g. under Mono): the caret stays as it is
+				Log.Warn("the caret could not be shown or hidden", ex);
+			}
 		}
 
 		public static void SetCurrentContextID(long contextID)
@@ -99,6 +144,8 @@ namespace com.torrimex.unipaas
 		public static void OpenForm(MgFormBase form)
 		{
 			form.Open();
+			if (form.IsValidWindowTypeForWidowList)
+				MenuManager.WindowList.SetRecent(form);
 			Commands.beginInvoke();
 		}
 
@@ -117,6 +164,7 @@ namespace com.torrimex.unipaas
 			if (form == null)
 				return;
 			form.Opened = false;
+			MenuManager.WindowList.Remove(form);
 			Commands.addAsync(CommandType.ACCESS_CLOSE, form);
 			Commands.beginInvoke();
 		}
@@ -185,12 +233,25 @@ namespace com.torrimex.unipaas
 			}, true);
 		}
 
+		/// <summary>
+		/// The frame of the current context keeps the form (no longer, when not store) as the one
+		/// to activate when it closes.
+		/// </summary>
 		public static void StoreLastOrphanFormInFrame(MgFormBase form, bool store)
 		{
+			MgFormBase frame = GetCurrentRuntimeContext()?.FrameForm;
+			if (frame != null && frame != form)
+				frame.FormToBoActivatedOnClosingCurrentForm = store ? form : null;
 		}
 
 		/// <summary>
-		/// Opens the help file (a keyword's entry when one is given).
+		/// The help command that shows a topic by its context number.
+		/// </summary>
+		public const int HelpContext = 1;
+
+		/// <summary>
+		/// Opens the help file: the topic of a context number (HelpContext), else a keyword's entry
+		/// when one is given.
 		/// </summary>
 		public static void ShowWindowHelp(string filePath, HelpCommand helpCmd, string helpKey)
 		{
@@ -200,8 +261,24 @@ namespace com.torrimex.unipaas
 				if (string.IsNullOrEmpty(helpKey))
 					Help.ShowHelp(null, filePath);
 				else
-					Help.ShowHelp(null, filePath, HelpNavigator.KeywordIndex, helpKey);
+					Help.ShowHelp(null, filePath, (int)helpCmd == HelpContext ? HelpNavigator.TopicId : HelpNavigator.KeywordIndex, helpKey);
 			}, false);
+		}
+
+		/// <summary>
+		/// Closes the help windows the help file was opened in.
+		/// </summary>
+		public static void CloseHelp()
+		{
+			try
+			{
+				HtmlHelp(IntPtr.Zero, null, HH_CLOSE_ALL, IntPtr.Zero);
+			}
+			catch (Exception ex)
+			{
+				// no HTML Help (e.g. under Mono, whose help viewer is a program of its own): it stays
+				Log.Warn("the help could not be closed", ex);
+			}
 		}
 
 		#region drag and drop

@@ -1,9 +1,10 @@
 // Part of the runtime's managed GUI framework (com.torrimex.unipaas), written here because only
-// 003 uses it: menus, menu entries and the window list. The application menus the core sends are
-// kept by URL; the entries answer the runtime's queries, and the form's menu bar (Commands.cs)
-// draws them.
+// 003 uses it: menus, menu entries and the window list. The menus the core sends are kept by URL;
+// the entries answer the runtime's queries, and the form's menu bar and the context menus
+// (Commands.cs) draw them.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using com.torrimex.unipaas.gui;
 using com.torrimex.unipaas.management.gui;
 using com.torrimex.unipaas.management.tasks;
@@ -141,7 +142,7 @@ namespace com.torrimex.unipaas.gui.low
 	/// </summary>
 	public class MenuManager
 	{
-		private readonly Dictionary<string, MgMenu> _applicationMenus = new Dictionary<string, MgMenu>();
+		private readonly Dictionary<string, List<MgMenu>> _applicationMenus = new Dictionary<string, List<MgMenu>>();
 		private readonly Dictionary<long, bool> _modal = new Dictionary<long, bool>();
 
 		public WindowList WindowList { get; private set; }
@@ -186,34 +187,54 @@ namespace com.torrimex.unipaas.gui.low
 		}
 
 		/// <summary>
-		/// The menu of the task's main program, built from the program's menus content the first time
-		/// it is asked for: a "menu" tag (name) holding one "entry" tag an entry (type, name, text,
-		/// key and modifier of its accelerator; program and comp, command and wait, event, or
-		/// event_key and event_modifier, by type).
+		/// The menus of the task's main program, built from the program's menus content the first
+		/// time they are asked for: each "menu" tag (name) a menu holding one "entry" tag an entry
+		/// (type, name, text, key and modifier of its accelerator; program and comp, command and
+		/// wait, event, or event_key and event_modifier, by type). The first is the application
+		/// menu; the others are known by their number, from 1, as context menus and menus to add.
 		/// </summary>
-		public MgMenu getApplicationMenu(TaskBase task)
+		public List<MgMenu> GetMenus(TaskBase task)
 		{
 			TaskBase mainProg = task == null || task.isMainProg() ? task : (TaskBase)Events.GetMainProgram(task.ContextID, task.getCtlIdx());
 			if (mainProg == null || mainProg.getMenusFileURL() == null || mainProg.getMenusContent().Length == 0)
-				return null;
-			MgMenu menu;
-			if (!_applicationMenus.TryGetValue(mainProg.getMenusFileURL(), out menu))
+				return new List<MgMenu>();
+			List<MgMenu> menus;
+			if (!_applicationMenus.TryGetValue(mainProg.getMenusFileURL(), out menus))
 			{
-				menu = new MgMenu { CtlIdx = mainProg.getCtlIdx() };
+				menus = new List<MgMenu>();
 				XmlParser parser = new XmlParser(System.Text.Encoding.Unicode.GetString(mainProg.getMenusContent()));
 				string tag;
 				while ((tag = parser.getNextTag()) != null)
 				{
 					if (tag == "menu")
-						menu.Name = Attr(XmlAttributes.Read(parser), "name");
-					else if (tag == "entry")
-						menu.Entries.Add(CreateEntry(XmlAttributes.Read(parser), menu));
+						menus.Add(new MgMenu { CtlIdx = mainProg.getCtlIdx(), Name = Attr(XmlAttributes.Read(parser), "name") });
+					else if (tag == "entry" && menus.Count > 0)
+						menus[menus.Count - 1].Entries.Add(CreateEntry(XmlAttributes.Read(parser), menus[menus.Count - 1]));
 					else
 						parser.setCurrIndex2EndOfTag();
 				}
-				_applicationMenus[mainProg.getMenusFileURL()] = menu;
+				_applicationMenus[mainProg.getMenusFileURL()] = menus;
 			}
-			return menu;
+			return menus;
+		}
+
+		/// <summary>
+		/// The menu of the task's main program: the first of its menus.
+		/// </summary>
+		public MgMenu getApplicationMenu(TaskBase task)
+		{
+			List<MgMenu> menus = GetMenus(task);
+			return menus.Count > 0 ? menus[0] : null;
+		}
+
+		/// <summary>
+		/// The menu by its number (from 1) among the menus of the task's main program, null when
+		/// there is none.
+		/// </summary>
+		public MgMenu GetMenu(TaskBase task, int number)
+		{
+			List<MgMenu> menus = GetMenus(task);
+			return number > 0 && number <= menus.Count ? menus[number - 1] : null;
 		}
 
 		private static string Attr(Dictionary<string, string> attributes, string name)
@@ -346,10 +367,70 @@ namespace com.torrimex.unipaas.gui.low
 			return 0;
 		}
 
-		public bool MenuAdd(TaskBase mainProg, TaskBase task, int menuIndex, string menuPath) { return false; }
-		public bool MenuRemove(TaskBase mainProg, TaskBase task, int menuIndex, string menuPath) { return false; }
-		public bool MenuReset(TaskBase mainProg, TaskBase task) { return true; }
-		public void RefreshMenusText(long contextID) { }
+		/// <summary>
+		/// Where entries go at the path of the menu: after the entry it names, at the end when it is
+		/// empty; -1 when it names none.
+		/// </summary>
+		private static int PathPosition(MgMenu menu, string menuPath)
+		{
+			if (string.IsNullOrEmpty(menuPath))
+				return menu.Entries.Count;
+			int idx = menu.Entries.FindIndex(entry => string.Equals(entry.Name, menuPath, StringComparison.OrdinalIgnoreCase));
+			return idx < 0 ? -1 : idx + 1;
+		}
+
+		/// <summary>
+		/// Adds the entries of the menu numbered menuIndex to the task's menu at the path.
+		/// </summary>
+		public bool MenuAdd(TaskBase mainProg, TaskBase task, int menuIndex, string menuPath)
+		{
+			MgMenu menu = getApplicationMenu(task), added = GetMenu(mainProg, menuIndex);
+			int position = menu != null ? PathPosition(menu, menuPath) : -1;
+			if (added == null || position < 0)
+				return false;
+			menu.Entries.InsertRange(position, added.Entries);
+			return true;
+		}
+
+		/// <summary>
+		/// Removes the entries of the menu numbered menuIndex from the path of the task's menu, where
+		/// MenuAdd put them; false when they are not there.
+		/// </summary>
+		public bool MenuRemove(TaskBase mainProg, TaskBase task, int menuIndex, string menuPath)
+		{
+			MgMenu menu = getApplicationMenu(task), removed = GetMenu(mainProg, menuIndex);
+			if (menu == null || removed == null)
+				return false;
+			int count = removed.Entries.Count, position = string.IsNullOrEmpty(menuPath) ? menu.Entries.Count - count : PathPosition(menu, menuPath);
+			if (position < 0 || !menu.Entries.Skip(position).Take(count).SequenceEqual(removed.Entries))
+				return false;
+			menu.Entries.RemoveRange(position, count);
+			return true;
+		}
+
+		/// <summary>
+		/// Builds the task's menu again from the menus content.
+		/// </summary>
+		public bool MenuReset(TaskBase mainProg, TaskBase task)
+		{
+			destroyAndRebuild(mainProg.getMenusFileURL(), mainProg);
+			return getApplicationMenu(task) != null;
+		}
+
+		/// <summary>
+		/// Draws the menu bar of the context's frame form again, with the entries' texts as they are
+		/// now.
+		/// </summary>
+		public void RefreshMenusText(long contextID)
+		{
+			RuntimeContextBase context = Events.GetRuntimeContext(contextID);
+			if (context != null && context.FrameForm != null)
+			{
+				Commands.addAsync(CommandType.ASSIGN_APP_MENU, context.FrameForm);
+				Commands.beginInvoke();
+			}
+		}
+
 		/// <summary>
 		/// Enables each internal-event entry of the task's menu as its action is enabled in the task.
 		/// </summary>
@@ -361,7 +442,16 @@ namespace com.torrimex.unipaas.gui.low
 				if (entry is MenuEntryEvent && entry.menuType() == GuiMenuEntry.MenuType.INTERNALEVENT)
 					entry.ActionEnabled = task.ActionManager.isEnabled(((MenuEntryEvent)entry).InternalEvent);
 		}
-		public void RefreshPulldownMenuActions(MgFormBase form) { }
+
+		/// <summary>
+		/// Enables the entries of the form's menu as their actions are in the task its context last
+		/// focused (else the form's own).
+		/// </summary>
+		public void RefreshPulldownMenuActions(MgFormBase form)
+		{
+			RuntimeContextBase context = Events.GetRuntimeContext(form.getTask().ContextID);
+			refreshMenuActionForTask(context != null && context.GetLastFocusedTask() != null ? context.GetLastFocusedTask() : form.getTask());
+		}
 	}
 
 	/// <summary>
