@@ -194,6 +194,112 @@ namespace Enterprise.Tests.Rte
         }
 
         [Fact]
+        public void MenusAreAddedAtAPathRemovedFromItAndReset()
+        {
+            Func<int> treeNextIdx = () => RteExecutorEndpoint.EvalGetMenuIdx(1, 0, "TreeNext", false);
+            Assert.True(RteExecutorEndpoint.EvalMenuAdd(1, 0, TaskID, 2, "NextField"));
+            Assert.Equal(2, treeNextIdx());
+            Assert.False(RteExecutorEndpoint.EvalMenuAdd(1, 0, TaskID, 3, ""));
+            Assert.False(RteExecutorEndpoint.EvalMenuRemove(1, 0, TaskID, 2, ""));
+            Assert.True(RteExecutorEndpoint.EvalMenuRemove(1, 0, TaskID, 2, "NextField"));
+            Assert.Equal(0, treeNextIdx());
+
+            Assert.True(RteExecutorEndpoint.EvalMenuAdd(1, 0, TaskID, 2, ""));
+            Assert.Equal(5, treeNextIdx());
+            Assert.True(RteExecutorEndpoint.EvalMenuReset(1, 0, TaskID));
+            Assert.Equal(0, treeNextIdx());
+        }
+
+        [Fact]
+        public void RightClickShowsTheContextMenuTheControlNames()
+        {
+            ParkOn("Quantity");
+            TreeView tree = (TreeView)_engine.Form.Controls["trCategory"];
+            _engine.Form.Invoke(new Action(() => typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) })));
+            ContextMenuStrip menu = EngineFixture.WaitFor(() => (ContextMenuStrip)tree.Invoke(new Func<ContextMenuStrip>(() => tree.ContextMenuStrip)));
+            Assert.Equal("Next field,Previous field", string.Join(",", menu.Items.Cast<ToolStripItem>().Select(item => item.Text)));
+            tree.Invoke(new Action(() => menu.Items[0].PerformClick()));
+            EngineFixture.WaitUntil(() => Parked() == "Price");
+            tree.Invoke(new Action(menu.Close));
+
+            // a text box that names none keeps its own menu
+            Assert.Null(_engine.Form.Invoke(new Func<object>(() => _engine.Form.Controls["Customer"].ContextMenu)));
+        }
+
+        [Fact]
+        public void MnemonicClicksTheButtonItsKeyMarks()
+        {
+            ParkOn("Quantity");
+            Press("Quantity", Keys.Alt | Keys.N);
+            EngineFixture.WaitUntil(() => Parked() == "Price");
+        }
+
+        private static Form OpenForm(int taskID, int parentTaskID, string title, WindowType type)
+        {
+            RteExecutorEndpoint.OpenTask(1, string.Format("<xml><task id=\"{0}\" ctl_idx=\"0\" main_prg=\"N\"><form name=\"{1}\" title=\"{1}\" width=\"200\" "
+                + "height=\"100\" window_type=\"{2}\"></form></task></xml>", taskID, title, (int)type), parentTaskID, 0);
+            RteExecutorEndpoint.OpenForm(taskID, 0, 0);
+            return EngineFixture.WaitFor(() => (Form)((MgFormBase)RTEmanager.TasksManager.GetTaskByID(taskID).getForm()).MapObject);
+        }
+
+        [Fact]
+        public void FormsOpenAsTheirWindowTypeAndAreListedWhileOpen()
+        {
+            int listed = RteExecutorEndpoint.GetWindowListCount();
+            Form frame = OpenForm(60, 0, "Frame", WindowType.MDI), child = OpenForm(61, 60, "Child", WindowType.MDIChild);
+            Form dialog = OpenForm(62, 61, "Dialog", WindowType.MODAL);
+            Assert.True((bool)frame.Invoke(new Func<bool>(() => frame.IsMdiContainer && child.MdiParent == frame)));
+            Assert.Equal(1, Commands.GetMDIChildCount());
+            EngineFixture.WaitUntil(() => (bool)frame.Invoke(new Func<bool>(() => dialog.Modal && dialog.Visible)));
+            Assert.Equal(listed + 3, RteExecutorEndpoint.GetWindowListCount());
+
+            foreach (int taskID in new[] { 62, 61, 60 })
+            {
+                RteExecutorEndpoint.CloseForm(taskID);
+                RteExecutorEndpoint.CloseTask(taskID, false, 0, false, false);
+            }
+            EngineFixture.WaitUntil(() => dialog.IsDisposed && frame.IsDisposed);
+            Assert.Equal(listed, RteExecutorEndpoint.GetWindowListCount());
+            RteExecutorEndpoint.SetFocus(TaskID, 0, 0, -1, true);
+        }
+
+        [Fact]
+        public void DesignerGivesTheControlsThePlacesTheUserChose()
+        {
+            Assert.True(RteExecutorEndpoint.OpenFormDesigner(TaskID, false));
+            Form designer = EngineFixture.WaitFor(() => (Form)_engine.Form.Invoke(new Func<Form>(() => _engine.Form.OwnedForms.FirstOrDefault())));
+            Control price = _engine.Form.Controls["Price"];
+            _engine.Form.Invoke(new Action(() =>
+            {
+                designer.Controls.Find("Price", true).Single().Left = 250;
+                designer.Close();
+                Assert.Equal(250, price.Left);
+                Assert.Equal(250, ((MgFormBase)_engine.Form.Tag).DesignerInfoDictionary[(MgControlBase)price.Tag]["Left"]);
+                price.Left = 110;
+            }));
+        }
+
+        [Fact]
+        public void StatusBarShowsTheTextInThePaneAsked()
+        {
+            RteExecutorEndpoint.UpdateStatusBar(1, TaskID, 2, "pane two", true, false);
+            EngineFixture.WaitUntil(() => (string)_engine.Form.Invoke(new Func<string>(() => _engine.Form.Controls["status"].Controls["status2"]?.Text)) == "pane two");
+        }
+
+        [Fact]
+        public void GuiWindowIsCreatedInItsParentAndDestroyed()
+        {
+            IntPtr parent = (IntPtr)_engine.Form.Invoke(new Func<IntPtr>(() => _engine.Form.Handle));
+            IntPtr window = RteExecutorEndpoint.CreateGuiWindow(0, "STATIC", "Note", 0, 5, 6, 70, 20, parent, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero);
+            Control note = (Control)_engine.Form.Invoke(new Func<Control>(() => Control.FromHandle(window)));
+            Assert.Equal("Note", note.Text);
+            Assert.Same(_engine.Form, note.Parent);
+            RteExecutorEndpoint.DestroyGuiWindow(window);
+            Assert.True(note.IsDisposed);
+        }
+
+        [Fact]
         public void TreeShowsTheNodesTheCoreAddsAndTellsItTheSelectedOne()
         {
             TreeView tree = (TreeView)_engine.Form.Controls["trCategory"];
