@@ -572,11 +572,10 @@ namespace com.torrimex.rte
 		{
 			MgControlBase mgControl = (MgControlBase) ctrl;
 			
-			if (mgControl.isTreeControl())
-			{
-				mgControl.getForm().setRowsInPage(newRowsInPage);
-			}
-			else if (mgControl.getForm().isRefreshRepeatableAllowed())
+			// the form's rows in page are those that fit in its tree or table; the core hears of a
+			// table's
+			mgControl.getForm().setRowsInPage(newRowsInPage);
+			if (!mgControl.isTreeControl() && mgControl.getForm().isRefreshRepeatableAllowed())
 			{
 				int ditIdx = mgControl.isWideControl() ? mgControl.getTopMostForm().getWideParentControl().getDitIdx() : mgControl.getDitIdx();
 				RTEmanager.CoreExecutor.AddAction(mgControl.getForm().getTask().ContextID, mgControl.getForm().getTask().getTaskTag(),

@@ -1019,7 +1019,7 @@ namespace com.torrimex.rte
 		{
 			string hexVal = string.Empty;
 			MgControlBase ctrl = (MgControlBase)RTEmanager.TasksManager.GetTaskByID(taskID).getCtrl(ditIdx - 1);
-			string val = ctrl.getMgValue(layer);
+			string val = ctrl.getLinkValue(layer, ctrl.getDisplayLine(false));
 
 			if (val != null)
 			{

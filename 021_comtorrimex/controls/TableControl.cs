@@ -38,7 +38,8 @@ namespace com.torrimex.controls
       bool addEndEllipsesFlag;
       int noOfFrozenColumns;
       readonly HScrollBar hScrollBar;
-      readonly VScrollBar vScrollBar;
+      /// <summary>disabled: a table whose rows scroll enables it</summary>
+      protected readonly VScrollBar vScrollBar;
       // whether the scroll bars are shown (kept here: Visible reads false while the table is not shown)
       bool hScrollShown;
       bool vScrollShown;

@@ -25,7 +25,7 @@ namespace com.torrimex.rte.core
 		private const long ContextID = 1;
 		private const int MainProgramID = 1000;
 		private const int KeyTab = 9, KeyEnter = 13, KeyEscape = 27;
-		private const int ActionNextField = 3, ActionPrevField = 4, ActionClose = 16, ActionContextMenu = 80, ActionHyperlink = 500, ModifierShift = 2, ModifierAlt = 3;
+		private const int ActionNextField = 3, ActionPrevField = 4, ActionClose = 16, ActionLineUp = 30, ActionTableBottom = 35, ActionContextMenu = 80, ActionHyperlink = 500, ModifierShift = 2, ModifierAlt = 3;
 
 		internal static RuntimeCore Instance { get; } = new RuntimeCore();
 
@@ -42,6 +42,7 @@ namespace com.torrimex.rte.core
 		private string _folder = AppDomain.CurrentDomain.BaseDirectory;
 		private int _taskId;
 		private int _current = -1;
+		private int _currentRow;
 		private bool _closed;
 
 		private class CoreField
@@ -241,8 +242,9 @@ namespace com.torrimex.rte.core
 		}
 
 		/// <summary>
-		/// Closing, a right click, which shows the context menu at its point (val, keyCode), and a
-		/// button's click, which raises the internal event its "action" attribute names.
+		/// Closing, a right click, which shows the context menu at its point (val, keyCode), the
+		/// table's scrolling, which moves its current row, and a button's click, which raises the
+		/// internal event its "action" attribute names.
 		/// </summary>
 		internal void AddAction(long contextID, int taskTag, int ditIdx, int actionCode, int val, int row, int keyCode,
 			bool onWideWindow, bool allowParking, char raisedBy, bool isOnMultiMarking)
@@ -251,6 +253,8 @@ namespace com.torrimex.rte.core
 				_events.Add(Close);
 			else if (actionCode == ActionContextMenu)
 				_events.Add(() => RteExecutorEndpoint.ShowContextMenu(taskTag, ditIdx, val, keyCode, row));
+			else if (actionCode >= ActionLineUp && actionCode <= ActionTableBottom && taskTag == _taskId && _rows.Count > 0)
+				_events.Add(() => MoveToRow(actionCode));
 			else if (actionCode == ActionHyperlink && ditIdx >= 1 && ditIdx <= _controls.Count && _controls[ditIdx - 1].Element.Attribute("action") != null)
 				HandleInternalEventMenuSelection(contextID, (int)_controls[ditIdx - 1].Element.Attribute("action"), null, null);
 		}
@@ -347,6 +351,19 @@ namespace com.torrimex.rte.core
 				Recompute();
 				RteExecutorEndpoint.DisplayRow(_taskId, i, false, "");
 			}
+			RteExecutorEndpoint.SelectRow(_taskId, _currentRow = 0);
+		}
+
+		/// <summary>
+		/// A scroll of the table moves its current row: a line (30 up, 31 down), a page (32, 33) or
+		/// to the first or last row (34, 35).
+		/// </summary>
+		private void MoveToRow(int actionCode)
+		{
+			int page = RteExecutorEndpoint.GetNumberOfRowsInTable(_taskId);
+			int[] moves = { -1, 1, -page, page, -_rows.Count, _rows.Count };
+			_currentRow = Math.Max(0, Math.Min(_rows.Count - 1, _currentRow + moves[actionCode - ActionLineUp]));
+			RteExecutorEndpoint.SelectRow(_taskId, _currentRow);
 		}
 
 		/// <summary>

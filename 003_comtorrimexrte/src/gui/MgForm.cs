@@ -166,7 +166,7 @@ namespace com.torrimex.rte.gui
         internal void refreshTable(bool refreshAllRows)
 		{
 			Commands.addAsync(CommandType.TABLE_REFRESH, _tableMgControl);
-            Commands.addAsync(CommandType.SEL_CHANGE, _tableMgControl, 0, refreshAllRows);
+            Commands.addAsync(CommandType.SEL_CHANGE, _tableMgControl, DisplayLine, refreshAllRows);
 		}
 
 		internal void SetVScrollThumbPos(int pos)
@@ -246,7 +246,7 @@ namespace com.torrimex.rte.gui
 			{	// refresh the table as well if either non-repeatable made data changes
 				if (HasTable())
 				{
-                    Commands.addAsync(CommandType.SEL_CHANGE, _tableMgControl, 0, false);
+                    Commands.addAsync(CommandType.SEL_CHANGE, _tableMgControl, DisplayLine, false);
 				}
                 // The send happens only when non-repeatable data changed; for repeatable-only
                 // refreshes the queued commands wait for a later send.

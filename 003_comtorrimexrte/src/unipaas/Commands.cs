@@ -10,6 +10,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 using com.torrimex.unipaas.gui;
+using com.torrimex.unipaas.management.data;
 using com.torrimex.unipaas.management.gui;
 using com.torrimex.unipaas.management.tasks;
 using com.torrimex.util;
@@ -84,15 +85,12 @@ namespace com.torrimex.unipaas
 
 		public static void beginInvoke()
 		{
-			List<GuiCommand> commands;
 			lock (_queueLock)
-			{
 				if (_queue.Count == 0)
 					return;
-				commands = new List<GuiCommand>(_queue);
-				_queue.Clear();
-			}
-			GuiThread.Invoke(() => GuiCommandExecutor.Execute(commands), false);
+			// the commands are taken when the GUI thread runs, so that they run in the order they
+			// were added even where Mono runs the calls in another order
+			GuiThread.Invoke(() => GuiCommandExecutor.Execute(TakeQueued()), false);
 		}
 
 		/// <summary>
@@ -100,19 +98,28 @@ namespace com.torrimex.unipaas
 		/// </summary>
 		internal static void invoke()
 		{
-			List<GuiCommand> commands;
+			GuiThread.Invoke(() => GuiCommandExecutor.Execute(TakeQueued()), true);
+		}
+
+		private static List<GuiCommand> TakeQueued()
+		{
 			lock (_queueLock)
 			{
-				commands = new List<GuiCommand>(_queue);
+				List<GuiCommand> commands = new List<GuiCommand>(_queue);
 				_queue.Clear();
+				return commands;
 			}
-			GuiThread.Invoke(() => GuiCommandExecutor.Execute(commands), true);
 		}
 
 		internal static string GetText(GuiMgControl ctrl)
 		{
 			invoke();
-			return GuiThread.Invoke(() => { Control c = ctrl.MapObject as Control; return c != null ? c.Text : null; });
+			return GuiThread.Invoke(() =>
+			{
+				// a choice control's value is its selected item's index, a tree's its selected node's text
+				Control c = ctrl.MapObject as Control;
+				return c is ListControl ? ((ListControl)c).SelectedIndex.ToString() : c is TreeView ? ((TreeView)c).SelectedNode?.Text : c?.Text;
+			});
 		}
 
 		public static int messageBox(GuiMgForm parent, string title, string message, int style)
@@ -262,7 +269,34 @@ namespace com.torrimex.unipaas
 			});
 		}
 
-		public static void setGetSuggestedValueOfChoiceControlOnTagData(GuiMgControl ctrl, int line, bool value) { }
+		/// <summary>
+		/// While the control is being modified (value), a combo box suggests its items that begin
+		/// with what is typed.
+		/// </summary>
+		public static void setGetSuggestedValueOfChoiceControlOnTagData(GuiMgControl ctrl, int line, bool value)
+		{
+			invoke();
+			GuiThread.Invoke(() =>
+			{
+				ComboBox combo = ctrl.MapObject as ComboBox;
+				if (combo != null)
+					combo.AutoCompleteMode = value ? AutoCompleteMode.SuggestAppend : AutoCompleteMode.None;
+			}, false);
+		}
+
+		/// <summary>
+		/// A combo box's list drops down.
+		/// </summary>
+		public static void dropDownCombo(GuiMgControl ctrl)
+		{
+			invoke();
+			GuiThread.Invoke(() =>
+			{
+				ComboBox combo = ctrl.MapObject as ComboBox;
+				if (combo != null)
+					combo.DroppedDown = true;
+			}, false);
+		}
 
 		public static void setSuggestedValue(GuiMgControl ctrl, string suggestedValue)
 		{
@@ -334,7 +368,7 @@ namespace com.torrimex.unipaas
 		}
 
 		/// <summary>
-		/// Sends a character to the control as if typed.
+		/// Sends a character to the control as if typed: a text box's, or a table cell's on the line.
 		/// </summary>
 		public static void postCharEvent(GuiMgControl ctrl, int line, char chr)
 		{
@@ -342,8 +376,11 @@ namespace com.torrimex.unipaas
 			GuiThread.Invoke(() =>
 			{
 				TextBox t = ctrl.MapObject as TextBox;
+				TableView.Cell cell = ctrl.MapObject as TableView.Cell;
 				if (t != null)
 					t.SelectedText = chr.ToString();
+				else if (cell != null)
+					cell.Table.SetText(line, cell.Column, cell.Table.GetText(line, cell.Column) + chr);
 			}, true);
 		}
 
@@ -513,12 +550,20 @@ namespace com.torrimex.unipaas
 
 	/// <summary>
 	/// A table over 021's table control: a column of the task is a column under the header, and
-	/// the texts of the controls in the columns are drawn row by row below it.
+	/// the texts of the controls in the columns are drawn row by row below it, from the row the
+	/// scroll bar is at. The current row and the marked rows are highlighted, a column's sort mark
+	/// is drawn in its title; the runtime hears of the table's resizing and scrolling.
 	/// </summary>
 	internal class TableView : com.torrimex.controls.TableControl
 	{
 		internal readonly List<List<string>> Rows = new List<List<string>>();
 		internal readonly HashSet<List<string>> HiddenRows = new HashSet<List<string>>();
+		internal readonly HashSet<List<string>> MarkedRows = new HashSet<List<string>>();
+		internal readonly Dictionary<com.torrimex.controls.TableColumn, int> SortMarks = new Dictionary<com.torrimex.controls.TableColumn, int>();
+		internal int TopRow;
+		internal int CurrentRow = -1;
+		internal bool PaintSuspended;
+		private int _rowsInPage;
 
 		/// <summary>
 		/// Where a control in a column shows its values: the table and the column's index.
@@ -529,6 +574,49 @@ namespace com.torrimex.unipaas
 			internal int Column;
 		}
 
+		internal TableView()
+		{
+			vScrollBar.Enabled = true;
+			vScrollBar.Scroll += (s, e) =>
+			{
+				if (e.Type == ScrollEventType.EndScroll || e.NewValue == e.OldValue)
+					return;
+				com.torrimex.unipaas.Events.OnScrollTable(Tag, CurrentRow, e.NewValue - e.OldValue, e.Type == ScrollEventType.LargeIncrement || e.Type == ScrollEventType.LargeDecrement,
+					e.Type == ScrollEventType.First || e.Type == ScrollEventType.Last, false, false);
+				ScrollTo(e.NewValue);
+			};
+			// sort marks, 1 ascending and 2 descending, at the right of the columns' titles
+			Header.Paint += (s, e) =>
+			{
+				foreach (KeyValuePair<com.torrimex.controls.TableColumn, int> mark in SortMarks.Where(m => Columns.Contains(m.Key) && (m.Value == 1 || m.Value == 2)))
+				{
+					int x = GetColumnRectangle(Columns.IndexOf(mark.Key), true).Right - 10, y = Header.Height / 2, tip = mark.Value == 1 ? -3 : 3;
+					e.Graphics.FillPolygon(SystemBrushes.ControlDark, new[] { new Point(x - 4, y - tip), new Point(x + 4, y - tip), new Point(x, y + tip) });
+				}
+			};
+		}
+
+		/// <summary>
+		/// The rows drawn, those not hidden.
+		/// </summary>
+		private List<List<string>> Shown
+		{
+			get { return Rows.Where(row => !HiddenRows.Contains(row)).ToList(); }
+		}
+
+		/// <summary>
+		/// The rows that fit under the header.
+		/// </summary>
+		internal int RowsInPage
+		{
+			get { return Math.Max(1, (InnerRectangle.Height - TitleHeight) / RowHeight); }
+		}
+
+		internal string GetText(int row, int column)
+		{
+			return row >= 0 && row < Rows.Count && column < Rows[row].Count ? Rows[row][column] : string.Empty;
+		}
+
 		internal void SetText(int row, int column, string text)
 		{
 			while (Rows.Count <= row)
@@ -536,7 +624,7 @@ namespace com.torrimex.unipaas
 			while (Rows[row].Count <= column)
 				Rows[row].Add(string.Empty);
 			Rows[row][column] = text;
-			Invalidate();
+			ScrollTo(TopRow);
 		}
 
 		internal void SetRowCount(int count)
@@ -545,12 +633,13 @@ namespace com.torrimex.unipaas
 				RemoveRow(Rows.Count - 1);
 			while (Rows.Count < count)
 				Rows.Add(new List<string>());
-			Invalidate();
+			ScrollTo(TopRow);
 		}
 
 		internal void RemoveRow(int row)
 		{
 			HiddenRows.Remove(Rows[row]);
+			MarkedRows.Remove(Rows[row]);
 			Rows.RemoveAt(row);
 		}
 
@@ -565,23 +654,81 @@ namespace com.torrimex.unipaas
 				HiddenRows.Remove(Rows[row]);
 			else
 				HiddenRows.Add(Rows[row]);
+			ScrollTo(TopRow);
+		}
+
+		internal void MarkRow(int row, bool marked)
+		{
+			if (row >= 0 && row < Rows.Count && marked)
+				MarkedRows.Add(Rows[row]);
+			else if (row >= 0 && row < Rows.Count)
+				MarkedRows.Remove(Rows[row]);
 			Invalidate();
+		}
+
+		/// <summary>
+		/// Draws the rows from the given one of those shown; the scroll bar follows.
+		/// </summary>
+		internal void ScrollTo(int topRow)
+		{
+			int shown = Shown.Count;
+			TopRow = Math.Max(0, Math.Min(topRow, shown - RowsInPage));
+			vScrollBar.Maximum = Math.Max(0, shown - 1);
+			vScrollBar.Value = TopRow;
+			Invalidate();
+		}
+
+		/// <summary>
+		/// The rows a page of the scroll bar scrolls.
+		/// </summary>
+		internal void SetPageSize(int rows)
+		{
+			vScrollBar.LargeChange = Math.Max(1, rows);
+		}
+
+		/// <summary>
+		/// Makes the row the current one (none when negative), scrolled into sight.
+		/// </summary>
+		internal void SelectRow(int row)
+		{
+			CurrentRow = row;
+			int shown = row >= 0 && row < Rows.Count ? Shown.IndexOf(Rows[row]) : -1;
+			ScrollTo(shown < 0 || shown >= TopRow && shown < TopRow + RowsInPage ? TopRow : shown < TopRow ? shown : shown - RowsInPage + 1);
+		}
+
+		/// <summary>
+		/// A change of the rows that fit goes to the runtime, and is the scroll bar's page.
+		/// </summary>
+		protected override void OnLayout(LayoutEventArgs levent)
+		{
+			base.OnLayout(levent);
+			if (Tag != null && RowsInPage != _rowsInPage)
+			{
+				_rowsInPage = RowsInPage;
+				vScrollBar.LargeChange = _rowsInPage;
+				com.torrimex.unipaas.Events.OnTableResize((GuiMgControl)Tag, _rowsInPage);
+				ScrollTo(TopRow);
+			}
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
+			if (PaintSuspended)
+				return;
 			base.OnPaint(e);
-			for (int column = 0; column < Columns.Count; column++)
+			List<List<string>> shown = Shown;
+			for (int line = 0; TopRow + line < shown.Count && line < RowsInPage; line++)
 			{
-				Rectangle cells = GetColumnRectangle(column, false);
-				int line = 0;
-				foreach (List<string> row in Rows)
+				List<string> row = shown[TopRow + line];
+				bool current = CurrentRow >= 0 && CurrentRow < Rows.Count && Rows[CurrentRow] == row, marked = MarkedRows.Contains(row);
+				Rectangle cells = new Rectangle(InnerRectangle.Left, InnerRectangle.Top + TitleHeight + line * RowHeight, InnerRectangle.Width, RowHeight - 1);
+				if (current || marked)
+					e.Graphics.FillRectangle(current ? SystemBrushes.Highlight : SystemBrushes.ControlDark, cells);
+				for (int column = 0; column < Columns.Count && column < row.Count; column++)
 				{
-					if (HiddenRows.Contains(row))
-						continue;
-					Rectangle cell = new Rectangle(cells.Left + 2, cells.Top + line++ * RowHeight, cells.Width - 4, RowHeight);
-					if (column < row.Count && cell.Top < cells.Bottom)
-						TextRenderer.DrawText(e.Graphics, row[column], Font, cell, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+					Rectangle cell = GetColumnRectangle(column, false);
+					TextRenderer.DrawText(e.Graphics, row[column], Font, new Rectangle(cell.Left + 2, cells.Top, cell.Width - 4, RowHeight), current || marked ? SystemColors.HighlightText : ForeColor,
+						TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
 				}
 			}
 		}
@@ -653,6 +800,8 @@ namespace com.torrimex.unipaas
 						if (node != null)
 							node.Text = (string)args[2];
 					}
+					else if (control is ListControl)
+						ShowChoices((ListControl)control, (MgControlBase)obj, (string)args[2]);
 					else if (control != null)
 						control.Text = (string)args[2];
 					else if (obj is GuiMgControl && ((GuiMgControl)obj).MapObject is TableView.Cell)
@@ -668,7 +817,7 @@ namespace com.torrimex.unipaas
 						TableView table = (TableView)control;
 						for (int i = 0; i < (int)args[3]; i++)
 							table.Rows.Insert(Math.Min((int)args[2], table.Rows.Count), new List<string>());
-						table.Invalidate();
+						table.ScrollTo(table.TopRow);
 					}
 					break;
 
@@ -678,7 +827,7 @@ namespace com.torrimex.unipaas
 						TableView table = (TableView)control;
 						for (int i = 0; i < (int)args[3] && (int)args[2] < table.Rows.Count; i++)
 							table.RemoveRow((int)args[2]);
-						table.Invalidate();
+						table.ScrollTo(table.TopRow);
 					}
 					break;
 
@@ -696,8 +845,55 @@ namespace com.torrimex.unipaas
 				case CommandType.TABLE_REFRESH:
 					if (control is TreeView)
 						((TreeView)control).SelectedNode = NodeOf((TreeView)control, (int)args[1]);
+					else if (control is TableView && type == CommandType.SEL_CHANGE)
+						((TableView)control).SelectRow((int)args[1]);
 					else if (control != null)
 						control.Invalidate();
+					break;
+
+				case CommandType.SET_VSCROLL_THUMB_POS:
+					if (control is TableView)
+						((TableView)control).ScrollTo((int)args[2]);
+					break;
+
+				case CommandType.SET_VSCROLL_PAGE_SIZE:
+					if (control is TableView)
+						((TableView)control).SetPageSize((int)args[2]);
+					break;
+
+				case CommandType.SET_TABLE_VSCROLL_BY_ROW_NUM:
+					// the scroll bar follows the current row
+					if (control is TableView)
+						((TableView)control).SelectRow(((TableView)control).CurrentRow);
+					break;
+
+				case CommandType.SUSPEND_TABLE_PAINT:
+				case CommandType.RESUME_TABLE_PAINT:
+					if (control is TableView)
+					{
+						((TableView)control).PaintSuspended = type == CommandType.SUSPEND_TABLE_PAINT;
+						control.Invalidate();
+					}
+					break;
+
+				case CommandType.TOGGLE_ALTERNATE_COLOR_TABLE:
+					// the rows' colours swap, so the first row takes the alternate one
+					if (control is TableView && !((TableView)control).AlternateColor.IsEmpty)
+					{
+						TableView table = (TableView)control;
+						Color background = table.MagicBgColor;
+						table.MagicBgColor = table.AlternateColor;
+						table.AlternateColor = background;
+					}
+					break;
+
+				case CommandType.SET_TABLE_COLUMN_SORT_MARK:
+					com.torrimex.controls.TableColumn column = ((GuiMgControl)obj).MapObject as com.torrimex.controls.TableColumn;
+					if (column != null && column.TableControl is TableView)
+					{
+						((TableView)column.TableControl).SortMarks[column] = (int)args[1];
+						column.TableControl.Header.Invalidate();
+					}
 					break;
 
 				case CommandType.CREATE_TREE_NODE:
@@ -730,6 +926,15 @@ namespace com.torrimex.unipaas
 						TreeNodeCollection nodes = node.Parent != null ? node.Parent.Nodes : ((TreeView)control).Nodes;
 						node.Remove();
 						nodes.Insert(after != null ? after.Index + 1 : 0, node);
+					}
+					break;
+
+				case CommandType.SHOW_TMP_EDITOR:
+					// the node's text is edited in place
+					if (control is TreeView && NodeOf((TreeView)control, (int)args[1]) != null)
+					{
+						((TreeView)control).LabelEdit = true;
+						NodeOf((TreeView)control, (int)args[1]).BeginEdit();
 					}
 					break;
 
@@ -914,6 +1119,17 @@ namespace com.torrimex.unipaas
 		}
 
 		/// <summary>
+		/// The items of a combo or list box: the display values of its data control; selected, the
+		/// one whose link value the control's value is.
+		/// </summary>
+		private static void ShowChoices(ListControl list, MgControlBase ctrl, string value)
+		{
+			DcValues values = ctrl.getForm().getTask().DataView.getDcValues(ctrl.DcValId);
+			list.DataSource = values != null ? values.DisplayValues : null;
+			list.SelectedIndex = values != null ? Array.IndexOf(values.LinkValues, value) : -1;
+		}
+
+		/// <summary>
 		/// A pane of the status bar of the window, made on first use: pane 0 a label docked at its
 		/// bottom, each other pane a label docked at the right of pane 0.
 		/// </summary>
@@ -988,7 +1204,14 @@ namespace com.torrimex.unipaas
 			switch (ctrl.Type)
 			{
 				case MgControlType.CTRL_TYPE_EDIT:
-					control = new TextBox();
+					// with the runtime's insert mode off, a typed character takes the place of the next
+					TextBox textBox = new TextBox();
+					textBox.KeyPress += (s, e) =>
+					{
+						if (!Manager.GetCurrentRuntimeContext().InsertMode && !char.IsControl(e.KeyChar) && textBox.SelectionLength == 0)
+							textBox.SelectionLength = Math.Min(1, textBox.TextLength - textBox.SelectionStart);
+					};
+					control = textBox;
 					break;
 				case MgControlType.CTRL_TYPE_BUTTON:
 					Button button = new Button();
@@ -997,6 +1220,17 @@ namespace com.torrimex.unipaas
 					break;
 				case MgControlType.CTRL_TYPE_CHECKBOX:
 					control = new CheckBox();
+					break;
+				case MgControlType.CTRL_TYPE_COMBO_LIST:
+					// the user's choice goes to the runtime as the item's index
+					ComboBox combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, AutoCompleteSource = AutoCompleteSource.ListItems };
+					combo.SelectionChangeCommitted += (s, e) => Events.OnSelection(combo.SelectedIndex.ToString(), ctrl, ((MgControlBase)ctrl).getDisplayLine(false), false);
+					control = combo;
+					break;
+				case MgControlType.CTRL_TYPE_LIST:
+					ListBox list = new ListBox();
+					list.Click += (s, e) => Events.OnSelection(list.SelectedIndex.ToString(), ctrl, ((MgControlBase)ctrl).getDisplayLine(false), false);
+					control = list;
 					break;
 				case MgControlType.CTRL_TYPE_BROWSER:
 					control = new WebBrowser();
@@ -1046,6 +1280,8 @@ namespace com.torrimex.unipaas
 						e.Handled = e.SuppressKeyPress = handled;
 				}
 			};
+			// a click is kept for the last click's functions: where in the control and in the form
+			control.MouseDown += (s, e) => Events.OnSaveLastClickInfo(ctrl.GuiMgForm, ctrl.Name, e.X, e.Y, control.Left, control.Top);
 			control.MouseUp += (s, e) =>
 			{
 				// the runtime's context menu instead of the control's own

@@ -92,6 +92,7 @@ namespace com.torrimex.unipaas.management.gui
 			MgControlBase parent = getParent() as MgControlBase;
 			IsRepeatable = isTreeControl() || parent != null && Type != MgControlType.CTRL_TYPE_COLUMN
 				&& (parent.isTableControl() || parent.Type == MgControlType.CTRL_TYPE_COLUMN);
+			IsTableChild = IsRepeatable && !isTreeControl();
 		}
 
 		/// <summary>
@@ -339,9 +340,34 @@ namespace com.torrimex.unipaas.management.gui
 		public void AutoWideModeCheck(int actionCode) { }
 		public bool ShouldRefreshOnControlEnter() { return false; }
 		public virtual bool ShouldComputeAndRefreshOnClosedForm() { return false; }
-		public int getMaxDisplayItems() { return 0; }
-		public int[] getCurrentIndexOfChoice() { return new int[0]; }
-		public void processComboDroppingdown(int line) { }
+
+		/// <summary>
+		/// The number of a choice control's items: the values of its data control.
+		/// </summary>
+		public int getMaxDisplayItems()
+		{
+			DcValues values = getForm().getTask().DataView.getDcValues(DcValId);
+			return values != null ? values.DisplayValues.Length : 0;
+		}
+
+		/// <summary>
+		/// The indexes of the items the choice control has selected.
+		/// </summary>
+		public int[] getCurrentIndexOfChoice()
+		{
+			string selected = Commands.getSelectedIndice(this);
+			return selected.Length > 0 ? Array.ConvertAll(selected.Split(','), Int32.Parse) : new int[0];
+		}
+
+		/// <summary>
+		/// The combo box drops its items down, filled again from its data control.
+		/// </summary>
+		public void processComboDroppingdown(int line)
+		{
+			Commands.addAsync(CommandType.SET_TEXT, this, line, Value ?? string.Empty);
+			Commands.dropDownCombo(this);
+		}
+
 		public void ProcessRichTextAction(int internalEventCode) { }
 
 		private static System.Windows.Forms.InputLanguage _userInputLanguage;
@@ -451,8 +477,8 @@ namespace com.torrimex.unipaas.management.gui
 		/// </summary>
 		protected int[] getIndexOfChoice(string value, int line, bool isNull)
 		{
-			string[] links = line < _choiceLinks.Count ? _choiceLinks[line] : null;
-			int idx = links == null || isNull ? -1 : Array.IndexOf(links, value);
+			DcValues values = getForm().getTask().DataView.getDcValues(DcValId);
+			int idx = values == null || isNull ? -1 : Array.IndexOf(values.LinkValues, value);
 			return new[] { idx };
 		}
 
@@ -461,11 +487,14 @@ namespace com.torrimex.unipaas.management.gui
 			return indexes;
 		}
 
-		protected string getLinkValue(string idx, int line)
+		/// <summary>
+		/// The link value at the position (from 0) among the values of the control's data control.
+		/// </summary>
+		public string getLinkValue(string idx, int line)
 		{
-			string[] links = line < _choiceLinks.Count ? _choiceLinks[line] : null;
+			DcValues values = getForm().getTask().DataView.getDcValues(DcValId);
 			int i;
-			return links != null && Int32.TryParse(idx, out i) && i >= 0 && i < links.Length ? links[i] : null;
+			return values != null && Int32.TryParse(idx, out i) && i >= 0 && i < values.LinkValues.Length ? values.LinkValues[i] : null;
 		}
 		#endregion
 

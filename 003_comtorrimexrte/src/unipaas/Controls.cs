@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using com.torrimex.unipaas.gui;
+using com.torrimex.unipaas.management.data;
 using com.torrimex.unipaas.management.tasks;
 
 namespace com.torrimex.unipaas.management.gui
@@ -90,7 +91,26 @@ namespace com.torrimex.unipaas.management.gui
 			return DVDataTableObj.CurrRow;
 		}
 
-		public void ComputeColumnValue(int fldIdx) { }
+		/// <summary>
+		/// Writes the value the task has for the field (fldIdx counts from 1) in the current row's
+		/// column of the field, made on first use.
+		/// </summary>
+		public void ComputeColumnValue(int fldIdx)
+		{
+			TaskBase task = ((MgControlBase)DVControl).getForm().getTask();
+			FieldDef field = task.getField(fldIdx - 1);
+			DataTable table = DVDataTableObj.DataTable;
+			if (!table.Columns.Contains(field.getName()))
+			{
+				table.Columns.Add(field.getName());
+				DVDataTableObj.MapColumn(table.Columns.Count - 1, fldIdx - 1);
+			}
+			string value = null;
+			bool isNull = false;
+			task.getFieldValue(field, ref value, ref isNull);
+			if (DVDataTableObj.CurrRow >= 0)
+				table.Rows[DVDataTableObj.CurrRow][field.getName()] = isNull ? (object)DBNull.Value : value;
+		}
 
 		public void RejectColumnChanges(int pos, int fldIdx)
 		{
@@ -129,12 +149,18 @@ namespace com.torrimex.unipaas.management.gui
 
 	/// <summary>
 	/// Editing actions the core sends for masked text controls; this layer lets the text box do
-	/// its own editing, so a typed character is inserted and other actions need nothing.
+	/// its own editing, so a typed character is inserted, a drop inserts the text dropped, and
+	/// other actions need nothing.
 	/// </summary>
 	public class TextMaskEditor
 	{
+		private const int ActionDrop = 410;
+
 		public int ProcessAction(MgControlBase ctrl, int internalEventCode, string chr, ImeParam imeParam)
 		{
+			if (internalEventCode == ActionDrop && Manager.DropData != null && Manager.DropData.GetDataPresent(System.Windows.Forms.DataFormats.Text))
+				foreach (char dropped in (string)Manager.DropData.GetData(System.Windows.Forms.DataFormats.Text))
+					Commands.postCharEvent(ctrl, ctrl.getDisplayLine(false), dropped);
 			return 0;
 		}
 

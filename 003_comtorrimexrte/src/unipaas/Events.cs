@@ -249,6 +249,23 @@ namespace com.torrimex.unipaas
 				MenuOSCommandSelectionEvent(contextID, (MenuEntryOSCommand)entry, form);
 		}
 
+		internal static bool OnScrollTable(object guiMgObject, int line, int rowsToScroll, bool isPageScroll, bool isTableScroll, bool isRaisedByMouseWheel, bool isRaisedByCtxMenu)
+		{
+			return ScrollTableEvent != null && ScrollTableEvent(guiMgObject, line, rowsToScroll, isPageScroll, isTableScroll, isRaisedByMouseWheel, isRaisedByCtxMenu);
+		}
+
+		internal static void OnTableResize(GuiMgControl ctrl, int newRowsInPage)
+		{
+			if (TableResizeEvent != null)
+				TableResizeEvent(ctrl, newRowsInPage);
+		}
+
+		internal static void OnSaveLastClickInfo(GuiMgForm form, string controlName, int x, int y, int offsetX, int offsetY)
+		{
+			if (SaveLastClickInfoEvent != null)
+				SaveLastClickInfoEvent(form, controlName, x, y, offsetX, offsetY, true);
+		}
+
 		internal static void OnExpand(GuiMgControl ctrl, int line)
 		{
 			if (ExpandEvent != null)

@@ -264,22 +264,215 @@ namespace com.torrimex.unipaas.management.exp
 			SetBool(resVal, form != null);
 		}
 
-		protected void eval_op_formStateClear(ExpVal formName, ExpVal resVal) { SetBool(resVal, true); }
-		protected void eval_op_ControlsPersistencyClear(ExpVal a, ExpVal b, ExpVal resVal) { SetBool(resVal, true); }
-		protected void eval_op_lastclick(ExpVal resVal, int opcode) { SetNumber(resVal, 0); }
-		protected void eval_op_caretPosGet(ExpVal resVal) { SetNumber(resVal, 0); }
-		protected void eval_op_markText(ExpVal start, ExpVal len, ExpVal resVal) { SetBool(resVal, false); }
-		protected void eval_op_markedTextGet(ExpVal resVal) { SetNull(resVal, StorageAttribute.ALPHA); }
-		protected void eval_op_markedTextSet(ExpVal text, ExpVal resVal) { SetBool(resVal, false); }
-		protected void eval_op_setcrsr(ExpVal resVal, ExpVal cursor) { SetBool(resVal, false); }
-		protected void eval_op_setwindow_focus(ExpVal formName, ExpVal resVal) { SetBool(resVal, false); }
-		protected void eval_op_formhandle(ExpVal resVal, ExpVal formName) { SetNumber(resVal, 0); }
-		protected void eval_op_ctrlhandle(ExpVal resVal, ExpVal ctrlName) { SetNumber(resVal, 0); }
-		protected void eval_op_win_box(ExpVal resVal, ExpVal a, ExpVal b) { SetNumber(resVal, 0); }
-		protected bool SetWindowState(int opcode) { return false; }
-		protected void ReloadImage(string fileName, ExpVal resVal) { SetBool(resVal, false); }
-		protected void eval_op_zimeread(ExpVal resVal) { SetNull(resVal, StorageAttribute.ALPHA); }
-		protected void eval_op_win_help(ExpVal file, ExpVal command, ExpVal key, ExpVal resVal) { SetBool(resVal, false); }
+		/// <summary>
+		/// The form a name refers to among the top-most forms of the evaluation's context; when the
+		/// name is empty, the top-most form of the evaluation's task.
+		/// </summary>
+		private MgFormBase FindForm(ExpVal formName)
+		{
+			string name = exp_build_string(formName).TrimEnd();
+			TaskBase task = ExpTask ?? (TaskBase)GetLastFocusedTask();
+			if (task == null || name.Length == 0)
+				return task != null ? task.getTopMostForm() : null;
+			return GetTopMostForms(task.ContextID).Find(form => name.Equals(form.Name, StringComparison.OrdinalIgnoreCase));
+		}
+
+		/// <summary>
+		/// The window of a control or form, after the GUI commands queued.
+		/// </summary>
+		private static Control WindowOf(GuiMgControl ctrl, GuiMgForm form)
+		{
+			Commands.invoke();
+			return (ctrl != null ? ctrl.MapObject : form != null ? form.MapObject : null) as Control;
+		}
+
+		/// <summary>
+		/// Runs the function on the text box of the parked control, on the GUI thread; false when
+		/// the control is no text box.
+		/// </summary>
+		private bool OnParkedTextBox(Action<TextBox> function)
+		{
+			TextBox textBox = WindowOf(FindControl(null), null) as TextBox;
+			if (textBox != null)
+				GuiThread.Invoke(() => function(textBox), true);
+			return textBox != null;
+		}
+
+		/// <summary>
+		/// FormStateClear(form): the size kept for the form is dropped; true when there was one.
+		/// </summary>
+		protected void eval_op_formStateClear(ExpVal formName, ExpVal resVal)
+		{
+			MgFormBase form = FindForm(formName);
+			SetBool(resVal, FormUserState.GetInstance().Remove(form != null ? form.Name : exp_build_string(formName).TrimEnd()));
+		}
+
+		/// <summary>
+		/// CtrlsRetainClear(form, control): the places the designer gave the control (every control
+		/// when none is named) are no longer kept for the form; true when some were.
+		/// </summary>
+		protected void eval_op_ControlsPersistencyClear(ExpVal formName, ExpVal ctrlName, ExpVal resVal)
+		{
+			MgFormBase form = FindForm(formName);
+			string name = exp_build_string(ctrlName).TrimEnd();
+			int cleared = form == null ? 0 : form.DesignerInfoDictionary.Keys.Where(ctrl => name.Length == 0 || name.Equals(ctrl.Name, StringComparison.OrdinalIgnoreCase)).ToList()
+				.Count(ctrl => form.DesignerInfoDictionary.Remove(ctrl));
+			SetBool(resVal, cleared > 0);
+		}
+
+		/// <summary>
+		/// The last click in the context: 189 and 190 its X and Y in the form, 191 and 192 in the
+		/// control clicked.
+		/// </summary>
+		protected void eval_op_lastclick(ExpVal resVal, int opcode)
+		{
+			RuntimeContextBase context = Manager.GetCurrentRuntimeContext();
+			SetNumber(resVal, new[] { context.LastClickX, context.LastClickY, context.LastClickCtrlX, context.LastClickCtrlY }[opcode - 189]);
+		}
+
+		/// <summary>
+		/// CaretPosGet: where the caret of the parked text box is, from 1; 0 when it is none.
+		/// </summary>
+		protected void eval_op_caretPosGet(ExpVal resVal)
+		{
+			int position = 0;
+			OnParkedTextBox(textBox => position = textBox.SelectionStart + 1);
+			SetNumber(resVal, position);
+		}
+
+		/// <summary>
+		/// MarkText(start, length): marks the text of the parked text box from start (from 1).
+		/// </summary>
+		protected void eval_op_markText(ExpVal start, ExpVal len, ExpVal resVal)
+		{
+			SetBool(resVal, OnParkedTextBox(textBox => textBox.Select(Math.Max(0, IntOf(start) - 1), Math.Max(0, IntOf(len)))));
+		}
+
+		protected void eval_op_markedTextGet(ExpVal resVal)
+		{
+			string marked = null;
+			OnParkedTextBox(textBox => marked = textBox.SelectedText);
+			if (string.IsNullOrEmpty(marked))
+				SetNull(resVal, StorageAttribute.ALPHA);
+			else
+				SetString(resVal, marked);
+		}
+
+		/// <summary>
+		/// MarkedTextSet(text): the text takes the place of the marked text of the parked text box;
+		/// true when some was marked.
+		/// </summary>
+		protected void eval_op_markedTextSet(ExpVal text, ExpVal resVal)
+		{
+			bool marked = false;
+			OnParkedTextBox(textBox =>
+			{
+				marked = textBox.SelectionLength > 0;
+				if (marked)
+					textBox.SelectedText = exp_build_string(text);
+			});
+			SetBool(resVal, marked);
+		}
+
+		/// <summary>
+		/// SetCrsr(cursor): the mouse cursor over the evaluation's form: 1 default, 2 wait, 3 cross,
+		/// 4 I-beam, 5 hand, 6 no, 7 size all (this build's numbering).
+		/// </summary>
+		protected void eval_op_setcrsr(ExpVal resVal, ExpVal cursor)
+		{
+			Cursor[] cursors = { Cursors.Default, Cursors.WaitCursor, Cursors.Cross, Cursors.IBeam, Cursors.Hand, Cursors.No, Cursors.SizeAll };
+			Control window = WindowOf(null, FindForm(null));
+			bool set = window != null && IntOf(cursor) >= 1 && IntOf(cursor) <= cursors.Length;
+			if (set)
+				GuiThread.Invoke(() => window.Cursor = cursors[IntOf(cursor) - 1], true);
+			SetBool(resVal, set);
+		}
+
+		protected void eval_op_setwindow_focus(ExpVal formName, ExpVal resVal)
+		{
+			MgFormBase form = FindForm(formName);
+			Commands.ActivateForm(form);
+			SetBool(resVal, form != null);
+		}
+
+		/// <summary>
+		/// The window handles of a form and a control by their names.
+		/// </summary>
+		protected void eval_op_formhandle(ExpVal resVal, ExpVal formName)
+		{
+			Control window = WindowOf(null, FindForm(formName));
+			SetNumber(resVal, window != null ? GuiThread.Invoke(() => window.Handle.ToInt32()) : 0);
+		}
+
+		protected void eval_op_ctrlhandle(ExpVal resVal, ExpVal ctrlName)
+		{
+			Control window = WindowOf(FindControl(ctrlName), null);
+			SetNumber(resVal, window != null ? GuiThread.Invoke(() => window.Handle.ToInt32()) : 0);
+		}
+
+		/// <summary>
+		/// WinBox(form, X Y W or H): the left, top, width or height of the form's window.
+		/// </summary>
+		protected void eval_op_win_box(ExpVal resVal, ExpVal formName, ExpVal side)
+		{
+			Control window = WindowOf(null, FindForm(formName));
+			int index = "XYWH".IndexOf(exp_build_string(side).Trim().ToUpperInvariant());
+			SetNumber(resVal, window != null && index >= 0 ? GuiThread.Invoke(() => new[] { window.Left, window.Top, window.Width, window.Height }[index]) : 0);
+		}
+
+		/// <summary>
+		/// The window of the evaluation's form minimized (193), maximized (194) or restored (195).
+		/// </summary>
+		protected bool SetWindowState(int opcode)
+		{
+			Form window = WindowOf(null, FindForm(null)) as Form;
+			if (window != null)
+				GuiThread.Invoke(() => window.WindowState = new[] { FormWindowState.Minimized, FormWindowState.Maximized, FormWindowState.Normal }[opcode - 193], true);
+			return window != null;
+		}
+
+		/// <summary>
+		/// ReloadImage(file): true when the file holds an image, read again.
+		/// </summary>
+		protected void ReloadImage(string fileName, ExpVal resVal)
+		{
+			string path = Translate((fileName ?? string.Empty).TrimEnd());
+			bool loaded = System.IO.File.Exists(path);
+			try
+			{
+				if (loaded)
+					System.Drawing.Image.FromFile(path).Dispose();
+			}
+			catch (Exception ex) when (ex is OutOfMemoryException || ex is ArgumentException)
+			{
+				// not an image
+				loaded = false;
+			}
+			SetBool(resVal, loaded);
+		}
+
+		/// <summary>
+		/// ZimeRead: what the input method typed in the parked text box, its text.
+		/// </summary>
+		protected void eval_op_zimeread(ExpVal resVal)
+		{
+			string text = null;
+			if (OnParkedTextBox(textBox => text = textBox.Text))
+				SetString(resVal, text);
+			else
+				SetNull(resVal, StorageAttribute.ALPHA);
+		}
+
+		/// <summary>
+		/// WinHelp(file, command, key): the help file shown, as the help callbacks show it.
+		/// </summary>
+		protected void eval_op_win_help(ExpVal file, ExpVal command, ExpVal key, ExpVal resVal)
+		{
+			string path = Translate(exp_build_string(file).TrimEnd());
+			if (path.Length > 0)
+				Manager.ShowWindowHelp(path, (HelpCommand)IntOf(command), exp_build_string(key).TrimEnd());
+			SetBool(resVal, path.Length > 0);
+		}
 		protected void eval_op_PixelsToFormUnits(ExpVal value, ExpVal isX, ExpVal resVal) { SetNumber(resVal, IntOf(value)); }
 		protected void eval_op_FormUnitsToPixels(ExpVal value, ExpVal isX, ExpVal resVal) { SetNumber(resVal, IntOf(value)); }
 

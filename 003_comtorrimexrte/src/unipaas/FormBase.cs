@@ -105,6 +105,8 @@ namespace com.torrimex.unipaas.management.gui
 			}
 			if (tag != null)
 				parser.setCurrIndex2EndOfTag();
+			foreach (MgControlBase dvControl in CtrlTab.GetControls(c => c.GetComputedBooleanProperty(PropInterface.PROP_TYPE_DATAVIEW_CONTROL, false)))
+				DVControlManager = new DVControlManager(dvControl);
 		}
 
 		/// <summary>
@@ -294,7 +296,16 @@ namespace com.torrimex.unipaas.management.gui
 		public MgControlBase getWideControl() { return null; }
 		public MgControlBase getWideParentControl() { return null; }
 		public void closeWide() { }
-		public MgControlBase getControlColumn(MgControlBase ctrl) { return null; }
+
+		/// <summary>
+		/// The table column the control stands in, null when it is in none.
+		/// </summary>
+		public MgControlBase getControlColumn(MgControlBase ctrl)
+		{
+			MgControlBase parent = ctrl != null ? ctrl.getParent() as MgControlBase : null;
+			return parent != null && parent.isColumnControl() ? parent : null;
+		}
+
 		public MgFormBase GetInternalHelpWindowForm() { return null; }
 		public void CloseInternalHelp() { Manager.CloseHelp(); }
 		public MgMenu getPulldownMenu() { return Manager.MenuManager.getApplicationMenu(_task); }
@@ -386,16 +397,25 @@ namespace com.torrimex.unipaas.management.gui
 
 		#region table
 		/// <summary>
-		/// Shows the display line as the selected one: in a tree, the node of that id.
+		/// Shows the display line as the selected one: in a tree, the node of that id; in a table,
+		/// the current row.
 		/// </summary>
 		public virtual void SelectRow(bool sendAlways)
 		{
-			if (getTreeCtrl() != null)
-				Commands.addAsync(CommandType.SEL_CHANGE, getTreeCtrl(), DisplayLine, false);
+			if ((getTreeCtrl() ?? _tableMgControl) != null)
+				Commands.addAsync(CommandType.SEL_CHANGE, getTreeCtrl() ?? _tableMgControl, DisplayLine, false);
 		}
 
 		public void SelectRow(int rowIdx, bool sendAlways) { DisplayLine = rowIdx; SelectRow(sendAlways); }
-		public void MarkRow(int rowIdx, bool isMarked) { }
+
+		/// <summary>
+		/// Marks the table's row (multi-marking) or takes its mark away.
+		/// </summary>
+		public void MarkRow(int rowIdx, bool isMarked)
+		{
+			Commands.beginInvoke();
+			GuiThread.Invoke(() => (_tableMgControl?.MapObject as TableView)?.MarkRow(rowIdx, isMarked), false);
+		}
 		public virtual void firstTableRefresh() { }
 
 		protected void InitTableControl(int rowsInPage, bool removeAll, int tableItemsCount)

@@ -198,6 +198,11 @@ namespace com.torrimex.unipaas.management.gui
 			_states[formName] = state;
 		}
 
+		public bool Remove(string formName)
+		{
+			return formName != null && _states.Remove(formName);
+		}
+
 		public void Write()
 		{
 			if (_fileName == null)

@@ -228,6 +228,8 @@ namespace com.torrimex.unipaas.management.tasks
 		public dotnet.DNException DNException { get; private set; }
 		public int LastClickX { get; private set; }
 		public int LastClickY { get; private set; }
+		public int LastClickCtrlX { get; private set; }
+		public int LastClickCtrlY { get; private set; }
 
 		protected RuntimeContextBase(long contextID)
 		{
@@ -245,6 +247,8 @@ namespace com.torrimex.unipaas.management.tasks
 			LastClickedCtrlName = controlName;
 			LastClickX = x + offsetX;
 			LastClickY = y + offsetY;
+			LastClickCtrlX = x;
+			LastClickCtrlY = y;
 		}
 
 		public void EraseLastControlInfo()
@@ -440,9 +444,24 @@ namespace com.torrimex.unipaas.management.tasks
 			return false;
 		}
 
+		/// <summary>
+		/// While updates are not allowed, the tree control is not drawn again; its changes show
+		/// once they are.
+		/// </summary>
 		public void allowUpdate(bool allow)
 		{
+			if (_updateAllowed == allow)
+				return;
 			_updateAllowed = allow;
+			System.Windows.Forms.TreeView tree = TreeCtrl != null ? TreeCtrl.MapObject as System.Windows.Forms.TreeView : null;
+			Commands.beginInvoke();
+			GuiThread.Invoke(() =>
+			{
+				if (tree != null && allow)
+					tree.EndUpdate();
+				else if (tree != null)
+					tree.BeginUpdate();
+			}, false);
 		}
 
 		public void clean()
