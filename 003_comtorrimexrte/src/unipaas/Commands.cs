@@ -1125,7 +1125,7 @@ namespace com.torrimex.unipaas
 		private static void ShowChoices(ListControl list, MgControlBase ctrl, string value)
 		{
 			DcValues values = ctrl.getForm().getTask().DataView.getDcValues(ctrl.DcValId);
-			list.DataSource = values != null ? values.DisplayValues : null;
+			list.DataSource = values != null ? values.DisplayValues.Clone() : null;
 			list.SelectedIndex = values != null ? Array.IndexOf(values.LinkValues, value) : -1;
 		}
 
