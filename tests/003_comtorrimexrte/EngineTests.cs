@@ -235,12 +235,15 @@ namespace Enterprise.Tests.Rte
             EngineFixture.WaitUntil(() => Parked() == "Price");
         }
 
-        private static Form OpenForm(int taskID, int parentTaskID, string title, WindowType type)
+        /// <summary>
+        /// Opens a task's form as the core does, with the task's fields and the form's controls.
+        /// </summary>
+        private static Form OpenForm(int taskID, int parentTaskID, string title, WindowType type, string fields = "", string controls = "")
         {
-            RteExecutorEndpoint.OpenTask(1, string.Format("<xml><task id=\"{0}\" ctl_idx=\"0\" main_prg=\"N\"><form name=\"{1}\" title=\"{1}\" width=\"200\" "
-                + "height=\"100\" window_type=\"{2}\"></form></task></xml>", taskID, title, (int)type), parentTaskID, 0);
+            RteExecutorEndpoint.OpenTask(1, string.Format("<xml><task id=\"{0}\" ctl_idx=\"0\" main_prg=\"N\">{3}<form name=\"{1}\" title=\"{1}\" width=\"200\" "
+                + "height=\"160\" window_type=\"{2}\">{4}</form></task></xml>", taskID, title, (int)type, fields, controls), parentTaskID, 0);
             RteExecutorEndpoint.OpenForm(taskID, 0, 0);
-            return EngineFixture.WaitFor(() => (Form)((MgFormBase)RTEmanager.TasksManager.GetTaskByID(taskID).getForm()).MapObject);
+            return EngineFixture.WaitFor(() => ((MgFormBase)RTEmanager.TasksManager.GetTaskByID(taskID).getForm()).MapObject as Form is Form form && form.IsHandleCreated ? form : null);
         }
 
         [Fact]
@@ -437,6 +440,161 @@ namespace Enterprise.Tests.Rte
             Assert.Equal("False", Evaluate(OpCode.OP_DROP_FORMAT, Number(3)));
             Assert.Equal("5", Evaluate(OpCode.OP_DROP_MOUSE_X));
             Assert.Equal("7", Evaluate(OpCode.OP_DROP_MOUSE_Y));
+
+            // the core asks that the dropped text go into the control
+            Type("Price", "");
+            RteExecutorEndpoint.HandleDrop(TaskID, ((MgControlBase)_engine.Form.Invoke(new Func<object>(() => _engine.Form.Controls["Price"].Tag))).getDitIdx() + 1);
+            Assert.Equal("Smith", _engine.Text("Price"));
+            Type("Price", "10");
+        }
+
+        private static void CloseForm(int taskID)
+        {
+            RteExecutorEndpoint.CloseForm(taskID);
+            RteExecutorEndpoint.CloseTask(taskID, false, 0, false, false);
+            RteExecutorEndpoint.SetFocus(TaskID, 0, 0, -1, true);
+        }
+
+        [Fact]
+        public void TableTellsItsRowsInPageScrollsAndMarksItsRows()
+        {
+            Form form = OpenForm(70, 0, "Lines", WindowType.MDIChild, "<fldh name=\"Item\" attr=\"A\" size=\"10\"/>", "<control type=\"A\" name=\"tbl\" width=\"180\" height=\"80\"/>"
+                + "<control type=\"O\" name=\"col\" text=\"Item\" parent=\"0\" width=\"150\"/><control type=\"E\" name=\"item\" field=\"0\" parent=\"1\"/>");
+            TableView table = (TableView)form.Invoke(new Func<Control>(() => form.Controls["tbl"]));
+            form.Invoke(new Action(() => table.Height = 2 + table.TitleHeight + 6 * table.RowHeight));
+            EngineFixture.WaitUntil(() => RteExecutorEndpoint.GetNumberOfRowsInTable(70) == 6);
+
+            // ten rows: the current one is scrolled into sight, the thumb scrolls them
+            RteExecutorEndpoint.SetMaxVScrollValue(70, 10);
+            RteExecutorEndpoint.SelectRow(70, 8);
+            RteExecutorEndpoint.SetMultiMarkState(70, 2, true);
+            RteExecutorEndpoint.SendChar(70, 3, 1, 'x');
+            RteExecutorEndpoint.InvokeGuiCommangs();
+            EngineFixture.WaitUntil(() => (bool)form.Invoke(new Func<bool>(() => table.CurrentRow == 8 && table.TopRow == 3)));
+            Assert.True((bool)form.Invoke(new Func<bool>(() => table.MarkedRows.Single() == table.Rows[2] && table.GetText(1, 0) == "x")));
+            RteExecutorEndpoint.SetVScrollThumbPos(70, 1);
+            RteExecutorEndpoint.SetColumnSortMark(70, 3, 2);
+            RteExecutorEndpoint.InvokeGuiCommangs();
+            EngineFixture.WaitUntil(() => (bool)form.Invoke(new Func<bool>(() => table.TopRow == 1 && table.SortMarks.Values.Single() == 2)));
+
+            // the user's scrolling reaches the runtime
+            int scrolled = 0;
+            Events.ScrollTableDelegate onScroll = (ctrl, line, rows, page, whole, wheel, ctxMenu) => { scrolled = rows; return true; };
+            Events.ScrollTableEvent += onScroll;
+            form.Invoke(new Action(() =>
+            {
+                ScrollBar bar = (ScrollBar)typeof(com.torrimex.controls.TableControl).GetField("vScrollBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(table);
+                typeof(ScrollBar).GetMethod("OnScroll", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(bar, new object[] { new ScrollEventArgs(ScrollEventType.LargeIncrement, 1, 4) });
+            }));
+            Events.ScrollTableEvent -= onScroll;
+            Assert.Equal(3, scrolled);
+            Assert.Equal(4, table.TopRow);
+            CloseForm(70);
+        }
+
+        [Fact]
+        public void ChoiceControlsShowAndAnswerTheirDataControlsValues()
+        {
+            Form form = OpenForm(71, 0, "Colours", WindowType.MDIChild, "<fldh name=\"Colour\" attr=\"A\" size=\"1\"/>",
+                "<control type=\"M\" name=\"cmb\" field=\"0\" width=\"90\" height=\"20\"/><control type=\"I\" name=\"lst\" y=\"30\" width=\"90\" height=\"60\"/>");
+            RteExecutorEndpoint.PushDcValues(71, 1, 'A', 0, "Red,Green,Blue", "R,G,B", "000");
+            RteExecutorEndpoint.SetDCValIdOnControl(71, 1, 1, false);
+            RteExecutorEndpoint.SetDCValIdOnControl(71, 2, 1, false);
+            RteExecutorEndpoint.SetSuggestedValueOfChoiceCtrl(71, 1, "G");
+            RteExecutorEndpoint.SetSuggestedValueOfChoiceCtrl(71, 2, "B");
+            Assert.Equal(3, RteExecutorEndpoint.GetChoiceCount(71, 1));
+            Assert.Equal("1", RteExecutorEndpoint.GetCurrentChoiceIndex(71, 1));
+            Assert.Equal("2", RteExecutorEndpoint.GetSelectedIndices(71, 2));
+            Assert.Equal("Green", form.Invoke(new Func<string>(() => form.Controls["cmb"].Text)));
+            Assert.Equal("B", RteExecutorEndpoint.GetLinkValueFromLayer(71, 1, "2"));
+
+            ComboBox combo = (ComboBox)form.Invoke(new Func<Control>(() => form.Controls["cmb"]));
+            RteExecutorEndpoint.EnterControlModifyHandler(71, 1);
+            EngineFixture.WaitUntil(() => (bool)form.Invoke(new Func<bool>(() => combo.AutoCompleteMode == AutoCompleteMode.SuggestAppend)));
+            RteExecutorEndpoint.LeaveControlModifyHandler(71, 1);
+            RteExecutorEndpoint.ProcessComboDroppingDown(71, 1, -1);
+            EngineFixture.WaitUntil(() => Commands.IsComboBoxInDroppedDownState(combo.Tag as GuiMgControl, 0) && combo.AutoCompleteMode == AutoCompleteMode.None);
+            form.Invoke(new Action(() => combo.DroppedDown = false));
+            CloseForm(71);
+        }
+
+        [Fact]
+        public void DataViewControlHoldsTheFieldsValuesInItsRows()
+        {
+            Form form = OpenForm(72, 0, "View", WindowType.MDIChild, "<fldh name=\"Customer\" attr=\"A\" size=\"30\"/>",
+                "<control type=\"L\" name=\"dv\"><prop id=\"72\" val=\"1\"/></control>");
+            RteExecutorEndpoint.InitiateLoadingDataTable(72);
+            Assert.Equal(0, RteExecutorEndpoint.InsertRowInDataViewControl(72));
+            RteExecutorEndpoint.ComputeAndRefreshDataViewColumnValue(72, 1);
+            RteExecutorEndpoint.TerminateLoadingDataTable(72);
+
+            string value;
+            bool isNull;
+            com.torrimex.rte.core.RuntimeCore.Instance.GetFieldValue(1, 72, 1, out value, out isNull);
+            Assert.Equal(value, ((MgFormBase)form.Tag).DVControlManager.DVDataTableObj.DataTable.Rows[0]["Customer"]);
+            CloseForm(72);
+        }
+
+        [Fact]
+        public void GuiFunctionsAnswerFromTheFormsControlsAndTextBoxesTheyName()
+        {
+            ParkOn("Customer");
+            Type("Customer", "abcde");
+            Assert.Equal("True", Evaluate(OpCode.OP_TEXT_MARKED, Number(2), Number(3)));
+            Assert.Equal("bcd", Evaluate(OpCode.OP_TEXT_MARKED_GET));
+            Assert.Equal("True", Evaluate(OpCode.OP_TEXT_MARKED_SET, Alpha("X")));
+            Assert.Equal("aXe", _engine.Text("Customer"));
+            Assert.Equal("3", Evaluate(OpCode.OP_CARET_POS_GET));
+            Assert.Equal("aXe", Evaluate(OpCode.OP_ZIME_READ));
+
+            Func<Control, string> handle = c => ((int)_engine.Form.Invoke(new Func<int>(() => c.Handle.ToInt32()))).ToString();
+            Assert.Equal(handle(_engine.Form), Evaluate(OpCode.OP_FORMHANDLE, Alpha("Order")));
+            Assert.Equal(handle(_engine.Form.Controls["Price"]), Evaluate(OpCode.OP_GET_CTRLHANDLE, Alpha("Price")));
+            Assert.Equal(_engine.Form.Width.ToString(), Evaluate(OpCode.OP_WIN_BOX, Alpha("Order"), Alpha("W")));
+            Assert.Equal("True", Evaluate(OpCode.OP_SET_WINDOW_FOCUS, Alpha("Order")));
+            Assert.Equal("False", Evaluate(OpCode.OP_SET_WINDOW_FOCUS, Alpha("Nowhere")));
+            Assert.Equal("True", Evaluate(OpCode.OP_SET_CRSR, Number(2)));
+            Assert.Equal(Cursors.WaitCursor, _engine.Form.Invoke(new Func<Cursor>(() => _engine.Form.Cursor)));
+            Evaluate(OpCode.OP_SET_CRSR, Number(1));
+            Assert.Equal("True", Evaluate(195));
+            Assert.Equal("False", Evaluate(OpCode.OP_IMAGE, Alpha("/no/such/image.png")));
+
+            // the last click, in the form and in the control
+            _engine.Form.Invoke(new Action(() => typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(_engine.Form.Controls["Price"], new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 7, 0) })));
+            Assert.Equal((_engine.Form.Controls["Price"].Left + 5).ToString(), Evaluate(189));
+            Assert.Equal("7", Evaluate(192));
+
+            // the size kept for the form, the places the designer kept for a control
+            ((MgFormBase)_engine.Form.Tag).SaveUserState();
+            Assert.Equal("True", Evaluate(OpCode.OP_FORM_STATE_CLEAR, Alpha("Order")));
+            Assert.Equal("False", Evaluate(OpCode.OP_FORM_STATE_CLEAR, Alpha("Order")));
+            RteExecutorEndpoint.OpenFormDesigner(TaskID, false);
+            Form designer = EngineFixture.WaitFor(() => (Form)_engine.Form.Invoke(new Func<Form>(() => _engine.Form.OwnedForms.FirstOrDefault())));
+            _engine.Form.Invoke(new Action(designer.Close));
+            Assert.Equal("True", Evaluate(OpCode.OP_CTRLS_RETAIN_CLEAR, Alpha("Order"), Alpha("Price")));
+            Assert.Equal("False", Evaluate(OpCode.OP_CTRLS_RETAIN_CLEAR, Alpha("Order"), Alpha("Price")));
+        }
+
+        [Fact]
+        public void TreeNodeIsEditedInPlaceAndKeysOverwriteWhenInsertIsOff()
+        {
+            TreeView tree = (TreeView)_engine.Form.Controls["trCategory"];
+            RteExecutorEndpoint.ShowTreeTempEditor(TaskID);
+            EngineFixture.WaitUntil(() => (bool)tree.Invoke(new Func<bool>(() => tree.LabelEdit && tree.SelectedNode.IsEditing)));
+            tree.Invoke(new Action(() => tree.SelectedNode.EndEdit(true)));
+
+            ParkOn("Customer");
+            Type("Customer", "abc");
+            RteExecutorEndpoint.ToggleInsertMode();
+            TextBox customer = (TextBox)_engine.Form.Controls["Customer"];
+            _engine.Form.Invoke(new Action(() =>
+            {
+                customer.Select(1, 0);
+                typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(customer, new object[] { new KeyPressEventArgs('z') });
+            }));
+            RteExecutorEndpoint.ToggleInsertMode();
+            Assert.Equal(1, _engine.Form.Invoke(new Func<int>(() => customer.SelectionLength)));
         }
 
         [Fact]
