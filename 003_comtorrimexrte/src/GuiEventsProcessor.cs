@@ -572,8 +572,8 @@ namespace com.torrimex.rte
 		{
 			MgControlBase mgControl = (MgControlBase) ctrl;
 			
-			// the form's rows in page are those that fit in its tree or table; the core hears of a
-			// table's
+			// the rows that fit in the tree or table are the form's rows in page; the core hears
+			// of a table's
 			mgControl.getForm().setRowsInPage(newRowsInPage);
 			if (!mgControl.isTreeControl() && mgControl.getForm().isRefreshRepeatableAllowed())
 			{

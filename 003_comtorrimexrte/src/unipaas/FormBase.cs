@@ -416,6 +416,7 @@ namespace com.torrimex.unipaas.management.gui
 			Commands.beginInvoke();
 			GuiThread.Invoke(() => (_tableMgControl?.MapObject as TableView)?.MarkRow(rowIdx, isMarked), false);
 		}
+
 		public virtual void firstTableRefresh() { }
 
 		protected void InitTableControl(int rowsInPage, bool removeAll, int tableItemsCount)
