@@ -59,12 +59,15 @@ namespace TorriMex.Studio.GetDefinition
       // The current database handle goes to the native call as marshalled extra data, and the
       // engine writes there the data source it defined (-1 from the tree view in, its Isn out).
       // That data is freed in the finally block.
-      IntPtr extraData = MarshalObject.MarshalStructure(new StudioDllWrapper.SqlTablesExtraData(((GetDefinitionData)wizardData).CurrentDbh));
+      StudioDllWrapper.SqlTablesExtraData sqlTablesExtraData = new StudioDllWrapper.SqlTablesExtraData(((GetDefinitionData)wizardData).CurrentDbh);
+      IntPtr extraData = MarshalObject.MarshalStructure(sqlTablesExtraData);
       StudioDllWrapper.Instance.PerformDataCollectionAction(StudioDllWrapper.DataCollectionAction.GetDefinition, ((GetDefinitionData)wizardData).SqlTablesManager.Handle, ref extraData, out messageInfoPtr);
 
       try
       {
-        ((GetDefinitionData)wizardData).CurrentDbh = ((StudioDllWrapper.SqlTablesExtraData)Marshal.PtrToStructure(extraData, typeof(StudioDllWrapper.SqlTablesExtraData))).dbhIsn;
+        // Read back into the record itself: it has no parameterless constructor to make another.
+        Marshal.PtrToStructure(extraData, sqlTablesExtraData);
+        ((GetDefinitionData)wizardData).CurrentDbh = sqlTablesExtraData.dbhIsn;
         StudioDllWrapper.MESSAGE_INFO messageInfo = (StudioDllWrapper.MESSAGE_INFO)Marshal.PtrToStructure(messageInfoPtr, typeof(StudioDllWrapper.MESSAGE_INFO));
         // A message from the engine carries its text as the first parameter, which replaces the
         // result.
