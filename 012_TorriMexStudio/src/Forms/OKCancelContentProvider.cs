@@ -76,9 +76,9 @@ namespace TorriMex.Studio.Forms
         {
             if (cmd == CommonCommands.AcceptCommand)
             {                
-                // Accept requires the content to be a PresenterBase and is disabled while it is
-                // read-only.
-                if (((PresenterBase)ContentPresenter).IsInReadOnlyMode)
+                // Accept is disabled while a PresenterBase content is read-only; other content
+                // (a plain view such as Locate Object's) has no read-only mode.
+                if (ContentPresenter is PresenterBase && ((PresenterBase)ContentPresenter).IsInReadOnlyMode)
                     return false;
 
                 return CanExecuteAcceptCommand();

@@ -107,8 +107,8 @@ namespace TorriMex.Studio.Navigation
                 path.Add(package.GetItemNavigation(this.Repository));
             }
             // The forms view goes through the form designer to a control. Other views add line and
-            // field steps only when LineNumber is above zero.
-            if (TaskView.Equals(Resources.DisplayForms_s))
+            // field steps only when LineNumber is above zero. A repository item has no view chosen.
+            if (TaskView == Resources.DisplayForms_s)
             {
                 path.Add(new NavigateToLine(new FindItemByDisplayIndex(LineNumber)));
                 path.Add(new NavigateToFormDesigner());
