@@ -102,12 +102,15 @@ namespace Enterprise.Tests.HybridStudio
             return Tuple.Create(new Guid((string)set.Attribute("value")), Value(symbol));
         }
 
-        // Each (command, group) a button's parent or a command placement puts it in.
+        // Each (command, group) a button's or combo's parent or a command placement puts it in; a combo's list
+        // (idCommandList) stands with its combo.
         private static Tuple<Tuple<Guid, int>, Tuple<Guid, int>>[] Placements(XDocument table)
         {
-            return table.Descendants(ns + "Button").Concat(table.Descendants(ns + "CommandPlacement"))
+            return table.Descendants(ns + "Button").Concat(table.Descendants(ns + "Combo")).Concat(table.Descendants(ns + "CommandPlacement"))
                 .Where(b => b.Element(ns + "Parent") != null)
-                .Select(b => Tuple.Create(Command(table, b), Command(table, b.Element(ns + "Parent")))).ToArray();
+                .Select(b => Tuple.Create(Command(table, b), Command(table, b.Element(ns + "Parent"))))
+                .Concat(table.Descendants(ns + "Combo").Select(c => Tuple.Create(Command(table, c, id: "idCommandList"), Command(table, c.Element(ns + "Parent")))))
+                .ToArray();
         }
 
         [Fact]
@@ -123,10 +126,10 @@ namespace Enterprise.Tests.HybridStudio
         }
 
         [Fact]
-        public void EveryRegisteredCommandIsAButtonOfTheTableUnderItsNumber()
+        public void EveryRegisteredCommandIsAButtonOrComboOfTheTableUnderItsNumber()
         {
             var table = Table();
-            var buttons = table.Descendants(ns + "Button").Select(b => Command(table, b)).ToList();
+            var buttons = Placements(table).Select(p => p.Item1).Concat(table.Descendants(ns + "Button").Select(b => Command(table, b))).ToList();
 
             var missing = registered.Where(r => !buttons.Contains(Tuple.Create(new Guid(r.Item1), r.Item2))).ToList();
             Assert.Empty(missing);
@@ -152,6 +155,19 @@ namespace Enterprise.Tests.HybridStudio
         }
 
         [Fact]
+        public void TheAncestorFormIsTheDropDownComboWhoseListItsGetListCommandAnswers()
+        {
+            // AncestorFormManager.OnSelectAncestorForm and OnAncestorFormGetList take a combo's in and out values.
+            var table = Table();
+            var combo = Assert.Single(table.Descendants(ns + "Combo"));
+            Assert.Equal("DropDownCombo", (string)combo.Attribute("type"));
+            Assert.Equal((int)StudioCommand.SelectAncestorForm, Command(table, combo).Item2);
+            Assert.Equal((int)StudioCommand.AncestorFormGetList, Command(table, combo, id: "idCommandList").Item2);
+            Assert.Equal("StudioToolsGroup", (string)combo.Element(ns + "Parent").Attribute("id"));
+            Assert.DoesNotContain(table.Descendants(ns + "Button"), b => ((string)b.Attribute("id")).Contains("AncestorForm"));
+        }
+
+        [Fact]
         public void TheDesignersHtmlCommandsSitInBothMenusDesignerMenuServiceAddsThemTo()
         {
             var table = Table();
@@ -174,7 +190,7 @@ namespace Enterprise.Tests.HybridStudio
             {
                 StudioCommand.StudioCommand_ZoomModel, StudioCommand.StudioCommand_ZoomVariable, StudioCommand.StudioCommand_ZoomGlobalVariable,
                 StudioCommand.StudioCommand_ZoomExternalVariable, StudioCommand.StudioCommand_ZoomResource, StudioCommand.StudioCommand_AddClassDefinition,
-                StudioCommand.LoadComponent, StudioCommand.DotNetAliases, StudioCommand.GenerateProgram
+                StudioCommand.StudioCommand_DefaultWebGenerationSettings, StudioCommand.LoadComponent, StudioCommand.DotNetAliases, StudioCommand.GenerateProgram
             }.Select(c => (int)c).Concat(Enumerable.Range((int)StudioCommand.TaskEditorDoDefaultAction, 16)).ToList();
 
             // The zooms 532-535 are placed once, in View under the navigation set.

@@ -881,10 +881,8 @@ namespace TorriMex.Studio
                 case StudioCommand.StudioCommand_ZoomExternalVariable:
                 case StudioCommand.StudioCommand_ZoomResource:
                 case StudioCommand.StudioCommand_AddClassDefinition:
-                    command.Visible = command.Enabled = false;
-                    break;
                 case StudioCommand.StudioCommand_DefaultWebGenerationSettings:
-                    command.Enabled = false;
+                    command.Visible = command.Enabled = false;
                     break;
                 case StudioCommand.StudioCommand_WebGenerationSettings:
                     command.Enabled = !ProjectManager.Instance.IsReadOnly;
