@@ -3,6 +3,8 @@
 using ValidationError = TorriMex.Studio.Validation.ValidationError;
 using ValidationResult = TorriMex.Studio.Validation.ValidationResult;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.ComponentModel.Design;
 using System.Windows.Input;
@@ -35,6 +37,14 @@ namespace TorriMex.Studio.Tree.Checker
         /// </summary>
         private WindowsFormsIntegration.ElementHost elementHost;
         private ListView errorListCtrl;
+        /// <summary>
+        /// The last results tree, listed again whenever a filter is toggled.
+        /// </summary>
+        private ICheckerResultNode resultsTree;
+        /// <summary>
+        /// The filter commands: an unchecked one keeps the results of its level out of the list.
+        /// </summary>
+        private List<MenuCommand> filterCommands = new List<MenuCommand>();
 	    /// <summary>
 	    /// Creates the tool window component that displays checker results.
 	    /// </summary>
@@ -61,6 +71,7 @@ namespace TorriMex.Studio.Tree.Checker
             menuCommand.BeforeQueryStatus += QueryCommandStatus;
             // Filter commands start in the checked state. HandleCommand toggles it from there.
             menuCommand.Checked = true;
+            filterCommands.Add(menuCommand);
             mcs.AddCommand(menuCommand);
         }
 
@@ -125,9 +136,10 @@ namespace TorriMex.Studio.Tree.Checker
                 case StudioCommand.CheckerFilterWarnings:
                 case StudioCommand.CheckerFilterInfos:
                 case StudioCommand.CheckerFilterSkippedCode:
-                    // This flips only the button's checked state. The list's ItemsSource is left
-                    // as it is here.
+                    // The button's checked state flips, and the list shows what the checked filters
+                    // let through.
                     menuCommand.Checked = !menuCommand.Checked;
+                    ShowValidationResult();
                     break;
             }
         }
@@ -138,34 +150,46 @@ namespace TorriMex.Studio.Tree.Checker
         /// <param name="resultsTree">The checker results tree.</param>
         public void SetValidationResult(ICheckerResultNode resultsTree)
         {
-            // This replaces the whole list with the flattened errors of the given tree. A tree
-            // with no error nodes gives an empty list.
-            errorListCtrl.ItemsSource = CheckerResultsTovalidationResults(resultsTree).Errors;
+            this.resultsTree = resultsTree;
+            ShowValidationResult();
+        }
+
+        /// <summary>
+        /// This replaces the whole list with the flattened errors of the last tree that the checked
+        /// filters let through. A tree with no such error nodes gives an empty list.
+        /// </summary>
+        private void ShowValidationResult()
+        {
+            // A filter toggled before any checker run has no tree to list.
+            if (resultsTree == null)
+                return;
+            var uncheckedFilters = filterCommands.Where(c => !c.Checked).Select(c => (StudioCommand)c.CommandID.ID).ToList();
+            errorListCtrl.ItemsSource = CheckerResultsTovalidationResults(resultsTree, uncheckedFilters).Errors;
         }
 
         /// <summary>
         /// A new ValidationResult is built on every call, so errors from earlier calls are not
         /// carried over.
         /// </summary>
-        private ValidationResult CheckerResultsTovalidationResults(ICheckerResultNode checkerResult)
+        private ValidationResult CheckerResultsTovalidationResults(ICheckerResultNode checkerResult, List<StudioCommand> uncheckedFilters)
         {
             ValidationResult vr = new ValidationResult();
-            CheckerResultsToValidationResults(vr, checkerResult);
+            CheckerResultsToValidationResults(vr, checkerResult, uncheckedFilters);
             return vr;
         }
 
-        private void CheckerResultsToValidationResults(ValidationResult validationResult, ICheckerResultNode checkerResult)
+        private void CheckerResultsToValidationResults(ValidationResult validationResult, ICheckerResultNode checkerResult, List<StudioCommand> uncheckedFilters)
         {
-            // This walks the tree depth-first. Tree nodes recurse, error nodes add their error,
-            // and other node types are skipped. Errors keep tree order: A(B(e1), e2) gives [e1,
-            // e2].
+            // This walks the tree depth-first. Tree nodes recurse, error nodes add their error
+            // unless an unchecked filter holds it back, and other node types are skipped. Errors
+            // keep tree order: A(B(e1), e2) gives [e1, e2].
             foreach (ICheckerResultNode node in checkerResult.Children)
             {
                 if (node is CheckerTreeNode)
                 {
-                    CheckerResultsToValidationResults(validationResult, node);
+                    CheckerResultsToValidationResults(validationResult, node, uncheckedFilters);
                 }
-                else if (node is CheckerErrorNode)
+                else if (node is CheckerErrorNode && CheckerResultFilter.IsShown(((CheckerErrorNode)node).Error, uncheckedFilters))
                 {
                     validationResult.AddError(((CheckerErrorNode)node).Error);
                 }
