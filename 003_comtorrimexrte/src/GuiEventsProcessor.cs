@@ -145,14 +145,15 @@ namespace com.torrimex.rte
 		}
 		
 		/// <summary>
-		/// Combo boxes queue WHEN_SELECTED as soon as they get focus. The clicked control is
-		/// recorded only when focus came from a produced click.
+		/// Combo boxes queue WHEN_SELECTED as soon as they get focus, and any control when the
+		/// user clicks it (at the line clicked). The clicked control is recorded only when focus
+		/// came from a produced click.
 		/// </summary>
 		internal void ProcessFocus(GuiMgControl guiMgCtrl, int line, bool isProduceClick, bool onMultiMark)
 		{
 			MgControlBase mgControl = (MgControlBase) guiMgCtrl;
 
-			if (mgControl.isComboBox())
+			if (mgControl.isComboBox() || isProduceClick)
 				Manager.EventsManager.addGuiTriggeredEvent(mgControl, (int)EventType.EVENT_WHEN_SELECTED, line, null, onMultiMark);
 
 			// Mark the current clicked control only if the control received focus via a produce-click.
@@ -1139,7 +1140,8 @@ namespace com.torrimex.rte
 		{
 			MgFormBase mgFormBase = (MgFormBase)guiMgForm;
 			_ = mgFormBase.getTask().ContextID;
-			if (mgFormBase.IsValidWindowTypeForWidowList)
+			// while the window list is walked by its keys, its order waits for their key-up
+			if (mgFormBase.IsValidWindowTypeForWidowList && !Manager.MenuManager.WindowList.SourceIsKbd)
 			{
 				Manager.MenuManager.WindowList.SetRecent(mgFormBase);
 			}

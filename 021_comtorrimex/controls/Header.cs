@@ -204,6 +204,8 @@ namespace com.torrimex.controls
             if (ShowBottomBorder)
                graphics.DrawLine(divider, 0, Height - 1, Width - 1, Height - 1);
          }
+         // what the table draws over the titles (its sort marks)
+         base.OnPaint(e);
       }
    }
 }

@@ -10,7 +10,6 @@ namespace com.torrimex.rte.core
 		internal void HandleHelpInvokedOnMenu(long p0, int p1, int p2) { }
 		internal void ProcessTimerEvent(long p0, int p1) { }
 		internal void AddBrowserTextChangeEvent(int p0, long p1, int p2, int p3, string p4) {  }
-		internal void AddColumnClickEvent(long p0, int p1, int p2, int p3, int p4, string p5) {  }
 		internal void AddColumnFilterEvent(long p0, int p1, int p2, string p3, int p4, int p5, int p6, int p7, int p8) {  }
 		internal void ApplyTabOrderAfterTableReorder(long p0, int p1, int[] p2) {  }
 		internal bool Authenticate(string p0, string p1) { return false; }
@@ -87,7 +86,6 @@ namespace com.torrimex.rte.core
 		internal int InvokeUDP(double p0) { return 0; }
 		internal bool IsBatchRunningInContext(long p0) { return false; }
 		internal bool IsEnabled(long p0, int p1) { return true; }
-		internal bool IsKeyAssociatedWithAction(int p0, int p1) { return false; }
 		internal bool IsTaskInExitingEditMode(long p0, int p1) { return false; }
 		internal void PrintPreviewClose(IntPtr p0) {  }
 		internal void PrintPreviewSetCursor(IntPtr p0) {  }

@@ -24,8 +24,9 @@ namespace com.torrimex.rte.core
 		private static readonly log4net.ILog Log = log4net.LogManager.GetLogger(typeof(RuntimeCore));
 		private const long ContextID = 1;
 		private const int MainProgramID = 1000;
-		private const int KeyTab = 9, KeyEnter = 13, KeyEscape = 27;
-		private const int ActionNextField = 3, ActionPrevField = 4, ActionClose = 16, ActionLineUp = 30, ActionTableBottom = 35, ActionContextMenu = 80, ActionHyperlink = 500, ModifierShift = 2, ModifierAlt = 3;
+		private const int KeyTab = 9, KeyEnter = 13, KeyControl = 17, KeyEscape = 27;
+		private const int ActionNextField = 3, ActionPrevField = 4, ActionClose = 16, ActionLineUp = 30, ActionTableBottom = 35, ActionSelected = 40, ActionDrop = 410,
+			ActionEditNodeExit = 53, ActionContextMenu = 80, ActionNextWindow = 462, ActionPrevWindow = 463, ActionHyperlink = 500, ModifierCtrl = 1, ModifierShift = 2, ModifierAlt = 3;
 
 		internal static RuntimeCore Instance { get; } = new RuntimeCore();
 
@@ -222,8 +223,9 @@ namespace com.torrimex.rte.core
 
 		/// <summary>
 		/// A key runs the menu entry whose accelerator it is; unless that entry was a program or an
-		/// OS command, Tab and Enter then move to the next field (Shift: previous), Escape closes,
-		/// and a key with Alt is the form's mnemonic.
+		/// OS command, Ctrl+Tab activates the next window of the window list (its order kept when
+		/// Ctrl is released), Tab and Enter move to the next field (Shift: previous), Escape
+		/// closes, and a key with Alt is the form's mnemonic.
 		/// </summary>
 		internal void AddKeyboardEvent(long contextID, int keyCode, int modifier, bool isActChar, ushort chr, string destContext,
 			int im0, int im1, int im2, int im3, int im4, int im5, int im6, int im7)
@@ -232,7 +234,9 @@ namespace com.torrimex.rte.core
 			{
 				if (!RteExecutorEndpoint.ExecuteMenuForKeyboard(_taskId, keyCode, modifier))
 					return;
-				if (keyCode == KeyTab || keyCode == KeyEnter)
+				if (keyCode == KeyTab && modifier == ModifierCtrl)
+					RteExecutorEndpoint.ActivateWindowFromWindowList(true, keyCode);
+				else if (keyCode == KeyTab || keyCode == KeyEnter)
 					MoveToNext(modifier == ModifierShift ? -1 : 1);
 				else if (keyCode == KeyEscape)
 					Close();
@@ -243,8 +247,10 @@ namespace com.torrimex.rte.core
 
 		/// <summary>
 		/// Closing, a right click, which shows the context menu at its point (val, keyCode), the
-		/// table's scrolling, which moves its current row, and a button's click, which raises the
-		/// internal event its "action" attribute names.
+		/// table's scrolling, which moves its current row, a button's click, which raises the
+		/// internal event its "action" attribute names, the user's choice of a control (a click:
+		/// parks there, a table's row made current; a check box's value: committed), the end of a
+		/// tree node's edit (its text committed) and a drop, handled as a drop request.
 		/// </summary>
 		internal void AddAction(long contextID, int taskTag, int ditIdx, int actionCode, int val, int row, int keyCode,
 			bool onWideWindow, bool allowParking, char raisedBy, bool isOnMultiMarking)
@@ -255,6 +261,12 @@ namespace com.torrimex.rte.core
 				_events.Add(() => RteExecutorEndpoint.ShowContextMenu(taskTag, ditIdx, val, keyCode, row));
 			else if (actionCode >= ActionLineUp && actionCode <= ActionTableBottom && taskTag == _taskId && _rows.Count > 0)
 				_events.Add(() => MoveToRow(actionCode));
+			else if (actionCode == ActionSelected && taskTag == _taskId && ditIdx >= 1 && ditIdx <= _controls.Count)
+				_events.Add(() => Select(ditIdx - 1, row, val));
+			else if (actionCode == ActionEditNodeExit && taskTag == _taskId && _nodes.ContainsKey(row))
+				_events.Add(() => CommitNode(ditIdx - 1, row));
+			else if (actionCode == ActionDrop && taskTag == _taskId)
+				_events.Add(() => RteExecutorEndpoint.HandleDrop(taskTag, ditIdx));
 			else if (actionCode == ActionHyperlink && ditIdx >= 1 && ditIdx <= _controls.Count && _controls[ditIdx - 1].Element.Attribute("action") != null)
 				HandleInternalEventMenuSelection(contextID, (int)_controls[ditIdx - 1].Element.Attribute("action"), null, null);
 		}
@@ -292,29 +304,113 @@ namespace com.torrimex.rte.core
 		}
 
 		/// <summary>
-		/// Takes the value typed in the parked control; when it is valid, stores it, recomputes the
-		/// fields and parks on the next control, else reports the error in the status bar.
+		/// Commits the parked control's value and parks on the next control.
 		/// </summary>
 		private void MoveToNext(int direction)
 		{
-			if (_current >= 0 && _controls[_current].FieldIdx >= 0)
+			if (Commit(_current))
+				Park(NextParkable(_current, direction));
+		}
+
+		/// <summary>
+		/// Takes the value typed in the control; when it is valid, stores it and recomputes the
+		/// fields, else reports the error in the status bar and answers false.
+		/// </summary>
+		private bool Commit(int idx)
+		{
+			if (idx >= 0 && _controls[idx].FieldIdx >= 0)
 			{
 				string value = null;
 				bool isNull = false;
-				int result = RteExecutorEndpoint.ValidateAndGetControlValue(_taskId, _current + 1, ref value, ref isNull);
+				int result = RteExecutorEndpoint.ValidateAndGetControlValue(_taskId, idx + 1, ref value, ref isNull);
 				if (result != 0)
 				{
 					RteExecutorEndpoint.UpdateStatusBar(ContextID, _taskId, 0, "Invalid value", true, true);
-					return;
+					return false;
 				}
-				CoreField field = _fields[_controls[_current].FieldIdx];
-				field.Value = value;
-				field.IsNull = isNull;
-				Recompute();
-				RefreshControls();
+				Store(_controls[idx].FieldIdx, value, isNull);
 				RteExecutorEndpoint.UpdateStatusBar(ContextID, _taskId, 0, "", false, false);
 			}
-			Park(NextParkable(_current, direction));
+			return true;
+		}
+
+		private void Store(int fieldIdx, string value, bool isNull)
+		{
+			_fields[fieldIdx].Value = value;
+			_fields[fieldIdx].IsNull = isNull;
+			Recompute();
+			RefreshControls();
+		}
+
+		/// <summary>
+		/// The user's choice of a control: on a table's row, that row becomes the current one; a
+		/// value chosen (a check box's, val from 0) is the control's field's; a control that takes
+		/// typing is parked on once the parked one's value is committed, as Tab does.
+		/// </summary>
+		private void Select(int idx, int row, int val)
+		{
+			if (_controls[idx].Element.Attribute("parent") != null && row >= 0 && row < _rows.Count)
+				RteExecutorEndpoint.SelectRow(_taskId, _currentRow = row);
+			if (val >= 0 && _controls[idx].FieldIdx >= 0)
+				Store(_controls[idx].FieldIdx, val.ToString(), false);
+			if (_controls[idx].Modifiable && idx != _current && Commit(_current))
+				Park(idx);
+		}
+
+		/// <summary>
+		/// A tree node's edited text: the node's value of the tree's field, and the field's.
+		/// </summary>
+		private void CommitNode(int idx, int nodeId)
+		{
+			string value = null;
+			bool isNull = false;
+			if (RteExecutorEndpoint.ValidateAndGetControlValue(_taskId, idx + 1, ref value, ref isNull) == 0 && _controls[idx].FieldIdx >= 0)
+			{
+				_nodes[nodeId].SetAttributeValue(_fields[_controls[idx].FieldIdx].Name, value);
+				Store(_controls[idx].FieldIdx, value, isNull);
+			}
+		}
+
+		/// <summary>
+		/// A click on a column's title: the rows sorted by the field of the column's control (its
+		/// value on each row, numbers as numbers), ascending (1) or descending (2), shown again
+		/// with the sort mark.
+		/// </summary>
+		internal void AddColumnClickEvent(long contextID, int taskTag, int ditIdx, int direction, int colDitIdx, string colHeader)
+		{
+			if (taskTag != _taskId || ditIdx < 1 || ditIdx > _controls.Count || _controls[ditIdx - 1].FieldIdx < 0)
+				return;
+			CoreField field = _fields[_controls[ditIdx - 1].FieldIdx];
+			_events.Add(() =>
+			{
+				Func<XElement, string> text = row => RowValue(row, field);
+				decimal unused;
+				bool numbers = field.Attr == 'N' && _rows.All(row => decimal.TryParse(text(row), NumberStyles.Number, CultureInfo.InvariantCulture, out unused));
+				Func<XElement, IComparable> key = row => numbers ? (IComparable)decimal.Parse(text(row), NumberStyles.Number, CultureInfo.InvariantCulture) : text(row);
+				_rows = (direction == 2 ? _rows.OrderByDescending(key) : _rows.OrderBy(key)).ToList();
+				ShowRows();
+				RteExecutorEndpoint.SetColumnSortMark(_taskId, ditIdx, direction);
+				RteExecutorEndpoint.InvokeGuiCommangs();
+			});
+		}
+
+		/// <summary>
+		/// The field's value on the row, computed as the row is shown.
+		/// </summary>
+		private string RowValue(XElement row, CoreField field)
+		{
+			foreach (CoreField f in _fields)
+				f.Value = (string)row.Attribute(f.Name) ?? f.Default ?? "";
+			Recompute();
+			return field.Value;
+		}
+
+		/// <summary>
+		/// The window list's key (Ctrl+Tab) is done when Ctrl is released.
+		/// </summary>
+		internal bool IsKeyAssociatedWithAction(int actionCode, int keyCode)
+		{
+			return (actionCode == ActionNextWindow || actionCode == ActionPrevWindow) && keyCode == KeyControl;
 		}
 
 		private int NextParkable(int from, int direction)

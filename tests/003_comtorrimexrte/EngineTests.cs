@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -46,6 +47,14 @@ namespace Enterprise.Tests.Rte
         {
             _engine.Form.Invoke(new Action(() => typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(_engine.Form.Controls[control], new object[] { new KeyEventArgs(keyData) })));
+        }
+
+        /// <summary>
+        /// A protected On... method of the control, as WinForms calls it.
+        /// </summary>
+        private static void Raise(Control control, string method, EventArgs e)
+        {
+            control.Invoke(new Action(() => control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e })));
         }
 
         private string Parked()
@@ -154,6 +163,82 @@ namespace Enterprise.Tests.Rte
             // F2's entry raises Enter
             Press("Quantity", Keys.F2);
             EngineFixture.WaitUntil(() => Parked() == "Price");
+        }
+
+        [Fact]
+        public void ClickParksOnTheControlAndACheckBoxCommitsItsValue()
+        {
+            ParkOn("Customer");
+            Type("Customer", "Bea");
+            Raise(_engine.Form.Controls["Price"], "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 3, 3, 0));
+            // the core commits the field it leaves and parks where the user clicked
+            EngineFixture.WaitUntil(() => Parked() == "Price" && _engine.Text("lblOrderOf") == "Bea");
+            Type("Price", "5");
+            PressTab("Price");
+            decimal quantity = decimal.Parse(_engine.Text("Quantity"));
+            EngineFixture.WaitUntil(() => _engine.Text("Total") == (quantity * 5).ToString());
+
+            Control gift = _engine.Form.Controls["chkGift"];
+            Raise(gift, "OnClick", EventArgs.Empty);
+            EngineFixture.WaitUntil(() => _engine.Text("Total") == (quantity * 5 + 2).ToString());
+            Raise(gift, "OnClick", EventArgs.Empty);
+            ParkOn("Price");
+            Type("Price", "10");
+            PressTab("Price");
+            EngineFixture.WaitUntil(() => _engine.Text("Total") == (quantity * 10).ToString());
+        }
+
+        [Fact]
+        public void UserActionsRaiseTheEventsTheRuntimeHandles()
+        {
+            List<string> raised = new List<string>();
+            Events.UndoDelegate undo = c => raised.Add("undo " + c.Name);
+            Events.ClearDelegate clear = c => raised.Add("clear " + c.Name);
+            Events.WideDelegate wide = c => raised.Add("wide " + c.Name);
+            Events.HandleKeyUpMessageDelegate keyUp = (f, key) => raised.Add("key up " + (Keys)key);
+            Events.EnableCutCopyDelegate cutCopy = (c, on) => raised.Add("cut and copy " + on);
+            Events.EditNodeDelegate edit = (c, line) => raised.Add("edit " + c.Name);
+            Events.EditNodeExitDelegate edited = (c, line) => raised.Add("edited " + c.Name);
+            Events.MenuWindowSelectionDelegate window = entry => raised.Add("window " + entry.MgForm.Title);
+            Events.DotNetDelegate dotNet = (sender, c, name, args) => raised.Add(".NET " + name);
+            Events.UndoEvent += undo; Events.ClearEvent += clear; Events.WideEvent += wide; Events.HandleKeyUpMessageEvent += keyUp; Events.EnableCutCopyEvent += cutCopy;
+            Events.EditNodeEvent += edit; Events.EditNodeExitEvent += edited; Events.MenuWindowSelectionEvent += window; Events.DotNetEvent += dotNet;
+            try
+            {
+                Press("Customer", Keys.Control | Keys.Z);
+                Press("Customer", Keys.Clear);
+                Control customer = _engine.Form.Controls["Customer"];
+                Raise(customer, "OnDoubleClick", EventArgs.Empty);
+                Raise(_engine.Form, "OnKeyUp", new KeyEventArgs(Keys.ControlKey));
+                Type("Customer", "abc");
+                customer.Invoke(new Action(() => ((TextBox)customer).SelectAll()));
+                Raise(customer, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 3, 3, 0));
+
+                TreeView tree = (TreeView)_engine.Form.Controls["trCategory"];
+                RteExecutorEndpoint.ShowTreeTempEditor(TaskID);
+                EngineFixture.WaitUntil(() => (bool)tree.Invoke(new Func<bool>(() => tree.SelectedNode.IsEditing)));
+                tree.Invoke(new Action(() => tree.SelectedNode.EndEdit(false)));
+
+                // the window list at the end of the menu bar's pull-down
+                MenuItem pulldown = _engine.Form.Menu.MenuItems[0];
+                _engine.Form.Invoke(new Action(() =>
+                {
+                    typeof(MenuItem).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pulldown, new object[] { EventArgs.Empty });
+                    pulldown.MenuItems.Cast<MenuItem>().Last().PerformClick();
+                }));
+
+                // a .NET object whose events the core asks for
+                int key = com.torrimex.unipaas.dotnet.DNManager.getInstance().CreateDNObjectsCollectionEntry(0, "", "Disposed");
+                System.ComponentModel.Component component = new System.ComponentModel.Component();
+                com.torrimex.unipaas.dotnet.DNManager.getInstance().UpdateDNObject(key, component);
+                component.Dispose();
+            }
+            finally
+            {
+                Events.UndoEvent -= undo; Events.ClearEvent -= clear; Events.WideEvent -= wide; Events.HandleKeyUpMessageEvent -= keyUp; Events.EnableCutCopyEvent -= cutCopy;
+                Events.EditNodeEvent -= edit; Events.EditNodeExitEvent -= edited; Events.MenuWindowSelectionEvent -= window; Events.DotNetEvent -= dotNet;
+            }
+            Assert.Equal("undo Customer,clear Customer,wide Customer,key up ControlKey,cut and copy True,edit trCategory,edited trCategory,window Order,.NET Disposed", string.Join(",", raised));
         }
 
         [Fact]
@@ -427,7 +512,9 @@ namespace Enterprise.Tests.Rte
             RteExecutorEndpoint.DragSetData(TaskID, customer.getDitIdx() + 1, 0);
             Assert.Equal("True", Evaluate(OpCode.OP_DRAG_SET_DATA, Alpha("C-17"), Number(0), Alpha("CustomerId")));
 
-            // dropped on Price: the drop functions read its formats, data and point
+            // dropped on Price: the drop functions read its formats, data and point, and the core
+            // handles the drop, which puts the dropped text in the control
+            Type("Price", "");
             _engine.Form.Invoke(new Action(() =>
             {
                 Control price = _engine.Form.Controls["Price"];
@@ -440,11 +527,7 @@ namespace Enterprise.Tests.Rte
             Assert.Equal("False", Evaluate(OpCode.OP_DROP_FORMAT, Number(3)));
             Assert.Equal("5", Evaluate(OpCode.OP_DROP_MOUSE_X));
             Assert.Equal("7", Evaluate(OpCode.OP_DROP_MOUSE_Y));
-
-            // the core asks that the dropped text go into the control
-            Type("Price", "");
-            RteExecutorEndpoint.HandleDrop(TaskID, ((MgControlBase)_engine.Form.Invoke(new Func<object>(() => _engine.Form.Controls["Price"].Tag))).getDitIdx() + 1);
-            Assert.Equal("Smith", _engine.Text("Price"));
+            EngineFixture.WaitUntil(() => _engine.Text("Price") == "Smith");
             Type("Price", "10");
         }
 
@@ -477,18 +560,31 @@ namespace Enterprise.Tests.Rte
             RteExecutorEndpoint.InvokeGuiCommangs();
             EngineFixture.WaitUntil(() => (bool)form.Invoke(new Func<bool>(() => table.TopRow == 1 && table.SortMarks.Values.Single() == 2)));
 
-            // the user's scrolling reaches the runtime
-            int scrolled = 0;
+            // the user's scrolling reaches the runtime, counted from the top row (Mono's arrows
+            // give -1 as the old value)
+            int scrolled = 0, clickedLine = -1;
+            GuiMgControl clicked = null;
             Events.ScrollTableDelegate onScroll = (ctrl, line, rows, page, whole, wheel, ctxMenu) => { scrolled = rows; return true; };
+            Events.FocusDelegate onClick = (ctrl, line, produceClick, multiMark) => { if (produceClick) { clicked = ctrl; clickedLine = line; } };
             Events.ScrollTableEvent += onScroll;
-            form.Invoke(new Action(() =>
-            {
-                ScrollBar bar = (ScrollBar)typeof(com.torrimex.controls.TableControl).GetField("vScrollBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(table);
-                typeof(ScrollBar).GetMethod("OnScroll", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(bar, new object[] { new ScrollEventArgs(ScrollEventType.LargeIncrement, 1, 4) });
-            }));
-            Events.ScrollTableEvent -= onScroll;
+            Events.FocusEvent += onClick;
+            ScrollBar bar = (ScrollBar)typeof(com.torrimex.controls.TableControl).GetField("vScrollBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(table);
+            Raise(bar, "OnScroll", new ScrollEventArgs(ScrollEventType.LargeIncrement, 1, 4));
             Assert.Equal(3, scrolled);
             Assert.Equal(4, table.TopRow);
+            Raise(bar, "OnScroll", new ScrollEventArgs(ScrollEventType.SmallDecrement, -1, 3));
+            Assert.Equal(-1, scrolled);
+
+            // a click on the second row drawn chooses the column's control at that row's line
+            Raise(table, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 20, table.GetHeaderRectangle().Bottom + table.RowHeight + 2, 0));
+            Events.ScrollTableEvent -= onScroll;
+            Events.FocusEvent -= onClick;
+            Assert.Equal("item", clicked.Name);
+            Assert.Equal(4, clickedLine);
+
+            // a cell's text is read at the control's line
+            ((MgFormBase)form.Tag).DisplayLine = 1;
+            Assert.Equal("x", Commands.GetText(((MgFormBase)form.Tag).getCtrl("item")));
             CloseForm(70);
         }
 
@@ -522,7 +618,7 @@ namespace Enterprise.Tests.Rte
         public void DataViewControlHoldsTheFieldsValuesInItsRows()
         {
             Form form = OpenForm(72, 0, "View", WindowType.MDIChild, "<fldh name=\"Customer\" attr=\"A\" size=\"30\"/>",
-                "<control type=\"L\" name=\"dv\"><prop id=\"72\" val=\"1\"/></control>");
+                "<control type=\"L\" name=\"dv\" width=\"150\" height=\"80\"><prop id=\"72\" val=\"1\"/></control>");
             RteExecutorEndpoint.InitiateLoadingDataTable(72);
             Assert.Equal(0, RteExecutorEndpoint.InsertRowInDataViewControl(72));
             RteExecutorEndpoint.ComputeAndRefreshDataViewColumnValue(72, 1);
@@ -532,6 +628,15 @@ namespace Enterprise.Tests.Rte
             bool isNull;
             com.torrimex.rte.core.RuntimeCore.Instance.GetFieldValue(1, 72, 1, out value, out isNull);
             Assert.Equal(value, ((MgFormBase)form.Tag).DVControlManager.DVDataTableObj.DataTable.Rows[0]["Customer"]);
+
+            // the grid shows the table; a value the user changes goes to the runtime
+            DataGridView grid = (DataGridView)form.Invoke(new Func<Control>(() => form.Controls["dv"]));
+            int changedColumn = -1;
+            Events.DVControlColumnValueChangedDelegate onChange = (table, column, dnKey) => changedColumn = column;
+            Events.DVControlColumnValueChangedEvent += onChange;
+            form.Invoke(new Action(() => grid[0, 0].Value = "Zed"));
+            Events.DVControlColumnValueChangedEvent -= onChange;
+            Assert.Equal(0, changedColumn);
             CloseForm(72);
         }
 

@@ -15,10 +15,15 @@ namespace com.torrimex.rte.events
 	/// </summary>
 	class EventsManager : IEventsManager
 	{					
+		/// <summary>
+		/// An internal event of the control at the display line (a drop on it), for the core.
+		/// </summary>
 		public void addInternalEvent(MgControlBase ctrl,
 			int displayLine, int eventCode)
 		{
-			RTEmanager.CoreExecutor.WriteExceptionToLog(ctrl.getForm().getTask().ContextID, "addInternalEvent: //TODO: re-implement this stub");
+			int ditIdx = ctrl.isWideControl() ? ctrl.getTopMostForm().getWideParentControl().getDitIdx() : ctrl.getDitIdx();
+			RTEmanager.CoreExecutor.AddAction(ctrl.getForm().getTask().ContextID, ctrl.getForm().getTask().getTaskTag(),
+				ditIdx, eventCode, 0, displayLine, ctrl.isWideControl(), true);
 		} // end function addInternalEvent
 
 		/// <summary>

@@ -116,8 +116,12 @@ namespace com.torrimex.unipaas
 			invoke();
 			return GuiThread.Invoke(() =>
 			{
-				// a choice control's value is its selected item's index, a tree's its selected node's text
+				// a choice control's value is its selected item's index, a tree's its selected node's
+				// text, a table cell's the text of its column on the control's line
 				Control c = ctrl.MapObject as Control;
+				TableView.Cell cell = ctrl.MapObject as TableView.Cell;
+				if (cell != null)
+					return cell.Table.GetText(((MgControlBase)ctrl).getDisplayLine(false), cell.Column);
 				return c is ListControl ? ((ListControl)c).SelectedIndex.ToString() : c is TreeView ? ((TreeView)c).SelectedNode?.Text : c?.Text;
 			});
 		}
@@ -125,7 +129,17 @@ namespace com.torrimex.unipaas
 		public static int messageBox(GuiMgForm parent, string title, string message, int style)
 		{
 			invoke();
-			return GuiThread.Invoke(() => (int)MessageBox.Show(parent != null ? parent.MapObject as IWin32Window : null, message, title, (MessageBoxButtons)(style & 0x0F)));
+			// no form is locked while the box is shown
+			bool allowFormsLock = Events.AllowFormsLockGet();
+			Events.AllowFormsLockSet(false);
+			try
+			{
+				return GuiThread.Invoke(() => (int)MessageBox.Show(parent != null ? parent.MapObject as IWin32Window : null, message, title, (MessageBoxButtons)(style & 0x0F)));
+			}
+			finally
+			{
+				Events.AllowFormsLockSet(allowFormsLock);
+			}
 		}
 
 		public static void MapWidget(object obj)
@@ -324,13 +338,13 @@ namespace com.torrimex.unipaas
 		/// </summary>
 		public static string fileOpenDialogBox(string caption, string initialDir, string fileName, string filter, bool checkExist, bool multiSelect)
 		{
-			return ShowFileDialog(() => new OpenFileDialog { Title = caption, InitialDirectory = initialDir, FileName = fileName, CheckFileExists = checkExist, Multiselect = multiSelect },
+			return ShowFileDialog(() => new OpenFileDialog { Title = caption, InitialDirectory = Events.TranslateLogicalName(initialDir), FileName = Events.TranslateLogicalName(fileName), CheckFileExists = checkExist, Multiselect = multiSelect },
 				filter, dialog => string.Join("|", dialog.FileNames));
 		}
 
 		public static string fileSaveDialogBox(string caption, string initialDir, string filter, string defaultExt, bool overwritePrompt)
 		{
-			return ShowFileDialog(() => new SaveFileDialog { Title = caption, InitialDirectory = initialDir, DefaultExt = defaultExt, OverwritePrompt = overwritePrompt },
+			return ShowFileDialog(() => new SaveFileDialog { Title = caption, InitialDirectory = Events.TranslateLogicalName(initialDir), DefaultExt = defaultExt, OverwritePrompt = overwritePrompt },
 				filter, dialog => dialog.FileName);
 		}
 
@@ -408,7 +422,13 @@ namespace com.torrimex.unipaas
 		}
 
 		public static void ClearImagesCache() { }
-		public static void AttachDnKeyToObject(GuiMgControl ctrl, int dnKey) { }
+		/// <summary>
+		/// The control's window is the .NET object of the key.
+		/// </summary>
+		public static void AttachDnKeyToObject(GuiMgControl ctrl, int dnKey)
+		{
+			com.torrimex.unipaas.dotnet.DNManager.getInstance().DNObjectsCollection.Update(dnKey, ctrl.MapObject);
+		}
 
 		/// <summary>
 		/// Runs a user procedure on the GUI thread.
@@ -549,6 +569,20 @@ namespace com.torrimex.unipaas
 	}
 
 	/// <summary>
+	/// What a browser control's page calls as window.external: its text goes to the runtime.
+	/// </summary>
+	[System.Runtime.InteropServices.ComVisible(true)]
+	public class BrowserExternal
+	{
+		internal GuiMgControl Ctrl;
+
+		public void Raise(string text)
+		{
+			Events.OnBrowserExternal(Ctrl, text);
+		}
+	}
+
+	/// <summary>
 	/// A table over 021's table control: a column of the task is a column under the header, and
 	/// the texts of the controls in the columns are drawn row by row below it, from the row the
 	/// scroll bar is at. The current row and the marked rows are highlighted, a column's sort mark
@@ -579,9 +613,11 @@ namespace com.torrimex.unipaas
 			vScrollBar.Enabled = true;
 			vScrollBar.Scroll += (s, e) =>
 			{
-				if (e.Type == ScrollEventType.EndScroll || e.NewValue == e.OldValue)
+				// the rows scrolled count from the table's top row (Mono gives -1 as the old value of
+				// the arrows and the track)
+				if (e.Type == ScrollEventType.EndScroll || e.NewValue == TopRow)
 					return;
-				com.torrimex.unipaas.Events.OnScrollTable(Tag, CurrentRow, e.NewValue - e.OldValue, e.Type == ScrollEventType.LargeIncrement || e.Type == ScrollEventType.LargeDecrement,
+				com.torrimex.unipaas.Events.OnScrollTable(Tag, CurrentRow, e.NewValue - TopRow, e.Type == ScrollEventType.LargeIncrement || e.Type == ScrollEventType.LargeDecrement,
 					e.Type == ScrollEventType.First || e.Type == ScrollEventType.Last, false, false);
 				ScrollTo(e.NewValue);
 			};
@@ -667,6 +703,16 @@ namespace com.torrimex.unipaas
 		}
 
 		/// <summary>
+		/// The row drawn at the point, -1 where none is.
+		/// </summary>
+		internal int RowAt(Point point)
+		{
+			int top = InnerRectangle.Top + TitleHeight, shown = TopRow + (point.Y - top) / RowHeight;
+			List<List<string>> rows = Shown;
+			return point.Y >= top && shown < rows.Count ? Rows.IndexOf(rows[shown]) : -1;
+		}
+
+		/// <summary>
 		/// Draws the rows from the given one of those shown; the scroll bar follows.
 		/// </summary>
 		internal void ScrollTo(int topRow)
@@ -745,12 +791,19 @@ namespace com.torrimex.unipaas
 	{
 		private static readonly log4net.ILog Log = log4net.LogManager.GetLogger(typeof(GuiCommandExecutor));
 
+		/// <summary>
+		/// Runs the commands; where the engine allows it, the open forms are locked (their layout
+		/// waits) until all have run.
+		/// </summary>
 		internal static void Execute(List<Commands.GuiCommand> commands)
 		{
+			List<Form> locked = Events.IsFormLockAllowed() ? Application.OpenForms.Cast<Form>().ToList() : new List<Form>();
+			locked.ForEach(window => window.SuspendLayout());
 			foreach (Commands.GuiCommand command in commands)
 			{
 				try
 				{
+					Events.WriteToLog(Logger.LogLevels.Debug, "GUI command " + command.Type);
 					Execute(command.Type, command.Args);
 				}
 				catch (Exception ex)
@@ -759,6 +812,7 @@ namespace com.torrimex.unipaas
 					Events.WriteExceptionToLog(ex);
 				}
 			}
+			locked.ForEach(window => window.ResumeLayout());
 		}
 
 		private static Control ControlOf(object obj)
@@ -802,8 +856,10 @@ namespace com.torrimex.unipaas
 					}
 					else if (control is ListControl)
 						ShowChoices((ListControl)control, (MgControlBase)obj, (string)args[2]);
+					else if (control is CheckBox && ((MgControlBase)obj).getField() != null)
+						((CheckBox)control).Checked = (string)args[2] == "1";
 					else if (control != null)
-						control.Text = (string)args[2];
+						control.Text = control is TextBoxBase ? (string)args[2] : Events.Translate((string)args[2]);
 					else if (obj is GuiMgControl && ((GuiMgControl)obj).MapObject is TableView.Cell)
 					{
 						TableView.Cell cell = (TableView.Cell)((GuiMgControl)obj).MapObject;
@@ -1084,21 +1140,45 @@ namespace com.torrimex.unipaas
 				return;
 			MgFormBase mgForm = (MgFormBase)form;
 			MgFormBase frame = mgForm.ParentForm != null ? mgForm.ParentForm.getTopMostFrameForm() : null;
-			Form window = new Form { Text = title, KeyPreview = true, StartPosition = FormStartPosition.CenterScreen, IsMdiContainer = mgForm.IsMDIFrame };
+			Form window = new Form { Text = Events.Translate(title), KeyPreview = true, StartPosition = FormStartPosition.CenterScreen, IsMdiContainer = mgForm.IsMDIFrame,
+				RightToLeft = Events.IsLogonRTL() && !Events.IsSpecialEngLogon() ? RightToLeft.Yes : RightToLeft.No, Icon = Events.GetResourceObject("Mgxpa") as Icon };
 			if (mgForm.IsMDIChild && frame != null && frame.IsMDIFrame)
 				window.MdiParent = frame.MapObject as Form;
 			window.Tag = form;
 			form.MapObject = window;
 			window.FormClosing += (sender, e) =>
 			{
-				// the runtime decides: the form is closed by the core through ACCESS_CLOSE
-				if (form.MapObject != null && e.CloseReason == CloseReason.UserClosing)
+				// the runtime decides: the form is closed by the core through ACCESS_CLOSE; a help
+				// window's closing is told as the help's
+				if (form.MapObject != null && e.CloseReason == CloseReason.UserClosing && mgForm.IsHelpWindow)
+					Events.OnHelpClose(form);
+				else if (form.MapObject != null && e.CloseReason == CloseReason.UserClosing)
 					e.Cancel = !Events.OnFormClose(form);
 			};
 			window.Activated += (sender, e) =>
 			{
+				// the wait cursor while a batch task runs in the form's context
+				window.UseWaitCursor = Events.IsBatchRunningInContext(Events.GetContextID(form));
 				Events.OnFormActivate(form);
 				Events.OnNCActivate(form);
+			};
+			window.Shown += (sender, e) => Events.OnShowForm(form);
+			// a key released (the window list's order is kept when its key is), Ctrl with the mouse
+			// wheel zooming by tens of percent, F1 on a menu entry its help
+			window.KeyUp += (sender, e) => Events.OnHandleKeyUpMessage(form, (int)e.KeyCode);
+			int zoom = 100;
+			window.MouseWheel += (sender, e) =>
+			{
+				if ((Control.ModifierKeys & Keys.Control) != 0)
+					Events.OnZoom(form, zoom = Math.Max(10, zoom + Math.Sign(e.Delta) * 10));
+			};
+			window.HelpRequested += (sender, e) =>
+			{
+				if (_selectedMenuEntry != null)
+				{
+					Events.OnHelpInVokedOnMenu(_selectedMenuEntry, form);
+					e.Handled = true;
+				}
 			};
 		}
 
@@ -1112,7 +1192,11 @@ namespace com.torrimex.unipaas
 			GuiThread.Post(() =>
 			{
 				if (!window.Visible && !window.IsDisposed)
+				{
+					Events.OnSetModal(form, true);
 					window.ShowDialog(owner);
+					Events.OnSetModal(form, false);
+				}
 				if (form.MapObject == null)
 					window.Dispose();
 			});
@@ -1168,15 +1252,30 @@ namespace com.torrimex.unipaas
 			MenuItem pulldown = new MenuItem(menu.Name);
 			FillMenu(pulldown, menu, form);
 			pulldown.Popup += (s, e) => FillMenu(pulldown, form.getPulldownMenu() ?? menu, form);
-			return new MainMenu(new[] { pulldown });
+			MainMenu bar = new MainMenu(new[] { pulldown });
+			bar.Collapse += (s, e) => _selectedMenuEntry = null;
+			return bar;
 		}
 
+		/// <summary>
+		/// The entry highlighted in an open menu, whose help F1 asks for.
+		/// </summary>
+		private static MenuEntry _selectedMenuEntry;
+
+		/// <summary>
+		/// The menu's entries, then the window list.
+		/// </summary>
 		private static void FillMenu(MenuItem pulldown, MgMenu menu, MgFormBase form)
 		{
 			pulldown.MenuItems.Clear();
 			foreach (MenuEntry entry in menu.Entries)
-				pulldown.MenuItems.Add(new MenuItem(entry.TextMLS ?? entry.Name, (s, e) => Events.OnMenuSelection(entry, form))
-					{ Checked = entry.Checked, Visible = entry.Visible, Enabled = entry.Enabled && entry.ActionEnabled });
+			{
+				MenuItem item = new MenuItem(entry.TextMLS ?? entry.Name, (s, e) => Events.OnMenuSelection(entry, form))
+					{ Checked = entry.Checked, Visible = entry.Visible, Enabled = entry.Enabled && entry.ActionEnabled };
+				item.Select += (s, e) => _selectedMenuEntry = entry;
+				pulldown.MenuItems.Add(item);
+			}
+			Events.OnInitWindowListMenuItems(form, pulldown, MenuStyle.MENU_STYLE_PULLDOWN);
 		}
 
 		/// <summary>
@@ -1188,6 +1287,54 @@ namespace com.torrimex.unipaas
 			while (parent != null && !parent.isTableControl())
 				parent = parent.getParent() as MgControlBase;
 			return parent != null ? parent.MapObject as TableView : null;
+		}
+
+		/// <summary>
+		/// The form's data view control: a grid of its data table's rows. The row the user makes
+		/// current and the values the user changes go to the runtime, a value as a .NET object.
+		/// </summary>
+		private static Control DataViewGrid(MgControlBase ctrl)
+		{
+			DataGridView grid = new DataGridView { AllowUserToAddRows = false };
+			grid.RowEnter += (s, e) =>
+			{
+				System.Data.DataRowView row = grid.DataSource != null && e.RowIndex < grid.Rows.Count ? grid.Rows[e.RowIndex].DataBoundItem as System.Data.DataRowView : null;
+				int posIsn;
+				if (row != null && ctrl.getForm().DVControlManager.DVDataTableObj.PosIsns.TryGetValue(row.Row, out posIsn))
+					Events.OnDVControlRowChanged(row.Row.Table, e.RowIndex, posIsn);
+			};
+			grid.CellValueChanged += (s, e) =>
+			{
+				if (grid.DataSource == null || e.RowIndex < 0)
+					return;
+				com.torrimex.unipaas.dotnet.DNObjectsCollection objects = com.torrimex.unipaas.dotnet.DNManager.getInstance().DNObjectsCollection;
+				int dnKey = objects.CreateEntry(typeof(object));
+				objects.Update(dnKey, grid[e.ColumnIndex, e.RowIndex].Value);
+				System.Data.DataTable table = ctrl.getForm().DVControlManager.DVDataTableObj.DataTable;
+				Events.OnDVControlColumnValueChanged(table, table.Columns[grid.Columns[e.ColumnIndex].DataPropertyName].Ordinal, dnKey);
+			};
+			return grid;
+		}
+
+		/// <summary>
+		/// The column control a table's column is the window of.
+		/// </summary>
+		private static MgControlBase ControlOfColumn(GuiMgControl table, com.torrimex.controls.TableColumn column)
+		{
+			return ((MgControlBase)table).getForm().CtrlTab.GetControls(c => c.MapObject == column).FirstOrDefault();
+		}
+
+		/// <summary>
+		/// A click on the control reaches the runtime as its choice of the control; on a table's
+		/// row, the choice of the control in the column clicked, at the row's line.
+		/// </summary>
+		private static void ClickOn(GuiMgControl ctrl, TableView table, Point point)
+		{
+			int xInColumn, row = table != null ? table.RowAt(point) : 0, column = table != null ? table.findColumnByX(point.X, out xInColumn) : -1;
+			MgControlBase cell = column >= 0 ? ((MgControlBase)ctrl).getForm().CtrlTab.GetControls(c => c.MapObject is TableView.Cell && ((TableView.Cell)c.MapObject).Table == table
+				&& ((TableView.Cell)c.MapObject).Column == column).FirstOrDefault() : null;
+			if (row >= 0)
+				Events.OnFocus(cell ?? (MgControlBase)ctrl, row, true);
 		}
 
 		private static void ConstructControl(GuiMgForm form, GuiMgControl ctrl)
@@ -1211,15 +1358,29 @@ namespace com.torrimex.unipaas
 						if (!Manager.GetCurrentRuntimeContext().InsertMode && !char.IsControl(e.KeyChar) && textBox.SelectionLength == 0)
 							textBox.SelectionLength = Math.Min(1, textBox.TextLength - textBox.SelectionStart);
 					};
+					// a double click opens the control's wide; the selection's change enables cut and copy
+					textBox.DoubleClick += (s, e) => Events.OnWide(ctrl);
+					bool selected = false;
+					EventHandler selectionChanged = (s, e) =>
+					{
+						if (selected != textBox.SelectionLength > 0)
+							Events.OnEnableCutCopy(ctrl, selected = textBox.SelectionLength > 0);
+					};
+					textBox.MouseUp += (s, e) => selectionChanged(s, e);
+					textBox.KeyUp += (s, e) => selectionChanged(s, e);
 					control = textBox;
 					break;
 				case MgControlType.CTRL_TYPE_BUTTON:
-					Button button = new Button();
+					Button button = new Button { UseMnemonic = !Events.IsSpecialIgnoreButtonFormat() };
 					button.Click += (s, e) => Events.OnSelection("1", ctrl, 0, true);
 					control = button;
 					break;
 				case MgControlType.CTRL_TYPE_CHECKBOX:
-					control = new CheckBox();
+					// the user's click goes to the runtime as the box's value: 1 checked, 0 not, empty
+					// for the third state
+					CheckBox checkBox = new CheckBox();
+					checkBox.Click += (s, e) => Events.OnSelection(checkBox.CheckState == CheckState.Indeterminate ? "" : checkBox.Checked ? "1" : "0", ctrl, ((MgControlBase)ctrl).getDisplayLine(false), false);
+					control = checkBox;
 					break;
 				case MgControlType.CTRL_TYPE_COMBO_LIST:
 					// the user's choice goes to the runtime as the item's index
@@ -1233,10 +1394,29 @@ namespace com.torrimex.unipaas
 					control = list;
 					break;
 				case MgControlType.CTRL_TYPE_BROWSER:
-					control = new WebBrowser();
+					// the status text's changes and the page's calls of window.external go to the runtime
+					WebBrowser browser = new WebBrowser { ObjectForScripting = new BrowserExternal { Ctrl = ctrl } };
+					browser.StatusTextChanged += (s, e) => Events.OnBrowserStatusTxtChange(ctrl, browser.StatusText);
+					control = browser;
 					break;
 				case MgControlType.CTRL_TYPE_TABLE:
-					control = new TableView { BorderStyle = BorderStyle.FixedSingle };
+					// a column moved is the table's new tab order; a right click on a title asks for
+					// the column's filter
+					TableView tableView = new TableView { BorderStyle = BorderStyle.FixedSingle };
+					tableView.Columns.CollectionChanged += (s, e) =>
+					{
+						if (e.Action == com.torrimex.util.notifyCollection.NotifyCollectionChangedAction.Move)
+							Events.OnTableReorder(ctrl, tableView.Columns.Select(c => ControlOfColumn(ctrl, c)).Where(c => c != null).Select(c => (GuiMgControl)(c.getColumnChildControl() ?? c)).ToList());
+					};
+					tableView.Header.MouseUp += (s, e) =>
+					{
+						int xInColumn, idx = e.Button == MouseButtons.Right ? tableView.findColumnByX(e.X, out xInColumn) : -1;
+						MgControlBase column = idx >= 0 ? ControlOfColumn(ctrl, tableView.Columns[idx]) : null;
+						Rectangle title = idx >= 0 ? tableView.GetColumnRectangle(idx, true) : Rectangle.Empty;
+						if (column != null && Manager.EventsManager != null)
+							Manager.EventsManager.AddColumnFilterEvent(column, tableView.Columns[idx].Text, title.X, title.Y, title.Width, title.Height);
+					};
+					control = tableView;
 					break;
 				case MgControlType.CTRL_TYPE_TREE:
 					// the user's selecting, expanding and collapsing of a node go to the runtime; a
@@ -1245,16 +1425,30 @@ namespace com.torrimex.unipaas
 					tree.AfterSelect += (s, e) => Events.OnTreeNodeSelectChange(ctrl, ((MgControlBase)ctrl).getForm().DisplayLine, ((NodeBase)e.Node.Tag).NodeId);
 					tree.AfterExpand += (s, e) => { if (!((NodeBase)e.Node.Tag).Expanded) Events.OnExpand(ctrl, ((NodeBase)e.Node.Tag).NodeId); };
 					tree.AfterCollapse += (s, e) => { if (((NodeBase)e.Node.Tag).Expanded) Events.OnCollapse(ctrl, ((NodeBase)e.Node.Tag).NodeId); };
+					// a node's label edit begins and ends in the runtime, which reads its text after
+					tree.BeforeLabelEdit += (s, e) => Events.OnEditNode(ctrl, ((NodeBase)e.Node.Tag).NodeId);
+					tree.AfterLabelEdit += (s, e) => Events.OnEditNodeExit(ctrl, ((NodeBase)e.Node.Tag).NodeId);
 					control = tree;
 					break;
 				case MgControlType.CTRL_TYPE_COLUMN:
-					com.torrimex.controls.TableColumn tableColumn = new com.torrimex.controls.TableColumn { Text = ((MgControlBase)ctrl).Text, Width = ((MgControlBase)ctrl).Width };
+					com.torrimex.controls.TableColumn tableColumn = new com.torrimex.controls.TableColumn { Text = Events.Translate(((MgControlBase)ctrl).Text), Width = ((MgControlBase)ctrl).Width };
+					if (!Events.ControlFontOrientationSupportCheck())
+						tableColumn.FontOrientation = 0;
+					// a click on the title asks the runtime to sort by the column, the other way from
+					// its sort mark (ascending first)
+					tableColumn.ClickHandler += (s, e) =>
+					{
+						int mark;
+						TableView sorted = tableColumn.TableControl as TableView;
+						if (Manager.EventsManager != null)
+							Manager.EventsManager.AddColumnClickEvent((MgControlBase)ctrl, sorted != null && sorted.SortMarks.TryGetValue(tableColumn, out mark) && mark == 1 ? 2 : 1, tableColumn.Text);
+					};
 					if (table != null)
 						table.Columns.Add(tableColumn);
 					ctrl.MapObject = tableColumn;
 					return;
 				default:
-					control = new Label { AutoSize = false };
+					control = ((MgControlBase)ctrl).GetComputedBooleanProperty(PropInterface.PROP_TYPE_DATAVIEW_CONTROL, false) ? DataViewGrid((MgControlBase)ctrl) : new Label { AutoSize = false };
 					break;
 			}
 			control.Name = ctrl.Name;
@@ -1264,7 +1458,14 @@ namespace com.torrimex.unipaas
 				// every key goes to the runtime, which acts on those it maps, and the clipboard keys
 				// as cut, copy and paste; the control keeps its own editing, but with the navigation
 				// keys the runtime moves the focus itself, and with Alt it runs the mnemonic
-				if (e.KeyCode == Keys.ShiftKey || e.KeyCode == Keys.ControlKey || e.KeyCode == Keys.Menu)
+				// keys the UI blocks now are dropped; the arrows that a tree takes itself stay with it
+				if (Events.ShouldBlockUI())
+				{
+					e.Handled = e.SuppressKeyPress = true;
+					return;
+				}
+				if (e.KeyCode == Keys.ShiftKey || e.KeyCode == Keys.ControlKey || e.KeyCode == Keys.Menu || control is TreeView && !Events.OnTreeHandleKeyDown(e.KeyCode)
+					|| e.KeyCode == Keys.Enter && !Events.ShouldAddEnterAsKey())
 					return;
 				if (e.KeyData == (Keys.Control | Keys.X) || e.KeyData == (Keys.Shift | Keys.Delete))
 					Events.OnCut(ctrl);
@@ -1272,6 +1473,10 @@ namespace com.torrimex.unipaas
 					Events.OnCopy(ctrl);
 				else if (e.KeyData == (Keys.Control | Keys.V) || e.KeyData == (Keys.Shift | Keys.Insert))
 					Events.OnPaste(ctrl);
+				else if (e.KeyData == (Keys.Control | Keys.Z) || e.KeyData == (Keys.Alt | Keys.Back))
+					Events.OnUndo(ctrl);
+				else if (e.KeyCode == Keys.Clear)
+					Events.OnClear(ctrl);
 				else
 				{
 					Modifiers modifier = e.Shift ? Modifiers.SHIFT : (e.Control ? Modifiers.CTRL : (e.Alt ? Modifiers.ALT : Modifiers.NONE));
@@ -1280,12 +1485,22 @@ namespace com.torrimex.unipaas
 						e.Handled = e.SuppressKeyPress = handled;
 				}
 			};
-			// a click is kept for the last click's functions: where in the control and in the form
-			control.MouseDown += (s, e) => Events.OnSaveLastClickInfo(ctrl.GuiMgForm, ctrl.Name, e.X, e.Y, control.Left, control.Top);
+			// a click is kept for the last click's functions: where in the control and in the form;
+			// a left click parks on the control (a table's on the row and column clicked), but a
+			// tree's click the engine skips is told by the tree's selection
+			control.MouseDown += (s, e) =>
+			{
+				if (Events.ShouldBlockMouseEvents(ctrl))
+					return;
+				Events.OnSaveLastClickInfo(ctrl.GuiMgForm, ctrl.Name, e.X, e.Y, control.Left, control.Top);
+				Events.OnSaveLastClickedCtrl(ctrl, ctrl.Name);
+				if (e.Button == MouseButtons.Left && !(control is TreeView && Events.CanTreeClickBeSkippedOnMouseDown()))
+					ClickOn(ctrl, control as TableView, e.Location);
+			};
 			control.MouseUp += (s, e) =>
 			{
 				// the runtime's context menu instead of the control's own
-				if (e.Button == MouseButtons.Right && Events.OnBeforeContextMenu(ctrl, 0, false))
+				if (e.Button == MouseButtons.Right && !Events.ShouldBlockMouseEvents(ctrl) && Events.OnBeforeContextMenu(ctrl, 0, false))
 					Events.OnOpenContextMenu(ctrl, ctrl.GuiMgForm, e.X, e.Y, 0);
 			};
 			// the runtime's context menu, when the control or its form names one, instead of the
@@ -1298,10 +1513,24 @@ namespace com.torrimex.unipaas
 					e.IsInputKey = true;
 			};
 			control.GotFocus += (s, e) => Events.OnFocus(ctrl, 0, false);
-			// a drop keeps its data and point for the Drop functions of expressions
+			// the control parked on that is hidden or disabled is left for the next one
+			EventHandler parkableChanged = (s, e) =>
+			{
+				if ((!control.Visible || !control.Enabled) && ((MgControlBase)ctrl).getForm().getTask().getLastParkedCtrl() == ctrl)
+					Events.OnNonParkableLastParkedCtrl(ctrl);
+			};
+			control.VisibleChanged += parkableChanged;
+			control.EnabledChanged += parkableChanged;
+			// a drop keeps its data and point for the Drop functions of expressions, and the runtime
+			// hears of it as of the core's drop request
 			control.AllowDrop = true;
 			control.DragEnter += (s, e) => e.Effect = e.AllowedEffect & DragDropEffects.Copy;
-			control.DragDrop += (s, e) => Manager.SetDropData(e.Data, control.PointToClient(new Point(e.X, e.Y)));
+			control.DragDrop += (s, e) =>
+			{
+				Manager.SetDropData(e.Data, control.PointToClient(new Point(e.X, e.Y)));
+				if (Manager.EventsManager != null)
+					Manager.EventsManager.addInternalEvent((MgControlBase)ctrl, ((MgControlBase)ctrl).getDisplayLine(false), (int)EventType.EVENT_DROP);
+			};
 			ctrl.MapObject = control;
 			if (window != null)
 				window.Controls.Add(control);

@@ -296,8 +296,16 @@ namespace com.torrimex.unipaas.management.gui
 			return _parentControlIdx >= 0 ? (object)_parentMgForm.getCtrl(_parentControlIdx) : _parentMgForm;
 		}
 
-		public MgControlBase getColumnChildControl() { return null; }
-		public MgControlBase getColumnChildControl(bool includeHeader) { return null; }
+		public MgControlBase getColumnChildControl() { return getColumnChildControl(false); }
+
+		/// <summary>
+		/// The control that stands in this column (a header's child only with includeHeader).
+		/// </summary>
+		public MgControlBase getColumnChildControl(bool includeHeader)
+		{
+			IList<MgControlBase> children = Type == MgControlType.CTRL_TYPE_COLUMN ? _parentMgForm.CtrlTab.GetControls(c => c.getParent() == this && (includeHeader || !c.IsTableHeaderChild)) : null;
+			return children != null && children.Count > 0 ? children[0] : null;
+		}
 		public virtual MgFormBase GetSubformMgForm() { return null; }
 		#endregion
 

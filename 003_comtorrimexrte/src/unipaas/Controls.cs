@@ -21,6 +21,11 @@ namespace com.torrimex.unipaas.management.gui
 		public DataTable DataTable { get; private set; }
 		public int CurrRow { get; set; }
 
+		/// <summary>
+		/// The core's position (its ISN) of each row, as it was current when the row was added.
+		/// </summary>
+		internal readonly Dictionary<DataRow, int> PosIsns = new Dictionary<DataRow, int>();
+
 		public DVDataTable()
 		{
 			DataTable = new DataTable();
@@ -56,9 +61,13 @@ namespace com.torrimex.unipaas.management.gui
 			DVDataTableCollection.Add(DVDataTableObj.DataTable, this);
 		}
 
+		/// <summary>
+		/// While the table is loaded, the control's grid shows none of it.
+		/// </summary>
 		public void InitiateLoadingDataTable()
 		{
 			_loading = true;
+			ShowTable(false);
 			DVDataTableObj.DataTable.BeginLoadData();
 		}
 
@@ -66,15 +75,28 @@ namespace com.torrimex.unipaas.management.gui
 		{
 			DVDataTableObj.DataTable.EndLoadData();
 			_loading = false;
+			ShowTable(true);
+		}
+
+		private void ShowTable(bool show)
+		{
+			GuiThread.Invoke(() =>
+			{
+				System.Windows.Forms.DataGridView grid = DVControl.MapObject as System.Windows.Forms.DataGridView;
+				// (Mono's grid lays itself out without end while it has no size)
+				if (grid != null && !grid.Size.IsEmpty)
+					grid.DataSource = show ? DVDataTableObj.DataTable : null;
+			}, true);
 		}
 
 		/// <summary>
-		/// Adds a row; returns its index.
+		/// Adds a row, at the core's current position; returns its index.
 		/// </summary>
 		public int InsertRow()
 		{
 			DataTable table = DVDataTableObj.DataTable;
 			table.Rows.Add(table.NewRow());
+			DVDataTableObj.PosIsns[table.Rows[table.Rows.Count - 1]] = ((MgControlBase)DVControl).getForm().getTask().GetDVControlPosition();
 			DVDataTableObj.CurrRow = table.Rows.Count - 1;
 			return DVDataTableObj.CurrRow;
 		}

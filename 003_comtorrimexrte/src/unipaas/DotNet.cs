@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq.Expressions;
 using System.Reflection;
 using com.torrimex.unipaas.util;
 using com.torrimex.util;
@@ -58,6 +59,7 @@ namespace com.torrimex.unipaas.dotnet
 		{
 			internal Type Type;
 			internal object Value;
+			internal string[] EventsNames;
 		}
 
 		private readonly Dictionary<int, Entry> _entries = new Dictionary<int, Entry>();
@@ -65,22 +67,54 @@ namespace com.torrimex.unipaas.dotnet
 
 		public int CreateEntry(Type type)
 		{
+			return CreateEntry(type, null);
+		}
+
+		/// <summary>
+		/// An entry whose objects raise the named events (comma separated) to the runtime.
+		/// </summary>
+		public int CreateEntry(Type type, string eventsNames)
+		{
 			lock (_entries)
 			{
 				int key = ++_lastKey;
-				_entries[key] = new Entry { Type = type };
+				_entries[key] = new Entry { Type = type, EventsNames = string.IsNullOrEmpty(eventsNames) ? null : eventsNames.Split(',') };
 				return key;
 			}
 		}
 
+		/// <summary>
+		/// Keeps the object of the key; a new object's events the entry names are handled by
+		/// raising them to the runtime.
+		/// </summary>
 		public void Update(int key, object value)
 		{
 			lock (_entries)
 			{
 				Entry entry;
-				if (_entries.TryGetValue(key, out entry))
-					entry.Value = value;
+				if (!_entries.TryGetValue(key, out entry))
+					return;
+				if (entry.EventsNames != null && value != null && value != entry.Value)
+					foreach (string name in entry.EventsNames)
+					{
+						EventInfo dnEvent = value.GetType().GetEvent(name.Trim());
+						if (dnEvent != null)
+							dnEvent.AddEventHandler(value, RaiserOf(dnEvent, value));
+					}
+				entry.Value = value;
 			}
+		}
+
+		/// <summary>
+		/// A handler of the event that raises it, with its sender and arguments, to the runtime.
+		/// </summary>
+		private static Delegate RaiserOf(EventInfo dnEvent, object sender)
+		{
+			ParameterExpression[] parameters = Array.ConvertAll(dnEvent.EventHandlerType.GetMethod("Invoke").GetParameters(), p => Expression.Parameter(p.ParameterType, p.Name));
+			Expression raise = Expression.Call(typeof(Events).GetMethod("OnDotNet", BindingFlags.NonPublic | BindingFlags.Static), Expression.Constant(sender),
+				Expression.Constant(null, typeof(com.torrimex.unipaas.gui.GuiMgControl)), Expression.Constant(dnEvent.Name),
+				Expression.NewArrayInit(typeof(object), Array.ConvertAll(parameters, p => (Expression)Expression.Convert(p, typeof(object)))));
+			return Expression.Lambda(dnEvent.EventHandlerType, raise, parameters).Compile();
 		}
 
 		public object GetDNObj(int key)
@@ -139,7 +173,7 @@ namespace com.torrimex.unipaas.dotnet
 		public int CreateDNObjectsCollectionEntry(int assemblyHashCode, string typeName, string dnEventsNames)
 		{
 			Type type = string.IsNullOrEmpty(typeName) ? null : ReflectionServices.GetType(assemblyHashCode, typeName);
-			return DNObjectsCollection.CreateEntry(type);
+			return DNObjectsCollection.CreateEntry(type, dnEventsNames);
 		}
 
 		public int DuplicateDNObjectsCollectionEntry(int key)

@@ -37,7 +37,8 @@ namespace com.torrimex.unipaas
 		EVENT_MM_PAGE_DOWN = 73,
 		EV_CONTEXT_MENU = 80,
 		EV_RESIZE = 81,
-		EV_RUN_CONTROL_VIA_SCRIPT = 82
+		EV_RUN_CONTROL_VIA_SCRIPT = 82,
+		EVENT_DROP = 410
 	}
 
 	/// <summary>

@@ -240,8 +240,10 @@ namespace com.torrimex.unipaas
 		/// </summary>
 		internal static void OnMenuSelection(MenuEntry entry, MgFormBase form)
 		{
-			long contextID = form.getTask().ContextID;
-			if (entry is MenuEntryProgram && MenuProgramSelectionEvent != null)
+			long contextID = GetContextID(form);
+			if (entry is MenuEntryWindowMenu && MenuWindowSelectionEvent != null)
+				MenuWindowSelectionEvent((MenuEntryWindowMenu)entry);
+			else if (entry is MenuEntryProgram && MenuProgramSelectionEvent != null)
 				MenuProgramSelectionEvent(contextID, (MenuEntryProgram)entry, form, form.IsMDIFrame);
 			else if (entry is MenuEntryEvent && MenuEventSelectionEvent != null)
 				MenuEventSelectionEvent(contextID, (MenuEntryEvent)entry, form, entry.getParentMgMenu().CtlIdx);
@@ -344,5 +346,185 @@ namespace com.torrimex.unipaas
 		{
 			return GetEventTimeEvent != null ? GetEventTimeEvent() : 0;
 		}
+
+		internal static void OnUndo(GuiMgControl ctrl)
+		{
+			if (UndoEvent != null)
+				UndoEvent(ctrl);
+		}
+
+		internal static void OnClear(GuiMgControl ctrl)
+		{
+			if (ClearEvent != null)
+				ClearEvent(ctrl);
+		}
+
+		internal static void OnWide(GuiMgControl ctrl)
+		{
+			if (WideEvent != null)
+				WideEvent(ctrl);
+		}
+
+		internal static void OnHandleKeyUpMessage(GuiMgForm form, int keyCode)
+		{
+			if (HandleKeyUpMessageEvent != null)
+				HandleKeyUpMessageEvent(form, keyCode);
+		}
+
+		internal static void OnEditNode(GuiMgControl ctrl, int line)
+		{
+			if (EditNodeEvent != null)
+				EditNodeEvent(ctrl, line);
+		}
+
+		internal static void OnEditNodeExit(GuiMgControl ctrl, int line)
+		{
+			if (EditNodeExitEvent != null)
+				EditNodeExitEvent(ctrl, line);
+		}
+
+		internal static bool OnTreeHandleKeyDown(Keys keyCode)
+		{
+			return TreeHandleKeyDownEvent == null || TreeHandleKeyDownEvent(keyCode);
+		}
+
+		internal static void OnEnableCutCopy(GuiMgControl ctrl, bool enable)
+		{
+			if (EnableCutCopyEvent != null)
+				EnableCutCopyEvent(ctrl, enable);
+		}
+
+		internal static void OnNonParkableLastParkedCtrl(GuiMgControl ctrl)
+		{
+			if (NonParkableLastParkedCtrlEvent != null)
+				NonParkableLastParkedCtrlEvent(ctrl);
+		}
+
+		internal static void OnShowForm(GuiMgForm form)
+		{
+			if (ShowFormEvent != null)
+				ShowFormEvent(form);
+		}
+
+		internal static void OnSetModal(MgFormBase form, bool on)
+		{
+			if (SetModalEvent != null)
+				SetModalEvent(form, on);
+		}
+
+		internal static void OnZoom(GuiMgForm form, int zoomPercent)
+		{
+			if (OnZoomEvent != null)
+				OnZoomEvent(form, zoomPercent);
+		}
+
+		internal static void OnTableReorder(GuiMgControl ctrl, List<GuiMgControl> tabOrderList)
+		{
+			if (TableReorderEvent != null)
+				TableReorderEvent(ctrl, tabOrderList);
+		}
+
+		internal static void OnInitWindowListMenuItems(GuiMgForm form, object menuObject, MenuStyle menuStyle)
+		{
+			if (InitWindowListMenuItemsEvent != null)
+				InitWindowListMenuItemsEvent(form, menuObject, menuStyle);
+		}
+
+		internal static void OnHelpInVokedOnMenu(GuiMenuEntry entry, GuiMgForm form)
+		{
+			if (HelpInVokedOnMenuEvent != null)
+				HelpInVokedOnMenuEvent(entry, form);
+		}
+
+		internal static void OnHelpClose(GuiMgForm form)
+		{
+			if (HelpCloseEvent != null)
+				HelpCloseEvent(form);
+		}
+
+		internal static void OnDVControlRowChanged(object dataTable, int rowIdx, int posIsn)
+		{
+			if (DVControlRowChangedEvent != null)
+				DVControlRowChangedEvent(dataTable, rowIdx, posIsn);
+		}
+
+		internal static void OnDVControlColumnValueChanged(object dataTable, int columnId, int dnKey)
+		{
+			if (DVControlColumnValueChangedEvent != null)
+				DVControlColumnValueChangedEvent(dataTable, columnId, dnKey);
+		}
+
+		internal static void OnDotNet(object sender, GuiMgControl ctrl, string eventName, object[] parameters)
+		{
+			if (DotNetEvent != null)
+				DotNetEvent(sender, ctrl, eventName, parameters);
+		}
+
+		internal static void OnDNControlValueChanged(GuiMgControl ctrl, int line)
+		{
+			if (DNControlValueChangedEvent != null)
+				DNControlValueChangedEvent(ctrl, line);
+		}
+
+		internal static void OnBrowserStatusTxtChange(GuiMgControl ctrl, string text)
+		{
+			if (BrowserStatusTxtChangeEvent != null)
+				BrowserStatusTxtChangeEvent(ctrl, text);
+		}
+
+		internal static void OnBrowserExternal(GuiMgControl ctrl, string text)
+		{
+			if (BrowserExternalEvent != null)
+				BrowserExternalEvent(ctrl, text);
+		}
+
+		internal static void OnSaveLastClickedCtrl(GuiMgControl ctrl, string ctrlName)
+		{
+			if (SaveLastClickedCtrlEvent != null)
+				SaveLastClickedCtrlEvent(ctrl, ctrlName);
+		}
+
+		#region the framework's questions to the engine
+		internal static bool ShouldBlockUI() { return ShouldBlockUIEvent != null && ShouldBlockUIEvent(); }
+		internal static bool ShouldBlockMouseEvents(GuiMgControl ctrl) { return ShouldBlockMouseEventsEvent != null && ShouldBlockMouseEventsEvent(ctrl); }
+		internal static bool CanTreeClickBeSkippedOnMouseDown() { return CanTreeClickBeSkippedOnMouseDownEvent != null && CanTreeClickBeSkippedOnMouseDownEvent(); }
+		internal static bool ShouldAddEnterAsKey() { return ShouldAddEnterAsKeyEvent == null || ShouldAddEnterAsKeyEvent(); }
+		internal static bool IsSpecialIgnoreButtonFormat() { return OnIsSpecialIgnoreButtonFormatEvent != null && OnIsSpecialIgnoreButtonFormatEvent(); }
+		internal static bool IsLogonRTL() { return OnIsLogonRTLEvent != null && OnIsLogonRTLEvent(); }
+		internal static bool IsSpecialEngLogon() { return OnIsSpecialEngLogonEvent != null && OnIsSpecialEngLogonEvent(); }
+		internal static string TranslateLogicalName(string s) { return TranslateLogicalNameEvent != null ? TranslateLogicalNameEvent(s) : s; }
+		internal static string GetMessageString(string messageID) { return GetMessageStringEvent != null ? GetMessageStringEvent(messageID) : messageID; }
+		internal static object GetResourceObject(string resourceName) { return GetResourceObjectEvent != null ? GetResourceObjectEvent(resourceName) : null; }
+		internal static bool ShouldLog(Logger.LogLevels logLevel) { return ShouldLogEvent != null && ShouldLogEvent(logLevel); }
+		internal static bool IsFormLockAllowed() { return IsFormLockAllowedEvent == null || IsFormLockAllowedEvent(); }
+		internal static bool AllowFormsLockGet() { return AllowFormsLockGetEvent == null || AllowFormsLockGetEvent(); }
+		internal static long GetContextID(GuiMgForm form) { return GetContextIDEvent != null ? GetContextIDEvent(form) : ((MgFormBase)form).getTask().ContextID; }
+		internal static bool IsBatchRunningInContext(long contextID) { return IsBatchRunningInContextEvent != null && IsBatchRunningInContextEvent(contextID); }
+		internal static bool ControlFontOrientationSupportCheck() { return ControlFontOrientationSupportCheckEvent != null && ControlFontOrientationSupportCheckEvent(); }
+
+		internal static void AllowFormsLockSet(bool val)
+		{
+			if (AllowFormsLockSetEvent != null)
+				AllowFormsLockSetEvent(val);
+		}
+
+		/// <summary>
+		/// The framework's own log lines: an error, a warning, a developer's or a GUI line, each
+		/// written when the engine logs its level.
+		/// </summary>
+		internal static void WriteToLog(Logger.LogLevels logLevel, string msg)
+		{
+			if (!ShouldLog(logLevel))
+				return;
+			if (logLevel <= Logger.LogLevels.Error && WriteErrorToLogEvent != null)
+				WriteErrorToLogEvent(msg);
+			else if (logLevel == Logger.LogLevels.Warning && WriteWarningToLogEvent != null)
+				WriteWarningToLogEvent(msg);
+			else if (logLevel == Logger.LogLevels.Info && WriteGuiToLogEvent != null)
+				WriteGuiToLogEvent(msg);
+			else if (logLevel == Logger.LogLevels.Debug && WriteDevToLogEvent != null)
+				WriteDevToLogEvent(msg);
+		}
+		#endregion
 	}
 }

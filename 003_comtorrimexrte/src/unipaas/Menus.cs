@@ -533,7 +533,8 @@ namespace com.torrimex.unipaas.gui.low
 		}
 
 		/// <summary>
-		/// One window menu entry a listed form.
+		/// One window menu entry a listed form, added (after a separator) to the WinForms menu
+		/// given, where a click on one selects its window.
 		/// </summary>
 		public List<MenuEntryWindowMenu> CreateWindowMenuEntries(GuiMgForm form, object menuObject, MenuStyle menuStyle)
 		{
@@ -541,6 +542,13 @@ namespace com.torrimex.unipaas.gui.low
 			lock (_forms)
 				foreach (MgFormBase listed in _forms)
 					entries.Add(new MenuEntryWindowMenu { MgForm = listed, TextMLS = listed.Title ?? listed.Name });
+			System.Windows.Forms.Menu menu = menuObject as System.Windows.Forms.Menu;
+			if (menu != null && entries.Count > 0)
+			{
+				menu.MenuItems.Add("-");
+				foreach (MenuEntryWindowMenu entry in entries)
+					menu.MenuItems.Add(entry.TextMLS, (s, e) => Events.OnMenuSelection(entry, (MgFormBase)form));
+			}
 			return entries;
 		}
 	}
