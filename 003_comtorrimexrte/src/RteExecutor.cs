@@ -677,7 +677,14 @@ namespace com.torrimex.rte
 
 		internal void SetActiveHighlightRowState(int taskID, bool value)
 		{
-			RTEmanager.TasksManager.GetTaskByID(taskID).SetActiveHighlightRowState(value);
+			Task task = RTEmanager.TasksManager.GetTaskByID(taskID);
+			task.SetActiveHighlightRowState(value);
+			// the table draws its current row again
+			if (task.getForm() != null && task.getForm().HasTable())
+			{
+				Commands.addAsync(CommandType.TABLE_REFRESH, task.getForm().getTableCtrl(), 0);
+				Commands.beginInvoke();
+			}
 		}
 
 		internal void DataViewWasRetrieved(int taskID)

@@ -85,7 +85,6 @@ namespace com.torrimex.rte.core
 		internal void HandleUserEventMenuSelection(long p0, int p1, int p2, int p3, int[] p4, string p5) {  }
 		internal int InvokeUDP(double p0) { return 0; }
 		internal bool IsBatchRunningInContext(long p0) { return false; }
-		internal bool IsEnabled(long p0, int p1) { return true; }
 		internal bool IsTaskInExitingEditMode(long p0, int p1) { return false; }
 		internal void PrintPreviewClose(IntPtr p0) {  }
 		internal void PrintPreviewSetCursor(IntPtr p0) {  }

@@ -188,6 +188,7 @@ namespace com.torrimex.rte.core
 			RteExecutorEndpoint.OpenTask(ContextID, SerializeTask(ContextID, _taskId), 0, 0);
 			RteExecutorEndpoint.TaskPrefixWasExecuted(_taskId);
 			RteExecutorEndpoint.OpenForm(_taskId, 0, 0);
+			PushChoices();
 			if (_menus.Length > 0)
 				RteExecutorEndpoint.ReloadMenus(ContextID, 0, _menus);
 			RefreshControls();
@@ -352,9 +353,37 @@ namespace com.torrimex.rte.core
 			if (_controls[idx].Element.Attribute("parent") != null && row >= 0 && row < _rows.Count)
 				RteExecutorEndpoint.SelectRow(_taskId, _currentRow = row);
 			if (val >= 0 && _controls[idx].FieldIdx >= 0)
-				Store(_controls[idx].FieldIdx, val.ToString(), false);
+				Store(_controls[idx].FieldIdx, ChoiceValue(idx, val), false);
 			if (_controls[idx].Modifiable && idx != _current && Commit(_current))
 				Park(idx);
+		}
+
+		/// <summary>
+		/// The values a choice control lists in the task file ("values", shown, and "links", its
+		/// field's values, else the values shown; comma separated), pushed as its data control,
+		/// numbered as the control.
+		/// </summary>
+		private void PushChoices()
+		{
+			for (int i = 0; i < _controls.Count; i++)
+			{
+				string values = (string)_controls[i].Element.Attribute("values");
+				string links = (string)_controls[i].Element.Attribute("links") ?? values;
+				if (values == null)
+					continue;
+				RteExecutorEndpoint.PushDcValues(_taskId, i + 1, 'A', 0, values, links, new string('0', links.Split(',').Length));
+				RteExecutorEndpoint.SetDCValIdOnControl(_taskId, i + 1, i + 1, false);
+			}
+		}
+
+		/// <summary>
+		/// The value chosen in a control: a choice control's link value at the index chosen, else
+		/// the value itself (a check box's).
+		/// </summary>
+		private string ChoiceValue(int idx, int val)
+		{
+			string[] links = ((string)_controls[idx].Element.Attribute("links") ?? (string)_controls[idx].Element.Attribute("values"))?.Split(',');
+			return links != null && val < links.Length ? links[val] : val.ToString();
 		}
 
 		/// <summary>
@@ -408,6 +437,15 @@ namespace com.torrimex.rte.core
 		/// <summary>
 		/// The window list's key (Ctrl+Tab) is done when Ctrl is released.
 		/// </summary>
+		/// <summary>
+		/// The actions the stand-in runs of those a menu entry may name: next and previous field,
+		/// close.
+		/// </summary>
+		internal bool IsEnabled(long contextID, int actionCode)
+		{
+			return actionCode == ActionNextField || actionCode == ActionPrevField || actionCode == ActionClose;
+		}
+
 		internal bool IsKeyAssociatedWithAction(int actionCode, int keyCode)
 		{
 			return (actionCode == ActionNextWindow || actionCode == ActionPrevWindow) && keyCode == KeyControl;
@@ -448,6 +486,7 @@ namespace com.torrimex.rte.core
 				RteExecutorEndpoint.DisplayRow(_taskId, i, false, "");
 			}
 			RteExecutorEndpoint.SelectRow(_taskId, _currentRow = 0);
+			RteExecutorEndpoint.SetActiveRowState(_taskId, true);
 		}
 
 		/// <summary>

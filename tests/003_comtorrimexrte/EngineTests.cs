@@ -340,7 +340,8 @@ namespace Enterprise.Tests.Rte
             Assert.True((bool)frame.Invoke(new Func<bool>(() => frame.IsMdiContainer && child.MdiParent == frame)));
             Assert.Equal(1, Commands.GetMDIChildCount());
             EngineFixture.WaitUntil(() => (bool)frame.Invoke(new Func<bool>(() => dialog.Modal && dialog.Visible)));
-            Assert.Equal(listed + 3, RteExecutorEndpoint.GetWindowListCount());
+            // the MDI frame and the modal form are not in the window list
+            Assert.Equal(listed + 1, RteExecutorEndpoint.GetWindowListCount());
 
             foreach (int taskID in new[] { 62, 61, 60 })
             {

@@ -376,13 +376,16 @@ namespace com.torrimex.rte.tasks
 			// exists, mgForm is null and the next line throws.
 			MgForm mgForm = task != null ? (MgForm)task.getForm() : GetOrphanForm(taskID);
 			mgForm.SaveUserState();
+			// the form the frame keeps to activate when the current one closes
+			MgFormBase frame = Manager.GetCurrentRuntimeContext()?.FrameForm;
+			MgFormBase keptForm = frame != null && frame.FormToBoActivatedOnClosingCurrentForm != mgForm ? frame.FormToBoActivatedOnClosingCurrentForm : null;
 			// Check if the form is already closed, this may be due to race conditions or if it's possible that it was already closed cause an off thread task abort
 			if (task == null)
 			{
 				Task formToBoActivated = null;
 				MgFormBase parentForm = mgForm.ParentForm;
-				if (mgForm.FormToBoActivatedOnClosingCurrentForm != null)// if there is specific form to activate then check its parent task
-					parentForm = mgForm.FormToBoActivatedOnClosingCurrentForm;
+				if (keptForm != null)// if there is specific form to activate then check its parent task
+					parentForm = keptForm;
 
 				if (parentForm != null && parentForm.getTask() != null)
 				{
@@ -403,6 +406,8 @@ namespace com.torrimex.rte.tasks
 			// References to controls are removed only after the abort, because the abort still
 			// uses them.
 			Manager.Abort(mgForm, null);
+			if (keptForm != null && keptForm.Opened && !mgForm.DoNotActivateParentOnClose)
+				Commands.ActivateForm(keptForm);
 			// this is a hack: while the abort of ChildForm happens, they access this muliple time for treeing procedures
 			// setting null influence the it behavior for runtime
 			mgForm.removeRefsToCtrls();

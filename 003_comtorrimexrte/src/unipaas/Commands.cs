@@ -122,7 +122,7 @@ namespace com.torrimex.unipaas
 				TableView.Cell cell = ctrl.MapObject as TableView.Cell;
 				if (cell != null)
 					return cell.Table.GetText(((MgControlBase)ctrl).getDisplayLine(false), cell.Column);
-				return c is ListControl ? ((ListControl)c).SelectedIndex.ToString() : c is TreeView ? ((TreeView)c).SelectedNode?.Text : c?.Text;
+				return c is ListControl || c is TabControl || ((MgControlBase)ctrl).isRadio() ? GuiCommandExecutor.ChoiceIndex(c).ToString() : c is TreeView ? ((TreeView)c).SelectedNode?.Text : c?.Text;
 			});
 		}
 
@@ -201,8 +201,11 @@ namespace com.torrimex.unipaas
 
 		/// <summary>
 		/// Opens the form in WinForms' designer: a design surface with a copy of each of its
-		/// controls, which the user moves and sizes. When the designer closes, the controls take
-		/// the places they were given, which the form keeps in its designer information.
+		/// controls (of the nearest type with a public constructor; an unnamed or twice named
+		/// control's copy named by the designer), which the user moves and sizes. When the
+		/// designer closes, the controls take the places they were given, which the form keeps in
+		/// its designer information and its controls' places, and the core hears of the tab order
+		/// and the hidden controls. A failure is logged as the GUI commands' are.
 		/// </summary>
 		public static void OpenFormDesigner(GuiMgForm form, bool adminMode)
 		{
@@ -212,46 +215,103 @@ namespace com.torrimex.unipaas
 				Form window = form.MapObject as Form;
 				if (window == null)
 					return;
-				DesignSurface surface = new DesignSurface(typeof(Form));
-				IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
-				Form root = (Form)host.RootComponent;
-				root.ClientSize = window.ClientSize;
-				Dictionary<Control, Control> copies = new Dictionary<Control, Control>();
-				foreach (Control control in window.Controls.Cast<Control>().Where(c => c.Tag is MgControlBase))
+				try
 				{
-					copies[control] = (Control)host.CreateComponent(control.GetType(), control.Name);
-					copies[control].Name = control.Name;
-					copies[control].Bounds = control.Bounds;
-					copies[control].Text = control.Text;
-					root.Controls.Add(copies[control]);
+					OpenFormDesigner(window, (MgFormBase)form);
 				}
-				Form designer = new Form { Text = window.Text, Size = window.Size };
-				Control view = (Control)surface.View;
-				view.Dock = DockStyle.Fill;
-				designer.Controls.Add(view);
-				designer.FormClosed += (s, e) =>
+				catch (Exception ex)
 				{
-					foreach (KeyValuePair<Control, Control> copy in copies)
-					{
-						copy.Key.Bounds = copy.Value.Bounds;
-						((MgFormBase)form).DesignerInfoDictionary[(MgControlBase)copy.Key.Tag] = new Dictionary<string, object>
-							{ { "Left", copy.Value.Left }, { "Top", copy.Value.Top }, { "Width", copy.Value.Width }, { "Height", copy.Value.Height } };
-					}
-					surface.Dispose();
-				};
-				designer.Show(window);
+					Events.WriteExceptionToLog(ex);
+				}
 			}, false);
 		}
 
+		private static void OpenFormDesigner(Form window, MgFormBase form)
+		{
+			DesignSurface surface = new DesignSurface(typeof(Form));
+			IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+			Form root = (Form)host.RootComponent;
+			root.ClientSize = window.ClientSize;
+			Dictionary<Control, Control> copies = new Dictionary<Control, Control>();
+			foreach (Control control in window.Controls.Cast<Control>().Where(c => c.Tag is MgControlBase))
+			{
+				Type type = control.GetType();
+				while (type.GetConstructor(Type.EmptyTypes) == null)
+					type = type.BaseType;
+				bool named = !string.IsNullOrEmpty(control.Name) && host.Container.Components[control.Name] == null;
+				copies[control] = (Control)(named ? host.CreateComponent(type, control.Name) : host.CreateComponent(type));
+				if (named)
+					copies[control].Name = control.Name;
+				copies[control].Bounds = control.Bounds;
+				copies[control].Text = control.Text;
+				copies[control].TabIndex = control.TabIndex;
+				root.Controls.Add(copies[control]);
+			}
+			Form designer = new Form { Text = window.Text, Size = window.Size };
+			Control view = (Control)surface.View;
+			view.Dock = DockStyle.Fill;
+			designer.Controls.Add(view);
+			designer.FormClosed += (s, e) =>
+			{
+				foreach (KeyValuePair<Control, Control> copy in copies)
+				{
+					MgControlBase ctrl = (MgControlBase)copy.Key.Tag;
+					copy.Key.Bounds = copy.Value.Bounds;
+					ctrl.X = copy.Value.Left;
+					ctrl.Y = copy.Value.Top;
+					ctrl.Width = copy.Value.Width;
+					ctrl.Height = copy.Value.Height;
+					ctrl.setProp((int)PropInterface.PROP_TYPE_TAB_ORDER, copy.Value.TabIndex.ToString());
+					form.DesignerInfoDictionary[ctrl] = new Dictionary<string, object>
+						{ { "Left", copy.Value.Left }, { "Top", copy.Value.Top }, { "Width", copy.Value.Width }, { "Height", copy.Value.Height } };
+					// the designer keeps its copies shown, but has their own visibility
+					if (!(bool)System.ComponentModel.TypeDescriptor.GetProperties(copy.Value)["Visible"].GetValue(copy.Value))
+						form.DesignerInfoDictionary[ctrl]["Visible"] = false;
+				}
+				form.UpdateFromRuntimeDesigner();
+				surface.Dispose();
+			};
+			designer.Show(window);
+		}
+
+		/// <summary>
+		/// Whether rows of the table are marked.
+		/// </summary>
 		public static bool IsTableInMultimark(GuiMgControl table)
 		{
-			return false;
+			invoke();
+			return GuiThread.Invoke(() => { TableView view = table.MapObject as TableView; return view != null && view.MarkedRows.Count > 0; });
 		}
 
 		public static int GetHiddenRowsCountInTable(GuiMgControl table)
 		{
 			invoke();
 			return GuiThread.Invoke(() => { TableView view = table.MapObject as TableView; return view != null ? view.HiddenRows.Count : 0; });
+		}
+
+		/// <summary>
+		/// The wide of a text box: a larger editor of its text, shown once the commands being run
+		/// are done; OK puts the text back in the text box.
+		/// </summary>
+		public static bool ShowWide(GuiMgControl ctrl)
+		{
+			invoke();
+			TextBox textBox = ctrl.MapObject as TextBox;
+			if (textBox == null)
+				return false;
+			GuiThread.Post(() =>
+			{
+				using (Form wide = new Form { Text = textBox.Name, Size = new Size(400, 300), StartPosition = FormStartPosition.CenterParent })
+				{
+					TextBox editor = new TextBox { Multiline = true, Dock = DockStyle.Fill, Text = textBox.Text, ScrollBars = ScrollBars.Both };
+					Button ok = new Button { Text = "OK", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
+					wide.Controls.Add(editor);
+					wide.Controls.Add(ok);
+					if (wide.ShowDialog(textBox.FindForm()) == DialogResult.OK)
+						textBox.Text = editor.Text;
+				}
+			});
+			return true;
 		}
 
 		public static bool IsComboBoxInDroppedDownState(GuiMgControl ctrl, int line)
@@ -278,8 +338,8 @@ namespace com.torrimex.unipaas
 						indexes.Add(idx.ToString());
 					return string.Join(",", indexes.ToArray());
 				}
-				ComboBox combo = ctrl.MapObject as ComboBox;
-				return combo != null ? combo.SelectedIndex.ToString() : string.Empty;
+				Control choice = ctrl.MapObject as Control;
+				return choice is ComboBox || choice is TabControl || ((MgControlBase)ctrl).isRadio() ? GuiCommandExecutor.ChoiceIndex(choice).ToString() : string.Empty;
 			});
 		}
 
@@ -743,6 +803,19 @@ namespace com.torrimex.unipaas
 		}
 
 		/// <summary>
+		/// The current row is highlighted while the core has its task's highlight on and the task's
+		/// data view is not empty.
+		/// </summary>
+		internal bool HighlightsCurrentRow
+		{
+			get
+			{
+				TaskBase task = Tag is MgControlBase ? ((MgControlBase)Tag).getForm().getTask() : null;
+				return task != null && task.ActiveHighlightRowState && !task.DataView.isEmptyDataview();
+			}
+		}
+
+		/// <summary>
 		/// A change of the rows that fit goes to the runtime, and is the scroll bar's page.
 		/// </summary>
 		protected override void OnLayout(LayoutEventArgs levent)
@@ -763,10 +836,11 @@ namespace com.torrimex.unipaas
 				return;
 			base.OnPaint(e);
 			List<List<string>> shown = Shown;
+			bool highlight = HighlightsCurrentRow;
 			for (int line = 0; TopRow + line < shown.Count && line < RowsInPage; line++)
 			{
 				List<string> row = shown[TopRow + line];
-				bool current = CurrentRow >= 0 && CurrentRow < Rows.Count && Rows[CurrentRow] == row, marked = MarkedRows.Contains(row);
+				bool current = highlight && CurrentRow >= 0 && CurrentRow < Rows.Count && Rows[CurrentRow] == row, marked = MarkedRows.Contains(row);
 				Rectangle cells = new Rectangle(InnerRectangle.Left, InnerRectangle.Top + TitleHeight + line * RowHeight, InnerRectangle.Width, RowHeight - 1);
 				if (current || marked)
 					e.Graphics.FillRectangle(current ? SystemBrushes.Highlight : SystemBrushes.ControlDark, cells);
@@ -854,8 +928,8 @@ namespace com.torrimex.unipaas
 						if (node != null)
 							node.Text = (string)args[2];
 					}
-					else if (control is ListControl)
-						ShowChoices((ListControl)control, (MgControlBase)obj, (string)args[2]);
+					else if (control is ListControl || control is TabControl || ((MgControlBase)obj).isRadio())
+						ShowChoices(control, (MgControlBase)obj, (string)args[2]);
 					else if (control is CheckBox && ((MgControlBase)obj).getField() != null)
 						((CheckBox)control).Checked = (string)args[2] == "1";
 					else if (control != null)
@@ -884,6 +958,21 @@ namespace com.torrimex.unipaas
 						for (int i = 0; i < (int)args[3] && (int)args[2] < table.Rows.Count; i++)
 							table.RemoveRow((int)args[2]);
 						table.ScrollTo(table.TopRow);
+					}
+					break;
+
+				case CommandType.REMOVE_ALL_TABLE_ROWS:
+					if (control is TableView)
+						((TableView)control).SetRowCount(0);
+					break;
+
+				case CommandType.REMOVE_ALL_TABLE_VISIBLE_ROWS:
+					// the rows left (those of the page, made again) are all shown and unmarked
+					if (control is TableView)
+					{
+						((TableView)control).HiddenRows.Clear();
+						((TableView)control).MarkedRows.Clear();
+						((TableView)control).ScrollTo(0);
 					}
 					break;
 
@@ -1116,6 +1205,41 @@ namespace com.torrimex.unipaas
 					}
 					break;
 
+				case CommandType.SET_BORDER_STYLE:
+					com.torrimex.util.BorderType border = (com.torrimex.util.BorderType)args[2];
+					if (control is Form)
+						((Form)control).FormBorderStyle = border == com.torrimex.util.BorderType.FIXED_DOUBLE ? FormBorderStyle.FixedDialog : border == com.torrimex.util.BorderType.THIN ? FormBorderStyle.FixedSingle
+							: border == com.torrimex.util.BorderType.BT_NO_BORDER || border == com.torrimex.util.BorderType.NoBorder ? FormBorderStyle.None : FormBorderStyle.Sizable;
+					break;
+
+				case CommandType.WIN_SET_ASPECT_WITH_ALIGNMENT:
+					if (control is Form)
+					{
+						((Form)control).StartPosition = (WindowPosition)args[2] == WindowPosition.CENTERED ? FormStartPosition.CenterParent : FormStartPosition.Manual;
+						((Form)control).WindowState = (WindowPosition)args[2] == WindowPosition.MAXIMIZED ? FormWindowState.Maximized : FormWindowState.Normal;
+					}
+					break;
+
+				case CommandType.SET_RES_ICON:
+					// "@name" is a resource's, else an icon file's
+					string icon = (string)args[2];
+					if (control is Form && icon != null)
+						((Form)control).Icon = icon.StartsWith("@") ? Events.GetResourceObject(icon.Substring(1)) as Icon ?? ((Form)control).Icon
+							: System.IO.File.Exists(icon) ? new Icon(icon) : ((Form)control).Icon;
+					break;
+
+				case CommandType.SET_CTRl_ALIGNMENT:
+					// 0 right, 1 left, else (the default) centred
+					if (control is Label)
+						((Label)control).TextAlign = (int)args[2] == 0 ? System.Drawing.ContentAlignment.MiddleRight : (int)args[2] == 1 ? System.Drawing.ContentAlignment.MiddleLeft : System.Drawing.ContentAlignment.MiddleCenter;
+					break;
+
+				case CommandType.SET_STYLE_AND_SIZE:
+					// a dialog neither minimizes nor maximizes, nor stands in the task bar
+					if (control is Form)
+						((Form)control).MinimizeBox = ((Form)control).MaximizeBox = ((Form)control).ShowInTaskbar = !(bool)args[1];
+					break;
+
 				case CommandType.START_TIMER:
 					((MgTimer)obj).Start();
 					break;
@@ -1196,6 +1320,8 @@ namespace com.torrimex.unipaas
 					Events.OnSetModal(form, true);
 					window.ShowDialog(owner);
 					Events.OnSetModal(form, false);
+					if (Manager.Exiting)
+						Manager.Exit();
 				}
 				if (form.MapObject == null)
 					window.Dispose();
@@ -1203,14 +1329,60 @@ namespace com.torrimex.unipaas
 		}
 
 		/// <summary>
-		/// The items of a combo or list box: the display values of its data control; selected, the
-		/// one whose link value the control's value is.
+		/// The items of a combo or list box, the pages of a tab control, the buttons of a radio
+		/// control: the display values of its data control; selected, the one whose link value the
+		/// control's value is. A radio button or a tab the user chooses goes to the runtime as its
+		/// index.
 		/// </summary>
-		private static void ShowChoices(ListControl list, MgControlBase ctrl, string value)
+		private static void ShowChoices(Control control, MgControlBase ctrl, string value)
 		{
 			DcValues values = ctrl.getForm().getTask().DataView.getDcValues(ctrl.DcValId);
-			list.DataSource = values != null ? values.DisplayValues.Clone() : null;
-			list.SelectedIndex = values != null ? Array.IndexOf(values.LinkValues, value) : -1;
+			int selected = values != null ? Array.IndexOf(values.LinkValues, value) : -1;
+			_showingChoices = true;
+			if (control is ListControl)
+			{
+				((ListControl)control).DataSource = values != null ? values.DisplayValues.Clone() : null;
+				((ListControl)control).SelectedIndex = selected;
+			}
+			else if (control is TabControl)
+			{
+				TabControl tabs = (TabControl)control;
+				if (values != null && !tabs.TabPages.Cast<TabPage>().Select(page => page.Text).SequenceEqual(values.DisplayValues))
+				{
+					tabs.TabPages.Clear();
+					tabs.TabPages.AddRange(values.DisplayValues.Select(text => new TabPage(text)).ToArray());
+				}
+				if (selected >= 0)
+					tabs.SelectedIndex = selected;
+			}
+			else
+			{
+				control.Controls.Clear();
+				for (int i = 0; values != null && i < values.DisplayValues.Length; i++)
+				{
+					int index = i;
+					RadioButton radio = new RadioButton { Text = values.DisplayValues[i], Checked = i == selected, AutoSize = true, Top = i * 22 };
+					radio.Click += (s, e) => Events.OnSelection(index.ToString(), ctrl, ctrl.getDisplayLine(false), false);
+					control.Controls.Add(radio);
+				}
+			}
+			_showingChoices = false;
+		}
+
+		private static bool _showingChoices;
+
+		/// <summary>
+		/// The index chosen in a choice control (-1 none): a list's or tab control's selected one,
+		/// a radio control's checked button.
+		/// </summary>
+		internal static int ChoiceIndex(Control control)
+		{
+			if (control is ListControl)
+				return ((ListControl)control).SelectedIndex;
+			if (control is TabControl)
+				return ((TabControl)control).SelectedIndex;
+			List<RadioButton> buttons = control != null ? control.Controls.OfType<RadioButton>().ToList() : new List<RadioButton>();
+			return buttons.FindIndex(button => button.Checked);
 		}
 
 		/// <summary>
@@ -1392,6 +1564,18 @@ namespace com.torrimex.unipaas
 					ListBox list = new ListBox();
 					list.Click += (s, e) => Events.OnSelection(list.SelectedIndex.ToString(), ctrl, ((MgControlBase)ctrl).getDisplayLine(false), false);
 					control = list;
+					break;
+				case MgControlType.CTRL_TYPE_TAB:
+					TabControl tabControl = new TabControl();
+					tabControl.SelectedIndexChanged += (s, e) =>
+					{
+						if (!_showingChoices)
+							Events.OnSelection(tabControl.SelectedIndex.ToString(), ctrl, ((MgControlBase)ctrl).getDisplayLine(false), false);
+					};
+					control = tabControl;
+					break;
+				case MgControlType.CTRL_TYPE_RADIO:
+					control = new Panel();
 					break;
 				case MgControlType.CTRL_TYPE_BROWSER:
 					// the status text's changes and the page's calls of window.external go to the runtime

@@ -218,8 +218,14 @@ namespace com.torrimex.unipaas.management.gui
 		protected bool getPrevIsNull() { return _prevIsNull; }
 		protected void resetPrevVal() { _prevValue = null; _prevIsNull = false; }
 
+		/// <summary>
+		/// Whether the value shown differs from the control's; a choice control shows an index,
+		/// whose link value is compared.
+		/// </summary>
 		protected void UpdateModifiedByUser(string displayedValue)
 		{
+			if (isChoiceControl() && displayedValue != null)
+				displayedValue = getLinkValue(displayedValue, 0) ?? string.Empty;
 			ModifiedByUser = displayedValue != null && displayedValue != (_value ?? string.Empty);
 		}
 
@@ -343,10 +349,22 @@ namespace com.torrimex.unipaas.management.gui
 		}
 
 		public bool IsPasteAllowed() { return isModifiable() && isTextOrTreeEdit(); }
-		public bool IsWideAllowed() { return false; }
-		public bool onWide(bool forceClose) { return false; }
+		/// <summary>
+		/// A modifiable text box may be edited in a wide: a larger editor of its text.
+		/// </summary>
+		public bool IsWideAllowed() { return isTextControl() && isModifiable() && IsParkable(false); }
+
+		/// <summary>
+		/// Opens the wide of the control (none when it is to close one): true when opened.
+		/// </summary>
+		public bool onWide(bool forceClose) { return !forceClose && IsWideAllowed() && Commands.ShowWide(this); }
 		public void AutoWideModeCheck(int actionCode) { }
-		public bool ShouldRefreshOnControlEnter() { return false; }
+
+		/// <summary>
+		/// A choice control shows its data control's values, which the core may have pushed again
+		/// since: it is shown again when entered.
+		/// </summary>
+		public bool ShouldRefreshOnControlEnter() { return isChoiceControl() && _field != null; }
 		public virtual bool ShouldComputeAndRefreshOnClosedForm() { return false; }
 
 		/// <summary>

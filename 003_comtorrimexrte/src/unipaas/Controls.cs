@@ -73,7 +73,9 @@ namespace com.torrimex.unipaas.management.gui
 
 		public void TerminateLoadingDataTable()
 		{
+			// the rows loaded are the values a user's change is rejected back to
 			DVDataTableObj.DataTable.EndLoadData();
+			DVDataTableObj.DataTable.AcceptChanges();
 			_loading = false;
 			ShowTable(true);
 		}
@@ -102,15 +104,20 @@ namespace com.torrimex.unipaas.management.gui
 		}
 
 		/// <summary>
-		/// Removes the row; returns the index of the row that becomes current (-1 when none).
+		/// Removes the row; the row after it (else the last) becomes current. Returns the position
+		/// ISN of that row (-1 when none).
 		/// </summary>
 		public int DeleteRow(int rowIdx)
 		{
 			DataTable table = DVDataTableObj.DataTable;
 			if (rowIdx >= 0 && rowIdx < table.Rows.Count)
+			{
+				DVDataTableObj.PosIsns.Remove(table.Rows[rowIdx]);
 				table.Rows.RemoveAt(rowIdx);
+			}
 			DVDataTableObj.CurrRow = Math.Min(rowIdx, table.Rows.Count - 1);
-			return DVDataTableObj.CurrRow;
+			int posIsn;
+			return DVDataTableObj.CurrRow >= 0 && DVDataTableObj.PosIsns.TryGetValue(table.Rows[DVDataTableObj.CurrRow], out posIsn) ? posIsn : -1;
 		}
 
 		/// <summary>
@@ -134,14 +141,22 @@ namespace com.torrimex.unipaas.management.gui
 				table.Rows[DVDataTableObj.CurrRow][field.getName()] = isNull ? (object)DBNull.Value : value;
 		}
 
+		/// <summary>
+		/// The value of the field's column (fldIdx counts from 1) on the row of the position goes
+		/// back to the one it had before the user changed it.
+		/// </summary>
 		public void RejectColumnChanges(int pos, int fldIdx)
 		{
-			DVDataTableObj.DataTable.RejectChanges();
+			string column = ((MgControlBase)DVControl).getForm().getTask().getField(fldIdx - 1).getName();
+			foreach (KeyValuePair<DataRow, int> row in DVDataTableObj.PosIsns)
+				if (row.Value == pos && row.Key.HasVersion(DataRowVersion.Original) && DVDataTableObj.DataTable.Columns.Contains(column))
+					row.Key[column] = row.Key[column, DataRowVersion.Original];
 		}
 
 		public void ClearDataTable()
 		{
 			DVDataTableObj.DataTable.Rows.Clear();
+			DVDataTableObj.PosIsns.Clear();
 			DVDataTableObj.CurrRow = -1;
 		}
 	}

@@ -416,7 +416,8 @@ namespace com.torrimex.unipaas.management.exp
 		protected void eval_op_win_box(ExpVal resVal, ExpVal formName, ExpVal side)
 		{
 			Control window = WindowOf(null, FindForm(formName));
-			int index = "XYWH".IndexOf(exp_build_string(side).Trim().ToUpperInvariant());
+			string letter = exp_build_string(side).Trim().ToUpperInvariant();
+			int index = letter.Length == 1 ? "XYWH".IndexOf(letter) : -1;
 			SetNumber(resVal, window != null && index >= 0 ? GuiThread.Invoke(() => new[] { window.Left, window.Top, window.Width, window.Height }[index]) : 0);
 		}
 

@@ -247,7 +247,7 @@ namespace com.torrimex.unipaas.management.gui
 		public bool IsMDIChild { get { return ConcreteWindowType == WindowType.MDIChild || ConcreteWindowType == WindowType.FitToMdiChild; } }
 		public bool IsModal { get { return ConcreteWindowType == WindowType.MODAL; } }
 		public bool IsFloatingToolOrModal { get { return IsModal; } }
-		public bool IsValidWindowTypeForWidowList { get { return !IsHelpWindow && !isSubForm(); } }
+		public bool IsValidWindowTypeForWidowList { get { return !IsHelpWindow && !isSubForm() && !IsMDIFrame && !IsModal; } }
 
 		public MgFormBase getTopMostForm()
 		{
@@ -482,6 +482,15 @@ namespace com.torrimex.unipaas.management.gui
 		public virtual bool ShouldPutActOnFormClose() { return true; }
 		protected virtual void UpdateTabbingOrderFromRuntimeDesigner() { }
 		protected virtual void UpdateHiddenControlsList() { }
+
+		/// <summary>
+		/// The runtime designer closed: the tab order and the hidden controls it left.
+		/// </summary>
+		public void UpdateFromRuntimeDesigner()
+		{
+			UpdateTabbingOrderFromRuntimeDesigner();
+			UpdateHiddenControlsList();
+		}
 		protected bool IncludeControlInTabbingOrder(MgControlBase ctrl, bool includeNonParkable) { return !ctrl.isStatic(); }
 		#endregion
 

@@ -56,10 +56,17 @@ namespace com.torrimex.unipaas
 			Application.Run(new ApplicationContext());
 		}
 
+		/// <summary>
+		/// Ends the message loop; a modal form's loop that ends instead asks again once its form
+		/// is closed (see ShowModal).
+		/// </summary>
 		public static void Exit()
 		{
+			Exiting = true;
 			GuiThread.Invoke(() => Application.ExitThread(), false);
 		}
+
+		internal static bool Exiting { get; private set; }
 
 		[System.Runtime.InteropServices.DllImport("user32.dll")]
 		private static extern bool SetProcessDPIAware();
@@ -290,7 +297,12 @@ namespace com.torrimex.unipaas
 		{
 			_dragData = new DataObject();
 			_dragCursorFile = null;
+			// a choice control's value is its index: its text is the display value there
 			string text = GetCtrlVal(ctrl);
+			com.torrimex.unipaas.management.data.DcValues values = ctrl.isChoiceControl() ? ctrl.getForm().getTask().DataView.getDcValues(ctrl.DcValId) : null;
+			int index;
+			if (values != null && int.TryParse(text, out index))
+				text = index >= 0 && index < values.DisplayValues.Length ? values.DisplayValues[index] : null;
 			if (!string.IsNullOrEmpty(text))
 				_dragData.SetText(text);
 		}

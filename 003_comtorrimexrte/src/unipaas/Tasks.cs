@@ -256,6 +256,8 @@ namespace com.torrimex.unipaas.management.tasks
 			LastClickedCtrlName = string.Empty;
 			LastClickX = 0;
 			LastClickY = 0;
+			LastClickCtrlX = 0;
+			LastClickCtrlY = 0;
 		}
 
 		public void ToggleInsertMode()
