@@ -586,6 +586,16 @@ namespace Enterprise.Tests.Rte
             // a cell's text is read at the control's line
             ((MgFormBase)form.Tag).DisplayLine = 1;
             Assert.Equal("x", Commands.GetText(((MgFormBase)form.Tag).getCtrl("item")));
+
+            // the table is in multimark while rows are marked; cleared, it keeps only the empty
+            // rows of a page, none hidden or marked
+            Assert.True(Commands.IsTableInMultimark(((MgFormBase)form.Tag).getTableCtrl()));
+            form.Invoke(new Action(() => table.SetRowVisible(7, false)));
+            ((com.torrimex.rte.gui.MgForm)form.Tag).InsertRows(0, 10, false);
+            RteExecutorEndpoint.ClearTable(70);
+            RteExecutorEndpoint.InvokeGuiCommangs();
+            EngineFixture.WaitUntil(() => (bool)form.Invoke(new Func<bool>(() => table.Rows.Count == 6 && table.Rows.All(row => row.All(text => text == ""))
+                && table.HiddenRows.Count == 0 && table.MarkedRows.Count == 0)));
             CloseForm(70);
         }
 
@@ -605,6 +615,15 @@ namespace Enterprise.Tests.Rte
             Assert.Equal("Green", form.Invoke(new Func<string>(() => form.Controls["cmb"].Text)));
             Assert.Equal("B", RteExecutorEndpoint.GetLinkValueFromLayer(71, 1, "2"));
 
+            // a choice is modified when its link value is not the control's value; it drags its text
+            MgControlBase cmb = ((MgFormBase)form.Tag).getCtrl("cmb");
+            cmb.SetAndRefreshDisplayValue("G", false, false);
+            Assert.False(RteExecutorEndpoint.WasControlModifiedByUser(71, 1));
+            Manager.DragSetData(cmb, 0);
+            Assert.Equal("Green", Manager.DragData.GetData(DataFormats.Text));
+            form.Invoke(new Action(() => ((ComboBox)form.Controls["cmb"]).SelectedIndex = 0));
+            Assert.True(RteExecutorEndpoint.WasControlModifiedByUser(71, 1));
+
             ComboBox combo = (ComboBox)form.Invoke(new Func<Control>(() => form.Controls["cmb"]));
             RteExecutorEndpoint.EnterControlModifyHandler(71, 1);
             EngineFixture.WaitUntil(() => (bool)form.Invoke(new Func<bool>(() => combo.AutoCompleteMode == AutoCompleteMode.SuggestAppend)));
@@ -613,6 +632,34 @@ namespace Enterprise.Tests.Rte
             EngineFixture.WaitUntil(() => Commands.IsComboBoxInDroppedDownState(combo.Tag as GuiMgControl, 0) && combo.AutoCompleteMode == AutoCompleteMode.None);
             form.Invoke(new Action(() => combo.DroppedDown = false));
             CloseForm(71);
+        }
+
+        [Fact]
+        public void DesignerOpensATableAndTheControlsKeepTheirNewPlaces()
+        {
+            Form form = OpenForm(73, 0, "Designed", WindowType.MDIChild, "", "<control type=\"A\" name=\"tbl\" width=\"120\" height=\"60\"/>"
+                + "<control type=\"L\" width=\"50\" height=\"20\"/><control type=\"L\" width=\"50\" height=\"20\"/>");
+            Assert.True(RteExecutorEndpoint.OpenFormDesigner(73, false));
+            Form designer = EngineFixture.WaitFor(() => (Form)form.Invoke(new Func<Form>(() => form.OwnedForms.FirstOrDefault())));
+            form.Invoke(new Action(() =>
+            {
+                designer.Controls.Find("tbl", true).Single().Left = 40;
+                designer.Close();
+            }));
+            MgControlBase tbl = ((MgFormBase)form.Tag).getCtrl("tbl");
+            Assert.Equal(40, tbl.X);
+            Assert.Equal(40, form.Invoke(new Func<int>(() => form.Controls["tbl"].Left)));
+            CloseForm(73);
+        }
+
+        [Fact]
+        public void WinBoxOfABlankSideAndAnErasedClickAnswerNothing()
+        {
+            // WinBox with a blank side, the last click in the control erased
+            Assert.Equal("0", Evaluate(OpCode.OP_WIN_BOX, Alpha("Order"), Alpha(" ")));
+            Raise(_engine.Form.Controls["Price"], "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 7, 0));
+            RteExecutorEndpoint.EraseLastControlInfo(1);
+            Assert.Equal("0", Evaluate(192));
         }
 
         [Fact]
