@@ -1,10 +1,11 @@
 // Stand-in for the runtime engine's native core (the host that runs the application's tasks),
 // which can't be had here. It starts with neutral settings, opens a main program with the menus
-// and the one task described in OrderTask.xml (its rows and its tree's nodes), takes the keys,
-// actions and tree events the GUI sends (a key first through the menus' accelerators, with Alt
-// the form's mnemonic; a right click answered with the context menu), computes the fields it
-// shows from what was typed, refreshes the form and its property expressions through the
-// engine's callbacks, runs the task's web-service gateway request and ends when the form is
+// and the one task described in OrderTask.xml (its rows, its tree's nodes, its choice controls'
+// values), takes the keys, actions and tree events the GUI sends (a key first through the menus'
+// accelerators, with Alt the form's mnemonic; a right click answered with the context menu; a
+// click parking on the control; a column title's click sorting the rows), computes the fields it
+// shows from what was typed or chosen, refreshes the form and its property expressions through
+// the engine's callbacks, runs the task's web-service gateway request and ends when the form is
 // closed.
 using System;
 using System.Collections.Concurrent;
