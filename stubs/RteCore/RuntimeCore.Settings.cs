@@ -1,6 +1,6 @@
 // Stand-in for the runtime engine's native core: the neutral start-up settings it reports and
-// the requests it takes without effect here (program, OS command and user event menu entries, printing,
-// native windows, .NET events).
+// the requests it takes without effect here (program, OS command and user event menu entries,
+// printing, native windows, .NET events).
 using System;
 
 namespace com.torrimex.rte.core
