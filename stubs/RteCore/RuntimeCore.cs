@@ -26,7 +26,7 @@ namespace com.torrimex.rte.core
 		private const long ContextID = 1;
 		private const int MainProgramID = 1000;
 		private const int KeyTab = 9, KeyEnter = 13, KeyControl = 17, KeyEscape = 27;
-		private const int ActionNextField = 3, ActionPrevField = 4, ActionClose = 16, ActionLineUp = 30, ActionTableBottom = 35, ActionSelected = 40, ActionDrop = 410,
+		private const int ActionNextField = 3, ActionPrevField = 4, ActionClose = 16, ActionLineUp = 30, ActionTableBottom = 35, ActionSelected = 40, ActionWide = 43, ActionDrop = 410,
 			ActionEditNodeExit = 53, ActionContextMenu = 80, ActionNextWindow = 462, ActionPrevWindow = 463, ActionHyperlink = 500, ModifierCtrl = 1, ModifierShift = 2, ModifierAlt = 3;
 
 		internal static RuntimeCore Instance { get; } = new RuntimeCore();
@@ -252,7 +252,8 @@ namespace com.torrimex.rte.core
 		/// table's scrolling, which moves its current row, a button's click, which raises the
 		/// internal event its "action" attribute names, the user's choice of a control (a click:
 		/// parks there, a table's row made current; a check box's value: committed), the end of a
-		/// tree node's edit (its text committed) and a drop, handled as a drop request.
+		/// tree node's edit (its text committed), a drop, handled as a drop request, and a wide,
+		/// opened on the parked control where it is allowed.
 		/// </summary>
 		internal void AddAction(long contextID, int taskTag, int ditIdx, int actionCode, int val, int row, int keyCode,
 			bool onWideWindow, bool allowParking, char raisedBy, bool isOnMultiMarking)
@@ -267,6 +268,8 @@ namespace com.torrimex.rte.core
 				_events.Add(() => Select(ditIdx - 1, row, val));
 			else if (actionCode == ActionEditNodeExit && taskTag == _taskId && _nodes.ContainsKey(row))
 				_events.Add(() => CommitNode(ditIdx - 1, row));
+			else if (actionCode == ActionWide && taskTag == _taskId && RteExecutorEndpoint.IsWideAllowed(taskTag, ditIdx))
+				_events.Add(() => RteExecutorEndpoint.OnWide(taskTag, false));
 			else if (actionCode == ActionDrop && taskTag == _taskId)
 				_events.Add(() => RteExecutorEndpoint.HandleDrop(taskTag, ditIdx));
 			else if (actionCode == ActionHyperlink && ditIdx >= 1 && ditIdx <= _controls.Count && _controls[ditIdx - 1].Element.Attribute("action") != null)
