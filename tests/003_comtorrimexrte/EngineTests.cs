@@ -209,6 +209,9 @@ namespace Enterprise.Tests.Rte
                 Press("Customer", Keys.Clear);
                 Control customer = _engine.Form.Controls["Customer"];
                 Raise(customer, "OnDoubleClick", EventArgs.Empty);
+                // the stand-in opens the wide of the parked text box
+                Form wideEditor = EngineFixture.WaitFor(() => (Form)_engine.Form.Invoke(new Func<Form>(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Controls.OfType<TextBox>().Any()))));
+                wideEditor.Invoke(new Action(wideEditor.Close));
                 Raise(_engine.Form, "OnKeyUp", new KeyEventArgs(Keys.ControlKey));
                 Type("Customer", "abc");
                 customer.Invoke(new Action(() => ((TextBox)customer).SelectAll()));
