@@ -1,10 +1,11 @@
 // Stand-in for the runtime engine's native core (the host that runs the application's tasks),
 // which can't be had here. It starts with neutral settings, opens a main program with the menus
-// and the one task described in OrderTask.xml (its rows and its tree's nodes), takes the keys,
-// actions and tree events the GUI sends (a key first through the menus' accelerators, with Alt
-// the form's mnemonic; a right click answered with the context menu), computes the fields it
-// shows from what was typed, refreshes the form and its property expressions through the
-// engine's callbacks, runs the task's web-service gateway request and ends when the form is
+// and the one task described in OrderTask.xml (its rows, its tree's nodes, its choice controls'
+// values), takes the keys, actions and tree events the GUI sends (a key first through the menus'
+// accelerators, with Alt the form's mnemonic; a right click answered with the context menu; a
+// click parking on the control; a column title's click sorting the rows), computes the fields it
+// shows from what was typed or chosen, refreshes the form and its property expressions through
+// the engine's callbacks, runs the task's web-service gateway request and ends when the form is
 // closed.
 using System;
 using System.Collections.Concurrent;
@@ -25,7 +26,7 @@ namespace com.torrimex.rte.core
 		private const long ContextID = 1;
 		private const int MainProgramID = 1000;
 		private const int KeyTab = 9, KeyEnter = 13, KeyControl = 17, KeyEscape = 27;
-		private const int ActionNextField = 3, ActionPrevField = 4, ActionClose = 16, ActionLineUp = 30, ActionTableBottom = 35, ActionSelected = 40, ActionDrop = 410,
+		private const int ActionNextField = 3, ActionPrevField = 4, ActionClose = 16, ActionLineUp = 30, ActionTableBottom = 35, ActionSelected = 40, ActionWide = 43, ActionDrop = 410,
 			ActionEditNodeExit = 53, ActionContextMenu = 80, ActionNextWindow = 462, ActionPrevWindow = 463, ActionHyperlink = 500, ModifierCtrl = 1, ModifierShift = 2, ModifierAlt = 3;
 
 		internal static RuntimeCore Instance { get; } = new RuntimeCore();
@@ -188,6 +189,7 @@ namespace com.torrimex.rte.core
 			RteExecutorEndpoint.OpenTask(ContextID, SerializeTask(ContextID, _taskId), 0, 0);
 			RteExecutorEndpoint.TaskPrefixWasExecuted(_taskId);
 			RteExecutorEndpoint.OpenForm(_taskId, 0, 0);
+			PushChoices();
 			if (_menus.Length > 0)
 				RteExecutorEndpoint.ReloadMenus(ContextID, 0, _menus);
 			RefreshControls();
@@ -250,7 +252,8 @@ namespace com.torrimex.rte.core
 		/// table's scrolling, which moves its current row, a button's click, which raises the
 		/// internal event its "action" attribute names, the user's choice of a control (a click:
 		/// parks there, a table's row made current; a check box's value: committed), the end of a
-		/// tree node's edit (its text committed) and a drop, handled as a drop request.
+		/// tree node's edit (its text committed), a drop, handled as a drop request, and a wide,
+		/// opened on the parked control where it is allowed.
 		/// </summary>
 		internal void AddAction(long contextID, int taskTag, int ditIdx, int actionCode, int val, int row, int keyCode,
 			bool onWideWindow, bool allowParking, char raisedBy, bool isOnMultiMarking)
@@ -265,6 +268,8 @@ namespace com.torrimex.rte.core
 				_events.Add(() => Select(ditIdx - 1, row, val));
 			else if (actionCode == ActionEditNodeExit && taskTag == _taskId && _nodes.ContainsKey(row))
 				_events.Add(() => CommitNode(ditIdx - 1, row));
+			else if (actionCode == ActionWide && taskTag == _taskId && RteExecutorEndpoint.IsWideAllowed(taskTag, ditIdx))
+				_events.Add(() => RteExecutorEndpoint.OnWide(taskTag, false));
 			else if (actionCode == ActionDrop && taskTag == _taskId)
 				_events.Add(() => RteExecutorEndpoint.HandleDrop(taskTag, ditIdx));
 			else if (actionCode == ActionHyperlink && ditIdx >= 1 && ditIdx <= _controls.Count && _controls[ditIdx - 1].Element.Attribute("action") != null)
@@ -352,9 +357,37 @@ namespace com.torrimex.rte.core
 			if (_controls[idx].Element.Attribute("parent") != null && row >= 0 && row < _rows.Count)
 				RteExecutorEndpoint.SelectRow(_taskId, _currentRow = row);
 			if (val >= 0 && _controls[idx].FieldIdx >= 0)
-				Store(_controls[idx].FieldIdx, val.ToString(), false);
+				Store(_controls[idx].FieldIdx, ChoiceValue(idx, val), false);
 			if (_controls[idx].Modifiable && idx != _current && Commit(_current))
 				Park(idx);
+		}
+
+		/// <summary>
+		/// The values a choice control lists in the task file ("values", shown, and "links", its
+		/// field's values, else the values shown; comma separated), pushed as its data control,
+		/// numbered as the control.
+		/// </summary>
+		private void PushChoices()
+		{
+			for (int i = 0; i < _controls.Count; i++)
+			{
+				string values = (string)_controls[i].Element.Attribute("values");
+				string links = (string)_controls[i].Element.Attribute("links") ?? values;
+				if (values == null)
+					continue;
+				RteExecutorEndpoint.PushDcValues(_taskId, i + 1, 'A', 0, values, links, new string('0', links.Split(',').Length));
+				RteExecutorEndpoint.SetDCValIdOnControl(_taskId, i + 1, i + 1, false);
+			}
+		}
+
+		/// <summary>
+		/// The value chosen in a control: a choice control's link value at the index chosen, else
+		/// the value itself (a check box's).
+		/// </summary>
+		private string ChoiceValue(int idx, int val)
+		{
+			string[] links = ((string)_controls[idx].Element.Attribute("links") ?? (string)_controls[idx].Element.Attribute("values"))?.Split(',');
+			return links != null && val < links.Length ? links[val] : val.ToString();
 		}
 
 		/// <summary>
@@ -408,6 +441,15 @@ namespace com.torrimex.rte.core
 		/// <summary>
 		/// The window list's key (Ctrl+Tab) is done when Ctrl is released.
 		/// </summary>
+		/// <summary>
+		/// The actions the stand-in runs of those a menu entry may name: next and previous field,
+		/// close.
+		/// </summary>
+		internal bool IsEnabled(long contextID, int actionCode)
+		{
+			return actionCode == ActionNextField || actionCode == ActionPrevField || actionCode == ActionClose;
+		}
+
 		internal bool IsKeyAssociatedWithAction(int actionCode, int keyCode)
 		{
 			return (actionCode == ActionNextWindow || actionCode == ActionPrevWindow) && keyCode == KeyControl;
@@ -448,6 +490,7 @@ namespace com.torrimex.rte.core
 				RteExecutorEndpoint.DisplayRow(_taskId, i, false, "");
 			}
 			RteExecutorEndpoint.SelectRow(_taskId, _currentRow = 0);
+			RteExecutorEndpoint.SetActiveRowState(_taskId, true);
 		}
 
 		/// <summary>
