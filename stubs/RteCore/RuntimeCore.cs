@@ -333,18 +333,10 @@ namespace com.torrimex.rte.core
 					RteExecutorEndpoint.UpdateStatusBar(ContextID, _taskId, 0, "Invalid value", true, true);
 					return false;
 				}
-				Store(_controls[idx].FieldIdx, value, isNull);
+				UpdateFieldValueAndStartRecompute(ContextID, _taskId, _controls[idx].FieldIdx + 1, value, isNull);
 				RteExecutorEndpoint.UpdateStatusBar(ContextID, _taskId, 0, "", false, false);
 			}
 			return true;
-		}
-
-		private void Store(int fieldIdx, string value, bool isNull)
-		{
-			_fields[fieldIdx].Value = value;
-			_fields[fieldIdx].IsNull = isNull;
-			Recompute();
-			RefreshControls();
 		}
 
 		/// <summary>
@@ -357,7 +349,7 @@ namespace com.torrimex.rte.core
 			if (_controls[idx].Element.Attribute("parent") != null && row >= 0 && row < _rows.Count)
 				RteExecutorEndpoint.SelectRow(_taskId, _currentRow = row);
 			if (val >= 0 && _controls[idx].FieldIdx >= 0)
-				Store(_controls[idx].FieldIdx, ChoiceValue(idx, val), false);
+				UpdateFieldValueAndStartRecompute(ContextID, _taskId, _controls[idx].FieldIdx + 1, ChoiceValue(idx, val), false);
 			if (_controls[idx].Modifiable && idx != _current && Commit(_current))
 				Park(idx);
 		}
@@ -400,7 +392,7 @@ namespace com.torrimex.rte.core
 			if (RteExecutorEndpoint.ValidateAndGetControlValue(_taskId, idx + 1, ref value, ref isNull) == 0 && _controls[idx].FieldIdx >= 0)
 			{
 				_nodes[nodeId].SetAttributeValue(_fields[_controls[idx].FieldIdx].Name, value);
-				Store(_controls[idx].FieldIdx, value, isNull);
+				UpdateFieldValueAndStartRecompute(ContextID, _taskId, _controls[idx].FieldIdx + 1, value, isNull);
 			}
 		}
 
@@ -416,7 +408,7 @@ namespace com.torrimex.rte.core
 			CoreField field = _fields[_controls[ditIdx - 1].FieldIdx];
 			_events.Add(() =>
 			{
-				Func<XElement, string> text = row => RowValue(row, field);
+				Func<XElement, string> text = row => { LoadRow(row); return field.Value; };
 				decimal unused;
 				bool numbers = field.Attr == 'N' && _rows.All(row => decimal.TryParse(text(row), NumberStyles.Number, CultureInfo.InvariantCulture, out unused));
 				Func<XElement, IComparable> key = row => numbers ? (IComparable)decimal.Parse(text(row), NumberStyles.Number, CultureInfo.InvariantCulture) : text(row);
@@ -428,20 +420,6 @@ namespace com.torrimex.rte.core
 		}
 
 		/// <summary>
-		/// The field's value on the row, computed as the row is shown.
-		/// </summary>
-		private string RowValue(XElement row, CoreField field)
-		{
-			foreach (CoreField f in _fields)
-				f.Value = (string)row.Attribute(f.Name) ?? f.Default ?? "";
-			Recompute();
-			return field.Value;
-		}
-
-		/// <summary>
-		/// The window list's key (Ctrl+Tab) is done when Ctrl is released.
-		/// </summary>
-		/// <summary>
 		/// The actions the stand-in runs of those a menu entry may name: next and previous field,
 		/// close.
 		/// </summary>
@@ -450,6 +428,9 @@ namespace com.torrimex.rte.core
 			return actionCode == ActionNextField || actionCode == ActionPrevField || actionCode == ActionClose;
 		}
 
+		/// <summary>
+		/// The window list's key (Ctrl+Tab) is done when Ctrl is released.
+		/// </summary>
 		internal bool IsKeyAssociatedWithAction(int actionCode, int keyCode)
 		{
 			return (actionCode == ActionNextWindow || actionCode == ActionPrevWindow) && keyCode == KeyControl;
@@ -484,13 +465,21 @@ namespace com.torrimex.rte.core
 			RteExecutorEndpoint.SetNumberOfRowsInTable(_taskId, _rows.Count);
 			for (int i = 0; i < _rows.Count; i++)
 			{
-				foreach (CoreField field in _fields)
-					field.Value = (string)_rows[i].Attribute(field.Name) ?? field.Default ?? "";
-				Recompute();
+				LoadRow(_rows[i]);
 				RteExecutorEndpoint.DisplayRow(_taskId, i, false, "");
 			}
 			RteExecutorEndpoint.SelectRow(_taskId, _currentRow = 0);
 			RteExecutorEndpoint.SetActiveRowState(_taskId, true);
+		}
+
+		/// <summary>
+		/// The row's values are the fields', computed as the row is shown.
+		/// </summary>
+		private void LoadRow(XElement row)
+		{
+			foreach (CoreField field in _fields)
+				field.Value = (string)row.Attribute(field.Name) ?? field.Default ?? "";
+			Recompute();
 		}
 
 		/// <summary>
@@ -516,12 +505,20 @@ namespace com.torrimex.rte.core
 			{
 				nodeId = RteExecutorEndpoint.AddTreeNode(_taskId, parentId, nodeId, false);
 				_nodes[nodeId] = node;
-				foreach (CoreField field in _fields.Where(f => node.Attribute(f.Name) != null))
-					field.Value = (string)node.Attribute(field.Name);
-				Recompute();
+				LoadNode(node);
 				RteExecutorEndpoint.DisplayRow(_taskId, nodeId, true, "");
 				ShowNodes(node.Elements("node"), nodeId);
 			}
+		}
+
+		/// <summary>
+		/// The node's values (those it holds) are the fields', computed.
+		/// </summary>
+		private void LoadNode(XElement node)
+		{
+			foreach (CoreField field in _fields.Where(f => node.Attribute(f.Name) != null))
+				field.Value = (string)node.Attribute(field.Name);
+			Recompute();
 		}
 
 		/// <summary>
@@ -529,9 +526,7 @@ namespace com.torrimex.rte.core
 		/// </summary>
 		private void SelectNode(int nodeId)
 		{
-			foreach (CoreField field in _fields.Where(f => _nodes[nodeId].Attribute(f.Name) != null))
-				field.Value = (string)_nodes[nodeId].Attribute(field.Name);
-			Recompute();
+			LoadNode(_nodes[nodeId]);
 			RteExecutorEndpoint.UpdateSelectedTreeNode(_taskId, nodeId);
 			RefreshControls();
 		}

@@ -45,8 +45,7 @@ namespace Enterprise.Tests.Rte
         /// </summary>
         private void Press(string control, Keys keyData)
         {
-            _engine.Form.Invoke(new Action(() => typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(_engine.Form.Controls[control], new object[] { new KeyEventArgs(keyData) })));
+            Raise(_engine.Form.Controls[control], "OnKeyDown", new KeyEventArgs(keyData));
         }
 
         /// <summary>
@@ -303,8 +302,7 @@ namespace Enterprise.Tests.Rte
         {
             ParkOn("Quantity");
             TreeView tree = (TreeView)_engine.Form.Controls["trCategory"];
-            _engine.Form.Invoke(new Action(() => typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) })));
+            Raise(tree, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
             ContextMenuStrip menu = EngineFixture.WaitFor(() => (ContextMenuStrip)tree.Invoke(new Func<ContextMenuStrip>(() => tree.ContextMenuStrip)));
             Assert.Equal("Next field,Previous field", string.Join(",", menu.Items.Cast<ToolStripItem>().Select(item => item.Text)));
             tree.Invoke(new Action(() => menu.Items[0].PerformClick()));
@@ -422,8 +420,7 @@ namespace Enterprise.Tests.Rte
             Events.PasteEvent += onPaste;
             try
             {
-                _engine.Form.Invoke(new Action(() => typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(_engine.Form.Controls["Price"], new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) })));
+                Raise(_engine.Form.Controls["Price"], "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
                 Press("Customer", Keys.Control | Keys.X);
                 Press("Quantity", Keys.Shift | Keys.Insert);
             }
@@ -716,8 +713,7 @@ namespace Enterprise.Tests.Rte
             Assert.Equal("False", Evaluate(OpCode.OP_IMAGE, Alpha("/no/such/image.png")));
 
             // the last click, in the form and in the control
-            _engine.Form.Invoke(new Action(() => typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(_engine.Form.Controls["Price"], new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 7, 0) })));
+            Raise(_engine.Form.Controls["Price"], "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 7, 0));
             Assert.Equal((_engine.Form.Controls["Price"].Left + 5).ToString(), Evaluate(189));
             Assert.Equal("7", Evaluate(192));
 
@@ -744,11 +740,8 @@ namespace Enterprise.Tests.Rte
             Type("Customer", "abc");
             RteExecutorEndpoint.ToggleInsertMode();
             TextBox customer = (TextBox)_engine.Form.Controls["Customer"];
-            _engine.Form.Invoke(new Action(() =>
-            {
-                customer.Select(1, 0);
-                typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(customer, new object[] { new KeyPressEventArgs('z') });
-            }));
+            _engine.Form.Invoke(new Action(() => customer.Select(1, 0)));
+            Raise(customer, "OnKeyPress", new KeyPressEventArgs('z'));
             RteExecutorEndpoint.ToggleInsertMode();
             Assert.Equal(1, _engine.Form.Invoke(new Func<int>(() => customer.SelectionLength)));
         }

@@ -129,7 +129,8 @@ namespace Enterprise.Tests.HybridStudio
         public void EveryRegisteredCommandIsAButtonOrComboOfTheTableUnderItsNumber()
         {
             var table = Table();
-            var buttons = Placements(table).Select(p => p.Item1).Concat(table.Descendants(ns + "Button").Select(b => Command(table, b))).ToList();
+            var buttons = table.Descendants(ns + "Button").Concat(table.Descendants(ns + "Combo")).Select(b => Command(table, b))
+                .Concat(table.Descendants(ns + "Combo").Select(c => Command(table, c, id: "idCommandList"))).ToList();
 
             var missing = registered.Where(r => !buttons.Contains(Tuple.Create(new Guid(r.Item1), r.Item2))).ToList();
             Assert.Empty(missing);

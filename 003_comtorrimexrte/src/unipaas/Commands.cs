@@ -1064,33 +1064,35 @@ namespace com.torrimex.unipaas
 					break;
 
 				case CommandType.MOVE_TREE_NODE:
-					if (control is TreeView && NodeOf((TreeView)control, (int)args[1]) != null)
+					TreeNode moved = control is TreeView ? NodeOf((TreeView)control, (int)args[1]) : null;
+					if (moved != null)
 					{
 						// among its siblings, after the other node (first without it)
-						TreeNode node = NodeOf((TreeView)control, (int)args[1]), after = NodeOf((TreeView)control, (int)args[2]);
-						TreeNodeCollection nodes = node.Parent != null ? node.Parent.Nodes : ((TreeView)control).Nodes;
-						node.Remove();
-						nodes.Insert(after != null ? after.Index + 1 : 0, node);
+						TreeNode after = NodeOf((TreeView)control, (int)args[2]);
+						TreeNodeCollection nodes = moved.Parent != null ? moved.Parent.Nodes : ((TreeView)control).Nodes;
+						moved.Remove();
+						nodes.Insert(after != null ? after.Index + 1 : 0, moved);
 					}
 					break;
 
 				case CommandType.SHOW_TMP_EDITOR:
 					// the node's text is edited in place
-					if (control is TreeView && NodeOf((TreeView)control, (int)args[1]) != null)
+					TreeNode edited = control is TreeView ? NodeOf((TreeView)control, (int)args[1]) : null;
+					if (edited != null)
 					{
 						((TreeView)control).LabelEdit = true;
-						NodeOf((TreeView)control, (int)args[1]).BeginEdit();
+						edited.BeginEdit();
 					}
 					break;
 
 				case CommandType.SET_EXPANDED:
-					if (control is TreeView && NodeOf((TreeView)control, (int)args[1]) != null)
+					TreeNode expanded = control is TreeView ? NodeOf((TreeView)control, (int)args[1]) : null;
+					if (expanded != null)
 					{
-						TreeNode node = NodeOf((TreeView)control, (int)args[1]);
 						if ((bool)args[2])
-							node.Expand();
+							expanded.Expand();
 						else
-							node.Collapse();
+							expanded.Collapse();
 					}
 					break;
 
@@ -1336,8 +1338,8 @@ namespace com.torrimex.unipaas
 		/// </summary>
 		private static void ShowChoices(Control control, MgControlBase ctrl, string value)
 		{
-			DcValues values = ctrl.getForm().getTask().DataView.getDcValues(ctrl.DcValId);
-			int selected = values != null ? Array.IndexOf(values.LinkValues, value) : -1;
+			DcValues values = ctrl.ChoiceValues;
+			int selected = ctrl.getIndexOfChoice(value, 0, false)[0];
 			_showingChoices = true;
 			if (control is ListControl)
 			{

@@ -372,7 +372,7 @@ namespace com.torrimex.unipaas.management.gui
 		/// </summary>
 		public int getMaxDisplayItems()
 		{
-			DcValues values = getForm().getTask().DataView.getDcValues(DcValId);
+			DcValues values = ChoiceValues;
 			return values != null ? values.DisplayValues.Length : 0;
 		}
 
@@ -499,11 +499,16 @@ namespace com.torrimex.unipaas.management.gui
 
 		#region choices
 		/// <summary>
+		/// The values of the data control the choice control shows (null when none).
+		/// </summary>
+		internal DcValues ChoiceValues { get { return getForm().getTask().DataView.getDcValues(DcValId); } }
+
+		/// <summary>
 		/// The positions of the value among the control's link values (-1 when absent).
 		/// </summary>
-		protected int[] getIndexOfChoice(string value, int line, bool isNull)
+		protected internal int[] getIndexOfChoice(string value, int line, bool isNull)
 		{
-			DcValues values = getForm().getTask().DataView.getDcValues(DcValId);
+			DcValues values = ChoiceValues;
 			int idx = values == null || isNull ? -1 : Array.IndexOf(values.LinkValues, value);
 			return new[] { idx };
 		}
@@ -518,7 +523,7 @@ namespace com.torrimex.unipaas.management.gui
 		/// </summary>
 		public string getLinkValue(string idx, int line)
 		{
-			DcValues values = getForm().getTask().DataView.getDcValues(DcValId);
+			DcValues values = ChoiceValues;
 			int i;
 			return values != null && Int32.TryParse(idx, out i) && i >= 0 && i < values.LinkValues.Length ? values.LinkValues[i] : null;
 		}
@@ -568,7 +573,7 @@ namespace com.torrimex.unipaas.management.gui
 		/// </summary>
 		internal string GetChoiceList(bool links)
 		{
-			DcValues dcValues = getForm().getTask().DataView.getDcValues(DcValId);
+			DcValues dcValues = ChoiceValues;
 			string[] values = dcValues == null ? null : (links ? dcValues.LinkValues : dcValues.DisplayValues);
 			return values == null ? string.Empty : string.Join(",", values);
 		}

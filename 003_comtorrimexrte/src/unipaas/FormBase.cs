@@ -2,6 +2,7 @@
 // 003 uses it: the form of a task.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using com.torrimex.unipaas.gui;
 using com.torrimex.unipaas.management.data;
 using com.torrimex.unipaas.management.tasks;
@@ -105,7 +106,8 @@ namespace com.torrimex.unipaas.management.gui
 			}
 			if (tag != null)
 				parser.setCurrIndex2EndOfTag();
-			foreach (MgControlBase dvControl in CtrlTab.GetControls(c => c.GetComputedBooleanProperty(PropInterface.PROP_TYPE_DATAVIEW_CONTROL, false)))
+			MgControlBase dvControl = CtrlTab.GetControls(c => c.GetComputedBooleanProperty(PropInterface.PROP_TYPE_DATAVIEW_CONTROL, false)).LastOrDefault();
+			if (dvControl != null)
 				DVControlManager = new DVControlManager(dvControl);
 		}
 

@@ -299,7 +299,7 @@ namespace com.torrimex.unipaas
 			_dragCursorFile = null;
 			// a choice control's value is its index: its text is the display value there
 			string text = GetCtrlVal(ctrl);
-			com.torrimex.unipaas.management.data.DcValues values = ctrl.isChoiceControl() ? ctrl.getForm().getTask().DataView.getDcValues(ctrl.DcValId) : null;
+			com.torrimex.unipaas.management.data.DcValues values = ctrl.isChoiceControl() ? ctrl.ChoiceValues : null;
 			int index;
 			if (values != null && int.TryParse(text, out index))
 				text = index >= 0 && index < values.DisplayValues.Length ? values.DisplayValues[index] : null;

@@ -455,10 +455,11 @@ namespace com.torrimex.unipaas.management.tasks
 			if (_updateAllowed == allow)
 				return;
 			_updateAllowed = allow;
-			System.Windows.Forms.TreeView tree = TreeCtrl != null ? TreeCtrl.MapObject as System.Windows.Forms.TreeView : null;
 			Commands.beginInvoke();
 			GuiThread.Invoke(() =>
 			{
+				// the window as the commands run before made it
+				System.Windows.Forms.TreeView tree = TreeCtrl != null ? TreeCtrl.MapObject as System.Windows.Forms.TreeView : null;
 				if (tree != null && allow)
 					tree.EndUpdate();
 				else if (tree != null)
