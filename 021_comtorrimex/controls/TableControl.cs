@@ -78,7 +78,7 @@ namespace com.torrimex.controls
 
          hScrollBar = new HScrollBar { Visible = false };
          hScrollBar.ValueChanged += (s, e) => SetXCorner(hScrollBar.Value);
-         vScrollBar = new VScrollBar { Visible = false, Enabled = false };
+         vScrollBar = new RowsScrollBar { Visible = false, Enabled = false };
          Header = CreateHeader();
          Header.BeginTrack += header_BeginTrack;
          Header.AfterSectionTrack += header_AfterSectionTrack;
@@ -567,5 +567,16 @@ namespace com.torrimex.controls
       }
 
       #endregion
+
+      /// <summary>
+      /// The rows' scroll bar scrolls them without taking the focus from the control parked in the table.
+      /// </summary>
+      class RowsScrollBar : VScrollBar
+      {
+         public RowsScrollBar()
+         {
+            SetStyle(ControlStyles.Selectable, false);
+         }
+      }
    }
 }

@@ -4,7 +4,7 @@
 // values), takes the keys, actions and tree events the GUI sends (a key first through the menus'
 // accelerators, with Alt the form's mnemonic; a right click answered with the context menu; a
 // click parking on the control; a column title's click sorting the rows), computes the fields it
-// shows from what was typed or chosen, refreshes the form and its property expressions through
+// shows from what was typed or chosen (in a table's column, into the current row), refreshes the form and its property expressions through
 // the engine's callbacks, runs the task's web-service gateway request and ends when the form is
 // closed.
 using System;
@@ -318,8 +318,9 @@ namespace com.torrimex.rte.core
 		}
 
 		/// <summary>
-		/// Takes the value typed in the control; when it is valid, stores it and recomputes the
-		/// fields, else reports the error in the status bar and answers false.
+		/// Takes the value typed in the control; when it is valid, stores it (a table's column's in
+		/// the current row) and recomputes the fields, else reports the error in the status bar and
+		/// answers false.
 		/// </summary>
 		private bool Commit(int idx)
 		{
@@ -333,6 +334,8 @@ namespace com.torrimex.rte.core
 					RteExecutorEndpoint.UpdateStatusBar(ContextID, _taskId, 0, "Invalid value", true, true);
 					return false;
 				}
+				if (InTable(idx))
+					_rows[_currentRow].SetAttributeValue(_fields[_controls[idx].FieldIdx].Name, value ?? "");
 				UpdateFieldValueAndStartRecompute(ContextID, _taskId, _controls[idx].FieldIdx + 1, value, isNull);
 				RteExecutorEndpoint.UpdateStatusBar(ContextID, _taskId, 0, "", false, false);
 			}
@@ -346,8 +349,12 @@ namespace com.torrimex.rte.core
 		/// </summary>
 		private void Select(int idx, int row, int val)
 		{
-			if (_controls[idx].Element.Attribute("parent") != null && row >= 0 && row < _rows.Count)
-				RteExecutorEndpoint.SelectRow(_taskId, _currentRow = row);
+			if (InTable(idx) && row >= 0 && row < _rows.Count && row != _currentRow)
+			{
+				if (!Commit(_current))
+					return;
+				MakeCurrent(row);
+			}
 			if (val >= 0 && _controls[idx].FieldIdx >= 0)
 				UpdateFieldValueAndStartRecompute(ContextID, _taskId, _controls[idx].FieldIdx + 1, ChoiceValue(idx, val), false);
 			if (_controls[idx].Modifiable && idx != _current && Commit(_current))
@@ -397,9 +404,9 @@ namespace com.torrimex.rte.core
 		}
 
 		/// <summary>
-		/// A click on a column's title: the rows sorted by the field of the column's control (its
-		/// value on each row, numbers as numbers), ascending (1) or descending (2), shown again
-		/// with the sort mark.
+		/// A click on a column's title: once the parked value is committed, the rows sorted by the
+		/// field of the column's control (its value on each row, numbers as numbers), ascending (1)
+		/// or descending (2), shown again with the sort mark.
 		/// </summary>
 		internal void AddColumnClickEvent(long contextID, int taskTag, int ditIdx, int direction, int colDitIdx, string colHeader)
 		{
@@ -408,6 +415,8 @@ namespace com.torrimex.rte.core
 			CoreField field = _fields[_controls[ditIdx - 1].FieldIdx];
 			_events.Add(() =>
 			{
+				if (!Commit(_current))
+					return;
 				Func<XElement, string> text = row => { LoadRow(row); return field.Value; };
 				decimal unused;
 				bool numbers = field.Attr == 'N' && _rows.All(row => decimal.TryParse(text(row), NumberStyles.Number, CultureInfo.InvariantCulture, out unused));
@@ -447,11 +456,32 @@ namespace com.torrimex.rte.core
 			return -1;
 		}
 
+		/// <summary>
+		/// Parks on the control, a table's column on the current row's line.
+		/// </summary>
 		private void Park(int idx)
 		{
 			_current = idx;
 			if (idx >= 0)
-				RteExecutorEndpoint.SetFocus(_taskId, idx + 1, 0, 0, true);
+				RteExecutorEndpoint.SetFocus(_taskId, idx + 1, InTable(idx) ? _currentRow : 0, 0, true);
+		}
+
+		private bool InTable(int idx)
+		{
+			return idx >= 0 && _controls[idx].Element.Attribute("parent") != null;
+		}
+
+		/// <summary>
+		/// The row becomes the current one: its values are the fields', and a table's column parked
+		/// on is parked on at its line.
+		/// </summary>
+		private void MakeCurrent(int row)
+		{
+			LoadRow(_rows[_currentRow = row]);
+			RteExecutorEndpoint.SelectRow(_taskId, row);
+			RefreshControls();
+			if (InTable(_current))
+				Park(_current);
 		}
 
 		/// <summary>
@@ -468,7 +498,7 @@ namespace com.torrimex.rte.core
 				LoadRow(_rows[i]);
 				RteExecutorEndpoint.DisplayRow(_taskId, i, false, "");
 			}
-			RteExecutorEndpoint.SelectRow(_taskId, _currentRow = 0);
+			MakeCurrent(0);
 			RteExecutorEndpoint.SetActiveRowState(_taskId, true);
 		}
 
@@ -483,15 +513,15 @@ namespace com.torrimex.rte.core
 		}
 
 		/// <summary>
-		/// A scroll of the table moves its current row: a line (30 up, 31 down), a page (32, 33) or
-		/// to the first or last row (34, 35).
+		/// A scroll of the table moves its current row, once the parked value is committed: a line
+		/// (30 up, 31 down), a page (32, 33) or to the first or last row (34, 35).
 		/// </summary>
 		private void MoveToRow(int actionCode)
 		{
 			int page = RteExecutorEndpoint.GetNumberOfRowsInTable(_taskId);
 			int[] moves = { -1, 1, -page, page, -_rows.Count, _rows.Count };
-			_currentRow = Math.Max(0, Math.Min(_rows.Count - 1, _currentRow + moves[actionCode - ActionLineUp]));
-			RteExecutorEndpoint.SelectRow(_taskId, _currentRow);
+			if (Commit(_current))
+				MakeCurrent(Math.Max(0, Math.Min(_rows.Count - 1, _currentRow + moves[actionCode - ActionLineUp])));
 		}
 
 		/// <summary>

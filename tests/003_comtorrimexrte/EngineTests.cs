@@ -600,6 +600,34 @@ namespace Enterprise.Tests.Rte
         }
 
         [Fact]
+        public void ColumnsEditorIsReadAtItsLineAndLeavesItsTextInTheCell()
+        {
+            Form form = OpenForm(74, 0, "Stock", WindowType.MDIChild, "<fldh name=\"Item\" attr=\"A\" size=\"10\"/>", "<control type=\"A\" name=\"tbl\" width=\"180\" height=\"80\"/>"
+                + "<control type=\"O\" name=\"col\" text=\"Item\" parent=\"0\" width=\"150\"/><control type=\"E\" name=\"item\" field=\"0\" parent=\"1\"/>");
+            TableView table = (TableView)form.Invoke(new Func<Control>(() => form.Controls["tbl"]));
+            MgFormBase mgForm = (MgFormBase)form.Tag;
+            MgControlBase item = mgForm.getCtrl("item");
+            TableView.Cell cell = (TableView.Cell)item.MapObject;
+            form.Invoke(new Action(() => table.SetText(0, 0, "a")));
+
+            // parked on the second line, the editor holds that cell's text (the field's value the
+            // park shows there) and is read there only
+            RteExecutorEndpoint.SelectRow(74, 1);
+            RteExecutorEndpoint.SetFocus(74, 3, 1, 0, true);
+            RteExecutorEndpoint.InvokeGuiCommangs();
+            EngineFixture.WaitUntil(() => (bool)form.Invoke(new Func<bool>(() => cell.Line == 1 && cell.Editor.Visible && cell.Editor.Text == table.GetText(1, 0))));
+            form.Invoke(new Action(() => cell.Editor.Text = "c"));
+            Assert.Equal("c", Commands.GetText(item));
+            mgForm.DisplayLine = 0;
+            Assert.Equal("a", Commands.GetText(item));
+
+            // left, it puts its text back in the cell and is hidden
+            Raise(cell.Editor, "OnLeave", EventArgs.Empty);
+            Assert.True((bool)form.Invoke(new Func<bool>(() => cell.Line == -1 && !cell.Editor.Visible && table.GetText(1, 0) == "c")));
+            CloseForm(74);
+        }
+
+        [Fact]
         public void ChoiceControlsShowAndAnswerTheirDataControlsValues()
         {
             Form form = OpenForm(71, 0, "Colours", WindowType.MDIChild, "<fldh name=\"Colour\" attr=\"A\" size=\"1\"/>",

@@ -117,11 +117,13 @@ namespace com.torrimex.unipaas
 			return GuiThread.Invoke(() =>
 			{
 				// a choice control's value is its selected item's index, a tree's its selected node's
-				// text, a table cell's the text of its column on the control's line
+				// text, a table cell's the text of its column on the control's line (its editor's
+				// while the editor is on that line)
 				Control c = ctrl.MapObject as Control;
 				TableView.Cell cell = ctrl.MapObject as TableView.Cell;
+				int line = ((MgControlBase)ctrl).getDisplayLine(false);
 				if (cell != null)
-					return cell.Table.GetText(((MgControlBase)ctrl).getDisplayLine(false), cell.Column);
+					return cell.Line == line ? cell.Editor.Text : cell.Table.GetText(line, cell.Column);
 				return c is ListControl || c is TabControl || ((MgControlBase)ctrl).isRadio() ? GuiCommandExecutor.ChoiceIndex(c).ToString() : c is TreeView ? ((TreeView)c).SelectedNode?.Text : c?.Text;
 			});
 		}
@@ -296,7 +298,8 @@ namespace com.torrimex.unipaas
 		public static bool ShowWide(GuiMgControl ctrl)
 		{
 			invoke();
-			TextBox textBox = ctrl.MapObject as TextBox;
+			// a table's column is edited in its editor
+			TextBox textBox = (ctrl.MapObject as TableView.Cell)?.Editor as TextBox ?? ctrl.MapObject as TextBox;
 			if (textBox == null)
 				return false;
 			GuiThread.Post(() =>
@@ -660,12 +663,62 @@ namespace com.torrimex.unipaas
 		private int _rowsInPage;
 
 		/// <summary>
-		/// Where a control in a column shows its values: the table and the column's index.
+		/// The cells of the columns that take typing, whose editors follow their rows.
+		/// </summary>
+		internal readonly List<Cell> Cells = new List<Cell>();
+
+		/// <summary>
+		/// Where a control in a column shows its values: the table and the column's index. A
+		/// column that takes typing has an editor, shown over its cell on the line parked on.
 		/// </summary>
 		internal class Cell
 		{
 			internal TableView Table;
 			internal int Column;
+			internal Control Editor;
+			internal int Line = -1;
+
+			/// <summary>
+			/// Parks on the line: the editor's text goes back to the cell it leaves, and it shows
+			/// the line's text, focused.
+			/// </summary>
+			internal void Edit(int line)
+			{
+				if (Editor == null)
+					return;
+				if (Line >= 0)
+					Table.SetText(Line, Column, Editor.Text);
+				Line = line;
+				Editor.Text = Table.GetText(line, Column);
+				Place();
+				Editor.Focus();
+			}
+
+			/// <summary>
+			/// The editor left: its text goes back to the cell, and it is hidden.
+			/// </summary>
+			internal void Leave()
+			{
+				if (Line >= 0)
+					Table.SetText(Line, Column, Editor.Text);
+				Line = -1;
+				Editor.Visible = false;
+			}
+
+			/// <summary>
+			/// Over the cell of its line while that row is in sight, else above the rows, out of
+			/// sight, still parked on.
+			/// </summary>
+			internal void Place()
+			{
+				if (Line < 0)
+					return;
+				int shown = Line < Table.Rows.Count ? Table.Shown.IndexOf(Table.Rows[Line]) - Table.TopRow : -1;
+				Rectangle column = Table.GetColumnRectangle(Column, false);
+				Editor.Bounds = new Rectangle(column.Left, shown >= 0 && shown < Table.RowsInPage ? Table.InnerRectangle.Top + Table.TitleHeight + shown * Table.RowHeight : -Table.RowHeight,
+					column.Width, Table.RowHeight);
+				Editor.Visible = true;
+			}
 		}
 
 		internal TableView()
@@ -720,6 +773,7 @@ namespace com.torrimex.unipaas
 			while (Rows[row].Count <= column)
 				Rows[row].Add(string.Empty);
 			Rows[row][column] = text;
+			Cells.Where(cell => cell.Line == row && cell.Column == column).ToList().ForEach(cell => cell.Editor.Text = text);
 			ScrollTo(TopRow);
 		}
 
@@ -781,6 +835,7 @@ namespace com.torrimex.unipaas
 			TopRow = Math.Max(0, Math.Min(topRow, shown - RowsInPage));
 			vScrollBar.Maximum = Math.Max(0, shown - 1);
 			vScrollBar.Value = TopRow;
+			Cells.ForEach(cell => cell.Place());
 			Invalidate();
 		}
 
@@ -1157,7 +1212,9 @@ namespace com.torrimex.unipaas
 
 				case CommandType.PARK_CTRL:
 				case CommandType.XPARK:
-					if (control != null && control.CanFocus)
+					if (obj is GuiMgControl && ((GuiMgControl)obj).MapObject is TableView.Cell)
+						((TableView.Cell)((GuiMgControl)obj).MapObject).Edit((int)args[1]);
+					else if (control != null && control.CanFocus)
 						control.Focus();
 					break;
 
@@ -1504,7 +1561,7 @@ namespace com.torrimex.unipaas
 		/// </summary>
 		private static void ClickOn(GuiMgControl ctrl, TableView table, Point point)
 		{
-			int xInColumn, row = table != null ? table.RowAt(point) : 0, column = table != null ? table.findColumnByX(point.X, out xInColumn) : -1;
+			int xInColumn, row = table != null ? table.RowAt(point) : ((MgControlBase)ctrl).getDisplayLine(false), column = table != null ? table.findColumnByX(point.X, out xInColumn) : -1;
 			MgControlBase cell = column >= 0 ? ((MgControlBase)ctrl).getForm().CtrlTab.GetControls(c => c.MapObject is TableView.Cell && ((TableView.Cell)c.MapObject).Table == table
 				&& ((TableView.Cell)c.MapObject).Column == column).FirstOrDefault() : null;
 			if (row >= 0)
@@ -1516,11 +1573,14 @@ namespace com.torrimex.unipaas
 			Control window = form.MapObject as Control;
 			Control control;
 			TableView table = ParentTableOf(ctrl);
+			TableView.Cell cell = null;
 			if (((MgControlBase)ctrl).IsRepeatable && table != null)
 			{
+				// a column's edit control that takes typing has its editor, a text box
 				object column = ((MgControlBase)((MgControlBase)ctrl).getParent()).MapObject;
-				ctrl.MapObject = new TableView.Cell { Table = table, Column = Math.Max(0, table.Columns.IndexOf(column as com.torrimex.controls.TableColumn)) };
-				return;
+				ctrl.MapObject = cell = new TableView.Cell { Table = table, Column = Math.Max(0, table.Columns.IndexOf(column as com.torrimex.controls.TableColumn)) };
+				if (ctrl.Type != MgControlType.CTRL_TYPE_EDIT || !((MgControlBase)ctrl).isModifiable())
+					return;
 			}
 			switch (ctrl.Type)
 			{
@@ -1698,11 +1758,12 @@ namespace com.torrimex.unipaas
 				if (e.KeyCode == Keys.Tab)
 					e.IsInputKey = true;
 			};
-			control.GotFocus += (s, e) => Events.OnFocus(ctrl, 0, false);
-			// the control parked on that is hidden or disabled is left for the next one
+			control.GotFocus += (s, e) => Events.OnFocus(ctrl, ((MgControlBase)ctrl).getDisplayLine(false), false);
+			// the control parked on that is hidden or disabled is left for the next one (not a
+			// column's editor, which is hidden when left)
 			EventHandler parkableChanged = (s, e) =>
 			{
-				if ((!control.Visible || !control.Enabled) && ((MgControlBase)ctrl).getForm().getTask().getLastParkedCtrl() == ctrl)
+				if ((!control.Visible || !control.Enabled) && cell == null && ((MgControlBase)ctrl).getForm().getTask().getLastParkedCtrl() == ctrl)
 					Events.OnNonParkableLastParkedCtrl(ctrl);
 			};
 			control.VisibleChanged += parkableChanged;
@@ -1717,6 +1778,15 @@ namespace com.torrimex.unipaas
 				if (Manager.EventsManager != null)
 					Manager.EventsManager.addInternalEvent((MgControlBase)ctrl, ((MgControlBase)ctrl).getDisplayLine(false), (int)EventType.EVENT_DROP);
 			};
+			if (cell != null)
+			{
+				cell.Editor = control;
+				control.Visible = false;
+				control.Leave += (s, e) => cell.Leave();
+				table.Cells.Add(cell);
+				table.Controls.Add(control);
+				return;
+			}
 			ctrl.MapObject = control;
 			if (window != null)
 				window.Controls.Add(control);
