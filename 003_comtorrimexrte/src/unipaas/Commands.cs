@@ -879,7 +879,7 @@ namespace com.torrimex.unipaas
 			if (Tag != null && RowsInPage != _rowsInPage)
 			{
 				_rowsInPage = RowsInPage;
-				vScrollBar.LargeChange = _rowsInPage;
+				SetPageSize(_rowsInPage);
 				com.torrimex.unipaas.Events.OnTableResize((GuiMgControl)Tag, _rowsInPage);
 				ScrollTo(TopRow);
 			}
