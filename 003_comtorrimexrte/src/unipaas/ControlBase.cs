@@ -2,6 +2,7 @@
 // 003 uses it: the control of a form.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using com.torrimex.unipaas.gui;
 using com.torrimex.unipaas.management.data;
 using com.torrimex.unipaas.management.tasks;
@@ -309,8 +310,7 @@ namespace com.torrimex.unipaas.management.gui
 		/// </summary>
 		public MgControlBase getColumnChildControl(bool includeHeader)
 		{
-			IList<MgControlBase> children = Type == MgControlType.CTRL_TYPE_COLUMN ? _parentMgForm.CtrlTab.GetControls(c => c.getParent() == this && (includeHeader || !c.IsTableHeaderChild)) : null;
-			return children != null && children.Count > 0 ? children[0] : null;
+			return Type == MgControlType.CTRL_TYPE_COLUMN ? _parentMgForm.CtrlTab.GetControls(c => c.getParent() == this && (includeHeader || !c.IsTableHeaderChild)).FirstOrDefault() : null;
 		}
 		public virtual MgFormBase GetSubformMgForm() { return null; }
 		#endregion

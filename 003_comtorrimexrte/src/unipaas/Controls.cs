@@ -191,11 +191,9 @@ namespace com.torrimex.unipaas.management.gui
 	/// </summary>
 	public class TextMaskEditor
 	{
-		private const int ActionDrop = 410;
-
 		public int ProcessAction(MgControlBase ctrl, int internalEventCode, string chr, ImeParam imeParam)
 		{
-			if (internalEventCode == ActionDrop && Manager.DropData != null && Manager.DropData.GetDataPresent(System.Windows.Forms.DataFormats.Text))
+			if (internalEventCode == (int)EventType.EVENT_DROP && Manager.DropData != null && Manager.DropData.GetDataPresent(System.Windows.Forms.DataFormats.Text))
 				foreach (char dropped in (string)Manager.DropData.GetData(System.Windows.Forms.DataFormats.Text))
 					Commands.postCharEvent(ctrl, ctrl.getDisplayLine(false), dropped);
 			return 0;

@@ -223,8 +223,7 @@ namespace com.torrimex.unipaas.gui.low
 		/// </summary>
 		public MgMenu getApplicationMenu(TaskBase task)
 		{
-			List<MgMenu> menus = GetMenus(task);
-			return menus.Count > 0 ? menus[0] : null;
+			return GetMenu(task, 1);
 		}
 
 		/// <summary>
