@@ -313,30 +313,30 @@ namespace com.torrimex.rte.core
 		/// </summary>
 		private void MoveToNext(int direction)
 		{
-			if (Commit(_current))
+			if (Commit())
 				Park(NextParkable(_current, direction));
 		}
 
 		/// <summary>
-		/// Takes the value typed in the control; when it is valid, stores it (a table's column's in
-		/// the current row) and recomputes the fields, else reports the error in the status bar and
-		/// answers false.
+		/// Takes the value typed in the parked control; when it is valid, stores it (a table's
+		/// column's in the current row) and recomputes the fields, else reports the error in the
+		/// status bar and answers false.
 		/// </summary>
-		private bool Commit(int idx)
+		private bool Commit()
 		{
-			if (idx >= 0 && _controls[idx].FieldIdx >= 0)
+			if (_current >= 0 && _controls[_current].FieldIdx >= 0)
 			{
 				string value = null;
 				bool isNull = false;
-				int result = RteExecutorEndpoint.ValidateAndGetControlValue(_taskId, idx + 1, ref value, ref isNull);
+				int result = RteExecutorEndpoint.ValidateAndGetControlValue(_taskId, _current + 1, ref value, ref isNull);
 				if (result != 0)
 				{
 					RteExecutorEndpoint.UpdateStatusBar(ContextID, _taskId, 0, "Invalid value", true, true);
 					return false;
 				}
-				if (InTable(idx))
-					_rows[_currentRow].SetAttributeValue(_fields[_controls[idx].FieldIdx].Name, value ?? "");
-				UpdateFieldValueAndStartRecompute(ContextID, _taskId, _controls[idx].FieldIdx + 1, value, isNull);
+				if (InTable(_current))
+					_rows[_currentRow].SetAttributeValue(_fields[_controls[_current].FieldIdx].Name, value ?? "");
+				UpdateFieldValueAndStartRecompute(ContextID, _taskId, _controls[_current].FieldIdx + 1, value, isNull);
 				RteExecutorEndpoint.UpdateStatusBar(ContextID, _taskId, 0, "", false, false);
 			}
 			return true;
@@ -351,13 +351,13 @@ namespace com.torrimex.rte.core
 		{
 			if (InTable(idx) && row >= 0 && row < _rows.Count && row != _currentRow)
 			{
-				if (!Commit(_current))
+				if (!Commit())
 					return;
 				MakeCurrent(row);
 			}
 			if (val >= 0 && _controls[idx].FieldIdx >= 0)
 				UpdateFieldValueAndStartRecompute(ContextID, _taskId, _controls[idx].FieldIdx + 1, ChoiceValue(idx, val), false);
-			if (_controls[idx].Modifiable && idx != _current && Commit(_current))
+			if (_controls[idx].Modifiable && idx != _current && Commit())
 				Park(idx);
 		}
 
@@ -415,7 +415,7 @@ namespace com.torrimex.rte.core
 			CoreField field = _fields[_controls[ditIdx - 1].FieldIdx];
 			_events.Add(() =>
 			{
-				if (!Commit(_current))
+				if (!Commit())
 					return;
 				Func<XElement, string> text = row => { LoadRow(row); return field.Value; };
 				decimal unused;
@@ -520,7 +520,7 @@ namespace com.torrimex.rte.core
 		{
 			int page = RteExecutorEndpoint.GetNumberOfRowsInTable(_taskId);
 			int[] moves = { -1, 1, -page, page, -_rows.Count, _rows.Count };
-			if (Commit(_current))
+			if (Commit())
 				MakeCurrent(Math.Max(0, Math.Min(_rows.Count - 1, _currentRow + moves[actionCode - ActionLineUp])));
 		}
 

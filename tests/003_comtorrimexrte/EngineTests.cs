@@ -345,13 +345,9 @@ namespace Enterprise.Tests.Rte
             Assert.Equal(listed + 1, RteExecutorEndpoint.GetWindowListCount());
 
             foreach (int taskID in new[] { 62, 61, 60 })
-            {
-                RteExecutorEndpoint.CloseForm(taskID);
-                RteExecutorEndpoint.CloseTask(taskID, false, 0, false, false);
-            }
+                CloseForm(taskID);
             EngineFixture.WaitUntil(() => dialog.IsDisposed && frame.IsDisposed);
             Assert.Equal(listed, RteExecutorEndpoint.GetWindowListCount());
-            RteExecutorEndpoint.SetFocus(TaskID, 0, 0, -1, true);
         }
 
         [Fact]

@@ -219,11 +219,10 @@ namespace TorriMex.Studio
 		protected virtual void PreviewKeyDown(object sender, KeyEventArgs e)
 		{
 			var zoomShortcuts = package.commandShortcutHelper.ZoomCommandShortcuts;
-			ICommand zoom = CommonCommands.ZoomCommand;
 			if (zoomShortcuts != null && zoomShortcuts.Contains((System.Windows.Forms.Keys)KeyInterop.VirtualKeyFromKey(e.Key) | System.Windows.Forms.Control.ModifierKeys)
-				&& zoom.CanExecute(null))
+				&& CommonCommands.ZoomCommand.CanExecute(null, null))
 			{
-				zoom.Execute(null);
+				CommonCommands.ZoomCommand.Execute(null, null);
 				e.Handled = true;
 			}
 		}
