@@ -340,6 +340,10 @@ namespace Enterprise.Tests.Rte
             Form dialog = OpenForm(62, 61, "Dialog", WindowType.MODAL);
             Assert.True((bool)frame.Invoke(new Func<bool>(() => frame.IsMdiContainer && child.MdiParent == frame)));
             Assert.Equal(1, Commands.GetMDIChildCount());
+            // a form's title, as its text property sends it, is its window's
+            Commands.addAsync(CommandType.SET_FORM_TITLE, child.Tag, 0, "Renamed", 0);
+            Commands.beginInvoke();
+            EngineFixture.WaitUntil(() => (string)child.Invoke(new Func<string>(() => child.Text)) == "Renamed");
             EngineFixture.WaitUntil(() => (bool)frame.Invoke(new Func<bool>(() => dialog.Modal && dialog.Visible)));
             // the MDI frame and the modal form are not in the window list
             Assert.Equal(listed + 1, RteExecutorEndpoint.GetWindowListCount());
@@ -612,14 +616,16 @@ namespace Enterprise.Tests.Rte
             RteExecutorEndpoint.SetFocus(74, 3, 1, 0, true);
             RteExecutorEndpoint.InvokeGuiCommangs();
             EngineFixture.WaitUntil(() => (bool)form.Invoke(new Func<bool>(() => cell.Line == 1 && cell.Editor.Visible && cell.Editor.Text == table.GetText(1, 0))));
-            form.Invoke(new Action(() => cell.Editor.Text = "c"));
-            Assert.Equal("c", Commands.GetText(item));
+            // a character the core sends to that line goes into the editor
+            form.Invoke(new Action(() => { cell.Editor.Text = "b"; ((TextBox)cell.Editor).SelectionStart = 1; }));
+            RteExecutorEndpoint.SendChar(74, 3, 1, 'c');
+            Assert.Equal("bc", Commands.GetText(item));
             mgForm.DisplayLine = 0;
             Assert.Equal("a", Commands.GetText(item));
 
             // left, it puts its text back in the cell and is hidden
             Raise(cell.Editor, "OnLeave", EventArgs.Empty);
-            Assert.True((bool)form.Invoke(new Func<bool>(() => cell.Line == -1 && !cell.Editor.Visible && table.GetText(1, 0) == "c")));
+            Assert.True((bool)form.Invoke(new Func<bool>(() => cell.Line == -1 && !cell.Editor.Visible && table.GetText(1, 0) == "bc")));
             CloseForm(74);
         }
 

@@ -445,15 +445,16 @@ namespace com.torrimex.unipaas
 		}
 
 		/// <summary>
-		/// Sends a character to the control as if typed: a text box's, or a table cell's on the line.
+		/// Sends a character to the control as if typed: a text box's (a table cell's editor while it
+		/// is on the line), or a table cell's on the line.
 		/// </summary>
 		public static void postCharEvent(GuiMgControl ctrl, int line, char chr)
 		{
 			invoke();
 			GuiThread.Invoke(() =>
 			{
-				TextBox t = ctrl.MapObject as TextBox;
 				TableView.Cell cell = ctrl.MapObject as TableView.Cell;
+				TextBox t = cell != null && cell.Line == line ? cell.Editor as TextBox : ctrl.MapObject as TextBox;
 				if (t != null)
 					t.SelectedText = chr.ToString();
 				else if (cell != null)
@@ -983,7 +984,7 @@ namespace com.torrimex.unipaas
 						if (node != null)
 							node.Text = (string)args[2];
 					}
-					else if (control is ListControl || control is TabControl || ((MgControlBase)obj).isRadio())
+					else if (control is ListControl || control is TabControl || control is Panel && ((MgControlBase)obj).isRadio())
 						ShowChoices(control, (MgControlBase)obj, (string)args[2]);
 					else if (control is CheckBox && ((MgControlBase)obj).getField() != null)
 						((CheckBox)control).Checked = (string)args[2] == "1";
