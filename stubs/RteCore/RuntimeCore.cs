@@ -4,7 +4,7 @@
 // values), takes the keys, actions and tree events the GUI sends (a key first through the menus'
 // accelerators, with Alt the form's mnemonic; a right click answered with the context menu; a
 // click parking on the control; a column title's click sorting the rows), computes the fields it
-// shows from what was typed or chosen (in a table's column, into the current row), refreshes the form and its property expressions through
+// shows from what was typed or chosen (in a task with rows, into the current row), refreshes the form and its property expressions through
 // the engine's callbacks, runs the task's web-service gateway request and ends when the form is
 // closed.
 using System;
@@ -318,9 +318,8 @@ namespace com.torrimex.rte.core
 		}
 
 		/// <summary>
-		/// Takes the value typed in the parked control; when it is valid, stores it (a table's
-		/// column's in the current row) and recomputes the fields, else reports the error in the
-		/// status bar and answers false.
+		/// Takes the value typed in the parked control; when it is valid, stores it and recomputes
+		/// the fields, else reports the error in the status bar and answers false.
 		/// </summary>
 		private bool Commit()
 		{
@@ -334,29 +333,42 @@ namespace com.torrimex.rte.core
 					RteExecutorEndpoint.UpdateStatusBar(ContextID, _taskId, 0, "Invalid value", true, true);
 					return false;
 				}
-				if (InTable(_current))
-					_rows[_currentRow].SetAttributeValue(_fields[_controls[_current].FieldIdx].Name, value ?? "");
-				UpdateFieldValueAndStartRecompute(ContextID, _taskId, _controls[_current].FieldIdx + 1, value, isNull);
+				Store(_controls[_current].FieldIdx, value, isNull);
 				RteExecutorEndpoint.UpdateStatusBar(ContextID, _taskId, 0, "", false, false);
 			}
 			return true;
 		}
 
 		/// <summary>
-		/// The user's choice of a control: on a table's row, that row becomes the current one; a
-		/// value chosen (a check box's, val from 0) is the control's field's; a control that takes
-		/// typing is parked on once the parked one's value is committed, as Tab does.
+		/// A committed value is the field's and, in a task with rows, the current row's; the fields
+		/// are recomputed and shown.
+		/// </summary>
+		private void Store(int fieldIdx, string value, bool isNull)
+		{
+			if (_rows.Count > 0)
+				_rows[_currentRow].SetAttributeValue(_fields[fieldIdx].Name, value ?? "");
+			UpdateFieldValueAndStartRecompute(ContextID, _taskId, fieldIdx + 1, value, isNull);
+		}
+
+		/// <summary>
+		/// The user's choice of a control: on a table's row, that row becomes the current one (the
+		/// parked control is parked on again while its value is refused); a value chosen (a check
+		/// box's, val from 0) is the control's field's; a control that takes typing is parked on
+		/// once the parked one's value is committed, as Tab does.
 		/// </summary>
 		private void Select(int idx, int row, int val)
 		{
 			if (InTable(idx) && row >= 0 && row < _rows.Count && row != _currentRow)
 			{
 				if (!Commit())
+				{
+					Park(_current);
 					return;
+				}
 				MakeCurrent(row);
 			}
 			if (val >= 0 && _controls[idx].FieldIdx >= 0)
-				UpdateFieldValueAndStartRecompute(ContextID, _taskId, _controls[idx].FieldIdx + 1, ChoiceValue(idx, val), false);
+				Store(_controls[idx].FieldIdx, ChoiceValue(idx, val), false);
 			if (_controls[idx].Modifiable && idx != _current && Commit())
 				Park(idx);
 		}
