@@ -4,9 +4,9 @@
 // values), takes the keys, actions and tree events the GUI sends (a key first through the menus'
 // accelerators, with Alt the form's mnemonic; a right click answered with the context menu; a
 // click parking on the control; a column title's click sorting the rows), computes the fields it
-// shows from what was typed or chosen (in a task with rows, into the current row), refreshes the form and its property expressions through
-// the engine's callbacks, runs the task's web-service gateway request and ends when the form is
-// closed.
+// shows from what was typed or chosen (in a task with rows, into the current row), refreshes the
+// form and its property expressions through the engine's callbacks, runs the task's web-service
+// gateway request and ends when the form is closed.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -319,7 +319,8 @@ namespace com.torrimex.rte.core
 
 		/// <summary>
 		/// Takes the value typed in the parked control; when it is valid, stores it and recomputes
-		/// the fields, else reports the error in the status bar and answers false.
+		/// the fields, else reports the error in the status bar, parks on the control again (a click
+		/// elsewhere has taken the focus) and answers false.
 		/// </summary>
 		private bool Commit()
 		{
@@ -331,6 +332,7 @@ namespace com.torrimex.rte.core
 				if (result != 0)
 				{
 					RteExecutorEndpoint.UpdateStatusBar(ContextID, _taskId, 0, "Invalid value", true, true);
+					Park(_current);
 					return false;
 				}
 				Store(_controls[_current].FieldIdx, value, isNull);
@@ -351,20 +353,16 @@ namespace com.torrimex.rte.core
 		}
 
 		/// <summary>
-		/// The user's choice of a control: on a table's row, that row becomes the current one (the
-		/// parked control is parked on again while its value is refused); a value chosen (a check
-		/// box's, val from 0) is the control's field's; a control that takes typing is parked on
-		/// once the parked one's value is committed, as Tab does.
+		/// The user's choice of a control: on a table's row, that row becomes the current one; a
+		/// value chosen (a check box's, val from 0) is the control's field's; a control that takes
+		/// typing is parked on once the parked one's value is committed, as Tab does.
 		/// </summary>
 		private void Select(int idx, int row, int val)
 		{
 			if (InTable(idx) && row >= 0 && row < _rows.Count && row != _currentRow)
 			{
 				if (!Commit())
-				{
-					Park(_current);
 					return;
-				}
 				MakeCurrent(row);
 			}
 			if (val >= 0 && _controls[idx].FieldIdx >= 0)
