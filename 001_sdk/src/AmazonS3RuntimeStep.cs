@@ -92,15 +92,14 @@ public class AmazonS3RuntimeStep : Step.IStep
             }
             else if (Operation.GetOperation(Payload) == "")
             {
-                // Unrecognised requests still end with a true success flag; only exceptions set it
-                // false.
+                // Unrecognised requests end with a false success flag.
                 PayloadResult = Encoding.Unicode.GetBytes("Error - Operation not found !");
             }
 
             // The result blob is written before the flag, so a failed write leaves the flag
             // untouched and the catch sets it false.
             operationStatus.setBlob(PayloadResult);
-            operationStatusAmazonS3.setLogical(true);
+            operationStatusAmazonS3.setLogical(Operation.GetOperation(Payload) != "");
         }
         catch (Exception e)
         {

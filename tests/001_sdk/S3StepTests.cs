@@ -96,6 +96,17 @@ namespace Enterprise.Tests.S3Step
         }
 
         [Fact]
+        public void ARequestWithNoKnownOperationEndsWithAFalseFlag()
+        {
+            var stepParams = new GeneralParams { PayloadOBject = Encoding.UTF8.GetBytes("<Request><RenameObject/></Request>") };
+            stepParams.EnviromentSettings["PROJECT_NAME"] = "tests";
+
+            new AmazonS3RuntimeStep().invoke(stepParams);
+
+            Assert.False(stepParams.getUserProperty("operationSuccessAmazonS3").getLogical());
+        }
+
+        [Fact]
         public void AFailingCallComesBackAsSDKException()
         {
             var e = Assert.Throws<SDKException>(() => Invoke("GetObject", "us-east-1", bucket, "none.txt", Path.Combine(folder, "x")));
