@@ -144,14 +144,16 @@ public class AmazonS3Component : IUserComponent
                 ProxyPort = 0
             };
 
-            // Both branches build the client the same way; the region only appears in the log and
-            // is not applied to the config.
+            // When a region is given and no custom service URL is set, the region is applied to
+            // the config before the client is built.
             if (aws_region == "")
             {
                 client = new AmazonS3Client(credentials, amazonS3Config);
             }
             else
             {
+                if (string.IsNullOrEmpty(aws_service_url))
+                    amazonS3Config.RegionEndpoint = RegionEndpoint.GetBySystemName(aws_region);
                 client = new AmazonS3Client(credentials, amazonS3Config);
                 // GetBySystemName can throw for an unknown region name, which then lands in the
                 // general catch below and fails validation.

@@ -34,6 +34,8 @@ namespace torrimex.amazons3.sdk
                 ProxyHost = null,
                 ProxyPort = 0,
             };
+            if (string.IsNullOrEmpty(pServiceURL) && !string.IsNullOrEmpty(pRegion))
+                s3config.RegionEndpoint = RegionEndpoint.GetBySystemName(pRegion);
             AmazonS3Client oS3Client = new AmazonS3Client(awsCredentials, s3config);
             return oS3Client;
         }
