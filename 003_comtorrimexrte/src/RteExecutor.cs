@@ -1385,9 +1385,9 @@ namespace com.torrimex.rte
 			{
 				// inserting rows at the top of the table and remove rows from the end
 				form.InsertRows(rowStart, rowsToScroll, manipulateEditors);
-				// The row count is read after the insert. RemoveRows then starts at the new last
-				// row.
-				form.RemoveRows(task.getForm().Rows.Count - 1, rowsToScroll, manipulateEditors);
+				// The row count is read after the insert. RemoveRows then starts rowsToScroll rows
+				// before the end.
+				form.RemoveRows(task.getForm().Rows.Count - rowsToScroll, rowsToScroll, manipulateEditors);
 			}
 
 			//refresh the new lines at the top

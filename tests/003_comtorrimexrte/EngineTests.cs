@@ -600,6 +600,25 @@ namespace Enterprise.Tests.Rte
         }
 
         [Fact]
+        public void ScrollingDownByRowsKeepsTheTablesRowCount()
+        {
+            Form form = OpenForm(75, 0, "Scrolled", WindowType.MDIChild, "<fldh name=\"Item\" attr=\"A\" size=\"10\"/>", "<control type=\"A\" name=\"tbl\" width=\"180\" height=\"80\"/>"
+                + "<control type=\"O\" name=\"col\" text=\"Item\" parent=\"0\" width=\"150\"/><control type=\"E\" name=\"item\" field=\"0\" parent=\"1\"/>");
+            var mgForm = (com.torrimex.rte.gui.MgForm)form.Tag;
+            try
+            {
+                mgForm.InsertRows(0, 6, false);
+                int rows = mgForm.Rows.Count;
+                RteExecutorEndpoint.ScrollTable(75, 0, 2, false, false);
+                Assert.Equal(rows, mgForm.Rows.Count);
+            }
+            finally
+            {
+                CloseForm(75);
+            }
+        }
+
+        [Fact]
         public void ColumnsEditorIsReadAtItsLineAndLeavesItsTextInTheCell()
         {
             Form form = OpenForm(74, 0, "Stock", WindowType.MDIChild, "<fldh name=\"Item\" attr=\"A\" size=\"10\"/>", "<control type=\"A\" name=\"tbl\" width=\"180\" height=\"80\"/>"
