@@ -31,8 +31,8 @@ namespace com.torrimex.rte.dotnet
         internal static void LoadAssembly(string assemblyName, IntPtr ptrAssemblyContents, int contentLength, bool isGuiThreadExecution)
         {
             byte[] assemblyContents = new byte[contentLength];
-            // Copies contentLength - 1 bytes, so the last byte of the buffer stays zero.
-            Marshal.Copy(ptrAssemblyContents, assemblyContents, 0, contentLength - 1);
+            // Copies all contentLength bytes of the assembly image.
+            Marshal.Copy(ptrAssemblyContents, assemblyContents, 0, contentLength);
             ReflectionServices.AddAssembly(assemblyName, assemblyContents, isGuiThreadExecution);
 
             // The name list is only changed under the lock, and a name is recorded once even when
