@@ -69,7 +69,7 @@ namespace com.torrimex.rte.exp
         if ((resultExpVal.Attr == StorageAttribute.NUMERIC) && (resType == StorageAttribute.BOOLEAN))
         {
               resultExpVal.Attr = resType;
-              resultExpVal.BoolVal = !resultExpVal.MgNumVal.num_is_zero();
+              resultExpVal.BoolVal = !resultExpVal.IsNull && !resultExpVal.MgNumVal.num_is_zero();
         }
 
         RTEmanager.CoreExecutor.FreeUnmanagedIntPtr(managedExpVal.data);
