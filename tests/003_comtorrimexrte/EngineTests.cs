@@ -829,6 +829,17 @@ namespace Enterprise.Tests.Rte
         }
 
         [Fact]
+        public void GatewayReplacesAProxyFaultedByATimeout()
+        {
+            const string request = "<Requests><Read><Database>Shop</Database><Datasource>Orders</Datasource>"
+                + "<Columns><string>Id</string></Columns><Ranges><Qty><Min>2</Min><Max>4</Max></Qty></Ranges></Read></Requests>";
+
+            string proxy = typeof(TimingOutOrdersClient).FullName;
+            Assert.Contains("<errorCode>55</errorCode>", RteExecutorEndpoint.ExecuteWSGatewayRequest(0, proxy, "Read", "", request, "", "", ""));
+            Assert.Contains("<Count>1</Count>", RteExecutorEndpoint.ExecuteWSGatewayRequest(0, proxy, "Read", "", request, "", "", ""));
+        }
+
+        [Fact]
         public void TimerGoesOffUntilStopped()
         {
             int ticks = 0;

@@ -19,6 +19,26 @@ namespace Enterprise.Tests.Rte
         }
     }
 
+    // A proxy whose first call times out: like a WCF client it is then faulted and refuses
+    // every later call.
+    public class TimingOutOrdersClient
+    {
+        private static bool timedOut;
+
+        public string State { get; private set; } = "Opened";
+
+        public OrdersReply Read(OrdersReadRequest request)
+        {
+            if (State == "Faulted" || !timedOut)
+            {
+                timedOut = true;
+                State = "Faulted";
+                throw new System.TimeoutException();
+            }
+            return new OrdersReply { Count = 1 };
+        }
+    }
+
     public class OrdersReadRequest
     {
         public string Database;

@@ -89,6 +89,11 @@ namespace com.torrimex.rte.gateway
     private object CreateOrGetWcfClientProxy(int assemblyHashCode, string className, string wcfConfigurationElementName)
     {
       object wcfClientProxy = _wcfClientProxyCollection.ContainsKey(className) ? _wcfClientProxyCollection[className] : null;
+      if (wcfClientProxy != null && IsFaulted(wcfClientProxy))
+      {
+        _wcfClientProxyCollection.Remove(className);
+        wcfClientProxy = null;
+      }
       if (wcfClientProxy == null)
       {
         Type proxyType = ReflectionServices.GetType(assemblyHashCode, className);
@@ -113,6 +118,13 @@ namespace com.torrimex.rte.gateway
       return wcfClientProxy;
     }
     
+    private static bool IsFaulted(object wcfClientProxy)
+    {
+      PropertyInfo stateProperty = wcfClientProxy.GetType().GetProperty("State");
+      object state = stateProperty != null ? stateProperty.GetValue(wcfClientProxy, null) : null;
+      return state != null && state.ToString() == "Faulted";
+    }
+
     private static object Deserialize(string xml, Type type)
     {
       if (string.IsNullOrEmpty(xml))
