@@ -105,7 +105,7 @@ using com.torrimex.rte.win;
 
         internal void Update(int counter)
         {
-            Commands.addAsync(CommandType.SET_FORM_TITLE, CtrlTab.getCtrl(0), 0, counter.ToString(), 0);            
+            Commands.addAsync(CommandType.SET_TEXT, CtrlTab.getCtrl(0), 0, counter.ToString());            
             Commands.beginInvoke();
         }
 
