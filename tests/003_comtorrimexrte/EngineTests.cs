@@ -619,6 +619,24 @@ namespace Enterprise.Tests.Rte
         }
 
         [Fact]
+        public void RowsInsertedPastTheEndFillTheGapBefore()
+        {
+            Form form = OpenForm(76, 0, "Appended", WindowType.MDIChild, "<fldh name=\"Item\" attr=\"A\" size=\"10\"/>", "<control type=\"A\" name=\"tbl\" width=\"180\" height=\"80\"/>"
+                + "<control type=\"O\" name=\"col\" text=\"Item\" parent=\"0\" width=\"150\"/><control type=\"E\" name=\"item\" field=\"0\" parent=\"1\"/>");
+            var mgForm = (com.torrimex.rte.gui.MgForm)form.Tag;
+            try
+            {
+                int end = mgForm.Rows.Count;
+                mgForm.InsertRows(end + 2, 1, false);
+                Assert.Equal(end + 3, mgForm.Rows.Count);
+            }
+            finally
+            {
+                CloseForm(76);
+            }
+        }
+
+        [Fact]
         public void ColumnsEditorIsReadAtItsLineAndLeavesItsTextInTheCell()
         {
             Form form = OpenForm(74, 0, "Stock", WindowType.MDIChild, "<fldh name=\"Item\" attr=\"A\" size=\"10\"/>", "<control type=\"A\" name=\"tbl\" width=\"180\" height=\"80\"/>"

@@ -52,7 +52,8 @@ namespace com.torrimex.rte.gui
             // When rowStart is at or past the end, nulls are appended up to rowStart +
             // rowsToInsert so the list has no gaps; e.g. Count 3, rowStart 5, rowsToInsert 2
             // appends five nulls, giving Count 7.
-            if (rowStart >= Rows.Count)
+            bool appending = rowStart >= Rows.Count;
+            if (appending)
             {
                 // we arrive here when we load form events at runtime
                 int i;
@@ -70,12 +71,12 @@ namespace com.torrimex.rte.gui
             
             // FB bug#65227 & bug#65125 & bug #65392 : Need to pass rowIdxStart as parameter because this._tableItemsCount is increased earlier 
             // than the creation of actual controls.
-            if (rowStart >= Rows.Count) {
+            if (appending) {
                 ((MgControl)_tableMgControl).updatePrevValArrays(rowStart + rowsToInsert);
             }
             else {
-                // This branch test runs after Rows has already grown, so for an append it compares
-                // against the new count; the same holds for the child-control test further down.
+                // This branch test uses the end-of-table state taken before Rows grew; the same
+                // holds for the child-control test further down.
                 for (int n = rowStart; n < (rowStart + rowsToInsert); n++)
                     ((MgControl)_tableMgControl).InsertPrevValAt(rowStart);
             }
@@ -94,7 +95,7 @@ namespace com.torrimex.rte.gui
                     // Header children are not per-row, so they keep no per-row arrays to shift.
                     if (c.IsTableHeaderChild == false)
                     {
-                        if (rowStart >= Rows.Count)
+                        if (appending)
                         {
                             c.updateArrays(rowStart + rowsToInsert);
                         }
