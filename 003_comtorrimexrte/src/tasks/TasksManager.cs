@@ -189,10 +189,13 @@ namespace com.torrimex.rte.tasks
 		public ITask GetTaskByID(String id)
 		{
 			Task task = null;
-			// This lookup does not take _tasksCollectionLock, unlike the add, remove and
+			// This lookup takes _tasksCollectionLock, like the add, remove and
 			// main-program paths.
 			if (id != null)
-				_tasksCollection.TryGetValue(id, out task);
+				lock (_tasksCollectionLock)
+				{
+					_tasksCollection.TryGetValue(id, out task);
+				}
 			return task;
 		}
 
@@ -472,7 +475,7 @@ namespace com.torrimex.rte.tasks
 					if (invokingTask.getForm() != null) // a dead task does not have form
 					{
 						// set focus to restore the focus to invokingTask
-						Manager.SetFocus(task, null, -1, true);
+						Manager.SetFocus(invokingTask, null, -1, true);
 						focusSet = true;
 					}
 				}
@@ -545,12 +548,12 @@ namespace com.torrimex.rte.tasks
 		internal List<MgFormBase> GetTopMostForms(long contextID)
 		{
 			List<MgFormBase> topMostForms = new List<MgFormBase>();
-			Dictionary<string, Task>.ValueCollection valueCollection;
+			List<Task> valueCollection;
 			lock (_tasksCollectionLock)
 			{
-				// Only the live value view is taken under the lock; the loop below enumerates it
-				// unlocked and throws if another thread changes the collection.
-				valueCollection = _tasksCollection.Values;
+				// A snapshot of the values is copied under the lock; the loop below enumerates
+				// the copy, so other threads may change the collection meanwhile.
+				valueCollection = new List<Task>(_tasksCollection.Values);
 			}
 			foreach (Task task in valueCollection)
 			{
