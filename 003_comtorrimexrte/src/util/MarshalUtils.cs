@@ -43,7 +43,7 @@ namespace com.torrimex.rte.util
 					case TypeCode.Object:
 						Marshal.StructureToPtr(array.GetValue(i),	//structure
 						IsIntPtr64() ? new IntPtr(pChar.ToInt64()) + i * classSize : (IntPtr)(pChar.ToInt32() + (i * classSize)),	//ptr						
-							true);	//delete old
+							false);	//fresh memory, nothing old to delete
 						break;
 
 					case TypeCode.Int32:

@@ -192,9 +192,8 @@ namespace TorriMex.Studio.Utils
                 switch (type)
                 {
                     case TypeCode.Object:
-                        // true frees whatever an earlier structure left in that slot, so the new
-                        // memory is treated as already holding data.
-                        Marshal.StructureToPtr(array.GetValue(i), ((IntPtr)(pnt.ToInt32() + (i * elementSize))), true);
+                        // false: the memory is fresh, so there is no earlier structure to free.
+                        Marshal.StructureToPtr(array.GetValue(i), ((IntPtr)(pnt.ToInt32() + (i * elementSize))), false);
                         break;
                     case TypeCode.Int32:
                         // Only Object and Int32 element types are written; slots of any other type
