@@ -1298,12 +1298,20 @@ namespace SeldaNex
             foreach (BrowsableProperty property in propertyList)
             {
                 int id = property.id;
+                bool stepByOne = false;
                 while (hash.ContainsKey(id))
                 {
                     // The id is increased before it is remapped, so the probe moves on. Example: a
                     // clash at 10025 tries GetPropertyId(10026), which gives 2506 + 10000 = 12506.
+                    // Once the remapped value stops changing, the probe steps by one instead.
                     // The loop repeats until a free id is found.
-                    id = GetPropertyId(++id);
+                    int next = GetPropertyId(id + 1);
+                    if (stepByOne || next == id)
+                    {
+                        stepByOne = true;
+                        next = id + 1;
+                    }
+                    id = next;
                 }
                 hash.Add(id, id);
                 property.id = id;
@@ -1495,7 +1503,14 @@ namespace SeldaNex
                         return memberMatch1.matchRanks[i].CompareTo(memberMatch2.matchRanks[i]);
                     }
                 );
-                int minrank = matchedMemebers[0].matchRanks[i];
+                int minrank = Int32.MaxValue;
+                foreach (MemberMatch member in matchedMemebers)
+                {
+                    if (member.valid && member.matchRanks[i] < minrank)
+                    {
+                        minrank = member.matchRanks[i];
+                    }
+                }
                 foreach (MemberMatch member in matchedMemebers)
                 {
                     if (member.matchRanks[i] > minrank)

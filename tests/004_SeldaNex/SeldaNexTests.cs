@@ -14,6 +14,8 @@ namespace Enterprise.Tests.SeldaNexServices
         public long Put(long value) { return value; }
         public double Put(double value) { return value; }
         public string Put(string label, params int[] counts) { return label; }
+        public double Pair(double first, long second) { return first; }
+        public long Pair(long first, double second) { return first; }
     }
 
     public class SeldaNexTests
@@ -92,6 +94,15 @@ namespace Enterprise.Tests.SeldaNexServices
 
             Assert.Equal("NO_SIGNATURE_MATCH", Code(Parse(services.GetTypeDescription(ShelfType, "Put", Args(Arg("Boolean"))))));
             Assert.Equal("SIGNATURE_NOT_SUPPLIED", Code(Parse(services.GetTypeDescription(ShelfType, "Put", null))));
+        }
+
+        [Fact]
+        public void OverloadBestAtTheFirstArgumentIsPicked()
+        {
+            Services services = Loaded();
+            // Ranks {0,1} and {1,0}: the first argument decides.
+            XElement picked = Parse(services.GetTypeDescription(ShelfType, "Pair", Args(Arg("Numeric"), Arg("Numeric"))));
+            Assert.Equal("System.Double", (string)picked.Element("data").Attribute("fullTypeName"));
         }
 
         [Fact]
