@@ -467,7 +467,7 @@ public class BrowsableProperty
 			}
 		}
 
-		this.optionsCount = ar.Length;
+		this.optionsCount = sortedKeys.Count;
 		this.enumNames = namesSb.ToString();
 		this.enumValues = valuesSb.ToString();
 		// The same unboxing rule applies, and a null current value throws here.

@@ -18,6 +18,13 @@ namespace Enterprise.Tests.SeldaNexServices
         public long Pair(long first, double second) { return first; }
     }
 
+    public enum Shade { Dark = 0, Black = 0, Light = 1 }
+
+    public class Lamp
+    {
+        public Shade Shade { get; set; }
+    }
+
     public class SeldaNexTests
     {
         const string Fixtures = "Enterprise.Tests.SeldaNexServices";
@@ -103,6 +110,14 @@ namespace Enterprise.Tests.SeldaNexServices
             // Ranks {0,1} and {1,0}: the first argument decides.
             XElement picked = Parse(services.GetTypeDescription(ShelfType, "Pair", Args(Arg("Numeric"), Arg("Numeric"))));
             Assert.Equal("System.Double", (string)picked.Element("data").Attribute("fullTypeName"));
+        }
+
+        [Fact]
+        public void EnumPropertyCountsTheOptionsItLists()
+        {
+            Services services = Loaded();
+            XElement shade = Parse(services.GetBrowsableProperties(Fixtures + ".Lamp")).Descendants().Single(e => (string)e.Attribute("name") == "Shade");
+            Assert.Equal(2, (int)shade.Attribute("optionsCount"));
         }
 
         [Fact]
