@@ -26,6 +26,7 @@ namespace Studio.VSIntegration.Designer
         Cursor cursor;
         DesignerParentIndicator parentIndicator;
         TableConrolDesignerDrag tableControlDesignerDrag;
+        Control tableControlDesignerDragTable;
 
         public override Cursor Cursor
         {
@@ -104,8 +105,13 @@ namespace Studio.VSIntegration.Designer
                     parentIndicator.Hide();
 
                     // Show indicators for table control
-                    if (tableControlDesignerDrag == null)
+                    if (tableControlDesignerDrag == null || tableControlDesignerDragTable != control)
+                    {
+                        if (tableControlDesignerDrag != null)
+                            tableControlDesignerDrag.OnDragStop();
                         tableControlDesignerDrag = new TableConrolDesignerDrag(control as DesignerTableControl);
+                        tableControlDesignerDragTable = control;
+                    }
 
                     // The adorner point is mapped to screen through an ancestor of the form; the
                     // chain is one level deeper when the form sits inside a
@@ -119,7 +125,7 @@ namespace Studio.VSIntegration.Designer
                         mouseClient = designerForm.Parent.Parent.PointToScreen(mouseLoc);
 
                     Point cordInTable = control.PointToClient(mouseClient);
-                    // The indicator is created once and reused; the point passed in is in table
+                    // The indicator is created once per table and reused; the point passed in is in table
                     // client coordinates.
                     tableControlDesignerDrag.OnDragOver(selectedComponents, cordInTable, false);
                 }
