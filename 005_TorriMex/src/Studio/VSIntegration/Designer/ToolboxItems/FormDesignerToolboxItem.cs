@@ -113,6 +113,7 @@ namespace Studio.VSIntegration.Designer.ToolboxItems
             size = Size.Empty;
             locationInUom = Point.Empty;
             locationInPixels = Point.Empty;
+            snapDirection = SnapDirection.None;
             DesignerForm form = ((IDesignerContainer)host.RootComponent).CurrentEditableForm;
             FormData formData = (FormData)form.DesignerComponentPeer.PropertyListContainer;
             // A missing size gives an empty size, which keeps a table's default width later.
