@@ -219,7 +219,8 @@ namespace Studio.VSIntegration.Designer.ToolboxItems
                 case Keys.PageUp: 
 					{
                         ItemsListBox.TopIndex = Math.Max(ItemsListBox.TopIndex - itemsPerPage, 0);
-                        ItemsListBox.SelectedIndex = Math.Max(ItemsListBox.SelectedIndex - itemsPerPage, 0);
+                        if (ItemsListBox.Items.Count > 0)
+                            ItemsListBox.SelectedIndex = Math.Max(ItemsListBox.SelectedIndex - itemsPerPage, 0);
                     }
                     break;
 
