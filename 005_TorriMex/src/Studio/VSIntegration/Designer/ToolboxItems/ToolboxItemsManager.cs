@@ -182,7 +182,7 @@ namespace Studio.VSIntegration.Designer.ToolboxItems
                 foreach (var formModelType in modelTypes)
                 {
                     List<DesignerControlTypeData> allowedDesignerControls = ModelsDataManager.DesignerControlTypeDataAllowedOnForm(formModelType);
-                    for (int i = count - 1; i >= 0; i--)
+                    for (int i = toolboxItems.Count - 1; i >= 0; i--)
                     {
                         var toolboxItem = toolboxItems[i];
                         // ModelToolboxItem instances are kept; only plain form designer items are
@@ -204,10 +204,11 @@ namespace Studio.VSIntegration.Designer.ToolboxItems
                             // Adds a control only if it is shown in the toolbox and belongs to
                             // this form type. It must also not already be present with the same
                             // created type, model type and display name.
-                            if (designerControlType.ShownInToolbox && ModelTypeIsForFormType(formModelType, controlModelType) && !IsControlInToolboxCollection(toolboxItems, designerControlType, controlModelType))
+                            if (designerControlType.ShownInToolbox && ModelTypeIsForFormType(formModelType, controlModelType) && !IsControlInToolboxCollection(toolboxItems, designerControlType, ModelsDataManager.GetSupportedModelType(designerControlType, formModelType)))
                             {
                                 log.DebugFormat("Adding to toolbox: control {0}", designerControlType.ToolboxItemText);
                                 AddItemToToolbox(CreateToolboxItem(designerControlType, formModelType), MagicControls);
+                                toolboxItems = toolboxService.GetToolboxItems(MagicControls);
                             }
                         }
                     }
