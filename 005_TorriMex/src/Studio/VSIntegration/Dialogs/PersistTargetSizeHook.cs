@@ -157,9 +157,8 @@ namespace Studio.VSIntegration.Dialogs
         if (dw.ContentProvider.ContentPresenter as SplitPresenter != null)
         {
           splitPresentersList = CreateSplitPresentersList((SplitPresenter)dw.ContentProvider.ContentPresenter);
-          // Proportions are written only when there is more than one split presenter, so a lone
-          // root presenter is never saved.
-          if (splitPresentersList.Count > 1)
+          // Proportions are written for the root presenter and every nested split presenter.
+          if (splitPresentersList.Count > 0)
           {
             foreach (SplitPresenter splitPresenter in splitPresentersList)
             {
