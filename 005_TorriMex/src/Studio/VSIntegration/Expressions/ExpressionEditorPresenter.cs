@@ -75,6 +75,7 @@ namespace Studio.VSIntegration.Expressions
         private SelectionListsPresenter selectionListsPresenter;
 
         private Task task;
+        private bool initialFocusSet;
   		private ExpressionsManager expressionsManager;
         #endregion // User-Defined Variables
 
@@ -394,7 +395,9 @@ namespace Studio.VSIntegration.Expressions
             ProjectManager.UpdateExpressionMappingCommandsInvoke(true);
             // Only the first Loaded sets initial focus and starts editing; later reloads leave
             // focus as it is.
-            Loaded -= ExpressionEditorPresenter_Loaded;
+            if (initialFocusSet)
+                return;
+            initialFocusSet = true;
             // Deferred to ContextIdle so the grid and its focus scope are fully built before focus
             // is set and editing begins.
             Dispatcher.BeginInvoke(DispatcherPriority.ContextIdle, new Action(() =>
