@@ -10,6 +10,7 @@ using System;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Threading;
@@ -97,8 +98,15 @@ namespace Studio.VSIntegration.Expressions
                 }
 
                 IntPtr unmarshalledExpression = MarshalObject.MarshalStringUni(expressionText);
-                return MarshalObject.UnmarshalAndFreeUnicode(
-                    StudioDllWrapper.Instance.GetRtfFromText(((ElementManager)task).Handle, unmarshalledExpression));
+                try
+                {
+                    return MarshalObject.UnmarshalAndFreeUnicode(
+                        StudioDllWrapper.Instance.GetRtfFromText(((ElementManager)task).Handle, unmarshalledExpression));
+                }
+                finally
+                {
+                    Marshal.FreeCoTaskMem(unmarshalledExpression);
+                }
             }
         }
 
@@ -290,7 +298,15 @@ namespace Studio.VSIntegration.Expressions
         /// </summary>
         public void Dispose()
         {
-            // Dispose nulls both timers, so a later Init would create fresh ones.
+            // Dispose detaches the handlers and nulls both timers, so a later Init creates fresh
+            // timers and attaches the handlers again.
+            ItemsView.CurrentChanging -= ItemsView_CurrentChanging;
+            ItemsView.CurrentChanged -= ItemsView_CurrentChanged;
+            if (CurrentExpressionView != null)
+            {
+                CurrentExpressionView.PropertyChanged -= CurrentExpression_PropertyChanged;
+            }
+
             deferredPropertiesUpdateTimer.Stop();
             deferredPropertiesUpdateTimer = null;
 
@@ -321,6 +337,18 @@ namespace Studio.VSIntegration.Expressions
                     DispatcherPriority.ContextIdle,
                     ResetCloseWideModeFlag,
                     Dispatcher.CurrentDispatcher);
+
+                // A later Init (on the next Loaded) attaches again what Dispose detached. In the
+                // constructor ItemsView is not set yet; the constructor attaches them itself.
+                if (ItemsView != null)
+                {
+                    ItemsView.CurrentChanging += ItemsView_CurrentChanging;
+                    ItemsView.CurrentChanged += ItemsView_CurrentChanged;
+                    if (CurrentExpressionView != null)
+                    {
+                        CurrentExpressionView.PropertyChanged += CurrentExpression_PropertyChanged;
+                    }
+                }
             }
         }
 
