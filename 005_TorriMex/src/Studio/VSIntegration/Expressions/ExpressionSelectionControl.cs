@@ -576,11 +576,10 @@ namespace Studio.VSIntegration.Expressions
             {
                 // Asking to commit while focus is outside the modes presenter, and without a
                 // forced request, reports failure and pulls focus back instead of committing. The
-                // casts below assume the parameter is CommitEditCommandParameters whenever wide
-                // mode is active.
+                // result is reported only when the parameter is CommitEditCommandParameters.
                 if (!modesPresenter.IsKeyboardFocusWithin && parameters != null && !parameters.Forced)
                 {
-                    ((CommitEditCommandParameters)args.Parameter).IsSuccessful = false;
+                    parameters.IsSuccessful = false;
                     modesPresenter.Focus();
                 }
                 else
@@ -588,11 +587,17 @@ namespace Studio.VSIntegration.Expressions
                     if (ViewModel.IsBeingModified)
                     {
                         wideModePresenter.CommitEdit();
-                        ((CommitEditCommandParameters)args.Parameter).IsSuccessful = !ViewModel.CurrentExpressionView.ExpressionHasErrors;
+                        if (parameters != null)
+                        {
+                            parameters.IsSuccessful = !ViewModel.CurrentExpressionView.ExpressionHasErrors;
+                        }
                     }
                     else
                     {
-                        ((CommitEditCommandParameters)args.Parameter).IsSuccessful = true;
+                        if (parameters != null)
+                        {
+                            parameters.IsSuccessful = true;
+                        }
                     }
                 }
                 
