@@ -152,14 +152,14 @@ namespace Studio.VSIntegration.Helpers
         }
 
         /// <summary>
-        /// Every inner descriptor is cast to IMgPropertyDescriptor here. Any inner descriptor that
-        /// does not implement it throws InvalidCastException.
+        /// An IMgPropertyDescriptor is reset only when it can reset its property value; any other
+        /// inner descriptor is reset as it is.
         /// </summary>
         public override void ResetValue(object component)
         {
             foreach (PropertyDescriptor desc in propertyDescriptors)
             {
-                if (((IMgPropertyDescriptor)desc).CanResetPropertyValue())
+                if (!(desc is IMgPropertyDescriptor) || ((IMgPropertyDescriptor)desc).CanResetPropertyValue())
                     desc.ResetValue(component);
             }
         }
@@ -311,7 +311,7 @@ namespace Studio.VSIntegration.Helpers
         {
             foreach (PropertyDescriptor desc in propertyDescriptors)
             {
-                if (((IMgPropertyDescriptor)desc).CanBreak())
+                if (desc is IMgPropertyDescriptor && ((IMgPropertyDescriptor)desc).CanBreak())
                 {
                     ((IMgPropertyDescriptor)desc).BreakProperty();
                 }
@@ -322,7 +322,7 @@ namespace Studio.VSIntegration.Helpers
         {
             foreach (PropertyDescriptor desc in propertyDescriptors)
             {
-                if (((IMgPropertyDescriptor)desc).CanSetAsData())
+                if (desc is IMgPropertyDescriptor && ((IMgPropertyDescriptor)desc).CanSetAsData())
                 {
                     ((IMgPropertyDescriptor)desc).SetAsData(component);
                 }
