@@ -194,8 +194,11 @@ namespace TorriMex.Studio
 
                 if (vOut != IntPtr.Zero)
                 {
-                    // Rebuilding the list clears both lists, which invalidates any earlier index.
+                    // Rebuilding the list clears both lists, so the selected form is looked up again
+                    // in the new list; when it is gone the selection becomes "None".
+                    FormData selectedBeforeRebuild = (CurrentSelectedAncestorForm == 0) ? null : ancestorFormsList[CurrentSelectedAncestorForm - 1];
                     Marshal.GetNativeVariantForObject(GetAncestorFormList(), vOut);
+                    CurrentSelectedAncestorForm = (selectedBeforeRebuild == null) ? 0 : GetAncestorFormIndex(selectedBeforeRebuild.Task.TaskId.subtaskIsn, selectedBeforeRebuild.Isn);
                 }
                 else
                 {
