@@ -116,9 +116,9 @@ namespace TorriMex.Studio.Designer
                 if (!CanDropToolBoxItem(g))
                 {
                     var selectionService = (ISelectionService)host.GetService(typeof (ISelectionService));
-                    // Queries the selection with null and marks the toolbox item used, so a
+                    // Clears the selection and marks the toolbox item used, so a
                     // refused click does not leave the item selected.
-                    selectionService.GetComponentSelected(null);
+                    selectionService.SetSelectedComponents(null, SelectionTypes.Replace);
                     toolboxService.SelectedToolboxItemUsed();
                     return true;
                 }
