@@ -920,6 +920,8 @@ namespace TorriMex.Studio.Designer
 					{
 						controlDataList[i].PropList.Left = controlDataList[i - 1].PropList.Left + controlDataList[i - 1].PropList.Width + space;
 					}
+					controlDataList[i].ParentForm.ControlsDataMEM.SetReorderRequired(true);
+					controlDataList[i].ParentForm.InitControlsInfo(true);
 				}
 				t.Commit();
 			}
