@@ -22,7 +22,7 @@ namespace TorriMex.Studio.Designer.Menu {
 			MainWindowHelper.HideMainWindow();
 			// A variable-change break at every level with empty text, identified by the referenced
 			// key.
-			ProjectManager.CreateVariableChangeInvoke(task.Logic, BrkLevel.brkAll, BrkType.brkTypeVariableChange, string.Empty, false, data, 0, 0);
+			breakIsn = (int)ProjectManager.CreateVariableChangeInvoke(task.Logic, BrkLevel.brkAll, BrkType.brkTypeVariableChange, string.Empty, false, data, 0, 0);
 			StudioDllWrapper.Instance.CreateEventArgument(breakIsn);
 		}
 
