@@ -117,11 +117,13 @@ namespace TorriMex.Studio.Designer
             // Removing and re-adding the same method works because delegate equality compares
             // target and method, not the delegate instance.
             formDesigner.DesignerHost.TransactionOpening -= new EventHandler(designerHost_TransactionOpening);
+            formDesigner.DesignerHost.TransactionClosing -= new DesignerTransactionCloseEventHandler(DesignerHost_TransactionClosing);
         }
 
         void formPeer_AfterCollectionRefreshed(object sender, EventArgs args)
         {
             formDesigner.DesignerHost.TransactionOpening += new EventHandler(designerHost_TransactionOpening);
+            formDesigner.DesignerHost.TransactionClosing += new DesignerTransactionCloseEventHandler(DesignerHost_TransactionClosing);
         }
 
         public void OnUndoRedo(com.torrimex.util.UndoRedoAction actionType)
