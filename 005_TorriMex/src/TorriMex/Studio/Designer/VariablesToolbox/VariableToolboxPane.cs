@@ -38,6 +38,9 @@ namespace TorriMex.Studio.Designer.VariablesToolbox {
 				!System.Windows.Input.Keyboard.Modifiers.HasFlag(System.Windows.Input.ModifierKeys.Alt)) {
 				this.ToolboxHost.ToolStripFilterTextBox.Focus();
 				string sendKey = e.KeyChar.ToString();
+				if ("+^%~(){}[]".IndexOf(e.KeyChar) >= 0) {
+					sendKey = "{" + sendKey + "}";
+				}
 				if (Control.IsKeyLocked(Keys.CapsLock) && !System.Windows.Input.Keyboard.Modifiers.HasFlag(System.Windows.Input.ModifierKeys.Shift)) {
 					sendKey = "{CAPSLOCK}" + sendKey;
 				}
@@ -304,7 +307,9 @@ namespace TorriMex.Studio.Designer.VariablesToolbox {
 					break;
 				}
 			}
-			SetSelectedIndexAndScrollToIt(indexToSelect);
+			if (this.ToolboxHost.ItemsListBox.Items.Count > 0) {
+				SetSelectedIndexAndScrollToIt(indexToSelect);
+			}
 		}
 
 		private void AddVariableToolboxItem(ToolboxHost variableToolboxHost, object displayedVariableItem) {
