@@ -390,7 +390,13 @@ namespace TorriMex.Studio
                     designerHost = null;
                 }
                 inherSvc = null;
+                if (treeView.ImageList != null)
+                {
+                    treeView.ImageList.Dispose();
+                }
+                treeViewBackup.Dispose();
             }
+            base.Dispose(disposing);
         }
 
         private void DisableUpDownInOutButtonState()
@@ -2069,6 +2075,7 @@ namespace TorriMex.Studio
                     isDirty = value;
                     if (value)
                     {
+                        Application.Idle -= new EventHandler(OnIdle);
                         Application.Idle += new EventHandler(OnIdle);
                     }
                     else
