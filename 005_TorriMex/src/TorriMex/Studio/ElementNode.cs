@@ -73,7 +73,7 @@ namespace TorriMex.Studio
             {
                 ElementReference.PropertyChanged += elementReference_PropertyChanged;
                 Element = ElementReference.ReferencedElement as IDataElement;
-                caption = Element.ToString();
+                caption = Element?.ToString() ?? caption;
             }
 
         }
