@@ -540,9 +540,9 @@ namespace TorriMex.Studio
 
 					if(configs.Count > 0)
 					{
-						// The array is only allocated when none exists; an existing array is
-						// reused, and CopyTo throws if it is smaller than the new count.
-						if(_projectConfigs == null)
+						// The array is allocated when none exists or its length differs from the
+						// new count; an existing array of the same length is reused.
+						if(_projectConfigs == null || _projectConfigs.Length != configs.Count)
 						{
 							_projectConfigs = new ProjectConfig[configs.Keys.Count];
 						}
