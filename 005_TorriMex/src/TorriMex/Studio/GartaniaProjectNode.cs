@@ -340,7 +340,7 @@ namespace TorriMex.Studio
 
             // Each tab structure needs its dwSize set to the marshalled size before it is passed
             // to the native dialog.
-            tabInit.ForEach(tab => tab.dwSize = (uint)Marshal.SizeOf(typeof(VSCOMPONENTSELECTORTABINIT)));
+            tabInit = tabInit.Select(tab => { tab.dwSize = (uint)Marshal.SizeOf(typeof(VSCOMPONENTSELECTORTABINIT)); return tab; }).ToList();
 
 
             IVsComponentSelectorDlg4 componentDialog = GetService(typeof(IVsComponentSelectorDlg)) as IVsComponentSelectorDlg4;
