@@ -311,27 +311,31 @@ namespace TorriMex.Studio.Helpers
                     desc = FindPropertyDescriptorForMultiSelection();
                 }
 
-                if (desc.Converter.CanConvertFrom(typeof(string)))
+                if (desc != null && desc.Converter.CanConvertFrom(typeof(string)))
                 {
                     // Validation is off while the replace index is written and turned back on
-                    // afterwards, so an exception in between leaves it off.
+                    // afterwards, also when an exception is thrown in between.
                     PropertyGridHook.DisableValidation = true;
-
-                    var index = Studio.Bridge.StudioDllWrapper.Instance.Hybrid_GetReplaceIndex();
-                    var before = desc.GetValue(PropertyGrid.SelectedObject);
-                    // The replacement value comes from the hybrid replace index converted to its
-                    // string form, so the converter must accept strings.
-                    var after = desc.Converter.ConvertFrom((ITypeDescriptorContext)propertyGrid.SelectedGridItem, null, index.ToString());
-
-                    // The values are compared by reference, so a boxed or freshly converted value
-                    // that is equal still gets written.
-                    if (after != before)
+                    try
                     {
-                        desc.SetValue(PropertyGrid.SelectedObject, after);
-                        updated = true;
-                    }
+                        var index = Studio.Bridge.StudioDllWrapper.Instance.Hybrid_GetReplaceIndex();
+                        var before = desc.GetValue(PropertyGrid.SelectedObject);
+                        // The replacement value comes from the hybrid replace index converted to its
+                        // string form, so the converter must accept strings.
+                        var after = desc.Converter.ConvertFrom((ITypeDescriptorContext)propertyGrid.SelectedGridItem, null, index.ToString());
 
-                    PropertyGridHook.DisableValidation = false;
+                        // The values are compared by reference, so a boxed or freshly converted value
+                        // that is equal still gets written.
+                        if (after != before)
+                        {
+                            desc.SetValue(PropertyGrid.SelectedObject, after);
+                            updated = true;
+                        }
+                    }
+                    finally
+                    {
+                        PropertyGridHook.DisableValidation = false;
+                    }
                 }
             }
 
@@ -348,7 +352,7 @@ namespace TorriMex.Studio.Helpers
             GridItem selectedItem = PropertyGrid.SelectedGridItem;
             if (selectedItem != null)
             {
-                var currValue = (selectedItem.PropertyDescriptor as DesignPropertyDescriptor).GetValue(PropertyGrid.SelectedObject);
+                var currValue = (selectedItem.PropertyDescriptor as DesignPropertyDescriptor)?.GetValue(PropertyGrid.SelectedObject);
                 var complexProp = currValue as ComplexValue;
                 // A ComplexValue gives its Value text and a plain string is used as is; anything
                 // else, or null, yields an empty string. The result is null only when no item is
@@ -370,7 +374,7 @@ namespace TorriMex.Studio.Helpers
             GridItem selectedItem = PropertyGrid.SelectedGridItem;
             if (selectedItem != null)
             {
-                propName = ((selectedItem.PropertyDescriptor as DesignPropertyDescriptor) as MemberDescriptor).DisplayName;
+                propName = ((selectedItem.PropertyDescriptor as DesignPropertyDescriptor) as MemberDescriptor)?.DisplayName;
             }
 
             return propName;
@@ -384,6 +388,8 @@ namespace TorriMex.Studio.Helpers
             if (selectedItem != null)
             {
                 var desc = selectedItem.PropertyDescriptor as DesignPropertyDescriptor as PropertyDescriptor;
+                if (desc == null)
+                    return;
                 var currValue = desc.GetValue(PropertyGrid.SelectedObject);
 
                 object newValue = null;
