@@ -100,7 +100,7 @@ namespace TorriMex.Studio.Helpers
             ModelToolboxItem retVal = null;
 
             IToolboxService tbs = (IToolboxService)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(IToolboxService));
-            retVal = (ModelToolboxItem)tbs.GetSelectedToolboxItem();
+            retVal = tbs.GetSelectedToolboxItem() as ModelToolboxItem;
 
             return retVal;
         }
