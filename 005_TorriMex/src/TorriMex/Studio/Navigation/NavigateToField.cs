@@ -183,8 +183,8 @@ namespace TorriMex.Studio.Navigation {
 				throw new OperationCanceledException("The " + GetType().Name + " must be executed on a DataGrid");
 			}
 
-			// Sets the current cell on the selected row. A column number outside Columns throws.
-			dataGrid.CurrentCell = new DataGridCellInfo(dataGrid.SelectedItem, dataGrid.Columns[columnNumber]);
+			// Sets the current cell on the selected row. Column numbers start at one; a column number outside Columns throws.
+			dataGrid.CurrentCell = new DataGridCellInfo(dataGrid.SelectedItem, dataGrid.Columns[columnNumber - 1]);
 
 			var result = FocusManager.GetFocusedElement(dataGrid);
 			log.Debug("Currently focused on " + result);
