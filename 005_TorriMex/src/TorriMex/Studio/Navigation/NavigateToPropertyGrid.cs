@@ -36,7 +36,7 @@ namespace TorriMex.Studio.Navigation
             IVsWindowFrame propertyWindowFrame = null;
             IVsUIShell shell = package.GetService(typeof(SVsUIShell)) as IVsUIShell;
             Guid guidPropertyBrowser = new Guid("{EEFA5220-E298-11D0-8F78-00A0C9110057}");  // the Property window GUID
-            shell.FindToolWindow((uint)__VSFINDTOOLWIN.FTW_fFindFirst, ref guidPropertyBrowser, out propertyWindowFrame);
+            shell.FindToolWindow((uint)__VSFINDTOOLWIN.FTW_fForceCreate, ref guidPropertyBrowser, out propertyWindowFrame);
             propertyWindowFrame.Show();
             return propertyWindowFrame;
         }
