@@ -42,7 +42,11 @@ namespace TorriMex.Studio.Navigation {
 			this.uiThreadDispatcher = uiThreadDispatcher;
 			priority = DispatcherPriority.Normal;
 			System.Threading.ThreadPool.QueueUserWorkItem(new WaitCallback((o) => {
-				((INavigation)this).Execute(null);
+				try {
+					((INavigation)this).Execute(null);
+				} catch (Exception e) {
+					log.Error("Navigation failed", e);
+				}
 			}));
 		}
 
@@ -60,6 +64,7 @@ namespace TorriMex.Studio.Navigation {
 							// target. A NavigationAbortException then ends the path; any other
 							// failure moves on to the next step.
 							log.Error("Navigation was canceled", thrownException);
+							thrownException = null;
 							if (alternativeNavigation != null) {
 								thrownException = null;
 								log.Error("Executing alternative step");
