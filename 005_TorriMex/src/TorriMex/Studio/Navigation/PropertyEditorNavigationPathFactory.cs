@@ -65,7 +65,8 @@ namespace TorriMex.Studio.Navigation
             {
                 package.PropertyGrid.SelectedGridItemChanged -= PropertyGrid_SelectedGridItemChanged;
 
-                if ((e.NewSelection.PropertyDescriptor as DesignPropertyDescriptor).PropType == propType)
+                DesignPropertyDescriptor descriptor = e.NewSelection.PropertyDescriptor as DesignPropertyDescriptor;
+                if (descriptor != null && descriptor.PropType == propType)
                 {
                     ExecuteNavigation();
                 }
