@@ -931,7 +931,7 @@ namespace TorriMex.Studio
                     break;
 
                 case StudioCommand.StudioCommand_Go:
-                    ProjectManager.Instance.ExecutionManager.StopProgram();
+                    ProjectManager.Instance.ExecutionManager.RunProgram();
                     break;
 
                 // The same active editor that executeCheckerCommand_BeforeQueryStatus asks.
