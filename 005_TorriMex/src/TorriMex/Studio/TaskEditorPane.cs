@@ -434,7 +434,8 @@ namespace TorriMex.Studio
 			{
 				if ( presenter != null )
 				{
-					ProjectManager.Instance.ExecutionManager.ProgramToRun = task.Isn;
+					if ( task != null )
+						ProjectManager.Instance.ExecutionManager.ProgramToRun = task.Isn;
 					presenter.ClearPresenters();
 				}
 				if ( task != null )
