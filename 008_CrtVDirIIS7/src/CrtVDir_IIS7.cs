@@ -105,12 +105,14 @@ namespace CrtVDir_IIS7
                 Console.Write(obj.operationString);
                 Console.Write("Error: ");
                 Console.WriteLine(ex.Message);
+                return 1;
             }
             catch (Exception ex)
             {
                 Console.Write(obj.operationString);
                 Console.Write("Error: ");
                 Console.WriteLine(ex.Message);
+                return 1;
             }
             return 0;
         }
@@ -231,7 +233,7 @@ namespace CrtVDir_IIS7
                     if (count == 4)
                     {
                         // A non-numeric value throws FormatException, which Main reports with exit
-                        // code 0.
+                        // code 1.
                         permissions = Int32.Parse(args[3]);
                     }
                     // The path comes before the alias on the command line, which is the reverse of

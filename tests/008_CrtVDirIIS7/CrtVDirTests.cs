@@ -100,6 +100,14 @@ namespace Enterprise.Tests.CrtVDirIIS7
         }
 
         [Fact]
+        public void NonNumericPermissionsExitWithAnError()
+        {
+            string output;
+            Assert.Equal(1, Run(out output, "CD", "/srv/docs", "docs", "all"));
+            Assert.Contains("Error: ", output);
+        }
+
+        [Fact]
         public void MissingArgumentPrintsUsage()
         {
             string output;
