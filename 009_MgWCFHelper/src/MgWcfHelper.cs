@@ -320,11 +320,12 @@ namespace MgWCFHelper
                     if(destSectionGroup.Client.Endpoints.ContainsKey(GetEndpointElementKey(endpointElementSource))){
                         result = "ELEMENT_ALREADY_EXIST_IN_CONFIG";
                         var destEndpoint = destSectionGroup.Client.Endpoints[GetEndpointElementKey(endpointElementSource)];
-                        // Address, binding type, contract, endpoint configuration and behaviour
-                        // configuration must all be equal before the binding entry is checked. Any
-                        // difference leaves the result at ELEMENT_ALREADY_EXIST_IN_CONFIG.
+                        // Address, binding type, binding configuration, contract, endpoint configuration
+                        // and behaviour configuration must all be equal before the binding entry is
+                        // checked. Any difference leaves the result at ELEMENT_ALREADY_EXIST_IN_CONFIG.
                         if (destEndpoint.Address == endpointElementSource.Address &&
                             destEndpoint.Binding.Equals(endpointElementSource.Binding) &&
+                            destEndpoint.BindingConfiguration.Equals(endpointElementSource.BindingConfiguration) &&
                             destEndpoint.Contract.Equals(endpointElementSource.Contract) &&
                             destEndpoint.EndpointConfiguration.Equals(endpointElementSource.EndpointConfiguration) &&
                             destEndpoint.BehaviorConfiguration.Equals(endpointElementSource.BehaviorConfiguration))
