@@ -476,7 +476,7 @@ namespace TorriMex.Common.Controls
         return;
       }
 
-      if (MgDataGrid.GetCellFocusManager(cell) == null && CurrentRow.IsInEdit && cell.IsEditing) {
+      if (MgDataGrid.GetCellFocusManager(cell) == null && CurrentRow != null && CurrentRow.IsInEdit && cell.IsEditing) {
         log.Debug("The row is in edit --> Moving the focus to the first element withing the cell.");
         var cursor = VisualTreeHelpers.GetVisualTreeEnumerator(cell, GetIsParkableCellContentPredicate(), FocusNavigationDirection.Next);
 
