@@ -97,8 +97,10 @@ namespace TorriMex.Common.Controls.Extensibility
             var container = TargetControlProxy.ContainerFromItem(item);
             if (container != null)
             {
-                container.BindingGroup.CommitEdit();
-                adapter.NotifyCommitEdit();
+                if (container.BindingGroup.CommitEdit())
+                {
+                    adapter.NotifyCommitEdit();
+                }
             }
         }
     }
