@@ -22,7 +22,7 @@ namespace TorriMex.Common.Controls {
     public IFocusManager GetFocusManager(FrameworkElement managedElement) {
       if (managedElement.Style != null) {
         foreach (var setter in managedElement.Style.Setters) {
-          if (((Setter)setter).Property.Name.Equals("Template")) {
+          if (setter is Setter && ((Setter)setter).Property.Name.Equals("Template")) {
             log.Debug("Found a setter for template property, hence row is a template row.");
             return headerFocusManager;
           }
