@@ -1090,6 +1090,8 @@ namespace TorriMex.Common.Controls
                         BeginEdit();
                     }
 
+                    editModeManager.FocusUpdated();
+
                     // Keyboard focus is moved into the row only if the grid already holds focus or
                     // editing is starting. An ordinary background current-item change does not
                     // steal focus from other controls.
