@@ -180,6 +180,7 @@ namespace TorriMex.Common.Controls
                                 {
                                     //entity editing commit indirectly occurs by the refreshing of fields.
                                     eventArgs.Handled = true;
+                                    performedEndEdit = false;
                                 }
                             }
                         }
