@@ -8,28 +8,28 @@ namespace TorriMex.Common.Controls
 {
 	public partial class SliderControl : ContentControl
 	{
-		public static readonly DependencyProperty MaxValueProperty = DependencyProperty.Register("MaxValue", typeof(double), typeof(SliderControl), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty MaxValueProperty = DependencyProperty.Register("MaxValue", typeof(double), typeof(SliderControl), new UIPropertyMetadata(default(double)));
 		public double MaxValue
 		{
 			get { return (double)GetValue(MaxValueProperty); }
 			set { SetValue(MaxValueProperty, value); }
 		}
 
-		public static readonly DependencyProperty MinValueProperty = DependencyProperty.Register("MinValue", typeof(double), typeof(SliderControl), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty MinValueProperty = DependencyProperty.Register("MinValue", typeof(double), typeof(SliderControl), new UIPropertyMetadata(default(double)));
 		public double MinValue
 		{
 			get { return (double)GetValue(MinValueProperty); }
 			set { SetValue(MinValueProperty, value); }
 		}
 
-		public static readonly DependencyProperty CenterValueProperty = DependencyProperty.Register("CenterValue", typeof(double), typeof(SliderControl), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty CenterValueProperty = DependencyProperty.Register("CenterValue", typeof(double), typeof(SliderControl), new UIPropertyMetadata(default(double)));
 		public double CenterValue
 		{
 			get { return (double)GetValue(CenterValueProperty); }
 			set { SetValue(CenterValueProperty, value); }
 		}
 
-		public static readonly DependencyProperty SliderValueProperty = DependencyProperty.Register("SliderValue", typeof(double), typeof(SliderControl), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty SliderValueProperty = DependencyProperty.Register("SliderValue", typeof(double), typeof(SliderControl), new UIPropertyMetadata(default(double)));
 		public double SliderValue
 		{
 			get { return (double)GetValue(SliderValueProperty); }

@@ -29,21 +29,21 @@ namespace TorriMex.Common.Controls
 			remove { RemoveHandler(IsFitToPaneChangedEvent, value); }
 		}
 
-		public static readonly DependencyProperty SliderMaxValueProperty = DependencyProperty.Register("SliderMaxValue", typeof(double), typeof(SliderWithFitToPaneButton), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty SliderMaxValueProperty = DependencyProperty.Register("SliderMaxValue", typeof(double), typeof(SliderWithFitToPaneButton), new UIPropertyMetadata(default(double)));
 		public double SliderMaxValue
 		{
 			get { return (double)GetValue(SliderMaxValueProperty); }
 			set { SetValue(SliderMaxValueProperty, value); }
 		}
 
-		public static readonly DependencyProperty SliderMinValueProperty = DependencyProperty.Register("SliderMinValue", typeof(double), typeof(SliderWithFitToPaneButton), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty SliderMinValueProperty = DependencyProperty.Register("SliderMinValue", typeof(double), typeof(SliderWithFitToPaneButton), new UIPropertyMetadata(default(double)));
 		public double SliderMinValue
 		{
 			get { return (double)GetValue(SliderMinValueProperty); }
 			set { SetValue(SliderMinValueProperty, value); }
 		}
 
-		public static readonly DependencyProperty SliderCenterValueProperty = DependencyProperty.Register("SliderCenterValue", typeof(double), typeof(SliderWithFitToPaneButton), new UIPropertyMetadata(null));
+		public static readonly DependencyProperty SliderCenterValueProperty = DependencyProperty.Register("SliderCenterValue", typeof(double), typeof(SliderWithFitToPaneButton), new UIPropertyMetadata(default(double)));
 		public double SliderCenterValue
 		{
 			get { return (double)GetValue(SliderCenterValueProperty); }
