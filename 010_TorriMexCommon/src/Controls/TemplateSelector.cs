@@ -37,9 +37,9 @@ namespace TorriMex.Common.Controls
         /// <returns>The data template, or null if none could be found.</returns>
         public override DataTemplate SelectTemplate(object item, DependencyObject container)
         {
-            // A direct cast, so an item that is not a HierarchyItemView throws
-            // InvalidCastException. Only a null item skips to the base selector.
-            HierarchyItemView hierarchyItem = (HierarchyItemView)item;
+            // A safe cast, so an item that is not a HierarchyItemView, or a null item,
+            // skips to the base selector.
+            HierarchyItemView hierarchyItem = item as HierarchyItemView;
             DataTemplate template = null;
             if (hierarchyItem != null)
             {
