@@ -42,9 +42,9 @@ namespace TorriMex.Common.Controls
             log.LogMessage(Level.Finer, "TextBoxSelector: GotFocus on {0}", e.OriginalSource);
             if (textBox != null && !textBox.IsReadOnly)
             {
-                // Invoked at Render priority, so other queued work at a higher priority runs
+                // Queued at Render priority, so other queued work at a higher priority runs
                 // before the selection.
-                textBox.Dispatcher.Invoke(DispatcherPriority.Render, new Action(delegate
+                textBox.Dispatcher.BeginInvoke(DispatcherPriority.Render, new Action(delegate
                 {
                     log.LogMessage(Level.Finer, "Selecting text in text box");
                     textBox.SelectAll();
