@@ -715,6 +715,7 @@ namespace TorriMex.Common.Forms
         private void callDefaultCommand()
         {
             // Uses whichever button is the default at the time of the call.
+            if (defaultCommandButtonData == null) return;
             CallCommand(defaultCommand, null);
         }
 
