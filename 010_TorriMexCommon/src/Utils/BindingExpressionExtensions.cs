@@ -27,7 +27,7 @@ namespace TorriMex.Common.Utils
         }
 
         /// <summary>
-        /// Does nothing when a path segment names no property.
+        /// Does nothing when a path segment names no property or an intermediate value is null.
         /// </summary>
         public static void SetBoundSourcePropertyValue(this BindingExpression expression, object newValue)
         {
@@ -35,7 +35,7 @@ namespace TorriMex.Common.Utils
             object item = null;
             expression.ResolveBoundSourceProperty(out property, out item);
 
-            if (property != null)
+            if (property != null && item != null)
             {
                 property.SetValue(item, newValue, null);
             }
@@ -162,7 +162,7 @@ namespace TorriMex.Common.Utils
         {
             log.LogMessage(Level.Finer, "BindingExpression: item = {0}, binding path = {1}, status = {2}",
                                         bindingExpression.DataItem,
-                                        bindingExpression.ParentBinding.Path.Path,
+                                        bindingExpression.ParentBinding.Path?.Path,
                                         bindingExpression.Status);
         }
 
@@ -178,7 +178,7 @@ namespace TorriMex.Common.Utils
             currentObject = null;
             property = null;
 
-            if (expression == null || expression.DataItem == null)
+            if (expression == null || expression.DataItem == null || expression.ParentBinding.Path == null)
             {
                 return false;
             }
