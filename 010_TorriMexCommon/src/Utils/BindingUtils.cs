@@ -79,6 +79,7 @@ namespace TorriMex.Common.Utils
             MultiBinding cloned = new MultiBinding();
             cloned.Converter = multiBinding.Converter;
             cloned.ConverterParameter = multiBinding.ConverterParameter;
+            cloned.StringFormat = multiBinding.StringFormat;
             cloned.Mode = multiBinding.Mode;
             cloned.UpdateSourceTrigger = multiBinding.UpdateSourceTrigger;
             foreach (var childBinding in multiBinding.Bindings)
