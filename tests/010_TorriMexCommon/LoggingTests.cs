@@ -62,6 +62,17 @@ namespace Enterprise.Tests.Common
         }
 
         [Fact]
+        public void TraceListenerKeepsEveryLineOfAMultiLineMessage()
+        {
+            var appender = Capture("TraceLogger");
+            Log4netTraceListener.Setup();
+
+            Trace.WriteLine("Error: failed\n   at Caller()");
+
+            Assert.Contains(appender.GetEvents(), e => e.Level == Level.Error && e.RenderedMessage == " failed\n   at Caller()");
+        }
+
+        [Fact]
         public void MessagesAreFormattedAndIndentedWhileAnIndentIsOpen()
         {
             var appender = Capture("Enterprise.Tests.Common.Indent");

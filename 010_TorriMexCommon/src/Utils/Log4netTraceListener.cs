@@ -55,7 +55,7 @@ namespace TorriMex.Common.Utils
 
             // The text before the level word must contain no colon. Example: "App Warning: disk
             // low" gives Level.Warn and " disk low", with the leading space kept.
-            messageParser = new Regex(@"^[^:]*(Information|Warning|Error):(.*)");
+            messageParser = new Regex(@"^[^:]*(Information|Warning|Error):(.*)", RegexOptions.Singleline);
         }
 
         public override void Write(string message)
