@@ -212,7 +212,7 @@ namespace TorriMex.Common.ViewModel
         }
         public int FindIndex(int startIndex, Predicate<object> match)
         {
-            return FindIndex(startIndex, Count, match);
+            return FindIndex(startIndex, Count - startIndex, match);
         }
 
         /// <summary>
