@@ -44,6 +44,12 @@ namespace TorriMex.Common.ViewModel
 
         public override void Add(IIndexedCollectionView viewModel)
         {
+            var hierarchyView = viewModel as HierarchyView;
+            if (hierarchyView != null && isGroupPredicate != null)
+            {
+                hierarchyView.IsGroupPredicate = isGroupPredicate;
+            }
+
             base.Add(viewModel);
         }
 
