@@ -166,6 +166,11 @@ namespace TorriMex.Common.ViewModel
       if (index >= 0)
       {
         viewModels.RemoveAt(index);
+        if (CurrentViewModelIndex >= viewModels.Count)
+        {
+          CurrentViewModelIndex = Math.Max(0, viewModels.Count - 1);
+        }
+
         UnregisterViewEvents(viewModel);
         OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
       }
@@ -491,6 +496,7 @@ namespace TorriMex.Common.ViewModel
       // current item. Only a view gaining a current item changes the composite position.
       if (((IIndexedCollectionView)sender).CurrentPosition >= 0)
       {
+        CurrentViewModel = (IIndexedCollectionView)sender;
         RecalculateCurrentPosition();
       }
     }
