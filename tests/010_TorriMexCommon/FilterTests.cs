@@ -69,5 +69,14 @@ namespace Enterprise.Tests.Common
             Assert.Equal("all", kind.SelectedCriteria);
             Assert.True(name.Accept("longname"));
         }
+
+        [Fact]
+        public void AHeaderLastInTheChainIsKeptForItsChildren()
+        {
+            var header = new HierarchyItemView("group", data => (string)data == "group");
+            header.Children.Add(new HierarchyItemView("item"));
+
+            Assert.True(new HeaderFilter(null, false).Accept(header));
+        }
     }
 }

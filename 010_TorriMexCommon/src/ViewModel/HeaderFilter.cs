@@ -28,7 +28,7 @@ namespace TorriMex.Common.ViewModel
                     {
                         // Each child is judged only by the rest of the chain, not by this header
                         // rule; a header stays if one child passes.
-                        return ((HierarchyItemView)obj).Children.Any(p => NextFilter.Accept(p));
+                        return ((HierarchyItemView)obj).Children.Any(p => NextFilter == null || NextFilter.Accept(p));
                     }
                     // return false to remove headers without children
                     return false;
