@@ -40,6 +40,18 @@ namespace Enterprise.Tests.Common
         }
 
         [Fact]
+        public void ANodeClearedFromItsParentCanBeAddedToAnotherNode()
+        {
+            var root = Sample();
+            var a1 = root.Children[0].Children[0];
+            root.Children[0].Children.Clear();
+
+            root.Children[1].Children.Add(a1);
+
+            Assert.Same(root.Children[1], a1.Parent);
+        }
+
+        [Fact]
         public void ForwardSearchVisitsParentsBeforeChildrenAndSkipsWhatFailsTheFilter()
         {
             var enumerator = Sample().GetTreeEnumerator();

@@ -28,7 +28,7 @@ namespace TorriMex.Common.ViewModel {
         #region Ctors
         public HierarchyItemView(object data) {
             Data = data;
-            children = new ObservableCollection<HierarchyItemView>();
+            children = new ChildCollection(this);
             // Subscribed before any child can be added, so every child added later gets its Parent
             // set.
             children.CollectionChanged += children_CollectionChanged;
@@ -269,8 +269,8 @@ namespace TorriMex.Common.ViewModel {
                     return;
 
                 case NotifyCollectionChangedAction.Move:
-                // Move keeps the same parent. Reset, raised by Clear, leaves Parent unchanged on
-                // the items that were removed.
+                // Move keeps the same parent. Reset, raised by Clear, needs nothing here:
+                // ChildCollection.ClearItems detaches the removed items before it.
                 case NotifyCollectionChangedAction.Reset:
                 default:
                     return;
@@ -442,6 +442,25 @@ namespace TorriMex.Common.ViewModel {
 
             protected override HierarchyItemView GetChild(HierarchyItemView parent, int childIndex) {
                 return parent.Children[childIndex];
+            }
+        }
+
+        /// <summary>
+        /// Clears Parent on items still attached to the owner before they are removed by Clear.
+        /// </summary>
+        private class ChildCollection : ObservableCollection<HierarchyItemView> {
+            private readonly HierarchyItemView owner;
+
+            public ChildCollection(HierarchyItemView owner) {
+                this.owner = owner;
+            }
+
+            protected override void ClearItems() {
+                foreach (HierarchyItemView item in this) {
+                    if (item.Parent == owner)
+                        item.Parent = null;
+                }
+                base.ClearItems();
             }
         }
 
