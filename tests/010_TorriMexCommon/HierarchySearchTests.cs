@@ -84,5 +84,30 @@ namespace Enterprise.Tests.Common
             Assert.Equal("a", enumerator.Current.Data);
             Assert.False(enumerator.MoveTo(item => (string)item.Data == "b"));
         }
+
+        private static List<string> SearchBackward(HierarchyItemView root, HierarchyItemView startItem)
+        {
+            var enumerator = new HierarchySearchingEnumerator(root, item => item != root, startItem, true);
+            var found = new List<string>();
+            while (enumerator.MoveNext())
+            {
+                found.Add((string)enumerator.Current);
+            }
+            return found;
+        }
+
+        [Fact]
+        public void SearchingBackwardWithNoStartItemBeginsAtTheLastItem()
+        {
+            Assert.Equal(new[] { "b", "a2", "a1", "a" }, SearchBackward(Sample(), null));
+        }
+
+        [Fact]
+        public void SearchingBackwardFromAnItemReportsEachEarlierItemOnceInReverseOrder()
+        {
+            var root = Sample();
+
+            Assert.Equal(new[] { "a2", "a1", "a" }, SearchBackward(root, root.Children[1]));
+        }
     }
 }

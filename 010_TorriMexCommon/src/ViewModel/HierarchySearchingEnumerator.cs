@@ -64,86 +64,82 @@ namespace TorriMex.Common.ViewModel
     {
       this.indices.Clear();
       // Starting at -1 makes the first forward step enter child 0 of the root, so the root itself
-      // is never tested going forward.
-      this.indices.Push(-1);
+      // is never tested going forward. Going backward with no startItem, the walk starts past the
+      // root's last child.
+      this.indices.Push(this.bSearchBackwards && this.startItem == null ? this.rootItem.Children.Count : -1);
       this.MoveToStartItem();
     }
 
     private bool MoveForward(Predicate<HierarchyItemView> predicate)
     {
-      if (this.indices.Count == 0)
+      while (this.indices.Count > 0)
       {
-        return false;
-      }
-
-      int childIndex = this.indices.Pop();
-      childIndex++;
-      // Entering a child pushes its index and a fresh -1 for its own children.
-      if (childIndex < this.currentItem.Children.Count)
-      {
-        this.currentItem = this.currentItem.Children[childIndex];
-        this.indices.Push(childIndex);
-        this.indices.Push(-1);
-        if (predicate(this.currentItem))
+        int childIndex = this.indices.Pop();
+        childIndex++;
+        // Entering a child pushes its index and a fresh -1 for its own children.
+        if (childIndex < this.currentItem.Children.Count)
         {
-          return true;
+          this.currentItem = this.currentItem.Children[childIndex];
+          this.indices.Push(childIndex);
+          this.indices.Push(-1);
+          if (predicate(this.currentItem))
+          {
+            return true;
+          }
         }
-
-        return this.MoveForward(predicate);
-      }
-      else
-      {
-        // The walk never climbs above rootItem; running out of the root's children ends the
-        // search.
-        if (this.currentItem == this.rootItem)
+        else
         {
-          return false;
-        }
+          // The walk never climbs above rootItem; running out of the root's children ends the
+          // search.
+          if (this.currentItem == this.rootItem)
+          {
+            return false;
+          }
 
-        this.currentItem = this.currentItem.Parent;
-        return this.MoveForward(predicate);
+          this.currentItem = this.currentItem.Parent;
+        }
       }
+
+      return false;
     }
 
     private bool MoveBackward(Predicate<HierarchyItemView> predicate)
     {
-      if (this.indices.Count == 0)
+      while (this.indices.Count > 0)
       {
-        return false;
+        int childIndex = this.indices.Pop();
+        childIndex--;
+        if (childIndex < 0)
+        {
+          if (this.currentItem == this.rootItem)
+          {
+            return false;
+          }
+
+          // Going backward, a parent is tested when the walk climbs back to it from its first
+          // child, which is the last of its children visited.
+          this.currentItem = this.currentItem.Parent;
+          if (this.indices.Peek() == 0 && predicate(this.currentItem))
+          {
+            return true;
+          }
+        }
+        else
+        {
+          this.currentItem = this.currentItem.Children[childIndex];
+          this.indices.Push(childIndex);
+          // Pushing the child count makes the next backward step start at this child's last child.
+          this.indices.Push(this.currentItem.Children.Count);
+
+          // A node with children is tested later, when the walk climbs back to it.
+          if (this.currentItem.Children.Count == 0 && predicate(this.currentItem))
+          {
+            return true;
+          }
+        }
       }
 
-      int childIndex = this.indices.Pop();
-      childIndex--;
-      if (childIndex < 0)
-      {
-        if (this.currentItem == this.rootItem)
-        {
-          return false;
-        }
-
-        // Going backward, a parent is tested when the walk climbs back to it after its children.
-        this.currentItem = this.currentItem.Parent;
-        if (predicate(this.currentItem))
-        {
-          return true;
-        }
-
-        return this.MoveBackward(predicate);
-      }
-      else
-      {
-        this.currentItem = this.currentItem.Children[childIndex];
-        this.indices.Push(childIndex);
-        // Pushing the child count makes the next backward step start at this child's last child.
-        this.indices.Push(this.currentItem.Children.Count);
-
-        if (predicate(this.currentItem))
-        {
-          return true;
-        }
-
-        return this.MoveBackward(predicate);
-      }
+      return false;
     }
 
     /// <summary>
