@@ -176,6 +176,7 @@ namespace TorriMex.Common.ViewModel
             // The position is read before the edit is cancelled and before the inner Refresh,
             // since both can move currency.
             int currentPosition = visibleItemsView.CurrentPosition;
+            object editItem = visibleItemsView.CurrentEditItem;
 
             // ListCollectionView.Refresh throws while an EditItem transaction is open, so the edit
             // is cancelled first and re-opened below.
@@ -203,7 +204,9 @@ namespace TorriMex.Common.ViewModel
             /// then re-turn edit mode on
             if (isEditing)
             {
-                visibleItemsView.EditItem(null);
+                // The rebuilt tree holds new wrappers, so the edited data is looked up again. The
+                // inner view is used because the inner CancelEdit above bypassed the overrides.
+                visibleItemsView.EditItem(FindHierarchyItemByData(((HierarchyItemView)editItem).Data));
             }
 
 
@@ -583,7 +586,7 @@ namespace TorriMex.Common.ViewModel
 
             // Copies the filtered view into a list on each call, so the cost is linear in the
             // visible count. The result is a position in the filtered view.
-            return visibleItemsView.Cast<HierarchyItemView>().ToList().IndexOf(new HierarchyItemView(item));
+            return visibleItemsView.Cast<HierarchyItemView>().ToList().IndexOf((HierarchyItemView)item);
         }
 
         /// <summary>
@@ -596,7 +599,7 @@ namespace TorriMex.Common.ViewModel
         public override int FindIndex(int startIndex, int count, Predicate<object> match)
         {
             // Indices are positions in the filtered view, not in visibleItems.
-            return visibleItemsView.Cast<HierarchyItemView>().ToList().FindIndex(startIndex, visibleItemsView.Count, match);
+            return visibleItemsView.Cast<HierarchyItemView>().ToList().FindIndex(startIndex, count, match);
         }
 
         /// <summary>
@@ -1020,7 +1023,10 @@ namespace TorriMex.Common.ViewModel
                 // removes the entry from visibleItems.
                 int itemIdx = visibleItemsView.IndexOf((object)theItem);
                 // Call for site removal - called once.
-                visibleItemsView.RemoveAt(itemIdx);
+                if (itemIdx >= 0)
+                    visibleItemsView.RemoveAt(itemIdx);
+                else
+                    visibleItems.Remove(theItem);
                 // False during RemoveRange, which refreshes once at the end instead.
                 if (CanRaiseEvents)
                 {
@@ -1207,7 +1213,7 @@ namespace TorriMex.Common.ViewModel
                 // For the hidden root IndexOf is -1, so top-level inserts start at 0. Example:
                 // parent at 4 with indexWithinParent 0 gives 5. Otherwise the item goes right
                 // after the previous sibling: a sibling at 7 gives 8.
-                int baseIndex = visibleItemsView.IndexOf(parentHierarchyItem) + 1;
+                int baseIndex = visibleItems.IndexOf(parentHierarchyItem) + 1;
                 /// compute index at which to insert
                 int index = baseIndex + indexWithinParent;
                 if (indexWithinParent > 0) {
