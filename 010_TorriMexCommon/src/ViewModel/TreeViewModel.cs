@@ -303,7 +303,7 @@ namespace TorriMex.Common.ViewModel
         public void MoveCurrentTo(object obj)
         {
             TreeItemViewModel treeItem = obj as TreeItemViewModel;
-            if (treeItem == null)
+            if (treeItem == null && obj != null)
             {
                 // Data is compared by reference, not Equals, and the first match in enumeration
                 // order wins.
