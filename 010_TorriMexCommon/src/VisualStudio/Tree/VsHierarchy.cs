@@ -189,6 +189,9 @@ namespace TorriMex.Common.VisualStudio.Tree {
 		/// </summary>
 		public void Remove(ITreeNodeData nodeData, bool removeChildren) {
 			VsTreeNode node = GetVsTreeNode(nodeData);
+			if(node == null) {
+				return;
+			}
 			nodesByData.Remove(nodeData);
 			nodesByid.Remove(node.Id);
 
@@ -397,7 +400,9 @@ namespace TorriMex.Common.VisualStudio.Tree {
 
 			// The parameter, if not null, can be a pointer to various things.
 			// For example, if the context menu was triggered by the mouse, it is a pointer to a two long array that represents the x and y coordinates of the mouse.
-			obj = Marshal.GetObjectForNativeVariant(pvaIn);
+			if(pvaIn != IntPtr.Zero) {
+				obj = Marshal.GetObjectForNativeVariant(pvaIn);
+			}
 
 			// Initialize the POINTS structure to pass coordinates to the shell.
 			POINTS loc;
