@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
@@ -572,7 +573,7 @@ namespace TorriMex.Common.Controls.DataGrid.ColumnTypes
             // the Binding target of this column is contained in the inner ComboBox itself,
             // so the ComboBox properties are refreshed here
             var cell = element as DataGridCell;
-            if (cell != null)
+            if (cell != null && cell.Content is ComboBox)
             {
                 ComboBox comboBox = cell.Content as ComboBox;
 
@@ -668,16 +669,20 @@ namespace TorriMex.Common.Controls.DataGrid.ColumnTypes
 
                 PropertyInfo valueProperty = null;
 
-                // The property is looked up on the first item's type only, so every item must
+                // The property is looked up on the first non-null item's type only, so every item must
                 // share that type. The column's empty SelectedValuePath finds no property, and the
                 // items are then compared whole.
-                if (SelectedValuePath != null)
-                    valueProperty = ItemsSource[0].GetType().GetProperty(SelectedValuePath);
+                object firstItem = ItemsSource.Cast<object>().FirstOrDefault(i => i != null);
+                if (SelectedValuePath != null && firstItem != null)
+                    valueProperty = firstItem.GetType().GetProperty(SelectedValuePath);
 
                 // Example: items {Id=2, Name="Two"}, SelectedValuePath "Id", DisplayMemberPath
                 // "Name". Value 2 gives "Two"; value 5 matches nothing and stays 5.
                 foreach (object listItem in ItemsSource)
                 {
+                    if (listItem == null)
+                        continue;
+
                     object itemValue = listItem;
 
                     if (valueProperty != null)
