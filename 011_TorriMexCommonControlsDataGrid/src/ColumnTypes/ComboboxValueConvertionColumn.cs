@@ -249,8 +249,8 @@ namespace TorriMex.Common.Controls.DataGrid.ColumnTypes {
         /// </summary>
         protected override void RefreshCellContent(FrameworkElement element, string propertyName) {
             DataGridCell cell = element as DataGridCell;
-            if(cell != null) {
-                ValueConversionAwareComboBox comboBox = cell.Content as ValueConversionAwareComboBox;
+            ValueConversionAwareComboBox comboBox = cell != null ? cell.Content as ValueConversionAwareComboBox : null;
+            if(comboBox != null) {
 
                 switch(propertyName) {
                     case "SelectedValueBinding":
