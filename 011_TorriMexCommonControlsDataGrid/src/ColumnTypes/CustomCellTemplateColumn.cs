@@ -116,15 +116,18 @@ namespace TorriMex.Common.Controls.DataGrid.ColumnTypes
 
         internal void RebuildCellVisualTree(DataGridCell cell)
         {
-            // Cells with their own ContentTemplate or selector are left alone. For editing cells,
-            // the editing content is replaced straight away by the regular element.
+            // Cells with their own ContentTemplate or selector are left alone. Editing cells get
+            // the editing element, other cells the regular element.
             if (cell.ContentTemplate == null && cell.ContentTemplateSelector == null)
             {
                 if (cell.IsEditing)
                 {
                     cell.Content = this.GenerateEditingElement(cell, cell.DataContext);
                 }
-                cell.Content = this.GenerateElement(cell, cell.DataContext);
+                else
+                {
+                    cell.Content = this.GenerateElement(cell, cell.DataContext);
+                }
             }
         }
 
