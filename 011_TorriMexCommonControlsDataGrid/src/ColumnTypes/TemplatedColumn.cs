@@ -185,6 +185,7 @@ namespace TorriMex.Common.Controls.DataGrid.ColumnTypes
                 // Source and size are always copied. Width and height default to NaN, which WPF
                 // treats as auto size.
                 column.Source = Source;
+                column.IsResource = IsResource;
                 column.ImageWidth = ImageWidth;
                 column.ImageHeight = ImageHeight;
                 // Nullable settings overwrite the image column only when set, so its own values
@@ -351,7 +352,7 @@ namespace TorriMex.Common.Controls.DataGrid.ColumnTypes
             {
                 var counter = 0;
                 var viewportHeight = ((DataGrid)DataGridOwner).ViewportHeight;
-                foreach (var i in DataGridOwner.ItemsSource)
+                foreach (var i in DataGridOwner.ItemsSource ?? DataGridOwner.Items)
                 {
                     SetCurrentColumnTypeAndBinding(i);
                     counter++;
