@@ -195,7 +195,7 @@ namespace TorriMex.Common.Controls.DataGrid.ColumnTypes
 
             // A value that is already a column is used as is. Otherwise it is a key into
             // ColumnVariations, and a key with no entry yields null from the ResourceDictionary.
-            if (!(value is T))
+            if (value != null && !(value is T))
             {
                 value = ColumnVariations[value];
             }
