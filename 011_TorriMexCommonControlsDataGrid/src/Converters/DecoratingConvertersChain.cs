@@ -87,9 +87,9 @@ namespace TorriMex.Common.Controls.DataGrid.Converters
 
         object IMultiValueConverter.Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            // Unlike the single-value path, the multi-value converter is always asked for the
-            // binding's own target type.
-            object convertedValue = multiValueConverter.Convert(values, targetType, parameter, culture);
+            // As in the single-value path, the multi-value converter is asked for the first
+            // decorator's expected type, falling back to the binding's target type.
+            object convertedValue = multiValueConverter.Convert(values, (initialTargetType ?? targetType), parameter, culture);
             convertedValue = DecorateConvertedValue(convertedValue, targetType, culture);
             return convertedValue;
         }
