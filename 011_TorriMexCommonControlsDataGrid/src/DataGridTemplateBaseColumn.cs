@@ -580,6 +580,14 @@ namespace TorriMex.Common.Controls.DataGrid
             if (this is CustomCellTemplateColumn)
             {
                 DependencyProperty boundProperty = GetBoundProperty(EditElement);
+                // An editor of an unknown type, or whose property is not data bound, has no value
+                // to read; default(T) is returned, as for a missing editor. The fallback below
+                // throws NotSupportedException for this column type.
+                if (boundProperty == null)
+                {
+                    return default(T);
+                }
+
                 newValue = EditElement.GetValue(boundProperty);
                 be = EditElement.GetBindingExpression(boundProperty);
             }
