@@ -109,7 +109,7 @@ namespace TorriMex.Common.Controls.DataGrid.Extensibility
         /// Mode.
         /// </summary>
         public static readonly DependencyProperty SelectedValueProperty =
-            DependencyProperty.Register("SelectedValue", typeof(object), typeof(ComboboxValueConvertionColumn),
+            DependencyProperty.Register("SelectedValue", typeof(object), typeof(ValueConversionAwareComboBox),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         public System.Windows.Visibility ZoomButtonVisibility
@@ -237,7 +237,16 @@ namespace TorriMex.Common.Controls.DataGrid.Extensibility
             }
 
             uc.isUpdatingValue = true;
-            object value = uc.Converter.ConvertBack(uc.Transformer, uc.Result);
+            object value;
+            try
+            {
+                value = uc.Converter.ConvertBack(uc.Transformer, uc.Result);
+            }
+            catch
+            {
+                uc.isUpdatingValue = false;
+                throw;
+            }
             uc.Value = value;
 
             // Only a picked item pushes Value to its binding source here. Typed changes are left

@@ -175,7 +175,16 @@ namespace TorriMex.Common.Controls.DataGrid.Extensibility
             }
 
             uc.isUpdatingValue = true;
-            object value = uc.Converter.ConvertBack(uc.Transformer, uc.Result);
+            object value;
+            try
+            {
+                value = uc.Converter.ConvertBack(uc.Transformer, uc.Result);
+            }
+            catch
+            {
+                uc.isUpdatingValue = false;
+                throw;
+            }
             // There is no explicit UpdateSource here, unlike the combo box. The binding on Value
             // decides when the source is written. Description is not refreshed after ConvertBack.
             uc.Value = value;
