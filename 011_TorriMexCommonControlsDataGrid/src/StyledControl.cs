@@ -91,8 +91,10 @@ namespace TorriMex.Common.Controls.DataGrid
                 if (StyleType == StyleType.Hyperlink)
                 {
                     Hyperlink linkControl = Hyperlink.Inlines.FirstInline as Hyperlink;
-                    linkControl.SetValue(System.Windows.Documents.Hyperlink.NavigateUriProperty, Binding);
-                     ((linkControl.Inlines.FirstInline as InlineUIContainer).Child).SetValue(ContentPresenter.ContentProperty, Binding);
+                    // NavigateUri takes a Uri, not the string Value; the binding branch gets the
+                    // same conversion from the binding.
+                    linkControl.SetValue(System.Windows.Documents.Hyperlink.NavigateUriProperty, new Uri(Value.ToString(), UriKind.RelativeOrAbsolute));
+                     ((linkControl.Inlines.FirstInline as InlineUIContainer).Child).SetValue(ContentPresenter.ContentProperty, Value);
                 }
             }
 
