@@ -31,6 +31,8 @@ namespace TorriMex.Common.Controls.DataGrid
             // If the focused element is not in the filtered list, IndexOf gives -1, so Next lands
             // on item 0 and Previous on the last item.
             int currentItemIndex = uiElements.IndexOf(focusedElement);
+            if (currentItemIndex < 0 && direction != FocusNavigationDirection.Next)
+                currentItemIndex = 0;
             int currentElementIndex = GetNextElementIndex(currentItemIndex, uiElements.Count, direction);
             uiElements[currentElementIndex].Focus();
             return currentElementIndex;
