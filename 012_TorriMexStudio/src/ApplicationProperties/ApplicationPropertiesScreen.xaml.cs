@@ -46,6 +46,7 @@ namespace TorriMex.Studio.ApplicationProperties {
 			base.UnregisterEventHandlers();
             Loaded -= ApplicationPropertiesScreen_Loaded;
             NullArithmeticCombo.SelectionChanged -= ComboBox_SelectionChanged;
+			this.RemoveHandler(TextBox.TextChangedEvent, new TextChangedEventHandler(AnyTextChanged));
 			ApplicationPropertiesInfo.DirtyIndicationChanged -= ApplicationPropertiesInfo_DirtyIndicationChanged;
         }
 
