@@ -3532,7 +3532,7 @@ namespace TorriMex.Studio.Bridge
             /// <summary>
             /// Exactly 3 entries are marshaled.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = (3), ArraySubType = UnmanagedType.AnsiBStr)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = (3), ArraySubType = UnmanagedType.U1)]
             public Char[] Literal = new Char[3];	// Literal V, R, N
             public IntPtr Name;                 // The field name
             public Char Attribute;              // The Attribute
