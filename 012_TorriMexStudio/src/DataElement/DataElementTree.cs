@@ -327,8 +327,11 @@ namespace TorriMex.Studio.DataElement
             log.InfoFormat("Deleting sub task in dll from DataElementTree, node is: {0}, Handle: {1}", node.ToString(), this.Handle.ToString());
             var success = StudioDllWrapper.Instance.DeleteNode(this.Handle, marshalledParentData, index);
 
-            parent.RemoveChild(node);
-            OnCollectionChanged( NotifyCollectionChangedAction.Remove, node);
+            if (success)
+            {
+                parent.RemoveChild(node);
+                OnCollectionChanged( NotifyCollectionChangedAction.Remove, node);
+            }
             return success;
         }
 
