@@ -97,7 +97,10 @@ namespace TorriMex.Studio.DataElement
         {
             bool returnValue = StudioDllWrapper.Instance.Save(this.Handle);
             Log.LogBooleanResult(returnValue, "Save DLL object of type {0}", DllObjectType);
-            IsDirty = false;
+            if (returnValue)
+            {
+                IsDirty = false;
+            }
         }
 
         public StudioDllWrapper.MESSAGE_CODE UpdateElement(int dataHandle, IDataElement element)
