@@ -65,11 +65,11 @@ namespace TorriMex.Studio.DataElement
         {
             // Order matters here. Listening stops on the old element before the key changes and
             // restarts on the new one afterwards, so no subscription is left on the old element.
-            if (!Object.Equals(referencedElementKey, value))
+            if (!Object.Equals(GetReferencedElementKey(), value))
             {
                 StopPropertyChangedEventListening();
                 InvokeValueSetterCallback(value);
-                var oldValue = referencedElementKey;
+                var oldValue = GetReferencedElementKey();
                 if (ReferencedElementKeyBinding != null)
                 {
                     ReferencedElementKeyBinding.SetValue(value);
