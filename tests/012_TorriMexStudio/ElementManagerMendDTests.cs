@@ -17,5 +17,18 @@ namespace Enterprise.Tests.Studio
 
             Assert.True(manager.IsDirty);
         }
+
+        [Fact]
+        public void AReplacedItemIsFoundUnderItsOwnKey()
+        {
+            var items = new KeyedTableElementCollection();
+            var replacement = Mock.Of<ITableElement>(e => e.Isn == 2);
+            items.Add(Mock.Of<ITableElement>(e => e.Isn == 1));
+
+            items[0] = replacement;
+
+            Assert.Same(replacement, items.GetItemByKey(2));
+            Assert.Null(items.GetItemByKey(1));
+        }
     }
 }

@@ -78,11 +78,12 @@ namespace TorriMex.Studio.DataElement
 
                     for (int i = 0; i < e.OldItems.Count; i++)
                     {
-                        // The new item is stored under the old item's key, and the new item's own
-                        // key is not used.
+                        // The old item's key is dropped and the new item is stored under its own
+                        // key.
                         TKey key = this.GetKey((TValue)e.OldItems[i]);
                         TValue value = (TValue)e.NewItems[i];
-                        dictionary[key] = value;
+                        dictionary.Remove(key);
+                        dictionary[this.GetKey(value)] = value;
                         log.DebugFormat("KeyedObservableCollection: Replaced Item oldItem: {0} with newItem: {1}", (TValue)e.OldItems[i], value);
 
                     }
