@@ -159,13 +159,13 @@ namespace TorriMex.Studio.DataElement
                     if (e.NewStartingIndex != -1) //for mutli_table_in_view on group operation
                     {
                         // The new element lands directly after the item at NewStartingIndex - 1.
-                        // With NewStartingIndex 0 this looks up index -1.
-                        var item = GetItemAt(e.NewStartingIndex - 1) as HierarchyItemView;
+                        // With NewStartingIndex 0 there is no such item and it goes to the top.
+                        var item = e.NewStartingIndex > 0 ? GetItemAt(e.NewStartingIndex - 1) as HierarchyItemView : null;
                         HierarchyItemView parentItem = item;
                         // If the preceding item is a group header, the new element becomes that
                         // group's child; otherwise it becomes a sibling of the preceding line,
                         // under the same parent.
-                        if (!IsGroupPredicate(item.Data))
+                        if (item != null && !IsGroupPredicate(item.Data))
                         {
                             parentItem = item.Parent;
                         }
@@ -984,7 +984,7 @@ namespace TorriMex.Studio.DataElement
             {
                 // A row found by display index counts only if it passes the filter and can be
                 // selected; otherwise null is returned.
-                if (Filter == null || Filter(newSelectedItem) && newSelectedItem.CanBeSelected) return newSelectedItem.Data;
+                if ((Filter == null || Filter(newSelectedItem)) && newSelectedItem.CanBeSelected) return newSelectedItem.Data;
 
                 newSelectedItem = null;
             }
