@@ -425,7 +425,9 @@ namespace TorriMex.Studio.DataElement
 			foreach (var viewModel in ViewModelsReadOnlyList)
 			{
 				var multipleElementManagerViewModel = (IMultipleElementManagerViewModel)viewModel;
-				multipleElementManagerViewModel.SaveDocData(out saveCanceled);
+				multipleElementManagerViewModel.SaveDocData(out int viewSaveCanceled);
+				if (saveCanceled == 0)
+					saveCanceled = viewSaveCanceled;
 			}
 		}
 
@@ -540,7 +542,7 @@ namespace TorriMex.Studio.DataElement
 				        }
 				        break;
 			        case LineManipulationType.Detach:
-				        isValid = IsItemOnLastViewModel(currentItem);
+				        isValid = isValid && IsItemOnLastViewModel(currentItem);
 				        break;
 			        case LineManipulationType.Attach:
 				        ElementReferenceBase currentFrom = LastMultipleElementManagerViewModel.GetElementReference(currentItem);

@@ -935,9 +935,11 @@ namespace TorriMex.Studio.Forms
             saveCanceled = 0;
             foreach (PresenterBase p in ExistingPresenters)
             {
-                // Each call overwrites saveCanceled, so the value left is the last presenter's. It
-                // is 0 when none exist.
-                p.SaveDocData(out saveCanceled);
+                // The first presenter that cancels decides; saveCanceled is 0 when none cancels
+                // or none exist.
+                p.SaveDocData(out int presenterSaveCanceled);
+                if (saveCanceled == 0)
+                    saveCanceled = presenterSaveCanceled;
             }
         }
 
