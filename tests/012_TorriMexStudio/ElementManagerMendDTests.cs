@@ -1,3 +1,4 @@
+using System;
 using Moq;
 using TorriMex.Studio.DataElement;
 using Xunit;
@@ -29,6 +30,19 @@ namespace Enterprise.Tests.Studio
 
             Assert.Same(replacement, items.GetItemByKey(2));
             Assert.Null(items.GetItemByKey(1));
+        }
+
+        [Fact]
+        public void ALoadThatFailedOnceIsRetried()
+        {
+            var element = new Mock<IDataElement>();
+            element.Setup(e => e.UnmarshalData(It.IsAny<IntPtr>(), It.IsAny<object>())).Throws(new InvalidOperationException());
+            var manager = new SingleElementManager<IDataElement>(() => element.Object, DllObjectType.Models, null);
+            manager.Invalidate(false);
+
+            Assert.Throws<InvalidOperationException>(() => manager.InitData());
+
+            Assert.True(manager.NeedToRefreshData);
         }
     }
 }

@@ -102,12 +102,18 @@ namespace TorriMex.Studio.DataElement
 
         public sealed override void InitData()
         {
-            // If GetData or SpecificInitData throws, IsInitializing stays true and IsDataValid is
+            // If GetData or SpecificInitData throws, IsInitializing is reset and IsDataValid is
             // not set.
             IsInitializing = true;
-            GetData();
-            SpecificInitData();
-            IsInitializing = false;
+            try
+            {
+                GetData();
+                SpecificInitData();
+            }
+            finally
+            {
+                IsInitializing = false;
+            }
             IsDataValid = true;
         }
 

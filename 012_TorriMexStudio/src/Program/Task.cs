@@ -785,8 +785,14 @@ namespace TorriMex.Studio.Program
             // during the reload so property-change handling and IsDirty are suppressed, and no
             // dirty state is recorded.
             IsInitializing = true;
-            (sender as DataElementCollection).InitData();
-            IsInitializing = false;
+            try
+            {
+                (sender as DataElementCollection).InitData();
+            }
+            finally
+            {
+                IsInitializing = false;
+            }
         }
 
         public TaskR createTaskR()
