@@ -84,12 +84,13 @@ namespace TorriMex.Studio.DataSource
             {
                 if (modelReference.DisplayIndex != value)
                 {
+                    var oldDisplayIndex = modelReference.DisplayIndex;
                     modelReference.DisplayIndex = value;
                     var newModel = ((MgModel)PropList.Model).DeepCopy();
                     newModel.Model = modelReference.ReferencedElementKey;
                     // The copy carries the new model key, and the view model may refuse the
                     // change; when it does, neither the property list nor the date/time link is
-                    // touched. The DisplayIndex has already been set either way.
+                    // touched and the DisplayIndex is put back to its old value.
                     ShouldChangeValue = PropertiesViewModel.ConfirmSetValue(PropType.Model, newModel);
                     if (ShouldChangeValue)
                     {
@@ -105,6 +106,10 @@ namespace TorriMex.Studio.DataSource
                             magicPropList.PartOfDatetime = 0; //reset the current field.
                         }
                         magicPropList.Model = newModel;
+                    }
+                    else
+                    {
+                        modelReference.DisplayIndex = oldDisplayIndex;
                     }
                 }
             }
