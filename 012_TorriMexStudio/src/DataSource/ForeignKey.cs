@@ -101,7 +101,8 @@ namespace TorriMex.Studio.DataSource
 
         /// <summary>
         /// Resolves the key name through the referenced table's key collection. Gives an empty
-        /// string when that table does not resolve or ReferencedKeyIsn is zero or negative.
+        /// string when that table does not resolve, the key Isn held by ForeignKeyElementReference is
+        /// zero or negative, or that key is not found in the table.
         /// </summary>
         public string ReferencedKeyName
         {
@@ -115,9 +116,11 @@ namespace TorriMex.Studio.DataSource
                     dataSourceDBH = (DataSourceDBH)((DataSourceDefinition)referencedDbh.ReferencedElement).Dbh;
                 }
 
-                if (dataSourceDBH != null && ReferencedKeyIsn > 0)
+                int keyIsn = foreignKeyElementReference.ReferencedElementKey.Isn;
+                if (dataSourceDBH != null && keyIsn > 0)
                 {
-                    referencedKeyName = ((Key)dataSourceDBH.KeyCollection.Items.GetItemByKey(ReferencedKeyIsn)).Name;
+                    Key key = (Key)dataSourceDBH.KeyCollection.Items.GetItemByKey(keyIsn);
+                    referencedKeyName = key != null ? key.Name : "";
                 }
                 else
                 {

@@ -34,12 +34,12 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.DataSo
 			}
 			else
 			{
-				// The match is made by Isn. If no key in the referenced table has
-				// ReferencedKeyIsn, no error is added.
+				// The match is made by Isn. If no key in the referenced table has the key Isn held
+				// by ForeignKeyElementReference, no error is added.
 				for (int i = 0; i < keyInfo.Dbh.KeyCollection.Items.Count; i++)
 				{
 					Key currKey = (Key)keyInfo.Dbh.KeyCollection[i];
-					if (key.ReferencedKeyIsn == currKey.Isn)
+					if (key.ForeignKeyElementReference.ReferencedElementKey.Isn == currKey.Isn)
 					{
 						if (!currKey.IsUnique)
 							results.AddError(CreateError(StudioDllWrapper.MESSAGE_CODE.ForkeyStrReferredKeyUnique));
