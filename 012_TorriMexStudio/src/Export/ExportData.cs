@@ -297,16 +297,16 @@ namespace TorriMex.Studio.Export
                     RangeTo = this.count = ProjectManager.Instance.MainComponent.ComponentsRepository.Items.Count;
                     break;
                 case ExportType.ALL_MENUS:
-                    this.Folders = null;
+                    this.Folders = new ObservableCollection<ITableElement>();
                     RangeTo = this.count = ProjectManager.Instance.MainComponent.MenusRepository.Items.Count;
                     break;
 
                 case ExportType.SECURITY:
-                    this.Folders = null;
+                    this.Folders = new ObservableCollection<ITableElement>();
                     RangeTo = this.count = ProjectManager.Instance.MainComponent.RightsRepository.Items.Count;
                     break;
                 default:
-                    this.Folders = null;
+                    this.Folders = new ObservableCollection<ITableElement>();
                     RangeTo = this.count = 0;
                     break;
             }
