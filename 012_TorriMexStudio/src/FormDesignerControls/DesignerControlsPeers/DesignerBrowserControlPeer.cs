@@ -134,6 +134,7 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
             {
                 string format = Localization.GetStringByKey("BroswerControlInfoTextFromExpression_s");
                 string description = "";
+                if (ExpressionReference.ReferencedElement != null)
                 {
                     description = ((Expression)ExpressionReference.ReferencedElement).Description;
                 }
