@@ -76,6 +76,8 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
                     // placed at the origin.
                     var newLeft = 0;
                     var newTop = 0;
+                    var oldLeft = controlData.PropList.Left;
+                    var oldTop = controlData.PropList.Top;
 
                     if (designerControlPeer != null)
                     {
@@ -115,7 +117,7 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
                             // The physical parent is only changed when the computed
                             // ContainerParent differs from the current designer parent. A null
                             // ContainerParent means the control goes directly onto the form.
-                            if (designerComponent is Control && designerControlPeer.GetIDesignerComponentParent().DesignerComponentPeer.ControlData != controlData.ContainerParent)
+                            if (designerComponent is Control && designerControlPeer != null && designerControlPeer.GetIDesignerComponentParent().DesignerComponentPeer.ControlData != controlData.ContainerParent)
                             {
                                 Form parentForm = ((Control)designerComponent).FindForm();
 
@@ -152,8 +154,8 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
 
                     // Move child controls
 
-                    controlData.MoveChildControls(PropType.Left, newLeft - controlData.PropList.Left);
-                    controlData.MoveChildControls(PropType.Top, newTop - controlData.PropList.Top);
+                    controlData.MoveChildControls(PropType.Left, newLeft - oldLeft);
+                    controlData.MoveChildControls(PropType.Top, newTop - oldTop);
                     // Event handlers are registered again on each dropped component.
                     // Control_ControlAdded unregisters them when the control is added to this
                     // container.
