@@ -1152,7 +1152,7 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
         protected virtual void SetColorProperty(object value)
         {
             int colorIndex = (int)((long)value);
-            if (ParentForm.PropList.ModelType.IsFormTextBased())
+            if (ParentForm.PropList.ModelType.IsFormTextBased() && colorIndex > 0)
             {
                 // On text-based forms the stored value indexes the print attribute collection, not
                 // the colour collection, so it is first mapped to the colour index held by that

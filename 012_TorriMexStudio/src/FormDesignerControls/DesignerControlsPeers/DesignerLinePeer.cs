@@ -554,7 +554,7 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers {
 		protected override void SetColorProperty(object value) {   // Called when color changed in user interface or if changed and Tran is called.
             int colorIndex = (int)(long)value;
             //A text line/box should be set black first wihtout concern the form has black backgroud
-            if (ControlData.PropList.ModelType == ModelType.CtrlTextLine) {
+            if (ControlData.PropList.ModelType == ModelType.CtrlTextLine && colorIndex > 0) {
                 colorIndex = GetColorIndexForTextBasedFormAndControls((int)(long)value);
             }
             // Colour indexes are 1-based; zero or an index past the collection leaves the colour
