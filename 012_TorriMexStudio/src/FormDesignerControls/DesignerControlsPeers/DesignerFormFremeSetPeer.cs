@@ -27,7 +27,9 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
         public override void RefreshChildren()
         {
             base.RefreshChildren();
-
+            DesignerFormFrameSet frameSet = (DesignerFormFrameSet)Control;
+            if (frameSet.SplitContainer != null)
+                RefreshChildrenByParent(frameSet.SplitContainer);
         }
 
 
