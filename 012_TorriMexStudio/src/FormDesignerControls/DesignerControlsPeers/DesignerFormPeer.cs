@@ -503,7 +503,7 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
 		{
 			if (IsAncestorForm)
 			{
-				foreach (Control c in Control.Controls)
+				foreach (Control c in Control.Controls.Cast<Control>().ToList())
 				{
 					DesignerForm f = c as DesignerForm;
 
