@@ -184,7 +184,7 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
       }
       else
       {
-        if (currentIndex < tmpTable.Length)
+        if (currentIndex < tmpTable.Length && tmpTable.Length > 0)
         {
           listControl.SelectedIndex = (currentIndex < 0) ? 0 : currentIndex;
         }
