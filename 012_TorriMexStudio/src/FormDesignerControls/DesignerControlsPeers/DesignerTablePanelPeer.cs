@@ -706,7 +706,7 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
 				int columnIsn = ParentForm.GetColumnByLayer(columnLayer).Isn;
 				var childrenIsns  = new List<int>();
 				children.ForEach(x => childrenIsns.Add(x.DesignerComponentPeer.ControlData.Isn));
-				ParentForm.AttachControls(columnIsn, childrenIsns, columnIndex + 1, considerAsTableHeaderChild);
+				ParentForm.AttachControls(columnIsn, childrenIsns, columnLayer, considerAsTableHeaderChild);
 			}
 		}
 
