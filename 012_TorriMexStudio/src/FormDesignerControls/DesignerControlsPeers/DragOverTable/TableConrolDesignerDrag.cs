@@ -168,7 +168,7 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers.DragOverTab
 				// in the component's own column is a move wherever it lands in that column.
 				if (components.Count > 0)
 				{
-					if (IsMoveAction(components.Where(x => x is IDesignerComponent).First() as IDesignerComponent, tableColumn.Index))
+					if (IsMoveAction(components.Where(x => x is IDesignerComponent).FirstOrDefault() as IDesignerComponent, tableColumn.Index))
 					{
 						dragHitTestResult.DragAction = DesignerDragAction.MoveControlInSameColumn;
 						dragHitTestResult.BeforeColumn = tableColumn.Index;
