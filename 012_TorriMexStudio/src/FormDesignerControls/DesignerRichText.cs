@@ -124,6 +124,9 @@ namespace TorriMex.Studio.FormDesignerControls
 
     #region SetCharFormat
 
+    [DllImport("user32.dll", EntryPoint = "SendMessage")]
+    private static extern IntPtr SendMessagePtr(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
     /// <summary>
     /// Applies the current font description to the whole text as its character format.
     /// </summary>
@@ -177,7 +180,7 @@ namespace TorriMex.Studio.FormDesignerControls
       IntPtr cfPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(cf));
       Marshal.StructureToPtr(cf, cfPtr, false);
       // SCF_ALL applies the format to all text in the control, not just the selection.
-      NativeWindowCommon.SendMessage(Handle, com.torrimex.util.Constants.EM_SETCHARFORMAT, NativeWindowCommon.SCF_ALL, cfPtr.ToInt32());
+      SendMessagePtr(Handle, (int)com.torrimex.util.Constants.EM_SETCHARFORMAT, new IntPtr(NativeWindowCommon.SCF_ALL), cfPtr);
       Marshal.FreeCoTaskMem(cfPtr);
     }
 
