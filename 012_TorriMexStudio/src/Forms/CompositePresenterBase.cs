@@ -649,7 +649,7 @@ namespace TorriMex.Studio.Forms
             if (presenters.Count > 0)
             {
                 //Move to the first presenter in the list.
-                MoveToPresenter(presenters[0].Title);
+                MoveToPresenter(info => info == presenters[0]);
             }
 
             if (presenter != null)
@@ -683,6 +683,10 @@ namespace TorriMex.Studio.Forms
             log.LogMessage(Level.Debug, "Hiding presenter {0}.", presenter);
             presenterInfo.Visibility = Visibility.Collapsed;
             presenter.Visibility = Visibility.Collapsed;
+            if (!presenters.Any(p => p.Visibility == Visibility.Visible))
+            {
+                return;
+            }
 
             //Invalidate the current item to refresh the visibility of the current presenter.
             if (presenters.Count > 0)
@@ -965,6 +969,10 @@ namespace TorriMex.Studio.Forms
 
         public override void OnClosing()
         {
+            if (presenters == null)
+            {
+                return;
+            }
             ForEachPresenter(p =>
             	{
 					if (p.PresenterContent != null)
@@ -1017,6 +1025,10 @@ namespace TorriMex.Studio.Forms
 
         public override bool ClearBindings()
         {
+            if (CurrentPresenter == null)
+            {
+                return base.ClearBindings();
+            }
             return CurrentPresenter.ClearBindings();
         }
     }
