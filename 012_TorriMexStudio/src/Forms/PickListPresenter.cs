@@ -339,12 +339,17 @@ namespace TorriMex.Studio.Forms
 		{
 			bool canPick = true;
 			// A committed edit can change what CanPickItemCallback sees, so availability is
-			// requeried and checked again before picking.
-			if (IsEditing && CommitCurrentEdit())
+			// requeried and checked again before picking. An edit that fails to commit stops the
+			// pick.
+			if (IsEditing)
 			{
-				CommandManager.InvalidateRequerySuggested();
-				// If we commit the edit, make sure we can actually pick before actually picking.
-				canPick = TorriMex.Common.Utils.CommonCommands.PickItemCommand.CanExecute(null, this);
+				canPick = CommitCurrentEdit();
+				if (canPick)
+				{
+					CommandManager.InvalidateRequerySuggested();
+					// If we commit the edit, make sure we can actually pick before actually picking.
+					canPick = TorriMex.Common.Utils.CommonCommands.PickItemCommand.CanExecute(null, this);
+				}
 			}
 
 			if (canPick)

@@ -139,8 +139,11 @@ namespace TorriMex.Studio.Forms.Dialog
         {
             // The pending edit is committed first so the picked item carries the values just
             // typed.
-            if (IsEditing)
-                CommitCurrentEdit();
+            if (IsEditing && !CommitCurrentEdit())
+            {
+                args.Handled = true;
+                return;
+            }
             OnItemPicked();
             args.Handled = true;
         }
