@@ -25,7 +25,7 @@ namespace TorriMex.Studio.Forms.Dialog.Font
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            using (Graphics gr = e.Graphics)
+            Graphics gr = e.Graphics;
             {
                 System.IntPtr hdc = gr.GetHdc();
                 // Mode 1 (TRANSPARENT) leaves the control's background visible behind the glyphs.
