@@ -87,14 +87,26 @@ namespace TorriMex.Studio.Forms.Dialog.Font
         }
 
         /// <summary>
-        /// Assumes the affected font is the last one in the list, not the item named in the event
-        /// arguments; after a removal this detaches the font that is now last.
+        /// Assumes an added font is the last one in the list; a removal detaches the fonts named
+        /// in the event arguments.
         /// </summary>
         private void MultipleElementManagerViewModel_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             if (e.Action == NotifyCollectionChangedAction.Add || e.Action == NotifyCollectionChangedAction.Remove)
             {
                 KeyedTableElementCollection list = fontPickListPresenter.MultipleElementManagerViewModel.DataElementCollection.Items;
+                if (e.Action == NotifyCollectionChangedAction.Remove)
+                {
+                    if (e.OldItems != null)
+                        foreach (object oldItem in e.OldItems)
+                        {
+                            ValidatableItemView view = oldItem as ValidatableItemView;
+                            FontItem removed = view != null ? view.Data as FontItem : oldItem as FontItem;
+                            if (removed != null)
+                                UnregisterFontItemEvents(removed);
+                        }
+                    return;
+                }
                 FontItem item = list[list.Count - 1] as FontItem;
                 if (item != null)
                 {
