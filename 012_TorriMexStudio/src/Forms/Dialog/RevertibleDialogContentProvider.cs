@@ -227,6 +227,7 @@ namespace TorriMex.Studio.Forms.Dialog
                 }
 				else
 				{
+				    isSuccessful = false;
 				    ResumeEditing();
 				}
 			}
