@@ -183,6 +183,7 @@ namespace TorriMex.Studio.Forms
 
 					lifeCycleController.Unloaded -= Owner_Unloaded;
 					lifeCycleController = null;
+					isAttached = false;
 				}
 
 				Owner = null;
