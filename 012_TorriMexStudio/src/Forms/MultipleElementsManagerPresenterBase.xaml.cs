@@ -196,7 +196,7 @@ namespace TorriMex.Studio.Forms
         {
             base.RegisterContextEventHandlers(context);
 
-            if (((CollectionViewBase)context).FiltersDictionary != null)
+            if (context is CollectionViewBase && ((CollectionViewBase)context).FiltersDictionary != null)
             {
                 foreach (FilterBase filter in ((CollectionViewBase)context).FiltersDictionary.Values)
                 {
@@ -294,7 +294,7 @@ namespace TorriMex.Studio.Forms
         {
             base.UnregisterContextEventHandlers(context);
 
-            if (((CollectionViewBase)context).FiltersDictionary != null)
+            if (context is CollectionViewBase && ((CollectionViewBase)context).FiltersDictionary != null)
             {
                 foreach (FilterBase filter in ((CollectionViewBase)context).FiltersDictionary.Values)
                 {
