@@ -227,7 +227,8 @@ namespace TorriMex.Studio.Forms
 		private void BaseDataGrid_PreviewKeyDown(object sender, KeyEventArgs e)
 		{
 			// Tab is always handled, so it leaves the grid instead of moving between cells:
-			// Shift+Tab goes Previous, plain Tab goes Up.
+			// Shift+Tab goes Previous, plain Tab goes Next from the focused cell (Next from the grid
+			// itself would enter its first cell).
 			if (e.Key == Key.Tab)
 			{
 				if (e.KeyboardDevice.Modifiers == ModifierKeys.Shift)
@@ -236,7 +237,7 @@ namespace TorriMex.Studio.Forms
 				}
 				else
 				{
-					((FrameworkElement)sender).MoveFocus(new TraversalRequest(FocusNavigationDirection.Up));
+					((e.OriginalSource as UIElement) ?? (UIElement)sender).MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
 				}
 				
 				e.Handled = true;
