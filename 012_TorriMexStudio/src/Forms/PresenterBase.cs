@@ -624,6 +624,8 @@ namespace TorriMex.Studio.Forms
             // Execute zoom
             zoomStrategy.MarkAsDirty = () => this.MarkAsDirty();
             zoomStrategy.Execute(zoomedControl, zoomType, extraData, filter);
+
+            AfterZoom(zoomedControl, zoomType);
         }
 
         /// <summary>
