@@ -60,7 +60,7 @@ namespace TorriMex.Studio.Forms.SplitPanel
 
             // This needs to be duplicated in Resume() since when
             // paused the handlers are removed.
-            if (!isPaused)
+            if (isActive && !isPaused)
             {
                 RegisterKeyboardFocusEventHandler(pane);
             }
