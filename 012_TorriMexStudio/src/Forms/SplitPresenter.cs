@@ -274,7 +274,7 @@ namespace TorriMex.Studio.Forms
 				if (child is SplitPane)
 				{
 					SplitPane pane = child as SplitPane;
-					IPresenter presenter = pane.Content as FormDesignerScreen;
+					IPresenter presenter = pane.Content as IPresenter;
 					if (presenter == presenterToRemove)
 					{
 						if (ManagesKeyboardFocus)
@@ -335,7 +335,7 @@ namespace TorriMex.Studio.Forms
 			int newPosition = PresentersView.CurrentPosition + delta;
 			if (newPosition < 0 || newPosition >= PresentersView.Count)
 			{
-				if (PaneNavigationMode == KeyboardNavigationMode.Cycle || PaneNavigationMode == KeyboardNavigationMode.Contained)
+				if ((PaneNavigationMode == KeyboardNavigationMode.Cycle || PaneNavigationMode == KeyboardNavigationMode.Contained) && PresentersView.Count > 0)
 				{
 					newPosition = (PresentersView.Count + newPosition) % PresentersView.Count;
 				}
