@@ -50,7 +50,7 @@ namespace TorriMex.Studio.Forms.ZoomStrategy
                 return false;
             }
 
-            if (oldValue == null)
+            if (oldValue == null || newValue == null)
             {
                 return true;
             }
