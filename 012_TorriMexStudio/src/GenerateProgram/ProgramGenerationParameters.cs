@@ -563,7 +563,7 @@ namespace TorriMex.Studio.GenerateProgram
             dllElement.ForeignKeyVectorPtr = MarshalObject.ArrayToIntPtr(linksVector);
 
             dllElement.prg_dsc = ProgramName;
-            dllElement.fil_nam = "";
+            dllElement.fil_nam = FileName;
             dllElement.templatefile_name = "";
             dllElement.key = 0;
         }
