@@ -45,12 +45,12 @@ namespace TorriMex.Studio.MigrationWizard
             }
             else if (cmd == Common.Utils.CommonCommands.CloseCommand)
             {
-                // On the log page, Close shows the log file and keeps the dialog open. On any
+                // On the log page, Close shows the log file and then closes the dialog. On any
                 // other page, it closes the dialog.
                 if (wizardNavigator.CurrentPage is MigrationWizardDisplayLogPage)
                 {
                     ((MigrationWizardDisplayLogPage)wizardNavigator.CurrentPage).DisplayLogFile();
-                    return Common.Forms.CommandResult.Executed;
+                    return Common.Forms.CommandResult.ShouldCloseDialog;
                 }
                 else
                     return Common.Forms.CommandResult.ShouldCloseDialog;
