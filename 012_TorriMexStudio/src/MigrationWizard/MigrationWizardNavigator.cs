@@ -112,7 +112,10 @@ namespace TorriMex.Studio.MigrationWizard
                 {
                     if (directory.Name.Equals("Source"))
                     {
-                        CreateBackup(directory, target.CreateSubdirectory(directory.Name));
+                        if (!CreateBackup(directory, target.CreateSubdirectory(directory.Name)))
+                        {
+                            return false;
+                        }
                     }
                 }
 
