@@ -150,7 +150,7 @@ namespace TorriMex.Studio.Picture
                 {
                     PicDetails.Askip = value;
                     UpdatePictureFromPic();
-                    OnPropertyChanged("Sample");
+                    OnPropertyChanged("Mask");
                 }
             }
         }
@@ -177,7 +177,7 @@ namespace TorriMex.Studio.Picture
                 {
                     PicDetails.Hebrew = newValue;
                     UpdatePictureFromPic();
-                    OnPropertyChanged("Sample");
+                    OnPropertyChanged("Mask");
                 }
             }
         }
@@ -191,7 +191,7 @@ namespace TorriMex.Studio.Picture
                 {
                     PicDetails.Negative = value;
                     UpdatePictureFromPic();
-                    OnPropertyChanged("Sample");
+                    OnPropertyChanged("Mask");
                 }
             }
         }
@@ -205,7 +205,7 @@ namespace TorriMex.Studio.Picture
                 {
                     PicDetails.Comma = value;
                     UpdatePictureFromPic();
-                    OnPropertyChanged("Sample");
+                    OnPropertyChanged("Mask");
                 }
             }
         }
@@ -218,7 +218,7 @@ namespace TorriMex.Studio.Picture
                 {
                     PicDetails.Left = value;
                     UpdatePictureFromPic();
-                    OnPropertyChanged("Sample");
+                    OnPropertyChanged("Mask");
                 }
             }
         }
@@ -240,7 +240,7 @@ namespace TorriMex.Studio.Picture
                     }
                     UpdatePictureFromPic();
                     OnPropertyChanged("Pfill");
-                    OnPropertyChanged("Sample");
+                    OnPropertyChanged("Mask");
                 }
             }
         }
@@ -261,7 +261,7 @@ namespace TorriMex.Studio.Picture
                     }
                     UpdatePictureFromPic();
                     OnPropertyChanged("Zfill");
-                    OnPropertyChanged("Sample");
+                    OnPropertyChanged("Mask");
                 }
             }
         }
@@ -275,7 +275,7 @@ namespace TorriMex.Studio.Picture
                 {
                     PicDetails.Pad = value;
                     UpdatePictureFromPic();
-                    OnPropertyChanged("Sample");
+                    OnPropertyChanged("Mask");
                 }
             }
         }
@@ -289,7 +289,7 @@ namespace TorriMex.Studio.Picture
                 {
                     PicDetails.Zero = value;
                     UpdatePictureFromPic();
-                    OnPropertyChanged("Sample");
+                    OnPropertyChanged("Mask");
                 }
             }
         }
@@ -304,7 +304,7 @@ namespace TorriMex.Studio.Picture
                 {
                     PicDetails.Sign1 = value;
                     UpdatePictureFromPic();
-                    OnPropertyChanged("Sample");
+                    OnPropertyChanged("Mask");
                 }
             }
         }
@@ -317,7 +317,7 @@ namespace TorriMex.Studio.Picture
                 {
                     PicDetails.Sign2 = value;
                     UpdatePictureFromPic();
-                    OnPropertyChanged("Sample");
+                    OnPropertyChanged("Mask");
                 }
             }
         }
@@ -330,7 +330,7 @@ namespace TorriMex.Studio.Picture
                 {
                     PicDetails.Sign3 = value;
                     UpdatePictureFromPic();
-                    OnPropertyChanged("Sample");
+                    OnPropertyChanged("Mask");
                 }
             }
         }
@@ -343,7 +343,7 @@ namespace TorriMex.Studio.Picture
                 {
                     PicDetails.Sign4 = value;
                     UpdatePictureFromPic();
-                    OnPropertyChanged("Sample");
+                    OnPropertyChanged("Mask");
                 }
             }
         }
@@ -357,7 +357,7 @@ namespace TorriMex.Studio.Picture
                 {
                     PicDetails.Trim = value;
                     UpdatePictureFromPic();
-                    OnPropertyChanged("Sample");
+                    OnPropertyChanged("Mask");
                 }
             }
         }
