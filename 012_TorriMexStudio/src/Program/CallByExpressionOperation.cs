@@ -23,6 +23,7 @@ namespace TorriMex.Studio.Program
             : base(task, breakLevel)
         {
             calledItemExpression = task.CreateExpressionReference();  
+            calledItemExpression.PropertyChanged += CalledItemPropertyChanged;
             
         }
 
