@@ -213,9 +213,8 @@ namespace TorriMex.Studio.Program.DataView
 			if (taskLine != null)
 			{
 				taskLine.PropertyChangeDelegate = ChangeTaskItemProperty;
+				RegisterLineEventHandlers(taskLine);
 			}
-			// Called even when taskLine is null.
-			RegisterLineEventHandlers(taskLine);
 			return taskLine;
 		}
 
@@ -401,7 +400,7 @@ namespace TorriMex.Studio.Program.DataView
 					marshalType = typeof(DataElementReference);
 					break;
 				default:
-					base.GetMarshalPropertyType(property);
+					marshalType = base.GetMarshalPropertyType(property);
 					break;
 			}
 			return marshalType;
@@ -482,9 +481,9 @@ namespace TorriMex.Studio.Program.DataView
 					TaskLine curr = (TaskLine)(object)dataElementCollection[i];
 					if (curr.IsRowHeader)
 					{
-						if (curr.Flw.IsOprEndLink)
+						if (!curr.Flw.IsOprEndLink)
 						{
-							deleteItem = true;
+							deleteItem = false;
 						}
 						checkForEndLink = false;
 					}
