@@ -175,7 +175,9 @@ namespace TorriMex.Studio.Program.DataView
 
         public override void Refresh()
         {
-            this.DataContext = new MultipleElementManagerViewModel(task.DataView);
+            var hierbuilder = new TaskLineEditorHierarchyBuilder(task.DataView);
+            this.DataContext = new MultipleElementManagerViewModel(task.DataView, hierbuilder);
+            ((MultipleElementManagerViewModel)this.DataContext).IsGroupPredicate = (x => (x is TaskLineHeader) && (!(x is DataViewEndLink)));
             ((MultipleElementManagerViewModel) this.DataContext).Refresh();
         }
 
