@@ -39,6 +39,7 @@ namespace TorriMex.Studio.Program.DataView.Header
                     this.dbhSourceDefault.ReferencedElementKey = dbTab.Num.ReferencedElementKey;
                     return this.dbhSourceDefault;
                 }
+                this.dbhSourceDefault.ReferencedElementKey = new ComponentElementReference(Property.MagicObjects.File).ReferencedElementKey;
                 return this.dbhSourceDefault;
 
             }
