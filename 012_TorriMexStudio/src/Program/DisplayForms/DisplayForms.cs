@@ -231,7 +231,7 @@ namespace TorriMex.Studio.Program.DisplayForms
                         // The range is inclusive and 1-based, while Items is 0-based. For example,
                         // a move from 2 to 4 checks Items[1] to Items[3] and stops at the first
                         // MDI form.
-                        for (int i = from.DisplayIndex; i <= to.DisplayIndex && isValid; ++i)
+                        for (int i = Math.Min(from.DisplayIndex, to.DisplayIndex); i <= Math.Max(from.DisplayIndex, to.DisplayIndex) && isValid; ++i)
                         {
                             DisplayForm form = (DisplayForm)Items[i - 1];
 
