@@ -685,7 +685,7 @@ namespace TorriMex.Studio.Program.DisplayForms
                 return false;
             }
             // Frames and framesets never get logic-related commands.
-            if (control.PropList.ModelType.IsFrame() || control.PropList.ModelType.IsFrameSet())
+            if (control != null && (control.PropList.ModelType.IsFrame() || control.PropList.ModelType.IsFrameSet()))
             {
                 return false;
             }
@@ -698,7 +698,7 @@ namespace TorriMex.Studio.Program.DisplayForms
                     || (control.PropList.IsPropertyExistsInModel(PropType.Name) && !string.IsNullOrEmpty(control.PropList.Name) && !control.PropList.DataIsFromDifferentTask)
                     || (control.PropList.IsPropertyExistsInModel(PropType.Data) && control.PropList.Data != null && !control.PropList.DataIsFromDifferentTask))
                 {
-                    if (!control.IsBrowserControl)
+                    if (control == null || !control.IsBrowserControl)
                     {
                         return true;
                     }
