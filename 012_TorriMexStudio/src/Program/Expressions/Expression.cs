@@ -242,6 +242,9 @@ namespace TorriMex.Studio.Program.Expressions
             if (ShortFormat != null)            
                 dllElement.ShortFormat = (ShortFormat.Length > 2049) ? ShortFormat.Substring(0, 2049) : ShortFormat;            
             dllElement.ExpandedFormat = ExpandedTextFormat;
+            ExecutionFlagsRC.ConvertToDllElement(ref dllElement.ExecutionFlagsRC);
+            ExecutionFlagsBC.ConvertToDllElement(ref dllElement.ExecutionFlagsBC);
+            ExecutionFlagsWebC.ConvertToDllElement(ref dllElement.ExecutionFlagsWebC);
            
             dllElement.ReturnAttributeDesc = ReturnAttributeDesc;
 
