@@ -28,8 +28,11 @@ namespace TorriMex.Studio.Program.Expressions
                 // Assumes the current element is an ItemInfo; anything else makes the cast throw.
                 ItemInfo itemInfo = (ItemInfo)MultipleElementManagerViewModel.CurrentTableElement;
 
-                StudioDllWrapper.Instance.OpenDirectHelpWindow((int)HelpWindowId, true, itemInfo.Value);
-                return;
+                if (itemInfo != null)
+                {
+                    StudioDllWrapper.Instance.OpenDirectHelpWindow((int)HelpWindowId, true, itemInfo.Value);
+                    return;
+                }
             }
             base.HandleCommand(command);
         }
