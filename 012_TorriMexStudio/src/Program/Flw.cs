@@ -110,10 +110,9 @@ namespace TorriMex.Studio.Program
             dllElement.opr = (int)Opr;
             dllElement.dir = (char)Dir;
             dllElement.mode = (char)Mode;
-            // WebCExec is loaded from the native element but not written back here, so the native
-            // value is not updated from this object.
             BCExec.ConvertToDllElement(ref dllElement.BCExec);
             RCExec.ConvertToDllElement(ref dllElement.RCExec);
+            WebCExec.ConvertToDllElement(ref dllElement.WebCExec);
             dllElement.Disabled = Disabled;
         }
 
