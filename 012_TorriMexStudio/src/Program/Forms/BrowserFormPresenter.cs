@@ -29,6 +29,8 @@ namespace TorriMex.Studio.Program.Forms
 
 		private int parentFormIsn;
 
+		private FormData parentForm;
+
 		private BrowserFormMultipleElementManager browserFormManager;
 
 		private DataElement.MultipleElementManagerViewModel browserFormViewModel;
@@ -37,6 +39,7 @@ namespace TorriMex.Studio.Program.Forms
 		{
 			this.task = task;
 			this.parentFormIsn = parentForm.Isn;
+			this.parentForm = parentForm;
 			ColumnBuilder = new BrowserFormColumnBuilder();
 			// The task state is saved before the manager opens its rows, so every edit made in
 			// this dialog comes after this save point.
@@ -116,7 +119,7 @@ namespace TorriMex.Studio.Program.Forms
 
 		private void HtmlEditor_Executed( object sender, ExecutedRoutedEventArgs args )
 		{
-			FormDesignerUtils.OpenHtmlEditor( ( ( FormData ) sender ).PropList.TemplateFile );
+			FormDesignerUtils.OpenHtmlEditor( parentForm.PropList.TemplateFile );
 			args.Handled = true;
 		}
 
