@@ -866,6 +866,7 @@ namespace TorriMex.Studio.Program.Forms
 
             long imgWidth = img.Size.Width;
             long imgHeight = img.Size.Height;
+            img.Dispose();
 
             imgWidth = (long)FormDesignerUtils.PixToUom(imgWidth, 1, ParentForm.PropList.HorizontalFactor, ParentForm.PropList.Uom, Axis.X);
             imgHeight = (long)FormDesignerUtils.PixToUom(imgHeight, 1, ParentForm.PropList.VerticalFactor, ParentForm.PropList.Uom, Axis.Y);
@@ -925,6 +926,7 @@ namespace TorriMex.Studio.Program.Forms
                     {
                         imgWidth = (long)FormDesignerUtils.PixToUom(img.Size.Width, 1, ParentForm.PropList.HorizontalFactor, ParentForm.PropList.Uom, Axis.X);
                         imgWidth = (long)((float)imgWidth / (float)StudioEnvironment.EnvironmentItem.PushButtonImagesNumber + 0.5);
+                        img.Dispose();
                     }
                 }
             }
