@@ -514,6 +514,11 @@ namespace TorriMex.Studio.Program.IODevices
             pageFooterForm = task.CreateIOFormReference();
             pageHeaderForm = task.CreateIOFormReference();
             variable = task.CreateVariableReference();
+            fileExpression.PropertyChanged += FilePropertyChanged;
+            copiesExpression.PropertyChanged += CopiesPropertyChanged;
+            ioNameToUseExpression.PropertyChanged += IONameToUsePropertyChanged;
+            pageHeaderForm.PropertyChanged += PageHeaderForm_PropertyChanged;
+            pageFooterForm.PropertyChanged += PageFooterForm_PropertyChanged;
 
             // Ties each property to a validation id so that errors are reported against the right
             // grid cell.
@@ -558,9 +563,9 @@ namespace TorriMex.Studio.Program.IODevices
                 pageHeaderForm.ConvertFromDllElement(dllElement.pageHeaderForm);
                 pageFooterForm.ConvertFromDllElement(dllElement.pageFooterForm);
             }
-            printDialogYNExp = TrueFalseExpression.ConvertFromDllElement(dllElement.PrintDialogYNExp, Task);
-            previewYNExp = TrueFalseExpression.ConvertFromDllElement(dllElement.PreviewYNExp, Task);
-            pdfYNExp = TrueFalseExpression.ConvertFromDllElement(dllElement.PdfYNExp, Task);
+            PrintDialogYNExp = TrueFalseExpression.ConvertFromDllElement(dllElement.PrintDialogYNExp, Task);
+            PreviewYNExp = TrueFalseExpression.ConvertFromDllElement(dllElement.PreviewYNExp, Task);
+            PdfYNExp = TrueFalseExpression.ConvertFromDllElement(dllElement.PdfYNExp, Task);
 
             // Copies and their expression are read only for the graphical printer, and the
             // character set only for the other media. The field that is not read keeps its current
