@@ -160,6 +160,8 @@ namespace TorriMex.Studio.Program.IOForms
                 ProjectManager.Instance.GetTaskIfExists(taskHeader.TaskId).IOForms.DataElementCollection.CollectionChanged -= FormCollection_CollectionChanged;
             }
 
+            foreach (IOForm ioForm in IOFormTable.CompositeViewModel.NonGroupItems)
+                ioForm.PropertyChanged -= IOFormsTabbedPresenter_PropertyChanged;
             IOFormTable.MultipleElementManagerViewModel.CurrentChanged -= IODisplayFormsTabbedPresenter_CurrentChanged;
             IOFormTable.MultipleElementManagerViewModel.CollectionChanged -= IODisplayFormsTabbedPresenter_CollectionChanged;
             IOFormTable.UnregisterEventHandlers();
@@ -300,7 +302,7 @@ namespace TorriMex.Studio.Program.IOForms
             if (!IOFormTable.CommitEdit())
                 return;
 
-            if (formData.PropList.ModelType == Property.ModelType.FormMerge)
+            if (formData == null || formData.PropList.ModelType == Property.ModelType.FormMerge)
                 return;
 
             // For example, report 3 with FormGui1 gives the key "3 FormGui1".
