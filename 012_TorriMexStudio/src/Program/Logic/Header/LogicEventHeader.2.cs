@@ -162,13 +162,13 @@ namespace TorriMex.Studio.Program.Logic.Header
 
         /// <summary>
         /// Only Text changes on the Break are relayed, and they are raised under the name
-        /// "OnIsDefault".
+        /// "OnControlIsDefault".
         /// </summary>
         void brk_PropertyChanged(Object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName.Equals(PropType.Text.ToString()))
             {
-                OnPropertyChanged("OnIsDefault");
+                OnPropertyChanged("OnControlIsDefault");
             }
         }
 
