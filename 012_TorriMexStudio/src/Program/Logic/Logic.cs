@@ -417,7 +417,7 @@ namespace TorriMex.Studio.Program.Logic
 				{
 					hasEventParams = true;
 				}
-				else
+				else if (newValue is ReferencedKey)
 				{
 					var refEvent = Task.CreateEventReference();
 					refEvent.ReferencedElementKey = (ReferencedKey)newValue;
@@ -639,7 +639,7 @@ namespace TorriMex.Studio.Program.Logic
 				if (brkType == BrkType.User)
 				{
                     TriggerClass trigger;
-                    if (formIsn != 0)
+                    if (formIsn == 0)
                     {
                         trigger = new TriggerClass(Task);
                         trigger.TriggerType = TriggerType.ByForm;
