@@ -147,7 +147,8 @@ namespace TorriMex.Studio.Program.Logic
 
 		public override void Refresh()
         {
-            DataContext = new MultipleElementManagerViewModel(task.Logic);
+            DataContext = new MultipleElementManagerViewModel(task.Logic, new TaskLineEditorHierarchyBuilder(task.Logic));
+			((MultipleElementManagerViewModel)this.DataContext).IsGroupPredicate = x => x is TaskLineHeader;
 			((MultipleElementManagerViewModel)this.DataContext).Refresh();
 		}
 
