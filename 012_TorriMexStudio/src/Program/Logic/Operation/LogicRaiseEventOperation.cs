@@ -91,7 +91,8 @@ namespace TorriMex.Studio.Program.Logic.Operation
                 {
                     RaiseEvent.ImmediateYNExpression.TrueFalse = false;
                 }
-                else if (RaiseEvent.ImmediateYNExpression.TrueFalse == false)
+                else if (RaiseEvent.ImmediateYNExpression.TrueFalse == false
+                    && !(RaiseEvent.Trigger.TriggerType == TriggerType.INTERNAL_EVENT && RaiseEvent.Trigger.InternalEventCode != 0))
                 {
                     RaiseEvent.ImmediateYNExpression.TrueFalse = true;
                 }
