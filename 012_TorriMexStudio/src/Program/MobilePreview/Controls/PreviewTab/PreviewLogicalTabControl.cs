@@ -115,9 +115,9 @@ namespace TorriMex.Studio.Program.MobilePreview.Controls.PreviewTab
                 int displayedTabCount = System.Math.Min(tabCount, maxVisibleTabs);
                 // More than five tabs gives Width/5 each; otherwise each tab is at most a third of
                 // the width. With width 300 and 2 tabs, each is min(150, 100) = 100. No tab items
-                // but an image list means a division by zero.
+                // but an image list means no tabs are drawn.
                 int tabWidth = tabCount > maxVisibleTabs ? 
-                    Width / maxVisibleTabs : System.Math.Min(Width / displayedTabCount, Width / 3);
+                    Width / maxVisibleTabs : System.Math.Min(Width / System.Math.Max(displayedTabCount, 1), Width / 3);
 
                 int i = 0;
                 var selectedTabset = 0;
