@@ -73,6 +73,8 @@ namespace TorriMex.Studio.Program.MobilePreview
                     mobileDeviceCollection = StudioEnvironment.MobileDeviceItemCollection.MobileDeviceItemsCollection.Items;
                 else
                 {
+                    if (ReferenceEquals(mobileDeviceCollection, StudioEnvironment.MobileDeviceItemCollection.MobileDeviceItemsCollection.Items))
+                        mobileDeviceCollection = new KeyedTableElementCollection();
                     mobileDeviceCollection.Clear();
                     mobileDeviceCollection.Add(DefaultDevice);
                 }
