@@ -67,7 +67,7 @@ namespace TorriMex.Studio.Program.MobilePreview.Utils
                 int x = controlRectangle.X + Math.Max(0, (controlRectangle.Width - imageSize.Width) / 2);
                 int y = controlRectangle.Y + Math.Max(0, (controlRectangle.Height - imageSize.Height) / 2);
 
-                destinationRectangle = new Rectangle(x, y, imageSize.Width, imageSize.Height);
+                destinationRectangle = new Rectangle(x, y, Math.Min(imageSize.Width, controlRectangle.Width), Math.Min(imageSize.Height, controlRectangle.Height));
 
                 // Start grab from here
                 sourceLocation.X = Math.Max(0, (imageSize.Width - controlRectangle.Width) / 2);
