@@ -96,12 +96,11 @@ namespace TorriMex.Studio.Program
 		/// <returns></returns>
 		public override bool Equals(System.Object obj)
 		{
-			// Equality is decided by comparing hash codes, so two keys with different fields but
-			// the same hash compare as equal.
+			// Equality is decided by comparing Parent, Isn and ComponentGlobalIsn.
 			if (obj == null || !(obj is ReferencedKey))
 				return false;
 			else
-				return GetHashCode() == obj.GetHashCode();
+				return Parent == ((ReferencedKey)obj).Parent && Isn == ((ReferencedKey)obj).Isn && ComponentGlobalIsn == ((ReferencedKey)obj).ComponentGlobalIsn;
 		}
 	}
 }

@@ -208,7 +208,7 @@ namespace TorriMex.Studio.Program
 					return false;
 				}
 
-				return GetHashCode() == obj.GetHashCode();
+				return ReferencedElementKey.Equals(((TaskElementReferenceBase)obj).ReferencedElementKey);
 			}
 		}
 

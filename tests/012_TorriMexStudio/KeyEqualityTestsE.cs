@@ -1,0 +1,20 @@
+using TorriMex.Studio.Program;
+using Xunit;
+
+namespace Enterprise.Tests.Studio
+{
+    public class KeyEqualityTestsE
+    {
+        [Fact]
+        public void KeysWhoseHashCodesCollideAreNotEqual()
+        {
+            // Isn 37 under parent 0 and isn 0 under parent 1 give the same hash code.
+            var first = new ReferencedKey(37, 0);
+            var second = new ReferencedKey(0, 1);
+
+            Assert.Equal(first.GetHashCode(), second.GetHashCode());
+            Assert.NotEqual(first, second);
+        }
+
+    }
+}
