@@ -93,9 +93,14 @@ namespace TorriMex.Studio.Program
                         continue;
                     }
                     // Index 0 asks GetAncestorCollection for the component's root task's own
-                    // collection. This assumes MainProgram is not null, which GetItemsInComponents
-                    // does not assume.
-                    componentParent = ((Project.Component)Project.ProjectManager.Instance.GetComponent(componentHeader.GlobalIsn)).MainProgram.RootTask.GetAncestorCollection(0, GetCollectionDelegate);
+                    // collection. A component with no main program counts as 0 items, as in
+                    // GetItemsInComponents.
+                    Project.Component component = ((Project.Component)Project.ProjectManager.Instance.GetComponent(componentHeader.GlobalIsn));
+                    if (component.MainProgram == null)
+                    {
+                        continue;
+                    }
+                    componentParent = component.MainProgram.RootTask.GetAncestorCollection(0, GetCollectionDelegate);
                     count += componentParent.Items.Count;
                 }
             }
@@ -274,6 +279,10 @@ namespace TorriMex.Studio.Program
                         }
 
                         Project.Component component = ((Project.Component)Project.ProjectManager.Instance.GetComponent(componentHeader.GlobalIsn));
+                        if (component.MainProgram == null)
+                        {
+                            continue;
+                        }
                         parentCollection = component.MainProgram.RootTask.GetAncestorCollection(0, this.reference.GetCollectionDelegate);
                         // displayIndex is made relative to each component in turn. For example,
                         // with components of 3 and 5 items, number 6 is item 3 of the second
