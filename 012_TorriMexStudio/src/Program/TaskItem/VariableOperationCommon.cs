@@ -289,7 +289,10 @@ namespace TorriMex.Studio.Program.TaskItem
                 if (value != AttributeSelectedValue)
                 {
                     // Writing back stores the chosen value directly, so a mapped type such as
-                    // NUMERIC is stored as itself, not as ZSTRING with a style.
+                    // NUMERIC is stored as itself. Plain ZSTRING chosen for a ZSTRING that its
+                    // field style shows as a finer type gets the normal style back, so it sticks.
+                    if (value == com.torrimex.util.StorageAttributeType.ZSTRING && taskLine.PropList.Attribute == com.torrimex.util.StorageAttributeType.ZSTRING)
+                        taskLine.PropList.FieldStyle = com.torrimex.util.FldStyle.NORMAL;
                     taskLine.PropList.Attribute = value;
                     OnPropertyChanged("IsPictureReadOnly");
                 }
