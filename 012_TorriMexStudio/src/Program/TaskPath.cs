@@ -77,7 +77,19 @@ namespace TorriMex.Studio.Program
 			{
 				return false;
 			}
-			return (GetHashCode() == o.GetHashCode());
+			var other = (TaskPath)o;
+			if (Count != other.Count)
+			{
+				return false;
+			}
+			for (int i = 0; i < Count; i++)
+			{
+				if (!this[i].Equals(other[i]))
+				{
+					return false;
+				}
+			}
+			return true;
 		}
 
 		/// <summary>
