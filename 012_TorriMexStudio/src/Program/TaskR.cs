@@ -851,6 +851,7 @@ namespace TorriMex.Studio.Program
             // Marshal.FreeCoTaskMem. A null string gives a null pointer.
             dllElement.DbSqlRange = Marshal.StringToCoTaskMemUni(DbSqlRange);
             dllElement.SqlStatementOutput = Marshal.StringToCoTaskMemUni(SqlStatementOutput);
+            dllElement.SqlStatement = Marshal.StringToCoTaskMemUni(SqlStatement);
             dllElement.option_ynexp = TrueFalseExpression.ConvertToDllElement(AllowChangingOptions);
             dllElement.modify_ynexp = TrueFalseExpression.ConvertToDllElement(AllowModifyMode);
             dllElement.create_ynexp = TrueFalseExpression.ConvertToDllElement(AllowCreateMode);
@@ -890,6 +891,7 @@ namespace TorriMex.Studio.Program
             HeaderVar.ConvertToDllElement(ref dllElement.header_var);
             dllElement.KeepNewContext_ynexp = TrueFalseExpression.ConvertToDllElement(KeepCreatedContext);
             dllElement.chunk_size = ChunkSize.ReferencedElementKey;
+            dllElement.iconFileName = Marshal.StringToCoTaskMemAnsi(IconFileName);
 
             dllElement.RcMdiCloseTask = RcMdiCloseTask;
 
