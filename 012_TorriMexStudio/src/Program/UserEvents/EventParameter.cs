@@ -249,7 +249,7 @@ namespace TorriMex.Studio.Program.UserEvents
 		{
 			MgModel mgModel = new MgModel(displayIndex);
 			Model model = mgModel.GetModelReference().ReferencedElement as Model;
-			return model.Class == ModelClass.PROGRAM;
+			return model != null && model.Class == ModelClass.PROGRAM;
 		}
 
 		private void SetDefaultPicture()

@@ -95,8 +95,8 @@ namespace TorriMex.Studio.Program.UserEvents
 				// A value that does not parse gives 0, which skips the model check.
 				Int32.TryParse((string)newValue, out displayIndex);
 
-				// The check uses the model index already on the element, not the parsed newValue.
-				if (displayIndex > 0 && !(item as EventParameter).IsValidModel((item as EventParameter).Model.DisplayIndex))
+				// The check uses the model index parsed from newValue.
+				if (displayIndex > 0 && !(item as EventParameter).IsValidModel(displayIndex))
 				{
 					errorMessage = Properties.Resources.DbColumnsInvalidModelTypeError_s;
 					return false;
