@@ -144,7 +144,7 @@ namespace TorriMex.Studio.Program.Variables
             if (elementIndex == elements.Count())
                 return false;
 
-            if (((DisplayedVariableItem)elements.ElementAt(elementIndex)).Task.Isn == curVarItemsContainer.Task.Isn)
+            if (curVarItemsContainer != NoFolder && ((DisplayedVariableItem)elements.ElementAt(elementIndex)).Task.Isn == curVarItemsContainer.Task.Isn)
             {
                 this.currentElement = (IVariableItem)elements.ElementAt(elementIndex);
                 return true;
