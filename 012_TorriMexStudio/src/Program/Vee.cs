@@ -88,8 +88,8 @@ namespace TorriMex.Studio.Program
         {
             get
             {
-                // The field reference is built lazily on first read, with its type taken from the
-                // Mode at that moment.
+                // The field reference is built lazily on first read after a load, with its type
+                // taken from the Mode at that moment.
                 if (fldReference == null)
                 {
                     SetFld();
@@ -149,11 +149,11 @@ namespace TorriMex.Studio.Program
         private void SetFld()
         {
             // A column is referenced by its data source complex ISN and display index, and a
-            // virtual by FldIsn. Once created, the reference keeps its type, and each call casts
-            // it to the type for the current Mode.
+            // virtual by FldIsn. A reference of the wrong type for the current Mode is replaced
+            // by a new one of the right type.
             if (Mode == VeeMode.Column)
             {
-                if (fldReference == null)
+                if (!(fldReference is ComponentElementReference))
                     fldReference = new ComponentElementReference(Property.MagicObjects.Field);
 
                 ((ComponentElementReference)fldReference).ReferencedElementKey.Parent = Task.GetDbhComplexIsn(this);
@@ -161,7 +161,7 @@ namespace TorriMex.Studio.Program
             }
             else
             {
-                if (fldReference == null)
+                if (!(fldReference is TaskElementReference))
                     fldReference = Task.CreateFldReference();
 
                 ((TaskElementReference)fldReference).ReferencedElementKey = new ReferencedKey(FldIsn, 0);
@@ -214,6 +214,9 @@ namespace TorriMex.Studio.Program
             VariableDisplayName = MarshalObject.UnmarshalAndFreeUnicode(dllElement.VariableDisplayName);
             ExposedToClient = dllElement.exposedToClient;
 
+            // The field reference is rebuilt from the new FldIsn and Mode on the next read.
+            fldReference = null;
+
             // Raised only after every field is loaded, so listeners see a complete item.
             OnPropertyChanged("VeeClassWasChanged");
         }
@@ -250,7 +253,9 @@ namespace TorriMex.Studio.Program
             WebCExec.ConvertToDllElement(ref dllElement.WebCExec);
             dllElement.diffUpdate = (char)DiffUpdate;
             dllElement.PartOfDataview = (char)PartOfDataview;
+            dllElement.BreakIsn = BreakIsn;
             dllElement.VariableDisplayName = System.Runtime.InteropServices.Marshal.StringToCoTaskMemUni(VariableDisplayName);
+            dllElement.exposedToClient = ExposedToClient;
         }
     }
 }
