@@ -591,7 +591,7 @@ namespace TorriMex.Studio.Program.WebClientGenerator
                         switch (componentData.PropList.Attribute)
                         {
                             case StorageAttributeType.NUMERIC:
-                                if (hasData)
+                                if (hasData && value != null)
                                 {
                                     PictureData picData = new PictureData(componentData.PropList.Attribute, value.ToString(), componentData.PropertiesViewModel.Task, -1);
                                     props["mgformat"] = "mgFormat";
@@ -669,7 +669,7 @@ namespace TorriMex.Studio.Program.WebClientGenerator
                                     {
                                         props["mgformat"] = "mgFormat";
                                     }
-                                    else
+                                    else if (value != null)
                                     {
                                         PictureData photoPictureData =
                                             new PictureData(componentData.PropList.Attribute, value.ToString(), componentData.PropertiesViewModel.Task, -1);
