@@ -421,11 +421,11 @@ namespace TorriMex.Studio.Program.WebClientGenerator
 
         public static void CompleteGeneration()
         {
-            // npm install is not waited on and runs in OutputProjectDir, which is the standalone
-            // project path even when a workspace is used. The flag is cleared whether or not it
+            // npm install is not waited on and runs in GetOutputRootDirectory, which is the
+            // workspace folder when a workspace is used. The flag is cleared whether or not it
             // runs.
             if (needToExecuteNpmI && !IsDevelopment && !GenerateMetadataOnly) {
-                RunProcessNoWait("cmd.exe", "/c npm install", OutputProjectDir);
+                RunProcessNoWait("cmd.exe", "/c npm install", GetOutputRootDirectory);
             }
             needToExecuteNpmI = false;
         }
@@ -470,6 +470,13 @@ namespace TorriMex.Studio.Program.WebClientGenerator
                 // WriteGenerationLogFile writes.
                 error = error + generationPhaseError;
                 proc.WaitForExit();
+                if (!String.IsNullOrEmpty(generationPhaseError)) {
+                    var remainingErrorAndWarning = HasImportantWarningsOrErrors(generationPhaseError);
+                    hasGenerationPhaseError |= remainingErrorAndWarning.Item1;
+                    hasGenerationPhaseWarningLog |= remainingErrorAndWarning.Item2;
+                    ShowOutput?.Invoke("\r\nGeneration warnings/errors:\r\n" + generationPhaseError, currentGenerationPhase);
+                    generationPhaseError = string.Empty;
+                }
             } catch {
                 ShowOutput?.Invoke("\r\nGeneration warnings/errors:\r\nCan't run command: " + command + "\r\n", currentGenerationPhase);
                 ProjectManager.StudioDispatcher.Invoke(new Action(() => MgMessageBox.Show("Can't run command: " + command, Resources.Errors_s, MessageBoxButton.OK, MessageBoxImage.Error)), System.Windows.Threading.DispatcherPriority.Send);
@@ -576,8 +583,8 @@ namespace TorriMex.Studio.Program.WebClientGenerator
             output = output + receivedData + "\r\n";
             outputToWrite = receivedData;
             // Error text is only attached to an output event received after ReadToEnd has
-            // returned. If the script prints nothing after that point, this run's errors are never
-            // classified, and the returned flags stay false.
+            // returned. If the script prints nothing after that point, RunProcess classifies and
+            // shows this run's errors once the process has exited.
             if (!String.IsNullOrEmpty(generationPhaseError))
             {
                 var hasImportantErrorAndWarning = HasImportantWarningsOrErrors(generationPhaseError);
