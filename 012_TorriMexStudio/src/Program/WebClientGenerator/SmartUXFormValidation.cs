@@ -111,9 +111,8 @@ namespace TorriMex.Studio.Program.WebClientGenerator
                                         }
                                     }
                                 }
-                                // Once any clash is found, isUnique stays false, so each later
-                                // program stops at its first form.
-                                if (!isUnique)
+                                // Once this program is marked, its remaining forms are skipped.
+                                if (ProgramList[currentlistIndx].isDuplicate != null)
                                     break;
                             }
 
