@@ -1922,9 +1922,9 @@ namespace TorriMex.Studio.Program
                 DataSourceDBH dbh = (DataSourceDBH)((DataSourceDefinition)this.TskrData.MainDb.ReferencedElement).Dbh;
                 if (dbh != null)
                 {
-                    // The SQL where option is enabled for non-XML ISAM tables and for the pSQL
+                    // The SQL where option is enabled for non-XML SQL tables and for the pSQL
                     // driver only.
-                    if (dbh.FmInfo.IsIsamTable && !dbh.IsXMLSource)
+                    if (!dbh.FmInfo.IsIsamTable && !dbh.IsXMLSource)
                         isEnable = true;
                     else if (dbh.Db == DriverDB.pSQL)
                         isEnable = true;

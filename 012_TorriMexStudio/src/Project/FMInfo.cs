@@ -214,7 +214,7 @@ namespace TorriMex.Studio.Project
         /// <summary>
         /// Is the file of type ISAM
         /// </summary>
-        public bool IsIsamTable                 { get { return (FileInfoFlags & (long)FMFlags.TypeIsam)                 == 0; } }
+        public bool IsIsamTable                 { get { return (FileInfoFlags & (long)FMFlags.TypeIsam)                 != 0; } }
 
         /// <summary>
         /// Is supports Unicode

@@ -148,8 +148,8 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
             if (foundLinkWithSql)//Iris: 124051 - when link is sql spesific or
             {
                 // The non-short-circuit & evaluates both sides; it is true only when the main
-                // table is not ISAM and a LinkSql link exists.
-                if (!MainFMInfo.IsIsamTable & foundRelationalLinkWithSql)
+                // table is ISAM and a LinkSql link exists.
+                if (MainFMInfo.IsIsamTable & foundRelationalLinkWithSql)
                 {
                     validationResult.AddError(StudioDllWrapper.MESSAGE_CODE.TskhdrStrErrJoinSql);
                 }
