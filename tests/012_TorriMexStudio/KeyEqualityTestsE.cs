@@ -1,4 +1,6 @@
+using TorriMex.Studio.DataElement;
 using TorriMex.Studio.Program;
+using TorriMex.Studio.Project;
 using Xunit;
 
 namespace Enterprise.Tests.Studio
@@ -16,5 +18,11 @@ namespace Enterprise.Tests.Studio
             Assert.NotEqual(first, second);
         }
 
+        [Fact]
+        public void ItemKeysOfOneTypeWithOtherIsnsAreNotEqual()
+        {
+            Assert.NotEqual(new ItemObjectKey(DllObjectType.Programs, 1), new ItemObjectKey(DllObjectType.Programs, 2));
+            Assert.Equal(new ItemObjectKey(DllObjectType.Programs, 1), new ItemObjectKey(DllObjectType.Programs, 1));
+        }
     }
 }

@@ -19,17 +19,26 @@ namespace TorriMex.Studio.Project {
 			if (other == null)
 				return false;
 
-			// Equality is decided by hash code alone, so keys whose hashes collide are treated as
-			// equal.
-			return GetHashCode() == other.GetHashCode();
+			// Equality requires the same key type and the same property values.
+			return GetType() == other.GetType() && Equals(DllObjectType, other.DllObjectType) && GetHashCode() == other.GetHashCode();
 		}
 	}
 
 	public class ItemObjectKey : ObjectKey {
+		[PropertyUsedInHashCode]
 		public int Isn { get; set; }
 
 		public ItemObjectKey(DllObjectType dllObjectType, int isn) : base(dllObjectType) {
 			Isn = isn;
+		}
+
+		public override bool Equals(object obj) {
+			var other = obj as ItemObjectKey;
+			return other != null && Isn == other.Isn && base.Equals(obj);
+		}
+
+		public override int GetHashCode() {
+			return base.GetHashCode();
 		}
 	}
 
