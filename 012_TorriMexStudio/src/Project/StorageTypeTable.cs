@@ -29,9 +29,10 @@ namespace TorriMex.Studio.Project {
 
 		// Methods
 		private void Init() {
-			this.storageTypeCollection = new DataElementCollection(delegate(IntPtr a, object b) { return new StorageType(); }, log);
-			this.storageTypeCollection.Open(0, 1, DllObjectType.StorageType);
-			this.storageTypeCollection.InitData();
+			DataElementCollection collection = new DataElementCollection(delegate(IntPtr a, object b) { return new StorageType(); }, log);
+			collection.Open(0, 1, DllObjectType.StorageType);
+			collection.InitData();
+			this.storageTypeCollection = collection;
 		}
 
 		// Indexers
