@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Enterprise.Tests.Studio
 {
-    public class ElementManagerMendDTests
+    public class ElementManagerTests
     {
         [Fact]
         public void AFailedEngineSaveLeavesTheDocumentDirty()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Enterprise.Tests.Studio
 {
-    public class KeyEqualityTestsE
+    public class KeyEqualityTests
     {
         [Fact]
         public void KeysWhoseHashCodesCollideAreNotEqual()
