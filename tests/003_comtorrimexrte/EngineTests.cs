@@ -600,6 +600,43 @@ namespace Enterprise.Tests.Rte
         }
 
         [Fact]
+        public void ScrollingDownByRowsKeepsTheTablesRowCount()
+        {
+            Form form = OpenForm(75, 0, "Scrolled", WindowType.MDIChild, "<fldh name=\"Item\" attr=\"A\" size=\"10\"/>", "<control type=\"A\" name=\"tbl\" width=\"180\" height=\"80\"/>"
+                + "<control type=\"O\" name=\"col\" text=\"Item\" parent=\"0\" width=\"150\"/><control type=\"E\" name=\"item\" field=\"0\" parent=\"1\"/>");
+            var mgForm = (com.torrimex.rte.gui.MgForm)form.Tag;
+            try
+            {
+                mgForm.InsertRows(0, 6, false);
+                int rows = mgForm.Rows.Count;
+                RteExecutorEndpoint.ScrollTable(75, 0, 2, false, false);
+                Assert.Equal(rows, mgForm.Rows.Count);
+            }
+            finally
+            {
+                CloseForm(75);
+            }
+        }
+
+        [Fact]
+        public void RowsInsertedPastTheEndFillTheGapBefore()
+        {
+            Form form = OpenForm(76, 0, "Appended", WindowType.MDIChild, "<fldh name=\"Item\" attr=\"A\" size=\"10\"/>", "<control type=\"A\" name=\"tbl\" width=\"180\" height=\"80\"/>"
+                + "<control type=\"O\" name=\"col\" text=\"Item\" parent=\"0\" width=\"150\"/><control type=\"E\" name=\"item\" field=\"0\" parent=\"1\"/>");
+            var mgForm = (com.torrimex.rte.gui.MgForm)form.Tag;
+            try
+            {
+                int end = mgForm.Rows.Count;
+                mgForm.InsertRows(end + 2, 1, false);
+                Assert.Equal(end + 3, mgForm.Rows.Count);
+            }
+            finally
+            {
+                CloseForm(76);
+            }
+        }
+
+        [Fact]
         public void ColumnsEditorIsReadAtItsLineAndLeavesItsTextInTheCell()
         {
             Form form = OpenForm(74, 0, "Stock", WindowType.MDIChild, "<fldh name=\"Item\" attr=\"A\" size=\"10\"/>", "<control type=\"A\" name=\"tbl\" width=\"180\" height=\"80\"/>"
@@ -807,6 +844,17 @@ namespace Enterprise.Tests.Rte
             string error = RteExecutorEndpoint.ExecuteWSGatewayRequest(0, "Enterprise.Tests.Rte.NoSuchClient", "Read", "", request, "", "", "");
             Assert.Contains("<errorCode>55</errorCode>", error);
             Assert.Contains("NoSuchClient", error);
+        }
+
+        [Fact]
+        public void GatewayReplacesAProxyFaultedByATimeout()
+        {
+            const string request = "<Requests><Read><Database>Shop</Database><Datasource>Orders</Datasource>"
+                + "<Columns><string>Id</string></Columns><Ranges><Qty><Min>2</Min><Max>4</Max></Qty></Ranges></Read></Requests>";
+
+            string proxy = typeof(TimingOutOrdersClient).FullName;
+            Assert.Contains("<errorCode>55</errorCode>", RteExecutorEndpoint.ExecuteWSGatewayRequest(0, proxy, "Read", "", request, "", "", ""));
+            Assert.Contains("<Count>1</Count>", RteExecutorEndpoint.ExecuteWSGatewayRequest(0, proxy, "Read", "", request, "", "", ""));
         }
 
         [Fact]

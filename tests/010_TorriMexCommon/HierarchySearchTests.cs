@@ -40,6 +40,18 @@ namespace Enterprise.Tests.Common
         }
 
         [Fact]
+        public void ANodeClearedFromItsParentCanBeAddedToAnotherNode()
+        {
+            var root = Sample();
+            var a1 = root.Children[0].Children[0];
+            root.Children[0].Children.Clear();
+
+            root.Children[1].Children.Add(a1);
+
+            Assert.Same(root.Children[1], a1.Parent);
+        }
+
+        [Fact]
         public void ForwardSearchVisitsParentsBeforeChildrenAndSkipsWhatFailsTheFilter()
         {
             var enumerator = Sample().GetTreeEnumerator();
@@ -71,6 +83,31 @@ namespace Enterprise.Tests.Common
             Assert.True(enumerator.MoveTo(item => ((string)item.Data).Length == 1));
             Assert.Equal("a", enumerator.Current.Data);
             Assert.False(enumerator.MoveTo(item => (string)item.Data == "b"));
+        }
+
+        private static List<string> SearchBackward(HierarchyItemView root, HierarchyItemView startItem)
+        {
+            var enumerator = new HierarchySearchingEnumerator(root, item => item != root, startItem, true);
+            var found = new List<string>();
+            while (enumerator.MoveNext())
+            {
+                found.Add((string)enumerator.Current);
+            }
+            return found;
+        }
+
+        [Fact]
+        public void SearchingBackwardWithNoStartItemBeginsAtTheLastItem()
+        {
+            Assert.Equal(new[] { "b", "a2", "a1", "a" }, SearchBackward(Sample(), null));
+        }
+
+        [Fact]
+        public void SearchingBackwardFromAnItemReportsEachEarlierItemOnceInReverseOrder()
+        {
+            var root = Sample();
+
+            Assert.Equal(new[] { "a2", "a1", "a" }, SearchBackward(root, root.Children[1]));
         }
     }
 }

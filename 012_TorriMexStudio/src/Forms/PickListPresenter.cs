@@ -227,7 +227,8 @@ namespace TorriMex.Studio.Forms
 		private void BaseDataGrid_PreviewKeyDown(object sender, KeyEventArgs e)
 		{
 			// Tab is always handled, so it leaves the grid instead of moving between cells:
-			// Shift+Tab goes Previous, plain Tab goes Up.
+			// Shift+Tab goes Previous, plain Tab goes Next from the focused cell (Next from the grid
+			// itself would enter its first cell).
 			if (e.Key == Key.Tab)
 			{
 				if (e.KeyboardDevice.Modifiers == ModifierKeys.Shift)
@@ -236,7 +237,7 @@ namespace TorriMex.Studio.Forms
 				}
 				else
 				{
-					((FrameworkElement)sender).MoveFocus(new TraversalRequest(FocusNavigationDirection.Up));
+					((e.OriginalSource as UIElement) ?? (UIElement)sender).MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
 				}
 				
 				e.Handled = true;
@@ -339,12 +340,17 @@ namespace TorriMex.Studio.Forms
 		{
 			bool canPick = true;
 			// A committed edit can change what CanPickItemCallback sees, so availability is
-			// requeried and checked again before picking.
-			if (IsEditing && CommitCurrentEdit())
+			// requeried and checked again before picking. An edit that fails to commit stops the
+			// pick.
+			if (IsEditing)
 			{
-				CommandManager.InvalidateRequerySuggested();
-				// If we commit the edit, make sure we can actually pick before actually picking.
-				canPick = TorriMex.Common.Utils.CommonCommands.PickItemCommand.CanExecute(null, this);
+				canPick = CommitCurrentEdit();
+				if (canPick)
+				{
+					CommandManager.InvalidateRequerySuggested();
+					// If we commit the edit, make sure we can actually pick before actually picking.
+					canPick = TorriMex.Common.Utils.CommonCommands.PickItemCommand.CanExecute(null, this);
+				}
 			}
 
 			if (canPick)
