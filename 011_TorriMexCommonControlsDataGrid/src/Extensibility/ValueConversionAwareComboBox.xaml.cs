@@ -236,17 +236,9 @@ namespace TorriMex.Common.Controls.DataGrid.Extensibility
                 return;
             }
 
+            // Converted before the flag is set, so a converter that throws leaves it clear.
+            object value = uc.Converter.ConvertBack(uc.Transformer, uc.Result);
             uc.isUpdatingValue = true;
-            object value;
-            try
-            {
-                value = uc.Converter.ConvertBack(uc.Transformer, uc.Result);
-            }
-            catch
-            {
-                uc.isUpdatingValue = false;
-                throw;
-            }
             uc.Value = value;
 
             // Only a picked item pushes Value to its binding source here. Typed changes are left

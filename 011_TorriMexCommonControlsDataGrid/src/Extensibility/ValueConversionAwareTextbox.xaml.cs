@@ -174,17 +174,9 @@ namespace TorriMex.Common.Controls.DataGrid.Extensibility
                 return;
             }
 
+            // Converted before the flag is set, so a converter that throws leaves it clear.
+            object value = uc.Converter.ConvertBack(uc.Transformer, uc.Result);
             uc.isUpdatingValue = true;
-            object value;
-            try
-            {
-                value = uc.Converter.ConvertBack(uc.Transformer, uc.Result);
-            }
-            catch
-            {
-                uc.isUpdatingValue = false;
-                throw;
-            }
             // There is no explicit UpdateSource here, unlike the combo box. The binding on Value
             // decides when the source is written. Description is not refreshed after ConvertBack.
             uc.Value = value;

@@ -50,10 +50,8 @@ namespace TorriMex.Studio.MigrationWizard
                 if (wizardNavigator.CurrentPage is MigrationWizardDisplayLogPage)
                 {
                     ((MigrationWizardDisplayLogPage)wizardNavigator.CurrentPage).DisplayLogFile();
-                    return Common.Forms.CommandResult.ShouldCloseDialog;
                 }
-                else
-                    return Common.Forms.CommandResult.ShouldCloseDialog;
+                return Common.Forms.CommandResult.ShouldCloseDialog;
             }
 
             return base.ExecuteCommand(d, cmd);

@@ -66,7 +66,6 @@ namespace TorriMex.Studio.Navigation {
 							log.Error("Navigation was canceled", thrownException);
 							thrownException = null;
 							if (alternativeNavigation != null) {
-								thrownException = null;
 								log.Error("Executing alternative step");
 								lastNavigationTarget = ExecuteStep(alternativeNavigation, lastNavigationTarget);
 							}

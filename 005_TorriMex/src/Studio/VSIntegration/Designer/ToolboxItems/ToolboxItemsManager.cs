@@ -178,7 +178,6 @@ namespace Studio.VSIntegration.Designer.ToolboxItems
 
                 // clean up any toolbox item that may have been added
                 // through this method in a previous run
-                var count = toolboxItems.Count;
                 foreach (var formModelType in modelTypes)
                 {
                     List<DesignerControlTypeData> allowedDesignerControls = ModelsDataManager.DesignerControlTypeDataAllowedOnForm(formModelType);
