@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using TorriMex.Studio.Property;
+using TorriMex.Studio.Utils;
 using Xunit;
 
 namespace Enterprise.Tests.Studio
@@ -38,6 +39,18 @@ namespace Enterprise.Tests.Studio
             list.EnableEvents();
             list.PropertyChangedCallback(new PropertyChangedEventArgs("PropertyValue"));
             Assert.Equal(1, raised);
+        }
+
+        [Fact]
+        public void ANarrowStringReachesTheEngineAsAnsiText()
+        {
+            var list = new MagicSystemPropList(ModelType.Field);
+            StudioSystem.SystemMapDetails[ModelType.Field][PropType.Name] = new MapDetails { DataType = DataTypes.ZString };
+            var name = new Property(PropType.Name);
+            name.SetValue("Orders");
+
+            // read back as the engine's ANSI string
+            Assert.Equal("Orders", list.UnmarshalValue(name, list.MarshalValue(name)));
         }
     }
 }

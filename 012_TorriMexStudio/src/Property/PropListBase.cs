@@ -404,7 +404,9 @@ namespace TorriMex.Studio.Property
                 case DataTypes.ZString:
                 case DataTypes.UnicodeStr:
                     var propValue = prop.GetTypedValue<string>();
-                    if (propValue != null)
+                    if (propValue != null && mapDetails.DataType == DataTypes.ZString)
+                        val = Marshal.StringToCoTaskMemAnsi(propValue);
+                    else if (propValue != null)
                         val = Marshal.StringToCoTaskMemUni(propValue);                       
                     break;
                 case DataTypes.Boolean:
