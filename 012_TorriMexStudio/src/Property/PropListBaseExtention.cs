@@ -623,7 +623,8 @@ namespace TorriMex.Studio.Property
                 // The cast to TaskElementPropList assumes that any list with a DotnetObject
                 // belongs to a task element; otherwise the cast throws.
                 var fld = ((TaskElementPropList)list).Task.CreateVariableReference(list.DotnetObject).DefiningFld();
-                propListBase = fld.PropList;
+                if (fld != null)
+                    propListBase = fld.PropList;
             }
             else if (list.IsPropertyExistsInModel(PropType.Dataviewcontrol))
             {
@@ -633,11 +634,11 @@ namespace TorriMex.Studio.Property
             if (propListBase != null && !string.IsNullOrEmpty(propListBase.RealObjectType))
             {
                 var assembly = Project.ProjectManager.GetAssembly(propListBase.AssemblyId);
-                // GetType returns null for an unknown type name, and the next line dereferences
-                // the result without a check.
+                // GetType returns null for an unknown type name, so the result is checked
+                // before it is used.
                 var type = assembly.GetType(propListBase.RealObjectType);
 
-                if (type.GetProperty("DataSource") != null)
+                if (type != null && type.GetProperty("DataSource") != null)
                 {
                     result = true;
                 }
