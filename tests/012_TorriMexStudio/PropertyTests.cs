@@ -1,4 +1,6 @@
+using System;
 using System.ComponentModel;
+using com.torrimex.util;
 using TorriMex.Studio.Property;
 using TorriMex.Studio.Utils;
 using Xunit;
@@ -51,6 +53,16 @@ namespace Enterprise.Tests.Studio
 
             // read back as the engine's ANSI string
             Assert.Equal("Orders", list.UnmarshalValue(name, list.MarshalValue(name)));
+        }
+
+        [Fact]
+        public void ALogicalValueIsEditedAsText()
+        {
+            Type type = typeof(MgVal).Assembly.GetType("TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Field.MgValConverter");
+            var converter = (TypeConverter)Activator.CreateInstance(type, ValType.LOGICAL);
+
+            Assert.True(((MgVal)converter.ConvertFrom("True")).BoolVal);
+            Assert.Equal("False", converter.ConvertToString(new MgVal { ValType = ValType.LOGICAL, BoolVal = false }));
         }
     }
 }

@@ -76,8 +76,8 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Field
                     }
 
                 case ValType.LOGICAL:
-                    // The value must already be a bool; a string here throws InvalidCastException.
-                    MGValue.BoolVal = (bool)value;
+                    // A bool is stored as is; text is parsed as a logical value.
+                    MGValue.BoolVal = value is bool ? (bool)value : bool.Parse(value.ToString());
                     return MGValue;
 
                 case ValType.UNICODE:
@@ -106,7 +106,8 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Field
                 mg = (MgVal)value;
 
                 // Switches on the stored value's own type, so any MgVal prints whatever this
-                // converter's valType is. Logical values come back as a bool, not text. Any other
+                // converter's valType is. Logical values come back as text when text is asked for,
+                // else as a bool. Any other
                 // type falls through to the base converter.
                 switch (mg.ValType)
                 {
@@ -121,6 +122,8 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Field
                                 return mg.DoubleVal.ToString();
                         }
                     case ValType.LOGICAL:
+                        if (destinationType == typeof(string))
+                            return mg.BoolVal.ToString();
                         return mg.BoolVal;
 
                     case ValType.UNICODE:
