@@ -122,7 +122,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
                 partOfDateTimeFld.PropList.PartOfDatetime = Field.Isn;
 
                 // reset the older index
-                if (Int32.Parse(oldValue.ToString()) > 0)
+                if (Int32.Parse(oldValue.ToString()) > 0 && Int32.Parse(oldValue.ToString()) != (int)list.PartOfDatetime)
                 {
                     int oldDisplayIndex = Field.Dbh.FldCollection.Isn2DisplayIdx(Int32.Parse(oldValue.ToString()));
                     ((Fld)Field.Dbh.FldCollection.Items[oldDisplayIndex - 1]).PropList.PartOfDatetime = 0;
