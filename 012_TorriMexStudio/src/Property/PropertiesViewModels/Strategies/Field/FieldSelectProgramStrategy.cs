@@ -48,9 +48,9 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
                 fieldViewModelType == FieldViewModelType.TASK)
                 return true;
 
-            // For BLOB fields the setting is left editable, even when the default is read-only.
+            // For BLOB fields the setting is locked.
             if (list.Attribute == StorageAttributeType.BLOB)
-                returnVal = false;
+                returnVal = true;
 
             return returnVal; ;
         }
