@@ -343,7 +343,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 				// A rich client multiline Unicode edit stays editable and overrides the Unicode
 				// lock just above. It does not override the DataVee() == 0 lock when that one also
 				// applies.
-				if (list.ModelType.IsRichClientCtrl() && list.ModelType.IsEdit() && list.Attribute == StorageAttributeType.UNICODE && list.Multiline)
+				if (list.ModelType.IsRichClientCtrl() && list.ModelType.IsEdit() && list.Attribute == StorageAttributeType.UNICODE && list.Multiline && list.DataVee() != 0)
 					res = false;
 			}
 
