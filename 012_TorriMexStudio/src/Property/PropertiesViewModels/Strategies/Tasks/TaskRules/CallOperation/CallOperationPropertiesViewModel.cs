@@ -225,9 +225,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Tasks.TaskRul
         public bool IsReadOnly(bool defaultReadOnly)
         {
             var readOnly = false;
-            // This casts to LogicInvokeOperation, unlike the LogicCallOperation casts used
-            // elsewhere in this class.
-            CallOperationModeObject callOperationModeObject = ((LogicInvokeOperation)taskLine).CallModeObject;
+            CallOperationModeObject callOperationModeObject = ((LogicCallOperation)taskLine).CallModeObject;
             // Parameters stay read-only until the web-service-lite call has a service name, or the
             // .NET invoke has a description. Every other mode is always editable.
             if (callOperationModeObject.IsInvokeWebSLite())

@@ -45,7 +45,9 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Tasks.TaskRul
     {
       bool isReadOnly = false;
 
-      // This cast expects an invoke line; any other call line throws here.
+      // Only invoke lines carry these rules; any other call line stays editable.
+      if (!(taskLine is LogicInvokeOperation))
+        return isReadOnly;
       CallOperationModeObject callModeObject = ((LogicInvokeOperation)taskLine).CallModeObject;
       // Web-lite stays locked until a service name is set; a null or empty name both lock it.
       if (callModeObject.IsInvokeWebSLite())
@@ -78,7 +80,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Tasks.TaskRul
     {
       bool isReadOnly = false;
 
-      CallOperationModeObject callModeObject = ((LogicInvokeOperation)taskLine).CallModeObject;
+      CallOperationModeObject callModeObject = ((LogicCallOperation)taskLine).CallModeObject;
       if (callModeObject.IsInvokeWebSLite())
         isReadOnly = ((InvokeWebSLiteOperation)callModeObject).ServiceName == "";
 
