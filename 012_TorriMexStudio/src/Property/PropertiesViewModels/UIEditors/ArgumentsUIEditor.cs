@@ -53,8 +53,10 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.UIEditors
                     // The push and pop must stay balanced; between them the header tree is built
                     // for the called program's component.
                     StudioDllWrapper.Instance.PushCtlIndex(tasIdToLoad.ComponentGlobalIsn);  // reload dc.TaskHeadersTree
-                    calledProgram.TaskHeadersTree.InitData(false, false/*no force*/, new DataElementTree<TaskHeader>.GetExtraDataDelegate(calledProgram.GetExtraDataTaskHeaderDelegate));
+                    if (calledProgram != null)
+                        calledProgram.TaskHeadersTree.InitData(false, false/*no force*/, new DataElementTree<TaskHeader>.GetExtraDataDelegate(calledProgram.GetExtraDataTaskHeaderDelegate));
                     StudioDllWrapper.Instance.PopCtlIndex();
+                    // OpenAndLoadProgram sets it only when it created the program: that one is released on close.
                     argumentsDialogData.calledTaskWasLoaded = wasLoadedBefore;
                     if (calledProgram != null)
                     {
@@ -138,6 +140,8 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.UIEditors
                 }
                 // Restores the path saved in LoadTaskIfNeeded.
                 ProjectManager.Instance.MainComponent.TaskPath = taskPathBeforeOpenDialog;
+                argumentsDialogData.calledTaskWasLoaded = false;
+                argumentsDialogData.CalledTaskObject = null;
             }
         }
     }
