@@ -84,6 +84,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.UIEditors
             foreach (DesignerTableColumn tableColumn in tableColumns)
             {
                 UnRegisterTextChangeEvent(tableColumn);                
+                tableColumn.DesignerComponentPeer.ControlData.PropList.DirtyPropertiesEvent -= new SetDirtyDelegate(this.SetDirty);
             }
             base.OnClosed(e);
         }
@@ -149,8 +150,6 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.UIEditors
             // A new delegate with the same target and method compares equal, so this removes the
             // handler added earlier.
             headerTitlePdp.RemoveValueChanged(headerTitlePdp, new EventHandler(PropertyChangedEventHandler));
-            foreach (DesignerTableColumn tableColumn in tableColumns)
-                ((DesignerTableColumn)tableColumn).DesignerComponentPeer.ControlData.PropList.DirtyPropertiesEvent -= new SetDirtyDelegate(this.SetDirty);
 
         }
 
