@@ -56,7 +56,7 @@ namespace TorriMex.Studio.Repositories.CRR
 			{
 				case ComponentItemType.Models:
 					startPos = compPropDetails.ModelsStartPos;
-					endPos = compPropDetails.ModelsNum - 1;
+					endPos = startPos + compPropDetails.ModelsNum - 1;
 					break;
 				case ComponentItemType.Files:
 					startPos = compPropDetails.FilesStartPos;
