@@ -44,7 +44,7 @@ namespace TorriMex.Studio.Repositories.CRR
         {
             ComponentHeader current = (ComponentHeader)currentItem;
 
-            return InitComponent(currentItem, false, showErrorMsg, false) == StudioDllWrapper.MESSAGE_CODE.CODE_SUCCESS;
+            return InitComponent(currentItem, reload, showErrorMsg, false) == StudioDllWrapper.MESSAGE_CODE.CODE_SUCCESS;
         }
 
         internal StudioDllWrapper.MESSAGE_CODE InitComponent(Object currentItem, Boolean reload, Boolean showErrorMsg, Boolean partial)
