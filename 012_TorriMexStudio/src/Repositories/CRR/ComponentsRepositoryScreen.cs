@@ -169,7 +169,11 @@ namespace TorriMex.Studio.Repositories.CRR
                     DeleteLine();
                     break;
                 case StudioCommand.LoadComponent:
-                    LoadComponent(MultipleElementManagerViewModel.CurrentDataItem as ComponentHeader);
+                    var currentHeader = GetCompHeaderItem(MultipleElementManagerViewModel.CurrentDataItem);
+                    if (currentHeader != null)
+                    {
+                        LoadComponent(currentHeader);
+                    }
                     break;
                 default:
                     base.HandleCommand(command);
