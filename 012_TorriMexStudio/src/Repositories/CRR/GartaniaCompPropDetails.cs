@@ -207,7 +207,7 @@ namespace TorriMex.Studio.Repositories.CRR
             dllElement.CtlIdx = CtlIdx;
             // Data points to newly allocated COM task memory that the receiver must free.
             Data = Marshal.AllocCoTaskMem(Marshal.SizeOf(dllElement));
-            Marshal.StructureToPtr(dllElement, Data, true);
+            Marshal.StructureToPtr(dllElement, Data, false);
 
         }
 
