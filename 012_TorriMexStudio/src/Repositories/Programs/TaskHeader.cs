@@ -84,10 +84,10 @@ namespace TorriMex.Studio.Repositories.Programs
                 if (!string.Equals(oldName, newName))
                 {
                     name = newName;
-                    // The raw value is passed to the delegate, while the event carries the trimmed
-                    // name as its second value.
+                    // The raw value is passed to the delegate, while the event carries the previous
+                    // name as its old value.
                     PropertyChangeDelegate(this, "Name", value);
-                    OnPropertyChanged(new PropertyValueEventArgs("Name", value, name));
+                    OnPropertyChanged(new PropertyValueEventArgs("Name", value, oldName));
                 }
             }
         }
@@ -107,9 +107,9 @@ namespace TorriMex.Studio.Repositories.Programs
                 // too.
                 if (publicName == null || (!(publicName.Equals(value))))
                 {
-                    // The old value is checked, so a header with no previous public name is forced
+                    // The new value is checked, so a header left with no public name is forced
                     // to non-external.
-                    if (string.IsNullOrEmpty(publicName)) IsExternal = false;
+                    if (string.IsNullOrEmpty(value)) IsExternal = false;
                     OnPropertyChanged(new PropertyValueEventArgs("PublicName", value, publicName));
                 }
                 // Assigned outside the check, so it is stored even when no change event is raised.
