@@ -71,7 +71,6 @@ namespace TorriMex.Studio.Repositories
 
     internal Repository(DllObjectType objectType, ComponentBase componentBase) : this(objectType, componentBase, false)
     {
-      InitRepositoryData(componentBase);
     }
 
     private void InitRepositoryData(ComponentBase componentBase)
