@@ -34,9 +34,11 @@ namespace TorriMex.Studio.Repositories
         #region IMultipleElementManager members
         public override void Close()
         {
-            // Close assumes a folder collection exists, so it throws for repositories without a
-            // FolderType.
-            folderCollection.Close();
+            // Repositories without a FolderType have no folder collection to close.
+            if (folderCollection != null)
+            {
+                folderCollection.Close();
+            }
             base.Close();
         }
 
