@@ -106,7 +106,7 @@ namespace TorriMex.Studio.Repositories
         public bool MoveNext()
         {
             if (elementIndex >= elements.Count)
-                return false;
+                return MoveToNextFolderAfterElements();
 
             // After yielding a folder, the pending element is either the folder's first child or,
             // for an empty folder, a sign to step on to the next folder.
@@ -133,10 +133,9 @@ namespace TorriMex.Studio.Repositories
                 // and we need to see whether a new folder starts,
                 // and if not, we need to see whether the repository hierarchy ends
                 elementIndex++;
-                // Reaching the end of elements ends the walk, so trailing empty folders are never
-                // yielded.
+                // Reaching the end of elements leaves only the remaining empty folders to yield.
                 if (elementIndex == elements.Count)
-                    return false;
+                    return MoveToNextFolderAfterElements();
 
                 if (elements[elementIndex].HeaderIsn == currentFolder.Isn)
                 {
@@ -154,6 +153,15 @@ namespace TorriMex.Studio.Repositories
                     return true;
                 }
             }
+        }
+
+        private bool MoveToNextFolderAfterElements()
+        {
+            if (folders == null || folderIndex + 1 >= folders.Count)
+                return false;
+            folderIndex++;
+            currentElement = currentFolder = (Folder)folders[folderIndex];
+            return true;
         }
 
         public void Reset()
