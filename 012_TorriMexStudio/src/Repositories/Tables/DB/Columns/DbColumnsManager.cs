@@ -73,7 +73,7 @@ namespace TorriMex.Studio.Repositories.Tables.DB.Columns
                 return false;
 
             // For DBH having XML source, columns deletion disabled
-            if (Dbh.IsXMLSource)
+            if (Dbh != null && Dbh.IsXMLSource)
                 return false;
             return true;
         }
@@ -89,7 +89,7 @@ namespace TorriMex.Studio.Repositories.Tables.DB.Columns
             Fld fld = (Fld)CurrentItem;
 
             // For DBH having XML source, NodeId and ParentId fields cannot be edited.
-            if (Dbh.IsXMLSource)
+            if (Dbh != null && Dbh.IsXMLSource)
             {
                 if (fld.Name == "NodeId" || fld.Name == "ParentId")
                 retVal = false;
