@@ -94,11 +94,17 @@ namespace TorriMex.Studio.Repositories.Tables.DB.ForeignKeys
 
 		public bool MoveNext()
 		{
-			// Once all segments are used, enumeration stops, so keys after the last segment are
-			// never reached.
+			// Once all segments are used, the remaining keys are returned one by one.
 			if (segmentIndex >= dbSegments.Count)
 			{
-				return false;
+				dbForKeyIndex++;
+				if (dbForKeyIndex >= dbForKeys.Count)
+				{
+					return false;
+				}
+
+				currentElement = currentKey = (ForeignKey)dbForKeys[dbForKeyIndex];
+				return true;
 			}
 
 			if (currentElement is ForeignKey)
@@ -122,10 +128,10 @@ namespace TorriMex.Studio.Repositories.Tables.DB.ForeignKeys
 
 			if (segmentIndex == dbSegments.Count)
 			{
-				return false;
+				return MoveNext();
 			}
 
-			if (dbSegments[segmentIndex].HeaderIsn == currentKey.Isn)
+			if (currentKey != null && dbSegments[segmentIndex].HeaderIsn == currentKey.Isn)
 			{
 				currentElement = dbSegments[segmentIndex];
 				return true;
