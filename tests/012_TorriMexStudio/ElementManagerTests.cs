@@ -1,6 +1,9 @@
 using System;
+using System.Linq;
 using Moq;
 using TorriMex.Studio.DataElement;
+using TorriMex.Studio.DataSource;
+using TorriMex.Studio.Repositories.Tables.DB.Keys;
 using Xunit;
 
 namespace Enterprise.Tests.Studio
@@ -43,6 +46,21 @@ namespace Enterprise.Tests.Studio
             Assert.Throws<InvalidOperationException>(() => manager.InitData());
 
             Assert.True(manager.NeedToRefreshData);
+        }
+
+        [Fact]
+        public void TheIndexWalkYieldsEveryKeyAndASegmentsParentIsItsKey()
+        {
+            StudioEngine.Mock.Setup(w => w.Open(It.IsAny<int>(), It.IsAny<int>())).Returns(true);
+            var manager = new DbIndexManager();
+            Key first = new Key { Isn = 1 }, second = new Key { Isn = 2 };
+            var segment = Mock.Of<ITableElement>(e => e.Isn == 11 && e.HeaderIsn == 1);
+            manager.KeyCollection.Items.Add(first);
+            manager.KeyCollection.Items.Add(second);
+            manager.DataElementCollection.Items.Add(segment);
+
+            Assert.Equal(new object[] { first, segment, second }, manager.Cast<object>().ToArray());
+            Assert.Same(first, manager.GetHierarchyTraversingEnumerator().GetParent(segment));
         }
     }
 }

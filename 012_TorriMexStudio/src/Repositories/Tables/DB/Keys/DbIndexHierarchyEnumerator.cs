@@ -85,7 +85,7 @@ namespace TorriMex.Studio.Repositories.Tables.DB.Keys
                 {
                     //return the key corresponding to the element.
                     ITableElement element = item as ITableElement;
-                    return dbIndexes.First(key => key.Isn == element.Isn);
+                    return dbIndexes.First(key => key.Isn == element.HeaderIsn);
                 }
             return null;
         }
@@ -98,9 +98,17 @@ namespace TorriMex.Studio.Repositories.Tables.DB.Keys
         public bool MoveNext()
         {
             // The walk assumes segments are grouped by key in key order. A key is yielded when the
-            // walk reaches a segment that no longer belongs to the current key.
+            // walk reaches a segment that no longer belongs to the current key. Once all segments
+            // are used, the remaining keys are returned one by one.
             if (segmentIndex >= dbSegments.Count)
-                return false;
+            {
+                dbIndexesIndex++;
+                if (dbIndexesIndex >= dbIndexes.Count)
+                    return false;
+                currentKey = (Key)dbIndexes[dbIndexesIndex];
+                currentElement = currentKey;
+                return true;
+            }
 
             //if the current element is a key, the next segment is the first element in segments
             if (currentElement is Key)
@@ -126,15 +134,14 @@ namespace TorriMex.Studio.Repositories.Tables.DB.Keys
                 //move forward in the segment sequence
                 segmentIndex++;
 
-                // Running out of segments ends the walk, even if keys without segments remain.
+                // Running out of segments leaves only the keys without segments to yield.
                 if (segmentIndex == dbSegments.Count)
-                    //this is the end of the road, return false
-                    return false;
+                    return MoveNext();
 
 
                 //compare it's subkey number to to the current key
                 ITableElement segment = dbSegments[segmentIndex];
-                if (segment.HeaderIsn == currentKey.Isn)
+                if (currentKey != null && segment.HeaderIsn == currentKey.Isn)
                 {
                     currentElement = segment;
                     return true;
