@@ -13,6 +13,7 @@ namespace TorriMex.Studio.Repositories.Tables.DB.ForeignKeys
             : base(mem, new DbForKeyItemHierarchyBuilder((mem as DbForKeyManager)))
         {
             base.IsGroupPredicate = (x) => x is ForeignKey;
+            ((DbForKeyManager)MultipleElementManager).ForKeyCollection.PropertyValueChanged += MultipleElementManagerOnHandlePropertyChanged;
         }
 
         protected override HierarchyItemView FindHierarchyItemByData(object itemData)

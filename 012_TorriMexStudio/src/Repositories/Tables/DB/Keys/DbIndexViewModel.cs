@@ -15,6 +15,7 @@ namespace TorriMex.Studio.Repositories.Tables.DB.Keys
             base.IsGroupPredicate = (x) => x is Key;
 
             RegisterEventHandlers();
+            RegisterCollectionEventHandlers();
         }
 
         private void RegisterEventHandlers()
