@@ -90,7 +90,7 @@ namespace TorriMex.Studio.Repositories.Tables
                 newDataSourceDBH = ((DataRepository)this.MultipleElementManager).GetItemDetails(currentDataSourceDefinition);
             }
             // When no data source is current, listeners get null and false.
-            CurrentItemChanged(newDataSourceDBH as DataSourceDBH, (currentDataSourceDefinition != null));
+            OnCurrentItemChanged(newDataSourceDBH as DataSourceDBH, (currentDataSourceDefinition != null));
 
             // first wpf update is not raised to presenter because there is no selectedItems
             if (base.SelectedItems.Count == 0 && currentDataSourceDefinition != null)
@@ -275,7 +275,7 @@ namespace TorriMex.Studio.Repositories.Tables
             // Load is set back to SEL_LINE before the details are fetched again after a reload.
             dataSourceDefinition.Load = LoadedValues.SEL_LINE;
             object obj = ((DataRepository)this.MultipleElementManager).GetItemDetails(dataSourceDefinition);
-            CurrentItemChanged(obj as DataSourceDBH, true);
+            OnCurrentItemChanged(obj as DataSourceDBH, true);
         }
         #endregion Zoom Handling
     }
