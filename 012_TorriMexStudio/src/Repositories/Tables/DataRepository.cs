@@ -186,8 +186,8 @@ namespace TorriMex.Studio.Repositories.Tables
                     //              Otherwise, it will be created automatically.                    
 
                     System.String DBName = dataSource.DBName;
-                    // An empty DB name is filled from the data source name, capped at the
-                    // database's maximum object name length when the DBH exists. For example, a 40
+                    // When the DBH exists, an empty DB name is filled from the data source name, capped at the
+                    // database's maximum object name length. For example, a 40
                     // character name with a 30 character limit passes 30.
                     if (DBName.Length == 0)
                     {                       
@@ -212,8 +212,8 @@ namespace TorriMex.Studio.Repositories.Tables
                         if (dataSourceDbh != null)
                         {
                             maxDbName = Math.Min(dataSourceName.Length, dataSourceDbh.FmInfo.MaxObjectNameLen);
+                            dataSource.DBName = dataSourceDbh.ConvertNameToDataSourceName(dataSourceName, maxDbName);
                         }
-                        dataSource.DBName = dataSourceDbh.ConvertNameToDataSourceName(dataSourceName, maxDbName);
                     }
 
                     // Name raises its own change notification before the element is written back.
@@ -388,10 +388,10 @@ namespace TorriMex.Studio.Repositories.Tables
 
             switch (lineManipulationType)
             {
-                // Delete is allowed only when the current item is a DBHBase; every create
+                // Delete is allowed only when the current item is a DataSourceDefinition; every create
                 // operation stays allowed.
                 case LineManipulationType.DeleteLIne:
-                    retVal = (CurrentItem as DBHBase) != null;
+                    retVal = (CurrentItem as DataSourceDefinition) != null;
                     break;
                 case LineManipulationType.CreateLineAfter:
                 case LineManipulationType.CreateLineBefore:
