@@ -209,7 +209,7 @@ namespace TorriMex.Studio.Repositories.Tables.XmlViews
         {
             bool retVal = false;
 
-            if (node != null) {
+            if (node != null && node.Data != null) {
                 bool isComp = BehaveAsCompound(node.Data);
                 bool isRepNotComp = !isComp && node.Data.IsRepeatable;
 
