@@ -48,8 +48,13 @@ namespace TorriMex.Studio.Utils
         private void RunWorkerCompletedCallback(object sender, RunWorkerCompletedEventArgs e)
         {
 
+            // The completion delegate runs even when the work failed, as callers close their
+            // progress bar in it; the failure is then raised instead of being lost.
             if (workerCompletedDelegate != null)
             { workerCompletedDelegate(); }
+
+            if (e.Error != null)
+            { throw new InvalidOperationException("The background work failed.", e.Error); }
 
         }
 
