@@ -205,6 +205,12 @@ namespace TorriMex.Studio.Utils
                         }
                     }
                 }
+                else
+                {
+                    key.ComponentGlobalIsn = ProjectManager.Instance.MainComponent.ComponentGlobalIsn;
+                    key.Isn = ProjectManager.Instance.MainComponent.GetRepositoryByMagicObject(ReferencedElementKey.MagicType, true).DataElementCollection.DisplayIdx2Isn(displayIndex);
+                    return key;
+                }
             }
             // The Isn is 0 when no collection can be resolved.
             key.Isn = (OwningCollection != null) ? OwningCollection.DisplayIdx2Isn(displayIndex) : 0;
@@ -218,7 +224,7 @@ namespace TorriMex.Studio.Utils
             if (ReferencedElementKey.Parent != null)
             {
                 // Child keys require the owning collection to resolve.
-                count = OwningCollection.Items.Count;
+                count = (OwningCollection != null) ? OwningCollection.Items.Count : 0;
             }
             else
             {
