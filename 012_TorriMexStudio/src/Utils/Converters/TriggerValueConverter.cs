@@ -195,13 +195,23 @@ namespace TorriMex.Studio.Utils.Converters
                         // Groups missing from the text stay 0, so "5" parses as five hours and
                         // "5:3" as 5 h 3 min.
                         int hour = 0, min = 0, sec = 0;
-                        GetNumFromTimeString(ref intervalString, ref hour);
+                        // Hours shown with more than two digits are read up to the first separator.
+                        int hourEnd = intervalString.IndexOf(StudioEnvironment.EnvironmentItem.TimeSeperate);
+                        if (hourEnd > 2)
+                        {
+                            hour = int.Parse(intervalString.Substring(0, hourEnd));
+                            intervalString = intervalString.Substring(hourEnd);
+                        }
+                        else
+                            GetNumFromTimeString(ref intervalString, ref hour);
                         GetNumFromTimeString(ref intervalString, ref min);
                         GetNumFromTimeString(ref intervalString, ref sec);
+                        if (intervalString.Length > 0)
+                            throw new PropertyValidationException(StudioDllWrapper.MESSAGE_CODE.StrErrTime);
 
-                        // Hours stop at 99 because each group holds at most two digits. Minutes
-                        // and seconds must be 0–59.
-                        if ((hour >= 0 && hour <= 99) && (min >= 0 && min <= 59) && (sec >= 0 && sec <= 59))
+                        // Hours may have any number of digits, as the display folds days into
+                        // them. Minutes and seconds must be 0–59.
+                        if ((hour >= 0) && (min >= 0 && min <= 59) && (sec >= 0 && sec <= 59))
                         {
                             string format = "hh\\" + StudioEnvironment.EnvironmentItem.TimeSeperate + "mm\\" + StudioEnvironment.EnvironmentItem.TimeSeperate + "ss";
 
