@@ -228,7 +228,7 @@ namespace TorriMex.Studio.Forms
 					//doesn't reside in the same focus scope as the control that had focus
 					// edit mode should not be started (see issue #846891).
 					DependencyObject currentScope = FocusManager.GetFocusScope(Owner);
-					DependencyObject keyboardFocusedElementScope = Keyboard.FocusedElement == null ? null : FocusManager.GetFocusScope((UIElement)Keyboard.FocusedElement);
+					DependencyObject keyboardFocusedElementScope = Keyboard.FocusedElement == null ? null : FocusManager.GetFocusScope((DependencyObject)Keyboard.FocusedElement);
 					// Edit mode starts only if keyboard focus is in the same focus scope as the
 					// grid. This also blocks it when nothing has focus.
 					if (currentScope != keyboardFocusedElementScope)

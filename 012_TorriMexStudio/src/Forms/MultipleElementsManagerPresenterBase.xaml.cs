@@ -232,7 +232,7 @@ namespace TorriMex.Studio.Forms
                 var focusSCope = FocusManager.GetFocusScope(this);
                 var currentFocusScope = Keyboard.FocusedElement == null
                                             ? null
-                                            : FocusManager.GetFocusScope((UIElement)Keyboard.FocusedElement);
+                                            : FocusManager.GetFocusScope((DependencyObject)Keyboard.FocusedElement);
                 // Focus is placed on the current row only when keyboard focus sits in another
                 // focus scope. If focus is already inside this presenter's scope, it is left where
                 // it is.

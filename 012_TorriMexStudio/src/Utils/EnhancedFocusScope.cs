@@ -249,8 +249,8 @@ namespace TorriMex.Studio.Utils
             if (desiredElement != null)
             {
                 log.DebugFormat("Restoring focus to element {0} on scope {1}", desiredElement, scope);
-                // Casts to UIElement, so the remembered element must be one.
-                if (GetIsEnhancedFocusScope((UIElement)desiredElement))
+                // The remembered element may be any input element, including a content element.
+                if (GetIsEnhancedFocusScope((DependencyObject)desiredElement))
                 {
                     return SetFocusOnActiveElementInScope((UIElement)desiredElement);
                 }
@@ -299,8 +299,8 @@ namespace TorriMex.Studio.Utils
         private static bool FocusElement(IInputElement desiredElement)
         {
             // Keyboard.Focus returns the element that actually got focus. If that is a different
-            // element, focus moves to the first element inside the desired one. The desired
-            // element must then be a FrameworkElement.
+            // element, focus moves to the first element inside the desired one when the desired
+            // element is a FrameworkElement.
             if (Keyboard.Focus(desiredElement) == desiredElement)
             {
                 log.DebugFormat(elementFormatter, "Focus was successfully moved. Currently focused element is {0}", Keyboard.FocusedElement);
@@ -309,7 +309,7 @@ namespace TorriMex.Studio.Utils
             else
             {
                 log.DebugFormat(elementFormatter, "Failed moving focus to {0}: Focusable={1}", desiredElement, desiredElement.Focusable);
-                return ((FrameworkElement)desiredElement).MoveFocus(
+                return desiredElement is FrameworkElement && ((FrameworkElement)desiredElement).MoveFocus(
                     new TraversalRequest(FocusNavigationDirection.First));
             }
         }
@@ -371,6 +371,20 @@ namespace TorriMex.Studio.Utils
         }
 
         /// <summary>
+        /// Returns <paramref name="element"/> if it is a FrameworkElement, otherwise its nearest logical FrameworkElement ancestor.
+        /// </summary>
+        private static FrameworkElement GetHostFrameworkElement(IInputElement element)
+        {
+            DependencyObject current = element as DependencyObject;
+            while (current != null && !(current is FrameworkElement))
+            {
+                current = LogicalTreeHelper.GetParent(current);
+            }
+
+            return (FrameworkElement)current;
+        }
+
+        /// <summary>
         /// Handler for the <see cref="FrameworkElement.GotFocusEvent"/> in enhanced focus scopes.
         /// </summary>
         /// <param name="sender">The element that received the focus event.</param>
@@ -419,13 +433,14 @@ namespace TorriMex.Studio.Utils
         {
             // The real scope follows actual keyboard focus, which can differ from the element
             // being recorded.
-            FrameworkElement originalFocusScope = (FrameworkElement)FocusManager.GetFocusScope((Visual)focusedElement);
+            FrameworkElement originalFocusScope = (FrameworkElement)FocusManager.GetFocusScope((DependencyObject)focusedElement);
             FrameworkElement realFocusScope = originalFocusScope;
             if (Keyboard.FocusedElement != null)
             {
-                realFocusScope = (FrameworkElement)FocusManager.GetFocusScope((Visual)Keyboard.FocusedElement);
+                realFocusScope = (FrameworkElement)FocusManager.GetFocusScope((DependencyObject)Keyboard.FocusedElement);
             }
-            var containingScopes = GetContainingFocusScopes((FrameworkElement)focusedElement);
+            FrameworkElement focusedFrameworkElement = GetHostFrameworkElement(focusedElement);
+            var containingScopes = GetContainingFocusScopes(focusedFrameworkElement);
             log.DebugFormat("Preparing to ignore the next {0} keyboard focus events.", containingScopes.Length - 1);
             ignorePropagatedFocusEvents.Set(containingScopes.Length - 1);
             for (int i = 0; i < containingScopes.Length; ++i)
@@ -444,7 +459,7 @@ namespace TorriMex.Studio.Utils
 
             // Inside a data grid, the focused cell becomes the fallback of its scope, so focus
             // comes back to the same cell.
-            var ancestor = UIUtils.GetAncestor<DataGridCell>(focusedElement as Visual);
+            var ancestor = UIUtils.GetAncestor<DataGridCell>(focusedFrameworkElement as Visual);
             if (ancestor != null)
             {
                 log.Debug("Updating cell fallback element.");
