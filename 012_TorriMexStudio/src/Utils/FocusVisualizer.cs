@@ -38,10 +38,10 @@ namespace TorriMex.Studio.Utils
                 return;
             }
 
-            // Null when the source is not a FrameworkElement. GetAdornerLayer then returns null
-            // with no layer found, so the element is skipped.
+            // Null when the source is not a FrameworkElement. The layer lookup is then not made
+            // and no layer is found, so the element is skipped.
             FrameworkElement newFocus = e.OriginalSource as FrameworkElement;
-            AdornerLayer al = AdornerLayer.GetAdornerLayer(newFocus);
+            AdornerLayer al = newFocus != null ? AdornerLayer.GetAdornerLayer(newFocus) : null;
             if (al != null)
             {
                 // A new adorner is added on every focus gain. The one stored last is the one
@@ -64,7 +64,7 @@ namespace TorriMex.Studio.Utils
             }
 
             FrameworkElement newFocus = e.OriginalSource as FrameworkElement;
-            AdornerLayer al = AdornerLayer.GetAdornerLayer(newFocus);
+            AdornerLayer al = newFocus != null ? AdornerLayer.GetAdornerLayer(newFocus) : null;
             if (al != null)
             {
                 Adorner oldAdorner = GetFocusAdorner(newFocus);
