@@ -16,17 +16,19 @@ namespace TorriMex.Studio.Utils
     public static class ChoiceFactory
     {
         /// <summary>
-        /// Results are cached per enum type, so every caller shares one collection instance and
+        /// Results are cached per enum type and key kind, so every caller shares one collection instance and
         /// sees changes made to it.
         /// </summary>
         public static ObservableCollection<ChoiceOption> GetChoiceOptions(Type type, bool keyAsChar = false)
         {
             ObservableCollection<ChoiceOption> options;
 
-            if (!choiceOptionsCache.TryGetValue(type, out options))
+            Dictionary<Type, ObservableCollection<ChoiceOption>> cache = keyAsChar ? choiceOptionsCharCache : choiceOptionsCache;
+
+            if (!cache.TryGetValue(type, out options))
             {
                 options = GetChoiceOptions(type, null, keyAsChar);
-                choiceOptionsCache.Add(type, options);
+                cache.Add(type, options);
             }
 
             return options;
@@ -95,5 +97,7 @@ namespace TorriMex.Studio.Utils
         }
 
         private static Dictionary<Type, ObservableCollection<ChoiceOption>> choiceOptionsCache = new Dictionary<Type, ObservableCollection<ChoiceOption>>();
+
+        private static Dictionary<Type, ObservableCollection<ChoiceOption>> choiceOptionsCharCache = new Dictionary<Type, ObservableCollection<ChoiceOption>>();
     }
 }
