@@ -95,9 +95,8 @@ namespace TorriMex.Studio.Utils
 
         public ComponentElementReference GetModelReference()
         {
-            // The reference is cached from the first call and is not rebuilt if Model is later
-            // assigned a new value.
-            if (reference == null)
+            // The reference is cached and is rebuilt when Model holds another key than it.
+            if (reference == null || !Equals(reference.ReferencedElementKey, Model))
             {
                 reference = new ComponentElementReference(Model);
             }
