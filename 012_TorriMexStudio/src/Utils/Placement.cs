@@ -99,8 +99,7 @@ namespace TorriMex.Studio.Utils
         #endregion
 
         /// <summary>
-        /// Equality is decided by matching hash codes, so different placements that happen to hash
-        /// the same compare as equal. Any object with a matching hash also counts as equal.
+        /// Equality is decided by matching X, Y, DX and DY values of another placement.
         /// </summary>
         public override bool Equals(object obj)
         {            
@@ -109,7 +108,13 @@ namespace TorriMex.Studio.Utils
                 return false;
             }
             
-            return GetHashCode() == obj.GetHashCode();
+            Placement other = obj as Placement;
+            if (other == null)
+            {
+                return false;
+            }
+
+            return X == other.X && Y == other.Y && DX == other.DX && DY == other.DY;
         }
 
         public override int GetHashCode()
