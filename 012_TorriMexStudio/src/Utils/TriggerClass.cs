@@ -366,18 +366,25 @@ namespace TorriMex.Studio.Utils
 
 		/// <summary>
 		/// The task is resolved from the stored id first so the references exist. Then the native
-		/// structure behind the stored pointer is converted and freed. The pointer is only valid in
-		/// the process that serialized it.
+		/// structure behind the stored pointer is converted and left intact, so the same data can be
+		/// read again. The pointer is only valid in the process that serialized it.
 		/// </summary>
 		protected TriggerClass(SerializationInfo info, StreamingContext context)
 			: this(GetTaskFromTaskId(info))
 		{
 			IntPtr triggerPtr = (IntPtr)info.GetValue(TRIGGER_DATA, typeof(IntPtr));
 			var triggerStruct = (TRIGGER_CLASS)Marshal.PtrToStructure(triggerPtr, typeof(TRIGGER_CLASS));
+			// Conversion frees the strings it reads, so it works on copies and the stored
+			// structure stays readable.
+			triggerStruct.EventName_ = CopyAnsi(triggerStruct.EventName_);
+			triggerStruct.DNType_ = CopyAnsi(triggerStruct.DNType_);
+			triggerStruct.RealDNType_ = CopyAnsi(triggerStruct.RealDNType_);
 			ConvertFromDllElement(triggerStruct);
+		}
 
-			// The string members were already released by UnmarshalAndFreeAnsi during conversion.
-			MarshalObject.FreeMarshaledStructure(triggerPtr);
+		private static IntPtr CopyAnsi(IntPtr source)
+		{
+			return Marshal.StringToCoTaskMemAnsi(Marshal.PtrToStringAnsi(source));
 		}
 
 		private static Task GetTaskFromTaskId(SerializationInfo info)
@@ -701,7 +708,7 @@ namespace TorriMex.Studio.Utils
 
 		/// <summary>
 		/// The data is stored as a pointer to a freshly marshaled native structure plus the task
-		/// id. The deserializing constructor converts that structure and frees it.
+		/// id. The deserializing constructor converts that structure and leaves it intact.
 		/// </summary>
 		public void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
