@@ -208,7 +208,7 @@ namespace TorriMex.Studio.Utils
 			}
 
 			return this.expression.ReferencedElementKey == ((TrueFalseExpression)obj).expression.ReferencedElementKey &&
-				   this.trueFalse == ((TrueFalseExpression)obj).TrueFalse;
+				   this.trueFalse == ((TrueFalseExpression)obj).trueFalse;
 		}
 
 		public override int GetHashCode()
