@@ -81,8 +81,10 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.DataSources.Segments
                 }
             }
 
-            // Also applies the column type rules used when a column is selected.
-            vr.Combine(Validate(currentSegment.FldReference.ReferencedElementKey));
+            // Also applies the column type rules used when a column is selected, except for time
+            // parts of a date-time, whose placement is checked above.
+            if (!currentField.StorageFldTimeAndPartOfDateTime)
+                vr.Combine(Validate(currentSegment.FldReference.ReferencedElementKey));
             return vr;
         }
 
