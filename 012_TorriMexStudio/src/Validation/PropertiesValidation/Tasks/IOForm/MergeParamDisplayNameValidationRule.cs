@@ -31,7 +31,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.Tasks.IOForm
                     // Skips itself by Isn, and empty names never count as duplicates, so many
                     // empty names are allowed.
                     if (mergeParam.Isn != currMergeParam.Isn &&
-                        mergeParam.Name.Equals((string)value) && mergeParam.Name != "")
+                        mergeParam.DisplayName == (string)value && mergeParam.DisplayName != "")
                     {
                         result.AddError(new ValidationError(StudioDllWrapper.MESSAGE_CODE.MrgtabStrTmplDuptagErr, value));
                         break;
