@@ -115,7 +115,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Field
                 {
                     validationResult.AddError(Bridge.StudioDllWrapper.MESSAGE_CODE.FldtabStrBadLen);
                 }
-                else if (numLength > StudioEnvironment.NUM_LEN)
+                else if (!StudioEnvironment.EnvironmentItem.XXLNumeric && numLength > StudioEnvironment.NUM_LEN)
                 {
                     validationResult.AddError(Bridge.StudioDllWrapper.MESSAGE_CODE.FldtabStrBadLen18);
                 }
