@@ -62,11 +62,11 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
                             }
 
                             // The type is searched only among assemblies already loaded into the
-                            // current application domain.
-                            var dotNetType = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name.Equals(assemblyName)).GetType(controlDotnetClassName);
+                            // current application domain; one not loaded yet is not checked.
+                            var dotNetAssembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name.Equals(assemblyName));
                             // A null type fails IsAssignableFrom, so an unresolved class name also
                             // gets the "must inherit Control" error.
-                            if (!typeof(System.Windows.Forms.Control).IsAssignableFrom(dotNetType))
+                            if (dotNetAssembly != null && !typeof(System.Windows.Forms.Control).IsAssignableFrom(dotNetAssembly.GetType(controlDotnetClassName)))
                             {
                                 errors.AddError(new ValidationError(Bridge.StudioDllWrapper.MESSAGE_CODE.DotnetStrMustInheritControl));
                                 return errors;
