@@ -50,7 +50,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
                         {
                             // A key starting with the escaped minus "\-" is parsed without its
                             // first character, leaving the minus sign for the number.
-                            double.Parse(key.Trim().StartsWith("\\-") ? key.Trim().Substring(1, key.Length - 1) : key.Trim());
+                            double.Parse(key.Trim().StartsWith("\\-") ? key.Trim().Substring(1, key.Trim().Length - 1) : key.Trim());
                         }
                         catch
                         {
