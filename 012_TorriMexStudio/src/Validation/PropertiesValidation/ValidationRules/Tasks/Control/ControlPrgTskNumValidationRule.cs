@@ -122,8 +122,12 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
                     // resolves to form data.
                     if (PropList.SubformType == com.torrimex.util.SubformType.EXTERNAL)
                     {
-                        // A failed cast leaves taskHeader null, and IsMainProgram then throws.
+                        // A failed cast leaves taskHeader null, and no further check is made.
                         taskHeader = reference.ReferencedElement as TaskHeader;
+                        if (taskHeader == null)
+                        {
+                            return validationResult;
+                        }
 
                         // Calling the main program is reported alone, and the control and task
                         // type checks after it are skipped.
@@ -137,12 +141,20 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
                     else if (PropList.SubformType == com.torrimex.util.SubformType.INTERNAL)
                     {
                         taskHeader = currentTask.Program.GetSubTask(currentTask.Path, reference.ReferencedElementKey.Isn);
+                        if (taskHeader == null)
+                        {
+                            return validationResult;
+                        }
                         DataElementNode<TaskHeader> node = currentTask.Program.TaskHeadersTree.Find(currentTask.Path);
 
                     }
                     else
                     {
                         FormData subtask = reference.ReferencedElement as FormData;
+                        if (subtask == null)
+                        {
+                            return validationResult;
+                        }
                         // An online task may only show a Gui0 form, and a rich client task may
                         // only show a rich client form. Both errors can be added for the same
                         // value.
