@@ -35,6 +35,8 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
             if (dataSource != null)
             {
                 DataSourceDefinition dataSourceDefinition = ((DataViewHeader)DataElement).DbhSource.ReferencedElement as DataSourceDefinition;
+                if (dataSourceDefinition == null)
+                    return valRes;
                 
                 //Check if XML variable is not empty
                 if (dataSource.XsdVar.IsKeyEmpty && dataSourceDefinition.IsXmlSource && !((DataViewHeader)DataElement).NameExp.HasReferencedElement && string.IsNullOrEmpty(dataSourceDefinition.DBName))
