@@ -10,11 +10,12 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
 			Program.Task task = this.DataElement.PropertiesViewModel.Task;
 			if (this.DataElement is Program.Logic.Header.LogicEventHeader)
 			{
-				if (((Program.Logic.Header.LogicEventHeader)(this.DataElement)).Trigger.TriggerType == common.TriggerType.EVENT)
+				if (((Program.Logic.Header.LogicEventHeader)(this.DataElement)).Trigger.TriggerType == common.TriggerType.DotNet)
 				{
-					// Only EVENT triggers are checked; the referenced variable must be of .NET
-					// type.
-					if (task.CreateVariableReference((Program.ReferencedKey)value).Attr != common.StorageAttributeType.DOTNET)
+					// Only DotNet triggers are checked; a referenced variable must be of .NET
+					// type, and a trigger without one (a .NET type alone) passes.
+					Utils.MgVar variable = task.CreateVariableReference((Program.ReferencedKey)value);
+					if (!variable.IsKeyEmpty && variable.Attr != common.StorageAttributeType.DOTNET)
 					{
 						validationResult.AddError(Bridge.StudioDllWrapper.MESSAGE_CODE.BrktabStrErrNoTrigger);
 					}
