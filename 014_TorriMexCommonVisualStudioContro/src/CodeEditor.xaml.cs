@@ -703,6 +703,9 @@ namespace TorriMex.Common.VisualStudio.Controls
                 }
                 textViewHelper.UnadviseTextViewEvents(textViewEventsCookie);
                 textViewEventsListener.Dispose();
+                Guid textLinesEventsGuid = typeof(IVsTextLinesEvents).GUID;
+                ((IConnectionPointContainer)textViewHelper.GetBuffer()).FindConnectionPoint(ref textLinesEventsGuid, out IConnectionPoint textLinesConnectionPoint);
+                textLinesConnectionPoint.Unadvise(textLineEventsCookie);
 
                 maxLengthFilter.UnRegisterTo(_textView);
                 readOnlyCommandFilter.UnRegisterTo(_textView);
