@@ -54,7 +54,9 @@ namespace TorriMex.Common.VisualStudio.CommandHandling
         protected override IDisposable AttachToTarget(object hookTarget)
         {
             // hookTarget must be a WPF Window. Any other type throws InvalidCastException here.
-            return new MessageFilter((Window)hookTarget, serviceProvider, CommandTarget, commandContexts);
+            var messageFilter = new MessageFilter((Window)hookTarget, serviceProvider, CommandTarget, commandContexts);
+            InitializeMessageFilter(messageFilter);
+            return messageFilter;
         }
 
         protected virtual void InitializeMessageFilter(MessageFilter messageFilter) 
