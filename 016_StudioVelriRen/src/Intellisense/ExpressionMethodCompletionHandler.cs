@@ -405,7 +405,7 @@ namespace Studio.VelriRen.Intellisense
             }
 
             char typedChar = lineText[lineText.Length - 1];
-            if (ShouldStartSession(typedChar))
+            if (ShouldStartSession(typedChar) && !SessionIsActive())
             {
                 TriggerCompletion(typedChar);
             }
