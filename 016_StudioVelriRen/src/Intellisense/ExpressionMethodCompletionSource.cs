@@ -56,6 +56,7 @@ namespace Studio.VelriRen.Intellisense
             IntPtr pString = MarshalObject.MarshalStringUni(m_textBuffer.CurrentSnapshot.GetText().Substring(0, session.TextView.Caret.Position.BufferPosition.Position));
             IntPtr pInfo = IntPtr.Zero;
             StudioDllWrapper.Instance.GetAutoCompletionList(pString, out pInfo);
+            MarshalObject.UnmarshalAndFreeUnicode(pString);
 
             SortedSet<Completion> list = new SortedSet<Completion>(new ByDisplayString());
 

@@ -67,6 +67,7 @@ namespace Studio.VelriRen.SignatureHelp
             // Get signatures string text.
             var exp = MarshalStringUni(snapshot.GetText().Substring(0, position));
             var sigs = StudioDllWrapper.Instance.GetFunctionSignatureText(exp);
+            Marshal.FreeCoTaskMem(exp);
             // The native result is a block whose first int is the count, followed by string
             // pointers one pointer-width apart from slot 1; e.g. with two signatures on 64-bit the
             // pointers are at offsets 8 and 16.
