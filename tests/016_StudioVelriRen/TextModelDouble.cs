@@ -10,7 +10,8 @@ namespace Enterprise.Tests.VelriRen
 {
     /// <summary>
     /// Test double of an editor interface: only the members given by name answer (a property's
-    /// getter is get_X); event handlers are kept and raised with Raise. Any other call throws.
+    /// getter is get_X); event handlers are added, removed and raised with Raise. Any other call
+    /// throws.
     /// </summary>
     internal class Double<T> : RealProxy where T : class
     {
@@ -31,7 +32,7 @@ namespace Enterprise.Tests.VelriRen
         {
             var double_ = (Double<T>)RemotingServices.GetRealProxy(target);
             Delegate handler;
-            if (double_.m_events.TryGetValue(eventName, out handler))
+            if (double_.m_events.TryGetValue(eventName, out handler) && handler != null)
                 handler.DynamicInvoke(target, e);
         }
 
@@ -47,6 +48,8 @@ namespace Enterprise.Tests.VelriRen
                 m_events.TryGetValue(name.Substring(4), out d);
                 m_events[name.Substring(4)] = Delegate.Combine(d, (Delegate)call.Args[0]);
             }
+            else if (name.StartsWith("remove_") && m_events.ContainsKey(name.Substring(7)))
+                m_events[name.Substring(7)] = Delegate.Remove(m_events[name.Substring(7)], (Delegate)call.Args[0]);
             else if (m_members.TryGetValue(name, out member))
                 result = member(call.Args);
             else

@@ -21,6 +21,7 @@ namespace Enterprise.Tests.VelriRen
 
         private string m_text;
         private int? m_caret;
+        private ISignatureHelpSession m_session;
 
         private ITextView View(ITextBuffer buffer)
         {
@@ -55,7 +56,7 @@ namespace Enterprise.Tests.VelriRen
         private ISignature Signature(ITextBuffer buffer, string signature)
         {
             var view = View(buffer);
-            var session = Double<ISignatureHelpSession>.Of(new Dictionary<string, Func<object[], object>>
+            var session = m_session = Double<ISignatureHelpSession>.Of(new Dictionary<string, Func<object[], object>>
             {
                 { "get_TextView", a => view },
             });
@@ -89,6 +90,20 @@ namespace Enterprise.Tests.VelriRen
             m_text += "4, ";
             Double<ITextBuffer>.Raise(buffer, "Changed", null);
             Assert.Null(Current(sig));
+        }
+
+        [Fact]
+        public void ADismissedSignatureNoLongerFollowsTheText()
+        {
+            m_text = "Mid('a,b', ";
+            var buffer = TextModel.Buffer(() => m_text);
+            var sig = Signature(buffer, "Mid(string, start, length)");
+            Double<ISignatureHelpSession>.Raise(m_session, "Dismissed", EventArgs.Empty);
+
+            // the buffer no longer holds the signature: an edit does not recompute it
+            m_text += "3, ";
+            Double<ITextBuffer>.Raise(buffer, "Changed", null);
+            Assert.Equal("start", Current(sig));
         }
 
         [Theory]

@@ -28,9 +28,10 @@ namespace Studio.VelriRen.SignatureHelp
             m_parameters = parameters;
             m_session = session;
             
-            // The subscription is never removed, so the buffer keeps this signature alive after
-            // its session ends.
+            // The subscription is removed when the session is dismissed, so the buffer does not
+            // keep this signature alive after its session ends.
             m_subjectBuffer.Changed += new EventHandler<TextContentChangedEventArgs>(OnSubjectBufferChanged);
+            m_session.Dismissed += OnSessionDismissed;
 
         }
 
@@ -594,6 +595,12 @@ namespace Studio.VelriRen.SignatureHelp
         internal void OnSubjectBufferChanged(object sender, TextContentChangedEventArgs e)
         {
             ComputeCurrentParameter();
+        }
+
+        private void OnSessionDismissed(object sender, EventArgs e)
+        {
+            m_subjectBuffer.Changed -= new EventHandler<TextContentChangedEventArgs>(OnSubjectBufferChanged);
+            m_session.Dismissed -= OnSessionDismissed;
         }
     }
 }

@@ -96,9 +96,6 @@ namespace Studio.VelriRen.SignatureHelp
         private FunctionSignature CreateSignature(ISignatureHelpSession session, ITextBuffer textBuffer, string methodSig, string methodDoc, ITrackingSpan span)
         {
             FunctionSignature sig = new FunctionSignature(textBuffer, methodSig, methodDoc, null, session);
-            // This adds a second Changed handler on top of the constructor's, so every edit
-            // computes the current parameter twice.
-            textBuffer.Changed += new EventHandler<TextContentChangedEventArgs>(sig.OnSubjectBufferChanged);
 
             // Parameters are taken from the text between the first '(' and the next ')'; a
             // signature without '(' throws here.
