@@ -495,10 +495,10 @@ namespace ObneLio.HybridStudio.Bridge
               else
               {
                 // If we detect a property that can't be modified we don't want to keep lookin on the remaining items
-                this.LetUnManageCodeContinue(messageBoxResult, 
-                  HybridErrorMsgId.None, 
-                  (int)CrfReplStat.ReplItemToBeCheckOut, 
-                  false);
+                // The search of this text ends here; the status is sent once below.
+                FRTStatus = CrfReplStat.ReplItemToBeCheckOut;
+                SubStrPresent = false;
+                userStoppedReplace = true;
               }
               break;
 
