@@ -380,11 +380,15 @@ namespace ObneLio.HybridStudio.Bridge
 								}),
 						DispatcherPriority.Render);
 			}
+			catch
+			{
+				waitForOpenTaskEditorCompletedStep.Set();
+				throw;
+			}
 			finally
 			{
 				// This wait runs in finally so the close-up steps always follow navigation. If the
-				// dispatcher action threw before ExecuteNavigation ran, nothing signals the event
-				// and this call blocks.
+				// dispatcher action threw, the catch above signals the event so this call returns.
 				waitForOpenTaskEditorCompletedStep.WaitOne();
 
 				PrepareOpenIntegrationPanes();
