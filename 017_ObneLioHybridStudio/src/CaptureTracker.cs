@@ -68,7 +68,7 @@ namespace ObneLio.HybridStudio
         /// </summary>
         void MenuLeaveTimerCallback(object sender, EventArgs e)
         {
-            beginEditTimer.Stop();
+            ((DispatcherTimer)sender).Stop();
             isInMenuMode = false;
             ignoreMenuMode = false;
         }
