@@ -328,9 +328,13 @@ namespace Torrimex.iBolt.Common.APIManagement.APISettings
         public void SaveData()
         {
 
-            // Save reports its own failure through a message box. The state below is reset after
-            // Save returns.
+            // Save reports its own failure through a message box. The state below is reset only
+            // when Save succeeded, which clears _commonUtility.
             Save();
+            if (this._commonUtility != null)
+            {
+                return;
+            }
             this._isDirty = false;
             this._commonUtility = null;
             this.CloseResult = DialogCloseResult.OK;
@@ -428,7 +432,7 @@ namespace Torrimex.iBolt.Common.APIManagement.APISettings
             {
                 onClose();
             }
-            else
+            else if (onCancel != null)
             {
                 this.onCancel();
             }
@@ -606,9 +610,8 @@ namespace Torrimex.iBolt.Common.APIManagement.APISettings
         {
             get
             {
-                // A stored null would make ToString throw here. Both constructors of this class
-                // that set the value assign a string.
-                return GetValue(AdminAuthIDProperty).ToString();
+                // A value that was never set is returned as null.
+                return (string)GetValue(AdminAuthIDProperty);
             }
             set
             {
@@ -660,6 +663,7 @@ namespace Torrimex.iBolt.Common.APIManagement.APISettings
                 this.OrganizationId = objAPIMgmtSettingsViewModel.OrganizationId;
                 this.DashboardAuthID = objAPIMgmtSettingsViewModel.DashboardAuthID;
                 this.AdminAuthID = objAPIMgmtSettingsViewModel.AdminAuthID;
+                this.AuthPolicy = objAPIMgmtSettingsViewModel.AuthPolicy;
             }
         }
     }
