@@ -47,8 +47,8 @@ namespace Enterprise.Tests.iBoltCommon
                 lock (requests)
                     requests.Add(context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery + " " + context.Request.Headers["Authorization"]);
                 var body = context.Request.Url.Query.Contains("q=missing")
-                    ? "{\"apis\":[{\"api_definition\":{\"id\":\"x\"}}]}"
-                    : "{\"apis\":[{\"api_definition\":{\"api_id\":\"orders-1\",\"id\":\"5f1\"}},{\"api_definition\":{\"api_id\":\"orders-1\",\"id\":\"5f2\"}},{\"api_definition\":{\"api_id\":\"stock-2\",\"id\":\"5f3\"}}]}";
+                    ? "{\"apis\":[]}"
+                    : "{\"apis\":[{\"api_definition\":{\"name\":\"orders\",\"api_id\":\"orders-1\",\"id\":\"5f1\"}},{\"api_definition\":{\"name\":\"orders\",\"api_id\":\"orders-1\",\"id\":\"5f2\"}},{\"api_definition\":{\"name\":\"stock\",\"api_id\":\"stock-2\",\"id\":\"5f3\"}}]}";
                 var bytes = Encoding.UTF8.GetBytes(body);
                 context.Response.ContentType = "application/json";
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -74,6 +74,7 @@ namespace Enterprise.Tests.iBoltCommon
             Assert.Equal("orders-1", duplicate.ResultID);
             Assert.Equal("5f1", duplicate.Message);
             Assert.Equal("Not Found", utility.CheckForDuplicateAPIName("missing", installation).Message);
+            Assert.Equal("Not Found", utility.CheckForDuplicateAPIName("order", installation).Message);
 
             Assert.Contains("GET /api/apis?p=0 list-auth", requests);
             Assert.Contains("GET /api/apis?q=orders dash-auth", requests);

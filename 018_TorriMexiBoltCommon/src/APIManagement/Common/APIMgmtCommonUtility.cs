@@ -411,7 +411,7 @@ namespace Torrimex.iBolt.Common.APIManagement.Common
                 HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(URL);
                 httpWebRequest.Method = "GET";
                 httpWebRequest.ContentType = "application/json";
-                httpWebRequest.Headers.Add("admin-auth", "12345");
+                httpWebRequest.Headers.Add("admin-auth", apiViewModel.AdminAuthID);
 
                 HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                 if (httpWebResponse.StatusCode == HttpStatusCode.OK)
@@ -562,16 +562,17 @@ namespace Torrimex.iBolt.Common.APIManagement.Common
                     responseStream.Close();
                     responseStream.Dispose();
 
-                    var item = (JObject)((JObject)JObject.Parse(Response)["apis"][0])["api_definition"];
+                    var apis = (JArray)JObject.Parse(Response)["apis"];
+                    var item = apis == null ? null : apis.Select(a => (JObject)a["api_definition"]).FirstOrDefault(d => d != null && d["name"] != null && d["name"].ToString().Trim() == apiName.Trim());
                     if (item != null)
                     {
                         if (item["api_id"] != null)
-                            result = GetResult(((JObject)((JObject)JObject.Parse(Response)["apis"][0])["api_definition"])["api_id"].ToString().Trim(), 0, ((JObject)((JObject)JObject.Parse(Response)["apis"][0])["api_definition"])["id"].ToString().Trim());
+                            result = GetResult(item["api_id"].ToString().Trim(), 0, item["id"].ToString().Trim());
                         else
                             result = GetResult("0", 1, "Not Found");
                     }
                     else
-                        result = GetResult("0", 1, "Error");
+                        result = GetResult("0", 1, "Not Found");
                 }
                 else
                 {
@@ -752,9 +753,9 @@ namespace Torrimex.iBolt.Common.APIManagement.Common
                 HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(URL + "api/apis/" + appID);
                 httpWebRequest.Method = "PUT";
                 httpWebRequest.ContentType = "application/json";
-                httpWebRequest.ContentLength = output.Length;
+                httpWebRequest.ContentLength = Encoding.UTF8.GetByteCount(output);
                 httpWebRequest.Headers.Add("Authorization", templateSettings.DashboardAuthID.Trim());
-                StreamWriter streamWriter = new StreamWriter(httpWebRequest.GetRequestStream(), Encoding.ASCII);
+                StreamWriter streamWriter = new StreamWriter(httpWebRequest.GetRequestStream(), new UTF8Encoding(false));
 
                 streamWriter.Write(output);
                 streamWriter.Close();
@@ -1162,9 +1163,9 @@ namespace Torrimex.iBolt.Common.APIManagement.Common
                 HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(URL);
                 httpWebRequest.Method = "POST";
                 httpWebRequest.ContentType = "application/json";
-                httpWebRequest.ContentLength = output.Length;
+                httpWebRequest.ContentLength = Encoding.UTF8.GetByteCount(output);
                 httpWebRequest.Headers.Add("Authorization", dashboardAuthId);
-                StreamWriter streamWriter = new StreamWriter(httpWebRequest.GetRequestStream(), Encoding.ASCII);
+                StreamWriter streamWriter = new StreamWriter(httpWebRequest.GetRequestStream(), new UTF8Encoding(false));
                 streamWriter.Write(output);
                 streamWriter.Close();
                 streamWriter.Dispose();
