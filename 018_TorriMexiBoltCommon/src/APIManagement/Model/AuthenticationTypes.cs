@@ -50,8 +50,8 @@ namespace Torrimex.iBolt.Common.APIManagement.Model
     {
        
         /// <summary>
-        /// Matching is exact and case-sensitive. Null, unknown or differently cased codes all fall
-        /// back to OPEN, so a bad code silently becomes open access.
+        /// Matching is exact and case-sensitive. Null, unknown or differently cased codes are
+        /// rejected with an ArgumentException.
         /// </summary>
         public static AuthTypeEnum ToAuthTypeEnum(string AuthType)
         {
@@ -64,7 +64,7 @@ namespace Torrimex.iBolt.Common.APIManagement.Model
                 case "AUTHTOKEN": 
                     return AuthTypeEnum.AUTHTOKEN;
                 default:
-                    return AuthTypeEnum.OPEN;
+                    throw new ArgumentException("Unknown authentication type code.", "AuthType");
             }
         }
     }

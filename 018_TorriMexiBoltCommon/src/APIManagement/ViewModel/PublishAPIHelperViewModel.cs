@@ -147,7 +147,7 @@ namespace Torrimex.iBolt.Common.APIManagement.ViewModel
             // The endpoint list starts empty rather than null.
             this.PublishAPIHelperList = new List<PublishAPIHelperModel>();
             // These three IDs must match the codes handled by EnumExtensions.ToAuthTypeEnum. An ID
-            // not listed there maps to OPEN.
+            // not listed there is rejected.
             this.AuthTypeList = new ObservableCollection<AuthenticationTypes>() { new AuthenticationTypes("OPEN", "Open (Keyless)"), new AuthenticationTypes("BASIC", "Basic Auth"), new AuthenticationTypes("AUTHTOKEN", "Auth Token") };
             this.ProjectPath = projectPath;
             this.ServiceName = serviceName;
