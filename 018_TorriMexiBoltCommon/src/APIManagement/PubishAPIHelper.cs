@@ -700,9 +700,13 @@ namespace Torrimex.iBolt.Common.APIManagement
                             {
                                 authToken = resultObj.ResultID;
                             }
+                            else
+                            {
+                                successMessage = Resource.CreateKeyError + " " + apiName;
+                            }
                             // If GenerateKey fails, authToken is still empty here, so the
-                            // endpoint's token is cleared rather than kept. The success message is
-                            // still shown below.
+                            // endpoint's token is cleared rather than kept. The key error is
+                            // then shown below instead of the success message.
                             _viewModel.SelectedEndpoint.AuthToken = authToken;
                         }
                         else
@@ -714,7 +718,14 @@ namespace Torrimex.iBolt.Common.APIManagement
                         }
                         //Set Controls To Enable State
                         SetControlsForRepublish(_viewModel.SelectedEndpoint.APIID); 
-                        iBMessageBox.MessageOK(successMessage);
+                        if (resultObj.ErrorCode == 0)
+                        {
+                            iBMessageBox.MessageOK(successMessage);
+                        }
+                        else
+                        {
+                            iBMessageBox.ErrorMessage(successMessage);
+                        }
                     }
                     else
                     {
@@ -865,6 +876,7 @@ namespace Torrimex.iBolt.Common.APIManagement
                 {
                     string authToken = string.Empty;
                     string authTokenID = string.Empty;
+                    bool keyCreated = true;
                     resultObj = CreateAPI();
                     successMessage = resultObj.Message;
                     if (resultObj.ErrorCode == 0)
@@ -883,11 +895,16 @@ namespace Torrimex.iBolt.Common.APIManagement
                             {
                                 authTokenID = resultObj.ResultID;                                
                             }
+                            else
+                            {
+                                keyCreated = false;
+                                successMessage = resultObj.Message + " " + apiName;
+                            }
                         }
                         if (authMode != AuthTypeEnum.OPEN.ToString())
                         {
                             // AuthToken is set to the new key, or to empty if CreateKey failed.
-                            // The publish still reports success in that case.
+                            // The publish then reports the key error in that case.
                             _viewModel.SelectedEndpoint.AuthToken = authTokenID;
                         }
 
@@ -901,7 +918,14 @@ namespace Torrimex.iBolt.Common.APIManagement
                         }
                         
                         SetControlsForRepublish(apiID);
-                        iBMessageBox.MessageOK(successMessage);
+                        if (keyCreated)
+                        {
+                            iBMessageBox.MessageOK(successMessage);
+                        }
+                        else
+                        {
+                            iBMessageBox.ErrorMessage(successMessage);
+                        }
                     }
                     else
                     {
