@@ -102,6 +102,9 @@ namespace Torrimex.iBolt.Common
             this.Description = item.Description;
             this.ToolTip = item.ToolTip;
 		this.Property1 = item.Property1 ;
+		this.Property2 = item.Property2;
+		this.Property3 = item.Property3;
+		this.Index = item.Index;
 
 		}
 		protected void OnPropertyChanged(string name)
