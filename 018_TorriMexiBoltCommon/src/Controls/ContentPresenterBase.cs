@@ -149,9 +149,13 @@ namespace Torrimex.iBolt.Common.Controls
 			}
 
             
-            // Only an ExpressionPropertyPath that leads to a non-null iBExpressionExt avoids a
-            // NullReferenceException on the StudioUtils calls below.
+            // An ExpressionPropertyPath that does not lead to a non-null iBExpressionExt leaves
+            // the event unhandled.
             iBExpressionExt dataContext = GetDataContextExpression(zoomedControl, info);
+            if (dataContext == null)
+            {
+                return;
+            }
 	
            
             switch (info.ZoomType)
