@@ -6,9 +6,9 @@ namespace Torrimex.iBolt.Common.Controls.Windows
     {
         public override bool ShouldAcceptInvalidData(string errorMsg)
         {
-            // Throws on a null message. Appends the exit question so the user decides whether to
+            // Treats a null message as empty. Appends the exit question so the user decides whether to
             // close with invalid data; only Yes accepts.
-            errorMsg = errorMsg.Trim() + " " + Resource.ConfirmExit;
+            errorMsg = ((errorMsg ?? string.Empty).Trim() + " " + Resource.ConfirmExit).Trim();
             return iBMessageBox.ConfirmMessageYesNo(errorMsg) == iBMessageBoxResult.Yes;
         }
     }
