@@ -36,9 +36,9 @@ namespace Torrimex.iBolt.Common.Converters
 
             foreach (var t in values)
             {
-                // Each value is cast to bool, so a null or non-bool value (such as an unset
-                // binding) throws.
-                result = result && (bool)t;
+                // Each value must be a bool; a null or non-bool value (such as an unset
+                // binding) counts as false.
+                result = result && t is bool && (bool)t;
                 if (!result)
                 {
                     // Stops at the first false.
