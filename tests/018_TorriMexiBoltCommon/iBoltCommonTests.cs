@@ -146,6 +146,14 @@ namespace Enterprise.Tests.iBoltCommon
         }
 
         [Fact]
+        public void Seekers_KeepTwoTagsJoinedByAnOperator()
+        {
+            var dependencies = new DependenciesSeekers().FindDependencies("<#!%@$>getODSName(ODS-1)<#!%@$> + <#!%@$>getConverterName(CNV-2)<#!%@$>");
+
+            Assert.Equal(new[] { "ODS-1", "CNV-2" }, dependencies.Select(d => d.GUID));
+        }
+
+        [Fact]
         public void TextSearch_CountsWholeWordsAndCase()
         {
             var result = new TextSearchResult();

@@ -33,7 +33,7 @@ namespace Torrimex.iBolt.Common.ExpressionDependenciesSeekers
         /// </summary>
         private const string Pattern = @"\<\#\!\%\@\$\>(?<func>get[^\(]+)\((" +
                                       @"((?<repo>\d),)?" + // Repository type number (not always)
-                                      @"(?<guid>(\'?)[^\'][^,]+(\'?)|[\d\w-]+)" + // Variable guid or node path within a bridge
+                                      @"(?<guid>(\'?)[^\'][^,]+?(\'?)|[\d\w-]+)" + // Variable guid or node path within a bridge
                                       @"(" +
                                       // B.P Variables
                                       // the following if for a Flow/B.P/Ctx/Glb variable: all this parameters are needed
