@@ -1,3 +1,4 @@
+using System.Linq;
 using Torrimex.iBolt.Common;
 
 namespace Torrimex.iBolt.Common.Presentation
@@ -9,10 +10,24 @@ namespace Torrimex.iBolt.Common.Presentation
     public class ActivationBlobPresentablePropertyProxy<TConfiguration> : PresentablePropertyWrapper
     {
         /// <summary>
-        /// Cached decoded object; once set, later calls return it regardless of the object or
-        /// indexes passed in.
+        /// Cached decoded object; later calls return it while the same object and indexes are
+        /// passed in.
         /// </summary>
         private TConfiguration blobObject;
+
+        private object cachedFromObject;
+
+        private object[] cachedIndexes;
+
+        private static bool SameIndexes(object[] first, object[] second)
+        {
+            if (first == null || second == null)
+            {
+                return first == second;
+            }
+
+            return first.SequenceEqual(second);
+        }
 
         public ActivationBlobPresentablePropertyProxy(IPresentableProperty wrappedProperty) : base(wrappedProperty) { }
 
@@ -29,8 +44,12 @@ namespace Torrimex.iBolt.Common.Presentation
         public override object GetValue(object fromObject, object[] indexes, PresentationContext context)
         {
             // A null result is never cached, so an empty blob is decoded again on every call.
-            if (blobObject == null)
+            if (blobObject == null || !ReferenceEquals(cachedFromObject, fromObject) || !SameIndexes(cachedIndexes, indexes))
             {
+                blobObject = default(TConfiguration);
+                cachedFromObject = fromObject;
+                cachedIndexes = indexes == null ? null : (object[]) indexes.Clone();
+
                 string configurationXmlString = (string) base.GetValue(fromObject, indexes, context);
 
                 // The wrapped value is Base64 text of the configuration XML; it is decoded before
