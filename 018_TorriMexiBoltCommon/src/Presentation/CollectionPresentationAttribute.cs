@@ -48,18 +48,21 @@ namespace Torrimex.iBolt.Common.Presentation
                 return new List<PresentedCollection>();
             }
 
-            // Only the first CollectionPresentationAttribute of each property is used, and its
-            // presentation group is not compared with the requested one, so every attributed
-            // property is returned.
+            // Only properties with a CollectionPresentationAttribute that applies to the requested
+            // presentation group (its own group or "*") are returned, using the first such attribute
+            // of each property.
             return owner.GetType()
                 .GetProperties(BindingFlags.Instance | BindingFlags.Public)
-                .Where(p => p.GetCustomAttributes(typeof (CollectionPresentationAttribute), true).Length > 0)
+                .Where(p => p.GetCustomAttributes(typeof (CollectionPresentationAttribute), true)
+                                .Cast<CollectionPresentationAttribute>()
+                                .Any(a => a.AppliesToGroup(presentationGroup)))
                 .ToList()
                 .Select(property =>
                             {
                                 var currentPresentationAttribute =
-                                    (CollectionPresentationAttribute)
-                                    property.GetCustomAttributes(typeof (CollectionPresentationAttribute), true)[0];
+                                    property.GetCustomAttributes(typeof (CollectionPresentationAttribute), true)
+                                        .Cast<CollectionPresentationAttribute>()
+                                        .First(a => a.AppliesToGroup(presentationGroup));
                                 var collectionObject = property.GetValue(owner, null);
                                 object[] outIntermiadiateObjects;
                                 PropertyInfo[] outPathProperties;
