@@ -22,8 +22,8 @@ namespace Torrimex.iBolt.Common.Presentation
 		}
 
 		/// <summary>
-		/// Returns null for a null item or an unmarked type; only the first attribute is used and
-		/// its group is not checked.
+		/// Returns null for a null item or an unmarked type; the first attribute that applies to
+		/// the requested group (its own group or "*") is used.
 		/// </summary>
 		public static IPresentationEventsSink GetEventsSink(object item, string presentationGroup)
 		{
@@ -35,9 +35,13 @@ namespace Torrimex.iBolt.Common.Presentation
 			var attributes = item.GetType().GetCustomAttributes(typeof(PresentationEventsSinkAttribute), true);
 			IPresentationEventsSink eventsSink = null;
 
-			if (attributes.Length > 0)
+			foreach (PresentationEventsSinkAttribute attribute in attributes)
 			{
-				eventsSink = ((PresentationEventsSinkAttribute)attributes[0]).EventsSink;
+				if (attribute.AppliesToGroup(presentationGroup))
+				{
+					eventsSink = attribute.EventsSink;
+					break;
+				}
 			}
 
 			return eventsSink;
