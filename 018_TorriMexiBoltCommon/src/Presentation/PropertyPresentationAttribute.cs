@@ -54,14 +54,14 @@ namespace Torrimex.iBolt.Common.Presentation
 		}
 
 		/// <summary>
-		/// Throws NullReferenceException when the other attribute has a null group.
+		/// A null group on the other attribute matches only a null group.
 		/// </summary>
 		public override bool Match(object obj)
 		{
 			var tobj = obj as PropertyPresentationAttribute;
 			if (tobj == null)
 				return false;
-			return tobj.PresentationGroup.Equals("*") || tobj.PresentationGroup.Equals(this.PresentationGroup);
+			return "*".Equals(tobj.PresentationGroup) || string.Equals(tobj.PresentationGroup, this.PresentationGroup);
 		}
 	}
 }
