@@ -90,10 +90,13 @@ namespace Torrimex.iBolt.Common
             set
             {
                 // The field is stored before UpdateDefaultMainDef runs, so the getter already
-                // returns the new name. ResourceDefinitionList must be non-null here because it is
-                // iterated on every set.
+                // returns the new name. ResourceDefinitionList is iterated only once it is assigned;
+                // Init applies a name set before that.
                 this.defaultResource = value;
-                this.UpdateDefaultMainDef(this.defaultResource);
+                if (this.ResourceDefinitionList != null)
+                    {
+                    this.UpdateDefaultMainDef(this.defaultResource);
+                    }
                 // RaisePropertyChanged("DefaultResource") calls parentElement without a null test,
                 // so the event is raised only once a parent is attached.
                 if (this.parentElement != null)
@@ -141,8 +144,13 @@ namespace Torrimex.iBolt.Common
             // Init must run after loading. The first element whose default is still unset supplies
             // DefaultResource, which also sets IsDefault across the list. Each element is then
             // given this collection as its parent. An empty list leaves DefaultResource unchanged.
-            // New resources are numbered on from the loaded list's last ID.
+            // New resources are numbered on from the loaded list's last ID. A DefaultResource loaded
+            // before the list is applied to the list here.
             iBResourceSettings.LastID = this.GetLastID();
+            if (this.DefaultResource != null)
+            {
+                this.UpdateDefaultMainDef(this.DefaultResource);
+            }
             foreach (ResourceElement q in this.ResourceDefinitionList)
             {
                 if (this.DefaultResource == null)

@@ -211,5 +211,21 @@ namespace Enterprise.Tests.iBoltCommon
 
             Assert.Equal("4", created.Resource_Type_ID);
         }
+
+        [Fact]
+        public void SavedResources_ReopenWithTheirDefault()
+        {
+            const string xml = @"<ResourceElementsCollection>
+  <DefaultResource>test</DefaultResource>
+  <Main_Resource_Defintion><Resource_Type_ID>1</Resource_Type_ID><Resource_Type_Name>dev</Resource_Type_Name></Main_Resource_Defintion>
+  <Main_Resource_Defintion><Resource_Type_ID>2</Resource_Type_ID><Resource_Type_Name>test</Resource_Type_Name></Main_Resource_Defintion>
+</ResourceElementsCollection>";
+            var resources = (ResourceElementsCollection)new XmlSerializer(typeof(ResourceElementsCollection)).Deserialize(new StringReader(xml));
+            resources.Init();
+
+            Assert.Equal("test", resources.DefaultResource);
+            Assert.True(resources.GetMainDefElementByRsName("test").IsDefault);
+            Assert.False(resources.GetMainDefElementByRsName("dev").IsDefault);
+        }
     }
 }
