@@ -222,9 +222,12 @@ namespace Torrimex.iBolt.Common
                     }
                     foreach (var day in arr)
                     {
-                        // Day numbers 1..7 map to indexes 0..6. Convert.ToInt32 rejects an empty
-                        // or non-numeric entry, and numbers outside 1..7 overflow the seven flags.
-                        _weeklyScheduler.ExecuteDays[Convert.ToInt32(day) - 1] = true;
+                        // Day numbers 1..7 map to indexes 0..6. Empty entries are skipped. Convert.ToInt32
+                        // rejects a non-numeric entry, and numbers outside 1..7 overflow the seven flags.
+                        if (!string.IsNullOrEmpty(day))
+                        {
+                            _weeklyScheduler.ExecuteDays[Convert.ToInt32(day) - 1] = true;
+                        }
                     }
 
                     var times = TimeInDay.Split(',');
@@ -416,6 +419,7 @@ namespace Torrimex.iBolt.Common
         public PropertyDescriptorCollection GetCustumPropertiesForEnablement()
         {
             privateInitForFlowEnablement();
+            _properties = new PropertyDescriptorCollection(null);
             // The DisplayName values on these properties are resource keys in "CommonResource",
             // not display text. GetString turns them into localized captions.
             PropertyDescriptorCollection attr = TypeDescriptor.GetProperties(this);
@@ -446,14 +450,19 @@ namespace Torrimex.iBolt.Common
         }
 
         /// <summary>
-        /// Every entry must be a key of the dictionary. An empty input splits to "", which is not a
-        /// key, so the lookup throws.
+        /// Every non-empty entry must be a key of the dictionary. Empty entries are skipped, so an
+        /// empty input gives "".
         /// </summary>
         private string ScheduledToString(string[] dataArr, Dictionary<string, string> dictionary)
         {
             var sb = new StringBuilder();
             foreach (var day in dataArr)
             {
+                if (string.IsNullOrEmpty(day))
+                {
+                    continue;
+                }
+
                 if (sb.Length > 0)
                 {
                     sb.Append(",");

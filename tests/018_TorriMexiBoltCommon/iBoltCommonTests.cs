@@ -197,6 +197,17 @@ namespace Enterprise.Tests.iBoltCommon
         }
 
         [Fact]
+        public void Scheduler_WeeklyWithNoDaySelectedReopens()
+        {
+            var weekly = new SchedulerData(true) { trigger_type = "W", Interval = 1, DaysOfWeek = "", TimeInDay = "08:00" };
+            weekly.Init();
+
+            Assert.Equal(new bool[7], weekly.WeeklyScheduler.ExecuteDays.ToArray());
+            weekly.PrepareForSave();
+            Assert.Equal("", weekly.DaysOfWeek);
+        }
+
+        [Fact]
         public void NewResource_NumberedAfterTheLoadedOnes()
         {
             const string xml = @"<ResourceElementsCollection>
