@@ -8,7 +8,7 @@ namespace Torrimex.iBolt.Common.Search
     /// One entry in the search results. Setters raise PropertyChanged with the name of the value
     /// shown.
     /// </summary>
-    public class SearchResult
+    public class SearchResult : System.ComponentModel.INotifyPropertyChanged
     {
         private int numOfInstances;
         private string bPName;
