@@ -20,10 +20,10 @@ namespace Torrimex.iBolt.Common.Services
 
             if (convert2base64)
             {
-                return Convert.ToBase64String(bf.Encrypt_CBC(Encoding.ASCII.GetBytes(plainText)));
+                return Convert.ToBase64String(bf.Encrypt_CBC(Encoding.UTF8.GetBytes(plainText)));
             }
             
-            return Encoding.ASCII.GetString(bf.Encrypt_CBC(Encoding.ASCII.GetBytes(plainText)));
+            return Encoding.GetEncoding(28591).GetString(bf.Encrypt_CBC(Encoding.UTF8.GetBytes(plainText)));
             
         }
 
@@ -49,7 +49,7 @@ namespace Torrimex.iBolt.Common.Services
             }
             else
             {
-                cipheredBytes = Encoding.ASCII.GetBytes(cipherText);
+                cipheredBytes = Encoding.GetEncoding(28591).GetBytes(cipherText);
             }
 
             return Encoding.UTF8.GetString(bf.Decrypt_CBC(cipheredBytes)).Trim('\0');
