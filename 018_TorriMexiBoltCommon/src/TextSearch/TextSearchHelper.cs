@@ -47,10 +47,10 @@ namespace Torrimex.iBolt.Common.TextSearch
                 for (int i = 0; i < totalOccurences; i++)
                 {
                     // Match i lies between piece i and piece i+1. It counts as a whole word only
-                    // when both neighbours are empty or meet it at a space or Environment.NewLine.
+                    // when each neighbour is the empty start or end of the text or meets it at a space or Environment.NewLine.
                     // "cat catalog" gives 1.
-                    if ((total[i].Equals(string.Empty) || total[i].EndsWith(SPACE_STRING) || total[i].EndsWith(Environment.NewLine)) &&
-                        (total[i + 1].Equals(string.Empty) || total[i + 1].StartsWith(SPACE_STRING) || total[i + 1].StartsWith(Environment.NewLine)))
+                    if (((i == 0 && total[i].Equals(string.Empty)) || total[i].EndsWith(SPACE_STRING) || total[i].EndsWith(Environment.NewLine)) &&
+                        ((i + 1 == totalOccurences && total[i + 1].Equals(string.Empty)) || total[i + 1].StartsWith(SPACE_STRING) || total[i + 1].StartsWith(Environment.NewLine)))
                     {
                     }
                     else
