@@ -204,7 +204,7 @@ namespace TorriMex.InteropWrappers
 
             for (var i = 0; i < colCount; i++ )
             {
-                Marshal.WriteIntPtr((IntPtr)(dataPtr.ToInt32() + (i * IntPtr.Size)), (IntPtr)(dataItemPtr.ToInt32() + (i*ArraySize)));              
+                Marshal.WriteIntPtr(dataPtr + (i * IntPtr.Size), dataItemPtr + (i*ArraySize));              
             }
 
             if (query_info(dbms, dataSource, dbName, user, password, statement, dataPtr, as400hostName) == 1)
@@ -274,7 +274,7 @@ namespace TorriMex.InteropWrappers
 
             for (var i = 0; i < fileCount; i++)
             {
-                Marshal.WriteIntPtr((IntPtr)(dataPtr.ToInt32() + (i * IntPtr.Size)), (IntPtr)(dataItemPtr.ToInt32() + (i * ArraySize)));
+                Marshal.WriteIntPtr(dataPtr + (i * IntPtr.Size), dataItemPtr + (i * ArraySize));
             }
 
             var fileInfoReturn = files_info(dbms, dataSource, dbName, owner, user, password, dataPtr, as400hostName);
@@ -348,7 +348,7 @@ namespace TorriMex.InteropWrappers
 
             for (var i = 0; i < ownerCount; i++)
             {
-                Marshal.WriteIntPtr((IntPtr)(dataPtr.ToInt32() + (i * IntPtr.Size)), (IntPtr)(dataItemPtr.ToInt32() + (i * ArraySize)));
+                Marshal.WriteIntPtr(dataPtr + (i * IntPtr.Size), dataItemPtr + (i * ArraySize));
             }
 
             var x = users_info(dbms, dataSource, dbName, user, password, dataPtr, as400hostName);
@@ -407,7 +407,7 @@ namespace TorriMex.InteropWrappers
         }
 
         /// <summary>
-        /// Returns null on a zero or failed count, or when reading the names throws. Otherwise it
+        /// Returns null on a zero or failed count, a failed info call, or when reading the names throws. Otherwise it
         /// returns one name per column.
         /// </summary>
         public static List<string> DB2400ColumnsInfo(string dataSource, string library, string user, string password, string table, string as400hostName)
@@ -426,10 +426,16 @@ namespace TorriMex.InteropWrappers
 
             for (var i = 0; i < colCount; i++)
             {
-                Marshal.WriteIntPtr((IntPtr)(dataPtr.ToInt32() + (i * IntPtr.Size)), (IntPtr)(dataItemPtr.ToInt32() + (i * ArraySize)));
+                Marshal.WriteIntPtr(dataPtr + (i * IntPtr.Size), dataItemPtr + (i * ArraySize));
             }
 
-            DB2400_columns_info(dataSource, library, user, password, table, dataPtr, as400hostName);
+            if (DB2400_columns_info(dataSource, library, user, password, table, dataPtr, as400hostName) != 1)
+            {
+                LastErrorDetails = last_error_details();
+                Marshal.FreeHGlobal(dataPtr);
+                Marshal.FreeHGlobal(dataItemPtr);
+                return null;
+            }
             // A failure while reading a slot is logged and turns the whole result into null, not a
             // partial list.
             try
