@@ -26,6 +26,7 @@ namespace Torrimex.iBolt.Common.TreeListBox.Controls
         private const int NOT_FOUND_INDEX = -1;
         private bool flatItemSourceInitialized = false;
         private bool _disposed;
+        private INotifyCollectionChanged _sourceCollection;
 
         internal bool ContainersGenerated
         {
@@ -194,14 +195,13 @@ namespace Torrimex.iBolt.Common.TreeListBox.Controls
         {
             if (_hierarchialItemSource!=null && flatItemSourceInitialized)
             {
-                var oldCollection = oldValue as INotifyCollectionChanged;
-                if(oldCollection != null)
-                    UnRegisterNestedCollectionRecursively(oldCollection);
+                UnRegisterNestedCollectionRecursively(_sourceCollection);
+                _sourceCollection = null;
                 _hierarchialItemSource = null;
                 _flatItemSource.Clear();
                 flatItemSourceInitialized = false;
             }
-            if (_hierarchialItemSource == null)
+            if (_hierarchialItemSource == null && newValue != null)
             {
                 // newValue must be an IEnumerable<NodeListViewModel>; otherwise the cast yields
                 // null and the copy constructor throws.
@@ -211,6 +211,7 @@ namespace Torrimex.iBolt.Common.TreeListBox.Controls
                 // so later edits reach OnCollectionChanged.
                 if (newCollection != null)
                     RegisterNestedCollectionRecursively(newCollection);
+                _sourceCollection = newCollection;
                 InitFlatCollection();
                 
             }
@@ -295,9 +296,10 @@ namespace Torrimex.iBolt.Common.TreeListBox.Controls
                     }
                 case NotifyCollectionChangedAction.Replace:
                 case NotifyCollectionChangedAction.Reset:
-                    // The sender's current contents become the hierarchy, and every flat row is
-                    // rebuilt.
-                    _hierarchialItemSource = new ObservableCollection<NodeListViewModel>(hierarchialItemSource);
+                    // The root collection's current contents become the hierarchy, also when the
+                    // change is in a nested Children collection. Every flat row is rebuilt.
+                    if (_sourceCollection != null)
+                        _hierarchialItemSource = new ObservableCollection<NodeListViewModel>((IEnumerable<NodeListViewModel>)_sourceCollection);
                     ReInitFlatCollection();
                     break;
             }
@@ -314,8 +316,8 @@ namespace Torrimex.iBolt.Common.TreeListBox.Controls
             if ((e.NewItems.Count == 1 || e.NewItems[0] is NodeListViewModel))
             {
                 var item = e.NewItems[0] as NodeListViewModel;
-                // Children of a collapsed parent have no row.
-                if (item.Parent != null && !item.Parent.IsExpanded)
+                // Children of a collapsed parent, or of a parent without a row, have no row.
+                if (item.Parent != null && (!item.Parent.IsExpanded || _flatItemSource.IndexOf(item.Parent) < 0))
                     return;
                 int flatListIndex = 0;
                 if (hierarchialItemSource.Any())
@@ -342,7 +344,9 @@ namespace Torrimex.iBolt.Common.TreeListBox.Controls
         {
             if (_disposed)
                 return;
-            // Clears only the internal copy of the hierarchy. Calls after the first do nothing.
+            // Detaches from the source collections and clears the internal copy of the hierarchy.
+            // Calls after the first do nothing.
+            UnRegisterNestedCollectionRecursively(_sourceCollection);
             _hierarchialItemSource?.Clear();
             _disposed = true;
         }
