@@ -14,6 +14,7 @@ using Torrimex.iBolt.Common.ExpressionVariablesSeekers;
 using Torrimex.iBolt.Common.FindReference;
 using Torrimex.iBolt.Common.Services;
 using Torrimex.iBolt.Common.TextSearch;
+using Torrimex.iBolt.Common.TypeValidators;
 using TorriMex.Integration.UserComponents;
 using TorriMex.Integration.UserComponents.Interfaces;
 using Xunit;
@@ -237,6 +238,15 @@ namespace Enterprise.Tests.iBoltCommon
             Assert.Equal("test", resources.DefaultResource);
             Assert.True(resources.GetMainDefElementByRsName("test").IsDefault);
             Assert.False(resources.GetMainDefElementByRsName("dev").IsDefault);
+        }
+
+        [Fact]
+        public void DateValidator_RejectsAYearFirstDateWithAOneDigitMonth()
+        {
+            var validator = new DateTypeValidator(MagicDateFormatType.Scandinavian);
+
+            Assert.True(validator.ValidateFormat("2024/03/15"));
+            Assert.False(validator.ValidateFormat("2024/3/15"));
         }
     }
 }

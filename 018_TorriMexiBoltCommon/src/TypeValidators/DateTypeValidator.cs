@@ -45,7 +45,7 @@ namespace Torrimex.iBolt.Common.TypeValidators
                     return false;
                 }
 
-                if (components[0].Length != 4 || components[2].Length != 2)
+                if (components[0].Length != 4 || components[1].Length != 2 || components[2].Length != 2)
                 {
                     return false;
                 }
