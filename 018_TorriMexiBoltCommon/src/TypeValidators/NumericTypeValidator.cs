@@ -2,6 +2,7 @@ using System;
 using Torrimex.iBolt.Common.Utilities;
 using Torrimex.iBolt.Common.Controls;
 using System.Linq;
+using System.Globalization;
 using Torrimex.iBolt.Common;
 
 namespace Torrimex.iBolt.Common.TypeValidators
@@ -50,13 +51,17 @@ namespace Torrimex.iBolt.Common.TypeValidators
                 {
                     low = low.Substring(1);
                 }
-                int.TryParse(low, out lowValue);
+                double lowNumber;
+                if (!int.TryParse(low, out lowValue) && double.TryParse(low, NumberStyles.Integer, CultureInfo.InvariantCulture, out lowNumber) && lowNumber != 0)
+                {
+                    lowValue = 1;
+                }
                 if (seperatedVal.Count() == 2)
                 {
                     high = seperatedVal[1];
                     int.TryParse(high, out highValue);
                 }
-                // Parts that parse to zero or not at all skip the length check, so "000000" passes
+                // Parts that parse to zero or are not numbers skip the length check, so "000000" passes
                 // whatever the limit.
                 if (low.Length > CharsMaxLength && lowValue!=0)
                 {
