@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Controls;
 
@@ -39,8 +40,8 @@ namespace Torrimex.iBolt.Common.Utilities
             double intMaxLength1 = 0;
             // The picture goes through double and back, so "10.20" becomes "10.2" and gives 10
             // with a mantissa of 2.
-            double.TryParse(picture, out intMaxLength1);
-            string[] numberString = intMaxLength1.ToString().Split('.');
+            double.TryParse(picture, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out intMaxLength1);
+            string[] numberString = intMaxLength1.ToString(CultureInfo.InvariantCulture).Split('.');
             if (numberString.Count() > 2 || numberString.Count() < 1)
             {
                 return 0;
