@@ -55,7 +55,7 @@ namespace Torrimex.iBolt.Common.Utilities
             {
                 return false;
             }
-            // Compare below reads only int, string and bool values.
+            // Compare below reads only int, string, bool and enum values.
             return prop.PropertyType == typeof(string) || prop.PropertyType == typeof(int) || prop.PropertyType == typeof(bool) || prop.PropertyType.IsEnum;
         }
 
@@ -66,11 +66,11 @@ namespace Torrimex.iBolt.Common.Utilities
             {
                 return 0;
             }
-            // The compare values (value can be int, string or an bool).
+            // The compare values (value can be int, string, bool or an enum).
             object valueX = null;
             object valueY = null;
 
-            // Get the property value as the property type itself (Because value can be int, string or an bool).
+            // Get the property value as the property type itself (Because value can be int, string, bool or an enum).
             if (propertyType == typeof(int))
             {
                 valueX = GetPropertyAsInteger((TResult)tX);
@@ -85,6 +85,11 @@ namespace Torrimex.iBolt.Common.Utilities
             {
                 valueX = GetPropertyAsBool((TResult)tX);
                 valueY = GetPropertyAsBool((TResult)tY);
+            }
+            else if (propertyType != null && propertyType.IsEnum)
+            {
+                valueX = typeof(TResult).GetProperty(propertyName).GetValue(tX, null);
+                valueY = typeof(TResult).GetProperty(propertyName).GetValue(tY, null);
             }
 
             var tempX = valueX;
@@ -111,6 +116,10 @@ namespace Torrimex.iBolt.Common.Utilities
             else if (propertyType == typeof(bool))
             {
                 compareResult = CompareBools((bool)tempX, (bool)tempY);
+            }
+            else if (propertyType != null && propertyType.IsEnum)
+            {
+                compareResult = ((IComparable)tempX).CompareTo(tempY);
             }
 
             // If equal use the index.
