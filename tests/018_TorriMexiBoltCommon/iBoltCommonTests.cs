@@ -15,6 +15,7 @@ using Torrimex.iBolt.Common.FindReference;
 using Torrimex.iBolt.Common.Services;
 using Torrimex.iBolt.Common.TextSearch;
 using Torrimex.iBolt.Common.TypeValidators;
+using Torrimex.iBolt.Common.Utilities;
 using TorriMex.Integration.UserComponents;
 using TorriMex.Integration.UserComponents.Interfaces;
 using Xunit;
@@ -247,6 +248,17 @@ namespace Enterprise.Tests.iBoltCommon
 
             Assert.True(validator.ValidateFormat("2024/03/15"));
             Assert.False(validator.ValidateFormat("2024/3/15"));
+        }
+
+        [Fact]
+        public void SortedCollection_SortsRepeatedItems()
+        {
+            var numbers = new SortedObservableCollection<int>(new[] { 3, 1, 3, 2, 1 });
+            numbers.Comparer = System.Collections.Generic.Comparer<int>.Default;
+
+            numbers.Sort();
+
+            Assert.Equal(new[] { 1, 1, 2, 3, 3 }, numbers);
         }
     }
 }

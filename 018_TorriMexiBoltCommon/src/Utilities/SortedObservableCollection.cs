@@ -98,11 +98,16 @@ namespace Torrimex.iBolt.Common.Utilities
         private void InternalSort(IEnumerable<T> sortedItems)
         {
             var sortedList = sortedItems.ToList();
-            foreach (var item in sortedList)
+            for (int i = 0; i < sortedList.Count; i++)
             {
                 // Moving each item to its sorted index in turn leaves the whole list in sorted
                 // order.
-                Move(IndexOf(item), sortedList.IndexOf(item));
+                int oldIndex = i;
+                while (!EqualityComparer<T>.Default.Equals(this[oldIndex], sortedList[i]))
+                {
+                    oldIndex++;
+                }
+                Move(oldIndex, i);
             }
         }
     }
