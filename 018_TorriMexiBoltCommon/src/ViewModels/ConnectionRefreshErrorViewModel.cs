@@ -35,7 +35,7 @@ namespace Torrimex.iBolt.Common.ViewModels
             catch (Exception)
             {
                 iBLog.AddToLogger("ConnectionRefreshErrorViewModel - CopyStatementToClipBord method failed.");
-                iBLog.AddToLogger("SQL Statment: " + sqlStatement.Trim());     
+                iBLog.AddToLogger("SQL Statment: " + (sqlStatement ?? string.Empty).Trim());     
             }
         }
 
