@@ -50,6 +50,11 @@ namespace TorriMex.Common.Controls.MgTreeView
         /// </summary>
         private Point startPoint;
 
+        /// <summary>
+        /// True while a left press that began on this item's border is still over it.
+        /// </summary>
+        private bool leftPressedHere;
+
         public void SelectOnParentTree()
         {
             // Calls the item's own focus and selection handlers directly with fresh event args, so
@@ -122,6 +127,7 @@ namespace TorriMex.Common.Controls.MgTreeView
         {
             // Recorded for every button, but only a left-button move can start a drag.
             this.startPoint = e.GetPosition(null);
+            this.leftPressedHere = e.LeftButton == MouseButtonState.Pressed;
             if (e.RightButton == MouseButtonState.Pressed)
             {
                 this.SelectOnParentTree();
@@ -142,7 +148,7 @@ namespace TorriMex.Common.Controls.MgTreeView
 
             // Either axis past its system threshold is enough. With a threshold of 4, a move of
             // (5, 1) starts a drag and (3, 3) does not.
-            if (e.LeftButton == MouseButtonState.Pressed &&
+            if (e.LeftButton == MouseButtonState.Pressed && this.leftPressedHere &&
                 (Math.Abs(diff.X) > SystemParameters.MinimumHorizontalDragDistance ||
                  Math.Abs(diff.Y) > SystemParameters.MinimumVerticalDragDistance))
             {
@@ -318,6 +324,7 @@ namespace TorriMex.Common.Controls.MgTreeView
 
         private void Bd_MouseLeave(object sender, MouseEventArgs e)
         {
+            this.leftPressedHere = false;
             this.OnItemMouseLeave(sender, e);
         }
 
