@@ -193,12 +193,12 @@ namespace TorriMex.Studio.Utils
                 {
                     case TypeCode.Object:
                         // false: the memory is fresh, so there is no earlier structure to free.
-                        Marshal.StructureToPtr(array.GetValue(i), ((IntPtr)(pnt.ToInt32() + (i * elementSize))), false);
+                        Marshal.StructureToPtr(array.GetValue(i), ((IntPtr)(pnt.ToInt64() + (i * elementSize))), false);
                         break;
                     case TypeCode.Int32:
                         // Only Object and Int32 element types are written; slots of any other type
                         // keep uninitialised memory.
-                        Marshal.WriteInt32(((IntPtr)(pnt.ToInt32() + (i * elementSize))), (int)array.GetValue(i));
+                        Marshal.WriteInt32(((IntPtr)(pnt.ToInt64() + (i * elementSize))), (int)array.GetValue(i));
                         break;
                 }
             }
