@@ -1,5 +1,8 @@
+using System;
 using System.ComponentModel;
+using com.torrimex.util;
 using TorriMex.Studio.Property;
+using TorriMex.Studio.Utils;
 using Xunit;
 
 namespace Enterprise.Tests.Studio
@@ -38,6 +41,28 @@ namespace Enterprise.Tests.Studio
             list.EnableEvents();
             list.PropertyChangedCallback(new PropertyChangedEventArgs("PropertyValue"));
             Assert.Equal(1, raised);
+        }
+
+        [Fact]
+        public void ANarrowStringReachesTheEngineAsAnsiText()
+        {
+            var list = new MagicSystemPropList(ModelType.Field);
+            StudioSystem.SystemMapDetails[ModelType.Field][PropType.Name] = new MapDetails { DataType = DataTypes.ZString };
+            var name = new Property(PropType.Name);
+            name.SetValue("Orders");
+
+            // read back as the engine's ANSI string
+            Assert.Equal("Orders", list.UnmarshalValue(name, list.MarshalValue(name)));
+        }
+
+        [Fact]
+        public void ALogicalValueIsEditedAsText()
+        {
+            Type type = typeof(MgVal).Assembly.GetType("TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Field.MgValConverter");
+            var converter = (TypeConverter)Activator.CreateInstance(type, ValType.LOGICAL);
+
+            Assert.True(((MgVal)converter.ConvertFrom("True")).BoolVal);
+            Assert.Equal("False", converter.ConvertToString(new MgVal { ValType = ValType.LOGICAL, BoolVal = false }));
         }
     }
 }

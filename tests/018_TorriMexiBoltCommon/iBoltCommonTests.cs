@@ -14,6 +14,8 @@ using Torrimex.iBolt.Common.ExpressionVariablesSeekers;
 using Torrimex.iBolt.Common.FindReference;
 using Torrimex.iBolt.Common.Services;
 using Torrimex.iBolt.Common.TextSearch;
+using Torrimex.iBolt.Common.TypeValidators;
+using Torrimex.iBolt.Common.Utilities;
 using TorriMex.Integration.UserComponents;
 using TorriMex.Integration.UserComponents.Interfaces;
 using Xunit;
@@ -146,6 +148,14 @@ namespace Enterprise.Tests.iBoltCommon
         }
 
         [Fact]
+        public void Seekers_KeepTwoTagsJoinedByAnOperator()
+        {
+            var dependencies = new DependenciesSeekers().FindDependencies("<#!%@$>getODSName(ODS-1)<#!%@$> + <#!%@$>getConverterName(CNV-2)<#!%@$>");
+
+            Assert.Equal(new[] { "ODS-1", "CNV-2" }, dependencies.Select(d => d.GUID));
+        }
+
+        [Fact]
         public void TextSearch_CountsWholeWordsAndCase()
         {
             var result = new TextSearchResult();
@@ -189,6 +199,17 @@ namespace Enterprise.Tests.iBoltCommon
         }
 
         [Fact]
+        public void Scheduler_WeeklyWithNoDaySelectedReopens()
+        {
+            var weekly = new SchedulerData(true) { trigger_type = "W", Interval = 1, DaysOfWeek = "", TimeInDay = "08:00" };
+            weekly.Init();
+
+            Assert.Equal(new bool[7], weekly.WeeklyScheduler.ExecuteDays.ToArray());
+            weekly.PrepareForSave();
+            Assert.Equal("", weekly.DaysOfWeek);
+        }
+
+        [Fact]
         public void NewResource_NumberedAfterTheLoadedOnes()
         {
             const string xml = @"<ResourceElementsCollection>
@@ -202,6 +223,42 @@ namespace Enterprise.Tests.iBoltCommon
             var created = ResourceElement.CreateNewResourceDef(new RS_DefinitonElement { PropertiesDefinitionCollection = new System.Collections.Generic.List<RS_Property_Definition>() }, "stage");
 
             Assert.Equal("4", created.Resource_Type_ID);
+        }
+
+        [Fact]
+        public void SavedResources_ReopenWithTheirDefault()
+        {
+            const string xml = @"<ResourceElementsCollection>
+  <DefaultResource>test</DefaultResource>
+  <Main_Resource_Defintion><Resource_Type_ID>1</Resource_Type_ID><Resource_Type_Name>dev</Resource_Type_Name></Main_Resource_Defintion>
+  <Main_Resource_Defintion><Resource_Type_ID>2</Resource_Type_ID><Resource_Type_Name>test</Resource_Type_Name></Main_Resource_Defintion>
+</ResourceElementsCollection>";
+            var resources = (ResourceElementsCollection)new XmlSerializer(typeof(ResourceElementsCollection)).Deserialize(new StringReader(xml));
+            resources.Init();
+
+            Assert.Equal("test", resources.DefaultResource);
+            Assert.True(resources.GetMainDefElementByRsName("test").IsDefault);
+            Assert.False(resources.GetMainDefElementByRsName("dev").IsDefault);
+        }
+
+        [Fact]
+        public void DateValidator_RejectsAYearFirstDateWithAOneDigitMonth()
+        {
+            var validator = new DateTypeValidator(MagicDateFormatType.Scandinavian);
+
+            Assert.True(validator.ValidateFormat("2024/03/15"));
+            Assert.False(validator.ValidateFormat("2024/3/15"));
+        }
+
+        [Fact]
+        public void SortedCollection_SortsRepeatedItems()
+        {
+            var numbers = new SortedObservableCollection<int>(new[] { 3, 1, 3, 2, 1 });
+            numbers.Comparer = System.Collections.Generic.Comparer<int>.Default;
+
+            numbers.Sort();
+
+            Assert.Equal(new[] { 1, 1, 2, 3, 3 }, numbers);
         }
     }
 }

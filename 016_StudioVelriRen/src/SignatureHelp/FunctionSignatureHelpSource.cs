@@ -67,6 +67,7 @@ namespace Studio.VelriRen.SignatureHelp
             // Get signatures string text.
             var exp = MarshalStringUni(snapshot.GetText().Substring(0, position));
             var sigs = StudioDllWrapper.Instance.GetFunctionSignatureText(exp);
+            Marshal.FreeCoTaskMem(exp);
             // The native result is a block whose first int is the count, followed by string
             // pointers one pointer-width apart from slot 1; e.g. with two signatures on 64-bit the
             // pointers are at offsets 8 and 16.
@@ -95,9 +96,6 @@ namespace Studio.VelriRen.SignatureHelp
         private FunctionSignature CreateSignature(ISignatureHelpSession session, ITextBuffer textBuffer, string methodSig, string methodDoc, ITrackingSpan span)
         {
             FunctionSignature sig = new FunctionSignature(textBuffer, methodSig, methodDoc, null, session);
-            // This adds a second Changed handler on top of the constructor's, so every edit
-            // computes the current parameter twice.
-            textBuffer.Changed += new EventHandler<TextContentChangedEventArgs>(sig.OnSubjectBufferChanged);
 
             // Parameters are taken from the text between the first '(' and the next ')'; a
             // signature without '(' throws here.
