@@ -97,14 +97,7 @@ namespace TorriMex.Studio.Repositories.Tables.DB.ForeignKeys
 			// Once all segments are used, the remaining keys are returned one by one.
 			if (segmentIndex >= dbSegments.Count)
 			{
-				dbForKeyIndex++;
-				if (dbForKeyIndex >= dbForKeys.Count)
-				{
-					return false;
-				}
-
-				currentElement = currentKey = (ForeignKey)dbForKeys[dbForKeyIndex];
-				return true;
+				return MoveToNextKey();
 			}
 
 			if (currentElement is ForeignKey)
@@ -137,6 +130,11 @@ namespace TorriMex.Studio.Repositories.Tables.DB.ForeignKeys
 				return true;
 			}
 
+			return MoveToNextKey();
+		}
+
+		private bool MoveToNextKey()
+		{
 			dbForKeyIndex++;
 			if (dbForKeyIndex >= dbForKeys.Count)
 			{

@@ -101,14 +101,7 @@ namespace TorriMex.Studio.Repositories.Tables.DB.Keys
             // walk reaches a segment that no longer belongs to the current key. Once all segments
             // are used, the remaining keys are returned one by one.
             if (segmentIndex >= dbSegments.Count)
-            {
-                dbIndexesIndex++;
-                if (dbIndexesIndex >= dbIndexes.Count)
-                    return false;
-                currentKey = (Key)dbIndexes[dbIndexesIndex];
-                currentElement = currentKey;
-                return true;
-            }
+                return MoveToNextKey();
 
             //if the current element is a key, the next segment is the first element in segments
             if (currentElement is Key)
@@ -148,13 +141,18 @@ namespace TorriMex.Studio.Repositories.Tables.DB.Keys
                 }
 
                 //advance tot he next key
-                dbIndexesIndex++;
-                if (dbIndexesIndex >= dbIndexes.Count)
-                    return false;
-                currentKey = (Key)dbIndexes[dbIndexesIndex];
-                currentElement = currentKey;
-                return true;
+                return MoveToNextKey();
             }
+        }
+
+        private bool MoveToNextKey()
+        {
+            dbIndexesIndex++;
+            if (dbIndexesIndex >= dbIndexes.Count)
+                return false;
+            currentKey = (Key)dbIndexes[dbIndexesIndex];
+            currentElement = currentKey;
+            return true;
         }
 
         public void Reset()
