@@ -217,8 +217,7 @@ namespace TorriMex.Studio.Program.DataView.Header
             {
                 // A fresh empty expression reference on every read. Derived headers override it to
                 // supply a real key expression.
-                DataElementReference exp = Task.CreateExpressionReference();
-                return exp;
+                return Task.CreateExpressionReference();
             }
         }
 
