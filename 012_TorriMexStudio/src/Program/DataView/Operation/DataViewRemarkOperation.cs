@@ -31,8 +31,7 @@ namespace TorriMex.Studio.Program.DataView.Operation
         {
             get
             {
-                string PropTitle = "";
-                return PropTitle;
+                return "";
             }
         }
 
