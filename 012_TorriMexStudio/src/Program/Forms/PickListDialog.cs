@@ -71,8 +71,7 @@ namespace TorriMex.Studio.Program.Forms
                 var selectedItem = (ITableElement)contentProvider.Data;
                 // Converts the chosen element's Isn to its display index in the main component's
                 // collection for the same object type.
-                int Isn2DisplayIdx = ((MultipleElementManager)ProjectManager.Instance.MainComponent.GetElementManager(dllObjectType)).DataElementCollection.Isn2DisplayIdx(selectedItem.Isn);
-                return Isn2DisplayIdx;
+                return ((MultipleElementManager)ProjectManager.Instance.MainComponent.GetElementManager(dllObjectType)).DataElementCollection.Isn2DisplayIdx(selectedItem.Isn);
             }
         }
 
