@@ -223,8 +223,7 @@ namespace TorriMex.Studio.Program.Forms
         private System.Collections.IList GetSelectedItems()
         {
             // SelectedItem holds a boxed Keys value, so this unboxing cast matches it.
-            List<System.Windows.Forms.Keys> keys = new List<System.Windows.Forms.Keys>() { (System.Windows.Forms.Keys)SelectedItem };
-            return keys;
+            return new List<System.Windows.Forms.Keys>() { (System.Windows.Forms.Keys)SelectedItem };
         }
 
         private SelectSystemEventKeyViewModel ViewModel
