@@ -80,8 +80,7 @@ namespace TorriMex.Studio.Program.InternalEvents.Filters
 			{
 				// A new collection is built on every read, so callers cannot change the category
 				// list through it.
-				ObservableCollection<object> tmpCat = new ObservableCollection<object>(categories);
-				return tmpCat;
+				return new ObservableCollection<object>(categories);
 			}
 		}
 
