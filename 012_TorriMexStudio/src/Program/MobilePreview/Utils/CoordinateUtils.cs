@@ -55,8 +55,7 @@ namespace TorriMex.Studio.Program.MobilePreview.Utils
 
             // The size is the difference of the two converted edges. For example, left 10 and
             // right 110 give a width of 100 pixels.
-            Rectangle bounds = new Rectangle((int)left, (int)top, (int)(right - left), (int)(bottom - top));
-            return bounds;
+            return new Rectangle((int)left, (int)top, (int)(right - left), (int)(bottom - top));
         }
 
         /// <summary>
