@@ -65,8 +65,7 @@ namespace TorriMex.Studio.Program.WebClientGenerator
         /// </summary>
         public static string GetFullFileName(string directory, string fileName)
         {
-            var fullFileName = directory + "\\" + fileName + ".json";
-            return fullFileName;
+            return directory + "\\" + fileName + ".json";
         }
 
         /// <summary>
