@@ -67,14 +67,14 @@ namespace TorriMex.Studio.Program.WebClientGenerator
             // The order matters: InputDir is built from GetProjectCurrentDirectory and from
             // metadataDir. Here it uses the metadataDir left by the previous run, because
             // metadataDir is only updated further down.
-            var dominio = OutputFolder;
-            dominio = GetWebProjectName;
-            dominio = GenerateMetadataOnly.ToString();
-            dominio = UsingWorkspace.ToString();
-            dominio = WorkspaceName;
-            dominio = WorkspaceProjectsDirectory;
-            dominio = InputDir;
-            dominio = GetProjectCurrentDirectory;
+            var evaluatedValue = OutputFolder;
+            evaluatedValue = GetWebProjectName;
+            evaluatedValue = GenerateMetadataOnly.ToString();
+            evaluatedValue = UsingWorkspace.ToString();
+            evaluatedValue = WorkspaceName;
+            evaluatedValue = WorkspaceProjectsDirectory;
+            evaluatedValue = InputDir;
+            evaluatedValue = GetProjectCurrentDirectory;
             
 
             if (validateForms != null)
