@@ -342,7 +342,7 @@ namespace TorriMex.Studio.Program.DataView.Header
 
         public bool ConditionIsDefault
         {
-            get { return ((Flw)Flw).Exec_ynexp.IsDefaultValue(); }
+            get { return Flw.Exec_ynexp.IsDefaultValue(); }
         }
 
         public virtual int XsdVarVee
