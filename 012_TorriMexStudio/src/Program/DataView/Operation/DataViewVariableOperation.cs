@@ -319,7 +319,7 @@ namespace TorriMex.Studio.Program.DataView.Operation
         {
             get
             {
-                return ((DataViewOperationType)GetDataViewOperationType()).GetLocalizedDescription();
+                return GetDataViewOperationType().GetLocalizedDescription();
             }
         }
 
