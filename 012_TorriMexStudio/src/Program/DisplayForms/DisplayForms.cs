@@ -56,7 +56,7 @@ namespace TorriMex.Studio.Program.DisplayForms
 
         internal override ITableElement CreateLine(InsertLocation insertLocation, ITableElement o)
         {
-            DisplayForm retVal = (DisplayForm) CreateLine((object) o, (int) 0);
+            DisplayForm retVal = (DisplayForm) CreateLine((object) o, 0);
             // Control info is initialised here for each newly created form.
             retVal.InitControlsInfo(true);
 
