@@ -379,13 +379,13 @@ namespace TorriMex.Studio.Program.Forms
                     // Tables and framesets rebuild the controls info with the table flag, so their
                     // child geometry is recalculated too.
                     bool isTable = ((ControlData)sendCrrentItem).IsTable || ParentForm.IsFrameSet;
-                    ((ControlData)controlData).ParentForm.InitControlsInfo(isTable);
+                    controlData.ParentForm.InitControlsInfo(isTable);
                     break;
                 case PropType.Data:    // if a radio button  is deleted we change the type to type 2 - we need the IsRadio flag
                     // Radio controls rebuild the info because the designer needs the current
                     // IsRadio flag.
                     if (controlData.PropList.ModelType.IsRadio())
-                        ((ControlData)controlData).ParentForm.InitControlsInfo(false);
+                        controlData.ParentForm.InitControlsInfo(false);
                     break;
             }            
             base.AfterChangeItemProperty(controlData, property, newValue);
