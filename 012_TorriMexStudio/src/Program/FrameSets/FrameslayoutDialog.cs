@@ -41,7 +41,7 @@ namespace TorriMex.Studio.Program.FrameSets
                     // The selection is a layout name string. It is parsed back to the enum, and
                     // Enum.Parse throws on a name FrameLayoutTypes lacks.
                     ushort selection = (ushort)(FrameLayoutTypes)Enum.Parse(typeof(FrameLayoutTypes), framesLayoutType.ToString());
-                    return (ushort)selection;
+                    return selection;
                 }
 
                 // Zero means no layout was selected.
