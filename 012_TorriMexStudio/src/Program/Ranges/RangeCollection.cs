@@ -175,7 +175,7 @@ namespace TorriMex.Studio.Program.Ranges
             // Limit selection to component variables
             if (item is VariableItemsContainer)
             {
-                Task currentTask = Task as Task;
+                Task currentTask = Task;
                 if (((VariableItemsContainer)item).Task == currentTask)
                 {
                     isValid = true;
