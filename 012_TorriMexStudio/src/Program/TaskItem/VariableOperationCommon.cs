@@ -364,7 +364,7 @@ namespace TorriMex.Studio.Program.TaskItem
                 if (modelReference.DisplayIndex != value)
                 {
                     modelReference.DisplayIndex = value;
-                    MgModel modelprop = (MgModel)taskLine.PropList.Model.DeepCopy();
+                    MgModel modelprop = taskLine.PropList.Model.DeepCopy();
                     modelprop.Model = modelReference.ReferencedElementKey;
                     taskLine.PropList.Model = modelprop;
                 }
@@ -475,7 +475,7 @@ namespace TorriMex.Studio.Program.TaskItem
             {
                 propList = new TorriMex.Studio.Property.TaskElementPropList(taskLine.Task,
                                             srcPropList.ModelType);
-                ((MagicPropList)propList).SetParentPropertyListContainer(this);
+                propList.SetParentPropertyListContainer(this);
             }
             else // If the fld is not yet defined.
                 propList = srcPropList;
