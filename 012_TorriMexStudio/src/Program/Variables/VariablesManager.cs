@@ -91,7 +91,7 @@ namespace TorriMex.Studio.Program.Variables
 
 			foreach (var dataViewVarOp in dataViewVariableOperations)
 			{
-				DataViewVariableOperation dataViewVariableOperation = dataViewVarOp as DataViewVariableOperation;
+				DataViewVariableOperation dataViewVariableOperation = dataViewVarOp;
 				var displayedVariableItem = CreateDisplayedVariableItem(dataViewVariableOperation);
 
 				if (filter == null || filter(displayedVariableItem))
@@ -120,7 +120,7 @@ namespace TorriMex.Studio.Program.Variables
 
 			foreach (var lgVarOp in logicVariableOperations)
 			{
-				LogicVariableOperation logicVariableOperation = lgVarOp as LogicVariableOperation;
+				LogicVariableOperation logicVariableOperation = lgVarOp;
 				var displayedVariableItem = new DisplayedVariableItem(logicVariableOperation.Variable);
 
 				if (filter == null || filter(displayedVariableItem))
