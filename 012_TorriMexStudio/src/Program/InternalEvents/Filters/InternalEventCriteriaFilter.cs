@@ -1,7 +1,7 @@
 using TorriMex.Common.ViewModel;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Utils;
-using T = TorriMex.Studio.Forms.Dialog.Filters;
+using DialogFilters = TorriMex.Studio.Forms.Dialog.Filters;
 
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -123,7 +123,7 @@ namespace TorriMex.Studio.Program.InternalEvents.Filters
 	}
 
 
-	class InternalEventsFilterFactory : T.IFilterFactory
+	class InternalEventsFilterFactory : DialogFilters.IFilterFactory
 	{
 		Task task;
 
@@ -135,7 +135,7 @@ namespace TorriMex.Studio.Program.InternalEvents.Filters
 		public TorriMex.Common.ViewModel.FilterBase CreateFilter()
 		{
 			// The category filter is chained in front of a name filter.
-			return new InternalEventCriteriaFilter(task, new T.NameFilter(null));
+			return new InternalEventCriteriaFilter(task, new DialogFilters.NameFilter(null));
 		}
 	}
 }
