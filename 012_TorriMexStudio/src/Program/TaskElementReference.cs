@@ -203,7 +203,7 @@ namespace TorriMex.Studio.Program
                     {
                         // A hit in the main program is stored with parent 32768 instead of its
                         // level count.
-                        newParent = currentTask.IsMainProgram ? 32768 : parentLevelInFor; // Main program
+                        newParent = currentTask.IsMainProgram ? Task.PARENT_IS_MAIN_PRG : parentLevelInFor; // Main program
                         newParentPosition = parentCollection.DisplayIdx2Isn(shiftedDisplayIndex);
                         return new ReferencedKey(newParentPosition, newParent);
                     }
@@ -290,7 +290,7 @@ namespace TorriMex.Studio.Program
                         if (displayIndex <= parentCollection.Items.Count)
                         {
                             componentGlobalIsn = component.ComponentGlobalIsn;
-                            newParent = 32768; // Main program
+                            newParent = Task.PARENT_IS_MAIN_PRG; // Main program
                             newParentPosition = parentCollection.DisplayIdx2Isn(displayIndex);
                             break;
                         }
@@ -311,7 +311,7 @@ namespace TorriMex.Studio.Program
                     int shiftedDisplayIndex = displayIndex - indexOffset;
                     if (shiftedDisplayIndex > 0 && shiftedDisplayIndex <= parentCollection.Items.Count)
                     {
-                        newParent = currentTask.IsMainProgram ? 32768 : parentLevelInFor; // Main program
+                        newParent = currentTask.IsMainProgram ? Task.PARENT_IS_MAIN_PRG : parentLevelInFor; // Main program
                         newParentPosition = parentCollection.DisplayIdx2Isn(shiftedDisplayIndex);
                         return new ReferencedKey(newParentPosition, newParent);
                     }
