@@ -44,7 +44,7 @@ namespace TorriMex.Studio.Program
 		public bool IsPartOfMainProgram()
 		{
 			// Only programIsn 1 counts as part of the main program.
-			return programIsn == 1;
+			return programIsn == Task.MAIN_PROG_ISN;
 		}
 	}
 }
