@@ -50,7 +50,7 @@ namespace TorriMex.Studio.Program.MobilePreview.Controls.PreviewForm
 			if (showTitleBar)
 			{
 				// A 25-unit title bar is taken out of the visible height.
-				height = height - 25;
+				height = height - PreviewLogicalForm.TITLE_BAR_HEIGHT;
 			}
 
 			return new Rectangle (0, 0, width, height);

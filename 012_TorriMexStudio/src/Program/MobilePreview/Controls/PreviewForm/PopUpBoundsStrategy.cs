@@ -24,7 +24,7 @@ namespace TorriMex.Studio.Program.MobilePreview.Controls.PreviewForm
 		{
 			// The title bar height counts only toward vertical centring and clamping. It is not
 			// part of the returned height.
-			int titleBarHeight = showTitleBar ? 25 : 0;
+			int titleBarHeight = showTitleBar ? PreviewLogicalForm.TITLE_BAR_HEIGHT : 0;
 			int remainingWidth = deviceSize.Width - designRect.Width;
 			int remainingHeight = deviceSize.Height - (designRect.Height + titleBarHeight);
 
