@@ -79,7 +79,7 @@ namespace TorriMex.Studio.Program.MobilePreview.Controls.PreviewCheckBox
             {
                 // This reserves 30 pixels on the right for the switch, plus the text offset. For
                 // example, a 150-pixel control gives 104 pixels of text width.
-                return controlRectangle.Width - XAxisTextOffset - 30;
+                return controlRectangle.Width - XAxisTextOffset - SWITCH_WIDTH;
             }
             else
             {
