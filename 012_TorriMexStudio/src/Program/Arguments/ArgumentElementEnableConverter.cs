@@ -68,7 +68,7 @@ namespace TorriMex.Studio.Program.Arguments
             
             // For internal event 594 in a web client task, Skip is disabled while the selected row
             // is editing the Skip column.
-            if ((int)values[3] == 594 && variable.Task.IsTaskWebClient && values[4] != null)
+            if ((int)values[3] == (int)Events.WebclientRoute && variable.Task.IsTaskWebClient && values[4] != null)
             {
                 ValidatableItemView validatableItemView = values[4] as ValidatableItemView;
                 if (validatableItemView.DisplayIndex == (int)ArgumentsPresenter.Columns.Skip && validatableItemView.IsInEditMode)
