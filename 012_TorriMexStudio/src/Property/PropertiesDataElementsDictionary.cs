@@ -45,9 +45,9 @@ namespace TorriMex.Studio.Property
         public bool TryGetValue(object key, out PropertyBase value)
         {
             Property property;
-            bool retable = base.TryGetValue((int)key, out property);
+            bool found = base.TryGetValue((int)key, out property);
             value = property;
-            return retable;
+            return found;
         }
 
         public bool UpdateValue(object key, PropertyBase val)
