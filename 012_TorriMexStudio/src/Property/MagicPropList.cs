@@ -498,8 +498,7 @@ namespace TorriMex.Studio.Property
         {
             // While events can be raised, a column's Width is not written back to the dictionary
             // here.
-            bool result = (CanRaiseEvents && propType == PropType.Width && ModelType.IsColumn());
-            return result;
+            return (CanRaiseEvents && propType == PropType.Width && ModelType.IsColumn());
         }
 
         /// <summary>

@@ -52,8 +52,7 @@ namespace TorriMex.Studio.Property.ComplexValues
         {
             // Only strings are accepted. Any other input fails on the cast.
             string str = (string)value;
-            object val = ConvertFromString(str);
-            return val;
+            return ConvertFromString(str);
         }
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)

@@ -510,8 +510,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels
             var strategy = GetStrategy<IPropertyEnableZoom>(propType);
             if (strategy != null)
             {
-                bool retval = strategy.EnableZoom();
-                return retval;
+                return strategy.EnableZoom();
             }
             return PropLines[propType].EnableEdit;
         }

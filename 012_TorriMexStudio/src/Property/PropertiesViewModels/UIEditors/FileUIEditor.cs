@@ -31,8 +31,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.UIEditors
 				initialFile = Directory.GetCurrentDirectory() + Path.DirectorySeparatorChar;
 			}
 
-			var result = new SystemFileDialog( initialFile, extraData, ZoomType.SelectOpenFile, true );
-			return result;
+			return new SystemFileDialog( initialFile, extraData, ZoomType.SelectOpenFile, true );
 		}
 	}
 }

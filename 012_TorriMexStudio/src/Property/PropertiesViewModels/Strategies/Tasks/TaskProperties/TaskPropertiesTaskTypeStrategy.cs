@@ -26,8 +26,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Tasks.TaskPro
                 // Offers only the task types that this task returns as allowed, rather than every
                 // TaskFlow value.
                 System.Array items = Task.GetTaskPropertiesTaskTypeOptions();
-                ObservableCollection<ChoiceOption> enumOptions = ChoiceFactory.GetChoiceOptions(typeof(TaskFlow), items, false);
-                return enumOptions;
+                return ChoiceFactory.GetChoiceOptions(typeof(TaskFlow), items, false);
             }
         }
 
