@@ -65,7 +65,7 @@ namespace TorriMex.Studio.Property
             dllElement.expression = Expression;
             dllElement.propType = PropId;
             // MarshalValue also reads MapDetails.DataType, so MapDetails must already be set.
-            dllElement.value = (IntPtr)owningPropList.MarshalValue(this);
+            dllElement.value = owningPropList.MarshalValue(this);
         }
     }
 }

@@ -179,7 +179,7 @@ namespace TorriMex.Studio.Property
             // The original window procedure runs before the navigation handling below, so the grid
             // has already moved or committed before this code changes the selection again; the
             // original return value is passed back unchanged.
-            int ret = (int)NativeWindowCommon.CallWindowProc(
+            int ret = NativeWindowCommon.CallWindowProc(
                 origPropertyGridViewWndProc,
                 hwnd,
                 msg,
@@ -306,7 +306,7 @@ namespace TorriMex.Studio.Property
                     break;
             }
 
-            int ret = (int) NativeWindowCommon.CallWindowProc(
+            int ret = NativeWindowCommon.CallWindowProc(
                 OrigEditWndProc,
                 hwnd,
                 msg,

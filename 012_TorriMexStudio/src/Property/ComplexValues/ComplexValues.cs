@@ -68,7 +68,7 @@ namespace TorriMex.Studio.Property.ComplexValues
             {
                 return new ValidationDisplayConverter(container, 
                                                         new PropertyValidationId {PropType = propType}, 
-                                                        (TypeConverter)viewModel.GetValueTypeConverter(propType), 
+                                                        viewModel.GetValueTypeConverter(propType), 
                                                         true);
             }
         }

@@ -29,7 +29,7 @@ namespace TorriMex.Studio.Property.ComplexValues
                 // A new validating wrapper is built on every access.
                 return new ValidationDisplayConverter(container, 
                                                         new PropertyValidationId {PropType = propType}, 
-                                                        (TypeConverter)viewModel.GetValueTypeConverter(propType), 
+                                                        viewModel.GetValueTypeConverter(propType), 
                                                         true);
             }
         }

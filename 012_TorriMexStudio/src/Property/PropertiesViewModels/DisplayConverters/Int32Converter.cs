@@ -21,7 +21,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters
 			}
             catch (OverflowException)
             {
-                throw new PropertyValidationException( StudioDllWrapper.MESSAGE_CODE.ErrorOutOfRange, (int) 0, int.MaxValue );
+                throw new PropertyValidationException( StudioDllWrapper.MESSAGE_CODE.ErrorOutOfRange, 0, int.MaxValue );
             }
             return result;
         }

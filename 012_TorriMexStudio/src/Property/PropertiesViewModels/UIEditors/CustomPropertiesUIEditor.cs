@@ -31,7 +31,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.UIEditors
                                                                IPropertyListContainer container)
             : base(container, PropType.CustomProperties)
         {
-            this.customPropertiesListDialogData = sendCustomPropertiesDialogData as CustomPropertiesListDialogData;
+            this.customPropertiesListDialogData = sendCustomPropertiesDialogData;
             // The list is cloned when the editor is built, so edits made in the dialog do not
             // change this copy.
             saveUserProprtiesList = (CustomPropertiesList)sendCustomPropertiesDialogData.CustomPropertiesList.customPropertiesList.Clone();

@@ -23,7 +23,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.UIEditors
                                                                IPropertyListContainer container)
             : base(container, PropType.CustomValidators)
         {
-            this.customValidatorsListDialogData = sendCustomValidatorsListDialogData as CustomValidatorsListDialogData;
+            this.customValidatorsListDialogData = sendCustomValidatorsListDialogData;
             // This clone is taken when the editor is built, so later edits made through the dialog
             // do not change it.
             saveUserPropertiesList = (CustomValidatorsList)sendCustomValidatorsListDialogData.CustomValidatorsListManager.CustomValidatorsList.Clone();

@@ -58,7 +58,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Field
                                          System.Globalization.CultureInfo culture, object value,
                                          System.Type destinationType)
         {
-            double dateVal = (double)((TorriMex.Studio.Utils.MgVal)value).DoubleVal;
+            double dateVal = ((TorriMex.Studio.Utils.MgVal)value).DoubleVal;
             // The fractional part of the stored double is dropped.
             return NumberToDate((int)dateVal);
         }

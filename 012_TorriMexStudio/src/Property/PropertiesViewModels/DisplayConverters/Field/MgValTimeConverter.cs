@@ -43,7 +43,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Field
                                          System.Globalization.CultureInfo culture, object value,
                                          System.Type destinationType)
         {
-            double dateVal = (double)((TorriMex.Studio.Utils.MgVal)value).DoubleVal;
+            double dateVal = ((TorriMex.Studio.Utils.MgVal)value).DoubleVal;
             // Hours do not wrap at 24, so 90000 shows as 25:00:00.
             int nHour = (int)dateVal / 3600;
             int nMinute = (int)(dateVal - nHour * 60 * 60) / 60;

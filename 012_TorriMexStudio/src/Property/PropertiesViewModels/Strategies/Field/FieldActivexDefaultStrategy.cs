@@ -42,7 +42,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
                 {
                     isReadOnly = true;
                 }
-                if ((FieldComAlloc)list.ObjInstansiation == FieldComAlloc.StaticInstance)
+                if (list.ObjInstansiation == FieldComAlloc.StaticInstance)
                 {
                     isReadOnly = true;
                 }

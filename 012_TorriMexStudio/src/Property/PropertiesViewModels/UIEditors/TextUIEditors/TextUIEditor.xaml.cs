@@ -48,7 +48,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.UIEditors.TextUIEditors
         public static System.Windows.ResourceDictionary ResourceDictionary
         {
             get { return resourceDictionary; }
-            set { resourceDictionary = (System.Windows.ResourceDictionary) value; }
+            set { resourceDictionary = value; }
         }
 
         public static System.Windows.Forms.Control HostChild
@@ -162,7 +162,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.UIEditors.TextUIEditors
             this.ButtonsData = new List<DialogButtonData>();
             // Cancel is added first, so ButtonsData[0] on the next line refers to it.
             ButtonsData.Add(new DialogButtonData(int.MaxValue - 1, DockSide.Right, Resources.Cancel_s, CommonCommands.CancelCommand, true, false, false));
-            ((DialogButtonData)ButtonsData[0]).CommandParameter = CloseDialogType.Cancel;
+            ButtonsData[0].CommandParameter = CloseDialogType.Cancel;
             ButtonsData.Add(new DialogButtonData(int.MaxValue - 2, DockSide.Right, Resources.Ok_s, CommonCommands.AcceptCommand, false, false, false));
         }
 

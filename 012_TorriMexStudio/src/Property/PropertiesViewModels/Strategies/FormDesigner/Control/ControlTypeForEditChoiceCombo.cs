@@ -762,7 +762,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 						// Keeps the right edge fixed when the width changes on a Hebrew form: the
 						// left edge moves by the width difference. Example: Left 100, old width
 						// 50, new width 80 gives Left 70. A result below 0 is clamped to 0.
-						long updatedLeft = Math.Max(0, (long)(list.Left + (long)oldValue - (long)newValue)); 
+						long updatedLeft = Math.Max(0, list.Left + (long)oldValue - (long)newValue); 
 						Control.PropList.SetPropertyValue(PropType.Left, updatedLeft);
 					}
 				}
