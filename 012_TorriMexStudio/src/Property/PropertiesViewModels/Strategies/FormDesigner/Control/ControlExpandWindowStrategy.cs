@@ -18,7 +18,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 			{
 				// Without a data value, or when multiline or not alpha or unicode, the window
 				// cannot expand.
-				if (list.DataVee() == 0)
+				if (list.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL)
 				{
 					isReadOnly = true;
 				}

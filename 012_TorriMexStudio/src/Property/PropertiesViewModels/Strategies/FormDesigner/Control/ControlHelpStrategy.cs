@@ -23,7 +23,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
             }
             // On a non-model control whose DataVee() is zero these properties are locked, except
             // the prompt on a .NET control.
-            if (!container.PropertiesViewModel.IsModel && container.PropList.DataVee() == 0)
+            if (!container.PropertiesViewModel.IsModel && container.PropList.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL)
             {
                 if (container.PropList.ModelType.IsCtrlDOTNet() && propType == PropType.Prompt)
                 {

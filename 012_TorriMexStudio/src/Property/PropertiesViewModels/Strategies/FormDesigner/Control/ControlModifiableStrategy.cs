@@ -21,7 +21,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
         public bool IsReadOnly(bool defaultReadOnly)
         {
             bool readOnly = false;
-            if ((viewModel.IsModel == false) && (list.DataVee() == 0))
+            if ((viewModel.IsModel == false) && (list.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL))
             {
                 readOnly = true;
             }

@@ -773,7 +773,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
             // non-zero, DataParent zero) to a main record variable.
             if (!viewModel.IsModel && !list.IsSubForm() && !list.ModelType.IsCtrlDOTNet())
             {
-                if (list.DataVee() == 0 || list.DataParent() != 0)
+                if (list.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL || list.DataParent() != 0)
                 {
                     isReadOnly = true;
                 }
@@ -816,7 +816,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
                     {
                         isReadOnly = true;
                     }
-                    if (list.DataVee() == 0 || list.DataParent() != 0)
+                    if (list.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL || list.DataParent() != 0)
                     {
                         isReadOnly = true;
                     }
@@ -866,7 +866,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
             {
                 // Same binding rules as AllowParking, and a task with sequential flow also locks
                 // TabIn.
-                if (list.DataVee() == 0 || list.DataParent() != 0)
+                if (list.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL || list.DataParent() != 0)
                 {
                     isReadOnly = true;
                 }
@@ -944,7 +944,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
             bool isReadOnly = false;
 
             // Outside a model, an unbound control (DataVee zero) cannot use park-on-click.
-            if (!viewModel.IsModel && list.DataVee() == 0)
+            if (!viewModel.IsModel && list.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL)
             {
                 isReadOnly = true;
             }

@@ -28,7 +28,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
                 // scroll is off or word wrap is not NONE, and when a non-model control has no
                 // data.
                 if ((!list.MultilineHorizontalScroll || (list.MultilineWordwrapScroll != com.torrimex.util.MultilineHorizontalScrollBar.NONE)) && !list.MultilineVerticalScroll
-				    || (!viewModel.IsModel && (list.DataVee() == 0)))
+				    || (!viewModel.IsModel && (list.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL)))
                 {
                     readOnly = true;
                 }

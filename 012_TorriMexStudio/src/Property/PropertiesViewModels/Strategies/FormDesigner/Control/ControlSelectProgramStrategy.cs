@@ -28,7 +28,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 		{
 
 			// Locked when a control that is not a model and not a subform has no data.
-			if (!container.PropertiesViewModel.IsModel && container.PropList.DataVee() == 0 && !container.PropList.IsSubForm())
+			if (!container.PropertiesViewModel.IsModel && container.PropList.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL && !container.PropList.IsSubForm())
 			{
 				return true;
 			}

@@ -118,7 +118,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 		public bool IsReadOnly(bool defaultReadOnly)
 		{
 			// On a control (not a model), DataVee() == 0 locks the property.
-			if (!viewModel.IsModel && list.DataVee() == 0)
+			if (!viewModel.IsModel && list.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL)
 				return true;
 			return false;
 		}
@@ -145,7 +145,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 			var dlls = false;
 			// Dropping is locked only for rich text with EnableRich set and DataVee() == 0. Rich
 			// text also hides the property, which IsVisible shows.
-			if (list.IsRichText() && list.EnableRich && list.DataVee() == 0)
+			if (list.IsRichText() && list.EnableRich && list.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL)
 				dlls = true;
 			return dlls;
 		}
@@ -165,7 +165,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 		public bool IsReadOnly(bool defaultReadOnly)
 		{
 			bool res = false;
-			if (list.IsRichText() && list.EnableRich && list.DataVee() == 0)
+			if (list.IsRichText() && list.EnableRich && list.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL)
 				res = true;
 			return res;
 		}
@@ -285,7 +285,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 			var res = false;
 			// The two checks are independent, and either one locks the property. Trees are exempt
 			// from both.
-			if (!viewModel.IsModel && !list.ModelType.IsTree() && list.DataVee() == 0)
+			if (!viewModel.IsModel && !list.ModelType.IsTree() && list.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL)
 				res = true;
 			if (!list.ModelType.IsTree() && !list.Multiline)
 				res = true;
@@ -300,7 +300,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 		public bool IsReadOnly(bool defaultReadOnly)
 		{
 			bool res = false;
-			if (!viewModel.IsModel && !list.ModelType.IsTree() && list.DataVee() == 0)
+			if (!viewModel.IsModel && !list.ModelType.IsTree() && list.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL)
 				res = true;
 			if (!list.ModelType.IsTree() && !list.Multiline)
 				res = true;
@@ -315,7 +315,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 		public bool IsReadOnly(bool defaultReadOnly)
 		{
 			bool dlls = false;
-			if (!viewModel.IsModel && !list.ModelType.IsTree() && list.DataVee() == 0)
+			if (!viewModel.IsModel && !list.ModelType.IsTree() && list.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL)
 				dlls = true;
 			if (!list.ModelType.IsTree() && !list.Multiline)
 				dlls = true;
@@ -332,7 +332,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 			bool res = false;
 			if (!viewModel.IsModel)
 			{
-				if (list.DataVee() == 0)
+				if (list.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL)
 				{
 					res = true;
 				}
@@ -343,7 +343,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 				// A rich client multiline Unicode edit stays editable and overrides the Unicode
 				// lock just above. It does not override the DataVee() == 0 lock when that one also
 				// applies.
-				if (list.ModelType.IsRichClientCtrl() && list.ModelType.IsEdit() && list.Attribute == StorageAttributeType.UNICODE && list.Multiline && list.DataVee() != 0)
+				if (list.ModelType.IsRichClientCtrl() && list.ModelType.IsEdit() && list.Attribute == StorageAttributeType.UNICODE && list.Multiline && list.DataVee() != DataVeeType.DATAVEE_NUMBER_NONE_VAL)
 					res = false;
 			}
 
@@ -364,7 +364,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 			bool dlls = false;
 			if (!viewModel.IsModel)
 			{
-				if (list.DataVee() == 0)
+				if (list.DataVee() == DataVeeType.DATAVEE_NUMBER_NONE_VAL)
 					dlls = true;
 				// The table-child rule is checked after the DataVee rule and can only add a lock.
 				if (viewModel.Control.IsTableChild && list.IsWebClientCtrl())
