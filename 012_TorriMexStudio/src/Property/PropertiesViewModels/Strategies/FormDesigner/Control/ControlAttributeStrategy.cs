@@ -51,21 +51,21 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 
         public object GetPropertyValue(bool specialDisplay)
         {
-            object bReturn = null; 
+            object propertyValue = null; 
             // Bound .NET controls show the variable as "[literal] attribute"; this assumes the
             // variable resolves to a field, as DefiningFld's result is used without a null check.
             if (list.ModelType.IsCtrlDOTNet() && list.Data != null)
             {
                 MgVar mgVar = viewModel.Task.CreateVariableReference(list.Data);
                 Fld dataFld = mgVar.DefiningFld();
-                bReturn = "[" + mgVar.Literal + "] " + dataFld.PropList.GetPropertyValue(PropType.Attribute);
+                propertyValue = "[" + mgVar.Literal + "] " + dataFld.PropList.GetPropertyValue(PropType.Attribute);
             }
             else
-                bReturn = viewModel.GetAsDataString(specialDisplay, PropType.Attribute);
+                propertyValue = viewModel.GetAsDataString(specialDisplay, PropType.Attribute);
             // Falls back to the raw attribute when the data string is null.
-            if(bReturn == null)
-                bReturn = list.GetPropertyValue(PropType.Attribute);
-            return bReturn;
+            if(propertyValue == null)
+                propertyValue = list.GetPropertyValue(PropType.Attribute);
+            return propertyValue;
         }
     }
 }
