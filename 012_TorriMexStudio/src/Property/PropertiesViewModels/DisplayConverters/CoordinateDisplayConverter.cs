@@ -127,7 +127,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters
                     // Searches downward from 32767 pixels for the largest value whose round trip
                     // stays within the pixel limit, so the error message shows a maximum the user
                     // can really enter.
-                    long i = 32767;
+                    long i = MAX_VALUE;
                     double max;
                     while (true)
                     {
