@@ -9,7 +9,7 @@ namespace TorriMex.Studio.Property
 			get {
 				// Ids of 10000 and above are not PropType values, so PropType reports None while
 				// PropId keeps the raw number.
-				if (PropId >= 10000)
+				if (PropId >= PropertyBase.GENERIC_PROPERTY_BASE_ID)
 					return PropType.None;
 				return (PropType)PropId;
 			}	
