@@ -18,7 +18,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters.Field
         /// </summary>
         private static int[] date_day_tab = {0,
             DAYS_IN_MONTH, 59, 90, 120, 151, 181, 212, 243, 273, 304, 334,
-            365};
+            DAYS_IN_YEAR};
 
         public MgValDateConverter() : base(com.torrimex.util.ValType.NUMERIC)
         {
