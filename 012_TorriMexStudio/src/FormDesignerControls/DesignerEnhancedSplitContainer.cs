@@ -128,8 +128,7 @@ namespace TorriMex.Studio.FormDesignerControls
         /// <returns> The panel added. </returns>
         public Panel AddChild(string name, int index)
         {
-            Panel panel = EnhancedSplitContainer.AddChild(name, index);
-            return panel;
+            return EnhancedSplitContainer.AddChild(name, index);
         }
 
         /// <summary>
