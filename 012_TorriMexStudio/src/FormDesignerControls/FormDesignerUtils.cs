@@ -564,8 +564,7 @@ namespace TorriMex.Studio.FormDesignerControls
                     {
                         newUomD *= 2.54f;
                     }
-                    double newPix = newUomD + (float)(pix >= 0 ? 0.5 : -0.5);
-                    return newPix;
+                    return newUomD + (float)(pix >= 0 ? 0.5 : -0.5);
                 case WinUom.WUOM_TWIPS:
                     GuiDC.Resolution(out width, out height);
                     newUomD = (width / 96f);
@@ -703,8 +702,7 @@ namespace TorriMex.Studio.FormDesignerControls
                     long width, height;
                     GuiDC.Resolution(out width, out height);
                     float unit1 = width / 96f;
-                    long newUomTwip = (long)(uom * unit1);
-                    return newUomTwip;
+                    return (long)(uom * unit1);
                 default:
                     return 0x7;
             }
