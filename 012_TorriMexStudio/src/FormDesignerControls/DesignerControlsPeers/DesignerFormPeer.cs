@@ -1124,9 +1124,7 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
 					nextControl = (ControlData)ParentForm.ControlsDataMEM.Items.Last();
 			}
 
-			 IComponent nextComponent = nextControl == null ? FormControl : FindChildControl(x => x.Isn == nextControl.Isn);
-
-			return nextComponent;
+			return nextControl == null ? FormControl : FindChildControl(x => x.Isn == nextControl.Isn);
 		}
 
 		/// <summary>
