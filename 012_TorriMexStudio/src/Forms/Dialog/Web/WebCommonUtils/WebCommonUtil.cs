@@ -160,11 +160,10 @@ namespace TorriMex.Studio.Forms.Dialog.Web.WebCommonUtils
 
         public static bool? OpenWebModuleProperties(IntPtr owner, int folderIsn)
         {
-            var retVal = new DialogWindow(new WebModuleProperties.WebModulePropertiesContentProvider(
+            return new DialogWindow(new WebModuleProperties.WebModulePropertiesContentProvider(
                 new WebModuleProperties.WebModulePropertiesSaveCancelContentProvider(
                 new WebModuleProperties.WebModulePropertiesPresenter(folderIsn), folderIsn), folderIsn),
                 owner, allowResize: false, windowStyle: WindowStyle.None).ShowDialog();
-            return retVal;
         }
 
         public static string GetThemeConfigFilePath()
