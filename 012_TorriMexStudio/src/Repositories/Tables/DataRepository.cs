@@ -110,8 +110,7 @@ namespace TorriMex.Studio.Repositories.Tables
             // GetByIdx must return a row here; its Isn is then used to fetch details through the
             // Isn-based overload.
             DataSourceDefinition dataSourceDefinitions = GetByIdx(idx);
-            bool retVal = GetItemDetails(dataSourceDefinitions.Isn, out retValue);
-            return retVal;
+            return GetItemDetails(dataSourceDefinitions.Isn, out retValue);
 		}
 
 		/// <summary>
