@@ -84,7 +84,7 @@ namespace TorriMex.Studio.FormDesignerControls
 					{
 						// Only assemblies already loaded into the current AppDomain are searched,
 						// matched by simple name. No assembly is loaded here.
-						Assembly semblyInstance = AppDomain.CurrentDomain.GetAssemblies().
+						Assembly assemblyInstance = AppDomain.CurrentDomain.GetAssemblies().
 																FirstOrDefault(a => string.Equals(a.GetName().Name, assemblyName));
 						// Controls from CefSharp.WinForms are never instantiated here, so the
 						// wrapper keeps its placeholder.
@@ -92,7 +92,7 @@ namespace TorriMex.Studio.FormDesignerControls
 						{
 							// Any failure here, including an assembly that is not loaded, ends in
 							// the catch below and leaves the placeholder in place.
-							Control control = (Control)Activator.CreateInstance(semblyInstance.FullName, ObjectTypeToCreate).Unwrap();
+							Control control = (Control)Activator.CreateInstance(assemblyInstance.FullName, ObjectTypeToCreate).Unwrap();
 							control.Dock = DockStyle.Fill;
 							Controls.Add(control);
 						}
