@@ -585,12 +585,12 @@ namespace TorriMex.Studio.FormDesignerControls
 
             if (PropList.IsPropertyInherited(propType))
             {
-                bool condi1 = (PropList.ModelType.IsGui0Ctrl() || PropList.ModelType.IsRichClientCtrl()) &&
+                bool isPlainControl = (PropList.ModelType.IsGui0Ctrl() || PropList.ModelType.IsRichClientCtrl()) &&
                               !PropList.ModelType.IsLine() && !PropList.ModelType.IsColumn() && !PropList.ModelType.IsTable();
-                bool condi2 = PropList.Model != null && PropList.Model.Model.Isn != 0;
+                bool hasModel = PropList.Model != null && PropList.Model.Model.Isn != 0;
 
                 long propVal = (long)PropList.GetPropertyValue(propType);
-                if (condi1 && condi2 && propVal != 0)
+                if (isPlainControl && hasModel && propVal != 0)
                 {
                     ret = true;
                 }
