@@ -214,12 +214,12 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers.DragOverTab
 				((IDesignerComponent)mainComponent).DesignerComponentPeer.GetParent() == this.tableControl &&
 				!mainComponent.DesignerComponentPeer.ControlData.IsLinkedControl)
 			{
-				char c1 = mainComponent.DesignerComponentPeer.PropertyListContainer.PropList.Layer;
+				char componentLayer = mainComponent.DesignerComponentPeer.PropertyListContainer.PropList.Layer;
 				
 				DesignerTableControlPanel tmpParent = this.tableControl.Parent as DesignerTableControlPanel;
 				int layer= tmpParent.DesignerTablePanelPeer.ColumnIndexToLayer(columnIndex);
 
-				if (c1 == layer)
+				if (componentLayer == layer)
 					return true;
 			}
 			return false;
