@@ -216,8 +216,8 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers.DragOverTab
 			{
 				char componentLayer = mainComponent.DesignerComponentPeer.PropertyListContainer.PropList.Layer;
 				
-				DesignerTableControlPanel tmpParent = this.tableControl.Parent as DesignerTableControlPanel;
-				int layer= tmpParent.DesignerTablePanelPeer.ColumnIndexToLayer(columnIndex);
+				DesignerTableControlPanel tablePanel = this.tableControl.Parent as DesignerTableControlPanel;
+				int layer= tablePanel.DesignerTablePanelPeer.ColumnIndexToLayer(columnIndex);
 
 				if (componentLayer == layer)
 					return true;
