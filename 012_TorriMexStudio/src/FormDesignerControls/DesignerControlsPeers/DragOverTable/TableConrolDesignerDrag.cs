@@ -211,7 +211,7 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers.DragOverTab
 		private bool IsMoveAction(IDesignerComponent mainComponent,int columnIndex)
 		{
 			if (mainComponent != null &&
-				((IDesignerComponent)mainComponent).DesignerComponentPeer.GetParent() == this.tableControl &&
+				mainComponent.DesignerComponentPeer.GetParent() == this.tableControl &&
 				!mainComponent.DesignerComponentPeer.ControlData.IsLinkedControl)
 			{
 				char componentLayer = mainComponent.DesignerComponentPeer.PropertyListContainer.PropList.Layer;
