@@ -1000,7 +1000,7 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
 				using (DesignerTransaction transaction = host.CreateTransaction("Set the text"))
 				{
 					//make text change
-					ControlData data = ((IDesignerComponent)designerControl).DesignerComponentPeer.ControlData;
+					ControlData data = designerControl.DesignerComponentPeer.ControlData;
 					// Check boxes store their text in Label and table columns in ColumnTitle; all
 					// other controls use Text.
 					if (designerControl is DesignerCheckBox)
