@@ -433,7 +433,7 @@ namespace TorriMex.Studio.Forms
         {
             get
             {
-                ((ILog)log).LogMessage(Level.Finer, "Retrieving MULTI selected items from data grid.");
+                log.LogMessage(Level.Finer, "Retrieving MULTI selected items from data grid.");
                 object[] result = new object[0];
 
                 dataGridSelectedItems = BaseDataGrid.GetSelectedItemsForMultiMark();
@@ -461,7 +461,7 @@ namespace TorriMex.Studio.Forms
         {
             get
             {
-                ((ILog)log).LogMessage(Level.Finer, "Retrieving selected items from data grid.");
+                log.LogMessage(Level.Finer, "Retrieving selected items from data grid.");
                 var result = new object[0];
 
                 dataGridSelectedItems = BaseDataGrid.SelectedItems;
