@@ -807,7 +807,7 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
 
 			// If the model has no SystemMenu property, it counts as false, so ControlBox stays
 			// off.
-			bool sysMenu = PropertyListContainer.PropList.IsPropertyExistsInModel(PropType.SystemMenu) ? (bool)PropertyListContainer.PropList.SystemMenu : false;
+			bool sysMenu = PropertyListContainer.PropList.IsPropertyExistsInModel(PropType.SystemMenu) ? PropertyListContainer.PropList.SystemMenu : false;
 			bool bControl = (bool)value && sysMenu;
 
 			if (bControl)
