@@ -180,7 +180,7 @@ namespace TorriMex.Studio.FormDesignerControls
       IntPtr cfPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(cf));
       Marshal.StructureToPtr(cf, cfPtr, false);
       // SCF_ALL applies the format to all text in the control, not just the selection.
-      SendMessagePtr(Handle, (int)com.torrimex.util.Constants.EM_SETCHARFORMAT, new IntPtr(NativeWindowCommon.SCF_ALL), cfPtr);
+      SendMessagePtr(Handle, com.torrimex.util.Constants.EM_SETCHARFORMAT, new IntPtr(NativeWindowCommon.SCF_ALL), cfPtr);
       Marshal.FreeCoTaskMem(cfPtr);
     }
 
