@@ -67,7 +67,7 @@ namespace TorriMex.Studio.Forms.Dialog.ZoomOldDialogWindow
                 }
                 // A positive integration dialog id is sent negated, for example 5 becomes -5, in
                 // place of the property type.
-                int propType = (int)(IntegrationDialogWindowId > 0 ? IntegrationDialogWindowId * -1 : (int)PropType);
+                int propType = IntegrationDialogWindowId > 0 ? IntegrationDialogWindowId * -1 : (int)PropType;
 
                 isOk = StudioDllWrapper.Instance.ShowOldDialogForProperty(
                                 (int)MainWindowHelper.CurrentWindowHwnd,
