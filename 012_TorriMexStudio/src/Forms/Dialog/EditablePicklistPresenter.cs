@@ -173,8 +173,8 @@ namespace TorriMex.Studio.Forms.Dialog
             var oldFocus = (e.OldFocus is System.Windows.Controls.ComboBoxItem)?  VisualTreeUtils.GetParentComboBox(e.OldFocus as DependencyObject) :(e.OldFocus as DependencyObject);
             var newFocus = (e.NewFocus is System.Windows.Controls.ComboBoxItem) ? VisualTreeUtils.GetParentComboBox(e.NewFocus as DependencyObject) : (e.NewFocus as DependencyObject);
             
-            bool isOldFocusTriggerInsideDataGrid = isDataGridObject((DependencyObject)oldFocus);
-            bool isNewFocusTriggerInsideDataGrid = isDataGridObject((DependencyObject)newFocus);
+            bool isOldFocusTriggerInsideDataGrid = isDataGridObject(oldFocus);
+            bool isNewFocusTriggerInsideDataGrid = isDataGridObject(newFocus);
             bool isContextMenu = newFocus is System.Windows.Controls.ContextMenu;
 
             // Focus is kept in the row when it leaves the grid and the edit cannot be committed.
@@ -260,7 +260,7 @@ namespace TorriMex.Studio.Forms.Dialog
         {
             if (isSelectionTable && e.ChangedButton == System.Windows.Input.MouseButton.Left && System.Windows.Input.Keyboard.Modifiers == ModifierKeys.None)
             {
-                var o = (object) e.OriginalSource;
+                var o = e.OriginalSource;
                 // Content elements such as Run have no visual parent, so the code climbs their
                 // logical parents until it reaches a Visual it can search from.
                 while (o is System.Windows.FrameworkContentElement)
