@@ -376,7 +376,7 @@ namespace TorriMex.Studio.Forms
             if (changedProperty != null)
             {
                 var binding = BindingOperations.GetBinding(editingElement, changedProperty);
-                boundPropertyName = ((Binding)binding).Path.Path;
+                boundPropertyName = binding.Path.Path;
             }
         }
 
