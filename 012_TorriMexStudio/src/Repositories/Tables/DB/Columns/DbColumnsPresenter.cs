@@ -199,7 +199,7 @@ namespace TorriMex.Studio.Repositories.Tables.DB.Columns
 
         public override bool CanExec(CommandType command, IUIContext context)
         {
-            StudioCommand commandId = (StudioCommand)command.ID;
+            StudioCommand commandId = command.ID;
             // The checker commands are always enabled here, whatever the manager's
             // CanExecuteChecker returns.
             if (commandId == StudioCommand.ExecuteChecker || commandId == StudioCommand.ExecuteCheckerToEnd)
