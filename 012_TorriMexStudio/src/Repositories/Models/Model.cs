@@ -317,7 +317,7 @@ namespace TorriMex.Studio.Repositories.Models
 
         protected override void ConvertToDllElement(MODEL Model)
         {             
-            Model.Isn_ = (int)Isn;
+            Model.Isn_ = Isn;
             Model.Name_ = Name;
             Model.public_name_ = PublicName;
             Model.IsnFolder_ = HeaderIsn;
