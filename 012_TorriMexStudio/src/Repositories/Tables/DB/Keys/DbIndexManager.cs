@@ -399,7 +399,7 @@ namespace TorriMex.Studio.Repositories.Tables.DB.Keys
                                 int len = Math.Min(dependingElement.Name.Length, fmInfo.MaxObjectNameLen);
                                 if (dependingElement.PropList != null)
                                 {
-                                    dependingElement.DbName = ((DataSourceDBH)Dbh).ConvertNameToDataSourceName(dependingElement.Name, len);
+                                    dependingElement.DbName = Dbh.ConvertNameToDataSourceName(dependingElement.Name, len);
                                     this.UpdateElement(KeyCollection.Handle, dependingElement);
                                 }
                             }
@@ -417,7 +417,7 @@ namespace TorriMex.Studio.Repositories.Tables.DB.Keys
                             // field Isn tells whether a paired time segment has to be deleted.
                             OnDataPropertyChanged(ShouldCreateDependentSegment(sender as IndexSegColumns), HasDependentSegment(sender as IndexSegColumns, (int)eItemValue.OldValue, out int dependentSegmentIsn));
                             IndexSegColumns segment = sender as IndexSegColumns;
-                            var di = new DataElementReference(((DataSourceDBH)Dbh).FldCollection);
+                            var di = new DataElementReference(Dbh.FldCollection);
                             di.ReferencedElementKey = (int)eItemValue.NewValue;
                             // A segment with no field gets size 0, otherwise it takes the field
                             // length, cast to short.
@@ -574,7 +574,7 @@ namespace TorriMex.Studio.Repositories.Tables.DB.Keys
         ITableElement CreateSegmentLine(ITableElement afterItem, int headerIsn, InsertLocation insertLocation)
         {
             var refTableElement = GetReferenceElementForCreateLine(afterItem, insertLocation);
-            var retElem = ((DataElementCollection)dataElementCollection).CreateLine(refTableElement, headerIsn);
+            var retElem = dataElementCollection.CreateLine(refTableElement, headerIsn);
             keyCollection.RefreshDataCollection();
             IsDirty = true;
             return retElem;
