@@ -44,17 +44,17 @@ namespace TorriMex.Studio.Forms
 
             // Source is set to the panel. Without it, these bindings would resolve against the
             // inherited DataContext instead of the panel's own properties.
-            Binding b1 = new Binding("Focusable");
-            b1.Source = this;
-            BindingOperations.SetBinding(this.textArea, FocusableProperty, b1);
+            Binding focusableBinding = new Binding("Focusable");
+            focusableBinding.Source = this;
+            BindingOperations.SetBinding(this.textArea, FocusableProperty, focusableBinding);
 
-            Binding b2 = new Binding("Text");
-            b2.Source = this;
-            BindingOperations.SetBinding(this.textArea, RichTextLabel.RichTextProperty, b2);
+            Binding textBinding = new Binding("Text");
+            textBinding.Source = this;
+            BindingOperations.SetBinding(this.textArea, RichTextLabel.RichTextProperty, textBinding);
 
-            Binding b3 = new Binding("Title");
-            b3.Source = this;
-            BindingOperations.SetBinding(this.label, ContentProperty, b3);
+            Binding titleBinding = new Binding("Title");
+            titleBinding.Source = this;
+            BindingOperations.SetBinding(this.label, ContentProperty, titleBinding);
         }
 
         public string Text
