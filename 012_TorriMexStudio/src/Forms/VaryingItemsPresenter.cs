@@ -294,10 +294,10 @@ namespace TorriMex.Studio.Forms
 					// Other column types can hold several editable elements. They are checked in
 					// focus order, and the first blocking failure stops the loop and cancels the
 					// commit.
-					var e1 = VisualTreeHelpers.GetVisualTreeEnumerator(e.EditingElement, item => UIUtils.IsParkableElement(item), FocusNavigationDirection.Next);
-					while (e1.MoveNext())
+					var parkableElements = VisualTreeHelpers.GetVisualTreeEnumerator(e.EditingElement, item => UIUtils.IsParkableElement(item), FocusNavigationDirection.Next);
+					while (parkableElements.MoveNext())
 					{
-						element = (FrameworkElement)e1.Current;
+						element = (FrameworkElement)parkableElements.Current;
 						var validationResult = ValidateElement(row.Item, element);
 
 						if (!validationResult.IsValid && validationResult.ShouldBlock)
