@@ -416,13 +416,13 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
             catch
             {
                 // User dropped a control and then moved it from a DotNet control to Studio form.
-                DotNetControlWrapper child1 = child as DotNetControlWrapper;
-                if (child1 != null && child1.Controls.Count > 0)
+                DotNetControlWrapper dotNetWrapper = child as DotNetControlWrapper;
+                if (dotNetWrapper != null && dotNetWrapper.Controls.Count > 0)
                 {
                     // dispose the UserControlWrapper that hold the new user control
                     // note: this will dispose the all the controls inside UserControlWrapper not
                     // the user new control as we didn't get chance to parent it later
-                    child1.Controls[0].Dispose();
+                    dotNetWrapper.Controls[0].Dispose();
                     try
                     {
                         // child should be disposed, so try again to parent it
