@@ -88,9 +88,9 @@ namespace TorriMex.Studio.FormDesignerControls {
       // One designer transaction makes a column drag a single undo step named "Move column". If
       // the base call throws, the transaction is disposed without Commit and is therefore
       // cancelled.
-      using (var designerTransaction1 = GetDesignerHost().CreateTransaction("Move column")) {
+      using (var transaction = GetDesignerHost().CreateTransaction("Move column")) {
         base.header_AfterSectionTrack(sender, ea);
-        designerTransaction1.Commit();
+        transaction.Commit();
       }
     }
 
