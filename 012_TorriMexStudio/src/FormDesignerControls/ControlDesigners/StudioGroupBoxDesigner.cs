@@ -20,8 +20,8 @@ namespace TorriMex.Studio.FormDesignerControls.ControlDesigners
 			get
 			{
 				DesignerVerbCollection verbs = new DesignerVerbCollection();
-				var verb1 = new DesignerVerb(Properties.Resources.EditTextLines_s, new EventHandler(OnEditTextLines));
-				verbs.Add(verb1);
+				var editTextLinesVerb = new DesignerVerb(Properties.Resources.EditTextLines_s, new EventHandler(OnEditTextLines));
+				verbs.Add(editTextLinesVerb);
 				return verbs;
 			}
 		}
