@@ -28,14 +28,14 @@ namespace TorriMex.Studio.Repositories
       ((DataGridBoundColumn)dbNameColumn).Binding = binding;
       ((ZoomableTextBoxColumn)dbNameColumn).ZoomType = ZoomType.SelectOpenFile;
 
-      var binding1 = new Binding();
+      var zoomEnabledBinding = new Binding();
       // The file picker is enabled only for file-based databases. The same binding also drives the
       // button's visibility.
-      binding1.Path = new PropertyPath("Data.IsFileBasedDb");
-      BindingOperations.SetBinding(dbNameColumn, ZoomableTextBoxColumn.IsZoomEnabledProperty, binding1);
+      zoomEnabledBinding.Path = new PropertyPath("Data.IsFileBasedDb");
+      BindingOperations.SetBinding(dbNameColumn, ZoomableTextBoxColumn.IsZoomEnabledProperty, zoomEnabledBinding);
 
       var binding2 = UIUtils.GetZoomButtonVisibilityBinding();
-      ((MultiBinding)binding2).Bindings.Add(binding1);
+      ((MultiBinding)binding2).Bindings.Add(zoomEnabledBinding);
       BindingOperations.SetBinding(dbNameColumn, ZoomableTextBoxColumn.ZoomButtonVisibilityProperty, binding2);
       // Width of maxTextLength + 3 'W' characters in the grid's font. For example, MaxLength 20
       // measures 23 'W's.
