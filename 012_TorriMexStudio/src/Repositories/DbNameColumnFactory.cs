@@ -34,9 +34,9 @@ namespace TorriMex.Studio.Repositories
       zoomEnabledBinding.Path = new PropertyPath("Data.IsFileBasedDb");
       BindingOperations.SetBinding(dbNameColumn, ZoomableTextBoxColumn.IsZoomEnabledProperty, zoomEnabledBinding);
 
-      var binding2 = UIUtils.GetZoomButtonVisibilityBinding();
-      ((MultiBinding)binding2).Bindings.Add(zoomEnabledBinding);
-      BindingOperations.SetBinding(dbNameColumn, ZoomableTextBoxColumn.ZoomButtonVisibilityProperty, binding2);
+      var zoomButtonVisibilityBinding = UIUtils.GetZoomButtonVisibilityBinding();
+      ((MultiBinding)zoomButtonVisibilityBinding).Bindings.Add(zoomEnabledBinding);
+      BindingOperations.SetBinding(dbNameColumn, ZoomableTextBoxColumn.ZoomButtonVisibilityProperty, zoomButtonVisibilityBinding);
       // Width of maxTextLength + 3 'W' characters in the grid's font. For example, MaxLength 20
       // measures 23 'W's.
       dbNameColumn.MaxWidth = UIUtils.GetTextRenderWidth(new String('W', maxTextLength + 3), new ControlFontInfoAdapter(columnOwner), new Control());
