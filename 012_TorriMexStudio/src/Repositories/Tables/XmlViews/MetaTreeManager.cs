@@ -446,11 +446,11 @@ namespace TorriMex.Studio.Repositories.Tables.XmlViews
                         child.IsExpanded = true;
 
                         // Expand sub-node's children
-                        foreach (var child2 in child.Children)
+                        foreach (var grandChild in child.Children)
                         {
-                            if (child2.Children.Count() > 0 && child2.IsVisible)
+                            if (grandChild.Children.Count() > 0 && grandChild.IsVisible)
                             {
-                                child2.IsExpanded = true;
+                                grandChild.IsExpanded = true;
                             }
                         }
                     }
