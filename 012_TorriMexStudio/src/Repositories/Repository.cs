@@ -55,10 +55,10 @@ namespace TorriMex.Studio.Repositories
     private void GetExposedItems()
     {
       MagicObjects currMagicObjectType = ProjectManager.DllObjectTypetoMagicObjects(DllObjectType);
-      var itemMagicObjectType = (ComponentBase as Component).GetExposedItemsCollection(currMagicObjectType);
+      var exposedItems = (ComponentBase as Component).GetExposedItemsCollection(currMagicObjectType);
 
       dataElementCollection = new DataElementCollectionManaged(Log);
-      foreach (ITableElement iTableElement in itemMagicObjectType)
+      foreach (ITableElement iTableElement in exposedItems)
       {// load items into rep
         // Items whose isn marks them as not available are left out.
         if (ComplexIsn.IsnIsForItemNotAvailable(iTableElement.Isn))
