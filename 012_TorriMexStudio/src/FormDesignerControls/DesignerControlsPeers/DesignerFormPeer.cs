@@ -807,7 +807,7 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
 
 			// If the model has no SystemMenu property, it counts as false, so ControlBox stays
 			// off.
-			bool sysMenu = PropertyListContainer.PropList.IsPropertyExistsInModel(PropType.SystemMenu) ? (bool)PropertyListContainer.PropList.SystemMenu : false;
+			bool sysMenu = PropertyListContainer.PropList.IsPropertyExistsInModel(PropType.SystemMenu) ? PropertyListContainer.PropList.SystemMenu : false;
 			bool bControl = (bool)value && sysMenu;
 
 			if (bControl)
@@ -1124,9 +1124,7 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers
 					nextControl = (ControlData)ParentForm.ControlsDataMEM.Items.Last();
 			}
 
-			 IComponent nextComponent = nextControl == null ? FormControl : FindChildControl(x => x.Isn == nextControl.Isn);
-
-			return nextComponent;
+			return nextControl == null ? FormControl : FindChildControl(x => x.Isn == nextControl.Isn);
 		}
 
 		/// <summary>
