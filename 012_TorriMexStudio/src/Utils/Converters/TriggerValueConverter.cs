@@ -219,9 +219,9 @@ namespace TorriMex.Studio.Utils.Converters
                             // rejects values above 23. It only checks minutes and seconds against
                             // the separator format.
                             string strToParse = "00" + StudioEnvironment.EnvironmentItem.TimeSeperate + string.Format("{0:00}", min) + StudioEnvironment.EnvironmentItem.TimeSeperate + string.Format("{0:00}", sec);
-                            TimeSpan p1;
+                            TimeSpan parsedTime;
 
-                            if (TimeSpan.TryParseExact(strToParse, format, null, out p1))
+                            if (TimeSpan.TryParseExact(strToParse, format, null, out parsedTime))
                             {
                                 // The result is built from the numbers themselves, so hour 30
                                 // gives a TimeSpan of 1 day 6 hours.
