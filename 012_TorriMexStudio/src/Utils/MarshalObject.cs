@@ -10,8 +10,7 @@ namespace TorriMex.Studio.Utils
         {
             // Value types travel inside the pointer itself, so nothing is allocated and the
             // matching UnMarshal methods do nothing.
-            System.IntPtr intPtr = (System.IntPtr)intValue;
-            return intPtr;
+            return (System.IntPtr)intValue;
         }
 
         // do nothing since int value type is not allocated 
@@ -24,8 +23,7 @@ namespace TorriMex.Studio.Utils
         /// </summary>
         public static System.IntPtr MarshalLong(int intValue)
         {
-            System.IntPtr longPtr = (System.IntPtr)intValue;
-            return longPtr;
+            return (System.IntPtr)intValue;
         }
 
         // do nothing since long value type is not allocated 
@@ -35,8 +33,7 @@ namespace TorriMex.Studio.Utils
 
         public static System.IntPtr MarshalChar(char c)
         {
-            System.IntPtr resPtr = (System.IntPtr)c;
-            return resPtr;
+            return (System.IntPtr)c;
         }
 
         // do nothing since char value type is not allocated 
@@ -46,11 +43,9 @@ namespace TorriMex.Studio.Utils
 
         public static System.IntPtr MarshalStringAnsi(String str)
         {
-            System.IntPtr resPtr;
             // CoTaskMem allocation pairs with UnMarshalStringAnsi, which frees it with
             // FreeCoTaskMem.
-            resPtr = Marshal.StringToCoTaskMemAnsi(str);
-            return resPtr;
+            return Marshal.StringToCoTaskMemAnsi(str);
         }
 
         public static void UnMarshalStringAnsi(System.IntPtr strPtr)
@@ -60,9 +55,7 @@ namespace TorriMex.Studio.Utils
 
         public static System.IntPtr MarshalStringUni(String str)
         {
-            System.IntPtr resPtr;
-            resPtr = Marshal.StringToCoTaskMemUni(str);
-            return resPtr;
+            return Marshal.StringToCoTaskMemUni(str);
         }
 
         public static void UnMarshalStringUni(System.IntPtr strPtr)
@@ -74,8 +67,7 @@ namespace TorriMex.Studio.Utils
         public static System.IntPtr MarshalBool(bool boolValue)
         {
             // true is sent as 1 and false as 0.
-            System.IntPtr intPtr = MarshalInt(boolValue ? 1 : 0);
-            return intPtr;
+            return MarshalInt(boolValue ? 1 : 0);
         }
 
         public static void UnMarshalBool(System.IntPtr strPtr)
