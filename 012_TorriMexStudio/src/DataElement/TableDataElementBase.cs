@@ -199,8 +199,7 @@ namespace TorriMex.Studio.DataElement
             }
 
             // get the type converter for the actual property type (could be enum)
-            var converter = TypeDescriptor.GetConverter(ReflectionUtils.GetPropInfo(obj, propertyName).PropertyType);
-            return converter;
+            return TypeDescriptor.GetConverter(ReflectionUtils.GetPropInfo(obj, propertyName).PropertyType);
         }
 
         /// <summary>

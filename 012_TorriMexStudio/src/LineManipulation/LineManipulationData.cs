@@ -55,8 +55,7 @@ namespace TorriMex.Studio.LineManipulation
         {
             get
             {
-                ZoomType zoomType = ProjectManager.GetZoomTypeByDllObjectType(MultipleElementManagerViewModel.MultipleElementManager.DllObjectType);
-                return zoomType;
+                return ProjectManager.GetZoomTypeByDllObjectType(MultipleElementManagerViewModel.MultipleElementManager.DllObjectType);
             }
             set
             {

@@ -589,8 +589,7 @@ namespace TorriMex.Studio.Utils
 
             // The table stores the key and its modifiers separately, and AppendKeyModifiers turns
             // the modifier enum into the Keys flag bits that Windows Forms expects.
-            Keys keyCombination = AppendKeyModifiers(keyboardInfoTable[(int)magicKeyCombination].KeyCode, keyboardInfoTable[(int)magicKeyCombination].MagicKeyModifiers);
-            return keyCombination;
+            return AppendKeyModifiers(keyboardInfoTable[(int)magicKeyCombination].KeyCode, keyboardInfoTable[(int)magicKeyCombination].MagicKeyModifiers);
         }
 
         /// <summary>

@@ -31,8 +31,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation
                 AttrType = this.DataElement.PropertiesViewModel.GetStorageType(PropType);
                 DnType = this.DataElement.PropertiesViewModel.GetDotNetStorageType(PropType);
             }
-            ValidationResult validationResult = ExpCompatible(Isn, AttrType, DnType);
-            return validationResult;
+            return ExpCompatible(Isn, AttrType, DnType);
         }
 
         /// <summary>
