@@ -161,7 +161,7 @@ namespace TorriMex.Studio.DataElement
             // The isn is read from the current slot, so index must already be a valid 0-based
             // position.
             ITableElement retVal = (ITableElement)GetDataLine(Items[index].Isn, existingValue);
-            Items[index] = (ITableElement)retVal;
+            Items[index] = retVal;
 
             if (clearProperties && retVal is IPropertyListContainer)
                 ((IPropertyListContainer)retVal).ClearProperties(false);

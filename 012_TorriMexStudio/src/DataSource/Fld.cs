@@ -86,7 +86,7 @@ namespace TorriMex.Studio.DataSource
                 {
                     var oldDisplayIndex = modelReference.DisplayIndex;
                     modelReference.DisplayIndex = value;
-                    var newModel = ((MgModel)PropList.Model).DeepCopy();
+                    var newModel = PropList.Model.DeepCopy();
                     newModel.Model = modelReference.ReferencedElementKey;
                     // The copy carries the new model key, and the view model may refuse the
                     // change; when it does, neither the property list nor the date/time link is

@@ -168,7 +168,7 @@ namespace TorriMex.Studio.DataSource
         {
             get
             {
-                return Dbh.ForKeySegCollection.Items.Where(x => ((ITableElement)x).HeaderIsn == Isn);
+                return Dbh.ForKeySegCollection.Items.Where(x => x.HeaderIsn == Isn);
             }
         }
 

@@ -232,7 +232,7 @@ namespace TorriMex.Studio.DataSource
         {
             get
             {
-                return Dbh.IndexSegCollection.Items.Where(x => ((ITableElement)x).HeaderIsn == Isn);
+                return Dbh.IndexSegCollection.Items.Where(x => x.HeaderIsn == Isn);
             }
         }
         public int SegmentCount

@@ -17,7 +17,7 @@ namespace TorriMex.Studio.Environment
             {
                 return new ColorItem();
             }, Log);
-            dataElementCollection.Open((int)0, (int)1, DllObjectType.ApplicationColorTableObject);
+            dataElementCollection.Open(0, 1, DllObjectType.ApplicationColorTableObject);
             dataElementCollection.InitData();
         }
 

@@ -40,7 +40,7 @@ namespace TorriMex.Studio.Environment
             {
                 return new EnvironmentDatabase();
             }, log);
-            this.environmentDatabaseCollection.Open((int)0, (int)1, DllObjectType.EnvironmentDatabase);
+            this.environmentDatabaseCollection.Open(0, 1, DllObjectType.EnvironmentDatabase);
             this.environmentDatabaseCollection.InitData();
         }
 

@@ -66,7 +66,7 @@ namespace TorriMex.Studio.JumpToRow
                 // Counts as jumped even when no row has that display index; the current item then
                 // stays where it was.
                 jumped = true;
-                object item = ItemsPresenter.FindItemByDisplayIndex((int)jumpToRowScreen.JumpToRowEditor.jumpToRowData.JumpToRowObject);
+                object item = ItemsPresenter.FindItemByDisplayIndex(jumpToRowScreen.JumpToRowEditor.jumpToRowData.JumpToRowObject);
                 if (item != null)
                 {
                     ItemsPresenter.MoveCurrentToItem(item);

@@ -227,7 +227,7 @@ namespace TorriMex.Studio.Project {
                 if(msg == WM_COPYDATA) {
                     // For WM_COPYDATA lParam points to data the sender owns only during this call,
                     // so only the raw value is kept.
-                    HybridSendMessage = new HybridSendMessage((int)msg, (int)wParam, (int)lParam);
+                    HybridSendMessage = new HybridSendMessage((int)msg, (int)wParam, lParam);
                 }
 
                 if(msg == WM_COPYDATA) {

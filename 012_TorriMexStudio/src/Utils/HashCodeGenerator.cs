@@ -69,7 +69,7 @@ namespace TorriMex.Studio.Utils
                 result = SEED;
                 foreach (var property in properties)
                 {
-                    object value = (object)property.GetValue(obj, null);
+                    object value = property.GetValue(obj, null);
                     // Hashes nested values recursively. A null value adds zero, for example a
                     // single null property gives 37*23.
                     result = PRIME_NUMBER * result + ((value != null) ? GetHashCode(value) : 0);

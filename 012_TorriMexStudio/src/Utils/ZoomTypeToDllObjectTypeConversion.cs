@@ -25,7 +25,7 @@ namespace TorriMex.Studio.Utils
                 return ZoomTypeAttribute.Default.DllObjectTypeRelated;
             }
 
-            return ((ZoomTypeAttribute)attr[0]).DllObjectTypeRelated;
+            return attr[0].DllObjectTypeRelated;
         }
     }
 }

@@ -222,7 +222,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
         private bool DoesTableExistsInLink(int Isn)
         {
             foreach (Link link in Task.linkCollection)
-                if (((Link)link).dbh.ReferencedElementKey.Isn == Isn)
+                if (link.dbh.ReferencedElementKey.Isn == Isn)
                     return true;
             return false;
         }
