@@ -405,8 +405,8 @@ namespace TorriMex.Studio.DataElement
                         // The current item may sit on either end of the range but not strictly
                         // inside it. For example, with range 3..6, current item 4 fails while 3 or
                         // 6 passes.
-                        bool isChild = !(currentItemIndex > fromIndex && currentItemIndex < toIndex);
-                        resultCheck = check1 && check2 && check3 && isChild;
+                        bool isNotInsideRange = !(currentItemIndex > fromIndex && currentItemIndex < toIndex);
+                        resultCheck = check1 && check2 && check3 && isNotInsideRange;
                         if (lineManipulationType == LineManipulationType.MoveTo)
                         {
                             // When the current item is the last row of the range, that row
