@@ -13,7 +13,7 @@ namespace TorriMex.Studio.Environment
         public ColorSelectionManager()
             : base(DllObjectType.None)
         {
-            dataElementCollection = new DataElementCollection(delegate(IntPtr a, object b)
+            dataElementCollection = new DataElementCollection(delegate(IntPtr marshalledData, object dataManager)
             {
                 return new ColorItem();
             }, Log);

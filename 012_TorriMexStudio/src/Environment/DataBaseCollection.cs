@@ -36,7 +36,7 @@ namespace TorriMex.Studio.Environment
 
         private void Init()
         {
-            this.environmentDatabaseCollection = new DataElementCollection(delegate(IntPtr a, object b)
+            this.environmentDatabaseCollection = new DataElementCollection(delegate(IntPtr marshalledData, object dataManager)
             {
                 return new EnvironmentDatabase();
             }, log);

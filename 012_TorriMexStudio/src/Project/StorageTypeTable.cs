@@ -29,7 +29,7 @@ namespace TorriMex.Studio.Project {
 
 		// Methods
 		private void Init() {
-			DataElementCollection collection = new DataElementCollection(delegate(IntPtr a, object b) { return new StorageType(); }, log);
+			DataElementCollection collection = new DataElementCollection(delegate(IntPtr marshalledData, object dataManager) { return new StorageType(); }, log);
 			collection.Open(0, 1, DllObjectType.StorageType);
 			collection.InitData();
 			this.storageTypeCollection = collection;
