@@ -13,9 +13,9 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.Tasks.IOForm
         public override ValidationResult Validate(object value)
         {
             ValidationResult result = new ValidationResult();
-            if (((string)value).Length > 30)
+            if (((string)value).Length > MaxStringLength.Name)
             {
-                result.AddError(CreateError(StudioDllWrapper.MESSAGE_CODE.ErrorStringIsTooLong, ((string)value).Length, 30));
+                result.AddError(CreateError(StudioDllWrapper.MESSAGE_CODE.ErrorStringIsTooLong, ((string)value).Length, MaxStringLength.Name));
             }
 
             // Duplicates are searched only once the length passes, so at most one error is

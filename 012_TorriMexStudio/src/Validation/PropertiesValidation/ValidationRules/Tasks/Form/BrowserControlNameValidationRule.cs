@@ -13,9 +13,9 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
             ValidationResult valRes = new ValidationResult();
             // Names over 30 characters fail, such as a 31-character name; each check returns at
             // once, so only the first error is reported.
-            if (((String)value).Length > 30)
+            if (((String)value).Length > MaxStringLength.Name)
             {
-                valRes.AddError(CreateError(StudioDllWrapper.MESSAGE_CODE.ErrorStringIsTooLong, ((String)value).Length, 30));
+                valRes.AddError(CreateError(StudioDllWrapper.MESSAGE_CODE.ErrorStringIsTooLong, ((String)value).Length, MaxStringLength.Name));
                 return valRes;
             }
             if (value.ToString().Contains("\""))
