@@ -62,8 +62,7 @@ namespace TorriMex.Studio.Validation
                     // For pick lists, the rule set's result replaces any result from conversion.
                     if (isForPickList)
 					{
-						Validator validator = new Validator (container.ValidationRulesSet);
-						result = validator.Validate (valueId, newValue);
+						result = new Validator (container.ValidationRulesSet).Validate (valueId, newValue);
 					}
                 }
                 else

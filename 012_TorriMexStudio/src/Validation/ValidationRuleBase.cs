@@ -72,8 +72,7 @@ namespace TorriMex.Studio.Validation
 
 			if (checkValue < fromValue || checkValue > toValue)
 			{
-				ValidationError validationError = CreateError(StudioDllWrapper.MESSAGE_CODE.ErrorOutOfRange, fromValue, toValue);
-				validationResult.AddError(validationError);
+				validationResult.AddError(CreateError(StudioDllWrapper.MESSAGE_CODE.ErrorOutOfRange, fromValue, toValue));
 			}
 			return validationResult;
 		}

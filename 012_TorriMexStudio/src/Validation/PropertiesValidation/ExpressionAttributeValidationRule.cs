@@ -68,8 +68,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation
 
             if (status.Code != StudioDllWrapper.MESSAGE_CODE.Sucsess)
             {
-                StudioDllWrapper.MESSAGE_CODE msg = status.Code;
-                validationResult = new ValidationResult(CreateError(msg));
+                validationResult = new ValidationResult(CreateError(status.Code));
             }
             // Free order follows allocation ownership: status from native, the struct from
             // CoTaskMem, then the ANSI string.
@@ -84,8 +83,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation
         {
             // The checker validates the expression stored in the property list, not a value being
             // edited.
-            var propertyExpression = DataElement.PropList.GetPropertyExpression(PropType);
-            return Validate(propertyExpression);
+            return Validate(DataElement.PropList.GetPropertyExpression(PropType));
         }
    }
 }

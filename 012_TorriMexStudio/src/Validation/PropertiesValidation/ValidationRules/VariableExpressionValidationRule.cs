@@ -81,8 +81,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules
                 StudioDllWrapper.MESSAGE_INFO status = (StudioDllWrapper.MESSAGE_INFO)(Marshal.PtrToStructure(errMsgPtr, typeof(StudioDllWrapper.MESSAGE_INFO)));
                 if (status.Code != StudioDllWrapper.MESSAGE_CODE.Sucsess)
                 {
-                    StudioDllWrapper.MESSAGE_CODE msg = status.Code;
-                    validationResult = new ValidationResult(CreateError(msg));
+                    validationResult = new ValidationResult(CreateError(status.Code));
                 }
                 else if (this.DataElement is Program.DataView.Operation.DataViewVariableOperation ||
                          this.DataElement is Program.Ranges.Range)

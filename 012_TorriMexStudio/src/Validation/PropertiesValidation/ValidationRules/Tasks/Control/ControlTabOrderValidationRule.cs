@@ -12,8 +12,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
         /// </summary>
         public override ValidationResult Validate(object value)
         {
-            long tabOrder = (long)value;
-            return CheckInRange(tabOrder, 0, 9999);
+            return CheckInRange((long)value, 0, 9999);
         }
 
         public override ValidationResult CheckerValidate()

@@ -8,8 +8,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation.ValidationRules.Tasks.
             : base(propListContainer, true)
         {
             // The rule is bound to the Name data member rather than to a property type.
-            DataValidationId dataValidationId = new DataValidationId("Name");
-            AddValidationRule(dataValidationId, new BrowserControlNameValidationRule() { DataElement = PropertyListContainer });
+            AddValidationRule(new DataValidationId("Name"), new BrowserControlNameValidationRule() { DataElement = PropertyListContainer });
         }
     }
 }
