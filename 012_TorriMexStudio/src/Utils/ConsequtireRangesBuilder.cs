@@ -20,8 +20,7 @@ namespace TorriMex.Studio.Utils
         {
             // The selection is put in collection index order first, so the order in which items
             // were selected does not affect the ranges.
-            List<ITableElement> sortedItems = DataElementCollection.SortByIndex(selectedItems);
-            return DataElementCollection.SepereateRange(sortedItems);
+            return DataElementCollection.SepereateRange(DataElementCollection.SortByIndex(selectedItems));
         }
 
     }

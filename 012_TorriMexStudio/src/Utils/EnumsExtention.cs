@@ -496,8 +496,7 @@ namespace TorriMex.Studio.Utils
             // The resource key is the enum name followed by a suffix, for example SelectVariable
             // gives "SelectVariablePickListTitle_s". Renaming an enum member breaks its title
             // lookup.
-            string sKey = string.Format("{0}{1}", zoomType.ToString(), "PickListTitle_s");
-            string title = Localization.GetStringByKey(sKey);
+            string title = Localization.GetStringByKey(string.Format("{0}{1}", zoomType.ToString(), "PickListTitle_s"));
 
             // A missing resource that comes back as an empty string falls back to a fixed
             // placeholder title.

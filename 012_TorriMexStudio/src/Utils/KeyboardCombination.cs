@@ -79,8 +79,7 @@ namespace TorriMex.Studio.Utils
 			{
 				// WPF Key values differ from WinForms virtual keys, hence the conversion before
 				// storing.
-				Keys keyCode = (Keys)KeyInterop.VirtualKeyFromKey(key);
-				Add(keyCode);
+				Add((Keys)KeyInterop.VirtualKeyFromKey(key));
 			}
 		}
 

@@ -62,8 +62,7 @@ namespace TorriMex.Studio.Utils
                             value = (char)((int)value);
                         }
 
-                        ChoiceOption option = new ChoiceOption(value, description);
-                        options.Add(option);
+                        options.Add(new ChoiceOption(value, description));
                     }
                 }
             }

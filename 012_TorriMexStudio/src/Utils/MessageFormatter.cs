@@ -41,8 +41,7 @@ namespace TorriMex.Studio.Utils
 
             // The message code's translated text is a format string whose {0}, {1}... placeholders
             // are filled in parameter order.
-            var converter = new LocalizationEnumConverter(typeof(StudioDllWrapper.MESSAGE_CODE));
-            return String.Format(converter.ConvertToString(Result.Code), ParameterList);
+            return String.Format(new LocalizationEnumConverter(typeof(StudioDllWrapper.MESSAGE_CODE)).ConvertToString(Result.Code), ParameterList);
         }
 
         protected static StudioDllWrapper.MESSAGE_INFO_PARAMETER GetCurrentParameter(ref IntPtr ptrParamList)

@@ -112,8 +112,7 @@ namespace TorriMex.Studio.Utils.ColumnFactories
             // Zero or a negative weight leaves the column without a proportional layout rule.
             if (this.layoutWeight > 0)
             {
-                var colLayoutRule = new ProportionalColumnLayoutRule(this.layoutWeight);
-                ProportionalColumnDistribution.SetColumnLayoutRule(descriptionColumn, colLayoutRule);
+                ProportionalColumnDistribution.SetColumnLayoutRule(descriptionColumn, new ProportionalColumnLayoutRule(this.layoutWeight));
             }
             var colFontInfo = new ControlFontInfoAdapter(columnOwner);
             // 'W' is the widest character that still has the magic iObj font.

@@ -14,8 +14,7 @@ namespace TorriMex.Studio.Utils.Converters
         /// <param name="value">mask of flags currently FontAttributes</param>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            com.torrimex.util.FontAttributes fontAttributes = (com.torrimex.util.FontAttributes)value;
-            return fontAttributes.HasFlag(com.torrimex.util.FontAttributes.FONT_BOLD) ? FontWeights.Bold : FontWeights.Normal;
+            return ((com.torrimex.util.FontAttributes)value).HasFlag(com.torrimex.util.FontAttributes.FONT_BOLD) ? FontWeights.Bold : FontWeights.Normal;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -28,8 +28,7 @@ namespace TorriMex.Studio.Utils.Converters
                 keyboardValue = singleKeyboardKey.Trim();
 
                 // Strips the 'D' prefix from digit keys, so "D7" becomes "7".
-                Regex r = new Regex(@"[D][0-9]$");
-                if (r.IsMatch(keyboardValue))
+                if (new Regex(@"[D][0-9]$").IsMatch(keyboardValue))
                 {
                     // Uses the untrimmed part, so a leading space is dropped along with the wrong
                     // character; the trim on append removes the remaining spacing.

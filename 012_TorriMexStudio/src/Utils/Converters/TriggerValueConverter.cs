@@ -52,8 +52,7 @@ namespace TorriMex.Studio.Utils.Converters
                     // converter.
                     if (k != Keys.None)
                     {
-                        KeyboardValueConverter kvc = new KeyboardValueConverter();
-                        str = (string)kvc.Convert(k, targetType, parameter, culture);
+                        str = (string)new KeyboardValueConverter().Convert(k, targetType, parameter, culture);
                     }
                     break;
                 case (TriggerType.TRIGGER_TYPE_EVENT):
@@ -90,8 +89,7 @@ namespace TorriMex.Studio.Utils.Converters
                     str = ((DataElementReference)value).DisplayIndex.ToString();
                     break;
                 case TriggerType.ERROR_CLASSIFICATION:
-                    ErrorClassific errorClassification = (ErrorClassific)value;
-                    str = errorClassification.ToString();
+                    str = ((ErrorClassific)value).ToString();
                     //Converter/EnumDisplayer doesn't work with bindings in XAMLs and PARAMETERS! It doesn't support them
                     //and returns BindingExpress instead of value (visible as TriggerValue=BindingExpress in Attributes XML,
                     //make sure the enum has DisplayString attribute set with resource message
