@@ -118,8 +118,7 @@ namespace TorriMex.Studio.Bridge {
 		/// Looks up the task without loading it; returns null when it is not open.
 		/// </summary>
 		private Program.Task GetTask(Int32 prgIsn, Int32 tskIsn, Int32 componentGlobalIsn) {
-			Program.TaskId taskID = new Program.TaskId(prgIsn, tskIsn, componentGlobalIsn);
-			return ProjectManager.Instance.GetTaskIfExists(taskID);
+			return ProjectManager.Instance.GetTaskIfExists(new Program.TaskId(prgIsn, tskIsn, componentGlobalIsn));
 		}
 	}
 }

@@ -601,8 +601,7 @@ namespace TorriMex.Studio.DataElement
             // is added before the checker runs so its results can navigate to the row by Isn.
             if (tableElement is IValidatable)
             {
-                TorriMex.Studio.Navigation.NavigationHintBase hintType = new TorriMex.Studio.Navigation.NavigateToLineHint(new TorriMex.Studio.Navigation.FindItemByISN(tableElement.Isn));
-                navigationHints.Add(hintType);
+                navigationHints.Add(new TorriMex.Studio.Navigation.NavigateToLineHint(new TorriMex.Studio.Navigation.FindItemByISN(tableElement.Isn)));
                 ((IValidatable)tableElement).ExecuteChecker(currentResultsNode, navigationHints);
             }
         }
@@ -612,8 +611,7 @@ namespace TorriMex.Studio.DataElement
             {
                 // Each element gets its own copy of the hints, so the line hint added for one row
                 // is not passed to the next.
-                List<TorriMex.Studio.Navigation.NavigationHintBase> copiedHints = new List<TorriMex.Studio.Navigation.NavigationHintBase>(navigationHints);
-                ExecuteChecker(currentResultsNode, tableElement, copiedHints);
+                ExecuteChecker(currentResultsNode, tableElement, new List<TorriMex.Studio.Navigation.NavigationHintBase>(navigationHints));
             }
         }
 

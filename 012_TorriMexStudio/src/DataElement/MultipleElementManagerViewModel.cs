@@ -687,8 +687,7 @@ namespace TorriMex.Studio.DataElement
         {
             if (eventDelegate != null)
             {
-                CollectionChangeEventArgs args = new CollectionChangeEventArgs(action, changingItems);
-                eventDelegate(this, args);
+                eventDelegate(this, new CollectionChangeEventArgs(action, changingItems));
             }
         }
         #endregion
@@ -943,8 +942,7 @@ namespace TorriMex.Studio.DataElement
             foreach (ITableElement item in selectedItems)
             {
                 //we send a new list since the callee could remove elements from it, and we don't want this to affect other calls
-                var hints = new List<NavigationHintBase>(navigationHints);
-                MultipleElementManager.ExecuteChecker(currentResultsNode, item, hints);
+                MultipleElementManager.ExecuteChecker(currentResultsNode, item, new List<NavigationHintBase>(navigationHints));
             }
         }
 

@@ -578,8 +578,7 @@ namespace TorriMex.Studio.DataElement
 
 	        if (!isValid)
 	        {
-		        var validationError = new ValidationError(StudioDllWrapper.MESSAGE_CODE.CodeLineManipulationIllegalRange);
-		        validationResult.AddError(validationError);
+		        validationResult.AddError(new ValidationError(StudioDllWrapper.MESSAGE_CODE.CodeLineManipulationIllegalRange));
 	        }
 	        return validationResult;
         }

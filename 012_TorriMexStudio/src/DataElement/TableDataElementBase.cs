@@ -137,8 +137,7 @@ namespace TorriMex.Studio.DataElement
         /// </summary>
         public ValidationResult Validate(string path, object value, bool isForPicklist)
         {
-            ValidationExecutor validationExecutor = new ValidationExecutor(this);
-            return validationExecutor.Validate(path, value, isForPicklist);
+            return new ValidationExecutor(this).Validate(path, value, isForPicklist);
         }
 
         #endregion

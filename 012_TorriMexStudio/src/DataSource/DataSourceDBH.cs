@@ -133,8 +133,7 @@ namespace TorriMex.Studio.DataSource
 
         public override void ExecuteChecker(ICheckerResultNode currentResultsNode, List<NavigationHintBase> navigationHints)
         {
-            ComplexIsn databaseComplexIsn = new ComplexIsn(MagicObjects.File, Isn, Element.ComponentGlobalIsn);
-            ComponentElementReference databaseCompReference = new ComponentElementReference(databaseComplexIsn);
+            ComponentElementReference databaseCompReference = new ComponentElementReference(new ComplexIsn(MagicObjects.File, Isn, Element.ComponentGlobalIsn));
 
             navigationHints.Add(new NavigateInCompositePresenterHint("DataSourceDetails"));
             // Each sub-checker gets its own copy of the hints, so one checker's tab hint does not

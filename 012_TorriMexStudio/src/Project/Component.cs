@@ -92,8 +92,7 @@ namespace TorriMex.Studio.Project
 				// An item with ObjectIsn 1 is never added to the exposed programs.
 				if (compObject.ObjectIsn != 1)
 				{
-					TaskHeader taskHeader = ProgramsRepository.GetByIsn(compObject.ObjectIsn);
-					dataElementCollection.Items.Add(taskHeader);
+					dataElementCollection.Items.Add(ProgramsRepository.GetByIsn(compObject.ObjectIsn));
 				}
 			}
 		}
