@@ -286,8 +286,7 @@ namespace TorriMex.Studio.Builders
                                 // box has no items.
                                 if (columnInfo.ItemsSourceBindingPath != null)
                                 {
-                                    var itemsSourceBinding = new Binding(columnInfo.ItemsSourceBindingPath);
-                                    BindingOperations.SetBinding(comboColumn, ItemsControl.ItemsSourceProperty, itemsSourceBinding);
+                                    BindingOperations.SetBinding(comboColumn, ItemsControl.ItemsSourceProperty, new Binding(columnInfo.ItemsSourceBindingPath));
                                 }
                                 else
                                 {
@@ -329,8 +328,7 @@ namespace TorriMex.Studio.Builders
                                 trueFalseExpressionColumn.Binding = val;
 
                                 //set Transformer
-                                var task = new Binding(propertyPath + ".Task");
-                                BindingOperations.SetBinding(trueFalseExpressionColumn, ComboboxValueConvertionColumn.TransformerProperty, task);
+                                BindingOperations.SetBinding(trueFalseExpressionColumn, ComboboxValueConvertionColumn.TransformerProperty, new Binding(propertyPath + ".Task"));
 
                                 //set converter
                                 trueFalseExpressionColumn.ValueConverter = new TrueFalseExpressionColumnConverter();
@@ -518,8 +516,7 @@ namespace TorriMex.Studio.Builders
         public static double GetTextRenderWidth(string text, ColumnInfo columnInfo, Control fontFallback)
         {
             // The width is in pixels for the font of the given control.
-            var fontInfo = GetFontInfo(columnInfo, fontFallback);
-            return UIUtils.GetTextRenderWidth(text, fontInfo, fontFallback);
+            return UIUtils.GetTextRenderWidth(text, GetFontInfo(columnInfo, fontFallback), fontFallback);
         }
 
         /// <summary>

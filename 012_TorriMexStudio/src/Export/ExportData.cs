@@ -172,8 +172,7 @@ namespace TorriMex.Studio.Export
                     this.folders.Clear();
                     for (int index = 0; index < value.Count; index++)
                     {
-                        ITableElement element = value[index];
-                        this.folders.Add(element);
+                        this.folders.Add(value[index]);
                     }
                     OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
                 }
@@ -316,8 +315,7 @@ namespace TorriMex.Studio.Export
         {
             string defaultFileName = System.IO.Directory.GetCurrentDirectory();
             string fileName = "";
-            LocalizationEnumConverter converter = new LocalizationEnumConverter(typeof(ExportType));
-            fileName = defaultFileName + exports + converter.ConvertToString(exportType);
+            fileName = defaultFileName + exports + new LocalizationEnumConverter(typeof(ExportType)).ConvertToString(exportType);
 
             // The item number is appended only when the range holds one item and it is non-zero.
             if (RangeFrom == RangeTo && RangeFrom != 0)

@@ -109,8 +109,7 @@ namespace TorriMex.Studio.Export
             progressBarManager = new ProgressBarManager(Properties.Resources.Export_s, true);
             // The whole ExportData goes to the worker, which reads ResolvedFileName, the range and
             // WithModels from it.
-            var m_Export = new BackgroundWorkerThreadManagerUnmanaged(this.DataContext, Export, null, RunWorkerExportCompleted);            
-            m_Export.Start();            
+            new BackgroundWorkerThreadManagerUnmanaged(this.DataContext, Export, null, RunWorkerExportCompleted).Start();            
 
             progressBarManager.SetProgressbarHeader(String.Format(Properties.Resources.Exporting_s, Data.ExportType.ToString()));
             progressBarManager.ShowProgressBar();
@@ -127,8 +126,7 @@ namespace TorriMex.Studio.Export
             FileDialogData data = null;
             if (zoomType == ZoomType.SelectSaveFile)
             {
-                string Filter = Properties.Resources.XmlFiles_s + @"|" + Properties.Resources.AllFilesFilter_s;
-                data = new FileDialogData(Filter, Properties.Resources.SaveExportTo_s, false, false);
+                data = new FileDialogData(Properties.Resources.XmlFiles_s + @"|" + Properties.Resources.AllFilesFilter_s, Properties.Resources.SaveExportTo_s, false, false);
             }
 
             return data;

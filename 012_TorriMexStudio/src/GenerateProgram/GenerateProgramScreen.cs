@@ -62,8 +62,7 @@ namespace TorriMex.Studio.GenerateProgram
             grid.Children.Add(labelControl);
 
             editor.Margin = new Thickness(2);
-            var binding = new Binding(propertyName) { Mode = BindingMode.TwoWay };
-            editor.SetBinding(editor is ComboBox ? ComboBox.SelectedItemProperty : TextBox.TextProperty, binding);
+            editor.SetBinding(editor is ComboBox ? ComboBox.SelectedItemProperty : TextBox.TextProperty, new Binding(propertyName) { Mode = BindingMode.TwoWay });
             Grid.SetRow(editor, row);
             Grid.SetColumn(editor, 1);
             grid.Children.Add(editor);

@@ -320,8 +320,7 @@ namespace TorriMex.Studio.GenerateProgram
 
         public string GetProgramPrefix(APGOption apgOption)
         {
-            LocalizationEnumConverter valuesConverter = new LocalizationEnumConverter(typeof(APGOption));
-            return valuesConverter.ConvertToString(apgOption);
+            return new LocalizationEnumConverter(typeof(APGOption)).ConvertToString(apgOption);
         }
 
         public string GetTableName()

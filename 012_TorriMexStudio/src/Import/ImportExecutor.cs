@@ -72,8 +72,7 @@ namespace TorriMex.Studio.Import
             saveScreenNameDialog.CheckPathExists = true;
 
 
-            Microsoft.Win32.FileDialogCustomPlace currentDirectoryFileDialogCustomPlace = new Microsoft.Win32.FileDialogCustomPlace(Directory.GetCurrentDirectory());
-            saveScreenNameDialog.CustomPlaces.Add(currentDirectoryFileDialogCustomPlace);
+            saveScreenNameDialog.CustomPlaces.Add(new Microsoft.Win32.FileDialogCustomPlace(Directory.GetCurrentDirectory()));
 
             bool? result = saveScreenNameDialog.ShowDialog();
             if (result == true)
@@ -90,8 +89,7 @@ namespace TorriMex.Studio.Import
         {
             progressBarManager = new ProgressBarManager(Properties.Resources.Import_s, true);
 
-            var m_Import = new BackgroundWorkerThreadManagerUnmanaged(importFileName, Import, null, RunWorkerImportCompleted);
-            m_Import.Start();
+            new BackgroundWorkerThreadManagerUnmanaged(importFileName, Import, null, RunWorkerImportCompleted).Start();
 
             progressBarManager.SetProgressbarHeader(Properties.Resources.ImportInProgress_s);
             progressBarManager.SetProgressBarIsIndeterminate(true);

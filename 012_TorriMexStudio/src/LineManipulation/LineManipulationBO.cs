@@ -59,8 +59,7 @@ namespace TorriMex.Studio.LineManipulation
         }
         public void AddSourceRange(ElementReferenceBase from, ElementReferenceBase to)
         {
-            LineManipulationRange lineManipulationRange = new LineManipulationRange(from, to);
-            SourceRangeList.Add(lineManipulationRange);
+            SourceRangeList.Add(new LineManipulationRange(from, to));
         }
 
         /// <summary>

@@ -120,8 +120,7 @@ namespace TorriMex.Studio.LineManipulation
             {
                 destinationItem = (MultipleElementManagerViewModel as MultipleElementManagerViewModelComposite).PrecedingItem(destinationItem);
             }
-			ElementReferenceBase destinationItemErb =MultipleElementManagerViewModel.GetElementReference(destinationItem);
-            LineManipulationDataDescription dataDescription = new LineManipulationDataDescription(manipulationEditor.lineManipulationData.LineManipulationType, destinationItemErb);
+            LineManipulationDataDescription dataDescription = new LineManipulationDataDescription(manipulationEditor.lineManipulationData.LineManipulationType, MultipleElementManagerViewModel.GetElementReference(destinationItem));
             dataDescription.AddSourceRange(manipulationEditor.lineManipulationData.From, manipulationEditor.lineManipulationData.To);
             // Must be stored before pasting, because OnPasteByClipboard returns without doing
             // anything unless the shared clipboard holds this manager's Format.

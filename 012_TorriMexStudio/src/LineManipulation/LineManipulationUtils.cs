@@ -226,8 +226,7 @@ namespace TorriMex.Studio.LineManipulation
 
         public static object ReorderSelectedItems(IList selectedItems, DataElementCollection dataElementCollection)
         {
-            ConsequtireRangesBuilder consequtireRangesBuilder = new ConsequtireRangesBuilder(dataElementCollection, selectedItems);
-            return consequtireRangesBuilder.BuildRanges();
+            return new ConsequtireRangesBuilder(dataElementCollection, selectedItems).BuildRanges();
         }
     }
 }

@@ -27,8 +27,7 @@ namespace TorriMex.Studio.MigrationWizard
             // The lambda names the MigrationWizardData property that the page data reads and
             // writes by reflection, so ticking the checkbox changes the shared wizard data
             // directly.
-            MigrationWizardDisplayLogPageData dataContext = new MigrationWizardDisplayLogPageData(wizardData, x => ((MigrationWizardData)x).ShouldDisplayLogFile);
-            ContentPresenter.DataContext = dataContext;
+            ContentPresenter.DataContext = new MigrationWizardDisplayLogPageData(wizardData, x => ((MigrationWizardData)x).ShouldDisplayLogFile);
 
             ButtonsData = new List<DialogButtonData>();
             // Close is the only button, and CanExecuteCommand accepts only that command.

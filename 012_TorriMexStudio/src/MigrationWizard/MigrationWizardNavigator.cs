@@ -142,8 +142,7 @@ namespace TorriMex.Studio.MigrationWizard
         {
             progressBarManager = new ProgressBarManager(Resources.ConversionWizard_s, false);
             
-            BackgroundWorkerThreadManager converterThread = new BackgroundWorkerThreadManagerUnmanaged(wizardData, Migration, null, RunWorkerMigrationCompleted);
-            converterThread.Start();
+            new BackgroundWorkerThreadManagerUnmanaged(wizardData, Migration, null, RunWorkerMigrationCompleted).Start();
 
             // The progress bar is shown after the worker has started. Callbacks are unregistered
             // only once ShowProgressBar returns.
