@@ -137,8 +137,7 @@ namespace TorriMex.Studio.DataElement
         /// </summary>
         public ValidationResult Validate(string path, object value, bool isForPicklist)
         {
-            ValidationExecutor validationExecutor = new ValidationExecutor(this);
-            return validationExecutor.Validate(path, value, isForPicklist);
+            return new ValidationExecutor(this).Validate(path, value, isForPicklist);
         }
 
         #endregion
@@ -199,8 +198,7 @@ namespace TorriMex.Studio.DataElement
             }
 
             // get the type converter for the actual property type (could be enum)
-            var converter = TypeDescriptor.GetConverter(ReflectionUtils.GetPropInfo(obj, propertyName).PropertyType);
-            return converter;
+            return TypeDescriptor.GetConverter(ReflectionUtils.GetPropInfo(obj, propertyName).PropertyType);
         }
 
         /// <summary>

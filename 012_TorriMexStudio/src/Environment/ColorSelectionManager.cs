@@ -13,11 +13,11 @@ namespace TorriMex.Studio.Environment
         public ColorSelectionManager()
             : base(DllObjectType.None)
         {
-            dataElementCollection = new DataElementCollection(delegate(IntPtr a, object b)
+            dataElementCollection = new DataElementCollection(delegate(IntPtr marshalledData, object dataManager)
             {
                 return new ColorItem();
             }, Log);
-            dataElementCollection.Open((int)0, (int)1, DllObjectType.ApplicationColorTableObject);
+            dataElementCollection.Open(0, 1, DllObjectType.ApplicationColorTableObject);
             dataElementCollection.InitData();
         }
 

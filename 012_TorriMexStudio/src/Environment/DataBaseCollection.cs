@@ -36,11 +36,11 @@ namespace TorriMex.Studio.Environment
 
         private void Init()
         {
-            this.environmentDatabaseCollection = new DataElementCollection(delegate(IntPtr a, object b)
+            this.environmentDatabaseCollection = new DataElementCollection(delegate(IntPtr marshalledData, object dataManager)
             {
                 return new EnvironmentDatabase();
             }, log);
-            this.environmentDatabaseCollection.Open((int)0, (int)1, DllObjectType.EnvironmentDatabase);
+            this.environmentDatabaseCollection.Open(0, 1, DllObjectType.EnvironmentDatabase);
             this.environmentDatabaseCollection.InitData();
         }
 

@@ -31,8 +31,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation
                 AttrType = this.DataElement.PropertiesViewModel.GetStorageType(PropType);
                 DnType = this.DataElement.PropertiesViewModel.GetDotNetStorageType(PropType);
             }
-            ValidationResult validationResult = ExpCompatible(Isn, AttrType, DnType);
-            return validationResult;
+            return ExpCompatible(Isn, AttrType, DnType);
         }
 
         /// <summary>
@@ -69,8 +68,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation
 
             if (status.Code != StudioDllWrapper.MESSAGE_CODE.Sucsess)
             {
-                StudioDllWrapper.MESSAGE_CODE msg = status.Code;
-                validationResult = new ValidationResult(CreateError(msg));
+                validationResult = new ValidationResult(CreateError(status.Code));
             }
             // Free order follows allocation ownership: status from native, the struct from
             // CoTaskMem, then the ANSI string.
@@ -85,8 +83,7 @@ namespace TorriMex.Studio.Validation.PropertiesValidation
         {
             // The checker validates the expression stored in the property list, not a value being
             // edited.
-            var propertyExpression = DataElement.PropList.GetPropertyExpression(PropType);
-            return Validate(propertyExpression);
+            return Validate(DataElement.PropList.GetPropertyExpression(PropType));
         }
    }
 }
