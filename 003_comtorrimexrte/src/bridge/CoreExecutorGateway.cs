@@ -12,28 +12,28 @@ namespace com.torrimex.rte
 	internal class CoreExecutorGateway
 	{
 		#region memory
-		internal void DeAllocateUnmanagedMemoryForInt(IntPtr p0)
+		internal void DeAllocateUnmanagedMemoryForInt(IntPtr ptr)
 		{
-			Marshal.FreeHGlobal(p0);
+			Marshal.FreeHGlobal(ptr);
 		}
 
-		internal void DeAllocateUnmanagedMemoryForString(IntPtr p0)
+		internal void DeAllocateUnmanagedMemoryForString(IntPtr ptr)
 		{
-			Marshal.FreeHGlobal(p0);
+			Marshal.FreeHGlobal(ptr);
 		}
 
-		internal void FreeUnmanagedIntPtr(IntPtr p0)
+		internal void FreeUnmanagedIntPtr(IntPtr ptr)
 		{
-			if (p0 != IntPtr.Zero)
-				Marshal.FreeHGlobal(p0);
+			if (ptr != IntPtr.Zero)
+				Marshal.FreeHGlobal(ptr);
 		}
 
 		/// <summary>
 		/// A new expression value of the type, with a data buffer of the size.
 		/// </summary>
-		internal IntPtr MemAllocForExpResult(long p0, char p1, int p2)
+		internal IntPtr MemAllocForExpResult(long contextID, char attr, int sizeInBytes)
 		{
-			ManagedExpVal expVal = new ManagedExpVal { attr = (sbyte)p1, len = p2, data = Marshal.AllocHGlobal(Math.Max(p2, 1)) };
+			ManagedExpVal expVal = new ManagedExpVal { attr = (sbyte)attr, len = sizeInBytes, data = Marshal.AllocHGlobal(Math.Max(sizeInBytes, 1)) };
 			return ToPtr(expVal);
 		}
 
@@ -73,122 +73,122 @@ namespace com.torrimex.rte
 		#endregion
 
 		#region values
-		internal void GetFieldValue(long p0, int p1, int p2, ref IntPtr p3, ref bool p4)
+		internal void GetFieldValue(long contextID, int taskTag, int fldIdx, ref IntPtr valuePtr, ref bool isNull)
 		{
 			string value;
-			RuntimeCore.Instance.GetFieldValue(p0, p1, p2, out value, out p4);
-			p3 = Marshal.StringToHGlobalUni(value ?? "");
+			RuntimeCore.Instance.GetFieldValue(contextID, taskTag, fldIdx, out value, out isNull);
+			valuePtr = Marshal.StringToHGlobalUni(value ?? "");
 		}
 
-		internal IntPtr EvaluateExpression(long p0, int p1, int p2, char p3, bool p4, char p5)
+		internal IntPtr EvaluateExpression(long contextID, int taskTag, int expId, char resType, bool contentTypeUnicode, char resCellType)
 		{
-			return ToExpValPtr(p3, RuntimeCore.Instance.EvaluateExpression(p0, p1, p2, p3));
+			return ToExpValPtr(resType, RuntimeCore.Instance.EvaluateExpression(contextID, taskTag, expId, resType));
 		}
 
-		internal IntPtr GetItemVal(long p0, int p1)
+		internal IntPtr GetItemVal(long contextID, int itmIdx)
 		{
 			char attr;
-			string value = RuntimeCore.Instance.GetItemVal(p0, p1, out attr);
+			string value = RuntimeCore.Instance.GetItemVal(contextID, itmIdx, out attr);
 			return ToExpValPtr(attr, value);
 		}
 
-		internal void GetDNControlEventsDetails(long p0, int p1, ref IntPtr p2, ref IntPtr p3)
+		internal void GetDNControlEventsDetails(long contextID, int ditIdx, ref IntPtr dnObjectsCollectionKeyPointer, ref IntPtr allTasksDNEventsNamesPointer)
 		{
-			p2 = Marshal.AllocHGlobal(sizeof(int));
-			Marshal.WriteInt32(p2, 0);
-			p3 = Marshal.StringToHGlobalAnsi("");
+			dnObjectsCollectionKeyPointer = Marshal.AllocHGlobal(sizeof(int));
+			Marshal.WriteInt32(dnObjectsCollectionKeyPointer, 0);
+			allTasksDNEventsNamesPointer = Marshal.StringToHGlobalAnsi("");
 		}
 
-		internal void ProcessDotNetEvent(long p0, int p1, int p2, string p3, int p4, IntPtr p5, int p6)
+		internal void ProcessDotNetEvent(long contextID, int taskTag, int ditIdx, string eventName, int senderDNObjectsCollectionKey, IntPtr parametersDNObjectsCollectionKeysPtr, int parametersDNObjectsCollectionKeysLength)
 		{
-			RuntimeCore.Instance.ProcessDotNetEvent(p0, p1, p2, p3, p4, ToArray(p5, p6));
+			RuntimeCore.Instance.ProcessDotNetEvent(contextID, taskTag, ditIdx, eventName, senderDNObjectsCollectionKey, ToArray(parametersDNObjectsCollectionKeysPtr, parametersDNObjectsCollectionKeysLength));
 		}
 
 		/// <summary>
 		/// The sample round trip of the bridge: the string comes back reversed and the int doubled.
 		/// </summary>
-		internal void ManagedToUnmanagedSampleMethod(string p0, int p1, double p2, bool p3, IntPtr p4, int p5, ref IntPtr p6, ref IntPtr p7, IntPtr p8, int p9)
+		internal void ManagedToUnmanagedSampleMethod(string strValue, int intValue, double doubleValue, bool boolValue, IntPtr structsArrayPtr, int structsArrayLength, ref IntPtr strRef, ref IntPtr intRef, IntPtr intsArrayPtr, int intsArrayLength)
 		{
-			char[] chars = (p0 ?? "").ToCharArray();
+			char[] chars = (strValue ?? "").ToCharArray();
 			Array.Reverse(chars);
-			p6 = Marshal.StringToHGlobalAnsi(new string(chars));
-			p7 = Marshal.AllocHGlobal(sizeof(int));
-			Marshal.WriteInt32(p7, p1 * 2);
+			strRef = Marshal.StringToHGlobalAnsi(new string(chars));
+			intRef = Marshal.AllocHGlobal(sizeof(int));
+			Marshal.WriteInt32(intRef, intValue * 2);
 		}
 		#endregion
 
 		#region lists
-		internal void ApplyTabOrderAfterTableReorder(long p0, int p1, IntPtr p2, int p3)
+		internal void ApplyTabOrderAfterTableReorder(long contextID, int taskTag, IntPtr tabOrderListPtr, int tabOrderListLength)
 		{
-			RuntimeCore.Instance.ApplyTabOrderAfterTableReorder(p0, p1, ToArray(p2, p3));
+			RuntimeCore.Instance.ApplyTabOrderAfterTableReorder(contextID, taskTag, ToArray(tabOrderListPtr, tabOrderListLength));
 		}
 
-		internal void UpdateTabOrderFromRuntimDesigner(long p0, int p1, IntPtr p2, IntPtr p3, int p4)
+		internal void UpdateTabOrderFromRuntimDesigner(long contextID, int taskTag, IntPtr isnListPtr, IntPtr tabIndexListPtr, int isnListLength)
 		{
-			RuntimeCore.Instance.UpdateTabOrderFromRuntimDesigner(p0, p1, ToArray(p2, p4), ToArray(p3, p4));
+			RuntimeCore.Instance.UpdateTabOrderFromRuntimDesigner(contextID, taskTag, ToArray(isnListPtr, isnListLength), ToArray(tabIndexListPtr, isnListLength));
 		}
 
-		internal void UpdateHiddenControlsList(long p0, int p1, IntPtr p2, int p3)
+		internal void UpdateHiddenControlsList(long contextID, int taskTag, IntPtr isnListPtr, int isnListLength)
 		{
-			RuntimeCore.Instance.UpdateHiddenControlsList(p0, p1, ToArray(p2, p3));
+			RuntimeCore.Instance.UpdateHiddenControlsList(contextID, taskTag, ToArray(isnListPtr, isnListLength));
 		}
 
-		internal void HandleInternalEventMenuSelection(long p0, int p1, IntPtr p2, int p3, string p4)
+		internal void HandleInternalEventMenuSelection(long contextID, int actionCode, IntPtr paramListPtr, int paramListLength, string destContext)
 		{
-			RuntimeCore.Instance.HandleInternalEventMenuSelection(p0, p1, ToArray(p2, p3), p4);
+			RuntimeCore.Instance.HandleInternalEventMenuSelection(contextID, actionCode, ToArray(paramListPtr, paramListLength), destContext);
 		}
 
-		internal void HandleUserEventMenuSelection(long p0, int p1, int p2, int p3, IntPtr p4, int p5, string p6)
+		internal void HandleUserEventMenuSelection(long contextID, int userEvtIdx, int userEvtCompIndex, int menuCtlIdx, IntPtr paramListPtr, int paramListLength, string destContext)
 		{
-			RuntimeCore.Instance.HandleUserEventMenuSelection(p0, p1, p2, p3, ToArray(p4, p5), p6);
+			RuntimeCore.Instance.HandleUserEventMenuSelection(contextID, userEvtIdx, userEvtCompIndex, menuCtlIdx, ToArray(paramListPtr, paramListLength), destContext);
 		}
 
-		internal void HandleProgramMenuSelection(long p0, int p1, int p2, int p3, IntPtr p4, int p5, int p6, int p7, bool p8)
+		internal void HandleProgramMenuSelection(long contextID, int prgIdx, int compIdx, int menuCtlIdx, IntPtr prgArgsPtr, int prgArgsLength, int retCtxIdVee, int srcContext, bool callFromAccKey)
 		{
-			RuntimeCore.Instance.HandleProgramMenuSelection(p0, p1, p2, p3, ToArray(p4, p5), p6, p7, p8);
+			RuntimeCore.Instance.HandleProgramMenuSelection(contextID, prgIdx, compIdx, menuCtlIdx, ToArray(prgArgsPtr, prgArgsLength), retCtxIdVee, srcContext, callFromAccKey);
 		}
 		#endregion
 
 		#region calls
-		internal void HandleHelpInvokedOnMenu(long p0, int p1, int p2)
+		internal void HandleHelpInvokedOnMenu(long contextID, int taskTag, int help)
 		{
-			RuntimeCore.Instance.HandleHelpInvokedOnMenu(p0, p1, p2);
+			RuntimeCore.Instance.HandleHelpInvokedOnMenu(contextID, taskTag, help);
 		}
 
 
-		internal void AddAction(long p0, int p1, int p2, int p3, int p4, int p5, int p6, bool p7, bool p8, char p9, bool p10)
+		internal void AddAction(long contextID, int taskTag, int ditIdx, int actionCode, int val, int row, int keyCode, bool onWideWindow, bool allowParking, char raisedBy, bool isOnMultiMarking)
 		{
-			RuntimeCore.Instance.AddAction(p0, p1, p2, p3, p4, p5, p6, p7, p8, p9, p10);
+			RuntimeCore.Instance.AddAction(contextID, taskTag, ditIdx, actionCode, val, row, keyCode, onWideWindow, allowParking, raisedBy, isOnMultiMarking);
 		}
 
-		internal void AddBrowserTextChangeEvent(int p0, long p1, int p2, int p3, string p4)
+		internal void AddBrowserTextChangeEvent(int action, long contextID, int taskTag, int ditIdx, string text)
 		{
-			RuntimeCore.Instance.AddBrowserTextChangeEvent(p0, p1, p2, p3, p4);
+			RuntimeCore.Instance.AddBrowserTextChangeEvent(action, contextID, taskTag, ditIdx, text);
 		}
 
-		internal void AddColumnClickEvent(long p0, int p1, int p2, int p3, int p4, string p5)
+		internal void AddColumnClickEvent(long contextID, int taskTag, int ditIdx, int direction, int colDitIdx, string colHeader)
 		{
-			RuntimeCore.Instance.AddColumnClickEvent(p0, p1, p2, p3, p4, p5);
+			RuntimeCore.Instance.AddColumnClickEvent(contextID, taskTag, ditIdx, direction, colDitIdx, colHeader);
 		}
 
-		internal void AddColumnFilterEvent(long p0, int p1, int p2, string p3, int p4, int p5, int p6, int p7, int p8)
+		internal void AddColumnFilterEvent(long contextID, int taskTag, int ditIdx, string columnHeader, int index, int x, int y, int width, int height)
 		{
-			RuntimeCore.Instance.AddColumnFilterEvent(p0, p1, p2, p3, p4, p5, p6, p7, p8);
+			RuntimeCore.Instance.AddColumnFilterEvent(contextID, taskTag, ditIdx, columnHeader, index, x, y, width, height);
 		}
 
-		internal void AddKeyboardEvent(long p0, int p1, int p2, bool p3, ushort p4, string p5, int p6, int p7, int p8, int p9, int p10, int p11, int p12, int p13)
+		internal void AddKeyboardEvent(long contextID, int keyCode, int modifier, bool isActChar, ushort chr, string destContext, int im0, int im1, int im2, int im3, int im4, int im5, int im6, int im7)
 		{
-			RuntimeCore.Instance.AddKeyboardEvent(p0, p1, p2, p3, p4, p5, p6, p7, p8, p9, p10, p11, p12, p13);
+			RuntimeCore.Instance.AddKeyboardEvent(contextID, keyCode, modifier, isActChar, chr, destContext, im0, im1, im2, im3, im4, im5, im6, im7);
 		}
 
-		internal void AddTreeEvent(long p0, int p1, int p2, int p3, int p4)
+		internal void AddTreeEvent(long contextID, int taskTag, int actionCode, int currNode, int nextNode)
 		{
-			RuntimeCore.Instance.AddTreeEvent(p0, p1, p2, p3, p4);
+			RuntimeCore.Instance.AddTreeEvent(contextID, taskTag, actionCode, currNode, nextNode);
 		}
 
-		internal bool Authenticate(string p0, string p1)
+		internal bool Authenticate(string userId, string password)
 		{
-			return RuntimeCore.Instance.Authenticate(p0, p1);
+			return RuntimeCore.Instance.Authenticate(userId, password);
 		}
 
 		internal bool CanReplaceDecimalSeparator()
@@ -196,29 +196,29 @@ namespace com.torrimex.rte
 			return RuntimeCore.Instance.CanReplaceDecimalSeparator();
 		}
 
-		internal void CopyData(long p0, IntPtr p1)
+		internal void CopyData(long contextID, IntPtr copyData)
 		{
-			RuntimeCore.Instance.CopyData(p0, p1);
+			RuntimeCore.Instance.CopyData(contextID, copyData);
 		}
 
-		internal IntPtr CreateGuiWindow(uint p0, string p1, string p2, uint p3, int p4, int p5, int p6, int p7, IntPtr p8, IntPtr p9, IntPtr p10, IntPtr p11)
+		internal IntPtr CreateGuiWindow(uint exStyle, string className, string windowName, uint style, int x, int y, int width, int height, IntPtr hwndParent, IntPtr hMenu, IntPtr hInstance, IntPtr lParam)
 		{
-			return RuntimeCore.Instance.CreateGuiWindow(p0, p1, p2, p3, p4, p5, p6, p7, p8, p9, p10, p11);
+			return RuntimeCore.Instance.CreateGuiWindow(exStyle, className, windowName, style, x, y, width, height, hwndParent, hMenu, hInstance, lParam);
 		}
 
-		internal void CreateRichWindow(long p0, IntPtr p1, IntPtr p2, uint p3, uint p4)
+		internal void CreateRichWindow(long contextID, IntPtr ctrlPtr, IntPtr prmPtr, uint style, uint dwExStyle)
 		{
-			RuntimeCore.Instance.CreateRichWindow(p0, p1, p2, p3, p4);
+			RuntimeCore.Instance.CreateRichWindow(contextID, ctrlPtr, prmPtr, style, dwExStyle);
 		}
 
-		internal void DestroyGuiWindow(IntPtr p0)
+		internal void DestroyGuiWindow(IntPtr hWndPtr)
 		{
-			RuntimeCore.Instance.DestroyGuiWindow(p0);
+			RuntimeCore.Instance.DestroyGuiWindow(hWndPtr);
 		}
 
-		internal void EnablePaste(long p0, bool p1)
+		internal void EnablePaste(long contextID, bool enable)
 		{
-			RuntimeCore.Instance.EnablePaste(p0, p1);
+			RuntimeCore.Instance.EnablePaste(contextID, enable);
 		}
 
 		internal void EventsLoop()
@@ -231,14 +231,14 @@ namespace com.torrimex.rte
 			return RuntimeCore.Instance.GetAccessTest();
 		}
 
-		internal ulong GetActionCount(long p0, int p1, int p2, char p3)
+		internal ulong GetActionCount(long contextID, int taskTag, int actToFind, char raisedBy)
 		{
-			return RuntimeCore.Instance.GetActionCount(p0, p1, p2, p3);
+			return RuntimeCore.Instance.GetActionCount(contextID, taskTag, actToFind, raisedBy);
 		}
 
-		internal int GetAncestorTaskID(long p0, int p1, int p2)
+		internal int GetAncestorTaskID(long contextID, int taskTag, int generation)
 		{
-			return RuntimeCore.Instance.GetAncestorTaskID(p0, p1, p2);
+			return RuntimeCore.Instance.GetAncestorTaskID(contextID, taskTag, generation);
 		}
 
 		internal bool GetBackgroundMode()
@@ -246,9 +246,9 @@ namespace com.torrimex.rte
 			return RuntimeCore.Instance.GetBackgroundMode();
 		}
 
-		internal int GetCentury(int p0)
+		internal int GetCentury(int compIdx)
 		{
-			return RuntimeCore.Instance.GetCentury(p0);
+			return RuntimeCore.Instance.GetCentury(compIdx);
 		}
 
 		internal int GetCodePage()
@@ -261,19 +261,19 @@ namespace com.torrimex.rte
 			return RuntimeCore.Instance.GetControlsPersistencyPath();
 		}
 
-		internal int GetDNControlKey(long p0, int p1)
+		internal int GetDNControlKey(long contextID, int ditIdx)
 		{
-			return RuntimeCore.Instance.GetDNControlKey(p0, p1);
+			return RuntimeCore.Instance.GetDNControlKey(contextID, ditIdx);
 		}
 
-		internal int GetDVControlPosition(long p0, int p1)
+		internal int GetDVControlPosition(long contextID, int taskTag)
 		{
-			return RuntimeCore.Instance.GetDVControlPosition(p0, p1);
+			return RuntimeCore.Instance.GetDVControlPosition(contextID, taskTag);
 		}
 
-		internal string GetDataViewContent(long p0, int p1, string p2)
+		internal string GetDataViewContent(long contextID, int generation, string taskVarList)
 		{
-			return RuntimeCore.Instance.GetDataViewContent(p0, p1, p2);
+			return RuntimeCore.Instance.GetDataViewContent(contextID, generation, taskVarList);
 		}
 
 		internal char GetDate()
@@ -281,9 +281,9 @@ namespace com.torrimex.rte
 			return RuntimeCore.Instance.GetDate();
 		}
 
-		internal char GetDateMode(int p0)
+		internal char GetDateMode(int compIdx)
 		{
-			return RuntimeCore.Instance.GetDateMode(p0);
+			return RuntimeCore.Instance.GetDateMode(compIdx);
 		}
 
 		internal int GetDebugLevel()
@@ -311,14 +311,14 @@ namespace com.torrimex.rte
 			return RuntimeCore.Instance.GetDefaultFocusColor();
 		}
 
-		internal string GetDropUserFormats(long p0)
+		internal string GetDropUserFormats(long contextID)
 		{
-			return RuntimeCore.Instance.GetDropUserFormats(p0);
+			return RuntimeCore.Instance.GetDropUserFormats(contextID);
 		}
 
-		internal string GetExtraGengo(int p0)
+		internal string GetExtraGengo(int idx)
 		{
-			return RuntimeCore.Instance.GetExtraGengo(p0);
+			return RuntimeCore.Instance.GetExtraGengo(idx);
 		}
 
 		internal string GetGUID()
@@ -341,14 +341,14 @@ namespace com.torrimex.rte
 			return RuntimeCore.Instance.GetLanguage();
 		}
 
-		internal int GetLocalMagicFlag(int p0, int p1)
+		internal int GetLocalMagicFlag(int flg, int defval)
 		{
-			return RuntimeCore.Instance.GetLocalMagicFlag(p0, p1);
+			return RuntimeCore.Instance.GetLocalMagicFlag(flg, defval);
 		}
 
-		internal string GetMessageString(int p0)
+		internal string GetMessageString(int msgId)
 		{
-			return RuntimeCore.Instance.GetMessageString(p0);
+			return RuntimeCore.Instance.GetMessageString(msgId);
 		}
 
 		internal int GetSignificantNumSize()
@@ -501,9 +501,9 @@ namespace com.torrimex.rte
 			return RuntimeCore.Instance.GetSpecialUseColorForRadio();
 		}
 
-		internal int GetTaskDepth(long p0, int p1)
+		internal int GetTaskDepth(long contextID, int taskID)
 		{
-			return RuntimeCore.Instance.GetTaskDepth(p0, p1);
+			return RuntimeCore.Instance.GetTaskDepth(contextID, taskID);
 		}
 
 		internal char GetThousands()
@@ -521,9 +521,9 @@ namespace com.torrimex.rte
 			return RuntimeCore.Instance.GetTooltipTimeout();
 		}
 
-		internal int GetTriggeringTaskID(long p0, int p1)
+		internal int GetTriggeringTaskID(long contextID, int taskID)
 		{
-			return RuntimeCore.Instance.GetTriggeringTaskID(p0, p1);
+			return RuntimeCore.Instance.GetTriggeringTaskID(contextID, taskID);
 		}
 
 		internal bool GetWindowsXPThemes()
@@ -531,109 +531,109 @@ namespace com.torrimex.rte
 			return RuntimeCore.Instance.GetWindowsXPThemes();
 		}
 
-		internal void HandleOSCommandMenuSelection(long p0, string p1, bool p2, int p3, bool p4)
+		internal void HandleOSCommandMenuSelection(long contextID, string osCommand, bool wait, int show, bool isFromAccKey)
 		{
-			RuntimeCore.Instance.HandleOSCommandMenuSelection(p0, p1, p2, p3, p4);
+			RuntimeCore.Instance.HandleOSCommandMenuSelection(contextID, osCommand, wait, show, isFromAccKey);
 		}
 
-		internal bool InitializeCore(string p0)
+		internal bool InitializeCore(string commandLine)
 		{
-			return RuntimeCore.Instance.InitializeCore(p0);
+			return RuntimeCore.Instance.InitializeCore(commandLine);
 		}
 
-		internal int InvokeUDP(double p0)
+		internal int InvokeUDP(double contextId)
 		{
-			return RuntimeCore.Instance.InvokeUDP(p0);
+			return RuntimeCore.Instance.InvokeUDP(contextId);
 		}
 
-		internal bool IsBatchRunningInContext(long p0)
+		internal bool IsBatchRunningInContext(long contextID)
 		{
-			return RuntimeCore.Instance.IsBatchRunningInContext(p0);
+			return RuntimeCore.Instance.IsBatchRunningInContext(contextID);
 		}
 
-		internal bool IsEnabled(long p0, int p1)
+		internal bool IsEnabled(long contextID, int actionCode)
 		{
-			return RuntimeCore.Instance.IsEnabled(p0, p1);
+			return RuntimeCore.Instance.IsEnabled(contextID, actionCode);
 		}
 
-		internal bool IsFieldNull(long p0, int p1, int p2)
+		internal bool IsFieldNull(long contextID, int fldIdx, int taskTag)
 		{
-			return RuntimeCore.Instance.IsFieldNull(p0, p1, p2);
+			return RuntimeCore.Instance.IsFieldNull(contextID, fldIdx, taskTag);
 		}
 
-		internal bool IsKeyAssociatedWithAction(int p0, int p1)
+		internal bool IsKeyAssociatedWithAction(int actionCode, int keyCode)
 		{
-			return RuntimeCore.Instance.IsKeyAssociatedWithAction(p0, p1);
+			return RuntimeCore.Instance.IsKeyAssociatedWithAction(actionCode, keyCode);
 		}
 
-		internal bool IsTaskInExitingEditMode(long p0, int p1)
+		internal bool IsTaskInExitingEditMode(long contextID, int taskID)
 		{
-			return RuntimeCore.Instance.IsTaskInExitingEditMode(p0, p1);
+			return RuntimeCore.Instance.IsTaskInExitingEditMode(contextID, taskID);
 		}
 
-		internal bool IsWaiting(long p0)
+		internal bool IsWaiting(long contextID)
 		{
-			return RuntimeCore.Instance.IsWaiting(p0);
+			return RuntimeCore.Instance.IsWaiting(contextID);
 		}
 
-		internal void PrintPreviewClose(IntPtr p0)
+		internal void PrintPreviewClose(IntPtr printPreviewDataPtr)
 		{
-			RuntimeCore.Instance.PrintPreviewClose(p0);
+			RuntimeCore.Instance.PrintPreviewClose(printPreviewDataPtr);
 		}
 
-		internal void PrintPreviewSetCursor(IntPtr p0)
+		internal void PrintPreviewSetCursor(IntPtr printPreviewDataPtr)
 		{
-			RuntimeCore.Instance.PrintPreviewSetCursor(p0);
+			RuntimeCore.Instance.PrintPreviewSetCursor(printPreviewDataPtr);
 		}
 
-		internal void PrintPreviewStart(long p0, IntPtr p1, int p2, bool p3, IntPtr p4)
+		internal void PrintPreviewStart(long contextID, IntPtr ioPtr, int copies, bool enablePDlg, IntPtr hWnd)
 		{
-			RuntimeCore.Instance.PrintPreviewStart(p0, p1, p2, p3, p4);
+			RuntimeCore.Instance.PrintPreviewStart(contextID, ioPtr, copies, enablePDlg, hWnd);
 		}
 
-		internal void PrintPreviewUpdate(IntPtr p0)
+		internal void PrintPreviewUpdate(IntPtr prnPrevData)
 		{
-			RuntimeCore.Instance.PrintPreviewUpdate(p0);
+			RuntimeCore.Instance.PrintPreviewUpdate(prnPrevData);
 		}
 
-		internal void ProcessTimerEvent(long p0, int p1)
+		internal void ProcessTimerEvent(long contextID, int timerHdl)
 		{
-			RuntimeCore.Instance.ProcessTimerEvent(p0, p1);
+			RuntimeCore.Instance.ProcessTimerEvent(contextID, timerHdl);
 		}
 
-		internal void RaiseContextSwitchEvents(double p0, double p1)
+		internal void RaiseContextSwitchEvents(double gotFocusCtxID, double lostFocusCtxID)
 		{
-			RuntimeCore.Instance.RaiseContextSwitchEvents(p0, p1);
+			RuntimeCore.Instance.RaiseContextSwitchEvents(gotFocusCtxID, lostFocusCtxID);
 		}
 
-		internal void ResetDNFieldNullVal(long p0, int p1)
+		internal void ResetDNFieldNullVal(long contextID, int ditIdx)
 		{
-			RuntimeCore.Instance.ResetDNFieldNullVal(p0, p1);
+			RuntimeCore.Instance.ResetDNFieldNullVal(contextID, ditIdx);
 		}
 
-		internal string SerializeTask(long p0, int p1)
+		internal string SerializeTask(long contextID, int taskID)
 		{
-			return RuntimeCore.Instance.SerializeTask(p0, p1);
+			return RuntimeCore.Instance.SerializeTask(contextID, taskID);
 		}
 
-		internal void SetItemVal(long p0, int p1, int p2)
+		internal void SetItemVal(long contextID, int itmIdx, int dnMemberInfoCollectionKey)
 		{
-			RuntimeCore.Instance.SetItemVal(p0, p1, p2);
+			RuntimeCore.Instance.SetItemVal(contextID, itmIdx, dnMemberInfoCollectionKey);
 		}
 
-		internal void SetModal(long p0, int p1, bool p2)
+		internal void SetModal(long contextID, int taskTag, bool on)
 		{
-			RuntimeCore.Instance.SetModal(p0, p1, p2);
+			RuntimeCore.Instance.SetModal(contextID, taskTag, on);
 		}
 
-		internal int ShowPrintDialog(IntPtr p0)
+		internal int ShowPrintDialog(IntPtr gpd)
 		{
-			return RuntimeCore.Instance.ShowPrintDialog(p0);
+			return RuntimeCore.Instance.ShowPrintDialog(gpd);
 		}
 
-		internal void SubformRefresh(long p0, int p1, int p2, bool p3)
+		internal void SubformRefresh(long contextID, int taskTag, int ditIdx, bool isHidden)
 		{
-			RuntimeCore.Instance.SubformRefresh(p0, p1, p2, p3);
+			RuntimeCore.Instance.SubformRefresh(contextID, taskTag, ditIdx, isHidden);
 		}
 
 		internal void TerminateCore()
@@ -641,34 +641,34 @@ namespace com.torrimex.rte
 			RuntimeCore.Instance.TerminateCore();
 		}
 
-		internal string TranslateByMLS(long p0, string p1)
+		internal string TranslateByMLS(long contextID, string mlsString)
 		{
-			return RuntimeCore.Instance.TranslateByMLS(p0, p1);
+			return RuntimeCore.Instance.TranslateByMLS(contextID, mlsString);
 		}
 
-		internal string TranslateLogicalName(long p0, string p1)
+		internal string TranslateLogicalName(long contextID, string logicalName)
 		{
-			return RuntimeCore.Instance.TranslateLogicalName(p0, p1);
+			return RuntimeCore.Instance.TranslateLogicalName(contextID, logicalName);
 		}
 
-		internal void UpdateFieldValueAndStartRecompute(long p0, int p1, int p2, string p3, bool p4)
+		internal void UpdateFieldValueAndStartRecompute(long contextID, int taskTag, int fldIdx, string value, bool isNull)
 		{
-			RuntimeCore.Instance.UpdateFieldValueAndStartRecompute(p0, p1, p2, p3, p4);
+			RuntimeCore.Instance.UpdateFieldValueAndStartRecompute(contextID, taskTag, fldIdx, value, isNull);
 		}
 
-		internal void WriteDebugToLog(long p0, string p1)
+		internal void WriteDebugToLog(long contextID, string msg)
 		{
-			RuntimeCore.Instance.WriteDebugToLog(p0, p1);
+			RuntimeCore.Instance.WriteDebugToLog(contextID, msg);
 		}
 
-		internal void WriteErrorToLog(long p0, string p1)
+		internal void WriteErrorToLog(long contextID, string msg)
 		{
-			RuntimeCore.Instance.WriteErrorToLog(p0, p1);
+			RuntimeCore.Instance.WriteErrorToLog(contextID, msg);
 		}
 
-		internal void WriteWarningToLog(long p0, string p1)
+		internal void WriteWarningToLog(long contextID, string msg)
 		{
-			RuntimeCore.Instance.WriteWarningToLog(p0, p1);
+			RuntimeCore.Instance.WriteWarningToLog(contextID, msg);
 		}
 
 		#endregion
