@@ -7,43 +7,43 @@ namespace com.torrimex.rte.core
 {
 	internal partial class RuntimeCore
 	{
-		internal void HandleHelpInvokedOnMenu(long p0, int p1, int p2) { }
-		internal void ProcessTimerEvent(long p0, int p1) { }
-		internal void AddBrowserTextChangeEvent(int p0, long p1, int p2, int p3, string p4) {  }
-		internal void AddColumnFilterEvent(long p0, int p1, int p2, string p3, int p4, int p5, int p6, int p7, int p8) {  }
-		internal void ApplyTabOrderAfterTableReorder(long p0, int p1, int[] p2) {  }
-		internal bool Authenticate(string p0, string p1) { return false; }
+		internal void HandleHelpInvokedOnMenu(long contextID, int taskTag, int help) { }
+		internal void ProcessTimerEvent(long contextID, int timerHdl) { }
+		internal void AddBrowserTextChangeEvent(int action, long contextID, int taskTag, int ditIdx, string text) {  }
+		internal void AddColumnFilterEvent(long contextID, int taskTag, int ditIdx, string columnHeader, int index, int x, int y, int width, int height) {  }
+		internal void ApplyTabOrderAfterTableReorder(long contextID, int taskTag, int[] tabOrderList) {  }
+		internal bool Authenticate(string userId, string password) { return false; }
 		internal bool CanReplaceDecimalSeparator() { return true; }
-		internal void CopyData(long p0, IntPtr p1) {  }
-		internal IntPtr CreateGuiWindow(uint p0, string p1, string p2, uint p3, int p4, int p5, int p6, int p7, IntPtr p8, IntPtr p9, IntPtr p10, IntPtr p11) { return IntPtr.Zero; }
-		internal void CreateRichWindow(long p0, IntPtr p1, IntPtr p2, uint p3, uint p4) {  }
-		internal void DestroyGuiWindow(IntPtr p0) {  }
-		internal void EnablePaste(long p0, bool p1) {  }
+		internal void CopyData(long contextID, IntPtr copyData) {  }
+		internal IntPtr CreateGuiWindow(uint exStyle, string className, string windowName, uint style, int x, int y, int width, int height, IntPtr hwndParent, IntPtr hMenu, IntPtr hInstance, IntPtr lParam) { return IntPtr.Zero; }
+		internal void CreateRichWindow(long contextID, IntPtr ctrlPtr, IntPtr prmPtr, uint style, uint dwExStyle) {  }
+		internal void DestroyGuiWindow(IntPtr hWndPtr) {  }
+		internal void EnablePaste(long contextID, bool enable) {  }
 		internal bool GetAccessTest() { return false; }
-		internal ulong GetActionCount(long p0, int p1, int p2, char p3) { return 0; }
-		internal int GetAncestorTaskID(long p0, int p1, int p2) { return p2 == 0 ? p1 : 0; }
+		internal ulong GetActionCount(long contextID, int taskTag, int actToFind, char raisedBy) { return 0; }
+		internal int GetAncestorTaskID(long contextID, int taskTag, int generation) { return generation == 0 ? taskTag : 0; }
 		internal bool GetBackgroundMode() { return false; }
-		internal int GetCentury(int p0) { return 1920; }
+		internal int GetCentury(int compIdx) { return 1920; }
 		internal int GetCodePage() { return 1252; }
 		internal string GetControlsPersistencyPath() { return string.Empty; }
-		internal int GetDNControlKey(long p0, int p1) { return 0; }
-		internal int GetDVControlPosition(long p0, int p1) { return 0; }
-		internal string GetDataViewContent(long p0, int p1, string p2) { return string.Empty; }
+		internal int GetDNControlKey(long contextID, int ditIdx) { return 0; }
+		internal int GetDVControlPosition(long contextID, int taskTag) { return 0; }
+		internal string GetDataViewContent(long contextID, int generation, string taskVarList) { return string.Empty; }
 		internal char GetDate() { return '/'; }
-		internal char GetDateMode(int p0) { return 'E'; }
+		internal char GetDateMode(int compIdx) { return 'E'; }
 		internal int GetDebugLevel() { return 0; }
 		internal char GetDecimal() { return '.'; }
 		internal int GetDefaultColor() { return 0; }
 		internal int GetDefaultDisabledColor() { return 0; }
 		internal int GetDefaultFocusColor() { return 0; }
-		internal string GetDropUserFormats(long p0) { return string.Empty; }
-		internal string GetExtraGengo(int p0) { return string.Empty; }
+		internal string GetDropUserFormats(long contextID) { return string.Empty; }
+		internal string GetExtraGengo(int idx) { return string.Empty; }
 		internal string GetGUID() { return "{00000000-0000-0000-0000-000000000001}"; }
 		internal string GetHelpFile() { return string.Empty; }
 		internal bool GetImeAutoOff() { return false; }
 		internal char GetLanguage() { return ' '; }
-		internal int GetLocalMagicFlag(int p0, int p1) { return p1; }
-		internal string GetMessageString(int p0) { return "Message " + p0; }
+		internal int GetLocalMagicFlag(int flg, int defval) { return defval; }
+		internal string GetMessageString(int msgId) { return "Message " + msgId; }
 		internal int GetSignificantNumSize() { return 18; }
 		internal int GetSpecialAcceleratorTiming() { return 0; }
 		internal bool GetSpecialAnsiBlobCheckNull() { return false; }
@@ -74,33 +74,33 @@ namespace com.torrimex.rte.core
 		internal bool GetSpecialTextSizeFactoring() { return false; }
 		internal bool GetSpecialUseBGColorForDisabledEdit() { return false; }
 		internal bool GetSpecialUseColorForRadio() { return false; }
-		internal int GetTaskDepth(long p0, int p1) { return 1; }
+		internal int GetTaskDepth(long contextID, int taskID) { return 1; }
 		internal char GetThousands() { return ','; }
 		internal char GetTime() { return ':'; }
 		internal int GetTooltipTimeout() { return 0; }
-		internal int GetTriggeringTaskID(long p0, int p1) { return 0; }
+		internal int GetTriggeringTaskID(long contextID, int taskID) { return 0; }
 		internal bool GetWindowsXPThemes() { return false; }
-		internal void HandleOSCommandMenuSelection(long p0, string p1, bool p2, int p3, bool p4) {  }
-		internal void HandleProgramMenuSelection(long p0, int p1, int p2, int p3, int[] p4, int p5, int p6, bool p7) {  }
-		internal void HandleUserEventMenuSelection(long p0, int p1, int p2, int p3, int[] p4, string p5) {  }
-		internal int InvokeUDP(double p0) { return 0; }
-		internal bool IsBatchRunningInContext(long p0) { return false; }
-		internal bool IsTaskInExitingEditMode(long p0, int p1) { return false; }
-		internal void PrintPreviewClose(IntPtr p0) {  }
-		internal void PrintPreviewSetCursor(IntPtr p0) {  }
-		internal void PrintPreviewStart(long p0, IntPtr p1, int p2, bool p3, IntPtr p4) {  }
-		internal void PrintPreviewUpdate(IntPtr p0) {  }
-		internal void ProcessDotNetEvent(long p0, int p1, int p2, string p3, int p4, int[] p5) {  }
-		internal void RaiseContextSwitchEvents(double p0, double p1) {  }
-		internal void ResetDNFieldNullVal(long p0, int p1) {  }
-		internal void SetItemVal(long p0, int p1, int p2) {  }
-		internal void SetModal(long p0, int p1, bool p2) {  }
-		internal int ShowPrintDialog(IntPtr p0) { return 0; }
-		internal void SubformRefresh(long p0, int p1, int p2, bool p3) {  }
+		internal void HandleOSCommandMenuSelection(long contextID, string osCommand, bool wait, int show, bool isFromAccKey) {  }
+		internal void HandleProgramMenuSelection(long contextID, int prgIdx, int compIdx, int menuCtlIdx, int[] prgArgs, int retCtxIdVee, int srcContext, bool callFromAccKey) {  }
+		internal void HandleUserEventMenuSelection(long contextID, int userEvtIdx, int userEvtCompIndex, int menuCtlIdx, int[] paramList, string destContext) {  }
+		internal int InvokeUDP(double contextId) { return 0; }
+		internal bool IsBatchRunningInContext(long contextID) { return false; }
+		internal bool IsTaskInExitingEditMode(long contextID, int taskID) { return false; }
+		internal void PrintPreviewClose(IntPtr printPreviewDataPtr) {  }
+		internal void PrintPreviewSetCursor(IntPtr printPreviewDataPtr) {  }
+		internal void PrintPreviewStart(long contextID, IntPtr ioPtr, int copies, bool enablePDlg, IntPtr hWnd) {  }
+		internal void PrintPreviewUpdate(IntPtr prnPrevData) {  }
+		internal void ProcessDotNetEvent(long contextID, int taskTag, int ditIdx, string eventName, int senderDNObjectsCollectionKey, int[] parametersDNObjectsCollectionKeys) {  }
+		internal void RaiseContextSwitchEvents(double gotFocusCtxID, double lostFocusCtxID) {  }
+		internal void ResetDNFieldNullVal(long contextID, int ditIdx) {  }
+		internal void SetItemVal(long contextID, int itmIdx, int dnMemberInfoCollectionKey) {  }
+		internal void SetModal(long contextID, int taskTag, bool on) {  }
+		internal int ShowPrintDialog(IntPtr gpd) { return 0; }
+		internal void SubformRefresh(long contextID, int taskTag, int ditIdx, bool isHidden) {  }
 		internal void TerminateCore() {  }
-		internal string TranslateByMLS(long p0, string p1) { return p1; }
-		internal string TranslateLogicalName(long p0, string p1) { return p1; }
-		internal void UpdateHiddenControlsList(long p0, int p1, int[] p2) {  }
-		internal void UpdateTabOrderFromRuntimDesigner(long p0, int p1, int[] p2, int[] p3) {  }
+		internal string TranslateByMLS(long contextID, string mlsString) { return mlsString; }
+		internal string TranslateLogicalName(long contextID, string logicalName) { return logicalName; }
+		internal void UpdateHiddenControlsList(long contextID, int taskTag, int[] isnList) {  }
+		internal void UpdateTabOrderFromRuntimDesigner(long contextID, int taskTag, int[] isnList, int[] tabIndexList) {  }
 	}
 }
