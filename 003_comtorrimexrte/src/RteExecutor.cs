@@ -1851,8 +1851,7 @@ namespace com.torrimex.rte
 			var mgTree = RTEmanager.TasksManager.GetTaskByID(taskID).getForm().getMgTree();
 
 			//make the next node current
-			int treeLine = mgTree.calcLineForRemove(gotoNextNode, nodeId);
-			return treeLine;
+			return mgTree.calcLineForRemove(gotoNextNode, nodeId);
 		}
 
 		internal void DeleteTreeNode(int taskID, int nodeId)
