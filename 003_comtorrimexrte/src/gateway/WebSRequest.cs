@@ -124,8 +124,7 @@ namespace com.torrimex.rte.gateway
       {
         throw new Exception("Method <" + methodName + "> not found in " + wcfClientProxy.ToString());
       }
-      string response = (string)ReflectionServices.InvokeMethod(methodInfo, wcfClientProxy, new object[] { xmlRequest }, false);
-      return response;
+      return (string)ReflectionServices.InvokeMethod(methodInfo, wcfClientProxy, new object[] { xmlRequest }, false);
     }    
     /// <summary>
     /// Writes the value as XML with a declaration; an output of "&lt;?xml version=\"1.0\"
