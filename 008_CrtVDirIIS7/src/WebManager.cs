@@ -479,8 +479,7 @@ namespace CrtVDir_IIS7
         private ConfigurationElementCollection GetConfigurationElementCollection()
         {
             ConfigurationSection isapiCgiSection = appHostConfig.GetSection("system.webServer/security/isapiCgiRestriction");
-            ConfigurationElementCollection collection = isapiCgiSection.GetCollection();
-            return collection;
+            return isapiCgiSection.GetCollection();
         }
 
         /// <summary>
