@@ -60,56 +60,56 @@ namespace CrtVDir_IIS7
         /// <param name="args"></param>
         static int Main(string[] args)
         {
-            CrtVDir_IIS7 obj = new CrtVDir_IIS7();
+            CrtVDir_IIS7 program = new CrtVDir_IIS7();
 
             try
             {
                 // No arguments, an unknown command or a wrong argument count all show the usage
                 // text and exit with 0.
-                if (args.Length == 0 || !obj.ParseParms(args))
+                if (args.Length == 0 || !program.ParseParms(args))
                 {
-                    obj.ShowBanner();
+                    program.ShowBanner();
                     return 0;
                 }
 
                 // Do action
                         
-                obj.DoAction();
+                program.DoAction();
                 // This success message is printed after every operation, not only VD.
-                Console.Write(obj.operationString);                
+                Console.Write(program.operationString);                
                 Console.WriteLine("Success: Virtual directory does not exists.");   
             }
             catch (InvalidAliasNameException ex)
             {
-                Console.Write(obj.operationString);
+                Console.Write(program.operationString);
                 Console.Write("Error: ");
                 Console.WriteLine(ex.Message);
                 return ERROR_INVALID_ALIASNAME;
             }
             catch (AliasExistWithDifferentName ex)
             {
-                Console.Write(obj.operationString);
+                Console.Write(program.operationString);
                 Console.Write("Error: ");
                 Console.WriteLine(ex.Message);
                 return ERROR_ALIAS_EXIST_DIFF_NAME;
             }
             catch (AliasExistWithSameName ex)
             {
-                Console.Write(obj.operationString);
+                Console.Write(program.operationString);
                 Console.Write("Error: ");
                 Console.WriteLine(ex.Message);
                 return ERROR_ALIAS_EXIST_SAME_NAME;
             }            
             catch (ApplicationException ex)
             {
-                Console.Write(obj.operationString);
+                Console.Write(program.operationString);
                 Console.Write("Error: ");
                 Console.WriteLine(ex.Message);
                 return 1;
             }
             catch (Exception ex)
             {
-                Console.Write(obj.operationString);
+                Console.Write(program.operationString);
                 Console.Write("Error: ");
                 Console.WriteLine(ex.Message);
                 return 1;
