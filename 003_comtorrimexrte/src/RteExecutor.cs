@@ -556,7 +556,7 @@ namespace com.torrimex.rte
 			if(ctrl.isRichEditControl() && internalEventCode == 1 && 
 			   GetRaisedByEnum(raisedBy) == RaisedBy.RAISEDBY_KEYBOARD)
 			{
-				return (int) Manager.TextMaskEditor.PostChar(ctrl, chr.ToString());
+				return Manager.TextMaskEditor.PostChar(ctrl, chr.ToString());
 			}
 			
 			ImeParam imeParam = null;
@@ -567,7 +567,7 @@ namespace com.torrimex.rte
 				imeParam = new ImeParam((IntPtr) im0, im1, (IntPtr) im2, (IntPtr) im3, (char) im4, (im5 != 0 ? true : false), (im6 != 0 ? true : false));
 			}
 
-			return (int) Manager.TextMaskEditor.ProcessAction(ctrl, internalEventCode, chr.ToString(), imeParam);
+			return Manager.TextMaskEditor.ProcessAction(ctrl, internalEventCode, chr.ToString(), imeParam);
 		}
 
 		internal void ProcessRichTextAction(int taskID, int ditIdx, int internalEventCode)
@@ -969,7 +969,7 @@ namespace com.torrimex.rte
 		internal int ValidateAndGetControlValue(int taskID, int ditIdx, ref string hexVal, ref bool isNull)
 		{
 			int validationResult = 0;
-			MgControlBase ctrl = (MgControlBase)RTEmanager.TasksManager.GetTaskByID(taskID).getCtrl(ditIdx - 1);
+			MgControlBase ctrl = RTEmanager.TasksManager.GetTaskByID(taskID).getCtrl(ditIdx - 1);
 			if (ctrl != null)
 			{
 				string str = Manager.GetCtrlVal(ctrl);
@@ -1025,7 +1025,7 @@ namespace com.torrimex.rte
 		private string GetLinkValueFromLayer(int taskID, int ditIdx, string layer)
 		{
 			string hexVal = string.Empty;
-			MgControlBase ctrl = (MgControlBase)RTEmanager.TasksManager.GetTaskByID(taskID).getCtrl(ditIdx - 1);
+			MgControlBase ctrl = RTEmanager.TasksManager.GetTaskByID(taskID).getCtrl(ditIdx - 1);
 			string val = ctrl.getLinkValue(layer, ctrl.getDisplayLine(false));
 
 			if (val != null)
@@ -1042,7 +1042,7 @@ namespace com.torrimex.rte
 		internal bool IsVisible(int taskID, int ditIdx)
 		{
 			bool visible = false;
-			MgControlBase ctrl = (MgControlBase)RTEmanager.TasksManager.GetTaskByID(taskID).getCtrl(ditIdx - 1);
+			MgControlBase ctrl = RTEmanager.TasksManager.GetTaskByID(taskID).getCtrl(ditIdx - 1);
 			if (ctrl != null)
 			{
 				visible = ctrl.isVisible();
@@ -1053,7 +1053,7 @@ namespace com.torrimex.rte
 		internal bool IsParkable(int taskID, int ditIdx)
 		{
 			bool Parkable = false;
-			MgControlBase ctrl = (MgControlBase)RTEmanager.TasksManager.GetTaskByID(taskID).getCtrl(ditIdx - 1);
+			MgControlBase ctrl = RTEmanager.TasksManager.GetTaskByID(taskID).getCtrl(ditIdx - 1);
 			if (ctrl != null)
 			{
 				// Update value of the 3 properties that prevent parking
@@ -1675,7 +1675,7 @@ namespace com.torrimex.rte
 			// field.
 			if (ctrl != null && ctrl.getField() != null && tableColumn != null && tableColumn.isVisible())
 			{
-				Commands.addAsync(CommandType.SET_TABLE_COLUMN_SORT_MARK, tableColumn, (int) direction, false);
+				Commands.addAsync(CommandType.SET_TABLE_COLUMN_SORT_MARK, tableColumn, direction, false);
 			}
 		}
 
