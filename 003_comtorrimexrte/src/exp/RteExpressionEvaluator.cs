@@ -890,7 +890,7 @@ namespace com.torrimex.rte.exp
         string dataViewStrValue = null;
         bool isNull = false;
         Field ctrlField = ctrl.getField();
-        ((TaskBase)ctrlField.getTask()).getFieldValue(ctrlField, ref dataViewStrValue, ref isNull);
+        ctrlField.getTask().getFieldValue(ctrlField, ref dataViewStrValue, ref isNull);
         SetVal(resVal, ctrl.DataType, dataViewStrValue, null);
         resVal.IsNull = isNull;
       }
