@@ -166,8 +166,7 @@ namespace com.torrimex.rte.tasks
 			// up a tag such as "-1".
 			if(id>=0)
 			  idAsString=id.ToString();
-			ITask iTask= ((ITask)GetTaskByID(idAsString));
-			return (Task) iTask;
+			return (Task)GetTaskByID(idAsString);
 		}
 
 		
