@@ -86,8 +86,7 @@ using com.torrimex.rte.win;
             Commands.addAsync(CommandType.SET_SYSTEM_MENU_STATE, this, false);
 
             String iconName = _task.IconFileName == null ? "@Mgxpa" : RTEmanager.CoreExecutor.TranslateByMLS(_task.ContextID, _task.IconFileName);
-            String resourceFileName = iconName;
-            Commands.addAsync(CommandType.SET_RES_ICON, this, 0, resourceFileName, 0);
+            Commands.addAsync(CommandType.SET_RES_ICON, this, 0, iconName, 0);
 
             MgControlBase labelControl = CtrlTab.getCtrl(0);
             Commands.addAsync(CommandType.CONSTRUCT_MG_CONTROL, this, labelControl, 0, 0, null, null, 0, false, true, 0, null, 0, null);
