@@ -1065,10 +1065,10 @@ namespace com.torrimex.rte
 			RTEmanager.CoreExecutor.SetModal(task.ContextID, Int32.Parse(taskTag), on);
 		}
 
-		void InitWindowListItems(GuiMgForm guiMgForm, object obj, MenuStyle menuStyle)
+		void InitWindowListItems(GuiMgForm guiMgForm, object menuObject, MenuStyle menuStyle)
 		{
 			MgFormBase mgFormBase = (MgFormBase)guiMgForm;
-			Manager.MenuManager.WindowList.CreateWindowMenuEntries((GuiMgForm)mgFormBase, obj, menuStyle);
+			Manager.MenuManager.WindowList.CreateWindowMenuEntries((GuiMgForm)mgFormBase, menuObject, menuStyle);
 		}
 
 		/// <summary>

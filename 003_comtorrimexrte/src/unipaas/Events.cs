@@ -140,7 +140,7 @@ namespace com.torrimex.unipaas
 		public static event OnNCActivateDelegate OnNCActivateEvent;
 		public delegate void SetModalDelegate(MgFormBase mgForm, bool on);
 		public static event SetModalDelegate SetModalEvent;
-		public delegate void InitWindowListMenuItemsDelegate(GuiMgForm guiMgForm, object obj, MenuStyle menuStyle);
+		public delegate void InitWindowListMenuItemsDelegate(GuiMgForm guiMgForm, object menuObject, MenuStyle menuStyle);
 		public static event InitWindowListMenuItemsDelegate InitWindowListMenuItemsEvent;
 		public delegate void HandleKeyUpMessageDelegate(GuiMgForm guiMgForm, int keyCode);
 		public static event HandleKeyUpMessageDelegate HandleKeyUpMessageEvent;
