@@ -1963,11 +1963,11 @@ namespace com.torrimex.rte
 		}
 
 		//-1 on Error
-		internal int CreateDNMemberInfo(int obj)
+		internal int CreateDNMemberInfo(int objectHandle)
 		{
 			try
 			{
-				return DNManager.CreateDNMemberInfo(obj);
+				return DNManager.CreateDNMemberInfo(objectHandle);
 			}
 			catch (Exception exception)
 			{

@@ -403,7 +403,7 @@ namespace com.torrimex.rte
 		internal static IsEnabledDelegate IsEnabled;
 		internal static void RegisterIsEnabled(IsEnabledDelegate handler) { IsEnabled = handler; }
 
-		internal delegate int CreateDNMemberInfoDelegate(int obj);
+		internal delegate int CreateDNMemberInfoDelegate(int objectHandle);
 		internal static CreateDNMemberInfoDelegate CreateDNMemberInfo;
 		internal static void RegisterCreateDNMemberInfo(CreateDNMemberInfoDelegate handler) { CreateDNMemberInfo = handler; }
 
