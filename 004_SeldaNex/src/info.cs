@@ -454,12 +454,12 @@ public class BrowsableProperty
 		StringBuilder valuesSb = new StringBuilder();
 		StringBuilder namesSb = new StringBuilder();	
 
-		string val2;
+		string name;
 		for(int i=0; i<sortedKeys.Count; i++)
 		{	
 			valuesSb.Append(sortedKeys[i]);
-			md.TryGetValue(sortedKeys[i], out val2);
-			namesSb.Append(val2);
+			md.TryGetValue(sortedKeys[i], out name);
+			namesSb.Append(name);
 			if (i < sortedKeys.Count - 1)
 			{
 				valuesSb.Append(',');
