@@ -61,7 +61,7 @@ namespace com.torrimex.rte.events
 				{
 					int action = 242;
 					RTEmanager.CoreExecutor.AddAction(contextID, task.getTaskTag(),
-						ditIdx, action, indexVal, displayLine, ctrl.isWideControl(), ctrl.GetComputedBooleanProperty(315, true), false);
+						ditIdx, action, indexVal, displayLine, ctrl.isWideControl(), ctrl.GetComputedBooleanProperty((int)PropInterface.PROP_TYPE_ACTIVATE_UPON_ENTRY, true), false);
 				}
 				else
 				{
@@ -138,7 +138,7 @@ namespace com.torrimex.rte.events
 				line = ctrl.getForm().DisplayLine;
 
 			RTEmanager.CoreExecutor.AddAction(ctrl.getForm().getTask().ContextID, ctrl.getForm().getTask().getTaskTag(),
-				ditIdx, code, -1, line, ctrl.isWideControl(), ctrl.GetComputedBooleanProperty(315, true),
+				ditIdx, code, -1, line, ctrl.isWideControl(), ctrl.GetComputedBooleanProperty((int)PropInterface.PROP_TYPE_ACTIVATE_UPON_ENTRY, true),
 				raisedBy, onMultiMark);
 		}
 

@@ -457,13 +457,13 @@ using com.torrimex.rte.tasks;
         /// </summary>
 		internal bool IsSubformParkable()
 		{
-			bool isParkable = GetComputedBooleanProperty(315, true);
+			bool isParkable = GetComputedBooleanProperty((int)PropInterface.PROP_TYPE_ACTIVATE_UPON_ENTRY, true);
 			MgControlBase subformControl = getForm().getSubFormCtrl();
 			// Stops at the first enclosing subform control whose property 315 is false; the
 			// control counts as parkable only if it and every enclosing subform control allow it.
 			while (isParkable && subformControl != null)
 			{
-				isParkable = subformControl.GetComputedBooleanProperty(315, true);
+				isParkable = subformControl.GetComputedBooleanProperty((int)PropInterface.PROP_TYPE_ACTIVATE_UPON_ENTRY, true);
 				subformControl = subformControl.getForm().getSubFormCtrl();
 			}
 			return isParkable;
