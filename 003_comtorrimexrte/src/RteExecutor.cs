@@ -523,8 +523,8 @@ namespace com.torrimex.rte
                 string val = (readOnly ? "0" : "1");
                 // Property 53 is set to "0" when readOnly is true and "1" otherwise, so its value
                 // is the opposite of readOnly.
-                ctrl.setProp(53, val);
-                ctrl.getProp(53).RefreshDisplay(true);
+                ctrl.setProp((int)PropInterface.PROP_TYPE_MODIFIABLE, val);
+                ctrl.getProp((int)PropInterface.PROP_TYPE_MODIFIABLE).RefreshDisplay(true);
             }
 		}
 
@@ -1057,9 +1057,9 @@ namespace com.torrimex.rte
 			if (ctrl != null)
 			{
 				// Update value of the 3 properties that prevent parking
-				ctrl.checkProp(315, true);
-				ctrl.checkProp(62, true);
-				ctrl.checkProp(61, true);
+				ctrl.checkProp((int)PropInterface.PROP_TYPE_ACTIVATE_UPON_ENTRY, true);
+				ctrl.checkProp((int)PropInterface.PROP_TYPE_ENABLED, true);
+				ctrl.checkProp((int)PropInterface.PROP_TYPE_VISIBLE, true);
 				Parkable = ctrl.IsParkable(false);
 			}
 			return Parkable;
