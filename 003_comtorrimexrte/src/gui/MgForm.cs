@@ -701,7 +701,7 @@ namespace com.torrimex.rte.gui
                 foreach (MgControlBase control in controls)
                 {
                     controlsIsn.Add(control.ControlIsn);
-                    controlsTabOrder.Add(control.getProp(314).getValueInt());
+                    controlsTabOrder.Add(control.getProp((int)PropInterface.PROP_TYPE_TAB_ORDER).getValueInt());
                 }
                 var task = base.getTask();
                 RTEmanager.CoreExecutor.UpdateTabOrderFromRuntimDesigner(task.ContextID, task.getTaskTag(), controlsIsn.ToArray(), controlsTabOrder.ToArray());
@@ -735,12 +735,12 @@ namespace com.torrimex.rte.gui
             // When running in view mode, Magic's C Form initliazer overrides the location, sizes of the designer data.
             // For reverting that override, the studio values has to be used in place of org values of the respective props,
             // These values are saved in the magic C DSP ar setforminfo and used in the studio side form initialzations.
-            GetComputedProperty(21).SetStudioValueAsOrgValue();
+            GetComputedProperty((int)PropInterface.PROP_TYPE_LEFT).SetStudioValueAsOrgValue();
             // These properties take their studio values as original values, so values the designer
             // set are not overwritten when the form initializes.
-            GetComputedProperty(22).SetStudioValueAsOrgValue();
-            GetComputedProperty(23).SetStudioValueAsOrgValue();
-            GetComputedProperty(24).SetStudioValueAsOrgValue();
+            GetComputedProperty((int)PropInterface.PROP_TYPE_TOP).SetStudioValueAsOrgValue();
+            GetComputedProperty((int)PropInterface.PROP_TYPE_WIDTH).SetStudioValueAsOrgValue();
+            GetComputedProperty((int)PropInterface.PROP_TYPE_HEIGHT).SetStudioValueAsOrgValue();
         }
 
 
