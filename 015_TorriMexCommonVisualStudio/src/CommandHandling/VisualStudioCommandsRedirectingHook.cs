@@ -169,7 +169,7 @@ namespace TorriMex.Common.VisualStudio.CommandHandling
                     uint commandId;
                     int unused;
 
-                    int p = 0;
+                    int keyComboStartsChord = 0;
                     int commandFound = 1;
 
                     using (LoggingExtensions.Indent())
@@ -183,15 +183,15 @@ namespace TorriMex.Common.VisualStudio.CommandHandling
                             out commandGroup,
                             out commandId,
                             out unused,
-                            out p);
+                            out keyComboStartsChord);
 
                         log.LogMessage(Level.Finer, "Translation result is {0}", commandFound);
 
-                        // A key counts as handled when a binding matched (S_OK) or p came back
-                        // non-zero. WPF does not dispatch a message once a filter marks it
+                        // A key counts as handled when a binding matched (S_OK) or the key starts a
+                        // chord. WPF does not dispatch a message once a filter marks it
                         // handled. The ids listed below are then cleared, so those keys reach the
                         // window whatever the translation found.
-                        handled = (commandFound == VSConstants.S_OK || p != 0);
+                        handled = (commandFound == VSConstants.S_OK || keyComboStartsChord != 0);
 
                         // Do not handle these commands
                         if (commandId == 103 || commandId == 12 || commandId == (uint)VSConstants.VSStd97CmdID.SelectAll ||

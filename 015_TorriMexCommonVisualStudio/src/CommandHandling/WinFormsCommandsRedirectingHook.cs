@@ -167,7 +167,7 @@ namespace TorriMex.Common.VisualStudio.CommandHandling
                     uint commandId;
                     int unused;
 
-                    int p = 0;
+                    int keyComboStartsChord = 0;
                     int commandFound = 1;
 
                     using (LoggingExtensions.Indent())
@@ -184,12 +184,12 @@ namespace TorriMex.Common.VisualStudio.CommandHandling
                             out commandGroup,
                             out commandId,
                             out unused,
-                            out p);
+                            out keyComboStartsChord);
 
                         log.LogMessage(log4net.Core.Level.Finer, "Translation result is {0}", commandFound);
 
-                        // Handled when a binding matched (S_OK) or p came back non-zero.
-                        handled = (commandFound == VSConstants.S_OK || p != 0);
+                        // Handled when a binding matched (S_OK) or the key starts a chord.
+                        handled = (commandFound == VSConstants.S_OK || keyComboStartsChord != 0);
 
                         // Command 289 is left to the form, which gets false even when a binding
                         // matched.
