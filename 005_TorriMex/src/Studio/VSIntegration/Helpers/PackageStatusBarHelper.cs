@@ -33,8 +33,8 @@ namespace Studio.VSIntegration.Helpers
             if (selectedObject is IDesignerComponent)
             {
                 object x, y, w, h;
-                ((IDesignerComponent)selectedObject).DesignerComponentPeer.GetRectangleForStatusBar(out y, out x, out w, out h);
-                statusBar.SetXYWH(ref y, ref x, ref w, ref h);
+                ((IDesignerComponent)selectedObject).DesignerComponentPeer.GetRectangleForStatusBar(out x, out y, out w, out h);
+                statusBar.SetXYWH(ref x, ref y, ref w, ref h);
             }
             else
             {
