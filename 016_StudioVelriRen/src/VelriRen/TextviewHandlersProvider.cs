@@ -36,14 +36,14 @@ namespace VelriRen
             if (textView == null)
                 return;
 
-            Func<ExpressionMethodCompletionHandler> c = () => new ExpressionMethodCompletionHandler(textViewAdapter, textView, CompletionBroker, ServiceProvider);
+            Func<ExpressionMethodCompletionHandler> createCompletionHandler = () => new ExpressionMethodCompletionHandler(textViewAdapter, textView, CompletionBroker, ServiceProvider);
             // GetOrCreateSingletonProperty keys on the handler type, so a view already holding a
             // completion handler does not get a second one.
-            textView.Properties.GetOrCreateSingletonProperty(c);
+            textView.Properties.GetOrCreateSingletonProperty(createCompletionHandler);
 
             // create the signature help command handler
-            Func<FunctionSignatureHelpCommandHandler> d = () => new FunctionSignatureHelpCommandHandler(textViewAdapter, textView, NavigatorService.GetTextStructureNavigator(textView.TextBuffer), SignatureHelpBroker);
-            textView.Properties.GetOrCreateSingletonProperty(d);
+            Func<FunctionSignatureHelpCommandHandler> createSignatureHelpHandler = () => new FunctionSignatureHelpCommandHandler(textViewAdapter, textView, NavigatorService.GetTextStructureNavigator(textView.TextBuffer), SignatureHelpBroker);
+            textView.Properties.GetOrCreateSingletonProperty(createSignatureHelpHandler);
         }
     }
 }
