@@ -75,10 +75,9 @@ namespace Studio.VelriRen.SignatureHelp
             // Loop on signatures and create object accordingly.
             for (int i = 1; i <= nbrOfSigs; i++)
             {
-                var tmp = Marshal.ReadIntPtr(sigs + (Marshal.SizeOf(typeof(IntPtr)) * i));
                 // Each string is freed as it is read; the block itself is freed after the loop, so
                 // it must not be read afterwards.
-                var sigStr = UnmarshalAndFreeUnicode(tmp);
+                var sigStr = UnmarshalAndFreeUnicode(Marshal.ReadIntPtr(sigs + (Marshal.SizeOf(typeof(IntPtr)) * i)));
                 if (!String.IsNullOrEmpty(sigStr))
                     signatures.Add(CreateSignature(session, m_textBuffer, sigStr, null, applicableToSpan));
             }
