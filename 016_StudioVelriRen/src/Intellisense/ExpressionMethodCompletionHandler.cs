@@ -54,8 +54,8 @@ namespace Studio.VelriRen.Intellisense
             //add the command to the command chain
             textViewAdapter.AddCommandFilter(this, out m_nextCommandHandler);
 
-            CommandBinding b = new CommandBinding(CommonCommands.StartAutocompleteSession, OpenAutocompleteCommand_Executed);
-            ((IWpfTextView)textView).VisualElement.CommandBindings.Add(b);
+            CommandBinding startAutocompleteBinding = new CommandBinding(CommonCommands.StartAutocompleteSession, OpenAutocompleteCommand_Executed);
+            ((IWpfTextView)textView).VisualElement.CommandBindings.Add(startAutocompleteBinding);
 
         }
 
@@ -315,10 +315,10 @@ namespace Studio.VelriRen.Intellisense
                 if (lineText.Length >= replace.Key.Length &&
                     lineText.LastIndexOf(replace.Key, StringComparison.CurrentCultureIgnoreCase) == lineText.Length - replace.Key.Length)
                 {
-                    var s = new Span(0, lineText.Length);
+                    var replacedSpan = new Span(0, lineText.Length);
                     lineText = lineText.Substring(0, Math.Max(lineText.Length - replace.Key.Length, 0)) + replace.Value;
 
-                    m_textView.TextBuffer.Replace(s, lineText);
+                    m_textView.TextBuffer.Replace(replacedSpan, lineText);
                     return true;
                 }
             }
