@@ -152,20 +152,20 @@ namespace ObneLio.HybridStudio
 
 		internal void UnSelectAll()
 		{
-			IFormDesigner v = presenter.CurrentPresenter.RealPresenter as IFormDesigner;
+			IFormDesigner formDesigner = presenter.CurrentPresenter.RealPresenter as IFormDesigner;
 
-			if (v != null)
+			if (formDesigner != null)
 			{
-				v.UnSelectAll();
+				formDesigner.UnSelectAll();
 			}
 		}
 
 		private void ResetUndoRedoCounters()
 		{
-			IFormDesigner v = presenter.CurrentPresenter.RealPresenter as IFormDesigner;
-			if (v != null)
+			IFormDesigner formDesigner = presenter.CurrentPresenter.RealPresenter as IFormDesigner;
+			if (formDesigner != null)
 			{
-				v.ResetUndoRedoCounters();
+				formDesigner.ResetUndoRedoCounters();
 			}
 		}
 
@@ -368,15 +368,15 @@ namespace ObneLio.HybridStudio
 		/// </summary>
 		public void SetFocusOnForm()
 		{
-			IDesignerHost v = GetFormDesignerHost();
-			System.Windows.Forms.Control ctrl = ((IDesignerContainer)v.RootComponent).CurrentEditableForm;
+			IDesignerHost designerHost = GetFormDesignerHost();
+			System.Windows.Forms.Control ctrl = ((IDesignerContainer)designerHost.RootComponent).CurrentEditableForm;
 			if (ctrl != null)
 			{
 				ctrl.Focus();
 			}
 			if (ctrl is IODesignerForm)
 			{
-				System.Windows.Forms.ScrollableControl designerContainer = ((IDesignerContainer)v.RootComponent) as System.Windows.Forms.ScrollableControl;
+				System.Windows.Forms.ScrollableControl designerContainer = ((IDesignerContainer)designerHost.RootComponent) as System.Windows.Forms.ScrollableControl;
 				designerContainer.AutoScrollPosition = new System.Drawing.Point(0, 0);
 				designerContainer.ScrollControlIntoView(ctrl);
 				if (ctrl.Site != null)
