@@ -327,7 +327,7 @@ namespace TorriMex.Studio.Designer.Menu
           
             // Commands added for this menu are removed right after it, so they last for this one
             // showing only.
-            systemCommandService.ShowContextMenu(new CommandID(Guids.guidMagicStudioCmdSet, 4464), x, y);
+            systemCommandService.ShowContextMenu(new CommandID(Guids.guidMagicStudioCmdSet, (int)StudioCommand.FormDesignerControlContextMenu), x, y);
 
             
             // RemoveCommand ignores a null list, which covers the branches that added nothing.
@@ -349,7 +349,7 @@ namespace TorriMex.Studio.Designer.Menu
                 AddCommands(addCommands1);
             }
 
-            systemCommandService.ShowContextMenu(new CommandID(Guids.guidMagicStudioCmdSet, 4480), x, y);
+            systemCommandService.ShowContextMenu(new CommandID(Guids.guidMagicStudioCmdSet, (int)StudioCommand.FormDesignerFormContextMenu), x, y);
 
             this.RemoveCommand(addCommands1);
         
