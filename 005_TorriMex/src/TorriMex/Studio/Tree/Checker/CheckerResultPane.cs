@@ -52,7 +52,7 @@ namespace TorriMex.Studio.Tree.Checker
         {
             Caption = Properties.Resources.CheckerResult_s;
             // The toolbar ID must match the toolbar defined in the shared command set.
-            ToolBar = new CommandID(Guids.guidMagicStudioCmdSet, 544);
+            ToolBar = new CommandID(Guids.guidMagicStudioCmdSet, (int)StudioCommand.ErrorListToolBar);
             elementHost = new WindowsFormsIntegration.ElementHost();
             errorListCtrl = new ListView();
             elementHost.Child = errorListCtrl;
