@@ -85,222 +85,222 @@ namespace ObneLio.HybridStudio.Navigation
 			WinDataMap.Add(CRF_PROP_WIN, PresenterType.PropertySheet);
 			WinDataMap.Add(CRF_CHILD_PROP_WIN, PresenterType.ChildPropertySheet);
 
-			WinDataMap.Add(201, PresenterType.Task);
-			WinDataMap.Add(203, PresenterType.Tab);
-			WinDataMap.Add(202, PresenterType.Tab);
-			WinDataMap.Add(172, PresenterType.Tab);
+			WinDataMap.Add(MgConstIDs.TASKEDT_WIN, PresenterType.Task);
+			WinDataMap.Add(MgConstIDs.DATAVIEW_WIN, PresenterType.Tab);
+			WinDataMap.Add(MgConstIDs.TASKRULE_WIN, PresenterType.Tab);
+			WinDataMap.Add(MgConstIDs.DSPTAB_WIN, PresenterType.Tab);
 
-			WinDataMap.Add(79, PresenterType.Form);
+			WinDataMap.Add(MgConstIDs.DSPEDT_WIN_FOOTER_FE, PresenterType.Form);
 
-			WinDataMap.Add(195, PresenterType.PropertyEditor);
-			WinDataMap.Add(356, PresenterType.PropertyEditor);
-			WinDataMap.Add(178, PresenterType.PropertyEditor);
+			WinDataMap.Add(MgConstIDs.ARGTAB_WIN_WIDE, PresenterType.PropertyEditor);
+			WinDataMap.Add(MgConstIDs.CUSTOM_PROPERTIES_WIN, PresenterType.PropertyEditor);
+			WinDataMap.Add(MgConstIDs.DTCTL_FLDRNG_WIN, PresenterType.PropertyEditor);
 
-			WinDataMap.Add(76, PresenterType.Expression);
+			WinDataMap.Add(MgConstIDs.EXPTAB_WIN, PresenterType.Expression);
 
-			WinDataMap.Add(154, PresenterType.Tab);
-			WinDataMap.Add(164, PresenterType.PropertyEditor);
+			WinDataMap.Add(MgConstIDs.IOFTAB_WIN, PresenterType.Tab);
+			WinDataMap.Add(MgConstIDs.MRGTAB_WIN, PresenterType.PropertyEditor);
 
-			WinDataMap.Add(174, PresenterType.Tab);
-			WinDataMap.Add(175, PresenterType.Tab);
+			WinDataMap.Add(MgConstIDs.EVENT_TAB_WIN_MAINPRG, PresenterType.Tab);
+			WinDataMap.Add(MgConstIDs.EVENT_TAB_WIN, PresenterType.Tab);
 
-			WinDataMap.Add(293, PresenterType.ZoomableDialog);
+			WinDataMap.Add(MgConstIDs.EVENTTAB_PARAM_WIN, PresenterType.ZoomableDialog);
 
 			WinDataMap.Add(-996, PresenterType.Dialog);
 
-			WinDataMap.Add(357, PresenterType.PropertyEditor);
+			WinDataMap.Add(MgConstIDs.CUSTOM_VALIDATORS_WIN, PresenterType.PropertyEditor);
 
 			// Entries are keyed by window and column. A DataValidationId names the model member
 			// that holds the error, while a PropertyValidationId names a property. For a
 			// PropertyValidationId, IsForExpression selects the property's expression.
-			ColumnDataMap.Add(new ColumnData { WinId = 203, ColumnId = 30},
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.DATAVIEW_WIN, ColumnId = 30},
 				new DataValidationId(x => ((TypedTaskLineView)x).LineType));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 203, ColumnId = 31 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.DATAVIEW_WIN, ColumnId = 31 },
 				new DataValidationId(x => ((TypedTaskLineView)x).LineType));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 203, ColumnId = 17 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.DATAVIEW_WIN, ColumnId = 17 },
 				new PropertyValidationId { PropType = PropType.Text, IsForExpression = false });
 
-			ColumnDataMap.Add(new ColumnData { WinId = 203, ColumnId = 14 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.DATAVIEW_WIN, ColumnId = 14 },
                 new PropertyValidationId { PropType = PropType.TimeOut, IsForExpression = false });
 
-			ColumnDataMap.Add(new ColumnData { WinId = 203, ColumnId = 10 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.DATAVIEW_WIN, ColumnId = 10 },
                 new PropertyValidationId { PropType = PropType.RecPrefix, IsForExpression = false });
 
-			ColumnDataMap.Add(new ColumnData { WinId = 203, ColumnId = 13 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.DATAVIEW_WIN, ColumnId = 13 },
 				new DataValidationId(x => ((DataViewDsql)x).SqlStatement));
 
-            ColumnDataMap.Add(new ColumnData { WinId = 203, ColumnId = 11 },
+            ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.DATAVIEW_WIN, ColumnId = 11 },
                 new PropertyValidationId { PropType = PropType.ReadOnly, IsForExpression = false });
 
 
-			ColumnDataMap.Add(new ColumnData { WinId = 203, ColumnId = 25 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.DATAVIEW_WIN, ColumnId = 25 },
                 new PropertyValidationId { PropType = PropType.Condition, IsForExpression = true });
 
-            ColumnDataMap.Add(new ColumnData { WinId = 203, ColumnId = 18 },
+            ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.DATAVIEW_WIN, ColumnId = 18 },
                 new PropertyValidationId { PropType = PropType.PageNumber, IsForExpression = false });
 
-            ColumnDataMap.Add(new ColumnData { WinId = 203, ColumnId = 21 },
+            ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.DATAVIEW_WIN, ColumnId = 21 },
                 new PropertyValidationId { PropType = PropType.OnExit, IsForExpression = true });
 
-            ColumnDataMap.Add(new ColumnData { WinId = 203, ColumnId = 23 },
+            ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.DATAVIEW_WIN, ColumnId = 23 },
                 new PropertyValidationId { PropType = PropType.OnPrint, IsForExpression = true });
 
 
-            ColumnDataMap.Add(new ColumnData { WinId = 203, ColumnId = 15 },
+            ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.DATAVIEW_WIN, ColumnId = 15 },
                 new PropertyValidationId { PropType = PropType.Desc, IsForExpression = false }); 
 
 
 
-            ColumnDataMap.Add(new ColumnData { WinId = 202, ColumnId = 9 },
+            ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.TASKRULE_WIN, ColumnId = 9 },
                   new DataValidationId(x => ((TypedTaskLineView)x).LineType));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 202, ColumnId = 34 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.TASKRULE_WIN, ColumnId = 34 },
 				new PropertyValidationId { PropType = PropType.Text, IsForExpression = false });
 
-			ColumnDataMap.Add(new ColumnData { WinId = 202, ColumnId = 27 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.TASKRULE_WIN, ColumnId = 27 },
 				new PropertyValidationId { PropType = PropType.OnRefresh, IsForExpression = false });
 
-			ColumnDataMap.Add(new ColumnData { WinId = 202, ColumnId = 24 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.TASKRULE_WIN, ColumnId = 24 },
 				new PropertyValidationId { PropType = PropType.OnOkButton, IsForExpression = false });
 
-            ColumnDataMap.Add(new ColumnData { WinId = 202, ColumnId = 16 },
+            ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.TASKRULE_WIN, ColumnId = 16 },
 				new PropertyValidationId { PropType = PropType.OnOkButton, IsForExpression = false });
 
-			ColumnDataMap.Add(new ColumnData { WinId = 202, ColumnId = 23 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.TASKRULE_WIN, ColumnId = 23 },
 				new PropertyValidationId { PropType = PropType.TimeOut, IsForExpression = false });
 
-			ColumnDataMap.Add(new ColumnData { WinId = 202, ColumnId = 36 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.TASKRULE_WIN, ColumnId = 36 },
 				new PropertyValidationId { PropType = PropType.Enabled, IsForExpression = true });
 
-			ColumnDataMap.Add(new ColumnData { WinId = 202, ColumnId = 22 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.TASKRULE_WIN, ColumnId = 22 },
 				new PropertyValidationId { PropType = PropType.OnRefresh, IsForExpression = false });
 
-			ColumnDataMap.Add(new ColumnData { WinId = 202, ColumnId = 42 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.TASKRULE_WIN, ColumnId = 42 },
 				new PropertyValidationId { PropType = PropType.Expression, IsForExpression = true });
 
 
             // Task lines
-            ColumnDataMap.Add(new ColumnData { WinId = 202, ColumnId = 11 },
+            ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.TASKRULE_WIN, ColumnId = 11 },
                    new DataValidationId(x => ((TypedTaskLineView)x).LineType));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 202, ColumnId = 18 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.TASKRULE_WIN, ColumnId = 18 },
 				new PropertyValidationId { PropType = PropType.Expression, IsForExpression = true });
 
-            ColumnDataMap.Add(new ColumnData { WinId = 202, ColumnId = 37 },
+            ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.TASKRULE_WIN, ColumnId = 37 },
                 new PropertyValidationId { PropType = PropType.Refresh, IsForExpression = false });
 
-            ColumnDataMap.Add(new ColumnData { WinId = 202, ColumnId = 41 },
+            ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.TASKRULE_WIN, ColumnId = 41 },
                 new PropertyValidationId { PropType = PropType.Condition, IsForExpression = true });
 
-            ColumnDataMap.Add(new ColumnData { WinId = 202, ColumnId = 30 },
+            ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.TASKRULE_WIN, ColumnId = 30 },
                 new PropertyValidationId { PropType = PropType.Desc, IsForExpression = false });
 
-            ColumnDataMap.Add(new ColumnData { WinId = 202, ColumnId = 38 },
+            ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.TASKRULE_WIN, ColumnId = 38 },
                 new PropertyValidationId { PropType = PropType.Direction, IsForExpression = true });
 
 
 
-			ColumnDataMap.Add(new ColumnData { WinId = 172, ColumnId = 9 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.DSPTAB_WIN, ColumnId = 9 },
                 new PropertyValidationId { PropType = PropType.ReturnFields, IsForExpression = false });
 
-			ColumnDataMap.Add(new ColumnData { WinId = 172, ColumnId = 12 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.DSPTAB_WIN, ColumnId = 12 },
 				new DataValidationId(x => ((FormData)x).InterfaceType));
 
 
 
-			ColumnDataMap.Add(new ColumnData { WinId = 195, ColumnId = 13 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.ARGTAB_WIN_WIDE, ColumnId = 13 },
 				new DataValidationId(x => ((Argument)x).Variable));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 195, ColumnId = 14 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.ARGTAB_WIN_WIDE, ColumnId = 14 },
 				new DataValidationId(x => ((Argument)x).Expression));
 
 
 
-			ColumnDataMap.Add(new ColumnData { WinId = 356, ColumnId = 7 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.CUSTOM_PROPERTIES_WIN, ColumnId = 7 },
 				new DataValidationId(x => ((CustomProperty)x).Name));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 356, ColumnId = 8 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.CUSTOM_PROPERTIES_WIN, ColumnId = 8 },
 				new DataValidationId(x => ((CustomProperty)x).Expression));
 
 
 
-			ColumnDataMap.Add(new ColumnData { WinId = 357, ColumnId = 8 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.CUSTOM_VALIDATORS_WIN, ColumnId = 8 },
 				new DataValidationId(x => ((CustomValidator)x).Name));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 357, ColumnId = 9 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.CUSTOM_VALIDATORS_WIN, ColumnId = 9 },
 				new DataValidationId(x => ((CustomValidator)x).Condition));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 357, ColumnId = 10 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.CUSTOM_VALIDATORS_WIN, ColumnId = 10 },
 				new DataValidationId(x => ((CustomValidator)x).ErrorExpression));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 357, ColumnId = 11 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.CUSTOM_VALIDATORS_WIN, ColumnId = 11 },
 				new DataValidationId(x => ((CustomValidator)x).ErrorMessage));
 
 
 
-			ColumnDataMap.Add(new ColumnData { WinId = 178, ColumnId = 6 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.DTCTL_FLDRNG_WIN, ColumnId = 6 },
 				new DataValidationId(x => ((FldRange)x).FromExpression));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 178, ColumnId = 7 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.DTCTL_FLDRNG_WIN, ColumnId = 7 },
 				new DataValidationId(x => ((FldRange)x).ToExpression));
 
 
 
-			ColumnDataMap.Add(new ColumnData { WinId = 154, ColumnId = 3 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.IOFTAB_WIN, ColumnId = 3 },
 				new DataValidationId(x => ((IODevice)x).Description));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 154, ColumnId = 18 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.IOFTAB_WIN, ColumnId = 18 },
 				new DataValidationId(x => ((IODevice)x).MediaType));
 
-            ColumnDataMap.Add(new ColumnData { WinId = 154, ColumnId = 4 },
+            ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.IOFTAB_WIN, ColumnId = 4 },
                 new PropertyValidationId { PropType = PropType.FormName, IsForExpression = false });
 
-			ColumnDataMap.Add(new ColumnData { WinId = 154, ColumnId = 1 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.IOFTAB_WIN, ColumnId = 1 },
                 new PropertyValidationId { PropType = PropType.IfToRun, IsForExpression = true });
 
-			ColumnDataMap.Add(new ColumnData { WinId = 154, ColumnId = 6 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.IOFTAB_WIN, ColumnId = 6 },
                 new PropertyValidationId { PropType = PropType.Code, IsForExpression = false });
 
-			ColumnDataMap.Add(new ColumnData { WinId = 154, ColumnId = 5 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.IOFTAB_WIN, ColumnId = 5 },
                 new PropertyValidationId { PropType = PropType.PrintFields, IsForExpression = false });
 
 
 
 
 
-			ColumnDataMap.Add(new ColumnData { WinId = 164, ColumnId = 1 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.MRGTAB_WIN, ColumnId = 1 },
 				new DataValidationId(x => ((MergeParam)x).Name));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 164, ColumnId = 4 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.MRGTAB_WIN, ColumnId = 4 },
 				new DataValidationId(x => ((MergeParam)x).NameExpression));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 164, ColumnId = 5 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.MRGTAB_WIN, ColumnId = 5 },
 				new DataValidationId(x => ((MergeParam)x).Variable));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 164, ColumnId = 6 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.MRGTAB_WIN, ColumnId = 6 },
 				new DataValidationId(x => ((MergeParam)x).VariableExpression));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 164, ColumnId = 8 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.MRGTAB_WIN, ColumnId = 8 },
 				new DataValidationId(x => ((MergeParam)x).Format));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 164, ColumnId = 9 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.MRGTAB_WIN, ColumnId = 9 },
 				new DataValidationId(x => ((MergeParam)x).FormatExpression));
 
-            ColumnDataMap.Add(new ColumnData { WinId = 174, ColumnId = 17 },
+            ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.EVENT_TAB_WIN_MAINPRG, ColumnId = 17 },
 				new DataValidationId(x => ((UserEvent)x).ParameterCount));
 
-            ColumnDataMap.Add(new ColumnData { WinId = 175, ColumnId = 17 },
+            ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.EVENT_TAB_WIN, ColumnId = 17 },
 				new DataValidationId(x => ((UserEvent)x).ParameterCount));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 174, ColumnId = 16 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.EVENT_TAB_WIN_MAINPRG, ColumnId = 16 },
 				new DataValidationId(x => ((UserEvent)x).PublicName));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 293, ColumnId = 13 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.EVENTTAB_PARAM_WIN, ColumnId = 13 },
 				new DataValidationId(x => ((EventParameter)x).Attribute));
 
-			ColumnDataMap.Add(new ColumnData { WinId = 293, ColumnId = 6 },
+			ColumnDataMap.Add(new ColumnData { WinId = MgConstIDs.EVENTTAB_PARAM_WIN, ColumnId = 6 },
 				new DataValidationId(x => ((EventParameter)x).Picture));
 		}
 
@@ -404,7 +404,7 @@ namespace ObneLio.HybridStudio.Navigation
 				// In the logic and data views a row ISN does not identify a line directly. The
 				// flag tells whether it names an operation inside a control or a handler, and each
 				// needs its own lookup.
-				if(currWindowID == 202 || currWindowID == 203)
+				if(currWindowID == MgConstIDs.TASKRULE_WIN || currWindowID == MgConstIDs.DATAVIEW_WIN)
 				{				
 					// Every bit of CRF_FLG_TASKCONTAINER_OPR must be set for this test to pass.
 					// Other bits in flags do not affect it.
@@ -468,12 +468,12 @@ namespace ObneLio.HybridStudio.Navigation
 
 			switch(windowID)
 			{
-				case 154:
+				case MgConstIDs.IOFTAB_WIN:
 					resourceName = "IODevices_s";
 					break;
 
-				case 172:
-					// Window 172 serves both form kinds. The CRF_FLG_IO_FORMS bit picks the IO
+				case MgConstIDs.DSPTAB_WIN:
+					// DSPTAB_WIN serves both form kinds. The CRF_FLG_IO_FORMS bit picks the IO
 					// forms tab, and without it the display forms tab is chosen.
 					if((flags & CRF_FLG_IO_FORMS) == CRF_FLG_IO_FORMS)
 					{
@@ -485,16 +485,16 @@ namespace ObneLio.HybridStudio.Navigation
 					}
 					break;
 
-				case 202:
+				case MgConstIDs.TASKRULE_WIN:
 					resourceName = "LogicView_s";
 					break;
 
-				case 203:
+				case MgConstIDs.DATAVIEW_WIN:
 					resourceName = "DataView_s";
 					break;
 
-				case 174:
-				case 175:
+				case MgConstIDs.EVENT_TAB_WIN_MAINPRG:
+				case MgConstIDs.EVENT_TAB_WIN:
 					resourceName = "UserEvents_s";
 					break;
 			}
