@@ -451,7 +451,7 @@ namespace ObneLio.HybridStudio.Navigation
 				NavigationHintBase x = navigationHints[i];
 				if(x is NavigateToPropertyHint)
 				{
-					ret = ((PropertyValidationId)((NavigateToPropertyHint)(x as NavigateToPropertyHint)).Data).PropType;
+					ret = ((PropertyValidationId)(x as NavigateToPropertyHint).Data).PropType;
 				}
 			}
 
