@@ -54,7 +54,7 @@ namespace TorriMex.Studio.NodeTypes.Repository {
 		/// </summary>
 		protected override void HandleCommand(object sender, EventArgs e) {
 			// test for ComponentsRepository command 
-			if (((MenuCommand)sender).CommandID.ID == 517) {
+			if (((MenuCommand)sender).CommandID.ID == (int)StudioCommand.DotNetAliases) {
 				OpenDotNetAliasesWindow(sender);
 				return;
 			}
