@@ -2047,7 +2047,7 @@ namespace TorriMex.Studio
             {
                 if (monitorSelectionService != null)
                 {
-                    int active = (int)1;
+                    int active = 1;
                     Microsoft.VisualStudio.ErrorHandler.ThrowOnFailure(monitorSelectionService.IsCmdUIContextActive(DebuggingCookie, out active));
                     // When the shell reports the cookie's context state as 0, this returns true.
                     // While it is true, IsValidDropTarget rejects every move.
