@@ -2034,7 +2034,7 @@ namespace TorriMex.Studio
                 // fetched yet, so the lookup is retried until it succeeds.
                 if (debuggingCookie == 0 && monitorSelectionService != null)
                 {
-                    Guid guid = new Guid("{48EA4A80-F14E-4107-88FA-8D0016F30B9C}");
+                    Guid guid = VSConstants.UICONTEXT.NotBuildingAndNotDebugging_guid;
                     monitorSelectionService.GetCmdUIContextCookie(ref guid, out debuggingCookie);
                 }
                 return debuggingCookie;
