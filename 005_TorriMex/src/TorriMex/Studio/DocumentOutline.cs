@@ -1086,7 +1086,7 @@ namespace TorriMex.Studio
                             cmd.Equals( StandardCommands.Delete ) )
                         {
                             // Delete on the root node (the form) loses its supported flag.
-                            oleCmd[0].cmdf &= (System.UInt32)( ~(uint)Microsoft.VisualStudio.OLE.Interop.OLECMDF.OLECMDF_SUPPORTED );
+                            oleCmd[0].cmdf &= ~(uint)Microsoft.VisualStudio.OLE.Interop.OLECMDF.OLECMDF_SUPPORTED;
                             return VSConstants.S_OK;
                         }
                     }
