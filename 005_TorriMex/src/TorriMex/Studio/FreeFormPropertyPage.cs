@@ -683,11 +683,11 @@ namespace TorriMex.Studio
 				{
 					// S_OK tells the frame the message was consumed; S_FALSE lets it process the
 					// message itself.
-					return (int)VSConstants.S_OK;
+					return VSConstants.S_OK;
 				}
 			}
 
-			return (int)VSConstants.S_FALSE;
+			return VSConstants.S_FALSE;
 		}
 
 		#endregion IPropertyPage Members
