@@ -116,8 +116,7 @@ namespace Studio.VSIntegration.Designer.ModelsToolbox
 				// ModelType is set right before the base creates components, because the base
 				// reads it while building the control.
 				this.ModelType = ProjectManager.Instance.ModelsDataManager.GetSupportedModelType(this.designerControlTypeData, formType);
-				var retVal = base.CreateComponentsCore(host);
-				return retVal;
+				return base.CreateComponentsCore(host);
 
 			}
 			else
