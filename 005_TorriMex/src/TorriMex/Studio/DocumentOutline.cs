@@ -2144,13 +2144,11 @@ namespace TorriMex.Studio
         {
             // Example: 0xFFFFFFFF gives low and high both -1, which is the keyboard case checked
             // in ShowContextMenu.
-            int i = (int)(short)(n & 0xFFFF);
-            return i;
+            return (int)(short)(n & 0xFFFF);
         }
         public static int SignedHIWORD(int n)
         {
-            int i = (int)(short)(n >> 0x10 & 0xFFFF);
-            return i;
+            return (int)(short)(n >> 0x10 & 0xFFFF);
         }
 
         public event EventHandler SelectionChanged
