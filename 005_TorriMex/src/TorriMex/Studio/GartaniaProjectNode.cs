@@ -191,8 +191,7 @@ namespace TorriMex.Studio
         /// <returns>The folder node created.</returns>
         protected internal override FolderNode CreateFolderNode(string path, ProjectElement element)
         {
-            MgFolderNode folderNode = new MgFolderNode(this, path, element);
-            return folderNode;
+            return new MgFolderNode(this, path, element);
         }
 
         /// <summary>
