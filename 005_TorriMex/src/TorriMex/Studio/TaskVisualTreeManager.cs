@@ -186,8 +186,7 @@ namespace TorriMex.Studio
             // before its properties are read.
             program.OpenTasksInPath(new TaskPath(node.Path));
 
-            object properties = ((ISelectableObject)theTask.Task.Element).Properties;
-            return properties;
+            return ((ISelectableObject)theTask.Task.Element).Properties;
         }
 
         IGuiTree IVisualTreeManager.GuiTree
