@@ -811,9 +811,7 @@ namespace ObneLio.HybridStudio.Bridge
     {
       // Remove then Insert. Example: "abcdef" with Pos 2, Len 2 and "XY" gives "abXYef". Pos + Len
       // must be within Str.
-      string NewStr = Str.Remove(Pos, Len).Insert(Pos, ReplaceStr);
-
-      return NewStr;
+      return Str.Remove(Pos, Len).Insert(Pos, ReplaceStr);
     }
   }
 
