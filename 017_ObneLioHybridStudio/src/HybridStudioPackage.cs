@@ -135,8 +135,7 @@ namespace ObneLio.HybridStudio
 			// before the call.
 			IntPtr handlerInfoPtr = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(System.Runtime.InteropServices.Marshal.SizeOf(handlerInfoItem)); 
 			System.Runtime.InteropServices.Marshal.StructureToPtr(handlerInfoItem, handlerInfoPtr, false);
-			object breakObject = StudioDLLWrapper.Instance.CreateSpecialObject((int)StudioDLLWrapper.SpecialCode.ChangeCode, handlerInfoPtr);
-			return breakObject;
+			return StudioDLLWrapper.Instance.CreateSpecialObject((int)StudioDLLWrapper.SpecialCode.ChangeCode, handlerInfoPtr);
 		}
 
 		public void GoToBreakInvoke(Task task, int handle, int taskLineIsn, int breakIsn)
