@@ -58,8 +58,7 @@ namespace TorriMex.Studio.NodeTypes
             var taskHeaderTable = TorriMex.Studio.Project.ProjectManager.Instance.MainComponent.ProgramsRepository;
             // The default action navigates to the task editor by the task's Isn rather than
             // opening the file. Element must be a TaskHeader.
-            NavigateToTaskEditor n = new NavigateToTaskEditor((StudioPackageBase)this.ProjectMgr.Package, ((TaskHeader)Element).Isn);
-            n.Execute(null);
+            new NavigateToTaskEditor((StudioPackageBase)this.ProjectMgr.Package, ((TaskHeader)Element).Isn).Execute(null);
         }
 
         #region overridden methods
