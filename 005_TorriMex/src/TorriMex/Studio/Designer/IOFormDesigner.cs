@@ -132,8 +132,8 @@ namespace TorriMex.Studio.Designer
             if (transactionDescription.Contains("Resizing splitter with panel index"))
             {
                 int panelIndex = int.Parse(System.Text.RegularExpressions.Regex.Match(transactionDescription, @"\d+").Value);
-                Control p = splitContainer.EnhancedSplitContainer.Controls[panelIndex];
-                editedForms.Add(((p.Controls[0] as DesignerForm).DesignerComponentPeer) as DesignerFormPeer);
+                Control panel = splitContainer.EnhancedSplitContainer.Controls[panelIndex];
+                editedForms.Add(((panel.Controls[0] as DesignerForm).DesignerComponentPeer) as DesignerFormPeer);
             }
             else if (transactionDescription.ToLower().Contains("set property") && IOForm.PropertiesAffectingAllForms.Exists(x => transactionDescription.Split('\'')[1].ToLower().Contains(x.ToString().ToLower())))
             {
