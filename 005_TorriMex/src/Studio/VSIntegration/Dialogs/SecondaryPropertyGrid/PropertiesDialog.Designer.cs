@@ -84,7 +84,7 @@ namespace Studio.VSIntegration.Dialogs.SecondaryPropertyGrid
         return true;
       }
 
-      if (m.Msg == 0x100 && (int)m.WParam == 27) // WM_KEYDOWN with ESC key
+      if (m.Msg == 0x100 && (int)m.WParam == (int)Keys.Escape) // WM_KEYDOWN with ESC key
       {
         Close();
       }
