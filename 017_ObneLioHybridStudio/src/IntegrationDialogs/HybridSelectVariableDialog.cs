@@ -7,6 +7,7 @@ using TorriMex.Studio.Property.PropertiesViewModels.DisplayConverters;
 using TorriMex.Studio.Validation.DataValidation.Tasks.Logic;
 using TorriMex.Studio.Validation.DataValidation.Tasks.Range;
 using ObneLio.HybridStudio.Bridge;
+using ObneLio.HybridStudio.Navigation;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -66,11 +67,11 @@ namespace ObneLio.HybridStudio.IntegrationDialogs
                 /* VALUE - Hybrid rule object according to MG ID.*/
 
                 {
-                    new HybridVariableValidationRuleId(150, 2),
+                    new HybridVariableValidationRuleId(MgConstIDs.RANGES_VAR_WIN, 2),
                     new RangeVariableValidationRule()
                 },
                 {
-                    new HybridVariableValidationRuleId(305, 10),
+                    new HybridVariableValidationRuleId(MgConstIDs.CODE_SNIPPET_WIN, MgConstIDs.SNIPPET_VAR_RETURN_VALUE),
                     new LogicInvokeDotNetSnippetRuturnValueValidationRule()
                 }
             };
