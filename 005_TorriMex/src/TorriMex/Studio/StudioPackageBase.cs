@@ -296,15 +296,15 @@ namespace TorriMex.Studio
         {
             if (IsVariablePaneActive || IsModelPaneActive)
             {
-                StudioDllWrapper.Instance.OpenDirectHelpWindow(20, true, 0);
+                StudioDllWrapper.Instance.OpenDirectHelpWindow((int)HelpWindowId.GeneralPane, true, 0);
             }
             else if (IsMobilePreviewPaneActive)
             {
-                StudioDllWrapper.Instance.OpenDirectHelpWindow(21, true, 0);
+                StudioDllWrapper.Instance.OpenDirectHelpWindow((int)HelpWindowId.MobilePreViewPane, true, 0);
             }
             else if (IsToolboxPaneActive)
             {
-                StudioDllWrapper.Instance.OpenDirectHelpWindow(23, true, 0);
+                StudioDllWrapper.Instance.OpenDirectHelpWindow((int)HelpWindowId.ToolboxPane, true, 0);
             }
             else if (propertyGridHelper.IsPropertyGridActive)
             {

@@ -642,7 +642,7 @@ namespace TorriMex.Studio.Designer
 		{
 			if (this.hostControl.HostSurface.Package.IsDocumentOutlinePaneActive)
 			{
-				StudioDllWrapper.Instance.OpenDirectHelpWindow(22, true, 0);
+				StudioDllWrapper.Instance.OpenDirectHelpWindow((int)HelpWindowId.DocumentOutlinePane, true, 0);
 			}
 			else
 			{
