@@ -24,7 +24,7 @@ namespace TorriMex.Studio
         }
     }
 
-    [ComVisible(true), Guid("D7EDB436-6F5A-4EF4-9E3F-67C15C2FA301")]
+    [ComVisible(true), Guid(Guids.guidProjectFileItemString)]
     public class OAGartaniaProjectFileItem : OAFileItem
     {
         public OAGartaniaProjectFileItem(OAProject project, FileNode node)
@@ -33,7 +33,7 @@ namespace TorriMex.Studio
         }
     }
 
-    [Guid("7C65038C-1B2F-41E1-A629-BED71D161F6F")]
+    [Guid(Guids.guidProjectFactoryString)]
     public class GartaniaProjectFactory : ProjectFactory
     {
         StudioPackageBase package;

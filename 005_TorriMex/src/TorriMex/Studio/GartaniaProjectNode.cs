@@ -36,7 +36,7 @@ namespace TorriMex.Studio
     /// <summary>
     /// Represents the root node in the project tree view, and implements IVsHierarchy.
     /// </summary>
-    [Guid("6FC514F7-6F4D-4FD4-95ED-F37F61E798EF")]
+    [Guid(Guids.guidProjectNodeString)]
     public class GartaniaProjectNode : ProjectNode
     {
         private static readonly ILog log;

@@ -15,7 +15,7 @@ namespace TorriMex.Studio.Tree
 	/// <summary>
 	/// Tree window pane of the Task Tree tool window.
 	/// </summary>
-	[Guid("A78D6132-4AC6-4902-A79F-DDDDD9168E27")]
+	[Guid(Guids.guidTaskTreeWindowPane)]
 	public class TaskTreeWindowPane : VsHierarchyWindowPane
 	{
         /// <summary>

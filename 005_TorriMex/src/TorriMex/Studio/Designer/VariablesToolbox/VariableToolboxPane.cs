@@ -15,7 +15,7 @@ namespace TorriMex.Studio.Designer.VariablesToolbox {
 	/// Tool window pane listing the current task's variables and its ancestors' variables, each
 	/// group under an expander header, with a filter box above the list.
 	/// </summary>
-	[Guid("50B678C2-9929-4D65-A6EF-5D6617EC1BC9")]
+	[Guid(Guids.guidVariableToolboxWindowPane)]
 	public class VariableToolboxPane : ToolboxPane {
 		private Program.Task currentTask;
 		public EnvDTE.Window window;

@@ -22,7 +22,7 @@ namespace TorriMex.Studio.NodeTypes.Repository {
 	/// <remarks>
 	/// This class is used from the xxxEditorPane instanciations. Do not remove the GuidAttribute.
 	/// </remarks>
-	[Guid("FC63AC90-69B2-470F-998C-CB9CEE7A7048")]
+	[Guid(Guids.guidRepositoryEditorFactoryString)]
 	public sealed class RepositoryEditorFactory : IVsEditorFactory, IDisposable {
 
 		private static log4net.ILog log = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

@@ -28,7 +28,7 @@ namespace TorriMex.Studio.Tree.Checker
     /// <summary>
     /// Tool window pane for displaying checker results.
     /// </summary>
-    [Guid("C328DC8D-9C0B-4BE7-9704-4967A178C9EF")]
+    [Guid(Guids.guidCheckerWindowPane)]
     public class CheckerResultPane : ToolWindowPane
     {
         /// <summary>
