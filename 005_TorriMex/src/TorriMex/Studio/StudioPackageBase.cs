@@ -276,13 +276,13 @@ namespace TorriMex.Studio
             }
         }
 
-        public bool IsVariablePaneActive => IsPaneActive("50B678C2-9929-4D65-A6EF-5D6617EC1BC9");
-        public bool IsModelPaneActive => IsPaneActive("C231765E-4D67-41D6-9ABD-73771F78975C");
-        public bool IsDocumentOutlinePaneActive => IsPaneActive("25F7E850-FFA1-11D0-B63F-00A0C922E851");
+        public bool IsVariablePaneActive => IsPaneActive(Guids.guidVariableToolboxWindowPane);
+        public bool IsModelPaneActive => IsPaneActive(Guids.guidModelsToolboxWindowPane);
+        public bool IsDocumentOutlinePaneActive => IsPaneActive(Guids.guidDocumentOutlinePane);
         public bool IsMobilePreviewPaneActive => IsPaneActive(MobilePreviewPaneType.GUID.ToString().ToUpperInvariant());
         // The tool window type that this package shows as its mobile preview.
         protected virtual System.Type MobilePreviewPaneType => typeof(MobilePreviewPane);
-        public bool IsToolboxPaneActive => IsPaneActive("B1E99781-AB81-11D0-B683-00AA00A3EE26");
+        public bool IsToolboxPaneActive => IsPaneActive(Guids.guidToolboxPane);
         // The GUIDs are passed without braces and wrapped here. string.Equals is ordinal and
         // case-sensitive, so the casing must match the ObjectKind the shell reports.
         bool IsPaneActive(string guid)
@@ -1089,7 +1089,7 @@ namespace TorriMex.Studio
                     // personalizations and blocked boxes will reposition in ad-hoc
                     IVsUIShell uiShell = (IVsUIShell)GetService(typeof(SVsUIShell));
                     IVsWindowFrame frame2;
-                    Guid guid = new Guid("B1E99781-AB81-11D0-B683-00AA00A3EE26");
+                    Guid guid = new Guid(Guids.guidToolboxPane);
                     uiShell.FindToolWindow(524288U, ref guid, out frame2);
                     frame2.Show();
                     DTE.ExecuteCommand("Tools.ResetToolbox", "");

@@ -34,7 +34,7 @@ namespace Studio.VSIntegration.Helpers
             string resourceString = package.GetResourceString("113");
             // Formatted as an upper-case GUID in braces, so that the case-sensitive Equals below
             // can match Command.Guid.
-            string studioMGGuid = "{" + "9156638f-0730-4e4b-93c3-096ffce831e5".ToUpper() + "}";
+            string studioMGGuid = "{" + Guids.guidMagicStudioCmdSetStr.ToUpper() + "}";
             object[] commandBindings;
             foreach (Command command in package.DTE.Commands)
             {

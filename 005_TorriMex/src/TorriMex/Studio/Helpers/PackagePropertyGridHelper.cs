@@ -35,7 +35,7 @@ namespace TorriMex.Studio.Helpers
         /// True only when the IDE's active tool window has the property browser's window kind GUID.
         /// </summary>
         public bool IsPropertyGridActive =>
-            package.DTE.ActiveWindow != null && string.Equals(package.DTE.ActiveWindow.ObjectKind, "{74946810-37A0-11D2-A273-00C04F8EF4FF}");
+            package.DTE.ActiveWindow != null && string.Equals(package.DTE.ActiveWindow.ObjectKind, Guids.PropertyBrowserObjectKindString);
 
         private IDesignerHost designerHost;
 
