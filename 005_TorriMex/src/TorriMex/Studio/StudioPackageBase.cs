@@ -1090,7 +1090,7 @@ namespace TorriMex.Studio
                     IVsUIShell uiShell = (IVsUIShell)GetService(typeof(SVsUIShell));
                     IVsWindowFrame frame2;
                     Guid guid = new Guid(Guids.guidToolboxPane);
-                    uiShell.FindToolWindow(524288U, ref guid, out frame2);
+                    uiShell.FindToolWindow((uint)__VSFINDTOOLWIN.FTW_fForceCreate, ref guid, out frame2);
                     frame2.Show();
                     DTE.ExecuteCommand("Tools.ResetToolbox", "");
                     global::Studio.VSIntegration.Designer.ToolboxItems.ToolboxItemsManager.Instance.Init();
