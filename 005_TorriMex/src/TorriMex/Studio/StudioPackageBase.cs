@@ -66,16 +66,16 @@ namespace TorriMex.Studio
         NewProjectRequireNewFolderVsTemplate = false)]
     [ProvideEditorFactory(typeof(RepositoryEditorFactory), 113)]
     [ProvideEditorExtension(typeof(RepositoryEditorFactory), ".xml", 50, NameResourceID = 113)]
-    [ProvideEditorLogicalView(typeof(RepositoryEditorFactory), "{7651A701-06E5-11D1-8EBD-00A0C90F26EA}")]
-    [ProvideEditorLogicalView(typeof(RepositoryEditorFactory), "{7651A702-06E5-11D1-8EBD-00A0C90F26EA}")]
-    [ProvideEditorLogicalView(typeof(RepositoryEditorFactory), "{7651A703-06E5-11D1-8EBD-00A0C90F26EA}")]
+    [ProvideEditorLogicalView(typeof(RepositoryEditorFactory), VSConstants.LOGVIEWID.Code_string)]
+    [ProvideEditorLogicalView(typeof(RepositoryEditorFactory), VSConstants.LOGVIEWID.Designer_string)]
+    [ProvideEditorLogicalView(typeof(RepositoryEditorFactory), VSConstants.LOGVIEWID.TextView_string)]
     [ProvideToolWindow(typeof(VariableToolboxPane), PositionX = 250,
         PositionY = 250, Width = 160, Height = 180, Transient = false)]
     [ProvideToolWindow(typeof(ModelToolboxPane), PositionX = 250,
         PositionY = 250, Width = 160, Height = 180, Transient = false)]
     [ProvideToolWindow(typeof(MobilePreviewPane), PositionX = 250,
         PositionY = 250, Width = 160, Height = 180, Transient = false)]
-    [ProvideAutoLoad("{ADFC4E64-0397-11D1-9F4E-00A0C911004F}")]
+    [ProvideAutoLoad(VSConstants.UICONTEXT.NoSolution_string)]
     [ProvideToolWindow(typeof(BreakPointIntegrationPane), PositionX = 0,
         PositionY = 250, Width = 160, Height = 180, Transient = true)]
     [ProvideToolWindow(typeof(CheckerIntegrationPane), PositionX = 0,
