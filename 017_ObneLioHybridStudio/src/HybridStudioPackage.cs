@@ -67,8 +67,8 @@ namespace ObneLio.HybridStudio
 
     [ProvideMenuResource("Menus.ctmenu", 1)]
     [ProvideToolWindow(typeof(MobilePreview.HybridStudioMobilePreviewPane), PositionX = 250, PositionY = 250, Width = 160, Height = 180, Transient = false)]
-    [Guid("8bf3cdfa-638b-41f7-9266-ade9c8e021fd")]
-    [ProvideKeyBindingTable("FC63AC90-69B2-470F-998C-CB9CEE7A7048", 102)]
+    [Guid(Guids.guidStudioMainPackageString)]
+    [ProvideKeyBindingTable(Guids.guidRepositoryEditorFactoryString, 102)]
 #pragma warning restore 1591
     public sealed class HybridStudioPackage : StudioPackageBase
     {
