@@ -436,10 +436,10 @@ namespace ObneLio.HybridStudio.Bridge
         else
         {
           // No More strings
-          findRet = 3;
+          findRet = (int)CrfOpeationStatus.Completed;
         }
 
-        // 3 is sent when no more matches are left, 0 when a match is found; find-only operations
+        // Completed is sent when no match is left, 0 when a match is found; find-only operations
         // never loop.
         CRF_ReplaceVarSet(findRet);
 
@@ -513,8 +513,8 @@ namespace ObneLio.HybridStudio.Bridge
               // done, stop searching and end the operation
               SubStrPresent = false;
               userStoppedReplace = true;
-              // 4 is the value sent when the user stops.
-              CRF_ReplaceVarSet(4);
+              // Aborted is the value sent when the user stops.
+              CRF_ReplaceVarSet((int)CrfOpeationStatus.Aborted);
               break;
 
             default:
@@ -723,8 +723,8 @@ namespace ObneLio.HybridStudio.Bridge
 
         // Stop
         case CrfMessageBoxResult.Cancel:
-          // 4 is sent when the user stops; on Cancel, LetUnManageCodeContinue is not called.
-          CRF_ReplaceVarSet(4);
+          // Aborted is sent when the user stops; on Cancel, LetUnManageCodeContinue is not called.
+          CRF_ReplaceVarSet((int)CrfOpeationStatus.Aborted);
           break;
       }
 
