@@ -1086,7 +1086,7 @@ namespace TorriMex.Studio
                             cmd.Equals( StandardCommands.Delete ) )
                         {
                             // Delete on the root node (the form) loses its supported flag.
-                            oleCmd[0].cmdf &= (System.UInt32)( ~(uint)Microsoft.VisualStudio.OLE.Interop.OLECMDF.OLECMDF_SUPPORTED );
+                            oleCmd[0].cmdf &= ~(uint)Microsoft.VisualStudio.OLE.Interop.OLECMDF.OLECMDF_SUPPORTED;
                             return VSConstants.S_OK;
                         }
                     }
@@ -2034,7 +2034,7 @@ namespace TorriMex.Studio
                 // fetched yet, so the lookup is retried until it succeeds.
                 if (debuggingCookie == 0 && monitorSelectionService != null)
                 {
-                    Guid guid = new Guid("{48EA4A80-F14E-4107-88FA-8D0016F30B9C}");
+                    Guid guid = VSConstants.UICONTEXT.NotBuildingAndNotDebugging_guid;
                     monitorSelectionService.GetCmdUIContextCookie(ref guid, out debuggingCookie);
                 }
                 return debuggingCookie;
@@ -2047,7 +2047,7 @@ namespace TorriMex.Studio
             {
                 if (monitorSelectionService != null)
                 {
-                    int active = (int)1;
+                    int active = 1;
                     Microsoft.VisualStudio.ErrorHandler.ThrowOnFailure(monitorSelectionService.IsCmdUIContextActive(DebuggingCookie, out active));
                     // When the shell reports the cookie's context state as 0, this returns true.
                     // While it is true, IsValidDropTarget rejects every move.
@@ -2144,13 +2144,11 @@ namespace TorriMex.Studio
         {
             // Example: 0xFFFFFFFF gives low and high both -1, which is the keyboard case checked
             // in ShowContextMenu.
-            int i = (int)(short)(n & 0xFFFF);
-            return i;
+            return (int)(short)(n & 0xFFFF);
         }
         public static int SignedHIWORD(int n)
         {
-            int i = (int)(short)(n >> 0x10 & 0xFFFF);
-            return i;
+            return (int)(short)(n >> 0x10 & 0xFFFF);
         }
 
         public event EventHandler SelectionChanged

@@ -66,16 +66,16 @@ namespace TorriMex.Studio
         NewProjectRequireNewFolderVsTemplate = false)]
     [ProvideEditorFactory(typeof(RepositoryEditorFactory), 113)]
     [ProvideEditorExtension(typeof(RepositoryEditorFactory), ".xml", 50, NameResourceID = 113)]
-    [ProvideEditorLogicalView(typeof(RepositoryEditorFactory), "{7651A701-06E5-11D1-8EBD-00A0C90F26EA}")]
-    [ProvideEditorLogicalView(typeof(RepositoryEditorFactory), "{7651A702-06E5-11D1-8EBD-00A0C90F26EA}")]
-    [ProvideEditorLogicalView(typeof(RepositoryEditorFactory), "{7651A703-06E5-11D1-8EBD-00A0C90F26EA}")]
+    [ProvideEditorLogicalView(typeof(RepositoryEditorFactory), VSConstants.LOGVIEWID.Code_string)]
+    [ProvideEditorLogicalView(typeof(RepositoryEditorFactory), VSConstants.LOGVIEWID.Designer_string)]
+    [ProvideEditorLogicalView(typeof(RepositoryEditorFactory), VSConstants.LOGVIEWID.TextView_string)]
     [ProvideToolWindow(typeof(VariableToolboxPane), PositionX = 250,
         PositionY = 250, Width = 160, Height = 180, Transient = false)]
     [ProvideToolWindow(typeof(ModelToolboxPane), PositionX = 250,
         PositionY = 250, Width = 160, Height = 180, Transient = false)]
     [ProvideToolWindow(typeof(MobilePreviewPane), PositionX = 250,
         PositionY = 250, Width = 160, Height = 180, Transient = false)]
-    [ProvideAutoLoad("{ADFC4E64-0397-11D1-9F4E-00A0C911004F}")]
+    [ProvideAutoLoad(VSConstants.UICONTEXT.NoSolution_string)]
     [ProvideToolWindow(typeof(BreakPointIntegrationPane), PositionX = 0,
         PositionY = 250, Width = 160, Height = 180, Transient = true)]
     [ProvideToolWindow(typeof(CheckerIntegrationPane), PositionX = 0,
@@ -276,13 +276,13 @@ namespace TorriMex.Studio
             }
         }
 
-        public bool IsVariablePaneActive => IsPaneActive("50B678C2-9929-4D65-A6EF-5D6617EC1BC9");
-        public bool IsModelPaneActive => IsPaneActive("C231765E-4D67-41D6-9ABD-73771F78975C");
-        public bool IsDocumentOutlinePaneActive => IsPaneActive("25F7E850-FFA1-11D0-B63F-00A0C922E851");
+        public bool IsVariablePaneActive => IsPaneActive(Guids.guidVariableToolboxWindowPane);
+        public bool IsModelPaneActive => IsPaneActive(Guids.guidModelsToolboxWindowPane);
+        public bool IsDocumentOutlinePaneActive => IsPaneActive(Guids.guidDocumentOutlinePane);
         public bool IsMobilePreviewPaneActive => IsPaneActive(MobilePreviewPaneType.GUID.ToString().ToUpperInvariant());
         // The tool window type that this package shows as its mobile preview.
         protected virtual System.Type MobilePreviewPaneType => typeof(MobilePreviewPane);
-        public bool IsToolboxPaneActive => IsPaneActive("B1E99781-AB81-11D0-B683-00AA00A3EE26");
+        public bool IsToolboxPaneActive => IsPaneActive(Guids.guidToolboxPane);
         // The GUIDs are passed without braces and wrapped here. string.Equals is ordinal and
         // case-sensitive, so the casing must match the ObjectKind the shell reports.
         bool IsPaneActive(string guid)
@@ -296,15 +296,15 @@ namespace TorriMex.Studio
         {
             if (IsVariablePaneActive || IsModelPaneActive)
             {
-                StudioDllWrapper.Instance.OpenDirectHelpWindow(20, true, 0);
+                StudioDllWrapper.Instance.OpenDirectHelpWindow((int)HelpWindowId.GeneralPane, true, 0);
             }
             else if (IsMobilePreviewPaneActive)
             {
-                StudioDllWrapper.Instance.OpenDirectHelpWindow(21, true, 0);
+                StudioDllWrapper.Instance.OpenDirectHelpWindow((int)HelpWindowId.MobilePreViewPane, true, 0);
             }
             else if (IsToolboxPaneActive)
             {
-                StudioDllWrapper.Instance.OpenDirectHelpWindow(23, true, 0);
+                StudioDllWrapper.Instance.OpenDirectHelpWindow((int)HelpWindowId.ToolboxPane, true, 0);
             }
             else if (propertyGridHelper.IsPropertyGridActive)
             {
@@ -1089,8 +1089,8 @@ namespace TorriMex.Studio
                     // personalizations and blocked boxes will reposition in ad-hoc
                     IVsUIShell uiShell = (IVsUIShell)GetService(typeof(SVsUIShell));
                     IVsWindowFrame frame2;
-                    Guid guid = new Guid("B1E99781-AB81-11D0-B683-00AA00A3EE26");
-                    uiShell.FindToolWindow(524288U, ref guid, out frame2);
+                    Guid guid = new Guid(Guids.guidToolboxPane);
+                    uiShell.FindToolWindow((uint)__VSFINDTOOLWIN.FTW_fForceCreate, ref guid, out frame2);
                     frame2.Show();
                     DTE.ExecuteCommand("Tools.ResetToolbox", "");
                     global::Studio.VSIntegration.Designer.ToolboxItems.ToolboxItemsManager.Instance.Init();
