@@ -36,8 +36,7 @@ namespace torrimex.amazons3.sdk
             };
             if (string.IsNullOrEmpty(pServiceURL) && !string.IsNullOrEmpty(pRegion))
                 s3config.RegionEndpoint = RegionEndpoint.GetBySystemName(pRegion);
-            AmazonS3Client oS3Client = new AmazonS3Client(awsCredentials, s3config);
-            return oS3Client;
+            return new AmazonS3Client(awsCredentials, s3config);
         }
 
 
