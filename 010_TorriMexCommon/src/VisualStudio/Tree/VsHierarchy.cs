@@ -161,8 +161,7 @@ namespace TorriMex.Common.VisualStudio.Tree {
 		}
 
 		private int GetIconIndex(VsTreeNode node) {
-			int iconIndex = visualTreeManager.GetIconIndex(node.Item);
-			return iconIndex;
+			return visualTreeManager.GetIconIndex(node.Item);
 		}
 
 		/// <summary>
