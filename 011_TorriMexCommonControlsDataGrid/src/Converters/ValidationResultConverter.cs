@@ -39,8 +39,7 @@ namespace TorriMex.Common.Controls.DataGrid.Converters
             var frameworkElement = value as FrameworkElement;
             var parentCell = frameworkElement.FindLastElement<FrameworkElement>();
             var userData = parentCell.Tag;
-            var info = (CellDataInfo)userData;
-            return info;
+            return (CellDataInfo)userData;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
