@@ -22,8 +22,7 @@ namespace Torrimex.iBolt.Common
             // The order here is Base64 decode, then XML deserialize into T. ToBlob applies the
             // same two steps in reverse.
             var xmlString = Utils.Base64ToText(blob);
-            var properties = Utils.FromXmlString<T>(xmlString);
-            return properties;
+            return Utils.FromXmlString<T>(xmlString);
         }
 
 
@@ -53,8 +52,7 @@ namespace Torrimex.iBolt.Common
             // This serializes the runtime type of this instance, so properties on derived classes
             // are included.
             var settingsAsString = Utils.ToXmlString(this);
-            var encodeBase64 = Utils.TextToBase64(settingsAsString);
-            return encodeBase64;
+            return Utils.TextToBase64(settingsAsString);
         }
 
         /// <summary>
