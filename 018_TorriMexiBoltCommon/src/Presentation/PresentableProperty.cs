@@ -269,8 +269,7 @@ namespace Torrimex.iBolt.Common.Presentation
 
 			// An attribute with a null group applies to every group; "*" here matches only the
 			// group "*" itself.
-			var matchingAttribute = (from attr in attributes.Cast<PropertyPresentationAttribute>() where ((attr.PresentationGroup == null) || attr.PresentationGroup.Equals(presentationGroup)) select attr).FirstOrDefault();
-			return matchingAttribute;
+			return (from attr in attributes.Cast<PropertyPresentationAttribute>() where ((attr.PresentationGroup == null) || attr.PresentationGroup.Equals(presentationGroup)) select attr).FirstOrDefault();
 		}
 	}
 }
