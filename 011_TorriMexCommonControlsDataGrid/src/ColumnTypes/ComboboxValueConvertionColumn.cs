@@ -51,7 +51,7 @@ namespace TorriMex.Common.Controls.DataGrid.ColumnTypes {
 
         #region ZoomButtonContent
         public object ZoomButtonContent {
-            get { return (object)GetValue(ZoomButtonContentProperty); }
+            get { return GetValue(ZoomButtonContentProperty); }
             set { SetValue(ZoomButtonContentProperty, value); }
         }
         #endregion //ZoomButtonContent

@@ -58,7 +58,7 @@ namespace TorriMex.Common.Controls.DataGrid.Extensibility
 
         public object ZoomButtonContent
         {
-            get { return (object)GetValue(ZoomButtonContentProperty); }
+            get { return GetValue(ZoomButtonContentProperty); }
             set { SetValue(ZoomButtonContentProperty, value); }
         }
 

@@ -46,7 +46,7 @@ namespace TorriMex.Common.Controls.DataGrid.Extensibility
         /// </summary>
         public object ZoomButtonContent
         {
-            get { return (object)GetValue(ZoomButtonContentProperty); }
+            get { return GetValue(ZoomButtonContentProperty); }
             set { SetValue(ZoomButtonContentProperty, value); }
         }
 

@@ -67,7 +67,7 @@ namespace TorriMex.Common.Controls.DataGrid.Extensibility
         /// </summary>
         public object ZoomButtonContent
         {
-            get { return (object)GetValue(ZoomButtonContentProperty); }
+            get { return GetValue(ZoomButtonContentProperty); }
             set { SetValue(ZoomButtonContentProperty, value); }
         }
         
