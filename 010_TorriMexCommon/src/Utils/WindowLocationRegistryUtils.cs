@@ -55,7 +55,7 @@ namespace TorriMex.Common.Utils
             {
                 try
                 {
-                    value = (Object)re.GetValue(key);
+                    value = re.GetValue(key);
                     if (value != null)
                         result = true;
                     else
