@@ -763,7 +763,7 @@ namespace TorriMex.Common.VisualStudio.Tree {
 				break;
 			}
 
-			return (int)VSConstants.S_OK;
+			return VSConstants.S_OK;
 		}
 
 		/// <summary>
