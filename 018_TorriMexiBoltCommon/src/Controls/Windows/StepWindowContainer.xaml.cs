@@ -45,7 +45,7 @@ namespace Torrimex.iBolt.Common.Controls.Windows
             this.windowContent = userControl;
             this.windowContent.onCancel += new CancelData(uc_WindowContext_onCancel);
             this.windowContent.onClose += new CloseWindow(uc_WindowContext_onClose);
-            root.Children.Add((UserControl) (this.windowContent as UserControl));
+            root.Children.Add(this.windowContent as UserControl);
             Title = userControl.GetTitle();
             this.DataContext = this;
             this.exitStrategy = exitStrategy ?? new DefaultExitStrategy();
