@@ -69,7 +69,7 @@ namespace TorriMex.Common.Utils.Converters
                 fromUIValue = sliderCenterValue;
 
             // Returns all four sources, writing the stored range values back unchanged.
-            return new object[] { (double)fromUIValue, (double)sliderMinValue, (double)sliderMaxValue, (double)sliderCenterValue };
+            return new object[] { fromUIValue, (double)sliderMinValue, (double)sliderMaxValue, (double)sliderCenterValue };
         }
     }
 }
