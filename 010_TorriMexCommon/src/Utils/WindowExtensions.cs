@@ -33,7 +33,7 @@ namespace TorriMex.Common.Utils
          // Reads the current style and clears only the minimize bit, keeping all other style
          // flags.
          var value = GetWindowLong(hwnd, GWL_STYLE) & ~WS_MINIZEBOX;
-         SetWindowLong(hwnd, GWL_STYLE, (int)value);
+         SetWindowLong(hwnd, GWL_STYLE, value);
       }
 
    }
