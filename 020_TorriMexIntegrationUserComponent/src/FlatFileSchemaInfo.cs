@@ -45,7 +45,7 @@ namespace TorriMex.Integration.UserComponents
             CreateHeaderLine        = false;
             // Default 1 selects delimited layout; 0 means fixed positional, and any other integer
             // is accepted without check.
-            DelimitedPositional     = 1;
+            DelimitedPositional     = DelimitedPositionalType.Delimited;
             // Comma by default; a tab is given as the string "\t".
             Delimiter               = ",";
             IncludeDelimterInData   = false;
