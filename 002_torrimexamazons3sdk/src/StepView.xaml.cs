@@ -276,7 +276,7 @@ namespace torrimex.amazons3.sdk
         /// variables are offered, matching the Alpha type declared on operationSuccess, and the
         /// result is assigned through the property so PropertyChanged fires.
         /// </summary>
-        internal void editOperationSuccess(object p)
+        internal void editOperationSuccess(object sender)
         {
             var var = new TorriMex.Integration.UserComponents.Variable();
             var.SetValue(OperationSuccessVariable);
@@ -287,7 +287,7 @@ namespace torrimex.amazons3.sdk
         /// Works like editOperationSuccess but offers Boolean variables, matching the Boolean type
         /// declared on operationSuccessAmazonS3.
         /// </summary>
-        internal void editOperationSuccessAmazonS3(object p)
+        internal void editOperationSuccessAmazonS3(object sender)
         {
             var var = new TorriMex.Integration.UserComponents.Variable();
             var.SetValue(OperationSuccessVariableAmazonS3);
