@@ -49,7 +49,7 @@ public class AmazonS3Component : IUserComponent
     /// <summary>
     /// Never set in this class, so GetSchema always returns the XML schema.
     /// </summary>
-    bool res = false;
+    bool useFlatFileSchema = false;
 
     StepViewModel stepViewModel = null;
 
@@ -99,7 +99,7 @@ public class AmazonS3Component : IUserComponent
 
     public SchemaInfo GetSchema()
     {
-        if (res)
+        if (useFlatFileSchema)
             return GetFFSchemaConfiguration();
         else
             return GetXMLSchemaConfiguration();
