@@ -258,11 +258,11 @@ namespace Torrimex.iBolt.Common.Controls.PickList
         /// </summary>
         protected override void OnPreviewMouseDoubleClick(MouseButtonEventArgs e)
         {
-            FrameworkElement d = (FrameworkElement)e.OriginalSource;
-            FrameworkElement m = (FrameworkElement)d.TemplatedParent;
-            if (m != null)
+            FrameworkElement clickedElement = (FrameworkElement)e.OriginalSource;
+            FrameworkElement templatedParent = (FrameworkElement)clickedElement.TemplatedParent;
+            if (templatedParent != null)
             {
-                if (m.Parent is DataGridCell)
+                if (templatedParent.Parent is DataGridCell)
                 {
                     this.btnSelect_Click(null, null);
                 }
