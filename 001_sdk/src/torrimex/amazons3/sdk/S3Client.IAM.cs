@@ -31,9 +31,7 @@ namespace torrimex.amazons3.sdk
             File.Move(@"C:/Users/" + Environment.UserName + "/.aws/credentials_new", @"C:/Users/" + Environment.UserName + "/.aws/credentials");
 
 
-            string[] credencials = new[] { keys.AccessKeyId, keys.SecretAccessKey };
-
-            return credencials;
+            return new[] { keys.AccessKeyId, keys.SecretAccessKey };
         }
  
        
@@ -63,8 +61,7 @@ namespace torrimex.amazons3.sdk
         public static void DeleteAccessKeys(string pUsername, string pMyAccessKeyId)
         {
             AmazonIdentityManagementServiceClient IAMclient = new AmazonIdentityManagementServiceClient();
-            string myav = pMyAccessKeyId;
-            IAMclient.DeleteAccessKey(new DeleteAccessKeyRequest { UserName = pUsername, AccessKeyId = myav });
+            IAMclient.DeleteAccessKey(new DeleteAccessKeyRequest { UserName = pUsername, AccessKeyId = pMyAccessKeyId });
         }
 
         #endregion
