@@ -1141,18 +1141,15 @@ namespace TorriMex.Common.VisualStudio.Tree {
 		/// The hierarchy window expands the item's ancestors as needed and selects it.
 		/// </summary>
 		public void SelectItem(VsTreeNode node) {
-			var flags = EXPANDFLAGS.EXPF_SelectItem;
-			this.vsHierarchyWindow.ExpandItem(this, node.Id, flags);
+			this.vsHierarchyWindow.ExpandItem(this, node.Id, EXPANDFLAGS.EXPF_SelectItem);
 		}
 
 		protected void SetCutItem(VsTreeNode node) {
-			var flags = EXPANDFLAGS.EXPF_CutHighlightItem;
-			this.vsHierarchyWindow.ExpandItem(this, node.Id, flags);
+			this.vsHierarchyWindow.ExpandItem(this, node.Id, EXPANDFLAGS.EXPF_CutHighlightItem);
 		}
 
 		protected void ResetCutItem(VsTreeNode node) {
-			var flags = EXPANDFLAGS.EXPF_UnCutHighlightItem;
-			this.vsHierarchyWindow.ExpandItem(this, node.Id, flags);
+			this.vsHierarchyWindow.ExpandItem(this, node.Id, EXPANDFLAGS.EXPF_UnCutHighlightItem);
 		}
 
 		#endregion
