@@ -34,14 +34,14 @@ namespace Enterprise.Tests.VSIntegration
             int raised = 0;
             service.CommandHandled += (s, e) => raised++;
             service.SetCommandMapping(group, cutId, StudioCommand.Cut);
-            Guid g = group;
+            Guid commandGroup = group;
 
-            service.Exec(ref g, cutId, 0, IntPtr.Zero, IntPtr.Zero);
+            service.Exec(ref commandGroup, cutId, 0, IntPtr.Zero, IntPtr.Zero);
             handler.Allowed = false;
-            service.Exec(ref g, cutId, 0, IntPtr.Zero, IntPtr.Zero);
+            service.Exec(ref commandGroup, cutId, 0, IntPtr.Zero, IntPtr.Zero);
             service.RemoveCommandMapping(group, cutId);
             handler.Allowed = true;
-            service.Exec(ref g, cutId, 0, IntPtr.Zero, IntPtr.Zero);
+            service.Exec(ref commandGroup, cutId, 0, IntPtr.Zero, IntPtr.Zero);
 
             Assert.Equal(new List<StudioCommand> { StudioCommand.Cut }, handler.Handled);
             // the refused run is reported too; the removed mapping is not
@@ -55,10 +55,10 @@ namespace Enterprise.Tests.VSIntegration
             var service = new MappedCommandsService { MappedCommandsTarget = handler };
             service.SetCommandMapping(group, cutId, StudioCommand.Cut);
             var cmds = new[] { new OLECMD { cmdID = cutId }, new OLECMD { cmdID = cutId + 1, cmdf = 7 } };
-            Guid g = group;
+            Guid commandGroup = group;
             Guid other = Guid.NewGuid();
 
-            Assert.Equal(VSConstants.S_OK, service.QueryStatus(ref g, 2, cmds, IntPtr.Zero));
+            Assert.Equal(VSConstants.S_OK, service.QueryStatus(ref commandGroup, 2, cmds, IntPtr.Zero));
             Assert.Equal((uint)(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED), cmds[0].cmdf);
             Assert.Equal(7u, cmds[1].cmdf);
             Assert.Equal(unchecked((int)0x80040101), service.QueryStatus(ref other, 2, cmds, IntPtr.Zero));
