@@ -61,7 +61,7 @@ namespace Enterprise.Tests.VSIntegration
             Assert.Equal(VSConstants.S_OK, service.QueryStatus(ref commandGroup, 2, cmds, IntPtr.Zero));
             Assert.Equal((uint)(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED), cmds[0].cmdf);
             Assert.Equal(7u, cmds[1].cmdf);
-            Assert.Equal(unchecked((int)0x80040101), service.QueryStatus(ref other, 2, cmds, IntPtr.Zero));
+            Assert.Equal((int)Constants.OLECMDERR_E_DISABLED, service.QueryStatus(ref other, 2, cmds, IntPtr.Zero));
         }
     }
 }
