@@ -564,8 +564,7 @@ namespace TorriMex.Studio.FormDesignerControls
                     {
                         newUomD *= 2.54f;
                     }
-                    double newPix = newUomD + (float)(pix >= 0 ? 0.5 : -0.5);
-                    return newPix;
+                    return newUomD + (float)(pix >= 0 ? 0.5 : -0.5);
                 case WinUom.WUOM_TWIPS:
                     GuiDC.Resolution(out width, out height);
                     newUomD = (width / 96f);
@@ -586,12 +585,12 @@ namespace TorriMex.Studio.FormDesignerControls
 
             if (PropList.IsPropertyInherited(propType))
             {
-                bool condi1 = (PropList.ModelType.IsGui0Ctrl() || PropList.ModelType.IsRichClientCtrl()) &&
+                bool isPlainControl = (PropList.ModelType.IsGui0Ctrl() || PropList.ModelType.IsRichClientCtrl()) &&
                               !PropList.ModelType.IsLine() && !PropList.ModelType.IsColumn() && !PropList.ModelType.IsTable();
-                bool condi2 = PropList.Model != null && PropList.Model.Model.Isn != 0;
+                bool hasModel = PropList.Model != null && PropList.Model.Model.Isn != 0;
 
                 long propVal = (long)PropList.GetPropertyValue(propType);
-                if (condi1 && condi2 && propVal != 0)
+                if (isPlainControl && hasModel && propVal != 0)
                 {
                     ret = true;
                 }
@@ -703,8 +702,7 @@ namespace TorriMex.Studio.FormDesignerControls
                     long width, height;
                     GuiDC.Resolution(out width, out height);
                     float unit1 = width / 96f;
-                    long newUomTwip = (long)(uom * unit1);
-                    return newUomTwip;
+                    return (long)(uom * unit1);
                 default:
                     return 0x7;
             }

@@ -436,10 +436,10 @@ namespace ObneLio.HybridStudio.Bridge
         else
         {
           // No More strings
-          findRet = 3;
+          findRet = (int)CrfOpeationStatus.Completed;
         }
 
-        // 3 is sent when no more matches are left, 0 when a match is found; find-only operations
+        // Completed is sent when no match is left, 0 when a match is found; find-only operations
         // never loop.
         CRF_ReplaceVarSet(findRet);
 
@@ -513,8 +513,8 @@ namespace ObneLio.HybridStudio.Bridge
               // done, stop searching and end the operation
               SubStrPresent = false;
               userStoppedReplace = true;
-              // 4 is the value sent when the user stops.
-              CRF_ReplaceVarSet(4);
+              // Aborted is the value sent when the user stops.
+              CRF_ReplaceVarSet((int)CrfOpeationStatus.Aborted);
               break;
 
             default:
@@ -723,8 +723,8 @@ namespace ObneLio.HybridStudio.Bridge
 
         // Stop
         case CrfMessageBoxResult.Cancel:
-          // 4 is sent when the user stops; on Cancel, LetUnManageCodeContinue is not called.
-          CRF_ReplaceVarSet(4);
+          // Aborted is sent when the user stops; on Cancel, LetUnManageCodeContinue is not called.
+          CRF_ReplaceVarSet((int)CrfOpeationStatus.Aborted);
           break;
       }
 
@@ -811,9 +811,7 @@ namespace ObneLio.HybridStudio.Bridge
     {
       // Remove then Insert. Example: "abcdef" with Pos 2, Len 2 and "XY" gives "abXYef". Pos + Len
       // must be within Str.
-      string NewStr = Str.Remove(Pos, Len).Insert(Pos, ReplaceStr);
-
-      return NewStr;
+      return Str.Remove(Pos, Len).Insert(Pos, ReplaceStr);
     }
   }
 

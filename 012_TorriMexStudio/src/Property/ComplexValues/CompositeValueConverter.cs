@@ -29,7 +29,7 @@ namespace TorriMex.Studio.Property.ComplexValues
                 // A new validating wrapper is built on every access.
                 return new ValidationDisplayConverter(container, 
                                                         new PropertyValidationId {PropType = propType}, 
-                                                        (TypeConverter)viewModel.GetValueTypeConverter(propType), 
+                                                        viewModel.GetValueTypeConverter(propType), 
                                                         true);
             }
         }
@@ -52,8 +52,7 @@ namespace TorriMex.Studio.Property.ComplexValues
         {
             // Only strings are accepted. Any other input fails on the cast.
             string str = (string)value;
-            object val = ConvertFromString(str);
-            return val;
+            return ConvertFromString(str);
         }
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)

@@ -52,8 +52,7 @@ namespace TorriMex.Studio.Utils.Converters
                     // converter.
                     if (k != Keys.None)
                     {
-                        KeyboardValueConverter kvc = new KeyboardValueConverter();
-                        str = (string)kvc.Convert(k, targetType, parameter, culture);
+                        str = (string)new KeyboardValueConverter().Convert(k, targetType, parameter, culture);
                     }
                     break;
                 case (TriggerType.TRIGGER_TYPE_EVENT):
@@ -90,8 +89,7 @@ namespace TorriMex.Studio.Utils.Converters
                     str = ((DataElementReference)value).DisplayIndex.ToString();
                     break;
                 case TriggerType.ERROR_CLASSIFICATION:
-                    ErrorClassific errorClassification = (ErrorClassific)value;
-                    str = errorClassification.ToString();
+                    str = ((ErrorClassific)value).ToString();
                     //Converter/EnumDisplayer doesn't work with bindings in XAMLs and PARAMETERS! It doesn't support them
                     //and returns BindingExpress instead of value (visible as TriggerValue=BindingExpress in Attributes XML,
                     //make sure the enum has DisplayString attribute set with resource message
@@ -219,9 +217,9 @@ namespace TorriMex.Studio.Utils.Converters
                             // rejects values above 23. It only checks minutes and seconds against
                             // the separator format.
                             string strToParse = "00" + StudioEnvironment.EnvironmentItem.TimeSeperate + string.Format("{0:00}", min) + StudioEnvironment.EnvironmentItem.TimeSeperate + string.Format("{0:00}", sec);
-                            TimeSpan p1;
+                            TimeSpan parsedTime;
 
-                            if (TimeSpan.TryParseExact(strToParse, format, null, out p1))
+                            if (TimeSpan.TryParseExact(strToParse, format, null, out parsedTime))
                             {
                                 // The result is built from the numbers themselves, so hour 30
                                 // gives a TimeSpan of 1 day 6 hours.

@@ -211,15 +211,15 @@ namespace TorriMex.Studio.FormDesignerControls.DesignerControlsPeers.DragOverTab
 		private bool IsMoveAction(IDesignerComponent mainComponent,int columnIndex)
 		{
 			if (mainComponent != null &&
-				((IDesignerComponent)mainComponent).DesignerComponentPeer.GetParent() == this.tableControl &&
+				mainComponent.DesignerComponentPeer.GetParent() == this.tableControl &&
 				!mainComponent.DesignerComponentPeer.ControlData.IsLinkedControl)
 			{
-				char c1 = mainComponent.DesignerComponentPeer.PropertyListContainer.PropList.Layer;
+				char componentLayer = mainComponent.DesignerComponentPeer.PropertyListContainer.PropList.Layer;
 				
-				DesignerTableControlPanel tmpParent = this.tableControl.Parent as DesignerTableControlPanel;
-				int layer= tmpParent.DesignerTablePanelPeer.ColumnIndexToLayer(columnIndex);
+				DesignerTableControlPanel tablePanel = this.tableControl.Parent as DesignerTableControlPanel;
+				int layer= tablePanel.DesignerTablePanelPeer.ColumnIndexToLayer(columnIndex);
 
-				if (c1 == layer)
+				if (componentLayer == layer)
 					return true;
 			}
 			return false;

@@ -217,8 +217,7 @@ namespace TorriMex.Studio.Program.DataView.Header
             {
                 // A fresh empty expression reference on every read. Derived headers override it to
                 // supply a real key expression.
-                DataElementReference exp = Task.CreateExpressionReference();
-                return exp;
+                return Task.CreateExpressionReference();
             }
         }
 
@@ -343,7 +342,7 @@ namespace TorriMex.Studio.Program.DataView.Header
 
         public bool ConditionIsDefault
         {
-            get { return ((Flw)Flw).Exec_ynexp.IsDefaultValue(); }
+            get { return Flw.Exec_ynexp.IsDefaultValue(); }
         }
 
         public virtual int XsdVarVee

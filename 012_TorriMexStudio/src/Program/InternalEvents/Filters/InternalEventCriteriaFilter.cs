@@ -1,7 +1,7 @@
 using TorriMex.Common.ViewModel;
 using TorriMex.Studio.Forms;
 using TorriMex.Studio.Utils;
-using T = TorriMex.Studio.Forms.Dialog.Filters;
+using DialogFilters = TorriMex.Studio.Forms.Dialog.Filters;
 
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -80,8 +80,7 @@ namespace TorriMex.Studio.Program.InternalEvents.Filters
 			{
 				// A new collection is built on every read, so callers cannot change the category
 				// list through it.
-				ObservableCollection<object> tmpCat = new ObservableCollection<object>(categories);
-				return tmpCat;
+				return new ObservableCollection<object>(categories);
 			}
 		}
 
@@ -124,7 +123,7 @@ namespace TorriMex.Studio.Program.InternalEvents.Filters
 	}
 
 
-	class InternalEventsFilterFactory : T.IFilterFactory
+	class InternalEventsFilterFactory : DialogFilters.IFilterFactory
 	{
 		Task task;
 
@@ -136,7 +135,7 @@ namespace TorriMex.Studio.Program.InternalEvents.Filters
 		public TorriMex.Common.ViewModel.FilterBase CreateFilter()
 		{
 			// The category filter is chained in front of a name filter.
-			return new InternalEventCriteriaFilter(task, new T.NameFilter(null));
+			return new InternalEventCriteriaFilter(task, new DialogFilters.NameFilter(null));
 		}
 	}
 }

@@ -28,7 +28,7 @@ namespace TorriMex.Studio.Tree.Checker
     /// <summary>
     /// Tool window pane for displaying checker results.
     /// </summary>
-    [Guid("C328DC8D-9C0B-4BE7-9704-4967A178C9EF")]
+    [Guid(Guids.guidCheckerWindowPane)]
     public class CheckerResultPane : ToolWindowPane
     {
         /// <summary>
@@ -52,7 +52,7 @@ namespace TorriMex.Studio.Tree.Checker
         {
             Caption = Properties.Resources.CheckerResult_s;
             // The toolbar ID must match the toolbar defined in the shared command set.
-            ToolBar = new CommandID(Guids.guidMagicStudioCmdSet, 544);
+            ToolBar = new CommandID(Guids.guidMagicStudioCmdSet, (int)StudioCommand.ErrorListToolBar);
             elementHost = new WindowsFormsIntegration.ElementHost();
             errorListCtrl = new ListView();
             elementHost.Child = errorListCtrl;
