@@ -321,6 +321,11 @@ namespace Enterprise.Tests.Rte
             EngineFixture.WaitUntil(() => Parked() == "Price");
         }
 
+        // One text field and a table whose column shows it through an editor.
+        private const string ItemField = "<fldh name=\"Item\" attr=\"A\" size=\"10\"/>";
+        private const string ItemTable = "<control type=\"A\" name=\"tbl\" width=\"180\" height=\"80\"/>"
+            + "<control type=\"O\" name=\"col\" text=\"Item\" parent=\"0\" width=\"150\"/><control type=\"E\" name=\"item\" field=\"0\" parent=\"1\"/>";
+
         /// <summary>
         /// Opens a task's form as the core does, with the task's fields and the form's controls.
         /// </summary>
@@ -542,8 +547,7 @@ namespace Enterprise.Tests.Rte
         [Fact]
         public void TableTellsItsRowsInPageScrollsAndMarksItsRows()
         {
-            Form form = OpenForm(70, 0, "Lines", WindowType.MDIChild, "<fldh name=\"Item\" attr=\"A\" size=\"10\"/>", "<control type=\"A\" name=\"tbl\" width=\"180\" height=\"80\"/>"
-                + "<control type=\"O\" name=\"col\" text=\"Item\" parent=\"0\" width=\"150\"/><control type=\"E\" name=\"item\" field=\"0\" parent=\"1\"/>");
+            Form form = OpenForm(70, 0, "Lines", WindowType.MDIChild, ItemField, ItemTable);
             TableView table = (TableView)form.Invoke(new Func<Control>(() => form.Controls["tbl"]));
             form.Invoke(new Action(() => table.Height = 2 + table.TitleHeight + 6 * table.RowHeight));
             EngineFixture.WaitUntil(() => RteExecutorEndpoint.GetNumberOfRowsInTable(70) == 6);
@@ -602,8 +606,7 @@ namespace Enterprise.Tests.Rte
         [Fact]
         public void ScrollingDownByRowsKeepsTheTablesRowCount()
         {
-            Form form = OpenForm(75, 0, "Scrolled", WindowType.MDIChild, "<fldh name=\"Item\" attr=\"A\" size=\"10\"/>", "<control type=\"A\" name=\"tbl\" width=\"180\" height=\"80\"/>"
-                + "<control type=\"O\" name=\"col\" text=\"Item\" parent=\"0\" width=\"150\"/><control type=\"E\" name=\"item\" field=\"0\" parent=\"1\"/>");
+            Form form = OpenForm(75, 0, "Scrolled", WindowType.MDIChild, ItemField, ItemTable);
             var mgForm = (com.torrimex.rte.gui.MgForm)form.Tag;
             try
             {
@@ -621,8 +624,7 @@ namespace Enterprise.Tests.Rte
         [Fact]
         public void RowsInsertedPastTheEndFillTheGapBefore()
         {
-            Form form = OpenForm(76, 0, "Appended", WindowType.MDIChild, "<fldh name=\"Item\" attr=\"A\" size=\"10\"/>", "<control type=\"A\" name=\"tbl\" width=\"180\" height=\"80\"/>"
-                + "<control type=\"O\" name=\"col\" text=\"Item\" parent=\"0\" width=\"150\"/><control type=\"E\" name=\"item\" field=\"0\" parent=\"1\"/>");
+            Form form = OpenForm(76, 0, "Appended", WindowType.MDIChild, ItemField, ItemTable);
             var mgForm = (com.torrimex.rte.gui.MgForm)form.Tag;
             try
             {
@@ -639,8 +641,7 @@ namespace Enterprise.Tests.Rte
         [Fact]
         public void ColumnsEditorIsReadAtItsLineAndLeavesItsTextInTheCell()
         {
-            Form form = OpenForm(74, 0, "Stock", WindowType.MDIChild, "<fldh name=\"Item\" attr=\"A\" size=\"10\"/>", "<control type=\"A\" name=\"tbl\" width=\"180\" height=\"80\"/>"
-                + "<control type=\"O\" name=\"col\" text=\"Item\" parent=\"0\" width=\"150\"/><control type=\"E\" name=\"item\" field=\"0\" parent=\"1\"/>");
+            Form form = OpenForm(74, 0, "Stock", WindowType.MDIChild, ItemField, ItemTable);
             TableView table = (TableView)form.Invoke(new Func<Control>(() => form.Controls["tbl"]));
             MgFormBase mgForm = (MgFormBase)form.Tag;
             MgControlBase item = mgForm.getCtrl("item");
