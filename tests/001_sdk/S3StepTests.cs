@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Text;
+using Amazon.Runtime;
+using Amazon.S3;
 using TorriMex.Integration.Sdk;
 using Xunit;
 using XPI_SDK;
@@ -93,6 +95,22 @@ namespace Enterprise.Tests.S3Step
             Invoke("DownloadDirectory", "us-east-1", "", bucket, "backup", target, "None");
 
             Assert.Equal("one", File.ReadAllText(Path.Combine(target, "one.txt")));
+        }
+
+        [Fact]
+        public void PutFileAndUploadDirectoryWithNoEncryptionStoreTheObjectsUnencrypted()
+        {
+            Invoke("CreateBucket", "us-east-1", bucket);
+            PutFile("plain.txt", "x");
+            string source = Directory.CreateDirectory(Path.Combine(folder, "up")).FullName;
+            File.WriteAllText(Path.Combine(source, "one.txt"), "one");
+            Invoke("UploadDirectory", "us-east-1", "", bucket, "backup", source, "None");
+
+            using (var s3 = new AmazonS3Client(new BasicAWSCredentials("testing", "testing"), new AmazonS3Config { ServiceURL = ServiceUrl, ForcePathStyle = true }))
+            {
+                Assert.True(string.IsNullOrEmpty(s3.GetObjectMetadata(bucket, "plain.txt").ServerSideEncryptionMethod));
+                Assert.True(string.IsNullOrEmpty(s3.GetObjectMetadata(bucket, "backup/one.txt").ServerSideEncryptionMethod));
+            }
         }
 
         [Fact]

@@ -105,12 +105,12 @@ namespace torrimex.amazons3.sdk
 
                 }
 
-                if (pAmazonKMSManaged == "" | pAmazonKMSManaged == ServerSideEncryptionMethod.AWSKMS) //When store by Amazon KMS
+                if (pAmazonKMSManaged == ServerSideEncryptionMethod.AWSKMS) //When store by Amazon KMS
                 {
                     pAmazonKMSManaged = ServerSideEncryptionMethod.AWSKMS;
                    
                 }
-                else
+                else if (pAmazonKMSManaged != ServerSideEncryptionMethod.None) //When store by AES256; None stores unencrypted
                 {
                     pAmazonKMSManaged = ServerSideEncryptionMethod.AES256;
                 }
@@ -483,12 +483,12 @@ namespace torrimex.amazons3.sdk
 
                 }
 
-                if (pAmazonKMSManaged == "" | pAmazonKMSManaged == ServerSideEncryptionMethod.AWSKMS) //When store by Amazon KMS
+                if (pAmazonKMSManaged == ServerSideEncryptionMethod.AWSKMS) //When store by Amazon KMS
                 {
                     pAmazonKMSManaged = ServerSideEncryptionMethod.AWSKMS;
 
                 }
-                else
+                else if (pAmazonKMSManaged != ServerSideEncryptionMethod.None) //When store by AES256; None stores unencrypted
                 {
                     pAmazonKMSManaged = ServerSideEncryptionMethod.AES256;
                 }
