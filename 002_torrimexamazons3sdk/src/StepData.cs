@@ -64,12 +64,19 @@ namespace torrimex.amazons3.sdk
             this.operationSuccessAmazonS3 = new MSS.Variable();
         }
         /// <summary>
-        /// MemberwiseClone copies references only, so the copy holds the same Variable and Logical
-        /// objects as this instance and a change made through one shows through the other.
+        /// The copy gets Variable and Logical objects of its own holding the same values, so a change
+        /// made through one does not show through the other.
         /// </summary>
         public StepData Clone()
         {
-            return (StepData)this.MemberwiseClone();
+            StepData copy = new StepData();
+            copy.accesskeyid.SetValue(this.accesskeyid.GetValue());
+            copy.secretaccesskey.SetValue(this.secretaccesskey.GetValue());
+            copy.useOperationSuccess.SetLogical(this.useOperationSuccess.GetLogical());
+            copy.operationSuccess.SetValue(this.operationSuccess.GetValue());
+            copy.useOperationSuccessAmazonS3.SetLogical(this.useOperationSuccessAmazonS3.GetLogical());
+            copy.operationSuccessAmazonS3.SetValue(this.operationSuccessAmazonS3.GetValue());
+            return copy;
         }
 
         /// <summary>
