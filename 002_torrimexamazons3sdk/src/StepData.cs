@@ -80,6 +80,19 @@ namespace torrimex.amazons3.sdk
         }
 
         /// <summary>
+        /// True when every member of other holds the same value as the one of this instance.
+        /// </summary>
+        public bool HasSameValues(StepData other)
+        {
+            return this.accesskeyid.GetValue() == other.accesskeyid.GetValue()
+                && this.secretaccesskey.GetValue() == other.secretaccesskey.GetValue()
+                && this.useOperationSuccess.GetLogical() == other.useOperationSuccess.GetLogical()
+                && this.operationSuccess.GetValue() == other.operationSuccess.GetValue()
+                && this.useOperationSuccessAmazonS3.GetLogical() == other.useOperationSuccessAmazonS3.GetLogical()
+                && this.operationSuccessAmazonS3.GetValue() == other.operationSuccessAmazonS3.GetValue();
+        }
+
+        /// <summary>
         /// Takes over WorkData's references rather than copying values, so both instances then
         /// share the same objects.
         /// </summary>

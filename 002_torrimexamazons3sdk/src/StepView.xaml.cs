@@ -259,7 +259,7 @@ namespace torrimex.amazons3.sdk
 
         public bool DataWasChanged()
         {
-            return !WorkData.Equals(OriginalData);
+            return !WorkData.HasSameValues(OriginalData);
         }
         public virtual void CommitChanges()
         {

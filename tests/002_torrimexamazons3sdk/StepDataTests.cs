@@ -26,6 +26,21 @@ namespace Enterprise.Tests.S3Component
             viewModel.GetType().GetProperty(property).SetValue(viewModel, value);
         }
 
+        private bool DataWasChanged()
+        {
+            return (bool)viewModel.GetType().GetMethod("DataWasChanged").Invoke(viewModel, null);
+        }
+
+        [Fact]
+        public void TheDialogReportsAChangeOnlyAfterAnEdit()
+        {
+            Assert.False(DataWasChanged());
+
+            Edit("OperationSuccessVariable", "Flow.ok");
+
+            Assert.True(DataWasChanged());
+        }
+
         [Fact]
         public void AnEditThatIsNotCommittedLeavesTheStepDataAsItWas()
         {
