@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
 using Encoding = System.Text.Encoding;
 using System.Xml.Serialization;
@@ -64,6 +65,31 @@ namespace Enterprise.Tests.iBoltCommon
             Assert.Equal(typeof(ExportedStepComponent).FullName, found.GetType().FullName);
             Assert.Null(AddOnComponentAdaptorInstance.GetAddOnAdaptorAdaptor(catalog, typeof(ExportedStepComponent).Name));
             Assert.Null(AddOnComponentAdaptorInstance.GetAddOnAdaptorAdaptor(new AggregateCatalog(), typeof(ExportedStepComponent).FullName));
+        }
+
+        [Fact]
+        public void AddOnDiscovery_KeepsNoHoldOnTheFoundStepOnceTheCallerDropsIt()
+        {
+            var addOnDir = Directory.CreateDirectory(Path.Combine(dir, "addon")).FullName;
+            var testAssembly = typeof(ExportedStepComponent).Assembly.Location;
+            File.Copy(testAssembly, Path.Combine(addOnDir, Path.GetFileName(testAssembly)));
+            var catalog = new AggregateCatalog(new DirectoryCatalog(addOnDir));
+
+            WeakReference found = FindStep(catalog);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+
+            Assert.False(found.IsAlive);
+            GC.KeepAlive(catalog);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static WeakReference FindStep(AggregateCatalog catalog)
+        {
+            var step = AddOnComponentAdaptorInstance.GetAddOnAdaptorAdaptor(catalog, typeof(ExportedStepComponent).FullName);
+            Assert.NotNull(step);
+            return new WeakReference(step);
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using TorriMex.Integration.UserComponents.Interfaces;
 using System;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
+using System.ComponentModel.Composition.ReflectionModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -63,8 +64,10 @@ namespace Torrimex.iBolt.Common.AssemblyHandler
                 var currentIntance = new ComponentConfigurationHost();
                 ((DirectoryCatalog)aggregateCatalog.Catalogs.First()).Refresh();
                 // A new container and host are built on each call, so every lookup gets freshly
-                // composed instances.
-                AttributedModelServices.SatisfyImportsOnce(new CompositionContainer(aggregateCatalog), currentIntance);
+                // composed instances. The container reads the catalog's part types rather than the
+                // catalog itself, which would keep every container and its parts to the catalog's end.
+                AttributedModelServices.SatisfyImportsOnce(new CompositionContainer(new TypeCatalog(
+                    aggregateCatalog.Parts.Select(part => ReflectionModelServices.GetPartType(part).Value))), currentIntance);
                 if (!isTrigger)
                 {
                     return currentIntance.GetAddOnStepConfigurationInstanceClass(instanceClassName);
