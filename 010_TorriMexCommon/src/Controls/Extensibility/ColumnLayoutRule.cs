@@ -114,8 +114,10 @@ namespace TorriMex.Common.Controls.Extensibility
         public override void UpdateColumnWidth(DataGridColumn column, double containerWidth)
         {
             // Example: Proportion 0.25 and containerWidth 800 ask for 200 before clamping. An
-            // infinite proportion from "*" is clamped to MaxWidth.
-            ColumnLayoutRule.TrySetColumnWidth(column, Proportion * containerWidth);
+            // infinite proportion from "*" asks for MaxWidth, or for the whole container width
+            // when MaxWidth is unbounded.
+            double width = double.IsInfinity(Proportion) ? column.MaxWidth : Proportion * containerWidth;
+            ColumnLayoutRule.TrySetColumnWidth(column, double.IsInfinity(width) ? containerWidth : width);
         }
 
         private double proportion;
