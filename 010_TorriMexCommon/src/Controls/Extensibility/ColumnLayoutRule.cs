@@ -151,10 +151,10 @@ namespace TorriMex.Common.Controls.Extensibility
                 else
                 {
                     double doubleValue;
-                    // This overload parses with the current thread culture, not the culture
-                    // argument. Text that does not parse gives an auto-width rule instead of an
-                    // error.
-                    if (double.TryParse(stringValue, out doubleValue))
+                    // Parsed with the culture argument (XAML passes en-US), so the decimal mark
+                    // does not depend on the machine. Text that does not parse gives an
+                    // auto-width rule instead of an error.
+                    if (double.TryParse(stringValue, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, culture, out doubleValue))
                     {
                         return new ProportionalColumnLayoutRule(doubleValue);
                     }
