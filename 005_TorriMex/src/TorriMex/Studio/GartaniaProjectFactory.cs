@@ -90,14 +90,14 @@ namespace TorriMex.Studio
             string destFile = System.IO.Path.Combine(fileName.Substring(0, fileName.LastIndexOf('\\')), ProjectName);
 
 
-            // Copies before the HRESULT is checked, so a failed creation still tries the copy;
-            // File.Copy throws if the destination already exists.
-            System.IO.File.Copy(studioFileName, destFile);
-
             ErrorHandler.ThrowOnFailure(hr);
             // Relies on projectNode set by the parameterless CreateProject during the aggregate
             // creation above; it is null otherwise.
             projectNode.Save(System.IO.Path.Combine(folderAlreadyExist, ProjectName), 0, 0);
+
+            // Copied once saved, before the temp folder is deleted; File.Copy throws if the
+            // destination already exists.
+            System.IO.File.Copy(studioFileName, destFile);
             projectNode.Close();
             try
             {
