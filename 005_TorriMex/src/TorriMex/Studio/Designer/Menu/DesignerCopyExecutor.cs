@@ -13,6 +13,10 @@ using TorriMex.Studio.FormDesignerControls.DesignerControlsPeers;
 namespace TorriMex.Studio.Designer.Menu {
 	internal class DesignerCopyExecutor : ICommand {
 		protected HostSurface hostSurface;
+		/// <summary>
+		/// Whether the last Execute put the controls on the clipboard.
+		/// </summary>
+		protected bool copied;
 
 		public DesignerCopyExecutor(HostSurface hostSurface) {
 			this.hostSurface = hostSurface;
@@ -51,6 +55,7 @@ namespace TorriMex.Studio.Designer.Menu {
 			}
 			IntPtr ptr;
 			var retVal = hostSurface.CurrentEditableForm.DesignerComponentPeer.ParentForm.ControlsDataMEM.CopyControls(list.ToArray(), out ptr);
+			copied = retVal == StudioDllWrapper.MESSAGE_CODE.MSG_NOERR;
 
 			if (retVal == StudioDllWrapper.MESSAGE_CODE.MSG_NOERR) {
 				string formTypeIdentifier = hostSurface.FormTypeIdentifier();

@@ -22,7 +22,12 @@ namespace TorriMex.Studio.Designer.Menu
             {
             
                 // The copy has to run first, while the selected controls still exist to be copied.
+                // A failed copy leaves the controls in place; the transaction is not committed.
                 base.Execute(parameter);
+                if (!copied)
+                {
+                    return;
+                }
                 System.Collections.IList selectedComponents = hostSurface.GetSelectedItems();
                 var controlsToRemove = selectedComponents.OfType<IDesignerComponent>()
                     .Where(component => component.DesignerComponentPeer.ControlData != null)
