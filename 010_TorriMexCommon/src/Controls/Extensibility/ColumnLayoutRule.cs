@@ -114,8 +114,10 @@ namespace TorriMex.Common.Controls.Extensibility
         public override void UpdateColumnWidth(DataGridColumn column, double containerWidth)
         {
             // Example: Proportion 0.25 and containerWidth 800 ask for 200 before clamping. An
-            // infinite proportion from "*" is clamped to MaxWidth.
-            ColumnLayoutRule.TrySetColumnWidth(column, Proportion * containerWidth);
+            // infinite proportion from "*" asks for MaxWidth, or for the whole container width
+            // when MaxWidth is unbounded.
+            double width = double.IsInfinity(Proportion) ? column.MaxWidth : Proportion * containerWidth;
+            ColumnLayoutRule.TrySetColumnWidth(column, double.IsInfinity(width) ? containerWidth : width);
         }
 
         private double proportion;
@@ -149,10 +151,10 @@ namespace TorriMex.Common.Controls.Extensibility
                 else
                 {
                     double doubleValue;
-                    // This overload parses with the current thread culture, not the culture
-                    // argument. Text that does not parse gives an auto-width rule instead of an
-                    // error.
-                    if (double.TryParse(stringValue, out doubleValue))
+                    // Parsed with the culture argument (XAML passes en-US), so the decimal mark
+                    // does not depend on the machine. Text that does not parse gives an
+                    // auto-width rule instead of an error.
+                    if (double.TryParse(stringValue, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, culture, out doubleValue))
                     {
                         return new ProportionalColumnLayoutRule(doubleValue);
                     }
