@@ -42,13 +42,13 @@ namespace TorriMex.Studio.Controls
         }
 
         /// <summary>
-        /// True while the hint is shown, meaning no filter text has been typed.
+        /// True once filter text has been typed; false while the hint is shown.
         /// </summary>
         public bool IsFilterSet
         {
             get
             {
-                return WaterMark;
+                return !WaterMark;
             }
         }
 

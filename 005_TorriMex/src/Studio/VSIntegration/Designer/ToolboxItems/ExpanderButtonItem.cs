@@ -97,7 +97,7 @@ namespace Studio.VSIntegration.Designer.ToolboxItems
                 {
                     MagicToolboxItemBase toolboxItem = allItemsListBox.Items[i] as MagicToolboxItemBase;
                     //dont catch the items when we filter them with the filter mechanizem
-                    if (toolboxItem != null && ((toolBoxHost.ToolStripFilterTextBox.IsFilterSet) || (!toolBoxHost.ToolStripFilterTextBox.IsFilterSet && toolboxItem.MeetsCondition(toolBoxHost.ToolStripFilterTextBox.InnerTextBox.Text))))
+                    if (toolboxItem != null && ((!toolBoxHost.ToolStripFilterTextBox.IsFilterSet) || (toolBoxHost.ToolStripFilterTextBox.IsFilterSet && toolboxItem.MeetsCondition(toolBoxHost.ToolStripFilterTextBox.InnerTextBox.Text))))
                     {
                         itemsListBox.Items.Insert(indexTobeInserted, toolboxItem);
                         indexTobeInserted++;
