@@ -52,7 +52,7 @@ namespace TorriMex.Studio.Repositories.Models
             RegisterModel(Property.ModelType.CtrlGui0Activex, new ModelDescription { FormModelType = Property.ModelType.FormGui0, ModelAttr = 'R' });
             RegisterModel(Property.ModelType.CtrlGui0Subform, new ModelDescription { FormModelType = Property.ModelType.FormGui0, ModelAttr = 'S' });
             RegisterModel(Property.ModelType.CtrlGui0Dotnet, new ModelDescription { FormModelType = Property.ModelType.FormGui0, ModelAttr = 'T' });
-            RegisterModel(Property.ModelType.CtrlGui0Browser, new ModelDescription { FormModelType = Property.ModelType.FormGui0, ModelAttr = 'O' });
+            RegisterModel(Property.ModelType.CtrlGui0Browser, new ModelDescription { FormModelType = Property.ModelType.FormGui0, ModelAttr = 'U' });
             
             // The FormGui1 block uses its own letter sequence, reusing letters from the FormGui0
             // block for different kinds. Table is 'E' and Column is 'F' here, but 'L' and 'M'
@@ -472,8 +472,7 @@ namespace TorriMex.Studio.Repositories.Models
                 }
             });
             
-            // OLE is kept out of the toolbox. Its model type CtrlGui0Ole2 shares attribute letter
-            // 'O' with CtrlGui0Browser in the FormGui0 block.
+            // OLE is kept out of the toolbox.
             RegisterDesignerControl(new DesignerControlTypeData
             {
                 ToolboxItemText = Resources.Ole_s,
