@@ -118,12 +118,12 @@ namespace TorriMex.Studio.Program.TaskItem
             parentsDictionary = new Dictionary<TaskLine, TaskLine>();
 
             elements = new ObservableCollection<TaskLine>();
-            ElementsIEnumerator = elements.GetEnumerator();
 
             foreach (TaskLine var in multipleElementManager.EnumerableCollection)
             {
                 elements.Add(var);
             }
+            ElementsIEnumerator = elements.GetEnumerator();
 
             // Both maps are rebuilt from scratch so that lines from a previous Reset do not
             // remain.
