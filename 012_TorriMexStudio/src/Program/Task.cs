@@ -445,9 +445,9 @@ namespace TorriMex.Studio.Program
                 if (!IsInitializing)
                 {
                     this.Program.IsDirty = value;
-                    // Only a true value on a task not marked empty notifies the engine that the
+                    // Only a true value on a task still marked empty notifies the engine that the
                     // task now has content.
-                    if (!TskrData.IsEmptyTask && value)
+                    if (TskrData.IsEmptyTask && value)
                     {
                         StudioDllWrapper.Instance.SetIsTaskNotEmpty(Handle);
                     }
