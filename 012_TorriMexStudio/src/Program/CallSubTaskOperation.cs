@@ -54,12 +54,12 @@ namespace TorriMex.Studio.Program
                     {
                         newTaskHeader.PropertyChanged += TaskHeader_PropertyChanged;
                     }
+                    // The field is assigned before the notifications are raised, so handlers that
+                    // read SubTaskDisplayIndex see the new subtask.
+                    subtaskIsn = value;
                     OnPropertyChanged("SubTaskDisplayIndex");
                     OnPropertyChanged("SubTaskName");
                 }
-                // The field is assigned after the notifications are raised. Handlers that read
-                // SubTaskDisplayIndex synchronously still see the previous subtask.
-                subtaskIsn = value;
             }
         }
 
