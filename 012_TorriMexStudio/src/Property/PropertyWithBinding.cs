@@ -134,7 +134,8 @@ namespace TorriMex.Studio.Property
             // picked up.
             List<INotifyPropertyChanged> pathObjects = new List<INotifyPropertyChanged>();
             // get the value object along the path
-            PropertyInfo[] pathValuePropInfoPath = boundObject.GetPropInfoPath(propertyDescription.ValuePropertyName);
+            // A path that is not given or does not resolve comes back null and subscribes nothing.
+            PropertyInfo[] pathValuePropInfoPath = boundObject.GetPropInfoPath(propertyDescription.ValuePropertyName) ?? new PropertyInfo[0];
 
             object pathObject = boundObject;
             foreach (var propInfo in pathValuePropInfoPath)
@@ -157,7 +158,7 @@ namespace TorriMex.Studio.Property
 
             // Restart from the root for the expression path.
             pathObject = boundObject;
-            PropertyInfo[] pathExpPropInfoPath = boundObject.GetPropInfoPath(propertyDescription.ExpressionPropertyName);
+            PropertyInfo[] pathExpPropInfoPath = boundObject.GetPropInfoPath(propertyDescription.ExpressionPropertyName) ?? new PropertyInfo[0];
             foreach (var propInfo in pathExpPropInfoPath)
             {
                 if (propInfo != null)
