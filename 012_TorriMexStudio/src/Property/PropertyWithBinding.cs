@@ -119,12 +119,13 @@ namespace TorriMex.Studio.Property
 
         private void Init(PropertyDescription propertyDescription, PropListBase owner, PropType propType)
         {
-            this.propertyDescription = propertyDescription;
-            valueConverter = propertyDescription.ValueConverter;
+            // A type the factory has no description for binds no value and no expression.
+            this.propertyDescription = propertyDescription ?? new PropertyDescription();
+            valueConverter = this.propertyDescription.ValueConverter;
             this.owner = new WeakReference(owner);
             // Must run after boundObject or boundProperty and owner are assigned, because
             // BoundObject reads them.
-            InitPropertyChangedHandlers(BoundObject, propertyDescription,propType);
+            InitPropertyChangedHandlers(BoundObject, this.propertyDescription,propType);
         }
 
         private void InitPropertyChangedHandlers(INotifyPropertyChanged boundObject, PropertyDescription propertyDescription, PropType propType)
