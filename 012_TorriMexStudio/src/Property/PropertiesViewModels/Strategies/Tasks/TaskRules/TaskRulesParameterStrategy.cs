@@ -37,8 +37,8 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Tasks.TaskRul
 
         #region IPropertyUIEditor Members
         /// <summary>
-        /// A raise-event line builds its own dialog data. The other branch casts to the same type,
-        /// so any other line throws InvalidCastException.
+        /// A raise-event line builds its own dialog data. Any other line is edited through the
+        /// argument list its Parameters property holds.
         /// </summary>
         UITypeEditor IPropertyUIEditor.GetEditor()
         {
@@ -50,7 +50,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Tasks.TaskRul
             else
             {
                 parameters = new ArgumentsDialogData(
-                    ((LogicRaiseEventOperation)taskLine).RaiseEvent.ArgumentList, taskLine.Task, null, taskLine.Task);
+                    (ArgumentList)taskLine.PropList.Parameters, taskLine.Task, null, taskLine.Task);
             }
             
             // The editor receives the dialog data together with the line that owns the arguments.
