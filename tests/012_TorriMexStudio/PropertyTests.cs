@@ -1,7 +1,10 @@
 using System;
 using System.ComponentModel;
+using System.Reflection;
 using com.torrimex.util;
 using TorriMex.Studio.Property;
+using TorriMex.Studio.Property.PropertiesPresenters;
+using TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control;
 using TorriMex.Studio.Utils;
 using Xunit;
 
@@ -53,6 +56,31 @@ namespace Enterprise.Tests.Studio
 
             // read back as the engine's ANSI string
             Assert.Equal("Orders", list.UnmarshalValue(name, list.MarshalValue(name)));
+        }
+
+        [Fact]
+        public void AControlColorIsPickedForItsOwnProperty()
+        {
+            var list = new MagicSystemPropList(ModelType.CtrlGui0Edit);
+            list.Color = 3;
+            list.HintColor = 5;
+
+            var hint = ColorStrategy("ControlHintColorStrategy", list);
+
+            Assert.Equal(5L, hint.SelectedColorIndex);
+            Assert.Equal(PropType.HintColor, EditedProperty(hint));
+        }
+
+        static ControlColorStrategyBase ColorStrategy(string name, MagicPropListBase list)
+        {
+            Type type = typeof(ControlColorStrategyBase).Assembly.GetType(typeof(ControlColorStrategyBase).Namespace + "." + name);
+            return (ControlColorStrategyBase)Activator.CreateInstance(type, null, null, list);
+        }
+
+        // the property the color editor validates the picked color against
+        static object EditedProperty(ControlColorStrategyBase strategy)
+        {
+            return typeof(UIEditorDialog).GetField("propType", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(strategy.GetEditor());
         }
 
         [Fact]

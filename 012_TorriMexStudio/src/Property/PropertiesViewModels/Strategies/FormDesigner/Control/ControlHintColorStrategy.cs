@@ -5,8 +5,8 @@ using TorriMex.Studio.Program.Forms;
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.Control
 {
     /// <summary>
-    /// Supplies the hint color as the selected index, passing Color as the property type to the
-    /// base class.
+    /// Supplies the hint color as the selected index, passing HintColor as the property type to
+    /// the base class.
     /// </summary>
     class ControlHintColorStrategy : ControlColorStrategyBase
     {
@@ -19,6 +19,6 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
         }
 
 
-        public ControlHintColorStrategy(IPropertyListContainer container, ControlPropertiesViewModel pvm, MagicPropListBase list) : base(container, pvm, list, PropType.Color) { }
+        public ControlHintColorStrategy(IPropertyListContainer container, ControlPropertiesViewModel pvm, MagicPropListBase list) : base(container, pvm, list, PropType.HintColor) { }
     }
 }
