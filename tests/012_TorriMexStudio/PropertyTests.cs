@@ -64,11 +64,15 @@ namespace Enterprise.Tests.Studio
             var list = new MagicSystemPropList(ModelType.CtrlGui0Edit);
             list.Color = 3;
             list.HintColor = 5;
+            list.ZoomButtonColor = 7;
 
             var hint = ColorStrategy("ControlHintColorStrategy", list);
+            var zoomButton = ColorStrategy("ControlZoomButtonColorStrategy", list);
 
             Assert.Equal(5L, hint.SelectedColorIndex);
             Assert.Equal(PropType.HintColor, EditedProperty(hint));
+            Assert.Equal(7L, zoomButton.SelectedColorIndex);
+            Assert.Equal(PropType.ZoomButtonColor, EditedProperty(zoomButton));
         }
 
         static ControlColorStrategyBase ColorStrategy(string name, MagicPropListBase list)

@@ -6,7 +6,7 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
 {
         /// <summary>
         /// Zoom button color, editable only while the zoom button is shown. Its selected index is
-        /// read from list.Color.
+        /// read from list.ZoomButtonColor.
         /// </summary>
         class ControlZoomButtonColorStrategy : ControlColorStrategyBase, IPropertyReadOnly
     {
@@ -15,12 +15,12 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
         {
             get
             {
-                return list.Color;
+                return list.ZoomButtonColor;
             }
         }
 
 
-        public ControlZoomButtonColorStrategy(IPropertyListContainer container, ControlPropertiesViewModel pvm, MagicPropListBase list) : base(container, pvm, list, PropType.Color) { }
+        public ControlZoomButtonColorStrategy(IPropertyListContainer container, ControlPropertiesViewModel pvm, MagicPropListBase list) : base(container, pvm, list, PropType.ZoomButtonColor) { }
 
         public bool IsReadOnly(bool defaultReadOnly)
         {
