@@ -65,6 +65,7 @@ namespace Enterprise.Tests.Studio
             list.Color = 3;
             list.HintColor = 5;
             list.ZoomButtonColor = 7;
+            list.DividerColor = list.DisabledColor = list.FrozenColumnsDivColor = 0;
 
             var hint = ColorStrategy("ControlHintColorStrategy", list);
             var zoomButton = ColorStrategy("ControlZoomButtonColorStrategy", list);
@@ -73,6 +74,9 @@ namespace Enterprise.Tests.Studio
             Assert.Equal(PropType.HintColor, EditedProperty(hint));
             Assert.Equal(7L, zoomButton.SelectedColorIndex);
             Assert.Equal(PropType.ZoomButtonColor, EditedProperty(zoomButton));
+            Assert.Equal(PropType.DividerColor, EditedProperty(ColorStrategy("ControlDividerColorStrategy", list)));
+            Assert.Equal(PropType.DisabledColor, EditedProperty(ColorStrategy("ControlDisabledColorStrategy", list)));
+            Assert.Equal(PropType.FrozenColumnsDivColor, EditedProperty(ColorStrategy("ControlFrozenColumnsColorStrategy", list)));
         }
 
         static ControlColorStrategyBase ColorStrategy(string name, MagicPropListBase list)

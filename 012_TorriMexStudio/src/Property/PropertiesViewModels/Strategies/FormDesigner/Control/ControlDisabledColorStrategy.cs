@@ -24,6 +24,6 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
         }
 
         public ControlDisabledColorStrategy(IPropertyListContainer container, ControlPropertiesViewModel pvm, MagicPropListBase list)
-            : base(container, pvm, list, PropType.FocusColor) { }
+            : base(container, pvm, list, PropType.DisabledColor) { }
     }
 }

@@ -23,6 +23,6 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
         }
 
         public ControlDividerColorStrategy(IPropertyListContainer container, ControlPropertiesViewModel pvm, MagicPropListBase list)
-            : base(container, pvm, list, PropType.Color) { }
+            : base(container, pvm, list, PropType.DividerColor) { }
     }
 }

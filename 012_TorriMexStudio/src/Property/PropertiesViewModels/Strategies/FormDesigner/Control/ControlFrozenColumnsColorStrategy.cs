@@ -22,6 +22,6 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.FormDesigner.
             }
         }
 
-        public ControlFrozenColumnsColorStrategy(IPropertyListContainer container, ControlPropertiesViewModel pvm, MagicPropListBase list) : base(container, pvm, list, PropType.Color) { }
+        public ControlFrozenColumnsColorStrategy(IPropertyListContainer container, ControlPropertiesViewModel pvm, MagicPropListBase list) : base(container, pvm, list, PropType.FrozenColumnsDivColor) { }
     }
 }
