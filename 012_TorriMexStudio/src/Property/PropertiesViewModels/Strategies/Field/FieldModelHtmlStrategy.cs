@@ -8,10 +8,9 @@ using TorriMex.Studio.Utils;
 namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
 {
     /// <summary>
-    /// HTML style offers a choice list but has no SetData, so a choice is not passed through the
-    /// style setter.
+    /// HTML style: hidden for complex blobs, editable unless ForceReadOnly applies.
     /// </summary>
-    class FieldModelHtmlStrategy : FieldStrategyBase, IPropertyVisible, IPropertyEnumSubset, IPropertyReadOnly
+    class FieldModelHtmlStrategy : FieldStrategyBase, IPropertyVisible, ISetPropertyData, IPropertyEnumSubset, IPropertyReadOnly
     {
         public FieldModelHtmlStrategy(IPropertyListContainer propertyListContainer)
             : base(propertyListContainer)
@@ -30,6 +29,12 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
             if (list.IsComplexBlob())
                 result = false;
             return result;
+        }
+
+        public void SetData(object oldValue, object newValue, bool originatedFromPropertyGrid)
+        {
+            // The base applies the chosen style to the field under this property type.
+            SetDataForFieldStyle(PropType.ModelHtml, oldValue, newValue);
         }
 
         public IList GetEnumSubset()
