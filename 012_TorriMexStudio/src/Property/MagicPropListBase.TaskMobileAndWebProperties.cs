@@ -174,12 +174,11 @@ namespace TorriMex.Studio.Property
 		}
 
 		/// <summary>
-		/// The CLR type read back for this key is bool. Any caller that reads or writes it must use
-		/// bool to match this accessor.
+		/// The number of records sent at a time, stored as numeric like the record event interval.
 		/// </summary>
-		public bool TaskPropertiesChunkSize
+		public ulong TaskPropertiesChunkSize
 		{
-			get { return GetPropertyValue<bool>(PropType.TaskPropertiesChunkSize); }
+			get { return GetPropertyValue<ulong>(PropType.TaskPropertiesChunkSize); }
 			set { SetPropertyValue(PropType.TaskPropertiesChunkSize, value); }
 		}
 
