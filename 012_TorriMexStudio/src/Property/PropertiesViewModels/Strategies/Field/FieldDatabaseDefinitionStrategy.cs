@@ -13,8 +13,9 @@ namespace TorriMex.Studio.Property.PropertiesViewModels.Strategies.Field
 
         #region IPropertyReadOnly
         /// <summary>
-        /// The local variable means "editable" and is negated on return. A key on a real, non-model
-        /// field locks it, but DefaultStorage unlocks it again.
+        /// The local variable means "editable" and is negated on return. Only a real, non-model
+        /// field whose storage can be a key may choose between key and regular, and DefaultStorage
+        /// locks it again, as it locks storage and DB type.
         /// </summary>
         public bool IsReadOnly(bool defaultReadOnly)
         {
