@@ -119,12 +119,13 @@ namespace TorriMex.Studio.Property
 
         private void Init(PropertyDescription propertyDescription, PropListBase owner, PropType propType)
         {
-            this.propertyDescription = propertyDescription;
-            valueConverter = propertyDescription.ValueConverter;
+            // A type the factory has no description for binds no value and no expression.
+            this.propertyDescription = propertyDescription ?? new PropertyDescription();
+            valueConverter = this.propertyDescription.ValueConverter;
             this.owner = new WeakReference(owner);
             // Must run after boundObject or boundProperty and owner are assigned, because
             // BoundObject reads them.
-            InitPropertyChangedHandlers(BoundObject, propertyDescription,propType);
+            InitPropertyChangedHandlers(BoundObject, this.propertyDescription,propType);
         }
 
         private void InitPropertyChangedHandlers(INotifyPropertyChanged boundObject, PropertyDescription propertyDescription, PropType propType)
@@ -134,7 +135,8 @@ namespace TorriMex.Studio.Property
             // picked up.
             List<INotifyPropertyChanged> pathObjects = new List<INotifyPropertyChanged>();
             // get the value object along the path
-            PropertyInfo[] pathValuePropInfoPath = boundObject.GetPropInfoPath(propertyDescription.ValuePropertyName);
+            // A path that is not given or does not resolve comes back null and subscribes nothing.
+            PropertyInfo[] pathValuePropInfoPath = boundObject.GetPropInfoPath(propertyDescription.ValuePropertyName) ?? new PropertyInfo[0];
 
             object pathObject = boundObject;
             foreach (var propInfo in pathValuePropInfoPath)
@@ -157,7 +159,7 @@ namespace TorriMex.Studio.Property
 
             // Restart from the root for the expression path.
             pathObject = boundObject;
-            PropertyInfo[] pathExpPropInfoPath = boundObject.GetPropInfoPath(propertyDescription.ExpressionPropertyName);
+            PropertyInfo[] pathExpPropInfoPath = boundObject.GetPropInfoPath(propertyDescription.ExpressionPropertyName) ?? new PropertyInfo[0];
             foreach (var propInfo in pathExpPropInfoPath)
             {
                 if (propInfo != null)
