@@ -57,8 +57,8 @@ namespace TorriMex.Studio.Program
                         Trigger.PropertyChanged -= trigger_PropertyChanged;
                     }
                     // Must run before the trigger field is replaced, because it compares the old
-                    // and new trigger types. It also resets the event reference on the new
-                    // trigger, which must therefore be non-null.
+                    // and new trigger types. The event reference it resets is the old trigger's,
+                    // which is being replaced; the new trigger keeps its own.
                     SetDefaultWhileTriggerChange(value, trigger);
 
                     trigger = value;
