@@ -51,13 +51,19 @@ namespace Enterprise.Tests.iBoltCommon
             try { Directory.Delete(dir, true); } catch (IOException) { }
         }
 
-        [Fact]
-        public void AddOnDiscovery_FindsTheExportedStepByFullNameOnly()
+        // a catalog over an add-on folder that holds this test assembly, with its exported step
+        private AggregateCatalog AddOnCatalog()
         {
             var addOnDir = Directory.CreateDirectory(Path.Combine(dir, "addon")).FullName;
             var testAssembly = typeof(ExportedStepComponent).Assembly.Location;
             File.Copy(testAssembly, Path.Combine(addOnDir, Path.GetFileName(testAssembly)));
-            var catalog = new AggregateCatalog(new DirectoryCatalog(addOnDir));
+            return new AggregateCatalog(new DirectoryCatalog(addOnDir));
+        }
+
+        [Fact]
+        public void AddOnDiscovery_FindsTheExportedStepByFullNameOnly()
+        {
+            var catalog = AddOnCatalog();
 
             var found = AddOnComponentAdaptorInstance.GetAddOnAdaptorAdaptor(catalog, typeof(ExportedStepComponent).FullName);
 
@@ -70,10 +76,7 @@ namespace Enterprise.Tests.iBoltCommon
         [Fact]
         public void AddOnDiscovery_KeepsNoHoldOnTheFoundStepOnceTheCallerDropsIt()
         {
-            var addOnDir = Directory.CreateDirectory(Path.Combine(dir, "addon")).FullName;
-            var testAssembly = typeof(ExportedStepComponent).Assembly.Location;
-            File.Copy(testAssembly, Path.Combine(addOnDir, Path.GetFileName(testAssembly)));
-            var catalog = new AggregateCatalog(new DirectoryCatalog(addOnDir));
+            var catalog = AddOnCatalog();
 
             WeakReference found = FindStep(catalog);
             GC.Collect();

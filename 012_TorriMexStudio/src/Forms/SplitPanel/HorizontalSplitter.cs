@@ -78,42 +78,8 @@ namespace TorriMex.Studio.Forms.SplitPanel
         /// <param name="splitterGrid">Split grid to which the pair should be added</param>
         public override void RemoveSplitPane(SplitPane pane, Grid splitterGrid)
         {
-            // A pane leaves with the splitter column before it, the first pane with the one after
-            // it, and a lone pane alone.
-            int paneColumnIndex = (pane.GetValue(Grid.ColumnProperty) as int?).Value;
-            int splitterColumnIndex = paneColumnIndex > 0 ? paneColumnIndex - 1 : paneColumnIndex + 1;
-            int removedColumns = 1;
-            GridSplitter splitter = null;
-
-            foreach (var item in splitterGrid.Children)
-            {
-                if (item is GridSplitter && ((item as GridSplitter).GetValue(Grid.ColumnProperty) as int?) == splitterColumnIndex)
-                {
-                    splitter = item as GridSplitter;
-                }
-            }
-
-            splitterGrid.Children.Remove(pane);
-            splitterGrid.ColumnDefinitions.RemoveAt(paneColumnIndex);
-
-            if (splitter != null)
-            {
-                // With the pane's column gone, the splitter's column is the lower of the two.
-                splitterGrid.Children.Remove(splitter);
-                splitterGrid.ColumnDefinitions.RemoveAt(paneColumnIndex > 0 ? splitterColumnIndex : paneColumnIndex);
-                removedColumns = 2;
-            }
-
-            // Children right of the removed columns move left by as many columns.
-            for (int i = 0; i < splitterGrid.Children.Count; i++)
-            {
-                var columnValue = splitterGrid.Children[i].GetValue(Grid.ColumnProperty) as int?;
-
-                if (columnValue > paneColumnIndex)
-                {
-                    splitterGrid.Children[i].SetValue(Grid.ColumnProperty, columnValue - removedColumns);
-                }
-            }
+            // Panes here always sit as in the stretched layout, one splitter between two panes.
+            RemoveStretchedSplitPane(pane, splitterGrid, Grid.ColumnProperty, splitterGrid.ColumnDefinitions);
         }
 
         /// <summary>

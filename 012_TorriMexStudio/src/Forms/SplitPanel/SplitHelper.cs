@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
@@ -174,6 +175,53 @@ namespace TorriMex.Studio.Forms.SplitPanel
                     new GridLength(proportions[i], GridUnitType.Star));
                 rowIndex += 2;
                 i++;
+            }
+        }
+
+        /// <summary>
+        /// Removes a pane of a stretched split, where splitters sit only between panes: the pane
+        /// leaves with the splitter before it, the first pane with the one after it, and a lone
+        /// pane alone.
+        /// </summary>
+        /// <param name="pane">Pane to remove.</param>
+        /// <param name="splitterGrid">Split grid that holds the pane.</param>
+        /// <param name="indexProperty">Grid.RowProperty or Grid.ColumnProperty.</param>
+        /// <param name="definitions">The grid's row or column definitions.</param>
+        protected static void RemoveStretchedSplitPane(SplitPane pane, Grid splitterGrid, DependencyProperty indexProperty, IList definitions)
+        {
+            int paneIndex = (pane.GetValue(indexProperty) as int?).Value;
+            int splitterIndex = paneIndex > 0 ? paneIndex - 1 : paneIndex + 1;
+            int removed = 1;
+            GridSplitter splitter = null;
+
+            foreach (var item in splitterGrid.Children)
+            {
+                if (item is GridSplitter && ((item as GridSplitter).GetValue(indexProperty) as int?) == splitterIndex)
+                {
+                    splitter = item as GridSplitter;
+                }
+            }
+
+            splitterGrid.Children.Remove(pane);
+            definitions.RemoveAt(paneIndex);
+
+            if (splitter != null)
+            {
+                // With the pane's row or column gone, the splitter's is the lower of the two.
+                splitterGrid.Children.Remove(splitter);
+                definitions.RemoveAt(paneIndex > 0 ? splitterIndex : paneIndex);
+                removed = 2;
+            }
+
+            // Children after the removed rows or columns move back by as many.
+            for (int i = 0; i < splitterGrid.Children.Count; i++)
+            {
+                var indexValue = splitterGrid.Children[i].GetValue(indexProperty) as int?;
+
+                if (indexValue > paneIndex)
+                {
+                    splitterGrid.Children[i].SetValue(indexProperty, indexValue - removed);
+                }
             }
         }
 

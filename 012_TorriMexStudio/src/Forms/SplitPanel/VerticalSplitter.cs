@@ -161,42 +161,7 @@ namespace TorriMex.Studio.Forms.SplitPanel
             }
             else
             {
-                // Stretched, splitters sit only between panes: a pane leaves with the splitter
-                // above it, the first pane with the one below it, and a lone pane alone.
-                int paneRowIndex = (paneToRemove.GetValue(Grid.RowProperty) as int?).Value;
-                int splitterRowIndex = paneRowIndex > 0 ? paneRowIndex - 1 : paneRowIndex + 1;
-                int removedRows = 1;
-                GridSplitter splitter = null;
-
-                foreach (var item in splitterGrid.Children)
-                {
-                    if (item is GridSplitter && ((item as GridSplitter).GetValue(Grid.RowProperty) as int?) == splitterRowIndex)
-                    {
-                        splitter = item as GridSplitter;
-                    }
-                }
-
-                splitterGrid.Children.Remove(paneToRemove);
-                splitterGrid.RowDefinitions.RemoveAt(paneRowIndex);
-
-                if (splitter != null)
-                {
-                    // With the pane's row gone, the splitter's row is the lower of the two.
-                    splitterGrid.Children.Remove(splitter);
-                    splitterGrid.RowDefinitions.RemoveAt(paneRowIndex > 0 ? splitterRowIndex : paneRowIndex);
-                    removedRows = 2;
-                }
-
-                // Children below the removed rows move up by as many rows.
-                for (int i = 0; i < splitterGrid.Children.Count; i++)
-                {
-                    var rowValue = splitterGrid.Children[i].GetValue(Grid.RowProperty) as int?;
-
-                    if (rowValue > paneRowIndex)
-                    {
-                        splitterGrid.Children[i].SetValue(Grid.RowProperty, rowValue - removedRows);
-                    }
-                }
+                RemoveStretchedSplitPane(paneToRemove, splitterGrid, Grid.RowProperty, splitterGrid.RowDefinitions);
             }
         }
 
