@@ -45,7 +45,7 @@ namespace S3StepHost
                 }
 
                 byte[] result = stepParams.getUserProperty("operationSuccess").getBlob();
-                // Some operations answer in UTF-16, others in UTF-8.
+                // The step answers in UTF-8; a request with no known operation, in UTF-16.
                 Encoding encoding = result.Length > 1 && result[1] == 0 ? Encoding.Unicode : Encoding.UTF8;
                 Console.WriteLine(encoding.GetString(result));
                 return 0;

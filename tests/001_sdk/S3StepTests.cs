@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using System.Xml;
 using Amazon.Runtime;
 using Amazon.S3;
 using TorriMex.Integration.Sdk;
@@ -27,6 +28,12 @@ namespace Enterprise.Tests.S3Step
 
         private static string Invoke(string operation, params string[] inputs)
         {
+            byte[] result = InvokeBlob(operation, inputs);
+            return (result.Length > 1 && result[1] == 0 ? Encoding.Unicode : Encoding.UTF8).GetString(result);
+        }
+
+        private static byte[] InvokeBlob(string operation, params string[] inputs)
+        {
             var payload = new StringBuilder("<Request><" + operation + "><Input>");
             for (int i = 0; i < inputs.Length; i++)
                 payload.Append("<I" + i + ">" + inputs[i] + "</I" + i + ">");
@@ -41,8 +48,7 @@ namespace Enterprise.Tests.S3Step
             new AmazonS3RuntimeStep().invoke(stepParams);
 
             Assert.True(stepParams.getUserProperty("operationSuccessAmazonS3").getLogical());
-            byte[] result = stepParams.getUserProperty("operationSuccess").getBlob();
-            return (result.Length > 1 && result[1] == 0 ? Encoding.Unicode : Encoding.UTF8).GetString(result);
+            return stepParams.getUserProperty("operationSuccess").getBlob();
         }
 
         private string PutFile(string key, string text)
@@ -81,6 +87,27 @@ namespace Enterprise.Tests.S3Step
             Invoke("DeleteObjects", "us-east-1", bucket, "listed.txt");
 
             Assert.DoesNotContain("listed.txt", Invoke("ListingObjects", "us-east-1", bucket));
+        }
+
+        [Fact]
+        public void GetObjectListingObjectsAndDeleteObjectsAnswerXmlThatLoadsAsItDeclares()
+        {
+            Invoke("CreateBucket", "us-east-1", bucket);
+            PutFile("a.txt", "x");
+            byte[][] answers =
+            {
+                InvokeBlob("GetObject", "us-east-1", bucket, "a.txt", Path.Combine(folder, "copy.txt")),
+                InvokeBlob("ListingObjects", "us-east-1", bucket),
+                InvokeBlob("DeleteObjects", "us-east-1", bucket, "a.txt"),
+            };
+
+            foreach (byte[] answer in answers)
+            {
+                var document = new XmlDocument();
+                using (var stream = new MemoryStream(answer))
+                    document.Load(stream);
+                Assert.Equal("ArrayOfAmazons3Response", document.DocumentElement.Name);
+            }
         }
 
         [Fact]

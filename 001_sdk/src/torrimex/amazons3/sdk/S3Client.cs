@@ -222,7 +222,7 @@ namespace torrimex.amazons3.sdk
                 loResponse = sw.ToString();
                 sw.Close();
             }
-            llResponseByte = System.Text.Encoding.Unicode.GetBytes(loResponse);
+            llResponseByte = System.Text.Encoding.UTF8.GetBytes(loResponse);
 
             return llResponseByte;
         }
@@ -319,7 +319,7 @@ namespace torrimex.amazons3.sdk
                 loResponse = sw.ToString();
                 sw.Close();
             }
-            llResponseByte = System.Text.Encoding.Unicode.GetBytes(loResponse);
+            llResponseByte = System.Text.Encoding.UTF8.GetBytes(loResponse);
 
             return llResponseByte;
         }
@@ -416,7 +416,7 @@ namespace torrimex.amazons3.sdk
                 loResponse = sw.ToString();
                 sw.Close();
             }
-            llResponseByte = System.Text.Encoding.Unicode.GetBytes(loResponse);
+            llResponseByte = System.Text.Encoding.UTF8.GetBytes(loResponse);
 
             return llResponseByte;
         }
