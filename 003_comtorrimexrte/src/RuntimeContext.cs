@@ -119,6 +119,9 @@ namespace com.torrimex.rte
 				MgStatusBar frameStatusbar = FrameForm.GetStatusBar(false);
 				if (frameStatusbar != null)
 				{
+					// The status bar is mapped before its panes, so a parent goes before its
+					// children (the reverse of the order used when removing).
+					Commands.MapWidget(frameStatusbar);
 					// statusbar panes
 					for (int j = 0; j <= frameStatusbar.PanesCount; j++)
 					{
@@ -128,9 +131,6 @@ namespace com.torrimex.rte
 							Commands.MapWidget(framePane);
 						}
 					}
-					// The status bar is mapped after its panes, matching the order used when
-					// removing.
-					Commands.MapWidget(frameStatusbar);
 				}
 			}
 		}
