@@ -1,8 +1,12 @@
 using System;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Moq;
+using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
 using TorriMex.Studio.DataSource;
+using TorriMex.Studio.Program.Forms;
+using TorriMex.Studio.Program.IOForms;
 using TorriMex.Studio.Repositories.Tables.DB.Keys;
 using Xunit;
 
@@ -10,6 +14,8 @@ namespace Enterprise.Tests.Studio
 {
     public class ElementManagerTests
     {
+        private delegate bool OpenChild(int parentHandle, int childHandle, int parentIsn, int childType, out IntPtr result);
+
         [Fact]
         public void AFailedEngineSaveLeavesTheDocumentDirty()
         {
@@ -61,6 +67,24 @@ namespace Enterprise.Tests.Studio
 
             Assert.Equal(new object[] { first, segment, second }, manager.Cast<object>().ToArray());
             Assert.Same(first, manager.GetHierarchyTraversingEnumerator().GetParent(segment));
+        }
+
+        [Fact]
+        public void AControlPlacedOnTheFormHasNoTableAncestorLayer()
+        {
+            StudioEngine.Mock.Setup(w => w.OpenChildCollection(It.IsAny<int>(), It.IsAny<int>(), It.IsAny<int>(), It.IsAny<int>(), out It.Ref<IntPtr>.IsAny))
+                .Returns(new OpenChild((int parent, int child, int isn, int type, out IntPtr result) =>
+                {
+                    result = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(StudioDllWrapper.MESSAGE_INFO)));
+                    Marshal.StructureToPtr(new StudioDllWrapper.MESSAGE_INFO(), result, false);
+                    return true;
+                }));
+            var form = new IOForm(null);
+            form.ControlsDataMEM = new ControlsDataMultipleElementManager(form, 1);
+            var control = new ControlData(form) { Isn = 5 };
+            form.ControlsDataMEM.Items.Add(control);
+
+            Assert.Equal('\0', control.AncestorLayer);
         }
     }
 }

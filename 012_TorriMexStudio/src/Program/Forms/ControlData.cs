@@ -287,9 +287,8 @@ namespace TorriMex.Studio.Program.Forms
 
         /// <summary>
         /// Returns the Layer of the ancestor that sits directly under a table, or this control's
-        /// own Layer when its container is a table. Returns '\0' when no table is above it. The
-        /// loop reads ContainerParent.ContainerParent without a null check, so callers need a
-        /// container parent when IsTableChild is false.
+        /// own Layer when its container is a table. Returns '\0' when no table is above it,
+        /// including for a control placed directly on the form.
         /// </summary>
         public char AncestorLayer
         {
@@ -305,7 +304,7 @@ namespace TorriMex.Studio.Program.Forms
                 }
 
                 ancestorControl = this.ContainerParent;
-                while (ancestorControl.ContainerParent != null)
+                while (ancestorControl?.ContainerParent != null)
                 {
                     if (ancestorControl.ContainerParent.IsTable)
                     {
