@@ -21,7 +21,7 @@ namespace TorriMex.Studio.Repositories.Tables.DB.Keys
     public class DbIndexManager : MultipleElementManager
     {
         /// <summary>
-        /// Upper bound on segments per key, used with the file manager's key limit.
+        /// Upper bound on segments per key, used with the file manager's segments-per-key limit.
         /// </summary>
         private const int MAXIMUM_SEGMENTS = Int16.MaxValue - 2;
         public ComponentElementReference DbhReference { get; set; }
@@ -545,10 +545,10 @@ namespace TorriMex.Studio.Repositories.Tables.DB.Keys
 
             var header = Dbh.KeyCollection.Items.GetItemByKey(GetHeaderIsn(currentItem)) as Key;
 
-            // With a key limit of 10, for example, a non-SQL key takes at most min(32765, 10) = 10
-            // segments.
-            var maxSegments = Math.Min(MAXIMUM_SEGMENTS, fmInfo.MaxKeys);
-            // Validate according to maximum number of keys
+            // With a segments-per-key limit of 10, for example, a non-SQL key takes at most
+            // min(32765, 10) = 10 segments.
+            var maxSegments = Math.Min(MAXIMUM_SEGMENTS, fmInfo.MaxKeySegments);
+            // Validate according to maximum number of segments in a key
             if (fmInfo.IsSQLTable ||
                 Dbh.IndexSegCollection.Items.Where((x) => x.HeaderIsn == header.Isn).Count() < maxSegments)
             {
