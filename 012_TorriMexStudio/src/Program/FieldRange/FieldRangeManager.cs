@@ -92,7 +92,11 @@ namespace TorriMex.Studio.Program.FieldRange
                                                                                               converToDllElement()));
                 IntPtr errorPtr = IntPtr.Zero;
                 StudioDllWrapper.Instance.PerformDataCollectionAction(DataCollectionAction.FldRangeUpdate, this.Handle, ref dataPtr, out errorPtr);
-                this.Task.IsDirty = true;
+                // An error from the native side is shown to the user and leaves the task as it was.
+                if (ResultProcessor.ProcessResultMessageAndShowError(errorPtr))
+                {
+                    this.Task.IsDirty = true;
+                }
             }
         }
 
