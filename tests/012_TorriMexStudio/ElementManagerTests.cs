@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Runtime.InteropServices;
 using Moq;
 using TorriMex.Studio.Bridge;
 using TorriMex.Studio.DataElement;
@@ -75,8 +74,7 @@ namespace Enterprise.Tests.Studio
             StudioEngine.Mock.Setup(w => w.OpenChildCollection(It.IsAny<int>(), It.IsAny<int>(), It.IsAny<int>(), It.IsAny<int>(), out It.Ref<IntPtr>.IsAny))
                 .Returns(new OpenChild((int parent, int child, int isn, int type, out IntPtr result) =>
                 {
-                    result = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(StudioDllWrapper.MESSAGE_INFO)));
-                    Marshal.StructureToPtr(new StudioDllWrapper.MESSAGE_INFO(), result, false);
+                    result = StudioEngine.Success();
                     return true;
                 }));
             var form = new IOForm(null);

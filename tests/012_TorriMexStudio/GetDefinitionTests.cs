@@ -22,8 +22,7 @@ namespace Enterprise.Tests.Studio
                 .Callback(new PerformAction((StudioDllWrapper.DataCollectionAction action, int handle, ref IntPtr extraData, out IntPtr result) =>
                 {
                     Marshal.WriteInt32(extraData, 12);
-                    result = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(StudioDllWrapper.MESSAGE_INFO)));
-                    Marshal.StructureToPtr(new StudioDllWrapper.MESSAGE_INFO(), result, false);
+                    result = StudioEngine.Success();
                 }));
 
             // the data sources' reload that follows needs ProjectManager.Instance, which Mono lacks

@@ -1,3 +1,5 @@
+using System;
+using System.Runtime.InteropServices;
 using Moq;
 using TorriMex.Studio.Bridge;
 
@@ -17,6 +19,14 @@ namespace Enterprise.Tests.Studio
             var mock = new Mock<StudioDllWrapper>();
             StudioDllWrapper.Initialize(mock.Object);
             return mock;
+        }
+
+        /// <summary>The engine's answer of success, a MESSAGE_INFO with CODE_SUCCESS, as the caller frees it.</summary>
+        public static IntPtr Success()
+        {
+            IntPtr result = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(StudioDllWrapper.MESSAGE_INFO)));
+            Marshal.StructureToPtr(new StudioDllWrapper.MESSAGE_INFO(), result, false);
+            return result;
         }
     }
 }
